@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+
+using jalsaRen.Core;
+using jalsaRen.Core.GUI;
+using jalsaRen.Core.GUI.Forms;
+
+using DevExpress.XtraPrinting;
+
+namespace jalsaRen.StandardEdition.Printing
+{
+    public static class PrintablePrinting
+    {
+        public static void ShowPreview(IPrintable printable)
+        {
+            // Each preview uses its own PrintingSystem, so previews do not share document state.
+            PrintableComponentLink link = new PrintableComponentLink();
+            link.PrintingSystem = new PrintingSystem();
+            link.Component = printable;
+            link.CreateDocument();
+            
+            // change print settings
+            link.Landscape = true;
+
+            link.ShowPreview();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using jalsaRen.Core.Data.Permissions;
+using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.TypedRelations;
+
+namespace jalsaRen.Core.Data
+{
+	public class RelationsCreator : BasicRelationsCreator
+	{
+		/// <summary>
+		/// Relations are created for the current user taken from the store's permissions.
+		/// </summary>
+		public RelationsCreator(IUserLicenseLocalItemStore itemStore) : base(itemStore, PermissionsManager.Create(itemStore).UserGuid)
+		{
+		}
+	}
+}

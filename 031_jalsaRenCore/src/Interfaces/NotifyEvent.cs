@@ -1,0 +1,23 @@
+using System;
+
+namespace jalsaRen.Core.Interfaces
+{
+  /// <summary>
+  /// Severity levels are plain values from 0 to 3, not bit flags, so do not combine them.
+  /// </summary>
+  public enum NotifyInfoFlags : int
+  {
+    /// <summary>No notification</summary>
+    None = 0x0000,
+    /// <summary>Information (blue)</summary>
+    Info = 0x0001,
+    /// <summary>Warning (yellow)</summary>
+    Warning = 0x0002,
+    /// <summary>Error (red)</summary>
+    Error = 0x0003
+  }
+  /// <summary>
+  /// The callback action may be invoked when the user acts on the notification.
+  /// </summary>
+  public delegate void NotificationEvent(string notificationText, NotifyInfoFlags flags, Action onCallBackEventHandler);
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Xml.Serialization;
+
+namespace jalsaRen.Core.Interfaces
+{
+    public class UpdateColumn : MarshalByRefObject
+    {
+        [XmlAttribute]
+        public string Name;
+    }
+}

@@ -1,0 +1,10 @@
+namespace jalsaRen.Core.Remoting
+{
+    public interface IRemotable
+    {
+        /// <summary>
+        /// Lets a remote caller check that the object is reachable.
+        /// </summary>
+        bool Ping();
+    }
+}

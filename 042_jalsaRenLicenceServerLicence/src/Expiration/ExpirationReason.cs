@@ -1,0 +1,10 @@
+namespace jalsaRen.LicenceServer.Licence.Expiration
+{
+	public enum ExpirationReason
+	{
+		UnpaidImportantInvoices = 0,
+		UncollectableSubscriptionPayment = 1,
+		UncollectableSubscriptionPaymentWithExpiredCard = 2,
+		StandardSubscriptionPeriod = 3
+	}
+}

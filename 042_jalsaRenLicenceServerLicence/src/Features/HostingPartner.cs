@@ -1,0 +1,7 @@
+namespace jalsaRen.LicenceServer.Licence.Features
+{
+	public enum HostingPartner
+	{
+		iPodnik = 0
+	}
+}

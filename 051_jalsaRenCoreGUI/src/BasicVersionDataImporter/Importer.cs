@@ -1,0 +1,735 @@
+using jalsaRen.Core.Data;
+using jalsaRen.Core.Extensions;
+using jalsaRen.Core.GUI.BasicVersionDataImporter.Processors;
+using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Modules;
+using Microsoft.VisualBasic.FileIO;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+
+#nullable enable
+namespace jalsaRen.Core.GUI.BasicVersionDataImporter
+{
+    public class Importer : DisposableObject
+	{
+		private class FolderForImport
+		{
+			public string FolderName { get; }
+
+			public bool ImportFromSource { get; }
+
+			public string? Filter { get; }
+
+			public FolderForImport(string folderName, bool importFromSource = true, string? filter = null)
+			{
+				FolderName = folderName;
+				ImportFromSource = importFromSource;
+				Filter = filter;
+			}
+		}
+
+		private const string DATABASE_NAME_PREFIX = "jalsaren_admin";
+		private const string DATABASE_SERVER = ".\\EWAYSQL";
+
+		private readonly Dictionary<string, string> renamedEnumValues = new Dictionary<string, string>
+		{
+			{
+				"Purchase",
+				"CartType - Purchase invoice"
+			},
+			{
+				"Sale",
+				"CartType - Sales invoice"
+			}
+		};
+
+		/// <summary>
+		/// The order here is the order used for loading and saving. Groups is read with a filter on
+		/// [System] = 0; UnifiedRelations is not read from the source and only gets an empty table.
+		/// </summary>
+		private readonly FolderForImport[] foldersForImport = new FolderForImport[30]
+		{
+			new FolderForImport("Groups", importFromSource: true, "[System] = 0"),
+			new FolderForImport("SalePrices"),
+			new FolderForImport("Prices"),
+			new FolderForImport("Bonuses"),
+			new FolderForImport("Calendar"),
+			new FolderForImport("Carts"),
+			new FolderForImport("Companies"),
+			new FolderForImport("Contacts"),
+			new FolderForImport("Goods"),
+			new FolderForImport("GoodsInCart"),
+			new FolderForImport("Children"),
+			new FolderForImport("IndividualDiscounts"),
+			new FolderForImport("Journal"),
+			new FolderForImport("Knowledge"),
+			new FolderForImport("Training"),
+			new FolderForImport("Leads"),
+			new FolderForImport("Marketing"),
+			new FolderForImport("MarketingList"),
+			new FolderForImport("ProjectAssignments"),
+			new FolderForImport("Projects"),
+			new FolderForImport("Salaries"),
+			new FolderForImport("Tasks"),
+			new FolderForImport("Vacation"),
+			new FolderForImport("WorkCommitments"),
+			new FolderForImport("WorkflowHistory"),
+			new FolderForImport("WorkReports"),
+			new FolderForImport("Goals"),
+			new FolderForImport("Relations"),
+			new FolderForImport("UnifiedRelations", importFromSource: false),
+			new FolderForImport("TeamRoles")
+		};
+
+		private readonly List<string> userGuidFields = new List<string> { "OwnerGUID", "CreatedByGUID", "ModifiedByGUID" };
+
+		private string defaultLanguage;
+
+		private MSSQLItemStore sourceItemStore;
+
+		private Dictionary<string, Dictionary<Guid, DataImportOutlookItem>> databaseTables;
+
+		private Dictionary<Guid, Guid> enumValuePairs;
+
+		private IStageProgressReporter? progressReporter;
+
+		private HashSet<Guid> emailGuids;
+
+		private HashSet<Guid> emailGuidsFromDatabase;
+
+		private HashSet<Guid> documentGuidsFromDatabase;
+
+		private HashSet<Guid> documentGuids;
+
+		private Dictionary<Guid, Guid> groupPairs;
+
+		private bool isBasic;
+
+		private string BasicDatabaseName { get; set; }
+
+		private bool DatabaseConnectionEstablished { get; set; }
+
+		private Guid UserGuid { get; set; }
+
+		public ILocalItemStore SourceItemStore => sourceItemStore;
+
+		public void ImportData(IStageProgressReporter progressReporter, string defaultLanguage, bool isBasic, string? databaseConnectionString = null, string? temporaryFilesFolderPath = null)
+		{
+			if (progressReporter == null)
+			{
+				throw new ArgumentNullException("progressReporter");
+			}
+			if (string.IsNullOrEmpty(defaultLanguage))
+			{
+				throw new ArgumentNullException("defaultLanguage");
+			}
+			this.isBasic = isBasic;
+			this.progressReporter = progressReporter;
+			this.defaultLanguage = defaultLanguage;
+			databaseTables = new Dictionary<string, Dictionary<Guid, DataImportOutlookItem>>();
+			emailGuids = new HashSet<Guid>();
+			emailGuidsFromDatabase = new HashSet<Guid>();
+			documentGuidsFromDatabase = new HashSet<Guid>();
+			documentGuids = new HashSet<Guid>();
+			using IUserLicenseLocalItemStore userLicenseLocalItemStore = DataStorage.CreateCachedItemStore(reloadLicense: false, ApplicationSettings.DatabaseConnectionString);
+			// Every write to the target database happens inside this transaction. Any exception
+			// rolls it back and is then thrown again. Files already copied to temp paths stay
+			// where they are.
+			Guid guid = userLicenseLocalItemStore.TryBeginTransaction();
+			try
+			{
+				GetUserGuid(userLicenseLocalItemStore);
+				// With no connection string, the store opened earlier by
+				// CheckBasicDatabaseConnection is used.
+				if (databaseConnectionString != null)
+				{
+					sourceItemStore = DataStorage.CreateLocalItemStore(databaseConnectionString);
+				}
+				// Email and document rows are loaded before any files are copied, because the copy
+				// step only takes files whose GUID is already in these sets.
+				List<DataImportOutlookItem> emailsLoadedFromDatabase = LoadSingleTableAndSaveGuids("Emails", emailGuidsFromDatabase);
+				List<DataImportOutlookItem> documentsLoadedFromDatabase = LoadSingleTableAndSaveGuids("Documents", documentGuidsFromDatabase);
+				CopyDocumentsAndEmails(temporaryFilesFolderPath);
+				// Only called after the copy, since that step fills emailGuids and documentGuids
+				// with the items whose file was found.
+				CheckPhysicalFilesAndLoadItems("Emails", emailsLoadedFromDatabase, emailGuids);
+				CheckPhysicalFilesAndLoadItems("Documents", documentsLoadedFromDatabase, documentGuids);
+				OutlookItem[] dataFromTable = GetDataFromTable(sourceItemStore, "EnumValues");
+				OutlookItem[] dataFromTable2 = GetDataFromTable(userLicenseLocalItemStore, "EnumValues");
+				CreateEnumValueDictionary(userLicenseLocalItemStore, dataFromTable, dataFromTable2);
+				this.progressReporter.ReportProgress("LoadingTables", ResourceManager.GetResourceString("LoadingTables"));
+				// Group pairs are built before the tables are loaded, and processors later use
+				// them to map and remove groups.
+				groupPairs = GetGroupPairs(userLicenseLocalItemStore);
+				LoadTablesFromSourceDatabase(userLicenseLocalItemStore);
+				this.progressReporter.ReportProgress("PreparingItems", ResourceManager.GetResourceString("PreparingItems"));
+				PrepareAllItems(userLicenseLocalItemStore);
+				this.progressReporter.ReportProgress("SavingItems", ResourceManager.GetResourceString("SavingItems"));
+				SaveTablesIntoDatabase(userLicenseLocalItemStore);
+				userLicenseLocalItemStore.CommitTransaction(guid);
+			}
+			catch (Exception ex)
+			{
+				Logger.LogError("Unable to import data", ex);
+				userLicenseLocalItemStore.RollbackTransaction(guid);
+				throw;
+			}
+		}
+
+		public bool CheckBasicDatabaseConnection(string? instanceName = null, string? databaseUserName = null, string? password = null, string? userName = null)
+		{
+			try
+			{
+				string databaseConnectionString;
+				if (string.IsNullOrEmpty(instanceName))
+				{
+					BasicDatabaseName = GetBasicDatabaseName(".\\EWAYSQL", "sa", "<SA_PASSWORD>");
+					if (BasicDatabaseName == null)
+					{
+						return false;
+					}
+					databaseConnectionString = DataStorage.GetDatabaseConnectionString(".\\EWAYSQL", BasicDatabaseName, "sa", "<SA_PASSWORD>");
+				}
+				else
+				{
+					BasicDatabaseName = GetBasicDatabaseName(instanceName, databaseUserName, password);
+					if (BasicDatabaseName == null)
+					{
+						return false;
+					}
+					databaseConnectionString = DataStorage.GetDatabaseConnectionString(instanceName, BasicDatabaseName, databaseUserName, password);
+				}
+				sourceItemStore = DataStorage.CreateLocalItemStore(databaseConnectionString, null, userName);
+				DatabaseConnectionEstablished = true;
+				return true;
+			}
+			catch (Exception exception)
+			{
+				Logger.LogWarning("Unable to establish connection to basic database.", exception);
+				return false;
+			}
+		}
+
+		private void GetUserGuid(ILocalItemStore itemStore)
+		{
+			// Throws when the current user is not in Users, and that stops the import before any
+			// data is touched.
+			OutlookItem[] source = itemStore.SearchItems("Username = @Username", "Users", new DbQueryParameter[] { new DbQueryParameter("@Username", ApplicationSettings.UserName) });
+			if (source.Count() == 0)
+			{
+				throw new InvalidOperationException("Unable to find user '" + ApplicationSettings.UserName + "'");
+			}
+			UserGuid = source[0].ItemGuid;
+		}
+
+		private string? GetBasicDatabaseName(string? databaseServer = null, string? databaseUser = null, string? databasePassword = null)
+		{
+			string databaseConnectionString;
+			string? result = null;
+			if (string.IsNullOrEmpty(databaseServer))
+			{
+				databaseConnectionString = ApplicationSettings.DatabaseConnectionString;
+			}
+			else
+			{
+				databaseConnectionString = DataStorage.GetDatabaseConnectionString(databaseServer, "master", databaseUser, databasePassword);
+			}
+			using (SqlConnection sqlConnection = new SqlConnection(databaseConnectionString))
+			{
+				sqlConnection.Open();
+				using SqlCommand selectCommand = new SqlCommand($"SELECT name FROM master..sysdatabases WHERE name = 'jalsaren_' OR name = 'jalsaren_basic_import' OR name LIKE '{"jalsaren_admin"}%' ORDER BY crdate DESC", sqlConnection);
+				DataSet databaseNameDataSet = new DataSet();
+				using (SqlDataAdapter dataAdapter = new SqlDataAdapter(selectCommand))
+				{
+					SqlCommandRepeater.RunSqlCommand(selectCommand, delegate
+					{
+						dataAdapter.Fill(databaseNameDataSet, 0, 0, "Table");
+					});
+				}
+				List<string> list = new List<string>();
+				foreach (DataTable table in databaseNameDataSet.Tables)
+				{
+					foreach (DataRow row in table.Rows)
+					{
+						list.Add(row.ItemArray[0].ToString());
+					}
+				}
+				foreach (string item in list)
+				{
+					// The name is put in brackets with any "]" doubled, because it is written
+					// straight into the SQL text.
+					string quotedDatabaseName = "[" + item.Replace("]", "]]") + "]";
+					using SqlCommand sqlCommand = new SqlCommand($"SELECT ItemID FROM {quotedDatabaseName}..Users WHERE UserName='admin'", sqlConnection);
+					object obj = sqlCommand.ExecuteScalar();
+					// The "jalsaren_basic_import" database is accepted whenever it has an admin
+					// user; any other database is accepted only when its admin ItemID equals
+					// ADMIN_GUID.
+					if (obj != null && (item == "jalsaren_basic_import" || (Guid)obj == ApplicationSettings.ADMIN_GUID))
+					{
+						result = item;
+						break;
+					}
+				}
+				return result;
+			}
+		}
+
+		private OutlookItem[] GetDataFromTable(ILocalItemStore itemStore, string folderName)
+		{
+			return itemStore.SearchItems(null, folderName);
+		}
+
+		private void CreateEnumValueDictionary(ILocalItemStore itemStore, OutlookItem[] sourceEnumValues, OutlookItem[] enumValues)
+		{
+			OutlookItem[] enumTypes = GetEnumTypes(sourceItemStore);
+			OutlookItem[] enumTypes2 = GetEnumTypes(itemStore);
+			Dictionary<string, string> dictionary = new Dictionary<string, string>
+			{
+				{
+					"Lead",
+					"Lead_Opportunity"
+				},
+				{
+					"Vacation",
+					"Absence"
+				},
+				{
+					"Zakázka",
+					"Commission"
+				},
+				{
+					"Interní projekt",
+					"Internal project"
+				},
+				{
+					"Reklamace",
+					"Reclamation"
+				}
+			};
+			Dictionary<Guid, Guid> dictionary2 = new Dictionary<Guid, Guid>();
+			OutlookItem[] array = enumTypes;
+			foreach (OutlookItem outlookItem in array)
+			{
+				OutlookItem[] array2 = enumTypes2;
+				foreach (OutlookItem outlookItem2 in array2)
+				{
+					// Enum types pair by the same EnumName or by a known renamed name. Add throws
+					// if one source type matches two target types.
+					if (((string)outlookItem.GetField("EnumName").Value).Equals((string)outlookItem2.GetField("EnumName").Value))
+					{
+						dictionary2.Add(outlookItem.ItemGuid, outlookItem2.ItemGuid);
+						continue;
+					}
+					if (dictionary.TryGetValue((string)outlookItem.GetField("EnumName").Value, out var value) && value.Equals((string)outlookItem2.GetField("EnumName").Value))
+					{
+						dictionary2.Add(outlookItem.ItemGuid, outlookItem2.ItemGuid);
+						continue;
+					}
+				}
+			}
+			enumValuePairs = new Dictionary<Guid, Guid>();
+			array = sourceEnumValues;
+			foreach (OutlookItem outlookItem3 in array)
+			{
+				foreach (OutlookItem outlookItem4 in enumValues)
+				{
+					// Each source enum value pairs with the first target value of the mapped type
+					// that CompareEnumValues accepts. Source values that do not pair are set to
+					// null later by PrepareTableItems.
+					if (outlookItem3.GetField("EnumType").Value != null && dictionary2.TryGetValue((Guid)outlookItem3.GetField("EnumType").Value, out var value2) && value2.Equals(outlookItem4.GetField("EnumType").Value) && CompareEnumValues(outlookItem3, outlookItem4))
+					{
+						enumValuePairs.Add(outlookItem3.ItemGuid, outlookItem4.ItemGuid);
+						break;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Checks FileAs, then the rename table, then the "cs" text, then the "en" text, and the
+		/// first match wins.
+		/// </summary>
+		private bool CompareEnumValues(OutlookItem sourceEnumValue, OutlookItem destinationEnumValue)
+		{
+			if (sourceEnumValue.FileAs.Equals(destinationEnumValue.FileAs))
+			{
+				return true;
+			}
+			if (renamedEnumValues.TryGetValue(sourceEnumValue.FileAs, out var value) && destinationEnumValue.FileAs.Equals(value))
+			{
+				return true;
+			}
+			// A missing "cs" text on the source is read as an empty string, so it can match a
+			// destination whose "cs" text is also empty.
+			if (sourceEnumValue.GetString("cs", string.Empty).Equals(destinationEnumValue.GetString("cs")))
+			{
+				return true;
+			}
+			if (sourceEnumValue.GetString("en", string.Empty).Equals(destinationEnumValue.GetString("en")))
+			{
+				return true;
+			}
+			return false;
+		}
+
+		private OutlookItem[] GetEnumTypes(ILocalItemStore itemStore)
+		{
+			return itemStore.SearchItems(null, "EnumTypes", "EnumName");
+		}
+
+		private void PrepareTableItems(ILocalItemStore itemStore, string folderName, Dictionary<Guid, DataImportOutlookItem> items)
+		{
+			foreach (OutlookItem value in items.Values)
+			{
+				foreach (string columnName in value.ColumnNames)
+				{
+					// Every column ending in "En" or "StatusGUID" counts as an enum reference. A
+					// value with no mapped pair in the target is set to null, not kept as it was.
+					if (columnName.EndsWith("En") || columnName.EndsWith("StatusGUID"))
+					{
+						if (value.GetField(columnName).Value != null && enumValuePairs.TryGetValue((Guid)value.GetField(columnName).Value, out var value2))
+						{
+							value.GetField(columnName).Value = value2;
+						}
+						else
+						{
+							value.GetField(columnName).Value = null;
+						}
+					}
+					else if (userGuidFields.Contains(columnName))
+					{
+						value.GetField(columnName).Value = UserGuid;
+					}
+				}
+			}
+		}
+
+		private void SaveTablesIntoDatabase(ILocalItemStore itemStore)
+		{
+			List<OutlookItem> list = new List<OutlookItem>();
+			// Items are saved in the order of foldersForImport, not in the order of the
+			// dictionary, so folders earlier in that array are saved first.
+			string[] array = foldersForImport.Select((FolderForImport x) => x.FolderName).ToArray();
+			foreach (string key in array)
+			{
+				if (databaseTables.TryGetValue(key, out var value))
+				{
+					list.AddRange(value.Values);
+				}
+			}
+			// The share per item guards against division by zero when there are no items; for 200
+			// items it is 0.5%.
+			decimal newProgress = list.Count == 0 ? 0m : 100m / (decimal)list.Count;
+			decimal num = default(decimal);
+			foreach (OutlookItem item in list)
+			{
+				// Items whose GUID already exists in the target folder are skipped, but they still
+				// count toward progress.
+				if (item != null && !itemStore.ItemExists(item.ItemGuid, item.FolderName))
+				{
+					itemStore.SaveItem(item);
+					progressReporter.ReportProgress("SavingItemsToTables", $"{ModuleManager.GetModuleFriendlyName(item.FolderName)} ({(int)num}%)");
+				}
+				num += newProgress;
+			}
+		}
+
+		private List<DataImportOutlookItem> LoadSingleTableAndSaveGuids(string tableName, HashSet<Guid> guidsList)
+		{
+			List<DataImportOutlookItem> list = new List<DataImportOutlookItem>();
+			list.AddRange(from x in sourceItemStore.SearchItemsIntoDataSet(null, tableName).GetDataTable()
+				.Select()
+				select DataImportOutlookItem.LoadItemFromDataRow(x, tableName));
+			foreach (OutlookItem item in list)
+			{
+				guidsList.Add(item.ItemGuid);
+			}
+			return list;
+		}
+
+		private void LoadTablesFromSourceDatabase(IUserLicenseLocalItemStore itemStore)
+		{
+			PermissionsManager permissionsManager = PermissionsManager.Create(itemStore);
+			FolderForImport[] array = foldersForImport;
+			string result = null;
+			for (int i = 0; i < array.Length; i++)
+			{
+				FolderForImport folderForImport = array[i];
+				if (!folderForImport.ImportFromSource)
+				{
+					// Gives a folder that is not read from the source an empty table, so the
+					// processors can still add items to it.
+					databaseTables.Add(folderForImport.FolderName, new Dictionary<Guid, DataImportOutlookItem>());
+					continue;
+				}
+				// Tables missing from the source database, and modules the current license or user
+				// cannot open, are left out of databaseTables.
+				if (!IsTableInSourceItemStore(folderForImport.FolderName))
+				{
+					Logger.LogDebug("Skipping table '" + folderForImport.FolderName + "' which was not found in the source database");
+					continue;
+				}
+				if (!permissionsManager.IsModuleAccessible(folderForImport.FolderName, ref result, isWebAccess: false))
+				{
+					Logger.LogDebug("Skipping table '" + folderForImport.FolderName + "': " + result);
+					continue;
+				}
+				// ToDictionary throws if two rows share an ItemGuid.
+				Dictionary<Guid, DataImportOutlookItem> dictionary = sourceItemStore.SearchItemsIntoDataSet(folderForImport.Filter, folderForImport.FolderName).GetDataTable()
+					.Select()
+					.Select((DataRow x) => DataImportOutlookItem.LoadItemFromDataRow(x, folderForImport.FolderName))
+					.ToDictionary((DataImportOutlookItem x) => x.ItemGuid);
+				Logger.LogDebug($"Loaded '{dictionary.Count}' from table '{folderForImport.FolderName}'");
+				databaseTables.Add(folderForImport.FolderName, dictionary);
+			}
+		}
+
+		private bool IsTableInSourceItemStore(string tableName)
+		{
+			DbQueryParameter[] parameters = new DbQueryParameter[1]
+			{
+				new DbQueryParameter("@TableName", tableName)
+			};
+			return sourceItemStore.SearchItemsIntoDataSet("SELECT OBJECT_ID (@TableName, N'U') WHERE OBJECT_ID (@TableName, N'U') IS NOT NULL", parameters).DataSetHasData();
+		}
+
+		private void PrepareAllItems(IUserLicenseLocalItemStore itemStore)
+		{
+			foreach (string key in databaseTables.Keys)
+			{
+				if (databaseTables[key].Count() != 0)
+				{
+					PrepareTableItems(itemStore, key, databaseTables[key]);
+				}
+			}
+			// The processors run in list order, and many of them change the same databaseTables.
+			// The one that migrates to unified relations runs last.
+			List<BaseProcessor> list = new List<BaseProcessor>
+			{
+				new MapObjectTypesInRelationsProcessor(itemStore, databaseTables, CreateObjectTypeIdPairs(itemStore)),
+				new FillEmptyPriceChangedColumnsProcessor(itemStore, databaseTables),
+				new MigrateParticipantInfoRelationsProcessor(itemStore, databaseTables),
+				new MapGroupGuidsProcessor(itemStore, databaseTables, groupPairs),
+				new FixRemovedProjectStatesProcessor(itemStore, databaseTables),
+				new RemoveWorkflowHistoryWithoutChildStatusGuidProcessor(itemStore, databaseTables),
+				new SetDefaultSalaryTypeProcessor(itemStore, databaseTables),
+				new MapRelationsToCurrentUserGuidProcessor(itemStore, databaseTables, UserGuid),
+				new MigrateCountryProcessor(itemStore, databaseTables),
+				new MigrateJournalAndDocumentsSuperiorItemsProcessor(itemStore, databaseTables),
+				new SetDefaultCartTypeProcessor(itemStore, databaseTables),
+				new FixGroupNameProcessor(itemStore, databaseTables),
+				new RemoveMappedGroupsProcessor(itemStore, databaseTables, groupPairs),
+				new FillMissingGoodsInCartPurchaseCurrencyProcessor(itemStore, databaseTables),
+				new FillMissingGoodsInCartVatRelatedValuesProcessor(itemStore, databaseTables),
+				new FillMissingCartsCurrencyProcessor(itemStore, databaseTables),
+				new FillMissingCartsPriceTotalProcessor(itemStore, databaseTables),
+				new FillMissingCartsForPaymentProcessor(itemStore, databaseTables),
+				new FixRelationDirectionForCalendarAndParentItemProcessor(itemStore, databaseTables),
+				new RemoveOldColumnsProcessor(itemStore, databaseTables),
+				new RemoveRelationsRelatedToNotImportedItemsProcessor(itemStore, databaseTables, groupPairs, UserGuid),
+				new MigrateRelationsToUnifiedRelationsProcessor(itemStore, databaseTables)
+			};
+			// Outside the basic edition, date columns are updated right after the object types in
+			// relations have been mapped.
+			if (!isBasic)
+			{
+				list.Insert(1, new UpdateDateColumnsProcessor(itemStore, databaseTables, defaultLanguage));
+			}
+			list.ForEach(delegate(BaseProcessor x)
+			{
+				x.Process();
+			});
+		}
+
+		private Dictionary<byte, byte> CreateObjectTypeIdPairs(ILocalItemStore itemStore)
+		{
+			DataSet dataSet = sourceItemStore.SearchItemsIntoDataSet("SELECT ObjectTypeID, FolderName FROM ObjectTypes;");
+			ObjectTypeItem[] array = itemStore.GetObjectTypes();
+			Dictionary<byte, byte> dictionary = new Dictionary<byte, byte>();
+			foreach (DataRow row in dataSet.Tables[0].Rows)
+			{
+				ObjectTypeItem[] array2 = array;
+				foreach (ObjectTypeItem objectTypeItem in array2)
+				{
+					if (objectTypeItem.FolderName.Equals(row[1]))
+					{
+						// Add throws if two target object types share one source FolderName.
+						dictionary.Add(Convert.ToByte(row[0]), objectTypeItem.Id);
+					}
+				}
+			}
+			return dictionary;
+		}
+
+		public bool IsConnectionEstablished()
+		{
+			return DatabaseConnectionEstablished;
+		}
+
+		private void CopyDocumentsAndEmails(string? temporaryFilesFolderPath = null)
+		{
+			string[] array;
+			string[] array2;
+			if (temporaryFilesFolderPath == null)
+			{
+				array = Directory.GetFiles(ApplicationSettings.EmailsFolderPath);
+				array2 = Directory.GetDirectories(ApplicationSettings.DocumentsFolderPath);
+			}
+			else
+			{
+				array = Directory.GetFiles(Path.Combine(temporaryFilesFolderPath, "Email"));
+				array2 = Directory.GetDirectories(Path.Combine(temporaryFilesFolderPath, "Documents"));
+			}
+			if (array2.Any())
+			{
+				progressReporter.ReportProgress("DirectoryCreatingAndCopying", ResourceManager.GetResourceString("DirectoryCreatingAndCopying"));
+				// Each directory adds an equal share of 100%; for 4 directories the share is 25,
+				// so the reports read 0, 25, 50 and 75. Directories that are skipped add nothing,
+				// so the count can stop below 100.
+				decimal newProgress = 100m / (decimal)array2.Count();
+				decimal num = default(decimal);
+				string[] array3 = array2;
+				foreach (string text in array3)
+				{
+					string[] files = Directory.GetFiles(text);
+					if (files.Count() == 0)
+					{
+						continue;
+					}
+					Guid? guidOrDefault = Path.GetFileName(text).ToNullableGuid();
+					if (guidOrDefault.HasValue && documentGuidsFromDatabase.Contains(guidOrDefault.Value))
+					{
+						string fileName;
+						// When a document folder holds more than one file, the second one by
+						// GetFiles order is taken, not the first.
+						if (files.Count() > 1)
+						{
+							fileName = Path.GetFileName(files[1]);
+						}
+						else
+						{
+							fileName = Path.GetFileName(files[0]);
+						}
+						string fileTempPath = AttachmentUtility.GetFileTempPath(guidOrDefault.Value);
+						// An existing temp file is kept rather than overwritten, so running the
+						// import again does not copy the same file twice.
+						if (!File.Exists(fileTempPath))
+						{
+							FileSystem.CopyFile(Path.Combine(text, fileName), fileTempPath);
+						}
+						documentGuids.Add(guidOrDefault.Value);
+						progressReporter.ReportProgress("DirectoryCreatingAndCopying", $"{ResourceManager.GetResourceString("DirectoryCreatingAndCopying")} ({(int)num}%)");
+						// Progress is shown before it is advanced, so the first report is always
+						// 0%.
+						num += newProgress;
+					}
+				}
+			}
+			if (array.Any())
+			{
+				progressReporter.ReportProgress("DirectoryCreatingAndCopying", ResourceManager.GetResourceString("DirectoryCreatingAndCopying"));
+				decimal newProgress2 = 100m / (decimal)array.Count();
+				decimal num2 = default(decimal);
+				string[] array3 = array;
+				foreach (string text2 in array3)
+				{
+					Guid? guidOrDefault2 = Path.GetFileNameWithoutExtension(text2).ToNullableGuid();
+					if (guidOrDefault2.HasValue && emailGuidsFromDatabase.Contains(guidOrDefault2.Value))
+					{
+						string fileTempPath2 = AttachmentUtility.GetFileTempPath(guidOrDefault2.Value);
+						if (!File.Exists(fileTempPath2))
+						{
+							FileSystem.CopyFile(text2, fileTempPath2);
+						}
+						emailGuids.Add(guidOrDefault2.Value);
+						progressReporter.ReportProgress("EmailCopy", $"{ResourceManager.GetResourceString("EmailCopy")} ({(int)num2}%)");
+						num2 += newProgress2;
+					}
+				}
+			}
+			progressReporter.ReportProgress("CopyFinished", ResourceManager.GetResourceString("CopyFinished"));
+		}
+
+		/// <summary>
+		/// Disposes the source store, whether ImportData opened it or CheckBasicDatabaseConnection
+		/// did.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && sourceItemStore != null)
+			{
+				sourceItemStore.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private Dictionary<Guid, Guid> GetGroupPairs(ILocalItemStore targetItemStore)
+		{
+			List<OutlookItem> list = new List<OutlookItem>();
+			List<OutlookItem> list2 = new List<OutlookItem>();
+			list.AddRange(sourceItemStore.SearchItems(null, "Groups"));
+			list2.AddRange(targetItemStore.SearchItems(null, "Groups"));
+			// Goes backwards because groups with neither FileAs nor GroupName are removed. A group
+			// that has only FileAs gets that value copied into GroupName.
+			for (int num = list.Count - 1; num >= 0; num--)
+			{
+				string text = null;
+				string text2 = null;
+				text = list[num].FileAs;
+				text2 = list[num].GetString("GroupName");
+				if (text != null && text2 == null)
+				{
+					list[num].SetString("GroupName", text);
+				}
+				else if (text == null && text2 == null)
+				{
+					list.RemoveAt(num);
+				}
+			}
+			Dictionary<Guid, Guid> dictionary = new Dictionary<Guid, Guid>();
+			for (int i = 0; i < list.Count; i++)
+			{
+				for (int j = 0; j < list2.Count; j++)
+				{
+					// Groups pair by FileAs, ignoring case. If two target groups share a name, Add
+					// throws.
+					if (list[i].FileAs.Equals(list2[j].FileAs, StringComparison.CurrentCultureIgnoreCase))
+					{
+						dictionary.Add(list[i].ItemGuid, list2[j].ItemGuid);
+					}
+				}
+			}
+			return dictionary;
+		}
+
+		private List<DataImportOutlookItem> RemoveItemsWithoutPhysicalFile(List<DataImportOutlookItem> itemsToBeValidated, HashSet<Guid> guidsList)
+		{
+			List<DataImportOutlookItem> list = itemsToBeValidated;
+			for (int num = list.Count - 1; num >= 0; num--)
+			{
+				if (!guidsList.Contains(list[num].ItemGuid))
+				{
+					list.RemoveAt(num);
+				}
+			}
+			return list;
+		}
+
+		private void CheckPhysicalFilesAndLoadItems(string folderName, List<DataImportOutlookItem> items, HashSet<Guid> itemGuids)
+		{
+			List<DataImportOutlookItem> items2 = new List<DataImportOutlookItem>();
+			// An empty list leaves the folder out of databaseTables altogether, so
+			// SaveTablesIntoDatabase then finds nothing for it.
+			if (items.Count == 0)
+			{
+				return;
+			}
+			items2 = RemoveItemsWithoutPhysicalFile(items, itemGuids);
+			databaseTables.Add(folderName, items2.ToDictionary((DataImportOutlookItem x) => x.ItemGuid));
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System;
+using jalsaRen.Core.GUI.Interfaces;
+using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Data;
+using jalsaRen.Core.Extensions;
+
+namespace jalsaRen.Core.GUI.Data.BusinessObjects {
+    /// <summary>
+    /// Represents the Outlook item of a Marketing. Used for editing an item of the Marketing.
+    /// </summary>
+    [Serializable]
+    public class MarketingBusinessObject : WorkflowBusinessObject {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MarketingBusinessObject"/> class.
+        /// </summary>
+        protected MarketingBusinessObject() {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MarketingBusinessObject"/> class 
+        /// for the specific item.
+        /// </summary>
+        /// <param name="itemGuid">The GUID of the Marketing.</param>
+        /// <param name="itemStore">The Item Storage</param>
+        public MarketingBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
+            : base(itemGuid, OutlookModuleFolder.Marketing, itemStore) {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MarketingBusinessObject"/> class 
+        /// for the specific item.
+        /// </summary>
+        /// <param name="itemGuid">The GUID of the Marketing.</param>
+        /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
+        public MarketingBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
+            : base(itemGuid, OutlookModuleFolder.Marketing, outlookItemContainer) {
+        }
+
+        /// <summary>
+        /// Validates the field; the workflow state of an e-mail campaign is always valid.
+        /// </summary>
+        /// <param name="fieldName">The name of the field that should be validated.</param>
+        /// <param name="itemValue">The value of the field that should be validated.</param>
+        /// <param name="suppressMandatoryRuleCheck">Whether the mandatory rule check should be suppressed.</param>
+        /// <returns>True if validation passed, False otherwise.</returns>
+        public override bool Validate(string fieldName, object itemValue, bool suppressMandatoryRuleCheck = false) {
+            // For this campaign type the workflow state field skips all validation, including the
+            // mandatory rule.
+            if (fieldName == WorkflowStateFieldName && IsEmailkampaneMarketingCampaign()) {
+                return true;
+            }
+
+            return base.Validate(fieldName, itemValue, suppressMandatoryRuleCheck);
+        }
+
+        protected override void OnFieldValueChanged(string fieldName, object newValue, object oldValue) {
+            // Changing the workflow state of this campaign type does not run the base change
+            // handling.
+            if (fieldName == WorkflowStateFieldName && IsEmailkampaneMarketingCampaign()) {
+                return;
+            }
+
+            base.OnFieldValueChanged(fieldName, newValue, oldValue);
+        }
+
+        private bool IsEmailkampaneMarketingCampaign() {
+            var enumManager = new EnumerationsManager(itemStore);
+            // The cast throws when the type field is empty, so every item handled here needs a
+            // type set.
+            var emailEnumValueGuid = (Guid) this.GetGuid(Marketing.Fields.TypeEn);
+            // The type is identified by the enum value's name, not its GUID.
+            return enumManager.GetEnumValueItem(emailEnumValueGuid).Name == MarketingTypesItemStateName.Emailkampanecz;
+        }
+    }
+}

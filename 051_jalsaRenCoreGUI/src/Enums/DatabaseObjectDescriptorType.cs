@@ -1,0 +1,13 @@
+namespace jalsaRen.Core.GUI.Enums
+{
+	/// <summary>
+	/// Kinds of superior-item descriptors for database objects.
+	/// </summary>
+	public enum DatabaseObjectDescriptorType
+	{
+		CartSuperiorItemDescriptor,
+		EmailSuperiorItemDescriptor,
+		TaskSuperiorItemDescriptor,
+		WorkReportSuperiorItemDescriptor
+	}
+}

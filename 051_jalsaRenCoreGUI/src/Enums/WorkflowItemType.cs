@@ -1,0 +1,21 @@
+namespace jalsaRen.Core.GUI.Enums
+{
+	/// <summary>
+	/// WorkflowItem types
+	/// </summary>
+	public enum WorkflowItemType
+	{
+		/// <summary>
+		/// Workflowitem in progress
+		/// </summary>
+		Current,
+		/// <summary>
+		/// Active workflowitem
+		/// </summary>
+		Active,
+		/// <summary>
+		/// Inactive workflowitem
+		/// </summary>
+		Inactive
+	}
+}

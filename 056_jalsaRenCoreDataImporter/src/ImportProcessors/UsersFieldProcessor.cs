@@ -1,0 +1,21 @@
+using jalsaRen.Core.DataImporter.Data;
+using jalsaRen.Core.DataImporter.ImportServices;
+using jalsaRen.Core.Interfaces;
+
+namespace jalsaRen.Core.DataImporter.ImportProcessors
+{
+    /// <summary>
+    /// Links a lead to several users from a semicolon-separated list, using the general relation
+    /// type.
+    /// </summary>
+    internal class UsersFieldProcessor : CreateOneToManyRelationsProcessor
+    {
+        protected override string RelatedFolderName { get { return ItemStore.Users; } }
+        protected override string RelationType { get { return ItemRelationTypes.GeneralRelationType; } }
+        public override char ValuesSeparator { get { return ';'; } }
+
+        public UsersFieldProcessor(IUserLicenseLocalItemStore itemStore, LeadFieldsProvider leadFieldsProvider) : base(itemStore, leadFieldsProvider.GetUsersField())
+        {
+        }
+    }
+}

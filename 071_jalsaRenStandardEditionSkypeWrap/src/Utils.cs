@@ -1,0 +1,16 @@
+namespace jalsaRen.StandardEdition.SkypeWrapper {
+    using Microsoft.Win32;
+
+    public class Utils {
+        /// <summary>
+        /// Returns null when the registry value is absent, otherwise its string form.
+        /// </summary>
+        public static string SkypePath() {
+            object obj2 = Registry.GetValue("HKEY_CURRENT_USER\\Software\\Skype\\Phone", "SkypePath", null);
+            if (obj2 == null) {
+                return null;
+            }
+            return obj2.ToString();
+        }
+    }
+}

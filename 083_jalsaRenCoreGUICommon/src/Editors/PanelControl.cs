@@ -1,0 +1,40 @@
+using DevExpress.Utils;
+using OfficeSkins;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace jalsaRen.Core.GUI.Common.Editors {
+	/// <summary>
+	/// Panel that never has a border and follows the skin's panel color unless transparent.
+	/// </summary>
+	public class PanelControl : DevExpress.XtraEditors.PanelControl {
+		protected override void OnCreateControl() {
+			base.OnCreateControl();
+
+			// The border is removed even in design mode.
+			this.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+			if (this.DesignMode) {
+				return;
+			}
+			// The IntelliJ skin keeps the default panel colors.
+			if (OfficeUtils.CurrentOfficeSkinVersion == Core.Enums.OfficeSkinVersion.IntelliJ) {
+				return;
+			}
+			Color backColor = SystemColors.Control;
+			// Transparent only when asked for and the skin version is below 3; otherwise the
+			// skin's panel color.
+			if (this.UseTransparentBackground && (int)OfficeUtils.CurrentOfficeSkinVersion < 3) {
+				backColor = Color.Transparent;
+			} else {
+				backColor = LookAndFeel.GetPanelBackColor();
+			}
+
+			this.Appearance.BackColor = backColor;
+			this.Appearance.Options.UseBackColor = true;
+		}
+
+		[DefaultValue(false)]
+		[Description("Indicates whether to use transparent background color or not.")]
+		public bool UseTransparentBackground { get; set; }
+	}
+}

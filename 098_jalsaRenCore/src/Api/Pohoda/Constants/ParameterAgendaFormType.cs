@@ -1,0 +1,22 @@
+namespace jalsaRen.Core.Api.Pohoda.Constants
+{
+    /// <summary>
+    /// String values used as agenda form names for parameters.
+    /// </summary>
+    public class ParameterAgendaFormType
+    {
+        public const string IssuedInvoice = "issuedInvoice";
+        public const string ReceivedInvoice = "receivedInvoice";
+        /// <summary>
+        /// The member name is kept as written. Only the value "receivable" is read.
+        /// </summary>
+        public const string Ceceivable = "receivable";
+        public const string Commitment = "commitment";
+        public const string IssuedAdvanceInvoice = "issuedAdvanceInvoice";
+        public const string ReceivedAdvanceInvoice = "receivedAdvanceInvoice";
+        public const string Offer = "offer";
+        public const string Enquiry = "enquiry";
+        public const string ReceivedOrder = "receivedOrder";
+        public const string IssuedOrder = "issuedOrder";
+    }
+}

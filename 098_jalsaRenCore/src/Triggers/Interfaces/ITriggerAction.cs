@@ -1,0 +1,10 @@
+namespace jalsaRen.Core.Triggers.Interfaces
+{
+  /// <summary>
+  /// One action a trigger performs when it runs.
+  /// </summary>
+  public interface ITriggerAction
+  {
+    void Execute();
+  }
+}

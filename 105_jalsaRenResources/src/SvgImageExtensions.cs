@@ -1,0 +1,38 @@
+using System;
+using DevExpress.Utils.Svg;
+using jalsaRen.Core.Extensions;
+
+namespace jalsaRen.Resources 
+{
+    /// <summary>
+    /// Represents extensions for svg image.
+    /// </summary>
+    public static class SvgImageExtensions
+    {
+        /// <summary>
+        /// Gets a colorized image.
+        /// </summary>
+        /// <param name="newColorHtmlCode">New color html code.</param>
+        public static SvgImage GetColorizedImage(this SvgImage originalSvgImage, string newColorHtmlCode)
+        {
+            if (originalSvgImage is null)
+                throw new ArgumentNullException(nameof(originalSvgImage));
+
+            if (string.IsNullOrEmpty(newColorHtmlCode))
+                throw new ArgumentException($"'{nameof(newColorHtmlCode)}' cannot be null or empty.", nameof(newColorHtmlCode));
+
+            // Colours the clone, leaving the source image unchanged.
+            return originalSvgImage.Clone((element, hashtable) =>
+            {
+                foreach (var svgAttribute in new[] { "Fill", "Stroke" })
+                {
+                    // Elements explicitly painted "none" stay transparent; every other fill and
+                    // stroke, including absent ones, is set to the new colour.
+                    if (hashtable.ContainsKey(svgAttribute) && hashtable[svgAttribute].Equals("none")) continue;
+
+                    hashtable[svgAttribute] = newColorHtmlCode;
+                }
+            });
+        }
+    }
+}
