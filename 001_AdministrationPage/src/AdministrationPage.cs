@@ -274,7 +274,7 @@ namespace AdministrationPage
 
                         jalsaRen.Core.WSDataInterface.jalsaRenWS.GeneralResponse status = connection.WebService.CheckStatus();
 
-                        if (status.ReturnCode != jalsaRen.Core.WSDataInterface.jalsaRenWS.enReturnCode.Success)
+                        if (status.ReturnCode != jalsaRen.Core.WSDataInterface.jalsaRenWS.enReturnCode.rcSuccess)
                             throw new Exception();
 
                         // ok, check log-in

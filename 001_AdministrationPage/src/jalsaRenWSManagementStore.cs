@@ -99,7 +99,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				ItemResponse response = connection.WebService.SearchItems(connection.SID, ParentID, fields, query, null);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -134,7 +134,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				LicenseResponse response = connection.WebService.GetLicenseInfo();
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -194,7 +194,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.SaveItems(connection.SID, ParentID, ds);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -214,7 +214,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				NewModuleResponse res = connection.WebService.CreateModule(connection.SID, CreateDataSet(diItem));
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -234,7 +234,7 @@ namespace AdministrationPage
 
 				ItemResponse response = connection.WebService.GetObjectTypes(connection.SID);
 
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -435,7 +435,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				ColumnResponse columnResponse = connection.WebService.GetDatabaseColumns(connection.SID, itemType);
-				if (columnResponse.ReturnCode != enReturnCode.OK)
+				if (columnResponse.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(columnResponse.Description, columnResponse.ReturnCode);
 				}
@@ -467,7 +467,7 @@ namespace AdministrationPage
 				}
 				connection.KeepAlive();
 				GeneralResponse res = connection.WebService.SaveItems(connection.SID, "ModulePermissions", CreateDataSet(permItem));
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -494,7 +494,7 @@ namespace AdministrationPage
 				}
 				connection.KeepAlive();
 				GeneralResponse res = connection.WebService.SaveItems(connection.SID, "ColumnPermissions", CreateDataSet(columnItem));
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -558,7 +558,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				ItemResponse response = connection.WebService.GetPermissionTemplates(connection.SID);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -578,7 +578,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.SetPermissionsByTemplate(connection.SID, itemGuid, templateName);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -612,7 +612,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				ItemResponse response = connection.WebService.GetUsers(connection.SID);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -633,7 +633,7 @@ namespace AdministrationPage
 
 				ItemResponse response = connection.WebService.GetGroups(connection.SID);
 
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -653,7 +653,7 @@ namespace AdministrationPage
 
 
 				ItemResponse response = connection.WebService.GetGroups(connection.SID);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -678,7 +678,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				ItemResponse response = connection.WebService.GetGroups(connection.SID);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -948,7 +948,7 @@ namespace AdministrationPage
 				// Fetches the attachment with a fixed 30000 argument; the two 0 arguments come
 				// before it.
 				AttachmentResponse res = connection.WebService.GetItemAttachment(connection.SID, parentGuid, 0, 0, 30000);
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -1022,7 +1022,7 @@ namespace AdministrationPage
 
 			GeneralResponse res = connection.WebService.SaveItemAttachment(connection.SID, att);
 
-			if (res.ReturnCode != enReturnCode.OK)
+			if (res.ReturnCode != enReturnCode.rcSuccess)
 			{
 				throw new jalsaRenWSException(res.Description, res.ReturnCode);	
 			}
@@ -1069,7 +1069,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.RemoveUsers(connection.SID, new string[] { ItemID });
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1096,7 +1096,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse res = connection.WebService.SaveUsers(connection.SID, CreateDataSet(diItem));
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -1130,7 +1130,7 @@ namespace AdministrationPage
 				RemoveRelatedToGroupFrom(ItemID, "ModulePermissions");
 				RemoveRelatedToGroupFrom(ItemID, "TeamRoles");
 				GeneralResponse response = connection.WebService.RemoveGroups(connection.SID, new string[] { ItemID });
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1150,7 +1150,7 @@ namespace AdministrationPage
 		{
 			ItemResponse response = connection.WebService.SearchItems(connection.SID, folder, new string[] { "ItemGUID" },
 				String.Format("{0}.GroupGUID = '{1}'", folder, EscapeQueryValue(groupID)), string.Empty);
-			if (response.ReturnCode != enReturnCode.OK)
+			if (response.ReturnCode != enReturnCode.rcSuccess)
 			{
 				throw new jalsaRenWSException(response.Description, response.ReturnCode);
 			}
@@ -1162,7 +1162,7 @@ namespace AdministrationPage
 			}
 
 			GeneralResponse resp = connection.WebService.RemoveItems(connection.SID, folder, itemsForDeleting);
-			if (resp.ReturnCode != enReturnCode.OK)
+			if (resp.ReturnCode != enReturnCode.rcSuccess)
 			{
 				throw new jalsaRenWSException(resp.Description, resp.ReturnCode);
 			}
@@ -1185,7 +1185,7 @@ namespace AdministrationPage
 
 			GeneralResponse resp = connection.WebService.RemoveItems(connection.SID, "EnumValues", itemsForDeleting);
 			
-			if (resp.ReturnCode != enReturnCode.OK)
+			if (resp.ReturnCode != enReturnCode.rcSuccess)
 			{
 				throw new jalsaRenWSException(resp.Description, resp.ReturnCode);
 			}
@@ -1207,7 +1207,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse res = connection.WebService.SaveGroups(connection.SID, CreateDataSet(diItem));
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -1227,7 +1227,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				ItemResponse response = connection.WebService.GetAdditionalFields(connection.SID, moduleName);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1251,7 +1251,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse res = connection.WebService.SaveAdditionalFields(connection.SID, CreateDataSet(diItem));
-				if (res.ReturnCode != enReturnCode.OK)
+				if (res.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(res.Description, res.ReturnCode);
 				}
@@ -1276,7 +1276,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.RemoveAdditionalFields(connection.SID, new string[] { ItemID });
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1302,7 +1302,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.RemoveItems(connection.SID, "ModulePermissions", itemIDs);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1320,7 +1320,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				LanguageResponse response = connection.WebService.ListActiveLanguages(connection.SID);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1340,7 +1340,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.AddLanguage(connection.SID, langCode);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1358,7 +1358,7 @@ namespace AdministrationPage
 				connection.KeepAlive();
 
 				GeneralResponse response = connection.WebService.RemoveLanguage(connection.SID, langCode);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
@@ -1379,7 +1379,7 @@ namespace AdministrationPage
 				// sorting are left at null or 0. Results are loaded under relatedItemsType as
 				// their folder.
 				ItemResponse response = connection.WebService.GetRelatedItems(connection.SID, relatedItemsType, null, null, olItem.ItemID, relationType, null, 0, 0, null);
-				if (response.ReturnCode != enReturnCode.OK)
+				if (response.ReturnCode != enReturnCode.rcSuccess)
 				{
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}

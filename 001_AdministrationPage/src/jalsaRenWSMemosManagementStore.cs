@@ -66,7 +66,7 @@ namespace AdministrationPage
             // A code other than OK becomes an jalsaRenWSException carrying the service's description
             // and code. This method never returns false, and exceptions from KeepAlive or the call
             // itself pass through unwrapped.
-            if (response.ReturnCode != enReturnCode.OK)
+            if (response.ReturnCode != enReturnCode.rcSuccess)
             {
                 throw new jalsaRenWSException(response.Description, response.ReturnCode);
             }
@@ -93,7 +93,7 @@ namespace AdministrationPage
 
             // The out values come from the service. The method returns true only when the code is
             // OK and throws otherwise.
-            if (response.ReturnCode != enReturnCode.OK)
+            if (response.ReturnCode != enReturnCode.rcSuccess)
             {
                 throw new jalsaRenWSException(response.Description, response.ReturnCode);
             }
@@ -144,7 +144,7 @@ namespace AdministrationPage
 
                 // The jalsaRenWSException thrown here is caught by the block below, like any other
                 // failure. Callers therefore only ever see false, with no reason given.
-                if (response.ReturnCode != enReturnCode.OK)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new jalsaRenWSException(response.Description, response.ReturnCode);
                 }

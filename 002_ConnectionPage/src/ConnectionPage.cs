@@ -118,7 +118,7 @@ namespace ConnectionPage
 				{
                     MessageBox.Show(Translate("NotImpplemented"));
 				}
-				else if (CheckWS(txtWSAddress.Text) == jalsaRenWS.enReturnCode.enOk)
+				else if (CheckWS(txtWSAddress.Text) == jalsaRenWS.enReturnCode.rcSuccess)
 				{
 					if (CheckWSLogin(txtWSAddress.Text, txtLogin.Text, passwordHash))
 					{
@@ -182,7 +182,7 @@ namespace ConnectionPage
         #region private methods
         private void btnTestWS_Click(object sender, EventArgs e)
 		{
-			if (CheckWS(txtWSAddress.Text) == jalsaRenWS.enReturnCode.enOk)
+			if (CheckWS(txtWSAddress.Text) == jalsaRenWS.enReturnCode.rcSuccess)
 			{
 				MessageBox.Show(Translate("WSAvailable"), Translate("jalsaRenSettings"),
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -201,7 +201,7 @@ namespace ConnectionPage
                 MessageBox.Show(Translate("NotImpplemented"));
                 return;
             }
-			if (CheckWS(txtWSAddress.Text) == jalsaRenWS.enReturnCode.enOk)
+			if (CheckWS(txtWSAddress.Text) == jalsaRenWS.enReturnCode.rcSuccess)
 			{
                 if (CheckWSLogin(txtWSAddress.Text, txtLogin.Text,
                     _isPasswordHashed ? txtPassword.Text : ApplicationSettings.GetMD5(txtPassword.Text)))

@@ -125,7 +125,7 @@ namespace jalsaRen.LicenceServer.Licence
         /// </summary>
         public override string ToString()
         {
-            return "C=" + this.CustomerName + "CC=" + this.CustomerCode + "FP=" + this.Fingerprint + "D=" + this.GeneratedTimeForXml + "FB=[" + string.Join(",", this.Bundles) + "]" + "P=" + this.Products + "E=" + this.Expiration;
+            return "C=" + this.CustomerName + "CC=" + this.CustomerCode + "FP=" + this.Fingerprint + "D=" + this.GeneratedTimeForXml + "FB=[" + string.Join<FeaturesLicenseBundle>(",", this.Bundles) + "]" + "P=" + this.Products + "E=" + this.Expiration;
         }
         #endregion
 

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.IO;
-using jalsaRen.Core.Config;
 
 namespace jalsaRen.Core.WmiWrapper
 {

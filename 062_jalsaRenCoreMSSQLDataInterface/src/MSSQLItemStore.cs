@@ -462,7 +462,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 			System.Collections.Generic.List<jalsaRen.Core.Data.DatabaseColumn> columns = new System.Collections.Generic.List<jalsaRen.Core.Data.DatabaseColumn>();
 			if (folderName == "Documents" || folderName == "Emails")
 			{
-				columns.Add(new jalsaRen.Core.Data.DatabaseColumn("_OfflineState", "INT", true));
+				columns.Add(new jalsaRen.Core.Data.DatabaseColumn("_OfflineState", "INT", true, null));
 			}
 			return columns;
 		}
@@ -955,6 +955,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 		}
 		public override void UpdateItemChanges(jalsaRen.Core.Data.ItemVersion item, bool removed, string clientVersion = null)
 		{
+			clientVersion = clientVersion ?? this.clientVersion;
 			try
 			{
 				System.DateTimeOffset itemCreatedDate = (transactionManager.TransactionStart == System.DateTime.MinValue) ? System.DateTimeOffset.Now : new System.DateTimeOffset(transactionManager.TransactionStart);
@@ -1217,7 +1218,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 					}
 					if (field.Type != jalsaRen.Core.Data.AdditionalFieldType.Relation)
 					{
-						if (field.Type != jalsaRen.Core.Data.AdditionalFieldType.MultiSelectEnumRelation)
+						if (field.Type != jalsaRen.Core.Data.AdditionalFieldType.MultiSelectComboBox)
 						{
 							throw new System.InvalidOperationException(string.Format("'{0}' is unsupported additional field type", field.Type));
 						}
@@ -1478,7 +1479,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 		private void CreateAdditionalFieldDatabaseColumn(string folderName, jalsaRen.Core.Data.AdditionalFieldItem additionalField, string createCommand)
 		{
 			ExecuteRawSql(createCommand);
-			if (additionalField.Type == jalsaRen.Core.Data.AdditionalFieldType.EnumRelation)
+			if (additionalField.Type == jalsaRen.Core.Data.AdditionalFieldType.ComboBox)
 			{
 				CreateForeignKey(folderName, additionalField.ColumnName, new jalsaRen.Core.Data.ReferencedColumn("EnumValues", "ItemID"));
 			}
@@ -1745,7 +1746,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 							}
 							else
 							{
-								command.Parameters.Add(parameterName, sqlDataType).Value = ((value is string && (item.ItemState == jalsaRen.Core.Data.ItemState.Changed || item.ItemState == jalsaRen.Core.Data.ItemState.New)) ? Utility.RemoveInvalidCodePointsAndXmlCharacters((string)value) : value);
+								command.Parameters.Add(parameterName, sqlDataType).Value = ((value is string && (item.ItemState == jalsaRen.Core.Data.ItemState.isChanged || item.ItemState == jalsaRen.Core.Data.ItemState.isNew)) ? Utility.RemoveInvalidCodePointsAndXmlCharacters((string)value) : value);
 							}
 						}
 					}
@@ -2218,6 +2219,67 @@ namespace jalsaRen.Core.MSSQLDataInterface
 		private jalsaRen.Core.Data.AdditionalFieldsManager additionalFieldsManager;
 		private System.Nullable<System.Guid> userGuid;
 		private readonly System.Nullable<int> commandTimeout;
+		/// <summary>
+		/// Client version recorded with the item changes made inside ExecuteWithClientVersion.
+		/// </summary>
+		private string clientVersion;
+		/// <summary>
+		/// Runs the action with the client version set; the previous version is restored afterwards.
+		/// </summary>
+		protected override void ExecuteWithClientVersion<TItemStore>(string clientVersion, System.Action<TItemStore> action)
+		{
+			var previousVersion = this.clientVersion;
+			try
+			{
+				this.clientVersion = clientVersion;
+				action(this as TItemStore);
+			}
+			finally
+			{
+				this.clientVersion = previousVersion;
+			}
+		}
+		/// <summary>
+		/// Saves the items in one transaction: all of them or none.
+		/// </summary>
+		public override bool SaveItems(jalsaRen.Core.Data.OutlookItem[] items)
+		{
+			System.Guid transactionId = TryBeginTransaction();
+			try
+			{
+				bool saved = true;
+				foreach (jalsaRen.Core.Data.OutlookItem item in items)
+				{
+					saved &= SaveItem(item);
+				}
+				CommitTransaction(transactionId);
+				return saved;
+			}
+			catch
+			{
+				RollbackTransaction(transactionId);
+				throw;
+			}
+		}
+		/// <summary>
+		/// Copies each table of the data set into the database table of its folder, column by
+		/// column name, inside the current transaction.
+		/// </summary>
+		public override void ImportData(System.Data.DataSet data)
+		{
+			foreach (System.Data.DataTable table in data.Tables)
+			{
+				using (var bulkCopy = new System.Data.SqlClient.SqlBulkCopy(Connection, System.Data.SqlClient.SqlBulkCopyOptions.Default, Transaction))
+				{
+					bulkCopy.DestinationTableName = "[dbo].[" + TranslateFolderNameToTableName(table.TableName) + "]";
+					foreach (System.Data.DataColumn column in table.Columns)
+					{
+						bulkCopy.ColumnMappings.Add(column.ColumnName, column.ColumnName);
+					}
+					bulkCopy.WriteToServer(table);
+				}
+			}
+		}
 		void jalsaRen.Core.Interfaces.IClientVersionAwareItemStore<jalsaRen.Core.Interfaces.IUserLicenseLocalItemStore>.ExecuteWithClientVersion(string clientVersion, System.Action<jalsaRen.Core.Interfaces.IUserLicenseLocalItemStore> action)
 		{
 			base.ExecuteWithClientVersion(clientVersion, action);

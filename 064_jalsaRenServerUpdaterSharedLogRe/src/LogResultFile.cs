@@ -68,7 +68,7 @@ namespace jalsaRen.ServerUpdaterShared.LogResulting
             FileStream stream = null;
             try
             {
-                if (!fileReader.TryReadFileStream(IO_TIMEOUT, ref stream))
+                if (!fileReader.TryReadFileStream(IO_TIMEOUT, out stream))
                 {
                     throw new IOException(string.Format("Unable to read file '{0}'.", this.readonlyLogResultFilePath));
                 }

@@ -62,7 +62,7 @@ namespace AdministrationApp
 				throw new ArgumentNullException(nameof(userName));
 
 			InfoResponse infoResponse = Connection.GetInfo(connection.Url);
-			if (infoResponse.ReturnCode != enReturnCode.SUCCESS)
+			if (infoResponse.ReturnCode != enReturnCode.rcSuccess)
 				return false;
 
 			Version assemblyVersion = typeof(LoginHelper).Assembly.GetName().Version;

@@ -492,7 +492,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 				return false;
 			}
 			GeneralResponse generalResponse = ItemStore.RemoveWorkflowState(stateGuid);
-			if (generalResponse.ReturnCode == enReturnCode.OK)
+			if (generalResponse.ReturnCode == enReturnCode.rcSuccess)
 			{
 				MessageBoxHelper.Show(this.GetResourceString("StatusWasDeletedSuccessfully"), this);
 				return true;

@@ -163,7 +163,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.SearchItems(Connection.SID, folderName, fields, query, order, parameters?.ConvertToWsReferenceQueryParameters()));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -237,7 +237,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.DownloadLicenceKeyNow(Connection.SID));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -273,7 +273,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetLicenseInfo(Connection.SID.ToString()));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -380,7 +380,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.SaveItems(Connection.SID, folderName, dataSet, RaiseTriggers, false,null, clientVersion ?? ClientVersion));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -415,7 +415,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetObjectTypes(Connection.SID));
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -635,7 +635,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetDatabaseColumns(Connection.SID, itemType, false));
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -672,7 +672,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.SaveItems(Connection.SID, "ModulePermissions", permItem.CreateDataSetForUpload("ItemGUID"), RaiseTriggers, false));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -709,7 +709,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.SaveItems(Connection.SID, "ColumnPermissions", columnItem.CreateDataSetForUpload("ItemGUID"), RaiseTriggers, false));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -807,7 +807,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetUsers(Connection.SID));
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -836,7 +836,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetGroups(Connection.SID));
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -865,7 +865,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetGroups(Connection.SID));
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -986,7 +986,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.SaveUsers(Connection.SID, item.CreateDataSetForUpload("ItemGUID")));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1041,7 +1041,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.RemoveGroups(Connection.SID, new[] { itemGuid }));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1059,7 +1059,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             // alias the service uses in its query.
             var itemsResponse = CallWebServiceMethod(() => Connection.WebService.SearchItems(Connection.SID, folderName, new[] { "ItemGUID" }, string.Format("{0}.GroupGUID = '{1}'", folderName, groupGuid), string.Empty, null));
 
-            if (itemsResponse.ReturnCode != enReturnCode.Success)
+            if (itemsResponse.ReturnCode != enReturnCode.rcSuccess)
             {
                 throw new Core.Exceptions.jalsaRenWebServiceException(itemsResponse.Description, itemsResponse);
             }
@@ -1073,7 +1073,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             }
 
             var removeItemsResponse = CallWebServiceMethod(() => Connection.WebService.RemoveItems(Connection.SID, folderName, itemIdentifiers, null));
-            if (removeItemsResponse.ReturnCode != enReturnCode.Success)
+            if (removeItemsResponse.ReturnCode != enReturnCode.rcSuccess)
             {
                 throw new Core.Exceptions.jalsaRenWebServiceException(removeItemsResponse.Description, removeItemsResponse);
             }
@@ -1096,7 +1096,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             }
             var response = CallWebServiceMethod(() => Connection.WebService.RemoveItems(Connection.SID, "EnumValues", itemIdentifiers, null));
 
-            if (response.ReturnCode != enReturnCode.Success)
+            if (response.ReturnCode != enReturnCode.rcSuccess)
             {
                 throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
             }
@@ -1123,7 +1123,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.SaveGroups(Connection.SID, diItem.CreateDataSetForUpload("ItemGUID")));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1152,7 +1152,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetAdditionalFields(Connection.SID, moduleName));
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1196,7 +1196,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.SaveAdditionalFields(Connection.SID, additionalField.CreateDataSetForUpload("ItemGUID")));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1226,7 +1226,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.RemoveAdditionalFields(Connection.SID, new[] { itemGuid }));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1288,7 +1288,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.GetRelatedItems(Connection.SID, relatedItemsType, null, null, itemGuid, relationType, null, 0, 0, null));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1317,7 +1317,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var response = GetWebServiceInfo();
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1356,7 +1356,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.SearchItems(Connection.SID, tableName, fields, filterCondition, orderBy, queryParameters?.ConvertToWsReferenceQueryParameters()));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
@@ -1409,7 +1409,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
                         executionTimeout,
                         structureOnly));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     // This always throws. It uses the user-friendly exception type when the
                     // service supplied a user-facing description.
@@ -1457,7 +1457,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.ImportDataIntoPohoda(Connection.SID, synchronizationObject, importData.Select(x => x.ConvertForWebService()).ToArray()));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     ProcessPohodaUnsucessfullResponse(response);
                 }
@@ -1499,7 +1499,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 // A failed return code gives false instead of throwing. Only transport errors and
                 // other exceptions throw.
-                return response.ReturnCode == enReturnCode.Success;
+                return response.ReturnCode == enReturnCode.rcSuccess;
             }
             catch (ThreadAbortException)
             {
@@ -1567,7 +1567,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
                 var response = CallWebServiceMethod(() => Connection.WebService.RemoveWorkFlowModel(SID, modelGuid));
                 // A failed removal is logged and its response returned to the caller. It does not
                 // throw.
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     Logger.LogError(string.Format("Model with id '{0}' could not be removed. {1}", modelGuid, response.Description));
                 }
@@ -1598,7 +1598,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 var response = CallWebServiceMethod(() => Connection.WebService.RemoveWorkFlowState(SID, stateGuid));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     Logger.LogError(string.Format("Workflow state with id '{0}' could not be removed. {1}", stateGuid, response.Description));
                 }
@@ -1818,7 +1818,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 var response = CallWebServiceMethod(() => Connection.WebService.RemoveItems(Connection.SID, folderName, itemGuids));
 
-                if (response.ReturnCode != enReturnCode.Success)
+                if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }

@@ -14,9 +14,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
-using jalsaRen.Core.Portability;
-using jalsaRen.Core.Shared;
-using jalsaRen.Core.Utils;
 using jalsaRen.Core.jalsaRenWS;
 using log4net;
 
@@ -1310,7 +1307,7 @@ namespace jalsaRen.Core
 
         public static ApplicationVisualStyle ApplicationVisualStyle
         {
-            get => (ApplicationVisualStyle)RegistrySettings.GetDWordUserSetting("ApplicationVisualStyle", (int)ApplicationVisualStyle.Black, REGISTRY_KEY_SETTINGS);
+            get => (ApplicationVisualStyle)RegistrySettings.GetDWordUserSetting("ApplicationVisualStyle", (int)ApplicationVisualStyle.Modern, REGISTRY_KEY_SETTINGS);
             private set => RegistrySettings.SaveUserSetting("ApplicationVisualStyle", (int)value, REGISTRY_KEY_SETTINGS);
         }
         /// <summary>
@@ -2078,7 +2075,7 @@ namespace jalsaRen.Core
         /// </summary>
         public static BusinessType BusinessType
         {
-            get => (BusinessType)RegistrySettings.GetDWordUserSetting("BusinessType", (int)BusinessType.Basic);
+            get => (BusinessType)RegistrySettings.GetDWordUserSetting("BusinessType", (int)BusinessType.Free);
             set
             {
                 RegistrySettings.SaveUserSetting("BusinessType", (int)value);
@@ -2134,7 +2131,7 @@ namespace jalsaRen.Core
 
         public static OfficeVersionType OfficeVersion
         {
-            get => (OfficeVersionType)RegistrySettings.GetDWordUserSetting("OfficeVersion", (int)OfficeVersionType.Office365, "Software\\Memos\\jalsaRen Outlook Client");
+            get => (OfficeVersionType)RegistrySettings.GetDWordUserSetting("OfficeVersion", (int)OfficeVersionType.Office2016, "Software\\Memos\\jalsaRen Outlook Client");
             set => RegistrySettings.SaveUserSetting("OfficeVersion", (int)value, "Software\\Memos\\jalsaRen Outlook Client");
         }
 

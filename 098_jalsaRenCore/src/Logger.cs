@@ -9,6 +9,7 @@ using jalsaRen.Core.Enums;
 using log4net;
 using log4net.Core;
 using log4net.Appender;
+using ILogger = jalsaRen.Core.Interfaces.ILogger;
 
 namespace jalsaRen.Core
 {
@@ -70,6 +71,11 @@ namespace jalsaRen.Core
       public static ILogger WebAccess
       {
           get { return _waLoggerLazy.Value; }
+      }
+
+      public static void LogEntry(string message, LogEntryType entryType)
+      {
+          LogEntry(message, null, entryType);
       }
 
       public static void LogEntry(string message, Exception ex, LogEntryType entryType)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataInterface;
+using OutlookItem = jalsaRen.Core.DataInterface.OutlookItem;
 
 namespace jalsaRen.Core
 {
@@ -27,7 +28,7 @@ namespace jalsaRen.Core
             // side; rows in the deleted state are left out. The id is compared without braces,
             // unlike the filters below.
             return itemStore.CountItems((string.Format("ItemGUID1 = '{0}' AND RelationType='{1}' AND ItemState <> {2}",
-                                                       EscapeLiteral(itemId), EscapeLiteral(relationType), (int)jalsaRen.Core.jalsaRenItemState.olItemStateDeleted)),
+                                                       EscapeLiteral(itemId), EscapeLiteral(relationType), (int)jalsaRen.Core.Data.ItemState.isRemoved)),
                                         RELATIONS_TABLE);
         }
         /// <summary>
@@ -64,7 +65,7 @@ namespace jalsaRen.Core
             // "GENERAL" the filter starts (ItemGUID1 = '{abc}' OR ItemGUID2 = '{abc}') AND
             // Direction = 1.
             string filter = string.Format("(ItemGUID1 = '{{{0}}}' OR ItemGUID2 = '{{{0}}}') AND Direction = {3} AND RelationType = '{1}' AND ItemState <> {2}",
-                                         EscapeLiteral(itemId), EscapeLiteral(relationType), (int)jalsaRenItemState.olItemStateDeleted, direction
+                                         EscapeLiteral(itemId), EscapeLiteral(relationType), (int)Data.ItemState.isRemoved, direction
                 );
 
             // Deleted relations are filtered out here, so callers see only live rows.
@@ -105,14 +106,14 @@ namespace jalsaRen.Core
             if (differDirrection)
             {
                 filter = string.Format("(ItemGUID1 = '{{{0}}}' AND Direction = 1 AND RelationType = '{1}' AND ItemState <> {2} AND ObjectTypeId2 = {3}) OR (ItemGUID2 = '{{{0}}}' AND Direction = 2 AND RelationType = '{1}' AND ItemState <> {2} AND ObjectTypeId1 = {3})",
-                                       EscapeLiteral(itemId), EscapeLiteral(relationType), (int)jalsaRenItemState.olItemStateDeleted, relatedObjectTypeId);
+                                       EscapeLiteral(itemId), EscapeLiteral(relationType), (int)Data.ItemState.isRemoved, relatedObjectTypeId);
             }
             else
             {
                 // Without direction the item may sit on either side, and the object type is
                 // checked on whichever end is not the item.
                 filter = string.Format("(ItemGUID1 = '{{{0}}}' AND RelationType = '{1}' AND ItemState <> {2} AND ObjectTypeId2 = {3}) OR (ItemGUID2 = '{{{0}}}' AND RelationType = '{1}' AND ItemState <> {2} AND ObjectTypeId1 = {3})",
-                                      EscapeLiteral(itemId), EscapeLiteral(relationType), (int)jalsaRenItemState.olItemStateDeleted, relatedObjectTypeId);
+                                      EscapeLiteral(itemId), EscapeLiteral(relationType), (int)Data.ItemState.isRemoved, relatedObjectTypeId);
             }
             return itemStore.SearchItems(filter, RELATIONS_TABLE);
         }
@@ -150,7 +151,7 @@ namespace jalsaRen.Core
             // therefore not returned.
             string filter = string.Format("((ItemGUID2 = '{{{0}}}' AND (Direction = 2 OR Direction = 0)) OR (ItemGUID1 = '{{{0}}}' AND (Direction = 1 OR Direction = 0))) " +
                                           " AND RelationType = '{1}' AND ItemState <> {2}",
-                                         EscapeLiteral(itemId), EscapeLiteral(relationType), (int)jalsaRenItemState.olItemStateDeleted);
+                                         EscapeLiteral(itemId), EscapeLiteral(relationType), (int)Data.ItemState.isRemoved);
             
             return itemStore.SearchItems(filter, RELATIONS_TABLE);
         }
@@ -178,7 +179,7 @@ namespace jalsaRen.Core
             // This filter has no type or direction condition, so every live relation touching the
             // item is returned.
             string filter = string.Format("(ItemGUID2 = '{{{0}}}' OR ItemGUID1 = '{{{0}}}') AND ItemState <> {1}",
-                                         EscapeLiteral(itemId), (int)jalsaRenItemState.olItemStateDeleted);
+                                         EscapeLiteral(itemId), (int)Data.ItemState.isRemoved);
 
             return itemStore.SearchItems(filter, RELATIONS_TABLE);
         }
@@ -221,7 +222,7 @@ namespace jalsaRen.Core
             string filter = string.Format("(ItemGUID1 = '{0}' OR ItemGUID2 = '{0}') " +
                                           " AND (ItemGUID1 = '{1}' OR ItemGUID2 = '{1}') " +
                                           " AND RelationType = '{2}' AND ItemState <> {3}",
-                                         EscapeLiteral(itemId1), EscapeLiteral(itemId2), EscapeLiteral(relationType), (int)jalsaRenItemState.olItemStateDeleted);
+                                         EscapeLiteral(itemId1), EscapeLiteral(itemId2), EscapeLiteral(relationType), (int)Data.ItemState.isRemoved);
 
             return itemStore.SearchItems(filter, RELATIONS_TABLE);
         }
@@ -268,8 +269,8 @@ namespace jalsaRen.Core
 
             // The folder names are turned into numeric object type ids before the store is asked,
             // so both names must resolve to known object types.
-            int currentItemParentType = (int)ObjectTypeItem.ObjectTypeId(itemStore, parentId);
-            int relatedItemParentType = (int)ObjectTypeItem.ObjectTypeId(itemStore, parentId2);
+            int currentItemParentType = (int)Data.ObjectTypeItem.ObjectTypeId(itemStore, parentId);
+            int relatedItemParentType = (int)Data.ObjectTypeItem.ObjectTypeId(itemStore, parentId2);
 
             return itemStore.IsRelationPresent(itemId, currentItemParentType, relatedItemParentType, relationType, direction);
         }
@@ -397,7 +398,7 @@ namespace jalsaRen.Core
             sql += string.Format(" WHERE ItemRel.ItemGUID1 = '{{{0}}}' " +
                                  " AND ItemRel.ItemState <> {2} AND {1}.ItemState <> {2} " +
                                  " AND ItemRel.RelationType= '{3}' AND (Direction=1 OR Direction=0)",
-                                 EscapeLiteral(itemID), relatedTable, (int)jalsaRenItemState.olItemStateDeleted, EscapeLiteral(relationType));
+                                 EscapeLiteral(itemID), relatedTable, (int)Data.ItemState.isRemoved, EscapeLiteral(relationType));
 
             DataSet ds = itemStore.SearchItemsIntoDataSet(sql);
 
@@ -413,7 +414,7 @@ namespace jalsaRen.Core
                 throw new InvalidOperationException("More than one items found.");
             }
 
-            return itemStore.LoadItem(ds.Tables[0].Rows[0][ItemManager.PrimaryKey].ToString(), relatedTable);
+            return itemStore.LoadItem(ds.Tables[0].Rows[0][Constants.CommonSystemFields.ItemGuid].ToString(), relatedTable);
         }
 
         /// <summary>
@@ -475,7 +476,7 @@ namespace jalsaRen.Core
             sql += string.Format(" WHERE ItemRel.ItemGUID1 = '{{{0}}}'" +
                                  " AND ItemRel.ItemState <> {2} AND {1}.ItemState <> {2}" +
                                  " AND ItemRel.RelationType= '{3}'{4}{5}",
-                                 EscapeLiteral(itemId), relatedTable, (int)jalsaRenItemState.olItemStateDeleted, EscapeLiteral(relationType), filter, sort);
+                                 EscapeLiteral(itemId), relatedTable, (int)Data.ItemState.isRemoved, EscapeLiteral(relationType), filter, sort);
 
             DataSet result = itemStore.SearchItemsIntoDataSet(sql);
 
@@ -591,7 +592,7 @@ namespace jalsaRen.Core
                         relItem["ItemGUID2"].ToString(),
                         Data.ObjectTypeItem.ObjectTypeName(itemStore, Convert.ToByte(relItem["ObjectTypeID1"])),
                         Data.ObjectTypeItem.ObjectTypeName(itemStore, Convert.ToByte(relItem["ObjectTypeID2"])));
-                    relation.RelationType = relItem["RelationType"].ToString();
+                    relation.ChangeRelationType(relItem["RelationType"].ToString());
                     break;
                 }
                 else if (relItem["ItemGUID2"].ToString().Equals(itemId) && Convert.ToInt32(relItem["Direction"]) == 2)
@@ -602,7 +603,7 @@ namespace jalsaRen.Core
                         relItem["ItemGUID1"].ToString(),
                         Data.ObjectTypeItem.ObjectTypeName(itemStore, Convert.ToByte(relItem["ObjectTypeID2"])),
                         Data.ObjectTypeItem.ObjectTypeName(itemStore, Convert.ToByte(relItem["ObjectTypeID1"])));
-                    relation.RelationType = relItem["RelationType"].ToString();
+                    relation.ChangeRelationType(relItem["RelationType"].ToString());
                     break;
                 }
             }

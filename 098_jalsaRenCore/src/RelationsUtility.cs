@@ -2,6 +2,8 @@ using System;
 using System.Collections.Specialized;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataInterface;
+using OutlookItem = jalsaRen.Core.DataInterface.OutlookItem;
+using ItemVersion = jalsaRen.Core.DataInterface.ItemVersion;
 
 namespace jalsaRen.Core
 {
@@ -39,7 +41,7 @@ namespace jalsaRen.Core
                 // The field name is placed inside brackets without escaping, while the value has
                 // its quotes doubled. Deleted items are not matched.
                 ItemVersion[] IdOfitemsToSearchFount = itemStore.SearchItemsIdentifiers(
-                    string.Format("[{0}] = '{1}' AND ItemState <> {2}", items2FieldNameToSearch, item2FieldValue.Replace("'", "''"), (int)jalsaRenItemState.olItemStateDeleted), items2Parent);
+                    string.Format("[{0}] = '{1}' AND ItemState <> {2}", items2FieldNameToSearch, item2FieldValue.Replace("'", "''"), (int)Data.ItemState.isRemoved), items2Parent);
                 if (IdOfitemsToSearchFount == null || IdOfitemsToSearchFount.Length < 1)
                 {
                     return false;
@@ -97,7 +99,7 @@ namespace jalsaRen.Core
 
             UniqueRelation relation = new UniqueRelation(itemStore, item1Id, item2Id, item1Parent, item2Parent);
             relation.UserId = userId;
-            relation.RelationType = relationType;
+            relation.ChangeRelationType(relationType);
 
             relation.SaveRelation();
             return relation;
@@ -123,7 +125,7 @@ namespace jalsaRen.Core
 
             UniqueRelation relation = new UniqueRelation(itemStore, item1Id, item2Id, item1Parent, item2Parent);
             relation.UserId = userId;
-            relation.RelationType = relationType;
+            relation.ChangeRelationType(relationType);
             relation.UniqueRelation1 = uniq1;
             relation.UniqueRelation2 = uniq2;
             relation.SaveRelation(differDirection);

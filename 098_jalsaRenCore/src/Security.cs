@@ -302,7 +302,7 @@ namespace jalsaRen.Core
                 throw new ArgumentNullException(nameof(userName));
             }
 
-            return Zxcvbn.Core.EvaluatePassword(password, GetUserNames());
+            return Zxcvbn.Zxcvbn.MatchPassword(password, GetUserNames());
 
             IEnumerable<string> GetUserNames()
             {

@@ -949,7 +949,7 @@ namespace jalsaRen.Core.WSDataInterface
                                 // A parent removed on the server counts as success so that
                                 // synchronisation can continue. The rest of the file is not sent.
                                 return true;
-                            case enReturnCode.Success:
+                            case enReturnCode.rcSuccess:
                                 // The first successful segment of a new attachment gets its
                                 // revision from the server. Every later segment is sent with that
                                 // revision, and it is written to the version files so an
@@ -1604,7 +1604,7 @@ namespace jalsaRen.Core.WSDataInterface
                 throwException: true
             );
 
-            if (downloadLicenceReponse.ReturnCode != enReturnCode.Success)
+            if (downloadLicenceReponse.ReturnCode != enReturnCode.rcSuccess)
             {
                 return false;
             }
@@ -1659,7 +1659,7 @@ namespace jalsaRen.Core.WSDataInterface
 
             // Only successful calls trigger a refresh. A failed call would make a refresh attempt
             // fail in the same way.
-            if (response.ReturnCode == enReturnCode.Success)
+            if (response.ReturnCode == enReturnCode.rcSuccess)
                 RefreshLicenseKeyInfo();
 
             return response;

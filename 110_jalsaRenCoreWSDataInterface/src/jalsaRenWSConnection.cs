@@ -78,7 +78,7 @@ namespace jalsaRen.Core.WSDataInterface
         {
             var response = base.LogIn();
 
-            if (response.ReturnCode != enReturnCode.General_Successful)
+            if (response.ReturnCode != enReturnCode.rcSuccess)
                 return response;
 
             // The stored session id is set only when the base reports a logged-in state.
@@ -93,7 +93,7 @@ namespace jalsaRen.Core.WSDataInterface
             // Uses the session id from this login response to query the server's version.
             var infoResponse = WebService.GetInfo(response.SessionId);
 
-            if (infoResponse.ReturnCode != enReturnCode.General_Successful)
+            if (infoResponse.ReturnCode != enReturnCode.rcSuccess)
                 throw new jalsaRenWebServiceException(infoResponse.Description, infoResponse);
 
             // The offered version is recorded before the compatibility check, so update details

@@ -154,7 +154,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
                 // A non-success return code is turned into an exception so it is logged the same
                 // way as a connection failure.
                 SecuredDataApiTokenResponse response = AuthorizeDialogHelper.DoWithNewWebServiceConnection(connection => connection.ObtainSecuredDataApiToken(), true, null);
-                if (response.ReturnCode != enReturnCode.Success) {
+                if (response.ReturnCode != enReturnCode.rcSuccess) {
                     throw new InvalidOperationException($"Secured data access token could not be obtained. {response.Description}");
                 }
                 return new AccessToken(response.Token, response.ServiceUrl);

@@ -873,7 +873,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                                     if (connection.IsAdmin)
                                     {
                                         var userLastLoginTimeResponse = connection.WebService.ExecuteScalar(connection.SID, "jalsaRenSP_GetUserLastLoginTime", connection.UserID, 0);
-                                        if (userLastLoginTimeResponse.ReturnCode != jalsaRen.Core.jalsaRenWS.enReturnCode.OK)
+                                        if (userLastLoginTimeResponse.ReturnCode != jalsaRen.Core.jalsaRenWS.enReturnCode.rcSuccess)
                                         {
                                             throw new jalsaRenWebServiceException("Unable to get user last login time", userLastLoginTimeResponse);
                                         }
@@ -888,7 +888,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
                                     //Contacts folder items count
                                     var contactCountResponse = connection.WebService.GetItemCount(connection.SID, "Contacts");
-                                    if (contactCountResponse.ReturnCode != jalsaRen.Core.jalsaRenWS.enReturnCode.OK)
+                                    if (contactCountResponse.ReturnCode != jalsaRen.Core.jalsaRenWS.enReturnCode.rcSuccess)
                                     {
                                         throw new jalsaRenWebServiceException("Unable to get Contacts count", contactCountResponse);
                                     }
@@ -898,7 +898,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
                                     //License info
                                     var licensingInfoResponse = connection.WebService.GetLicenseInfo(connection.SID.ToString());
-                                    if (licensingInfoResponse.ReturnCode != jalsaRen.Core.jalsaRenWS.enReturnCode.OK)
+                                    if (licensingInfoResponse.ReturnCode != jalsaRen.Core.jalsaRenWS.enReturnCode.rcSuccess)
                                     {
                                         throw new jalsaRenWebServiceException("Unable to get License info", licensingInfoResponse);
                                     }

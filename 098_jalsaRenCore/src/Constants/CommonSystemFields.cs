@@ -8,6 +8,10 @@ namespace jalsaRen.Core.Constants
         private const string ITEM_TYPE_COLUMN_NAME = "TypeEn";
 
         public const string ItemGuid = "ItemID";
+        /// <summary>Primary key of the server database tables (the client tables use ItemID).</summary>
+        public const string ServerItemGuid = "ItemGUID";
+        /// <summary>Row identity column of the client database.</summary>
+        public const string ClientRowId = "_ID";
         public const string OwnerGuid = "OwnerGUID";
         public const string CreatedByGuid = "CreatedByGUID";
         public const string ModifiedByGuid = "ModifiedByGUID";

@@ -347,7 +347,7 @@ namespace jalsaRen.Core.Data
 				case AdditionalFieldType.DateEdit:
 				{
 					var isDateTime = item.GetIsDateTime();
-					c.Type = isDateTime ? ColumnType.ctDateTimeBox : ColumnType.ctDateBox;
+					c.Type = isDateTime ? ColumnType.ctDateTimeEdit : ColumnType.ctDateEdit;
 					c.Width = isDateTime ? 100 : 75;
 					c.Format = isDateTime ? @"g" : @"d";
 					break;
@@ -560,9 +560,9 @@ namespace jalsaRen.Core.Data
 				case AdditionalFieldType.LinkTextBox:
 					return new DatabaseColumn(additionalField.ColumnName, @"NVARCHAR", true, null, 255);
 				case AdditionalFieldType.MemoBox:
-					return new DatabaseColumn(additionalField.ColumnName, @"NTEXT", isNullable: true);
+					return new DatabaseColumn(additionalField.ColumnName, @"NTEXT", true, null);
 				case AdditionalFieldType.ComboBox:
-					return new DatabaseColumn(additionalField.ColumnName, @"UNIQUEIDENTIFIER", isNullable: true);
+					return new DatabaseColumn(additionalField.ColumnName, @"UNIQUEIDENTIFIER", true, null);
 				case AdditionalFieldType.MultiSelectComboBox:
 					// -1 is passed as the length for multi-select values.
 					return new DatabaseColumn(
@@ -571,7 +571,7 @@ namespace jalsaRen.Core.Data
 					return new DatabaseColumn(
 						additionalField.ColumnName, @"DECIMAL", true, null, 18, 3);
 				case AdditionalFieldType.CheckBox:
-					return new DatabaseColumn(additionalField.ColumnName, @"BIT", isNullable: true);
+					return new DatabaseColumn(additionalField.ColumnName, @"BIT", true, null);
 				case AdditionalFieldType.Relation:
 					// Relation fields are stored in their cached text column, not in the "af_"
 					// column.
@@ -579,7 +579,7 @@ namespace jalsaRen.Core.Data
 						additionalField.GetCachedColumnName(), "NVARCHAR", true, null, additionalField.GetCachedColumnSize());
 				case AdditionalFieldType.DateEdit:
 					return new DatabaseColumn(
-						additionalField.ColumnName, additionalField.GetIsDateTime() ? @"SMALLDATETIME" : @"DATE", isNullable: true);
+						additionalField.ColumnName, additionalField.GetIsDateTime() ? @"SMALLDATETIME" : @"DATE", true, null);
 				default:
 					throw new InvalidOperationException(Enum.GetName(typeof(AdditionalFieldType), additionalField.Type) + @" is unknown AdditionalFieldType");
 			}
@@ -662,7 +662,7 @@ AND NOT EXISTS (
 					CACHED_ADDITIONAL_FIELD_COLUMN_PREFIX,
 					@"System",
 					(int)ColumnPermissionType.Invisible,
-					(int)ColumnPermissionType.ReadOnly);
+					(int)ColumnPermissionType.Readonly);
 
 					// Re-checks the count inside the lock so a thread that waited while another
 					// thread counted returns that result instead of querying again. Fields hidden
@@ -969,7 +969,7 @@ AND NOT EXISTS (
 					List<AdditionalFieldItem> additionalFields = new List<AdditionalFieldItem>();
 					OutlookItem[] items = LoadFieldsFromDatabase(folderName, itemStore);
 
-					if (items.IsNotEmpty())
+					if (!items.IsEmpty())
 					{
 						foreach (OutlookItem i in items)
 						{

@@ -53,7 +53,7 @@ namespace jalsaRen.Core.Data
             {
                 // A locked file is reported as up to date without any checks, because it cannot be
                 // deleted while another process holds it.
-                if (FileSystem.IsFileLocked(filePath))
+                if (FileSystem.IsFileUsedByAnotherProcess(filePath))
                 {
                     return true;
                 }
@@ -86,7 +86,7 @@ namespace jalsaRen.Core.Data
                 return false;
             }
 
-            if (FileSystem.IsFileLocked(filePath))
+            if (FileSystem.IsFileUsedByAnotherProcess(filePath))
             {
                 return true;
             }

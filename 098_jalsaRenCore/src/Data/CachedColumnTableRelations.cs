@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using jalsaRen.Core.Collections;
 using System.Linq;
-using jalsaRen.CRM.WebServices;
 using jalsaRen.Core.Extensions;
 
 namespace jalsaRen.Core.Data

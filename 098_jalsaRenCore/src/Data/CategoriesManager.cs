@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.Data
 {
@@ -280,7 +281,7 @@ namespace jalsaRen.Core.Data
             // Only live, named rows with the matching flag set are loaded, sorted by name.
             string condition = string.Format("{0} = 1 AND [FileAs] IS NOT NULL AND [ItemState] <> {1}",
                                              ((useOutlookCategories ?? this.useOutlookCategories) ? "[IsOutlookCategory]" : "[IsCategory]"),
-                                             (int)ItemModificationState.deleted);
+                                             (int)ItemState.isRemoved);
 
             string orderBy = "[FileAs] ASC";
 

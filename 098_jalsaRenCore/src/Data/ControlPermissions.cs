@@ -7,6 +7,7 @@ using System.Net.Mime;
 using ICSharpCode.SharpZipLib;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Licence.Enumerations;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.Data
 {

@@ -6,7 +6,6 @@ namespace jalsaRen.Core.Data
     using System.Globalization;
     using System.Linq;
     using jalsaRen.Core.Extensions;
-    using jalsaRen.Core.Search;
 
     /// <summary>
     /// Represents a database column.

@@ -1,5 +1,6 @@
 namespace jalsaRen.Core.Data
 {
+    using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
     using System.Data;
     using System.Linq;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Models;
 
 namespace jalsaRen.Core.Data
 {

@@ -115,7 +115,7 @@ namespace jalsaRen.Core.Data
 			// Rows already marked deleted are excluded, so a deleted link does not block a new
 			// save.
 			condition = $"EnumValueGUID = @EnumValueGUID AND RelatedItemGUID = @RelatedItemGUID"
-						+ $" AND ObjectTypeID = @ObjectTypeID AND FieldName = @FieldName AND ItemState <> {(int)ItemState.Deleted}";
+						+ $" AND ObjectTypeID = @ObjectTypeID AND FieldName = @FieldName AND ItemState <> {(int)ItemState.isRemoved}";
 			parameters = new[]
 				{ new DbQueryParameter("@EnumValueGUID", EnumValueItemGuid),
 					new DbQueryParameter("@RelatedItemGUID", ItemGuid),

@@ -8,7 +8,6 @@ using jalsaRen.Core.Resources;
 using System.Text;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Generated;
-using jalsaRen.Core.Utils;
 
 namespace jalsaRen.Core.Data
 {
@@ -101,7 +100,7 @@ namespace jalsaRen.Core.Data
 				if (this.Cache.Count != 0) return;
 
 				// Load enum types     
-				DataSet ds = this.itemStore.SearchItemsIntoDataSet(searchQuery: null, folderName: "EnumTypes", queryParameters: null, sortQuery: null, maximumRecords: null);
+				DataSet ds = this.itemStore.SearchItemsIntoDataSet(filterCondition: null, folderName: "EnumTypes", queryParameters: null, orderBy: null);
 				// An empty result leaves the cache empty, so the next call tries the whole load
 				// again.
 				if (ds == null) return;
@@ -120,7 +119,7 @@ namespace jalsaRen.Core.Data
 				}
 
 				// Load enum values sorted by EnumType and Rank
-				ds = this.itemStore.SearchItemsIntoDataSet(searchQuery: null, folderName: "EnumValues", queryParameters: null, sortQuery: "EnumType, Rank ASC", maximumRecords: null);
+				ds = this.itemStore.SearchItemsIntoDataSet(filterCondition: null, folderName: "EnumValues", queryParameters: null, orderBy: "EnumType, Rank ASC");
 				if (ds == null) return;
 
 				dataTable = ds.GetDataTable();

@@ -1,5 +1,4 @@
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Controllers;
 
 namespace jalsaRen.Core.Data
 {

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using jalsaRen.Core.Entities;
-using Resources;
 
 namespace jalsaRen.Core.Data
 {
@@ -850,7 +848,7 @@ namespace jalsaRen.Core.Data
 		/// A name not in the cache yields defaultValue. When decrypt is set, that default is passed
 		/// through Security.Decrypt as well. A null result is replaced by defaultValue.
 		/// </summary>
-		public string GetSetting(string name, string defaultValue, bool decrypt = false)
+		public string GetSetting(string name, string defaultValue = null, bool decrypt = false)
 		{
 			// The change check runs before every lookup, so a change made elsewhere is seen on the
 			// next read.

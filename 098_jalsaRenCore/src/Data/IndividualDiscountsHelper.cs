@@ -21,7 +21,7 @@ namespace jalsaRen.Core.Data
 		/// </summary>
 		public Guid? GetIndividualDiscountGuid(Guid companyGuid, Guid goodsGuid)
 		{
-			string filter = string.Format("Companies_INDIVIDUALDISCOUNT = @CompanyGUID AND Goods_INDIVIDUALDISCOUNT = @GoodsGUID AND ItemState <> {0}", (int)ItemState.Deleted);
+			string filter = string.Format("Companies_INDIVIDUALDISCOUNT = @CompanyGUID AND Goods_INDIVIDUALDISCOUNT = @GoodsGUID AND ItemState <> {0}", (int)ItemState.isRemoved);
 			var parameters = new[]
 			{
 				new DbQueryParameter("@CompanyGUID", companyGuid),

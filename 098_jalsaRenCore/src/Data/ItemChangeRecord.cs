@@ -12,7 +12,7 @@ namespace jalsaRen.Core.Data
         /// A removal maps to the RemovedScheduled state, any other change to ModifiedScheduled.
         /// </summary>
         public ItemChangeRecord(Guid itemGuid, string folderName, int itemVersion, bool removed, string clientVersion = null)
-            : base(itemGuid, folderName, itemVersion, removed ? ItemState.RemovedScheduled : ItemState.ModifiedScheduled)
+            : base(itemGuid, folderName, itemVersion, removed ? ItemState.isRemoved : ItemState.isChanged)
         {
             Removed = removed;
             ClientVersion = clientVersion;

@@ -24,13 +24,13 @@ namespace jalsaRen.Core.Data
 
         public abstract void DeleteItem(Guid itemGuid, string folderName);
 
-        public abstract DataSet ExecuteProcedure(string procedureName, object[] parameters);
+        public abstract DataSet ExecuteProcedure(string procedureName, params object[] parameters);
 
-        public abstract object ExecuteScalar(string procedureName, object[] parameters);
+        public abstract object ExecuteScalar(string procedureName, params object[] parameters);
 
-        public abstract object ExecuteScalarValuedFunction(string functionName, object[] parameters);
+        public abstract object ExecuteScalarValuedFunction(string functionName, params object[] parameters);
 
-        public abstract DataSet ExecuteTableValuedFunction(string functionName, object[] parameters);
+        public abstract DataSet ExecuteTableValuedFunction(string functionName, params object[] parameters);
 
         public abstract DatabaseColumn[] GetFields(string tableName);
 
@@ -142,7 +142,7 @@ namespace jalsaRen.Core.Data
         {
             // Rows already scheduled for removal are skipped.
             var identificators = itemStore.SearchItemsIdentifiers(
-                $"RelatedItemGUID = @ItemGUID AND ItemState <> {(int)ItemState.RemovedScheduled}",
+                $"RelatedItemGUID = @ItemGUID AND ItemState <> {(int)ItemState.isRemoved}",
                 "EnumValuesRelations",
                 new[]
                 {
@@ -166,7 +166,7 @@ namespace jalsaRen.Core.Data
 
         public abstract OutlookItem[] SearchItems(string filterCondition, string tableName, IEnumerable<DbQueryParameter> queryParameters, string orderBy = null);
 
-        public abstract DataSet SearchItemsIntoDataSet(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null, string[] fields = null);
+        public abstract DataSet SearchItemsIntoDataSet(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null, params string[] fields);
 
         public abstract ItemVersion[] SearchItemsIdentifiers(string filterCondition, string tableName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null);
 

@@ -34,7 +34,7 @@ namespace jalsaRen.Core.Data
 		/// hold an int. ItemState goes through Convert, so any numeric type works.
 		/// </summary>
 		public ItemVersion(DataRow row, string folderName, string itemGuidColumnName, bool useDefaultItemState) :
-			this((Guid)row[itemGuidColumnName], folderName, (int)row["ItemVersion"], useDefaultItemState ? ItemState.NormalItem : (ItemState)Convert.ToInt32(row["ItemState"]))
+			this((Guid)row[itemGuidColumnName], folderName, (int)row["ItemVersion"], useDefaultItemState ? ItemState.isUpdated : (ItemState)Convert.ToInt32(row["ItemState"]))
 		{
 		}
 

@@ -226,6 +226,33 @@ namespace jalsaRen.Core.Data
             return _objectTypeItemsCacheById[id].FolderName;
         }
 
+        /// <summary>
+        /// Folder name of the object type, read from the ObjectTypes folder of an older
+        /// (string-identified) item store.
+        /// </summary>
+        public static string ObjectTypeName(DataInterface.ILocalItemStore itemStore, byte id)
+        {
+            if (itemStore == null) { throw new ArgumentNullException("itemStore"); }
+
+            var objectTypes = itemStore.SearchItems("ObjectTypeID = " + id.ToString(CultureInfo.InvariantCulture), "ObjectTypes");
+            if (objectTypes == null || objectTypes.Length == 0) { throw new ArgumentException(string.Format("ObjectTypeId '{0}' does not exists.", id), "id"); }
+            return (string)objectTypes[0]["FolderName"];
+        }
+
+        /// <summary>
+        /// Object type id of the folder, read from the ObjectTypes folder of an older
+        /// (string-identified) item store.
+        /// </summary>
+        public static byte ObjectTypeId(DataInterface.ILocalItemStore itemStore, string folderName)
+        {
+            if (itemStore == null) { throw new ArgumentNullException("itemStore"); }
+            if (String.IsNullOrEmpty(folderName)) { throw new ArgumentNullException("folderName"); }
+
+            var objectTypes = itemStore.SearchItems("FolderName = '" + folderName.Replace("'", "''") + "'", "ObjectTypes");
+            if (objectTypes == null || objectTypes.Length == 0) { throw new ArgumentException(string.Format("Folder '{0}' has no object type.", folderName), "folderName"); }
+            return Convert.ToByte(objectTypes[0]["ObjectTypeID"], CultureInfo.InvariantCulture);
+        }
+
         public static ObjectTypeItem GetObjectTypeItem(IItemStore itemStore, string folderName)
         {
             if (itemStore == null) { throw new ArgumentNullException("itemStore"); }

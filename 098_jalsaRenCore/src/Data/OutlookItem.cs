@@ -18,7 +18,7 @@ namespace jalsaRen.Core.Data
     ///   The complex structure that represents the Item structure.
     /// </summary>
     [Serializable]
-    public class OutlookItem : ItemIdentificator, IPermissionItem
+    public class OutlookItem : ItemIdentificator, IPermissionItem, IDataItem
     {
         #region Fields
 

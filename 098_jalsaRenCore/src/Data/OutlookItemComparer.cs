@@ -103,8 +103,8 @@ namespace jalsaRen.Core.Data
 
 			// Trimming and whitespace normalization keep reformatted text, such as "a  b " against
 			// "a b", from counting as a change.
-			var fieldValueNormalized1 = Utility.NormalizeWhiteSpaces(fieldValueFromItem1?.Trim() ?? string.Empty);
-			var fieldValueNormalized2 = Utility.NormalizeWhiteSpaces(fieldValueFromItem2?.Trim() ?? string.Empty);
+			var fieldValueNormalized1 = jalsaRen.Core.Utility.NormalizeWhiteSpaces(fieldValueFromItem1?.Trim() ?? string.Empty);
+			var fieldValueNormalized2 = jalsaRen.Core.Utility.NormalizeWhiteSpaces(fieldValueFromItem2?.Trim() ?? string.Empty);
 
 			return string.Compare(fieldValueNormalized1, fieldValueNormalized2) == 0;
 		}

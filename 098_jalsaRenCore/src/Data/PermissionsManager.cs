@@ -7,6 +7,7 @@ using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence.Enumerations;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.Data
 {
@@ -44,10 +45,10 @@ namespace jalsaRen.Core.Data
         /// </summary>
         public static readonly string[] ITEM_TYPES_FOR_INHERITANCE = new[]
                                                                      {
-                                                                         ObjectTypeItem.FOLDER_NAME_COMPANIES,
-                                                                         ObjectTypeItem.FOLDER_NAME_CONTACTS,
-                                                                         ObjectTypeItem.FOLDER_NAME_LEADS,
-                                                                         ObjectTypeItem.FOLDER_NAME_PROJECTS
+                                                                         Constants.Tables.Companies,
+                                                                         Constants.Tables.Contacts,
+                                                                         Constants.Tables.Leads,
+                                                                         Constants.Tables.Projects
                                                                      };
 
         #endregion
@@ -273,7 +274,7 @@ namespace jalsaRen.Core.Data
 
             // Creating also needs edit rights, unless the global setting allows relations to
             // non-editable items.
-            return (globalSettingsManager.AllowAddRelationsToNonEditableItems != ModulePermissionRule.mprNone) || (RequestModulePermissionRule(ModulePermission.mpEdit, folderName) != ModulePermissionRule.mprNone);
+            return (globalSettingsManager.AllowAddRelationsToNonEditableItems != Enums.AddRelationsToNonEditableItemsTypes.Disallow) || (RequestModulePermissionRule(ModulePermission.mpEdit, folderName) != ModulePermissionRule.mprNone);
         }
 
         public bool IsModuleAccessible(string folderName, bool suppressLicenseRestrictionsCheck = false)
@@ -725,7 +726,7 @@ namespace jalsaRen.Core.Data
                     var admin = false;
                     string guidColumnName = itemStore.GetPrimaryKeyColumnName();
 
-                    DataSet groups = new RelationsManager(itemStore).GetRelatedItems(UserGuid, ObjectTypeItem.FOLDER_NAME_GROUPS, new[] { guidColumnName, "FileAs", "IsAdmin" }, "GROUP");
+                    DataSet groups = new RelationsManager(itemStore).GetRelatedItems(UserGuid, Constants.Tables.Groups, new[] { guidColumnName, "FileAs", "IsAdmin" }, "GROUP");
 
                     if (groups.DataSetHasData())
                     {
@@ -854,7 +855,7 @@ namespace jalsaRen.Core.Data
             string queryData = itemStore.GetPrimaryKeyColumnName() + " = @UserGuid";
             DbQueryParameter identifierParameter = new DbQueryParameter("@UserGuid", this.userGuid);
 
-            ItemVersion[] userVersions = this.itemStore.SearchItemsIdentifiers(queryData, ObjectTypeItem.FOLDER_NAME_USERS, identifierParameter.ConvertToArray(), null);
+            ItemVersion[] userVersions = this.itemStore.SearchItemsIdentifiers(queryData, Constants.Tables.Users, identifierParameter.ConvertToArray(), null);
 
             if (userVersions == null || userVersions.Length == 0)
             {
@@ -1365,7 +1366,7 @@ namespace jalsaRen.Core.Data
 
             DataSet ds = this.itemStore.SearchItemsIntoDataSet(
                 query,
-                ObjectTypeItem.FOLDER_NAME_MODULEPERMISSIONS,
+                Constants.Tables.ModulePermissions,
                 usedQueryParameters,
                 "ObjectTypeID ASC",
                 columns);
@@ -1434,7 +1435,7 @@ namespace jalsaRen.Core.Data
             {
                 DataSet columnPermissions = this.itemStore.SearchItemsIntoDataSet(
                     query,
-                    ObjectTypeItem.FOLDER_NAME_COLUMNPERMISSIONS,
+                    Constants.Tables.ColumnPermissions,
                     usedQueryParameters,
                     "ObjectTypeID ASC, ColumnName ASC",
                     columns);

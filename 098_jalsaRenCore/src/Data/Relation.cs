@@ -1,10 +1,9 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Collections.Generic;
 using jalsaRen.Core.Constants;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.MultiValues;
-using jalsaRen.Core.WebServices;
 
 namespace jalsaRen.Core.Data
 {
@@ -423,10 +422,10 @@ namespace jalsaRen.Core.Data
             var filter =
                 "ItemGUID1 = @ItemGUID1 AND ItemGUID2 = @ItemGUID2 AND RelationTypeID = @RelationTypeID AND Direction = @Direction AND ItemState <> 3";
 
-            return itemStore.CountItems(filter, "Relations", new DbQueryParameter("@ItemGUID1", itemGuid1),
+            return itemStore.CountItems(filter, "Relations", new[] { new DbQueryParameter("@ItemGUID1", itemGuid1),
                 new DbQueryParameter("@ItemGUID2", itemGuid2),
                 new DbQueryParameter("@RelationTypeID", RelationTypes.GetRelationTypeId(relationType)),
-                new DbQueryParameter("@Direction", direction)) == 1;
+                new DbQueryParameter("@Direction", direction) }) == 1;
         }
 
         /// <summary>
@@ -470,8 +469,8 @@ namespace jalsaRen.Core.Data
             ItemManager.SetItemChangedTime(relation, itemCreated?.DateTime);
             ItemManager.SetOwnerGuid(relation, UserGuid);
             relation["Direction"] = isRelationTypeDirectional
-                ? (int)RelationDirection.DirectionMasterToSlave
-                : (int)RelationDirection.DirectionBothWays;
+                ? (int)RelationDirection.ParentToChild
+                : (int)RelationDirection.Bidirectional;
         }
 
         private string GetOnePartWarnMessage(IItemStore itemStore, OutlookItem item)

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -144,8 +145,8 @@ namespace jalsaRen.Core.Data
             // filters stay null and deleted rows are not excluded.
             bool isClientDatabase = !itemStore.IsClientDatabase;
             string primaryKeyColumnName = itemStore.GetPrimaryKeyColumnName();
-            string itemStateFilterItems = isClientDatabase ? null : $" AND ItemState <> {(int) ItemStates.Deleted}";
-            string itemStateFilterRelItems = isClientDatabase ? null : $" AND ItemRel.ItemState <> {(int) ItemStates.Deleted}";
+            string itemStateFilterItems = isClientDatabase ? null : $" AND ItemState <> {(int) ItemState.isRemoved}";
+            string itemStateFilterRelItems = isClientDatabase ? null : $" AND ItemRel.ItemState <> {(int) ItemState.isRemoved}";
             // The related folder is matched by ObjectTypeID2 on the relation row, and the item
             // GUID always sits in ItemGUID1, so only rows where this item is the first side are
             // followed.
@@ -504,7 +505,7 @@ namespace jalsaRen.Core.Data
 
             // Deleted relation rows are always excluded here, unlike the related-items query,
             // which depends on the database kind.
-            condition.AppendFormat(" AND ItemState <> {0}", (int) ItemStates.Deleted);
+            condition.AppendFormat(" AND ItemState <> {0}", (int) ItemState.isRemoved);
 
             // The count runs over relation rows, so one related item linked twice with different
             // types is counted twice when no type is given.
@@ -571,7 +572,7 @@ namespace jalsaRen.Core.Data
             // The item may sit on either side of the row, while direction and type must match
             // exactly; deleted rows are excluded.
             return String.Format("(ItemGUID1 = @ItemGUID OR ItemGUID2 = @ItemGUID) AND Direction = @Direction" +
-                                 $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted}");
+                                 $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved}");
         }
 
         /// <summary>
@@ -656,19 +657,19 @@ namespace jalsaRen.Core.Data
             // the first side, ChildToParent when it is the second.
             if (differDirection)
             {
-                condition = $"(ItemGUID1 = @ItemGUID AND ItemGUID2 <> @RelatedItemGuidFilter AND Direction = {(int) RelationDirections.ParentToChild}" +
-                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted} AND ObjectTypeId2 = @RelatedObjectTypeId) OR" +
-                            $" (ItemGUID2 = @ItemGUID AND ItemGUID1 <> @RelatedItemGuidFilter AND Direction = {(int) RelationDirections.ChildToParent}" +
-                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted} AND ObjectTypeId1 = @RelatedObjectTypeId)";
+                condition = $"(ItemGUID1 = @ItemGUID AND ItemGUID2 <> @RelatedItemGuidFilter AND Direction = {(int) RelationDirection.ParentToChild}" +
+                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved} AND ObjectTypeId2 = @RelatedObjectTypeId) OR" +
+                            $" (ItemGUID2 = @ItemGUID AND ItemGUID1 <> @RelatedItemGuidFilter AND Direction = {(int) RelationDirection.ChildToParent}" +
+                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved} AND ObjectTypeId1 = @RelatedObjectTypeId)";
             }
             else
             {
                 // Without direction any row in either orientation matches, provided the other side
                 // belongs to the related folder.
                 condition = $"(ItemGUID1 = @ItemGUID AND ItemGUID2 <> @RelatedItemGuidFilter" +
-                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted}" +
+                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved}" +
                             $" AND ObjectTypeId2 = @RelatedObjectTypeId) OR (ItemGUID2 = @ItemGUID AND ItemGUID1 <> @RelatedItemGuidFilter" +
-                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted} AND ObjectTypeId1 = @RelatedObjectTypeId)";
+                            $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved} AND ObjectTypeId1 = @RelatedObjectTypeId)";
             }
 
 
@@ -699,11 +700,11 @@ namespace jalsaRen.Core.Data
             // These rows point from this item to the other: the item is the second side of a
             // child-to-parent row or the first side of a parent-to-child row, and bidirectional
             // rows count either way.
-            string condition = $"((ItemGUID2 = @ItemGUID AND (Direction = {(int) RelationDirections.ChildToParent}" +
-                               $" OR Direction = {(int) RelationDirections.Bidirectional}))" +
-                               $" OR (ItemGUID1 = @ItemGUID AND (Direction = {(int) RelationDirections.ParentToChild}" +
-                               $" OR Direction = {(int) RelationDirections.Bidirectional})))" +
-                               $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted}";
+            string condition = $"((ItemGUID2 = @ItemGUID AND (Direction = {(int) RelationDirection.ChildToParent}" +
+                               $" OR Direction = {(int) RelationDirection.Bidirectional}))" +
+                               $" OR (ItemGUID1 = @ItemGUID AND (Direction = {(int) RelationDirection.ParentToChild}" +
+                               $" OR Direction = {(int) RelationDirection.Bidirectional})))" +
+                               $" AND RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved}";
 
 
             DbQueryParameter[] queryParameters =
@@ -721,9 +722,9 @@ namespace jalsaRen.Core.Data
         /// <param name="itemGuid">Item unique identifier.</param>
         /// <param name="useUnifiedRelations">Use unified relations rather that relations.</param>
         /// <returns>The data items.</returns>
-        public OutlookItem[] GetRelationItems(Guid itemGuid, bool useUnifiedRelations)
+        public OutlookItem[] GetRelationItems(Guid itemGuid, bool useUnifiedRelations = false)
         {
-            string condition = $"(ItemGUID2 = @ItemGUID OR ItemGUID1 = @ItemGUID) AND ItemState <> {(int) ItemStates.Deleted}";
+            string condition = $"(ItemGUID2 = @ItemGUID OR ItemGUID1 = @ItemGUID) AND ItemState <> {(int) ItemState.isRemoved}";
 
             DbQueryParameter[] queryParameters = { new DbQueryParameter("@ItemGUID", itemGuid) };
 
@@ -739,7 +740,7 @@ namespace jalsaRen.Core.Data
         /// <returns>The data items.</returns>
         public OutlookItem[] GetRelationItemsByRelationDataGuid(Guid relationDataGuid)
         {
-            string condition = $"RelationDataGUID = @RelationDataGUID AND ItemState <> {(int) ItemStates.Deleted}";
+            string condition = $"RelationDataGUID = @RelationDataGUID AND ItemState <> {(int) ItemState.isRemoved}";
 
             DbQueryParameter[] queryParameters = { new DbQueryParameter("@RelationDataGUID", relationDataGuid) };
 
@@ -763,14 +764,14 @@ namespace jalsaRen.Core.Data
 
             string commonCondition = "((ItemGUID1 = @ItemGUID1 AND ItemGUID2 = @ItemGUID2 AND Direction = @Direction1) OR (ItemGUID2 = @ItemGUID1" +
                                      " AND ItemGUID1 = @ItemGUID2 AND Direction = @Direction2))" +
-                                     $" AND (RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemStates.Deleted})";
+                                     $" AND (RelationTypeID = @RelationTypeID AND ItemState <> {(int) ItemState.isRemoved})";
 
             DbQueryParameter[] queryParameters =
             {
                 new DbQueryParameter("@ItemGUID1", itemGuid1),
                 new DbQueryParameter("@ItemGUID2", itemGuid2),
-                new DbQueryParameter("@Direction1", differDirection ? (int) RelationDirections.ParentToChild : (int) RelationDirections.Bidirectional),
-                new DbQueryParameter("@Direction2", differDirection ? (int) RelationDirections.ChildToParent : (int) RelationDirections.Bidirectional),
+                new DbQueryParameter("@Direction1", differDirection ? (int) RelationDirection.ParentToChild : (int) RelationDirection.Bidirectional),
+                new DbQueryParameter("@Direction2", differDirection ? (int) RelationDirection.ChildToParent : (int) RelationDirection.Bidirectional),
                 new DbQueryParameter("@RelationTypeID", Constants.RelationTypes.GetRelationTypeId(relationType))
             };
 
@@ -787,7 +788,7 @@ namespace jalsaRen.Core.Data
         {
             // Any relation type and direction between the two items matches.
             string commonCondition = "((ItemGUID1 = @ItemGUID1 AND ItemGUID2 = @ItemGUID2) OR (ItemGUID2 = @ItemGUID1 AND ItemGUID1 = @ItemGUID2))" + 
-                                     $" AND ItemState <> {(int) ItemStates.Deleted} ";
+                                     $" AND ItemState <> {(int) ItemState.isRemoved} ";
 
             DbQueryParameter[] queryParameters =
             {
@@ -966,7 +967,7 @@ namespace jalsaRen.Core.Data
         protected ItemIdentificator[] GetRelatedItemIdentificatorsInternal(Guid itemGuid, string[] relationTypes = null,
             string relatedFolder = null, string orderBy = null)
         {
-            StringBuilder condition = new StringBuilder($"ItemGUID1 = @ItemGUID AND ItemState <> {(int) ItemStates.Deleted}");
+            StringBuilder condition = new StringBuilder($"ItemGUID1 = @ItemGUID AND ItemState <> {(int) ItemState.isRemoved}");
             List<DbQueryParameter> queryParameters = new List<DbQueryParameter>
             {
                 new DbQueryParameter("@ItemGUID", itemGuid)
@@ -1135,7 +1136,7 @@ namespace jalsaRen.Core.Data
             string itemGuidPart2 = searchByParent ? "2" : "1";
             string itemGuidColumn = "ItemGUID" + itemGuidPart2;
             string otColumn = "ObjectTypeID" + itemGuidPart2;
-            string condition = $"ItemGUID{itemGuidPart1} = @ItemGUID AND ItemState <> {(int) ItemStates.Deleted} AND RelationTypeID = @RelationTypeID";
+            string condition = $"ItemGUID{itemGuidPart1} = @ItemGUID AND ItemState <> {(int) ItemState.isRemoved} AND RelationTypeID = @RelationTypeID";
             List<DbQueryParameter> queryParameters = new List<DbQueryParameter>
             {
                 new DbQueryParameter("@ItemGUID", itemGuid),

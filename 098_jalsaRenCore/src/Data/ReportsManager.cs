@@ -188,7 +188,7 @@ namespace jalsaRen.Core.Data
 		private void AddOrUpdateLanguageElement(XmlDocument doc, XmlNamespaceManager namespaces, string defaultNamespace)
 		{
 			var supportedCulture = Thread.CurrentThread.CurrentCulture;
-			if (!Utility.IsCultureSupported(supportedCulture))
+			if (!jalsaRen.Core.Utility.IsCultureSupported(supportedCulture))
 			{
 				return;
 			}

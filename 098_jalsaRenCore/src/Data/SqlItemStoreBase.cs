@@ -1424,7 +1424,7 @@ namespace jalsaRen.Core.Data
         /// <param name="orderBy">Ordering conditions to use. Null if database default order is to be used.</param>
         /// <param name="fields"> The fields to obtain from the sql server. If null or empty, all columns are taken.</param>
         /// <returns>The Dataset filled with search results.</returns>
-        public override DataSet SearchItemsIntoDataSet(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null, string[] fields = null)
+        public override DataSet SearchItemsIntoDataSet(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null, params string[] fields)
         {
             if (String.IsNullOrEmpty(folderName))
             {
@@ -1439,7 +1439,7 @@ namespace jalsaRen.Core.Data
                 CultureInfo.InvariantCulture,
                 "SELECT {1} FROM [{0}]",
                 this.TranslateFolderNameToTableName(folderName),
-                Utility.GetColumnsForSelect(fields));
+                jalsaRen.Core.Utility.GetColumnsForSelect(fields));
 
             if (!String.IsNullOrEmpty(filterCondition))
             {

@@ -26,6 +26,76 @@ namespace jalsaRen.Core.Data
         {
         }
 
+        /// <summary>
+        /// Relation between two items of an older (string-identified) item store; it is saved
+        /// there by SaveRelation(bool) and removed by RemoveRelation().
+        /// </summary>
+        public UniqueRelation(DataInterface.ILocalItemStore itemStore, string itemId1, string itemId2, string itemType1, string itemType2)
+            : base(new Guid(itemId1), new Guid(itemId2), itemType1, itemType2, Guid.Empty)
+        {
+            this.legacyItemStore = itemStore ?? throw new ArgumentNullException(nameof(itemStore));
+        }
+
+        [NonSerialized]
+        private readonly DataInterface.ILocalItemStore legacyItemStore;
+
+        /// <summary>
+        /// When set, the first item's other relations of this type are removed on saving.
+        /// </summary>
+        public bool UniqueRelation1 { get; set; }
+
+        /// <summary>
+        /// When set, the second item's other relations of this type are removed on saving.
+        /// </summary>
+        public bool UniqueRelation2 { get; set; }
+
+        /// <summary>
+        /// The owner of the relation, as the text of its guid.
+        /// </summary>
+        public string UserId
+        {
+            get { return UserGuid.ToString(); }
+            set { UserGuid = new Guid(value); }
+        }
+
+        /// <summary>
+        /// Saves the relation into the older item store: directed from the first to the second
+        /// item (Direction 1) when differDirections is set, otherwise both ways (Direction 0).
+        /// </summary>
+        public void SaveRelation(bool differDirections = false)
+        {
+            var itemId1 = ItemGuid1.ToString();
+            var itemId2 = ItemGuid2.ToString();
+            if (UniqueRelation1)
+            {
+                jalsaRen.Core.RelationsManager.RemoveRelations(legacyItemStore, jalsaRen.Core.RelationsManager.GetRelationItems(legacyItemStore, itemId1, RelationType));
+            }
+            if (UniqueRelation2)
+            {
+                jalsaRen.Core.RelationsManager.RemoveRelations(legacyItemStore, jalsaRen.Core.RelationsManager.GetRelationItems(legacyItemStore, itemId2, RelationType));
+            }
+
+            var relation = new DataInterface.OutlookItem(Guid.NewGuid().ToString()) { ParentID = jalsaRen.Core.RelationsManager.RELATIONS_TABLE };
+            relation["ItemGUID1"] = ItemGuid1;
+            relation["ItemGUID2"] = ItemGuid2;
+            relation["ObjectTypeID1"] = ObjectTypeItem.ObjectTypeId(legacyItemStore, FolderName1);
+            relation["ObjectTypeID2"] = ObjectTypeItem.ObjectTypeId(legacyItemStore, FolderName2);
+            relation["RelationType"] = RelationType;
+            relation["Direction"] = differDirections ? 1 : 0;
+            relation["OwnerGUID"] = UserGuid;
+            legacyItemStore.SaveItem(relation);
+        }
+
+        /// <summary>
+        /// Removes the relations of this type between the two items from the older item store.
+        /// </summary>
+        public bool RemoveRelation()
+        {
+            var relationItems = jalsaRen.Core.RelationsManager.GetRelationItems(legacyItemStore, ItemGuid1.ToString(), ItemGuid2.ToString(), RelationType);
+            jalsaRen.Core.RelationsManager.RemoveRelations(legacyItemStore, relationItems);
+            return true;
+        }
+
         #endregion
 
         #region Instance Methods

@@ -188,7 +188,7 @@ namespace jalsaRen.Core.Data
             _usersCacheByName.Clear();
 
             // A null fetchText asks for every item in the Users folder.
-            var items = itemStore.SearchItems(fetchText: null, folderName: "Users");
+            var items = itemStore.SearchItems(filterCondition: null, folderName: "Users");
 			
 	        if (items.IsEmpty())
 	            return;

@@ -13,7 +13,7 @@ namespace jalsaRen.Core.Data
         /// </summary>
         /// <param name="items">items to delete</param>
         /// <param name="itemStore">IItemStore interface instance, that allow to specify the storage for item data, like database, file and etc</param>
-        public static void DeleteItems(OutlookItem[] items, ILocalItemStore itemStore)
+        public static void DeleteItems(DataInterface.OutlookItem[] items, ILocalItemStore itemStore)
         {
             // The store is checked first, so a null store throws even when there are no items to
             // delete.
@@ -26,7 +26,7 @@ namespace jalsaRen.Core.Data
 
             // Deletes one item at a time in array order, so an exception part way through leaves
             // the earlier items already deleted.
-            foreach (OutlookItem o in items)
+            foreach (DataInterface.OutlookItem o in items)
                 itemStore.DeleteItem(o.ItemID, o.ParentID);
         }
     }

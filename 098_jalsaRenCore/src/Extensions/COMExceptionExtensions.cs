@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using jalsaRen.Core.Utils;
 
 namespace jalsaRen.Core.Extensions
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using jalsaRen.Core.Enums;
-using jalsaRen.Core.Utils;
 using jalsaRen.Core.Xml.Actions;
 
 namespace jalsaRen.Core.Extensions

@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using System.Text;
-using jalsaRen.Core.Utils;
 
 namespace jalsaRen.Core.Extensions
 {

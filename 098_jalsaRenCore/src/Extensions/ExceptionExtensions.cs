@@ -1,5 +1,4 @@
 using System;
-using jalsaRen.Core.Utils;
 
 namespace jalsaRen.Core.Extensions
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using jalsaRen.Core.Utils;
 
 namespace jalsaRen.Core.Extensions
 {

@@ -116,10 +116,10 @@ namespace jalsaRen.Core.Extensions
             // The client database keys items by ItemID, while other stores key them by ItemGUID.
             if (!itemStore.IsClientDatabase)
             {
-                return CommonSystemFields.ItemGUID;
+                return CommonSystemFields.ServerItemGuid;
             }
 
-            return CommonSystemFields.ItemID;
+            return CommonSystemFields.ItemGuid;
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace jalsaRen.Core.Extensions
             if (itemStore.IsClientDatabase)
             {
                 // _ID comes first and exists only in the client database.
-                columns.Add(CommonSystemFields._ID);
+                columns.Add(CommonSystemFields.ClientRowId);
             }
 
             columns.AddRange(new[] {
@@ -149,9 +149,9 @@ namespace jalsaRen.Core.Extensions
                                         CommonSystemFields.ItemState, 
                                         CommonSystemFields.ItemCreated,
                                         CommonSystemFields.ItemChanged, 
-                                        CommonSystemFields.OwnerGUID,
-                                        CommonSystemFields.ModifiedByGUID,
-                                        CommonSystemFields.CreatedByGUID
+                                        CommonSystemFields.OwnerGuid,
+                                        CommonSystemFields.ModifiedByGuid,
+                                        CommonSystemFields.CreatedByGuid
                                     });
 
             return columns.ToArray();

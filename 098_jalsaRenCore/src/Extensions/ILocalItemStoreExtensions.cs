@@ -20,7 +20,7 @@ namespace jalsaRen.Core.Extensions
         {
             var itemsVersion = itemStore.SearchItemsIdentifiers(
                                     "UserName = @UserName",
-                                    FolderName.Users,
+                                    Constants.Tables.Users,
                                     new[] { new DbQueryParameter("@UserName", itemStore.UserName) },
                                     null);
             // Only the first match is used if several users share the name.

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.Threading;
-using jalsaRen.Core.Utils;
 
 namespace jalsaRen.Core.Extensions
 {

@@ -50,6 +50,14 @@ namespace jalsaRen.Core.Extensions
             return string.Compare(valueA.TrimEnd(new char[] { }), valueB.TrimEnd(new char[] { }), CultureInfo.CurrentCulture, CompareOptions.IgnoreCase | CompareOptions.IgnoreNonSpace) == 0;
         }
 
+        /// <summary>
+        /// Ordinal comparison that ignores letter case.
+        /// </summary>
+        public static bool EqualsIgnoreCase(this string value, string other)
+        {
+            return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+        }
+
         public static bool IsNullOrWhiteSpace(this string value)
         {
             if (value == null) {

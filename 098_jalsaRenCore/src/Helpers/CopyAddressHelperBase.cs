@@ -1,9 +1,7 @@
 using System;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
-using jalsaRen.Core.Helpers.MassUpdateHelpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Interfaces.Localization;
 
 namespace jalsaRen.Core.Helpers
 {

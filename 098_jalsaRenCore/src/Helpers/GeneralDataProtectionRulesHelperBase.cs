@@ -3,10 +3,12 @@ using System.Linq;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Interfaces;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 
 namespace jalsaRen.Core.Helpers
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 	public class GeneralDataProtectionRulesHelperBase
 	{
 		/// <summary>

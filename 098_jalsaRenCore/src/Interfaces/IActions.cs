@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.Xml.Actions;
+using Action = jalsaRen.Core.Xml.Actions.Action;
 using System.Collections;
 
 namespace jalsaRen.Core.Interfaces

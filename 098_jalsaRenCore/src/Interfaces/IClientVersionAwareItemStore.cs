@@ -13,4 +13,11 @@ namespace jalsaRen.Core.Interfaces
     /// </summary>
     void ExecuteWithClientVersion(string clientVersion, Action<T> action);
   }
+
+  /// <summary>
+  /// Item store which can run actions with a client version set (see the generic form).
+  /// </summary>
+  public interface IClientVersionAwareItemStore : IItemStore
+  {
+  }
 }

@@ -47,13 +47,13 @@ namespace jalsaRen.Core.Interfaces
     /// </summary>
     OutlookItem[] SearchItems(string filterCondition, string folderName);
     OutlookItem[] SearchItems(string filterCondition, string folderName, string orderBy);
-    OutlookItem[] SearchItems(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters, string orderBy);
+    OutlookItem[] SearchItems(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters, string orderBy = null);
 
     /// <summary>
     /// Returns a DataSet rather than OutlookItem objects; every argument after folderName defaults
     /// to null.
     /// </summary>
-    DataSet SearchItemsIntoDataSet(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null, string[] fields = null);
+    DataSet SearchItemsIntoDataSet(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters = null, string orderBy = null, params string[] fields);
     /// <summary>
     /// Same inputs as the DataSet search, but yields ItemVersion entries, not loaded items.
     /// </summary>
@@ -62,19 +62,19 @@ namespace jalsaRen.Core.Interfaces
     /// <summary>
     /// Executes a scalar valued stored procedure on the database.
     /// </summary>
-    object ExecuteScalar(string procedureName, object[] parameters);
+    object ExecuteScalar(string procedureName, params object[] parameters);
     /// <summary>
     /// Executes a procedure on the database.
     /// </summary>
-    DataSet ExecuteProcedure(string procedureName, object[] parameters);
+    DataSet ExecuteProcedure(string procedureName, params object[] parameters);
     /// <summary>
     /// Executes a scalar valued function on the database.
     /// </summary>
-    object ExecuteScalarValuedFunction(string functionName, object[] parameters);
+    object ExecuteScalarValuedFunction(string functionName, params object[] parameters);
     /// <summary>
     /// Executes a table valued function on the database.
     /// </summary>
-    DataSet ExecuteTableValuedFunction(string functionName, object[] parameters);
+    DataSet ExecuteTableValuedFunction(string functionName, params object[] parameters);
 
     /// <summary>
     /// Settable by callers; a ManualResetEvent stays signalled until it is reset.

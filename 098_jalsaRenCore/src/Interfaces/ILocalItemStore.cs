@@ -1,5 +1,4 @@
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;

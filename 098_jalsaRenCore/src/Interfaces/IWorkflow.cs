@@ -1,5 +1,6 @@
 using System;
 using jalsaRen.Core.DataInterface;
+using OutlookItem = jalsaRen.Core.DataInterface.OutlookItem;
 using jalsaRen.Core.Data;
 
 namespace jalsaRen.Core.Interfaces

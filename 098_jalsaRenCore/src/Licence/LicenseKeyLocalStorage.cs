@@ -50,9 +50,9 @@ namespace jalsaRen.Core.Licence
 		{
 			if (licenseResponse == null)
 				throw new ArgumentNullException(nameof(licenseResponse));
-			// Only a successful, latest response is persisted, so the file never holds an error
+			// Only a successful response is persisted, so the file never holds an error
 			// result.
-			if (licenseResponse.ReturnCode != LicenseReponseReturnCodes.SuccessAndLatest)
+			if (licenseResponse.ReturnCode != enReturnCode.rcSuccess)
 				throw new ArgumentException($"Storing errored license response is not allowed. This one has '{licenseResponse.ReturnCode}' return code.", nameof(licenseResponse));
 			if (!IsTrulyLocal())
 				throw new InvalidOperationException($"{nameof(LicenseKeyLocalStorage)} cannot be used outside Outlook client environment.");

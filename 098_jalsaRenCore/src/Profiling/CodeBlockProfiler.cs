@@ -33,7 +33,7 @@ namespace jalsaRen.Core.Profiling
             // Runs taking exactly the estimate or less are not logged.
             if (elapsedMilliseconds > this.estimatedTime)
             {
-                Logger.LogDebug($"{this.description} took {elapsedMilliseconds}ms");
+                jalsaRen.Core.Logger.LogDebug($"{this.description} took {elapsedMilliseconds}ms");
             }
         }
     }

@@ -34,7 +34,7 @@ namespace jalsaRen.Core.WebService
         /// </summary>
         static Connection()
         {
-            CertificateErrorResolver.Initialize(forceCreation: true);
+            CertificateErrorResolver.Initialize(initializeSecurityDefault: true);
         }
 
         #region Properties

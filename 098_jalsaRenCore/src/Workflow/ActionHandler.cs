@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Action = jalsaRen.Core.Xml.Actions.Action;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.Workflow
 {
@@ -419,7 +420,7 @@ namespace jalsaRen.Core.Workflow
                 return null;
             }
             // Only the first column of the first row is used.
-            return ReplaceQueryParametersWithValues(results.Tables[0].Rows[0][0].Get<object>()?.ToString(), parameters);
+            return ReplaceQueryParametersWithValues(Convert.IsDBNull(results.Tables[0].Rows[0][0]) ? null : results.Tables[0].Rows[0][0].ToString(), parameters);
         }
 
         public static IEnumerable GetParameterValuesFromQuery(string query, Dictionary<string, OutlookItem> contextItems, ILocalItemStore itemStore)
@@ -465,7 +466,7 @@ namespace jalsaRen.Core.Workflow
 
             // Replaced from the highest number down, so "@Parameter1" does not match the start of
             // "@Parameter10".
-            foreach (var parameter in parameters.Reverse())
+            foreach (var parameter in Enumerable.Reverse(parameters))
             {
                 value = value.Replace(parameter.Name, Utility.EscapeStringForSQLQuery(Convert.ToString(parameter.Value)));
             }

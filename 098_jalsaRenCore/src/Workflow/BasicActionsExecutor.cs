@@ -8,12 +8,13 @@ using jalsaRen.Core.Events;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
-using jalsaRen.Core.Xml.Actions.Helpers;
 using jalsaRen.Core.Xml.TableDefinition;
 using Action = jalsaRen.Core.Xml.Actions.Action;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.Workflow
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
     /// <summary>
     /// Provides functionality executing basic actions (such as setting field value, creating relation etc.), that all solutions must implement.
     /// </summary>
@@ -128,7 +129,7 @@ namespace jalsaRen.Core.Workflow
                 var completionLevel = this.GetUserCompletionLevelForAction(action);
                 // Actions the user cannot access are skipped silently rather than stopping the
                 // chain.
-                if (completionLevel == CompletionLevel.CanNotAccess)
+                if (completionLevel == CompletionLevel.DoNothing)
                 {
                     continue;
                 }

@@ -8,11 +8,14 @@ using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
+using Action = jalsaRen.Core.Xml.Actions.Action;
 using jalsaRen.Core.Xml.TableDefinition;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 using static jalsaRen.Core.Data.PermissionsManager;
 
 namespace jalsaRen.Core.Workflow
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
     public class BasicWorkflowManager
     {
         public const string ITEM_STATE_FIELD_NAME = "StateEn";
@@ -295,13 +298,13 @@ namespace jalsaRen.Core.Workflow
             if (previousStatusGuid == currentStatusGuid)
                 throw new ArgumentException("previousStatusGuid and currentStatusGuid cannot be equal");
 
-            workflowHistoryItem = new OutlookItem(ObjectTypes.WorkflowHistory);
+            workflowHistoryItem = new OutlookItem(Constants.Tables.WorkflowHistory);
             ItemManager.SetCreatedItemCompulsoryFields(workflowHistoryItem, userGuid);
             ItemManager.SetChangedItemCompulsoryFields(workflowHistoryItem, userGuid);
             workflowHistoryItem.SetGuid("ParentStatusGUID", previousStatusGuid);
             workflowHistoryItem.SetGuid("ChildStatusGUID", currentStatusGuid);
 
-            relation = new UniqueRelation(workflowHistoryItem.ItemGuid, parentItem.ItemGuid, workflowHistoryItem.FolderName, parentItem.FolderName, userGuid, RelationsGroup.GENERAL);
+            relation = new UniqueRelation(workflowHistoryItem.ItemGuid, parentItem.ItemGuid, workflowHistoryItem.FolderName, parentItem.FolderName, userGuid, nameof(RelationType.GENERAL));
         }
 
         public static string GetWorkFlowName(ILocalItemStore itemStore, Guid parentTypeGuid, out bool isUsingFlows)
@@ -364,7 +367,7 @@ namespace jalsaRen.Core.Workflow
                 UNION
                 -- Flows
                 SELECT ChildStatusGUID AS StatusItemGUID FROM {2} WHERE ModelGUID = @CurrentModelItemGUID AND (@CurrentStatusItemGUID IS NULL AND ParentStatusGUID IS NULL OR ParentStatusGUID = @CurrentStatusItemGUID) AND ItemState <> {3}", "Flows",
-                    (int)State.Deleted, "Flows", (int)State.Deleted);
+                    (int)ItemState.isRemoved, "Flows", (int)ItemState.isRemoved);
                 // The current status is added so that leaving a record in its present state still
                 // counts as available. There is no current status on a new record, so nothing is
                 // added in that case.
@@ -418,7 +421,7 @@ namespace jalsaRen.Core.Workflow
 
             foreach (var actionGuid in actions)
             {
-                var actionItem = itemStore.LoadItem(actionGuid, ObjectTypes.Actions);
+                var actionItem = itemStore.LoadItem(actionGuid, Constants.Tables.Actions);
                 if (actionItem == null)
                 {
                     continue;
@@ -428,7 +431,7 @@ namespace jalsaRen.Core.Workflow
 
                 // The first LockForm action on any earlier step that the user cannot skip with
                 // DoNothing locks the whole item. CanIgnore still counts as locked.
-                foreach (var action in onSavedActions.Where(action => action.Type == ActionNames.LockForm))
+                foreach (var action in onSavedActions.Where(action => action.Type == Action.ActionTypeLockForm))
                 {
                     var completionLevel = GetUserCompletionLevelForAction(action, userRoles, itemStore);
                     if (completionLevel != CompletionLevel.DoNothing)
@@ -454,7 +457,7 @@ namespace jalsaRen.Core.Workflow
 
             foreach (var actionGuid in actions)
             {
-                var actionItem = itemStore.LoadItem(actionGuid, ObjectTypes.Actions);
+                var actionItem = itemStore.LoadItem(actionGuid, Constants.Tables.Actions);
                 if (actionItem == null)
                 {
                     continue;
@@ -466,7 +469,7 @@ namespace jalsaRen.Core.Workflow
                 // comparison is ordinal and case-sensitive.
                 foreach (
                     var action in
-                    onSavedActions.Where(action => action.Type == ActionNames.LockItem)
+                    onSavedActions.Where(action => action.Type == Action.ActionTypeLockItem)
                         .Where(action => action.LockDatabaseField == fieldName))
                 {
                     var completionLevel = GetUserCompletionLevelForAction(action, userRoles, itemStore);
@@ -485,8 +488,8 @@ namespace jalsaRen.Core.Workflow
         {
             if (itemStore == null)
                 throw new ArgumentNullException("itemStore");
-            var historyItems = new RelationsManager(itemStore).GetRelatedItems(itemGuid, ObjectTypes.WorkflowHistory,
-                new[] { "ParentStatusGUID", "ChildStatusGUID", "ItemCreated" }, RelationsGroup.GENERAL);
+            var historyItems = new RelationsManager(itemStore).GetRelatedItems(itemGuid, Constants.Tables.WorkflowHistory,
+                new[] { "ParentStatusGUID", "ChildStatusGUID", "ItemCreated" }, nameof(RelationType.GENERAL));
             if (!historyItems.DataSetHasData())
             {
                 // Returns null when there is no history, not an empty sequence. Callers check the
@@ -559,7 +562,7 @@ namespace jalsaRen.Core.Workflow
             else
                 parameters = new[] { new DbQueryParameter("@ChildStatusGUID", childStatusGuid) };
 
-            var flowIds = itemStore.SearchItemsIdentifiers(condition, ObjectTypes.Flows, parameters);
+            var flowIds = itemStore.SearchItemsIdentifiers(condition, Constants.Tables.Flows, parameters);
             // Duplicate flows for the same pair of statuses are rejected instead of one being
             // picked.
             if (flowIds.Length > 1)
@@ -624,7 +627,7 @@ namespace jalsaRen.Core.Workflow
             if (itemStore == null)
                 throw new ArgumentException("itemStore");
             var relationsManager = new RelationsManager(itemStore);
-            var historyIds = relationsManager.GetRelatedItemIdentifiers(itemGuid, RelationsGroup.GENERAL, ObjectTypes.WorkflowHistory, null);
+            var historyIds = relationsManager.GetRelatedItemIdentifiers(itemGuid, nameof(RelationType.GENERAL), Constants.Tables.WorkflowHistory, null);
             DeleteWorkflowHistory(itemStore, historyIds);
         }
 
@@ -636,7 +639,7 @@ namespace jalsaRen.Core.Workflow
                 return;
             foreach (var historyId in workflowHistoryIdentifiers)
             {
-                itemStore.DeleteItemWithRelations(historyId, ObjectTypes.WorkflowHistory);
+                itemStore.DeleteItemWithRelations(historyId, Constants.Tables.WorkflowHistory);
             }
         }
 
@@ -686,7 +689,7 @@ namespace jalsaRen.Core.Workflow
             if (!ObjectTypeItem.GetObjectTypeItem(itemStore, folderName).IsWorkflowSupported)
                 return false;
             // Vacation and Bonuses support workflow but are not tied to a record type.
-            return folderName != ObjectTypes.Vacation && folderName != ObjectTypes.Bonuses;
+            return folderName != Constants.Tables.Vacation && folderName != Constants.Tables.Bonuses;
         }
 
         public static object GetSetFieldValueActionFieldValue(Action action, OutlookItem currentItem,
@@ -703,8 +706,8 @@ namespace jalsaRen.Core.Workflow
             // The column lookup only makes sense against the definition of the item's own folder.
             if(tableDefinition.TableName != currentItem.FolderName)
                 throw new InvalidOperationException($"Given {nameof(tableDefinition)} should be table definition of '" + currentItem.FolderName + "' folder");
-            if(action.Type != ActionNames.SetFieldValue)
-                throw new InvalidOperationException("Action has to be of " + ActionNames.SetFieldValue + " type");
+            if(action.Type != Action.ActionTypeSetFieldValue)
+                throw new InvalidOperationException("Action has to be of " + Action.ActionTypeSetFieldValue + " type");
 
             var column = tableDefinition.DefaultView.GetColumn(action.DatabaseFieldToUpdate);
             // The given system variables replace the defaults entirely. The defaults are

@@ -137,7 +137,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
         public void CreateMarketingStatistics(EmailCampaignStatistics statistics, out bool isChanged)
         {
             isChanged = false;
-            OutlookItem marketing = this.itemStore.LoadItem(this.marketingGuid, Constants.FolderNames.Marketing);
+            OutlookItem marketing = this.itemStore.LoadItem(this.marketingGuid, Constants.Tables.Marketing);
 
             // avoid unnecessary updates and events
             if (object.Equals(marketing[FieldNames.EmailsSent], statistics.EmailsSent) &&
@@ -238,9 +238,9 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 		              REL2.RelationTypeID IN ({MarketingListHelper.GetRespondentRelationTypeIdsFilter()}) AND
                       Responses.EmailCampaignResponseType IS NOT NULL AND
                       REL1.ItemGUID2 = @MarketingGuid AND
-                      Responses.ItemState <> {(int)Enums.ItemState.Deleted} AND
-                      REL1.ItemState <> {(int)Enums.ItemState.Deleted} AND
-                      REL2.ItemState <> {(int)Enums.ItemState.Deleted}";
+                      Responses.ItemState <> {(int)Data.ItemState.isRemoved} AND
+                      REL1.ItemState <> {(int)Data.ItemState.isRemoved} AND
+                      REL2.ItemState <> {(int)Data.ItemState.isRemoved}";
 
             return this.itemStore.SearchItemsIntoDataSet(query, parameters);
         }
@@ -248,7 +248,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
         private OutlookItem[] GetMarketingListItems()
         {
             DbQueryParameter[] parameters = (new DbQueryParameter("@MarketingGUID", this.marketingGuid)).ConvertToArray();
-            return this.itemStore.SearchItems("[MarketingGUID] = @MarketingGUID", Constants.FolderNames.MarketingList,
+            return this.itemStore.SearchItems("[MarketingGUID] = @MarketingGUID", Constants.Tables.MarketingList,
                 parameters, "ItemCreated ASC");
         }
     }

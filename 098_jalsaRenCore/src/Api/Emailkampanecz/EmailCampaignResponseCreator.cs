@@ -6,6 +6,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
     using Data;
     using jalsaRen.Core.Data.Helpers;
     using jalsaRen.Core.Data.Permissions;
+    using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
     using jalsaRen.Core.Enums;
     using jalsaRen.Core.Exceptions;
     using jalsaRen.Core.Extensions;
@@ -143,7 +144,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
                 foreach (ResponseInformation response in responses)
                 {
                     this.CheckDeleteResponsePermission(response);
-                    this.itemStore.DeleteItemWithRelations(response.ResponseGuid, Constants.FolderNames.Journal);
+                    this.itemStore.DeleteItemWithRelations(response.ResponseGuid, Constants.Tables.Journal);
                 }
             }
         }
@@ -157,7 +158,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
                 return;
             }
 
-            OutlookItem journalRecord = this.itemStore.LoadItem(response.ResponseGuid, Constants.FolderNames.Journal);
+            OutlookItem journalRecord = this.itemStore.LoadItem(response.ResponseGuid, Constants.Tables.Journal);
             if (!this.permissionsManager.RequestModulePermission(ModulePermission.mpDelete, journalRecord))
             {
                 throw new NotEnoughPermissionsException();
@@ -176,7 +177,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
                 return false;
             }
 
-            OutlookItem response = new OutlookItem(Constants.FolderNames.Journal);
+            OutlookItem response = new OutlookItem(Constants.Tables.Journal);
             response.SetGuid("TypeEn", JournalHelper.GetResponseJournalTypeGuid(this.enumerationsManager));
             response[FieldNames.EmailCampaignResponseType] = (int)responseType;
             response[FieldNames.FileAs] = GetResponseTitle(responseType, contact);
@@ -220,14 +221,14 @@ namespace jalsaRen.Core.Api.Emailkampanecz
         private bool ObtainAgreements(OutlookItem respondent, ClickDetail clickDetail)
         {
             AdditionalFieldsManager additionalFieldsManager = new AdditionalFieldsManager(this.itemStore);
-            IEnumerable<AdditionalFieldItem> fields = additionalFieldsManager.GetFields(Constants.FolderNames.Marketing)
+            IEnumerable<AdditionalFieldItem> fields = additionalFieldsManager.GetFields(Constants.Tables.Marketing)
                 ?.Where(x => x.Name.StartsWith(MARKETING_URL_ADDITIONAL_FIELD_PREFIX));
             if (fields.IsEmpty())
             {
                 return false;
             }
 
-            OutlookItem marketing = this.itemStore.LoadItem(this.marketingGuid, Constants.FolderNames.Marketing);
+            OutlookItem marketing = this.itemStore.LoadItem(this.marketingGuid, Constants.Tables.Marketing);
             bool dataChanged = false;
             foreach (var field in fields)
             {
@@ -265,15 +266,15 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 
         private void CreateRelations(Guid journalGuid, OutlookItem marketingListItem)
         {
-            this.CreateResponseRelation(journalGuid, this.marketingGuid, Constants.FolderNames.Marketing,
-                Constants.RelationTypeNames.MARKETING);
+            this.CreateResponseRelation(journalGuid, this.marketingGuid, Constants.Tables.Marketing,
+                Constants.RelationTypes.MARKETING);
             this.CreateRespondentRelations(journalGuid, marketingListItem);
             // The user relation is created only in a client database. All relations carry the
             // current user's item guid.
             if (this.itemStore.IsClientDatabase)
             {
-                this.CreateResponseRelation(journalGuid, this.permissionsManager.UserItem.ItemGuid, Constants.FolderNames.Users,
-                    Constants.RelationTypeNames.GENERAL);
+                this.CreateResponseRelation(journalGuid, this.permissionsManager.UserItem.ItemGuid, Constants.Tables.Users,
+                    Constants.RelationTypes.GENERAL);
             }
         }
 
@@ -298,7 +299,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 
         private void CreateResponseRelation(Guid journalGuid, Guid itemGuid2, string folderName2, string relationType)
         {
-            UniqueRelation relation = new UniqueRelation(journalGuid, itemGuid2, Constants.FolderNames.Journal, folderName2,
+            UniqueRelation relation = new UniqueRelation(journalGuid, itemGuid2, Constants.Tables.Journal, folderName2,
                 this.permissionsManager.UserItem.ItemGuid, relationType);
             relation.SaveRelation(this.itemStore);
         }
@@ -310,17 +311,17 @@ namespace jalsaRen.Core.Api.Emailkampanecz
             // in any other folder is left unchanged.
             switch (respondent.FolderName)
             {
-                case Constants.FolderNames.Companies:
+                case Constants.Tables.Companies:
                     respondent.SetBoolean(FieldNames.EmailOptOut, true);
                     this.itemStore.SaveItem(respondent);
                     break;
 
-                case Constants.FolderNames.Contacts:
+                case Constants.Tables.Contacts:
                     respondent.SetBoolean(FieldNames.DoNotSendNewsletter, true);
                     this.itemStore.SaveItem(respondent);
                     break;
 
-                case Constants.FolderNames.Leads:
+                case Constants.Tables.Leads:
                     respondent.SetBoolean(FieldNames.EmailOptOut, true);
                     this.itemStore.SaveItem(respondent);
                     break;
@@ -337,7 +338,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 
             // Contacts
             OutlookItem[] contacts = this.itemStore.SearchItems("Email1Address = @EmailAddress OR Email2Address = @EmailAddress OR Email3Address = @EmailAddress",
-            Constants.FolderNames.Contacts, parameters);
+            Constants.Tables.Contacts, parameters);
             if (!contacts.IsEmpty())
             {
                 contacts.ForEach(x =>
@@ -348,7 +349,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 
             // Companies
             OutlookItem[] companies = this.itemStore.SearchItems("Email = @EmailAddress",
-                Constants.FolderNames.Companies, parameters);
+                Constants.Tables.Companies, parameters);
             if (!companies.IsEmpty())
             {
                 companies.ForEach(x =>

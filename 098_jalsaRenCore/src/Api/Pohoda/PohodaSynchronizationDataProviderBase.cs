@@ -290,8 +290,7 @@ namespace jalsaRen.Core.Api.Pohoda
             string text;
             switch (synchronizationObject)
             {
-                case SynchronizationObject.Invoices:
-                case SynchronizationObject.InvoiceItems:
+                case SynchronizationObject.Contacts:
                     text = "AD";
                     break;
                 default:
@@ -425,6 +424,15 @@ namespace jalsaRen.Core.Api.Pohoda
         public Reference GetPohodaClassificationVat(string value, string fieldName = DESCRIPTION_COLUMN_NAME)
         {
             return GetReference(SynchronizationObject.VatClassificationItems, value, fieldName, false);
+        }
+
+        /// <summary>
+        /// Carriers are not read from Pohoda, so the carrier is referenced by its code (the text
+        /// given); an empty value gives no carrier.
+        /// </summary>
+        public Reference GetPohodaCarrier(string value)
+        {
+            return string.IsNullOrEmpty(value) ? null : new Reference { Code = value };
         }
 
         private void LoadPohodaSettings()

@@ -6,7 +6,6 @@ using jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchroniz
 using jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.GoodsInCartRelatedSynchronizationObjects;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Exceptions;
-using jalsaRen.Core.Api.Pohoda.Extensions;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;

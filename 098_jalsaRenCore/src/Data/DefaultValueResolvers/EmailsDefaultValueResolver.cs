@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Data;
 using System.Linq;

@@ -24,7 +24,7 @@ namespace jalsaRen.Core.Data.Helpers
             // The placeholders are out of order on purpose: {2} is the deleted state and {1} the
             // user. Only items created by that user count.
             string query = string.Format("Calendar_ORIGIN = '{0}' AND ItemState <> {2} AND CreatedByGUID = '{1}'",
-                calendarGuid, userGuid, (short)ItemState.Deleted);
+                calendarGuid, userGuid, (short)ItemState.isRemoved);
 
             return itemStore.CountItems(query, folderName) > 0;
         }

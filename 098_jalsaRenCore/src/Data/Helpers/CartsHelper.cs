@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using System;
 
 using jalsaRen.Core.Interfaces;
@@ -10,29 +11,28 @@ namespace jalsaRen.Core.Data.Helpers
     /// </summary>
     public class CartsHelper : ItemWithSuperiorItemRelationsHelperBase
     {
-        public CartsHelper(IItemStore itemStore) : base(itemStore, ItemType.Carts)
+        public CartsHelper(IItemStore itemStore) : base(itemStore, Constants.Tables.Carts)
         {
         }
 
         public ItemIdentificator GetSuperiorItemIdentificator(Guid cartGuid)
         {
-            // The relation type is matched case-sensitively here, unlike the default lookups.
-            return new RelationsManager(itemStore).GetSingleRelatedItemIdentificator(cartGuid, RelationTypes.TYPE_CART, caseInsensitiveTypes: false);
+            return new RelationsManager(itemStore).GetSingleRelatedItemIdentificator(cartGuid, RelationTypes.CART);
         }
 
         public Guid? GetCustomerGuid(Guid cartGuid)
         {
-            return new RelationsManager(itemStore).GetSingleRelatedItemGuid(cartGuid, RelationTypes.TYPE_CUSTOMER, ItemType.Companies);
+            return new RelationsManager(itemStore).GetSingleRelatedItemGuid(cartGuid, RelationTypes.CUSTOMER, Constants.Tables.Companies);
         }
 
         public Guid? GetContactPersonGuid(Guid cartGuid)
         {
-            return new RelationsManager(itemStore).GetSingleRelatedItemGuid(cartGuid, RelationTypes.TYPE_CONTACT_PERSON, ItemType.Contacts);
+            return new RelationsManager(itemStore).GetSingleRelatedItemGuid(cartGuid, RelationTypes.CONTACTPERSON, Constants.Tables.Contacts);
         }
 
         protected override string GetSuperiorItemRelationType()
         {
-            return RelationTypes.TYPE_CART;
+            return RelationTypes.CART;
         }
     }
 }

@@ -58,7 +58,7 @@ namespace jalsaRen.Core.Data.Helpers
             StringBuilder queryText = new StringBuilder();
             // The company's own row is excluded, so re-saving an existing company does not match
             // itself.
-            queryText.AppendFormat("{0} <> @CompanyItemGUID AND ItemState <> {1}", itemStore.GetPrimaryKeyColumnName(), (short)ItemState.Deleted);
+            queryText.AppendFormat("{0} <> @CompanyItemGUID AND ItemState <> {1}", itemStore.GetPrimaryKeyColumnName(), (short)ItemState.isRemoved);
 
             List<DbQueryParameter> queryParams = new List<DbQueryParameter> { new DbQueryParameter("@CompanyItemGUID", company.ItemGuid) };
             switch (duplicityCheckType)
@@ -93,7 +93,7 @@ namespace jalsaRen.Core.Data.Helpers
                 return null;
 
             StringBuilder query = new StringBuilder();
-            query.AppendFormat("ItemState <> {0} AND ", (int)ItemState.Deleted);
+            query.AppendFormat("ItemState <> {0} AND ", (int)ItemState.isRemoved);
             // Case-insensitive collation with spaces removed, so stored addresses differing only
             // in case or spacing still match.
             query.AppendFormat("REPLACE(Email, ' ', '') COLLATE Latin1_General_CI_AS IN ({0})", parameterList);

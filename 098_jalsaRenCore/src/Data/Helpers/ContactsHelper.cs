@@ -1,3 +1,4 @@
+using jalsaRen.Core.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,10 +41,10 @@ namespace jalsaRen.Core.Data.Helpers
         {
             // This indexer cast assumes each address field holds a string or null. Any other
             // stored type makes the cast throw.
-            return Utility.GetFirtsNotEmptyValueOrEmptyString(
-                    (string)contact[ContactFieldNames.Email1Address],
-                    (string)contact[ContactFieldNames.Email2Address],
-                    (string)contact[ContactFieldNames.Email3Address]);
+            return jalsaRen.Core.Utility.GetFirtsNotEmptyValueOrEmptyString(
+                    (string)contact[Constants.Column.Email1Address],
+                    (string)contact[Constants.Column.Email2Address],
+                    (string)contact[Constants.Column.Email3Address]);
         }
 
         public static string GetPhoneFromContact(OutlookItem contact)
@@ -51,7 +52,7 @@ namespace jalsaRen.Core.Data.Helpers
             // The order of fields sets the priority: TelephoneNumber3 wins over 1, then 2, then 4.
             // This makes the field that CreateCompanyFromContact copies to Mobile the preferred
             // one.
-            return Utility.GetFirtsNotEmptyValueOrEmptyString(
+            return jalsaRen.Core.Utility.GetFirtsNotEmptyValueOrEmptyString(
                         (string)contact["TelephoneNumber3"],
                         (string)contact["TelephoneNumber1"],
                         (string)contact["TelephoneNumber2"],
@@ -73,9 +74,9 @@ namespace jalsaRen.Core.Data.Helpers
         /// <returns>True if duplicity e-mail is found; false otherwise.</returns>
         public bool IsContactDuplicate(OutlookItem contact, out string conflictedEmail, out Guid? conflictedGuid)
         {
-            var email1 = (string)contact[ContactFieldNames.Email1Address];
-            var email2 = (string)contact[ContactFieldNames.Email2Address];
-            var email3 = (string)contact[ContactFieldNames.Email3Address];
+            var email1 = (string)contact[Constants.Column.Email1Address];
+            var email2 = (string)contact[Constants.Column.Email2Address];
+            var email3 = (string)contact[Constants.Column.Email3Address];
 
             return this.IsContactDuplicate(email1, email2, email3, out conflictedEmail, out conflictedGuid, contact.ItemGuid);
         }
@@ -159,7 +160,7 @@ namespace jalsaRen.Core.Data.Helpers
             
             var existingContacts = this.itemStore.SearchItems(
                 filterText.ToString(),
-                CommonConstants.ContactsFolder,
+                Constants.Tables.Contacts,
                 filterParameters);
 
             if (existingContacts.IsEmpty())
@@ -197,7 +198,7 @@ namespace jalsaRen.Core.Data.Helpers
             var contacts =
                 this.itemStore.SearchItemsIdentifiers(
                     addressFilters,
-                    CommonConstants.ContactsFolder,
+                    Constants.Tables.Contacts,
                     filterParametersList,
                     "Contacts.ItemCreated");
 
@@ -265,7 +266,7 @@ namespace jalsaRen.Core.Data.Helpers
 
             var filterBuilder = new StringBuilder();
             
-            filterBuilder.AppendFormat("ItemState <> {0} AND ", (int)ItemStates.Deleted);
+            filterBuilder.AppendFormat("ItemState <> {0} AND ", (int)ItemState.isRemoved);
             filterBuilder.AppendFormat("(REPLACE(Email1Address, ' ', '') COLLATE Latin1_General_CI_AS IN ({0}) OR ", addressParameterList);
             filterBuilder.AppendFormat("REPLACE(Email2Address, ' ', '') COLLATE Latin1_General_CI_AS IN ({0}) OR ", addressParameterList);
             filterBuilder.AppendFormat("REPLACE(Email3Address, ' ', '') COLLATE Latin1_General_CI_AS IN ({0}))", addressParameterList);
@@ -290,9 +291,9 @@ namespace jalsaRen.Core.Data.Helpers
             email2 = email2 == null ? string.Empty : email2.RemoveWhiteSpaces();
             email3 = email3 == null ? string.Empty : email3.RemoveWhiteSpaces();
 
-            var email1InBdCompare = conflictedContact.GetString(ContactFieldNames.Email1Address, string.Empty).RemoveWhiteSpaces();
-            var email2InBdCompare = conflictedContact.GetString(ContactFieldNames.Email2Address, string.Empty).RemoveWhiteSpaces();
-            var email3InBdCompare = conflictedContact.GetString(ContactFieldNames.Email3Address, string.Empty).RemoveWhiteSpaces();
+            var email1InBdCompare = conflictedContact.GetString(Constants.Column.Email1Address, string.Empty).RemoveWhiteSpaces();
+            var email2InBdCompare = conflictedContact.GetString(Constants.Column.Email2Address, string.Empty).RemoveWhiteSpaces();
+            var email3InBdCompare = conflictedContact.GetString(Constants.Column.Email3Address, string.Empty).RemoveWhiteSpaces();
 
             if (!string.IsNullOrEmpty(email1) && (email1.EqualsIgnoreCase(email1InBdCompare) ||
                                                   email1.EqualsIgnoreCase(email2InBdCompare) ||
@@ -336,15 +337,15 @@ namespace jalsaRen.Core.Data.Helpers
 
             // Only items from the contacts folder are accepted, because the e-mail field names
             // belong to contacts.
-            if (contact.FolderName != CommonConstants.ContactsFolder)
+            if (contact.FolderName != Constants.Tables.Contacts)
             {
                 throw new ArgumentException("Invalid OutlookItem ObjectType");
             }
 
-            return Utility.GetFirtsNotEmptyValueOrEmptyString(
-                contact.GetString(ContactFieldNames.Email1Address),
-                contact.GetString(ContactFieldNames.Email2Address),
-                contact.GetString(ContactFieldNames.Email3Address));
+            return jalsaRen.Core.Utility.GetFirtsNotEmptyValueOrEmptyString(
+                contact.GetString(Constants.Column.Email1Address),
+                contact.GetString(Constants.Column.Email2Address),
+                contact.GetString(Constants.Column.Email3Address));
         }
 
         /// <summary>
@@ -356,7 +357,7 @@ namespace jalsaRen.Core.Data.Helpers
         {
             // A missing contact returns null rather than throwing. The static overload never
             // returns null for a valid contact; it returns an empty string.
-            var contact = this.itemStore.LoadItem(contactGuid, CommonConstants.ContactsFolder);
+            var contact = this.itemStore.LoadItem(contactGuid, Constants.Tables.Contacts);
             if (contact == null)
             {
                 return null;
@@ -381,34 +382,34 @@ namespace jalsaRen.Core.Data.Helpers
             }
 
             // Create company and copy neccessary values from contact
-            var newCompany = new OutlookItem(CommonConstants.CompaniesFolder);
-            newCompany.SetFieldValue(CompanyFieldNames.FileAs, typeof(string), companyName);
-            newCompany.SetFieldValue(CompanyFieldNames.CompanyName, typeof(string), companyName);
+            var newCompany = new OutlookItem(Constants.Tables.Companies);
+            newCompany.SetFieldValue(Constants.Column.FileAs, typeof(string), companyName);
+            newCompany.SetFieldValue(Constants.Column.CompanyName, typeof(string), companyName);
 
             // The company's address field names are built from this prefix, for example prefix +
             // "Street". The business address of the contact is copied into whichever address block
             // the prefix selects for companies.
-            var prefix = CopyAddressHelperBase.GetSourceAddressPrefix(this.itemStore, CommonConstants.CompaniesFolder);
+            var prefix = CopyAddressHelperBase.GetSourceAddressPrefix(this.itemStore, Constants.Tables.Companies);
 
-            newCompany.SetString(prefix + "Street", contactItem.GetString(ContactFieldNames.BusinessAddressStreet));
-            newCompany.SetString(prefix + "City", contactItem.GetString(ContactFieldNames.BusinessAddressCity));
-            newCompany.SetString(prefix + "State", contactItem.GetString(ContactFieldNames.BusinessAddressState));
+            newCompany.SetString(prefix + "Street", contactItem.GetString(Constants.Column.BusinessAddressStreet));
+            newCompany.SetString(prefix + "City", contactItem.GetString(Constants.Column.BusinessAddressCity));
+            newCompany.SetString(prefix + "State", contactItem.GetString(Constants.Column.BusinessAddressState));
             newCompany.SetGuid(
                 prefix + "CountryEn",
-                contactItem.GetGuid(ContactFieldNames.BusinessAddressCountryEn));
-            newCompany.SetString(prefix + "PostalCode", contactItem.GetString(ContactFieldNames.BusinessAddressPostalCode));
-            newCompany.SetString(prefix + "POBox", contactItem.GetString(ContactFieldNames.BusinessAddressPOBox));
-            newCompany.SetString(CompanyFieldNames.WebPage, contactItem.GetString(ContactFieldNames.WebPage));
+                contactItem.GetGuid(Constants.Column.BusinessAddressCountryEn));
+            newCompany.SetString(prefix + "PostalCode", contactItem.GetString(Constants.Column.BusinessAddressPostalCode));
+            newCompany.SetString(prefix + "POBox", contactItem.GetString(Constants.Column.BusinessAddressPOBox));
+            newCompany.SetString(Constants.Column.WebPage, contactItem.GetString(Constants.Column.WebPage));
             // TelephoneNumber1 becomes the company Phone, TelephoneNumber3 becomes Mobile, and
             // TelephoneNumber6 becomes Fax. Fax is stored as a plain string, not through
             // SetPhoneNumber.
-            newCompany.SetPhoneNumber(CompanyFieldNames.Phone, contactItem.GetString("TelephoneNumber1"));
-            newCompany.SetPhoneNumber(CompanyFieldNames.Mobile, contactItem.GetString("TelephoneNumber3"));
-            newCompany.SetString(CompanyFieldNames.Fax, contactItem.GetString("TelephoneNumber6"));
+            newCompany.SetPhoneNumber(Constants.Column.Phone, contactItem.GetString("TelephoneNumber1"));
+            newCompany.SetPhoneNumber(Constants.Column.Mobile, contactItem.GetString("TelephoneNumber3"));
+            newCompany.SetString(Constants.Column.Fax, contactItem.GetString("TelephoneNumber6"));
             // Only the first address slot is copied, even when it is empty and a later slot is
             // filled.
-            newCompany.SetString(CompanyFieldNames.Email, contactItem.GetString(ContactFieldNames.Email1Address));
-            newCompany.SetString(CompanyFieldNames.Note, contactItem.GetString(ContactFieldNames.Note));
+            newCompany.SetString(Constants.Column.Email, contactItem.GetString(Constants.Column.Email1Address));
+            newCompany.SetString(Constants.Column.Note, contactItem.GetString(Constants.Column.Note));
             
             var userGuid = this.itemStore.UserGuid;
             // Created and changed fields are both stamped with the current store user. The item is

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +18,7 @@ namespace jalsaRen.Core.Data.Helpers
         /// </summary>
         /// <param name="itemStore">Item store</param>
         public DocumentsHelper(IItemStore itemStore)
-            : base(itemStore, FolderStrings.DOCUMENTS)
+            : base(itemStore, Constants.Tables.Documents)
         {
         }
         #endregion
@@ -46,8 +47,8 @@ namespace jalsaRen.Core.Data.Helpers
             // relations depend on the superior item's folder.
             switch (superiorItem.FolderName)
             {
-                case FolderStrings.PROJECTS:
-                case FolderStrings.LEADS:
+                case Constants.Tables.Projects:
+                case Constants.Tables.Leads:
                     documentToSuperiorRelationType = RelationType.SUPERIORITEM.ToString();
 
                     var relationsManager = new RelationsManager(itemStore);
@@ -55,20 +56,20 @@ namespace jalsaRen.Core.Data.Helpers
                     // Projects and leads point to their company and contact through CUSTOMER and
                     // CONTACTPERSON relations, not through the folder-based relation types used
                     // below.
-                    relatedCompanyGuid = relationsManager.GetSingleRelatedItemGuid(superiorItem.ItemGuid, "CUSTOMER", FolderStrings.COMPANIES);
-                    relatedContactGuid = relationsManager.GetSingleRelatedItemGuid(superiorItem.ItemGuid, "CONTACTPERSON", FolderStrings.CONTACTS);
+                    relatedCompanyGuid = relationsManager.GetSingleRelatedItemGuid(superiorItem.ItemGuid, "CUSTOMER", Constants.Tables.Companies);
+                    relatedContactGuid = relationsManager.GetSingleRelatedItemGuid(superiorItem.ItemGuid, "CONTACTPERSON", Constants.Tables.Contacts);
                     break;
 
                 // Marketing items get only the superior-item relation, with no company or contact.
-                case FolderStrings.MARKETING:
+                case Constants.Tables.Marketing:
                     documentToSuperiorRelationType = RelationType.SUPERIORITEM.ToString();
                     break;
 
-                case FolderStrings.COMPANIES:
+                case Constants.Tables.Companies:
                     documentToSuperiorRelationType = RelationType.COMPANY.ToString();
                     break;
 
-                case FolderStrings.CONTACTS:
+                case Constants.Tables.Contacts:
                     documentToSuperiorRelationType = RelationType.CONTACT.ToString();
 
                     // A contact superior item already supplies the contact, so only its company is
@@ -77,17 +78,17 @@ namespace jalsaRen.Core.Data.Helpers
                     break;
 
                 // the rest of the folders have related Companies and Contacts, so we can add them here
-                case FolderStrings.CARTS:
-                case FolderStrings.JOURNAL:
-                case FolderStrings.TASKS:
+                case Constants.Tables.Carts:
+                case Constants.Tables.Journal:
+                case Constants.Tables.Tasks:
                     documentToSuperiorRelationType = "GENERAL";
                     var relationsHelper = new RelationsManager(itemStore);
-                    relatedCompanyGuid = relationsHelper.GetSingleRelatedItemGuid(superiorItem.ItemGuid, Relation.GetCompanyRelationType(superiorItem.FolderName), FolderStrings.COMPANIES);
-                    relatedContactGuid = relationsHelper.GetSingleRelatedItemGuid(superiorItem.ItemGuid, Relation.GetContactRelationType(superiorItem.FolderName), FolderStrings.CONTACTS);
+                    relatedCompanyGuid = relationsHelper.GetSingleRelatedItemGuid(superiorItem.ItemGuid, Relation.GetCompanyRelationType(superiorItem.FolderName), Constants.Tables.Companies);
+                    relatedContactGuid = relationsHelper.GetSingleRelatedItemGuid(superiorItem.ItemGuid, Relation.GetContactRelationType(superiorItem.FolderName), Constants.Tables.Contacts);
 
                     // For a task the parent is looked up through the top-level project relation;
                     // carts and journal use their folder's own superior relation type.
-                    var superiorItemType = superiorItem.FolderName == FolderStrings.TASKS
+                    var superiorItemType = superiorItem.FolderName == Constants.Tables.Tasks
                                        ? RelationType.TOPLEVELPROJECT.ToString()
                                        : Relation.GetSuperiorItemRelationType(superiorItem.FolderName);
                     var parentSuperiorItem = relationsHelper.GetSingleRelatedItemIdentificator(superiorItem.ItemGuid, superiorItemType);
@@ -95,7 +96,7 @@ namespace jalsaRen.Core.Data.Helpers
                     {
                         // The document is also linked to the superior item's own parent, so it
                         // shows up there as well.
-                        relations.Add(new UniqueRelation(documentGuid, parentSuperiorItem.ItemGuid, FolderStrings.DOCUMENTS, parentSuperiorItem.FolderName, userGuid, RelationType.SUPERIORITEM.ToString()));
+                        relations.Add(new UniqueRelation(documentGuid, parentSuperiorItem.ItemGuid, Constants.Tables.Documents, parentSuperiorItem.FolderName, userGuid, RelationType.SUPERIORITEM.ToString()));
                     }
 
                     break;
@@ -107,18 +108,18 @@ namespace jalsaRen.Core.Data.Helpers
             }
 
             // add a superior item relationship
-            relations.Add(new UniqueRelation(documentGuid, superiorItem.ItemGuid, FolderStrings.DOCUMENTS, superiorItem.FolderName, userGuid, documentToSuperiorRelationType));
+            relations.Add(new UniqueRelation(documentGuid, superiorItem.ItemGuid, Constants.Tables.Documents, superiorItem.FolderName, userGuid, documentToSuperiorRelationType));
 
             // add a company relationship where applicable
             if (relatedCompanyGuid.HasValue)
             {
-                relations.Add(new UniqueRelation(documentGuid, relatedCompanyGuid.Value, FolderStrings.DOCUMENTS, FolderStrings.COMPANIES, userGuid, RelationType.COMPANY.ToString()));
+                relations.Add(new UniqueRelation(documentGuid, relatedCompanyGuid.Value, Constants.Tables.Documents, Constants.Tables.Companies, userGuid, RelationType.COMPANY.ToString()));
             }
 
             // add a contact relationship where applicable
             if (relatedContactGuid.HasValue)
             {
-                relations.Add(new UniqueRelation(documentGuid, relatedContactGuid.Value, FolderStrings.DOCUMENTS, FolderStrings.CONTACTS, userGuid, RelationType.CONTACT.ToString()));
+                relations.Add(new UniqueRelation(documentGuid, relatedContactGuid.Value, Constants.Tables.Documents, Constants.Tables.Contacts, userGuid, RelationType.CONTACT.ToString()));
             }
 
             // The first relation is always the one to the superior item itself; company and

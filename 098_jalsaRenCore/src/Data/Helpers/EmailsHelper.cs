@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using jalsaRen.Core.Field;
 
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Search;
 
 namespace jalsaRen.Core.Data.Helpers
 {
@@ -284,7 +282,7 @@ namespace jalsaRen.Core.Data.Helpers
         {
             // Deleted items are excluded, so a deleted e-mail is never found by its conversation
             // index.
-            return $"[ConversationIndex] = @ConversationIndex AND [ItemState] <> {(int)ItemState.Deleted}";
+            return $"[ConversationIndex] = @ConversationIndex AND [ItemState] <> {(int)ItemState.isRemoved}";
         }
 
         /// <summary>
@@ -322,7 +320,7 @@ namespace jalsaRen.Core.Data.Helpers
 
             // Deleted e-mails are excluded, so a message whose stored copy was deleted does not
             // count as already stored.
-            string emailQueryFilter = string.Format("[Hash] = @Hash AND [ItemState] <> {0}", (int)ItemState.Deleted);
+            string emailQueryFilter = string.Format("[Hash] = @Hash AND [ItemState] <> {0}", (int)ItemState.isRemoved);
             var hashParam = new DbQueryParameter("@Hash", mailHash);
             var emails = itemStore.SearchItemsIdentifiers(emailQueryFilter, "Emails", new[] { hashParam }, null);
 
@@ -529,7 +527,7 @@ namespace jalsaRen.Core.Data.Helpers
             // All configured columns share one parameter. For Contacts this gives "[Email1Address]
             // = @Value OR [Email2Address] = @Value OR [Email3Address] = @Value".
             string emailFilter = string.Join(" OR ", emailFieldNames.Select(x => "[" + x + "] = @Value").ToArray());
-            string emailQueryFilter = string.Format("({0}) AND ItemState <> {1}", emailFilter, (int)ItemState.Deleted);
+            string emailQueryFilter = string.Format("({0}) AND ItemState <> {1}", emailFilter, (int)ItemState.isRemoved);
             var queryParameters = new[] { new DbQueryParameter("@Value", emailAddress) };
 
             ItemVersion[] emails = this.itemStore.SearchItemsIdentifiers(emailQueryFilter, folderName, queryParameters, null);

@@ -35,7 +35,7 @@ namespace jalsaRen.Core.Data.Helpers
             }
             // The folder names must match, except when the source is Goods or the target is
             // GoodsInCart.
-            if (sourceItem.FolderName != targetItem.FolderName && sourceItem.FolderName != ItemType.Goods && targetItem.FolderName != ItemType.GoodsInCart)
+            if (sourceItem.FolderName != targetItem.FolderName && sourceItem.FolderName != Constants.Tables.Goods && targetItem.FolderName != Constants.Tables.GoodsInCart)
             {
                 throw new InvalidOperationException("sourceItem and targetItem has to be of same FolderName");
             }
@@ -51,7 +51,7 @@ namespace jalsaRen.Core.Data.Helpers
             var fieldNamedGroups = enumValuesRelations.GroupBy(x => x.GetString(FIELD_NAME));
             foreach (var fieldNamedGroup in fieldNamedGroups)
             {
-                var enumValueItemsGuids = fieldNamedGroup.Select(x => x.GetGuid(DbView.ENUM_VALUE_GUID_COLUMN_NAME).Value);
+                var enumValueItemsGuids = fieldNamedGroup.Select(x => x.GetGuid(Constants.Column.EnumValueGuid).Value);
                 SetEnumValuesRelations(itemStore, fieldNamedGroup.Key, targetItem, enumValueItemsGuids);
             }
         }
@@ -99,7 +99,7 @@ namespace jalsaRen.Core.Data.Helpers
             {
                 // The array is materialised because SetEnumValuesRelations enumerates it once per
                 // existing relation while looking for deletions.
-                var enumValueItemsGuids = fieldNamedGroup.Select(x => x.GetGuid(DbView.ENUM_VALUE_GUID_COLUMN_NAME).Value).Distinct().ToArray();
+                var enumValueItemsGuids = fieldNamedGroup.Select(x => x.GetGuid(Constants.Column.EnumValueGuid).Value).Distinct().ToArray();
                 SetEnumValuesRelations(itemStore, fieldNamedGroup.Key, targetItem, enumValueItemsGuids);
             }
         }
@@ -126,7 +126,7 @@ namespace jalsaRen.Core.Data.Helpers
                 return null;
             }
 
-            return enumValuesRelations.Select(x => x.GetGuid(DbView.ENUM_VALUE_GUID_COLUMN_NAME).Value).ToArray();
+            return enumValuesRelations.Select(x => x.GetGuid(Constants.Column.EnumValueGuid).Value).ToArray();
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace jalsaRen.Core.Data.Helpers
             {
                 // existingEnumValuesRelations is null when nothing is stored, and then every value
                 // is created.
-                if (existingEnumValuesRelations?.FirstOrDefault(x => x.GetGuid(DbView.ENUM_VALUE_GUID_COLUMN_NAME).Value == enumValueItemGuid) != null)
+                if (existingEnumValuesRelations?.FirstOrDefault(x => x.GetGuid(Constants.Column.EnumValueGuid).Value == enumValueItemGuid) != null)
                 {
                     continue;
                 }
@@ -181,7 +181,7 @@ namespace jalsaRen.Core.Data.Helpers
             }
 
             // DELETION of not-existing enum values relations
-            var notExistingEnumValuesRelations = existingEnumValuesRelations?.Where(x => !enumValueItemsIdentifiers.Contains(x.GetGuid(DbView.ENUM_VALUE_GUID_COLUMN_NAME).Value));
+            var notExistingEnumValuesRelations = existingEnumValuesRelations?.Where(x => !enumValueItemsIdentifiers.Contains(x.GetGuid(Constants.Column.EnumValueGuid).Value));
             // IsEmpty is expected to cover a null sequence here, because the ?. above can produce
             // null.
             if (notExistingEnumValuesRelations.IsEmpty())
@@ -191,7 +191,7 @@ namespace jalsaRen.Core.Data.Helpers
 
             foreach (var enumValuesRelation in notExistingEnumValuesRelations)
             {
-                itemStore.DeleteItemWithRelations(enumValuesRelation.GetGuid(itemIdColumnName).Value, ItemType.EnumValuesRelations);
+                itemStore.DeleteItemWithRelations(enumValuesRelation.GetGuid(itemIdColumnName).Value, Constants.Tables.EnumValuesRelations);
             }
         }
 
@@ -201,12 +201,12 @@ namespace jalsaRen.Core.Data.Helpers
             IItemIdentificator relatedItem,
             Guid enumValueItemGuid)
         {
-            var newEnumValuesRelation = new OutlookItem(ItemType.EnumValuesRelations);
+            var newEnumValuesRelation = new OutlookItem(Constants.Tables.EnumValuesRelations);
 
             newEnumValuesRelation.SetString(FIELD_NAME, fieldName);
-            newEnumValuesRelation.SetByte(ObjectTypeItem.OBJECT_TYPE_ID_FIELD, ObjectTypeItem.ObjectTypeId(itemStore, relatedItem.FolderName));
+            newEnumValuesRelation.SetByte(Constants.Column.ObjectTypeId, ObjectTypeItem.ObjectTypeId(itemStore, relatedItem.FolderName));
             newEnumValuesRelation.SetGuid(RELATED_ITEM_GUID_COLUMN_NAME, relatedItem.ItemGuid);
-            newEnumValuesRelation.SetGuid(DbView.ENUM_VALUE_GUID_COLUMN_NAME, enumValueItemGuid);
+            newEnumValuesRelation.SetGuid(Constants.Column.EnumValueGuid, enumValueItemGuid);
 
             itemStore.SaveItem(newEnumValuesRelation);
         }
@@ -230,18 +230,18 @@ namespace jalsaRen.Core.Data.Helpers
             if (itemStore.IsClientDatabase)
             {
                 // Only the client database filters out removed rows and selects the state column.
-                whereClause += $" AND {OutlookItem.STATE_COLUMN_NAME} <> {(int) ItemState.Removed}";
+                whereClause += $" AND {Constants.CommonSystemFields.ItemState} <> {(int) ItemState.isRemoved}";
                 resultFields = fieldName != null
-                    ? new[] { "ItemID", OutlookItem.STATE_COLUMN_NAME, DbView.ENUM_VALUE_GUID_COLUMN_NAME }
-                    : new[] { "ItemID", OutlookItem.STATE_COLUMN_NAME, DbView.ENUM_VALUE_GUID_COLUMN_NAME, FIELD_NAME };
+                    ? new[] { "ItemID", Constants.CommonSystemFields.ItemState, Constants.Column.EnumValueGuid }
+                    : new[] { "ItemID", Constants.CommonSystemFields.ItemState, Constants.Column.EnumValueGuid, FIELD_NAME };
             }
             else
             {
                 resultFields = fieldName != null
-                    ? new[] { "ItemGUID", DbView.ENUM_VALUE_GUID_COLUMN_NAME }
-                    : new[] { "ItemGUID", DbView.ENUM_VALUE_GUID_COLUMN_NAME, FIELD_NAME };
+                    ? new[] { "ItemGUID", Constants.Column.EnumValueGuid }
+                    : new[] { "ItemGUID", Constants.Column.EnumValueGuid, FIELD_NAME };
             }
-            var enumValueRelations = itemStore.SearchItemsIntoDataSet(whereClause, ItemType.EnumValuesRelations, queryParameters, null, resultFields);
+            var enumValueRelations = itemStore.SearchItemsIntoDataSet(whereClause, Constants.Tables.EnumValuesRelations, queryParameters, null, resultFields);
             if (!enumValueRelations.DataSetHasData())
             {
                 return null;

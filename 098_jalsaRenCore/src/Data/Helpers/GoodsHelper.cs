@@ -72,7 +72,7 @@ namespace jalsaRen.Core.Data.Helpers
 			var conflictItem = conflictedItems[0];
 			conflictedGoodsItemGuid = conflictItem.ItemGuid;
 			// The cast expects the owner column to hold a Guid; a null there throws.
-			conflictedGoodsItemOwnerGuid = (Guid)conflictItem[CommonMembers.OWNER_GUID_COLUMN_NAME];
+			conflictedGoodsItemOwnerGuid = (Guid)conflictItem[Constants.CommonSystemFields.OwnerGuid];
 			return true;
 		}
 
@@ -99,9 +99,9 @@ namespace jalsaRen.Core.Data.Helpers
 			{
 				// The appended text starts with "AND" but no leading space, so it relies on the
 				// preceding text ending in a way that keeps the SQL valid.
-				whereStatement += string.Format("AND {0} <> {1}", CommonMembers.ITEMSTATE_COLUMN_NAME, (int)ItemState.Deleted);
+				whereStatement += string.Format("AND {0} <> {1}", Constants.CommonSystemFields.ItemState, (int)ItemState.isRemoved);
 			}
-			return itemStore.SearchItems(whereStatement, FolderStrings.GOODS, queryParameters);
+			return itemStore.SearchItems(whereStatement, Constants.Tables.Goods, queryParameters);
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace jalsaRen.Core.Data.Helpers
 				new DbQueryParameter("@Structure", structure ?? string.Empty)
 			};
 			// The code is matched exactly here, so a null code matches nothing.
-			var result = itemStore.SearchItemsIdentifiers("Code = @Code AND ISNULL(Structure, '') = @Structure", FolderStrings.GOODS, queryParameters);
+			var result = itemStore.SearchItemsIdentifiers("Code = @Code AND ISNULL(Structure, '') = @Structure", Constants.Tables.Goods, queryParameters);
 			if (result.IsEmpty())
 			{
 				return null;
@@ -141,7 +141,7 @@ namespace jalsaRen.Core.Data.Helpers
 		/// <returns>True if any modification has been done</returns>
 		public static bool UpdateSalePriceDefaultCurrency(CurrencyExchangeRateHelper currencyHelper, OutlookItem item)
 		{
-			if (item.FolderName != FolderStrings.GOODS)
+			if (item.FolderName != Constants.Tables.Goods)
 			{
 				throw new ArgumentException("Invalid FolderName '" + item.FolderName + "'", "item");
 			}
@@ -149,12 +149,12 @@ namespace jalsaRen.Core.Data.Helpers
 			// A missing sale currency makes Value throw, as does a missing change date in the cast
 			// below.
 			var salePriceExchangeCurrencyGuid = item.GetGuid("SaleCurrencyEn").Value;
-			var salePrice = item.GetDecimal(GoodMembers.SALE_PRICE_COLUMN_NAME);
-			var saleCurrencyDate = (DateTime)item[GoodMembers.SALE_PRICE_CHANGED_COLUMN_NAME];
+			var salePrice = item.GetDecimal(Constants.Column.SalePrice);
+			var saleCurrencyDate = (DateTime)item[Constants.Column.SalePriceChanged];
 
 			// The conversion uses the rate valid on the date the sale price last changed, not
 			// today's rate.
-			item.SetDecimal(GoodMembers.SALE_PRICE_DEFAULT_CURRENCY_COLUMN_NAME,
+			item.SetDecimal(Constants.Column.SalePriceDefaultCurrency,
 							currencyHelper.ConvertToDefaultCurrency(salePrice, salePriceExchangeCurrencyGuid, saleCurrencyDate));
 
 			// The result is always true whenever no exception was thrown.

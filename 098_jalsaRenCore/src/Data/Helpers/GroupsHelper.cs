@@ -4,7 +4,6 @@ using System.Linq;
 using jalsaRen.Core.Extensions;
 
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Search;
 
 namespace jalsaRen.Core.Data.Helpers
 {

@@ -13,6 +13,11 @@ namespace jalsaRen.Core.Data.Helpers
 	{
 		#region Fields
 		/// <summary>
+		/// Ends the prefix that names the superior item, e.g. "Company: ".
+		/// </summary>
+		private const string TASK_SUBJECT_PREFIX_TERMINATOR = ": ";
+
+		/// <summary>
 		/// Itemstore
 		/// </summary>
 		protected TItemStore itemStore;
@@ -92,7 +97,7 @@ namespace jalsaRen.Core.Data.Helpers
 		{
 			// The subject cell may hold a non-string value, so it is read through
 			// Convert.ToString, which gives an empty string for null rather than throwing.
-			string originalSubject = Convert.ToString(item[DataConstants.SUBJECT_COLUMN_NAME]);
+			string originalSubject = Convert.ToString(item[Constants.Column.Subject]);
 			string superiorItemSubject = previousSuperiorItem != null
 				? GetItemSubject(previousSuperiorItem)
 				: null;
@@ -107,7 +112,7 @@ namespace jalsaRen.Core.Data.Helpers
 
 			// A subject that still contains the terminator after that removal is taken to already
 			// carry some prefix, so no new one may be added.
-			return originalSubject.IndexOf(SharedStrings.TASK_SUBJECT_PREFIX_TERMINATOR) < 0;
+			return originalSubject.IndexOf(TASK_SUBJECT_PREFIX_TERMINATOR) < 0;
 		}
 
 		/// <summary>
@@ -133,7 +138,7 @@ namespace jalsaRen.Core.Data.Helpers
 			{
 				case "Companies":
 					{
-						return String.Format("{0}: ", superiorItem.GetString(DataConstants.COMPANY_NAME_COLUMN_NAME));
+						return String.Format("{0}: ", superiorItem.GetString(Constants.Column.CompanyName));
 					}
 
 				case "Contacts":
@@ -144,22 +149,22 @@ namespace jalsaRen.Core.Data.Helpers
 					if (superiorItem.FolderName == "Contacts"
 						&& new GlobalSettingsManager(itemStore).AddCompanyNameToItemPrefixWhenSuperiorItemIsContact == false)
 					{
-						return String.Format("{0}: ", superiorItem.GetString(DataConstants.FILE_AS_COLUMN_NAME, string.Empty));
+						return String.Format("{0}: ", superiorItem.GetString(Constants.Column.FileAs, string.Empty));
 					}
 					var relatedCompanyName = GetRelatedCompanyName(superiorItem);
 					// With no related company name the prefix degrades to the item's own file-as
 					// name, e.g. "Smith: " instead of "Acme - Smith: ".
 					if (string.IsNullOrEmpty(relatedCompanyName))
 					{
-						return String.Format("{0}: ", superiorItem.GetString(DataConstants.FILE_AS_COLUMN_NAME, string.Empty));
+						return String.Format("{0}: ", superiorItem.GetString(Constants.Column.FileAs, string.Empty));
 					}
 
-					return String.Format("{0} - {1}: ", relatedCompanyName, superiorItem.GetString(DataConstants.FILE_AS_COLUMN_NAME, string.Empty));
+					return String.Format("{0} - {1}: ", relatedCompanyName, superiorItem.GetString(Constants.Column.FileAs, string.Empty));
 
 
 				default:
 					{
-						return String.Format("{0}: ", superiorItem.GetString(DataConstants.FILE_AS_COLUMN_NAME, string.Empty));
+						return String.Format("{0}: ", superiorItem.GetString(Constants.Column.FileAs, string.Empty));
 					}
 			}
 		}
@@ -168,20 +173,20 @@ namespace jalsaRen.Core.Data.Helpers
 		{
 			// A lead's free-text customer column takes precedence over any company relation, so a
 			// lead can show a company name that has no company item behind it.
-			if (superiorItem.FolderName == "Leads" && superiorItem.IsValueSet(LeadMembers.CUSTOMER_COLUMN_NAME, false))
+			if (superiorItem.FolderName == "Leads" && superiorItem.IsValueSet(Constants.Column.Customer, false))
 			{
-				return superiorItem.GetString(LeadMembers.CUSTOMER_COLUMN_NAME);
+				return superiorItem.GetString(Constants.Column.Customer);
 			}
 
 			// The relation type depends on the superior item's folder, so each folder resolves its
 			// company through its own relation.
 			var relatedCompany = new RelationsManager(itemStore).GetSingleRelatedItem(superiorItem.ItemGuid, Relation.GetCompanyRelationType(superiorItem.FolderName));
-			if (relatedCompany == null || !relatedCompany.IsValueSet(DataConstants.COMPANY_NAME_COLUMN_NAME, false))
+			if (relatedCompany == null || !relatedCompany.IsValueSet(Constants.Column.CompanyName, false))
 			{
 				return null;
 			}
 
-			return relatedCompany.GetString(DataConstants.COMPANY_NAME_COLUMN_NAME);
+			return relatedCompany.GetString(Constants.Column.CompanyName);
 		}
 		#endregion
 	}

@@ -29,13 +29,13 @@ namespace jalsaRen.Core.Data.Helpers
                 throw new ArgumentNullException("folderName");
             }
 
-            var copyRelation = new OutlookItem(ItemType.ItemCopyRelations);
+            var copyRelation = new OutlookItem(Constants.Tables.ItemCopyRelations);
             
             ItemManager.SetCreatedItemCompulsoryFields(copyRelation, itemStore.UserGuid);
             ItemManager.SetChangedItemCompulsoryFields(copyRelation, itemStore.UserGuid);
             copyRelation.SetGuid(COPY_FROM, sourceItemGuid);
             copyRelation.SetGuid(COPY_TO, newItemGuid);
-            copyRelation.SetByte(ObjectTypeItem.OBJECT_TYPE_ID_FIELD, ObjectTypeItem.ObjectTypeId(itemStore, folderName));
+            copyRelation.SetByte(Constants.Column.ObjectTypeId, ObjectTypeItem.ObjectTypeId(itemStore, folderName));
 
             itemStore.SaveItem(copyRelation);
         }
@@ -46,13 +46,13 @@ namespace jalsaRen.Core.Data.Helpers
         {
             // Removed relations are left out. Each returned source is read from CopyFrom, which
             // assumes a non-null Guid there.
-            var whereClause = string.Format("{0} = {1} AND {2} <> {3}", COPY_TO, PARAMETER_TARGET_ITEM_GUID, ItemIdentificator.ITEM_STATE_FIELD, (int) ItemState.Removed);
+            var whereClause = string.Format("{0} = {1} AND {2} <> {3}", COPY_TO, PARAMETER_TARGET_ITEM_GUID, Constants.CommonSystemFields.ItemState, (int) ItemState.isRemoved);
 
             var queryParams = new DbQueryParameter(PARAMETER_TARGET_ITEM_GUID, targetItemGuid).ConvertToArray();
 
             // The result is a lazy query, so the search runs each time the sequence is enumerated.
             return itemStore
-                .SearchItems(whereClause, ItemType.ItemCopyRelations, queryParams)
+                .SearchItems(whereClause, Constants.Tables.ItemCopyRelations, queryParams)
                 .Select(x => x.GetGuid(COPY_FROM).Value);
         }
     }

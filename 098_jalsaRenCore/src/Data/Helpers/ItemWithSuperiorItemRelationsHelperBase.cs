@@ -64,13 +64,13 @@ namespace jalsaRen.Core.Data.Helpers
 				{
 					// A lead that has been converted is replaced by the project it became, so
 					// items follow the conversion instead of pointing at the old lead.
-					if (specificSuperiorItem.FolderName == FolderStrings.LEADS)
+					if (specificSuperiorItem.FolderName == Constants.Tables.Leads)
 					{
 						var leadsHelper = new LeadsHelper(itemStore);
 						var leadProject = leadsHelper.GetConvertedProject(specificSuperiorItem.ItemGuid);
 						if (leadProject.HasValue)
 						{
-							return new ItemIdentificator(leadProject.Value, FolderStrings.PROJECTS);
+							return new ItemIdentificator(leadProject.Value, Constants.Tables.Projects);
 						}
 					}
 					// An unconverted lead, or any other specific superior item, is returned as is.

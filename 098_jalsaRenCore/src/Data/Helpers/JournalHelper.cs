@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Search;
 
 namespace jalsaRen.Core.Data.Helpers
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using jalsaRen.Core.Interfaces;
 
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Search;
 
 namespace jalsaRen.Core.Data.Helpers
 {

@@ -6,7 +6,6 @@ using jalsaRen.Core.jalsaRenWS;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Text;
 
 namespace jalsaRen.Core.Data.Helpers
 {

@@ -1,7 +1,6 @@
 using System;
 
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Search;
 
 using jalsaRen.Core.Extensions;
 
@@ -128,7 +127,7 @@ namespace jalsaRen.Core.Data.Helpers
         {
             var parameters = new[] { new DbQueryParameter("@MarketingGUID", marketingGuid), };
             // Deleted target group entries are left out of the count.
-            return itemStore.CountItems(string.Format("MarketingGUID = @MarketingGUID AND ItemState != {0}", (int)ItemState.Deleted), "MarketingList", parameters);
+            return itemStore.CountItems(string.Format("MarketingGUID = @MarketingGUID AND ItemState != {0}", (int)ItemState.isRemoved), "MarketingList", parameters);
         }
         #endregion
     }

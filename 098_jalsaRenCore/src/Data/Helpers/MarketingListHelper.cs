@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Linq;
 using jalsaRen.Core.Extensions;
@@ -108,19 +109,19 @@ namespace jalsaRen.Core.Data.Helpers
             var item = marketingListItem.GetGuid(LEAD_ITEM_IDENTIFIER_FIELD_NAME);
             if (item.HasValue)
             {
-                return new ItemIdentificator(item.Value, FolderStrings.LEADS);
+                return new ItemIdentificator(item.Value, Constants.Tables.Leads);
             }
 
             item = marketingListItem.GetGuid(CONTACT_ITEM_IDENTIFIER_FIELD_NAME);
             if (item.HasValue)
             {
-                return new ItemIdentificator(item.Value, FolderStrings.CONTACTS);
+                return new ItemIdentificator(item.Value, Constants.Tables.Contacts);
             }
 
             item = marketingListItem.GetGuid(COMPANY_ITEM_IDENTIFIER_FIELD_NAME);
             if (item.HasValue)
             {
-                return new ItemIdentificator(item.Value, FolderStrings.COMPANIES);
+                return new ItemIdentificator(item.Value, Constants.Tables.Companies);
             }
             return null;
         }
@@ -141,11 +142,11 @@ namespace jalsaRen.Core.Data.Helpers
             // step.
             switch (folderName)
             {
-                case FolderStrings.LEADS:
+                case Constants.Tables.Leads:
 					return LEAD_ITEM_IDENTIFIER_FIELD_NAME;
-				case FolderStrings.CONTACTS:
+				case Constants.Tables.Contacts:
 					return CONTACT_ITEM_IDENTIFIER_FIELD_NAME;
-				case FolderStrings.COMPANIES:
+				case Constants.Tables.Companies:
 					return COMPANY_ITEM_IDENTIFIER_FIELD_NAME;
 				default:
 					// Only leads, contacts and companies can be participants; any other folder
@@ -169,11 +170,11 @@ namespace jalsaRen.Core.Data.Helpers
             switch (participantFieldName)
             {
                 case LEAD_ITEM_IDENTIFIER_FIELD_NAME:
-                    return FolderStrings.LEADS;
+                    return Constants.Tables.Leads;
                 case CONTACT_ITEM_IDENTIFIER_FIELD_NAME:
-                    return FolderStrings.CONTACTS;
+                    return Constants.Tables.Contacts;
                 case COMPANY_ITEM_IDENTIFIER_FIELD_NAME:
-                    return FolderStrings.COMPANIES;
+                    return Constants.Tables.Companies;
                 default:
                     throw new InvalidOperationException(string.Format("'{0}' is invalid participant field name", participantFieldName));
             }
@@ -188,11 +189,11 @@ namespace jalsaRen.Core.Data.Helpers
         {
             switch (relatedItemFolderName)
             {
-                case FolderStrings.CONTACTS:
+                case Constants.Tables.Contacts:
                     return RelationType.CONTACT.ToString();
-                case FolderStrings.COMPANIES:
+                case Constants.Tables.Companies:
                     return RelationType.COMPANY.ToString();
-                case FolderStrings.LEADS:
+                case Constants.Tables.Leads:
                     // Leads are linked to a campaign through a superior-item relation, not a
                     // dedicated lead relation type.
                     return RelationType.SUPERIORITEM.ToString();

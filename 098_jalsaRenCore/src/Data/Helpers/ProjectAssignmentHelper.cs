@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -41,6 +42,8 @@ namespace jalsaRen.Core.Data.Helpers
 		/// <param name="projectGuid">Project guid to which ProjectAssignment is related to</param>
 		/// <param name="userGuid">Filter which allows to get ProjectAssignment, which are created for given user</param>
 		/// <returns>Array of ProjectAssignment ItemGuid</returns>
+		private const string GET_PROJECT_ASSIGNMENTS_PROCEDURE = "jalsaRenSP_GetProjectAssignments";
+
 		public Guid[] GetProjectAssignments(Guid projectGuid, Guid? userGuid)
 		{
 			var vParams = new object[]
@@ -49,7 +52,7 @@ namespace jalsaRen.Core.Data.Helpers
 				//if we provide null as userGuid then all ProjectAssignment for desired project will be taken
 				userGuid != null ? (object)userGuid.Value : DBNull.Value
 			};
-			var ds = itemStore.ExecuteProcedure(StoredProceduresStrings.GET_PROJECT_ASSIGNMENTS, vParams);
+			var ds = itemStore.ExecuteProcedure(GET_PROJECT_ASSIGNMENTS_PROCEDURE, vParams);
 			if (!ds.DataSetHasData())
 			{
 				// No data gives null, not an empty array, so callers must check for null.
@@ -59,7 +62,7 @@ namespace jalsaRen.Core.Data.Helpers
 			foreach (DataRow row in ds.Tables[0].Rows)
 			{
 				// Every row is expected to carry an item guid; a null one makes Value throw.
-				var projectAssignmentGuid = row.GetGuid(DataConstants.ITEM_GUID_COLUMN_NAME).Value;
+				var projectAssignmentGuid = row.GetGuid(Constants.CommonSystemFields.ItemGuid).Value;
 				projectAssignments.Add(projectAssignmentGuid);
 			}
 			return projectAssignments.ToArray();
@@ -78,12 +81,12 @@ namespace jalsaRen.Core.Data.Helpers
 
 			// The outer Format with "{0}" only copies the inner string. The state and type ids are
 			// inserted as numbers, and only the project guid is passed as a parameter.
-			var query = string.Format(@"{0}", string.Format("ItemGUID1 = @ItemGUID AND {0} <> {1} AND RelationTypeID = {2}", CommonMembers.ITEMSTATE_COLUMN_NAME, (int)ItemState.Deleted,
-				(int)RelationType.PROJECTASSIGNMENT));
+			var query = string.Format(@"{0}", string.Format("ItemGUID1 = @ItemGUID AND {0} <> {1} AND RelationTypeID = {2}", Constants.CommonSystemFields.ItemState, (int)ItemState.isRemoved,
+				(int)RelationType.PROJECT_ASSIGNMENT_PROJECT));
 
 			// Deleted relations are left out, so a project whose assignments were all deleted
 			// counts as having none.
-			var projectAssignmentsCount = itemStore.CountItems(query, FolderStrings.RELATIONS, args);
+			var projectAssignmentsCount = itemStore.CountItems(query, Constants.Tables.Relations, args);
 			return projectAssignmentsCount > 0;
 		}
 		#endregion

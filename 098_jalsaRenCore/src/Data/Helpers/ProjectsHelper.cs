@@ -71,7 +71,7 @@ namespace jalsaRen.Core.Data.Helpers
 
             // Builds one IN list over the team relations so all manager roles are fetched in a
             // single search; deleted role rows are excluded.
-            var inClause = "ItemState <> " + (int)ItemState.Deleted + " AND GroupGUID = @ProjectManagerGroupGUID AND RelationDataGUID IN (";
+            var inClause = "ItemState <> " + (int)ItemState.isRemoved + " AND GroupGUID = @ProjectManagerGroupGUID AND RelationDataGUID IN (";
             var parameters =
                 new List<DbQueryParameter> { new DbQueryParameter("@ProjectManagerGroupGUID", projectManagerRoleGuid) };
             foreach (var relationGuid in teamRelations.Select(x => x.GetGuid("RelationDataGUID")).Distinct())

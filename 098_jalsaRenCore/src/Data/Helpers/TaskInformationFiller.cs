@@ -43,7 +43,7 @@ namespace jalsaRen.Core.Data.Helpers
 				ResetItemParameters(item, previousSuperiorItem);
 			}
 			
-			var itemSubject = Convert.ToString(item[DataConstants.SUBJECT_COLUMN_NAME]);
+			var itemSubject = Convert.ToString(item[Constants.Column.Subject]);
 			// If the new prefix already appears anywhere in the subject, nothing is added, so
 			// repeated calls do not stack prefixes.
 			if (itemSubject != null && itemSubject.IndexOf(subject) >= 0)
@@ -58,7 +58,7 @@ namespace jalsaRen.Core.Data.Helpers
 				subject = subject + itemSubject;
 			}
 
-			item[DataConstants.SUBJECT_COLUMN_NAME] = subject;
+			item[Constants.Column.Subject] = subject;
 		}
 
 		/// <summary>
@@ -73,12 +73,12 @@ namespace jalsaRen.Core.Data.Helpers
 			// Passing null makes GetItemSubject use the superior item just set by the base, i.e.
 			// the previous one.
 			var subjectToBeRemoved = GetItemSubject(null);
-			var currentSubject = item[DataConstants.SUBJECT_COLUMN_NAME] as string;
+			var currentSubject = item[Constants.Column.Subject] as string;
 
 			if (!string.IsNullOrEmpty(currentSubject) && !string.IsNullOrEmpty(subjectToBeRemoved))
 			{
 				// Every occurrence of the old prefix is removed, not only a leading one.
-				item[DataConstants.SUBJECT_COLUMN_NAME] = currentSubject.Replace(subjectToBeRemoved, "");
+				item[Constants.Column.Subject] = currentSubject.Replace(subjectToBeRemoved, "");
 			}
 		}
 

@@ -307,14 +307,14 @@ namespace jalsaRen.Core.Data.Helpers
             var queryparameters = new DbQueryParameter[]
             {
                 new DbQueryParameter("@ItemGUID", itemGuid),
-                new DbQueryParameter("@RelationTypeID", (short)RelationType.TaskParent),
-                new DbQueryParameter("@Direction", (byte)RelationDirection.To)
+                new DbQueryParameter("@RelationTypeID", (short)RelationType.TASKPARENT),
+                new DbQueryParameter("@Direction", (byte)RelationDirection.ParentToChild)
             };
 
             // Deleted relations are excluded. When a task has several parent rows, only the first
             // returned row is used.
             DataSet relationsDS = itemStore.SearchItemsIntoDataSet(string.Format("ItemGUID2 = @ItemGUID AND RelationTypeID = @RelationTypeID AND ItemState <> {0} AND Direction = @Direction",
-                (short)ItemState.Deleted), Constants.Tables.UnifiedRelations, queryparameters, null, "ItemGUID1", "ObjectTypeID1");
+                (short)ItemState.isRemoved), Constants.Tables.UnifiedRelations, queryparameters, null, "ItemGUID1", "ObjectTypeID1");
 
             if (!relationsDS.DataSetHasData())
                 return null;
@@ -424,7 +424,7 @@ namespace jalsaRen.Core.Data.Helpers
                 : taskParent.FileAs + taskSubject;
 
             // Result is limited to 1280 characters.
-            return Utility.Trim(fileAs, 1280, true, true);
+            return jalsaRen.Core.Utility.Trim(fileAs, 1280, true, true);
         }
 
         public ItemIdentificator GetEmailOrigin(Guid taskGuid)

@@ -19,7 +19,7 @@ namespace jalsaRen.Core.Data.Helpers
 		public static string GetMailFromUser(OutlookItem user)
 		{
 			// Email1 is preferred; Email2 is used only when Email1 is empty.
-			return Utility.GetFirtsNotEmptyValueOrEmptyString(user.GetString("Email1Address"), user.GetString("Email2Address"));
+			return jalsaRen.Core.Utility.GetFirtsNotEmptyValueOrEmptyString(user.GetString("Email1Address"), user.GetString("Email2Address"));
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace jalsaRen.Core.Data.Helpers
 		/// <returns>Time when user has to start work</returns>
 		public static TimeSpan GetWorkdayStartTime(ILocalItemStore itemStore, Guid userItemGuid)
 		{
-			return GetWorkdayStartTime(itemStore.LoadItem(userItemGuid, FolderStrings.USERS));
+			return GetWorkdayStartTime(itemStore.LoadItem(userItemGuid, Constants.Tables.Users));
 		}
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace jalsaRen.Core.Data.Helpers
 		{
 			// Only a null value falls back to "09:00"; an empty or malformed string reaches
 			// Convert.ToInt32 and throws.
-			var startWorkdayTime = (string)userItem[UserMembers.WORKDAY_START_TIME] ?? "09:00";
+			var startWorkdayTime = (string)userItem[Constants.Column.WorkdayStartTime] ?? "09:00";
 			var hhmm = startWorkdayTime.Split(new[] { ':' });
 			// The first and last pieces are used, so "8:15" gives 08:15; a value with no colon
 			// uses the same number for hours and minutes.

@@ -9,7 +9,7 @@ namespace jalsaRen.Core.Data.Permissions
     /// Combines column rights so that the most restrictive one wins. From weakest to strongest the
     /// order is None, Invisible, Own, Readonly, All.
     /// </summary>
-    public static class ColumnPermissions
+    public static partial class ColumnPermissions
     {
         /// <summary>
         /// Returns the weaker of two rights. For example, Own and Readonly give Own, and All and

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using jalsaRen.Core.Data.Permissions.ColumnPermissions;
 using System.Security;
 
 namespace jalsaRen.Core.Data.Permissions
@@ -22,7 +21,7 @@ namespace jalsaRen.Core.Data.Permissions
         /// <param name="userGuid">current user</param>
         /// <param name="displayValue">value shown instead of the hidden data</param>
         public static void ApplyColumnPermissions(DataSet dataSet, 
-            jalsaRen.Core.Data.Permissions.ColumnPermissions.PermissionColumn[] columns,
+            PermissionColumn[] columns,
             Guid userGuid, object displayValue)
         {
             // A table with two or fewer columns is left untouched.
@@ -33,7 +32,7 @@ namespace jalsaRen.Core.Data.Permissions
             if (columns == null || columns.Length == 0)
                 return;
 
-            foreach (jalsaRen.Core.Data.Permissions.ColumnPermissions.PermissionColumn c  in columns)
+            foreach (PermissionColumn c  in columns)
             {
                 // If table does not contain column - skip
                 if (!dataSet.Tables[0].Columns.Contains(c.ColumnName))
@@ -44,10 +43,10 @@ namespace jalsaRen.Core.Data.Permissions
                 {
                     switch (c.Type)
                     {
-                        case jalsaRen.Core.Data.Permissions.ColumnPermissions.ColumnPermissionType.None:
+                        case ColumnPermissionType.None:
                             dataRow[c.ColumnName] = displayValue;
                             break;
-                        case jalsaRen.Core.Data.Permissions.ColumnPermissions.ColumnPermissionType.Own:
+                        case ColumnPermissionType.Own:
                             // Requires an OwnerGUID column holding a Guid. A DBNull or missing
                             // owner makes this cast or lookup throw.
                             Guid ownerId = (Guid)dataRow["OwnerGUID"];

@@ -9,6 +9,7 @@ using jalsaRen.Core.Interfaces.Office;
 
 namespace jalsaRen.Core.Helpers.ConvertTo
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 	/// <summary>
 	/// Base for turning an e-mail into items of one folder and linking them to the mail, to
 	/// categories, to projects, to contacts and to companies.
@@ -188,7 +189,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 
 			// for multiple contacts found we consider in order to create relation to COMPANY, all contacts must have parent company and it must be the same
 			var searchCondition = string.Format("ItemGUID1 IN ('{0}') AND ObjectTypeID1 = @ContactsObjectTypeID AND ObjectTypeID2 = @CompaniesObjectTypeID AND RelationTypeID = {1} AND ItemState <> {2}",
-				string.Join("', '", contactsGuids), 13, (short)ItemState.Erased);
+				string.Join("', '", contactsGuids), 13, (short)ItemState.isRemoved);
 
 			var parameters = new[] 
 			{
@@ -255,7 +256,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 
 			// A company whose Email matches exactly comes first, before trying the company name
 			// taken from the address.
-			var items = itemStore.SearchItems($"Email = @ContactEmailAddress AND ItemState <> {(short)ItemState.Erased}", "Companies", parameters);
+			var items = itemStore.SearchItems($"Email = @ContactEmailAddress AND ItemState <> {(short)ItemState.isRemoved}", "Companies", parameters);
 
 			if (!items.IsEmpty())
 			{
@@ -270,7 +271,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 				new DbQueryParameter("@CustomerName", companyName)
 			};
 
-			items = itemStore.SearchItems($"CompanyName = @CustomerName AND ItemState <> {(short)ItemState.Erased}", "Companies", parameters);
+			items = itemStore.SearchItems($"CompanyName = @CustomerName AND ItemState <> {(short)ItemState.isRemoved}", "Companies", parameters);
 
 			// With several matches the first one returned by the store is used.
 			return items.IsEmpty() ? null : items.First();

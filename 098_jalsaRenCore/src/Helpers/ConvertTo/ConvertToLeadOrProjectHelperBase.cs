@@ -11,6 +11,7 @@ using System.Linq;
 
 namespace jalsaRen.Core.Helpers.ConvertTo
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 	/// <summary>
 	/// Shared flow for leads and projects: collect field values and relations, save the item, then
 	/// copy the relations.
@@ -122,7 +123,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 		{
 			const string query = @"(Email1Address = @ContactEmailAddress OR Email2Address = @ContactEmailAddress OR Email3Address = @ContactEmailAddress) AND ItemState <> {0}";
 			var queryParameters = new[] { new DbQueryParameter("@ContactEmailAddress", addressItem.SmtpAddress) };
-			var companyPersonItem = itemStore.SearchItems(string.Format(query, (int)ItemState.Deleted), "Contacts", queryParameters);
+			var companyPersonItem = itemStore.SearchItems(string.Format(query, (int)ItemState.isRemoved), "Contacts", queryParameters);
 			if (companyPersonItem == null)
 			{
 				return null;

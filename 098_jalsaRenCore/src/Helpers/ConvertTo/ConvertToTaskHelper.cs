@@ -12,6 +12,7 @@ using Guid = System.Guid;
 
 namespace jalsaRen.Core.Helpers.ConvertTo
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
     /// <summary>
     /// Turns one e-mail into one task. An e-mail that already has a TASKORIGIN relation is not
     /// converted again.

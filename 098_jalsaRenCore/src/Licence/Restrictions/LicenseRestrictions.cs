@@ -210,13 +210,13 @@ namespace jalsaRen.Core.Licence.Restrictions
             { Functionality.UserRoles, new LeveledLicenseRestrictionPlaceholder(Feature.ContactsAndCompanies, edition =>
             {
                 // This entry is written out by hand instead of using CreateLeveledRestriction,
-                // because Basic needs isInfinity false with limit 0.
+                // because Basic needs isTotallyForbidden false with limit 0.
                 // CreateLevelRestrictionLimitting would produce that from limit2 = 0, but here
-                // Free keeps the isInfinity true form.
+                // Free keeps the isTotallyForbidden true form.
                 switch (edition)
                 {
-                    case Edition.Free: return new LeveledLicenseRestrictionPlaceholder.Limitting(isInfinity: true, limit: 0);
-                    case Edition.Basic: return new LeveledLicenseRestrictionPlaceholder.Limitting(isInfinity: false, limit: 0);
+                    case Edition.Free: return new LeveledLicenseRestrictionPlaceholder.Limitting(isTotallyForbidden: true, limit: 0);
+                    case Edition.Basic: return new LeveledLicenseRestrictionPlaceholder.Limitting(isTotallyForbidden: false, limit: 0);
                     case Edition.Professional:
                     case Edition.Enterprise: return null;
                     // Any Edition value outside the four known tiers throws when the placeholder
@@ -230,8 +230,8 @@ namespace jalsaRen.Core.Licence.Restrictions
                 // the tier rules change.
                 switch (edition)
                 {
-                    case Edition.Free: return new LeveledLicenseRestrictionPlaceholder.Limitting(isInfinity: true, limit: 0);
-                    case Edition.Basic: return new LeveledLicenseRestrictionPlaceholder.Limitting(isInfinity: false, limit: 0);
+                    case Edition.Free: return new LeveledLicenseRestrictionPlaceholder.Limitting(isTotallyForbidden: true, limit: 0);
+                    case Edition.Basic: return new LeveledLicenseRestrictionPlaceholder.Limitting(isTotallyForbidden: false, limit: 0);
                     case Edition.Professional:
                     case Edition.Enterprise: return null;
                     default: throw new ArgumentOutOfRangeException(nameof(edition), $"Unsupported edition '{edition}'.");
@@ -377,15 +377,15 @@ namespace jalsaRen.Core.Licence.Restrictions
         }
 
         /// <summary>
-        /// A null limit becomes isInfinity true with limit 0, and a set limit becomes isInfinity
+        /// A null limit becomes isTotallyForbidden true with limit 0, and a set limit becomes isTotallyForbidden
         /// false with that value. Callers must not rely on a limit of 0 alone, because it appears
         /// in both forms.
         /// </summary>
         internal static LeveledLicenseRestrictionPlaceholder.Limitting CreateLevelRestrictionLimitting(int? limit)
         {
             if (limit == null)
-                return new LeveledLicenseRestrictionPlaceholder.Limitting(isInfinity: true, limit: 0);
-            return new LeveledLicenseRestrictionPlaceholder.Limitting(isInfinity: false, limit: limit.Value);
+                return new LeveledLicenseRestrictionPlaceholder.Limitting(isTotallyForbidden: true, limit: 0);
+            return new LeveledLicenseRestrictionPlaceholder.Limitting(isTotallyForbidden: false, limit: limit.Value);
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Logging;
 using jalsaRen.Core.Xml.Actions;
+using Action = jalsaRen.Core.Xml.Actions.Action;
 
 namespace jalsaRen.Core.Workflow.ConditionResolvers
 {

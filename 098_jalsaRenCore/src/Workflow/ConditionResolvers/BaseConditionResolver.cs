@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
+using Action = jalsaRen.Core.Xml.Actions.Action;
 
 namespace jalsaRen.Core.Workflow.ConditionResolvers
 {

@@ -5,12 +5,12 @@ using System.Text;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Logging;
-using jalsaRen.Core.Workflow.Actions;
 using jalsaRen.Core.Xml.Actions;
+using Action = jalsaRen.Core.Xml.Actions.Action;
 
 namespace jalsaRen.Core.Workflow.ConditionResolvers
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 	/// <summary>
 	/// Pressence of relations condition resolver type.
 	/// </summary>

@@ -1,5 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Xml.Actions;
+using Action = jalsaRen.Core.Xml.Actions.Action;
 
 namespace jalsaRen.Core.Workflow.ConditionResolvers
 {

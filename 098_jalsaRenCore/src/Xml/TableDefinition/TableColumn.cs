@@ -1,5 +1,4 @@
 using jalsaRen.Core.Expressions;
-using jalsaRen.Core.Services;
 using System;
 using System.Collections.Generic;
 using jalsaRen.Core.Interfaces;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using jalsaRen.Core.Api.Pohoda.Api;
 using jalsaRen.Core.Api.Pohoda.Data;
 using jalsaRen.Core.Api.Pohoda.Models.Responses;
 using jalsaRen.Core.Data;

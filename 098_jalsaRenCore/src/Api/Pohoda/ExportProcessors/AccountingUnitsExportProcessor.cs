@@ -1,6 +1,7 @@
 using System.Collections.Generic;
-using jalsaRen.Core.Api.Pohoda.Data.PohodaXmlSpecificTypes;
+using System.Data;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
+using jalsaRen.Core.Api.Pohoda.ExportProcessors.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
 
@@ -14,6 +15,11 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors
         public AccountingUnitsExportProcessor(IWebServiceSettingsProvider settingsProvider)
             : base(settingsProvider, TemplateType.ExportAccountingUnits)
         { }
+
+        public override DataTable GetDataStructure()
+        {
+            return ConvertXmlResponseToDataTableHelper.GetDataStructure(new AccountingUnit());
+        }
 
         /// <summary>
         /// Input files for this request are processed without the database name identifier.

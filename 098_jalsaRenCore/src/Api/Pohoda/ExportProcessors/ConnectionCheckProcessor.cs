@@ -17,6 +17,8 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors
             : base(settingsProvider)
         { }
 
+        protected override string PohodaBaseTableName => "Verze";
+
         protected override string SqlQuery
         {
             get { return CHECK_CONNECTION_QUERY; }

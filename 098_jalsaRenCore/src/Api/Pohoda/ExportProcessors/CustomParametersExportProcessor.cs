@@ -53,7 +53,7 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors
 				foreach (ParameterDefinition parameterDefinition in agenda.FormParameters)
 				{
 					// Form parameters keep their default collection type; only item parameters get
-					// CollectionType.Item.
+					// the item parameter collection type.
 					parameterDefinition.AgendaCode = agenda.AgendaDescription;
 					parameters.Add(parameterDefinition);
 				}
@@ -61,7 +61,7 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors
 				foreach (ParameterDefinition parameterDefinition in agenda.ItemParameters)
 				{
 					parameterDefinition.AgendaCode = agenda.AgendaDescription;
-					parameterDefinition.ParentCollectionTypeId = CollectionType.Item;
+					parameterDefinition.ParentCollectionTypeId = (byte)Models.Types.CustomParameterParentCollectionType.ItemParameter;
 					parameters.Add(parameterDefinition);
 				}
 			}

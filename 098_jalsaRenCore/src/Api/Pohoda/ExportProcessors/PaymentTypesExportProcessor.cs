@@ -14,6 +14,8 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors
             : base(settingsProvider)
         { }
 
+        protected override string PohodaBaseTableName => "sFormUh";
+
         protected override string SqlQuery
         {
             get { return QUERY; }

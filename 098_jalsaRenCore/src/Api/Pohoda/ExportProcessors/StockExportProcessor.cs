@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Extensions;

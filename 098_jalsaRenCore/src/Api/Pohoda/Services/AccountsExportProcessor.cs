@@ -1,6 +1,5 @@
 using System;
 
-using jalsaRen.Core.Api.Pohoda.Common.Interfaces;
 using jalsaRen.Core.Api.Pohoda.ExportProcessors;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 

@@ -1,4 +1,3 @@
-using jalsaRen.Core.Api.Pohoda.Common.Interfaces;
 using jalsaRen.Core.Data;
 
 namespace jalsaRen.Core.Api.Pohoda.Services

@@ -1,10 +1,9 @@
 using System;
 using System.Data.SqlClient;
-using jalsaRen.Core.Data.Permissions.ColumnPermissions;
 
-namespace jalsaRen.Core.Data.Permissions.ColumnPermissions 
+namespace jalsaRen.Core.Data.Permissions
 {
-    public static class ColumnPermissions
+    public static partial class ColumnPermissions
     {
         /// <summary>
         /// Maps a stored byte to a permission type: 1 means All, 2 Own, 3 Readonly. Any other

@@ -12,6 +12,8 @@ using jalsaRen.Core.Workflow;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
     internal class CartsOutlookItem : SynchronizationOulookItemBase
     {
         internal const string TYPE_FIELD_NAME = "TypeEn";
@@ -673,8 +675,8 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                             targetItem = itemStore.IsRelationPresent(item.ItemGuid, relatedProject.ItemGuid, "GENERAL", false) ? relatedLead : relatedProject;
                         }
 
-                        UniqueRelation relation = new UniqueRelation(ownerItemGuid: item.ItemGuid, relatedItemGuid: targetItem.ItemGuid,
-                            ownerItemFolderName: item.FolderName, relatedItemFolderName: targetItem.FolderName, creatingUserGuid: itemStore.UserGuid, relationType: RelationType);
+                        UniqueRelation relation = new UniqueRelation(item.ItemGuid, targetItem.ItemGuid,
+                            item.FolderName, targetItem.FolderName, itemStore.UserGuid, RelationType);
                         relationsToCreate.Add(relation);
                     }
                 }

@@ -1,16 +1,13 @@
-using jalsaRen.Core.AnalysisServices.Configuration;
-using jalsaRen.Core.Api.Pohoda.Configuration.Outlook;
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
-using jalsaRen.Core.Application.Messages.CoreMessages500;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Setting;
 using System;
 using System.Data;
 using System.Linq;
@@ -55,7 +52,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
 					break;
 
 				default:
-					throw new InvalidOperationException("FolderName of this instance should be {0} or {1}".FormatWith(FolderNameConstants.Contacts, FolderNameConstants.Companies));
+					throw new InvalidOperationException(string.Format("FolderName of this instance should be {0} or {1}", FolderNameConstants.Contacts, FolderNameConstants.Companies));
 			}
 
 			// First tries the other folder for an item sharing this record's own accounting
@@ -113,13 +110,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
 				case FolderNameConstants.Contacts:
 					uniqueRelation = new UniqueRelation(companyOutlookItemIdentificator.ItemGuid, ItemGuid,
 						companyOutlookItemIdentificator.FolderName, FolderName, ItemStore.UserGuid,
-						OutlookItem.CompanyType);
+						jalsaRen.Core.Constants.RelationTypes.COMPANY);
 					break;
 
 				case FolderNameConstants.Companies:
 					uniqueRelation = new UniqueRelation(ItemGuid, companyOutlookItemIdentificator.ItemGuid,
 						FolderName, companyOutlookItemIdentificator.FolderName, ItemStore.UserGuid,
-						OutlookItem.CompanyType);
+						jalsaRen.Core.Constants.RelationTypes.COMPANY);
 					break;
 
 				default:

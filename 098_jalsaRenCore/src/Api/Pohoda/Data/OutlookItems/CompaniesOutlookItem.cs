@@ -129,5 +129,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                     throw new InvalidOperationException("Unknown conflicted field name");
             }
         }
+
+        /// <summary>
+        /// Price change dates are stamped with the local time of synchronization.
+        /// </summary>
+        protected override DateTime? GetPriceChangedDate(string fieldName)
+        {
+            return DateTime.Now;
+        }
     }
 }

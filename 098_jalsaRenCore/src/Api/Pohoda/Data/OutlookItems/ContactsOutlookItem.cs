@@ -146,5 +146,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
             string fullName = NamingStandards.ComposeFullName(ItemStore, this);
             base.SetFieldValue("FileAs", null, fullName);
         }
+
+        /// <summary>
+        /// Price change dates are stamped with the local time of synchronization.
+        /// </summary>
+        protected override DateTime? GetPriceChangedDate(string fieldName)
+        {
+            return DateTime.Now;
+        }
     }
 }

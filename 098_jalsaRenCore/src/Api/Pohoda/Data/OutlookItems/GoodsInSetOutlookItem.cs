@@ -42,5 +42,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
         {
             get { return synchronizationFields; }
         }
+
+        /// <summary>
+        /// Price change dates are stamped with the local time of synchronization.
+        /// </summary>
+        protected override DateTime? GetPriceChangedDate(string fieldName)
+        {
+            return DateTime.Now;
+        }
     }
 }

@@ -33,5 +33,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
             // Null means no additional synchronization fields for this folder.
             get { return null; }
         }
+
+        /// <summary>
+        /// Price change dates are stamped with the local time of synchronization.
+        /// </summary>
+        protected override DateTime? GetPriceChangedDate(string fieldName)
+        {
+            return DateTime.Now;
+        }
     }
 }

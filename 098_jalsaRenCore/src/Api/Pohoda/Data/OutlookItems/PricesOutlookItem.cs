@@ -1,18 +1,14 @@
-using jalsaRen.Core.AnalysisServices.Configuration;
-using jalsaRen.Core.Api.Pohoda.Configuration.Outlook;
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
-using jalsaRen.Core.Application.Messages.CoreMessages500;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Setting;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using ColumnNameConstants = jalsaRen.Core.AnalysisServices.Configuration.ColumnNameConstants;
+using jalsaRen.Core.Api.Pohoda.Constants;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
 {

@@ -1,18 +1,15 @@
-using jalsaRen.Core.AnalysisServices.Configuration;
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
-using jalsaRen.Core.Application.Messages.CoreMessages500;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Setting;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using ColumnNameConstants = jalsaRen.Core.AnalysisServices.Configuration.ColumnNameConstants;
+using jalsaRen.Core.Api.Pohoda.Constants;
 using IItemStore = jalsaRen.Core.Interfaces.IItemStore;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
@@ -49,8 +46,8 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
         /// </summary>
         internal static string GetCisloZakMappedField(IItemStore itemStore, string folderName = null)
         {
-            string whereClause = "SynchronizationType = {0} AND SynchronizationObjectName = 'Projects' AND MappedField = 'Cislo'".FormatWith((int)jalsaRen.Core.Api.Pohoda.Enumerations.SynchronizationType.PohodaToOutlook);
-            var dataSet = itemStore.SearchItemsIntoDataSet(whereClause, FolderNameConstants.Mappings, null, null, ColumnNameConstants.Field.ConvertToArray());
+            string whereClause = string.Format("SynchronizationType = {0} AND SynchronizationObjectName = 'Projects' AND MappedField = 'Cislo'", (int)jalsaRen.Core.Api.Pohoda.Enumerations.SynchronizationType.PohodaToOutlook);
+            var dataSet = itemStore.SearchItemsIntoDataSet(whereClause, FolderNameConstants.Mappings, null, null, new[] { ColumnNameConstants.Field });
 
             if (!dataSet.DataSetHasData())
             {
@@ -92,7 +89,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                     ColumnNameConstants.Customer, new RelationField(
                         ColumnNameConstants.Customer,
                         FolderNameConstants.Companies,
-                        OutlookItem.CustomerType,
+                        jalsaRen.Core.Constants.RelationTypes.CUSTOMER,
                         ColumnNameConstants.ServerPohodaId,
                         ReferencedValueMissingHandlingType.AssignNullValue, null)
                 },
@@ -101,7 +98,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                     ColumnNameConstants.ContactPerson, new RelationField(
                         ColumnNameConstants.ContactPerson,
                         FolderNameConstants.Contacts,
-                        OutlookItem.ContactPersonType,
+                        jalsaRen.Core.Constants.RelationTypes.CONTACTPERSON,
                         ColumnNameConstants.ServerPohodaId,
                         ReferencedValueMissingHandlingType.AssignNullValue, null)
                 }

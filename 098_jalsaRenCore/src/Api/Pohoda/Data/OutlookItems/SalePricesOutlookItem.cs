@@ -67,5 +67,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
 
             return base.GetFieldValue(fieldName);
         }
+
+        /// <summary>
+        /// Price change dates are stamped with the local time of synchronization.
+        /// </summary>
+        protected override DateTime? GetPriceChangedDate(string fieldName)
+        {
+            return DateTime.Now;
+        }
     }
 }

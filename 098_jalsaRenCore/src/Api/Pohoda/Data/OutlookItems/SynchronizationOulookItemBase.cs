@@ -15,6 +15,8 @@ using jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
     /// <summary>
     /// Base for items kept in step with the accounting system. Field reads and writes pass through
     /// the AdditionalSynchronizationFields handlers unless processing is suspended. Relation
@@ -331,7 +333,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
             var pohodaAccountingUnitFieldName = "Server_PohodaAccountingUnit";
             // A missing stored accounting unit, or one that differs from this item's, always
             // counts as a change, whatever the mapped fields say.
-            if (storedItem.GetString(pohodaAccountingUnitFieldName) == null || storedItem.GetString(pohodaAccountingUnitFieldName) != GetString(pohodaAccountingUnitFieldName))
+            if (storedItem.GetString(pohodaAccountingUnitFieldName) == null || storedItem.GetString(pohodaAccountingUnitFieldName) != this.GetString(pohodaAccountingUnitFieldName))
             {
                 return true;
             }
@@ -456,7 +458,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
             var whereClause = "RelationTypeID = @RelationTypeID AND ItemGUID1 = @ItemGuid AND ObjectTypeID2 = @RelatedObjectTypeId";
             var parameters = new[]
             {
-                new DbQueryParameter("@RelationTypeID", Constants.RelationTypes.GetRelationTypeId(relationType)),
+                new DbQueryParameter("@RelationTypeID", jalsaRen.Core.Constants.RelationTypes.GetRelationTypeId(relationType)),
                 new DbQueryParameter("@ItemGuid", ItemGuid),
                 new DbQueryParameter("@RelatedObjectTypeId", ObjectTypeItem.ObjectTypeId(itemStore, relatedFolderName))
             };

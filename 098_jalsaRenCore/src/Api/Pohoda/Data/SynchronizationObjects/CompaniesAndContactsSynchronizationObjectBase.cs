@@ -1,7 +1,6 @@
 using System;
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
-using jalsaRen.Core.Api.Pohoda.Extensions;
 using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -14,6 +13,8 @@ using Reference = jalsaRen.Core.Api.Pohoda.Models.Types.Reference;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 {
+	using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
 	/// <summary>
 	/// Shared export logic for companies and contacts, which are both written as Pohoda address
 	/// book entries. Each kind checks its link to the other kind by a shared Pohoda id.

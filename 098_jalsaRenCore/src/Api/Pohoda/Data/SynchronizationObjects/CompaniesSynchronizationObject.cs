@@ -1,4 +1,5 @@
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems;
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Exceptions;
 using jalsaRen.Core.Api.Pohoda.Helpers;
@@ -26,7 +27,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         /// price list groups (2), goods (3) and individual discounts (4).
         /// </summary>
         internal CompaniesSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider, IPohodaDataProvider dataProvider)
-            : base(SynchronizationObject.Companies, SynchronizationFolder.Companies, 0, settingsProvider, dataProvider)
+            : base(SynchronizationObject.Companies, FolderNameConstants.Companies, 0, settingsProvider, dataProvider)
         { }
 
         internal override SynchronizationOulookItemBase OnCreateNewSynchronizationOulookItem(int pohodaId, string accountingUnit, DataRow sourceData)
@@ -40,10 +41,10 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
                 {
                     // Only items without a Pohoda ID are candidates, and spaces are stripped on
                     // both sides, so "123 45" matches "12345".
-                    string filter = SynchronizationHelper.POHODA_ID_SYSTEM_FIELD + " IS NULL AND "
+                    string filter = PohodaSynchronizationSystemFields.Server_PohodaId + " IS NULL AND "
                                     + "REPLACE(IdentificationNumber, ' ', '') = REPLACE(@IdentificationNumber, ' ', '')";
 
-                    var identifiers = itemStore.SearchItemsIdentifiers(filter, SynchronizationFolder.Companies,
+                    var identifiers = itemStore.SearchItemsIdentifiers(filter, FolderNameConstants.Companies,
                                                                        new DbQueryParameter("@IdentificationNumber", ICO).ConvertToArray());
 
                     // Two or more candidates make the match ambiguous, so the import of this row
@@ -55,7 +56,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
                         throw new PohodaDuplicityException(
                                                 string.Format(GetResourceString("PohodaSynchronizationCouldNotMergeCompaniesByIdentificationNumber"), ICO),
-                                                SynchronizationFolder.Companies,
+                                                FolderNameConstants.Companies,
                                                 "IdentificationNumber", ICO
                                             );
                     }
@@ -165,7 +166,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
                                                 company,
                                                 mappingItem.MappedField,
                                                 value,
-                                                convertToOutput: true);
+                                                skipCustomParameters: true);
                         }
                         catch (Exception ex)
                         {
@@ -181,7 +182,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             var contactHeader = dataPack.DataPackItem.AddressBook.AddressbookHeader;
             var companyHeader = importedContactItem.DataPackItem.AddressBook.AddressbookHeader;
 
-            int? pohodaBoundContact = company.GetInteger(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID);
+            int? pohodaBoundContact = company.GetInteger(PohodaSynchronizationSystemFields.Server_PohodaId);
             // The company's Pohoda ID is passed on so the ship-to address can be tied to the bound
             // Pohoda record.
             contactHeader.Identity.ShipToAddress = companyHeader.Identity.Address.ConvertToShipToAddress(dataProvider, pohodaBoundContact);
@@ -201,7 +202,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
         /// <summary>
         /// Gets the related contact.
-        /// Related contact is contact with appropriate Pohoda ID (<see cref="PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID" />) or related contact using relationship
+        /// Related contact is contact with appropriate Pohoda ID (<see cref="PohodaSynchronizationSystemFields.Server_PohodaId" />) or related contact using relationship
         /// </summary>
         /// <param name="item">The item.</param>
         /// <returns></returns>
@@ -209,13 +210,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         {
             // A company without a Pohoda ID has no related contact, even when a relationship
             // exists.
-            var pohodaId = item?.GetInteger(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID);
+            var pohodaId = item?.GetInteger(PohodaSynchronizationSystemFields.Server_PohodaId);
             if (!pohodaId.HasValue)
                 return null;
 
             // A contact sharing the company's Pohoda ID takes precedence over a relationship.
-            return SynchronizationHelper.GetItemByPohodaId(itemStore, SynchronizationFolder.Contacts, pohodaId.Value)
-                ?? relationsManager.GetSingleRelatedItem(item.ItemGuid, Interfaces.Enums.Relation.COMPANY);
+            return SynchronizationHelper.GetItemByPohodaId(itemStore, FolderNameConstants.Contacts, pohodaId.Value)
+                ?? relationsManager.GetSingleRelatedItem(item.ItemGuid, jalsaRen.Core.Constants.RelationTypes.COMPANY);
         }
 
         protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string fieldName, object value)

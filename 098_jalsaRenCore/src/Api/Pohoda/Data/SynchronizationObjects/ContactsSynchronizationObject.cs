@@ -1,4 +1,5 @@
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems;
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
@@ -6,6 +7,7 @@ using jalsaRen.Core.Api.Pohoda.Models;
 using jalsaRen.Core.Api.Pohoda.Models.Extensions;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,7 +20,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
     public class ContactsSynchronizationObject : CompaniesAndContactsSynchronizationObjectBase
     {
         internal ContactsSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider, IPohodaDataProvider dataProvider)
-            : base(SynchronizationObject.Contacts, SynchronizationFolder.Contacts, 1, settingsProvider, dataProvider)
+            : base(SynchronizationObject.Contacts, FolderNameConstants.Contacts, 1, settingsProvider, dataProvider)
         { }
 
         protected override object GetPohodaFieldValue(DataRow pohodaItem, string pohodaFieldName)
@@ -60,7 +62,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             // so it is not imported without one.
             if (settingsProvider.CreateCompanyAndContactWhenOnlyContactNameIsSpecifiedInPohoda)
             {
-                var pohodaId = item.GetInteger(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID);
+                var pohodaId = item.GetInteger(PohodaSynchronizationSystemFields.Server_PohodaId);
                 if (pohodaId.HasValue && GetRelatedCompany(item) == null)
                 {
                     Logger.LogDebug("Contact would not be updated until related company exists in jalsaRen");
@@ -117,7 +119,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
                                                     null,
                                                     mapping.MappedField,
                                                     value,
-                                                    convertToOutput: true);
+                                                    skipCustomParameters: true);
                                 break;
                         }
                     }
@@ -134,12 +136,12 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
         private OutlookItem GetBoundCompany(OutlookItem contact)
         {
-            var pohodaId = contact?.GetInteger(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID);
+            var pohodaId = contact?.GetInteger(PohodaSynchronizationSystemFields.Server_PohodaId);
             if (!pohodaId.HasValue)
                 return null;
 
             // A bound company is one whose Pohoda ID equals the contact's own Pohoda ID.
-            return SynchronizationHelper.GetItemByPohodaId(itemStore, SynchronizationFolder.Companies, pohodaId.Value);
+            return SynchronizationHelper.GetItemByPohodaId(itemStore, FolderNameConstants.Companies, pohodaId.Value);
         }
 
         /// <summary>
@@ -154,7 +156,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             if (boundCompany != null)
                 return boundCompany;
 
-            return relationsManager.GetSingleRelatedItem(contact.ItemGuid, Interfaces.Enums.Relation.COMPANY);
+            return relationsManager.GetSingleRelatedItem(contact.ItemGuid, jalsaRen.Core.Constants.RelationTypes.COMPANY);
         }
 
         protected override void OnAfterSuccessfulImport(PohodaImportResponse response)
@@ -174,11 +176,11 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         {
             // If a company already uses this Pohoda ID, the contact and the company are the same
             // Pohoda record, so no reference is needed.
-            if (SynchronizationHelper.ItemExists(itemStore, SynchronizationFolder.Companies, pohodaId))
+            if (SynchronizationHelper.ItemExists(itemStore, FolderNameConstants.Companies, pohodaId))
                 return;
 
-            var company = relationsManager.GetSingleRelatedItem(contactIdentificator.ItemGuid, Interfaces.Enums.Relation.COMPANY);
-            var boundCompanyPohodaId = company?.GetInteger(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID);
+            var company = relationsManager.GetSingleRelatedItem(contactIdentificator.ItemGuid, jalsaRen.Core.Constants.RelationTypes.COMPANY);
+            var boundCompanyPohodaId = company?.GetInteger(PohodaSynchronizationSystemFields.Server_PohodaId);
             if (!boundCompanyPohodaId.HasValue)
                 return;
 
@@ -228,7 +230,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
                     // Pohoda, so the old link does not stay.
                     if (value == null || pohodaCompanyWritten)
                     {
-                        var pohodaId = outlookItem.GetInteger(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID);
+                        var pohodaId = outlookItem.GetInteger(PohodaSynchronizationSystemFields.Server_PohodaId);
                         if (pohodaId.HasValue)
                         {
                             var refAd = dataProvider.GetPohodaRefAd(SynchronizationObject.Contacts, pohodaId.Value);

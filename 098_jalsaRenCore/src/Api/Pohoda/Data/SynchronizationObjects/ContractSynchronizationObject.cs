@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
-using jalsaRen.Core.Api.Pohoda.Extensions;
 using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -13,10 +13,11 @@ using jalsaRen.Core.Api.Pohoda.Models.Extensions;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Security;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 {
+	using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
 	public class ContractSynchronizationObject : SynchronizationObjectBase
 	{
 		/// <summary>
@@ -294,8 +295,8 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 			}
 			else
 			{
-				var contact = relationsManager.GetSingleRelatedItem(item.ItemGuid, ContactsOutlookItem.ITEM_FOLDER_NAME, "CONTACTPERSON");
-				var company = relationsManager.GetSingleRelatedItem(item.ItemGuid, CompaniesOutlookItem.ITEM_FOLDER_NAME, "CUSTOMER");
+				var contact = relationsManager.GetSingleRelatedItem(item.ItemGuid, FolderNameConstants.Contacts, "CONTACTPERSON");
+				var company = relationsManager.GetSingleRelatedItem(item.ItemGuid, FolderNameConstants.Companies, "CUSTOMER");
 
 				if (contact == null && company == null)
 				{

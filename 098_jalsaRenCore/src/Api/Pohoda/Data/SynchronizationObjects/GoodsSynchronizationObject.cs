@@ -1,3 +1,4 @@
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -14,10 +15,23 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
     public class GoodsSynchronizationObject : SynchronizationObjectBase
     {
         public GoodsSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider, IPohodaDataProvider dataProvider)
-            : base(SynchronizationObject.Goods, SynchronizationFolder.Goods, 3, settingsProvider, dataProvider)
+            : base(SynchronizationObject.Goods, FolderNameConstants.Goods, 3, settingsProvider, dataProvider)
         { }
 
         public override bool CanImportToPohoda => false;
+
+        /// <summary>
+        /// Items flow from Pohoda only, so nothing is built or written for an import into Pohoda.
+        /// </summary>
+        protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string pohodaFieldSignature, object value)
+        {
+            throw new NotSupportedException();
+        }
 
         protected override void OnDeleteItem(KeyValuePair<Guid, int> itemToBeDeleted)
         {
@@ -26,7 +40,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             var parameters = new DbQueryParameter("@GoodItemGuid", itemToBeDeleted.Key).ConvertToArray();
 
             // Search all individual prices
-            var individualPrices = itemStore.SearchItemsIdentifiers("GoodsItemGUID = @GoodItemGuid", SynchronizationFolder.Prices, parameters);
+            var individualPrices = itemStore.SearchItemsIdentifiers("GoodsItemGUID = @GoodItemGuid", FolderNameConstants.Prices, parameters);
             if (!individualPrices.IsEmpty())
             {
                 foreach (var pohodaIndividualPrice in individualPrices)
@@ -34,7 +48,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             }
 
             // Search all individual discounts
-            var individualDiscounts = itemStore.SearchItemsIdentifiers("Goods_INDIVIDUALDISCOUNT = @GoodItemGuid", SynchronizationFolder.IndividualDiscounts, parameters);
+            var individualDiscounts = itemStore.SearchItemsIdentifiers("Goods_INDIVIDUALDISCOUNT = @GoodItemGuid", FolderNameConstants.IndividualDiscounts, parameters);
             if (!individualDiscounts.IsEmpty())
             {
                 foreach (var pohodaIndividualDiscount in individualDiscounts)
@@ -42,7 +56,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             }
 
             // Search all goods in hierarchy
-            var goodsInHierarchy = itemStore.SearchItemsIdentifiers("ParentGUID = @GoodItemGuid OR ChildGUID = @GoodItemGuid", SynchronizationFolder.GoodsInSet, parameters);
+            var goodsInHierarchy = itemStore.SearchItemsIdentifiers("ParentGUID = @GoodItemGuid OR ChildGUID = @GoodItemGuid", FolderNameConstants.GoodsInSet, parameters);
             if (!goodsInHierarchy.IsEmpty())
             {
                 foreach (var goodInHierarchy in goodsInHierarchy)

@@ -1,4 +1,5 @@
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems;
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -21,10 +22,23 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         private HashSet<int> notSynchronizedIdentifiers = new HashSet<int>();
 
         public IndividualDiscountsSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider, IPohodaDataProvider dataProvider)
-            : base(SynchronizationObject.IndividualDiscounts, SynchronizationFolder.IndividualDiscounts, 4, settingsProvider, dataProvider)
+            : base(SynchronizationObject.IndividualDiscounts, FolderNameConstants.IndividualDiscounts, 4, settingsProvider, dataProvider)
         { }
 
         public override bool CanImportToPohoda => false;
+
+        /// <summary>
+        /// Items flow from Pohoda only, so nothing is built or written for an import into Pohoda.
+        /// </summary>
+        protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string pohodaFieldSignature, object value)
+        {
+            throw new NotSupportedException();
+        }
 
         protected override void ImportFromPohodaInternal(string filter = null,
                                                          IProgressReporter reporter = null,
@@ -57,7 +71,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             if (!companyPohodaId.HasValue)
                 throw new InvalidOperationException("RefAg must have value");
 
-            var foundIdentificator = GetItemIdentificatorByPohodaId(PohodaSynchronizationConstants.Folders.Companies, companyPohodaId.Value);
+            var foundIdentificator = GetItemIdentificatorByPohodaId(FolderNameConstants.Companies, companyPohodaId.Value);
             if (foundIdentificator != null)
                 companyGuid = foundIdentificator.ItemGuid;
 
@@ -65,13 +79,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             // given, and must then be present.
             if (productPohodaId.HasValue)
             {
-                foundIdentificator = GetItemIdentificatorByPohodaId(SynchronizationFolder.Goods, productPohodaId.Value);
+                foundIdentificator = GetItemIdentificatorByPohodaId(FolderNameConstants.Goods, productPohodaId.Value);
                 if (foundIdentificator != null)
                     productGuid = foundIdentificator.ItemGuid;
             }
             else
             {
-                foundIdentificator = GetItemIdentificatorByPohodaId(SynchronizationFolder.PriceListGroups, priceListGroupPohodaId.Value);
+                foundIdentificator = GetItemIdentificatorByPohodaId(FolderNameConstants.PriceListGroups, priceListGroupPohodaId.Value);
                 if (foundIdentificator != null)
                     priceListGroupGuid = foundIdentificator.ItemGuid;
             }
@@ -84,13 +98,13 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
                              };
 
             // Null references are matched with IS NULL, because = NULL would never match in SQL.
-            string filter = PohodaSynchronizationConstants.RelationsFieldNames.Companies_IndividualDiscounts + (companyGuid.HasValue ? " = @CompanyGuid" : " IS NULL") + " AND " +
-                            PohodaSynchronizationConstants.RelationsFieldNames.Goods_IndividualDiscounts + (productGuid.HasValue ? " = @GoodGuid" : " IS NULL") + " AND " +
-                            PohodaSynchronizationConstants.RelationsFieldNames.PriceListGroups_IndividualDiscounts + (priceListGroupGuid.HasValue ? " = @PriceListGroupGuid" : " IS NULL") + " ";
+            string filter = IndividualDiscountsOutlookItem.COMPANIES_INDIVIDUALDISCOUNT_FIELD_NAME + (companyGuid.HasValue ? " = @CompanyGuid" : " IS NULL") + " AND " +
+                            IndividualDiscountsOutlookItem.GOODS_INDIVIDUALDISCOUNT_FIELD_NAME + (productGuid.HasValue ? " = @GoodGuid" : " IS NULL") + " AND " +
+                            IndividualDiscountsOutlookItem.PRICE_LIST_GROUP_GUID_FIELD_NAME + (priceListGroupGuid.HasValue ? " = @PriceListGroupGuid" : " IS NULL") + " ";
 
             // An existing discount with the same company, product and group is reused instead of
             // creating a duplicate.
-            var item = itemStore.SearchItemsIdentifiers(filter, SynchronizationFolder.IndividualDiscounts, parameters).FirstOrDefault();
+            var item = itemStore.SearchItemsIdentifiers(filter, FolderNameConstants.IndividualDiscounts, parameters).FirstOrDefault();
             if (item == null)
                 return base.OnCreateNewSynchronizationOulookItem(pohodaId, accountingUnit, sourceData);
 
@@ -101,9 +115,9 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
         protected override bool OnBeforeSaveChangesToItemStore(SynchronizationOulookItemBase outlookItem, DataRow pohodaItem)
         {
-            var companyGuid = outlookItem.GetGuid(PohodaSynchronizationConstants.RelationsFieldNames.Companies_IndividualDiscounts);
-            var goodGuid = outlookItem.GetGuid(PohodaSynchronizationConstants.RelationsFieldNames.Goods_IndividualDiscounts);
-            var priceListGroupGuid = outlookItem.GetGuid(PohodaSynchronizationConstants.RelationsFieldNames.PriceListGroups_IndividualDiscounts);
+            var companyGuid = outlookItem.GetGuid(IndividualDiscountsOutlookItem.COMPANIES_INDIVIDUALDISCOUNT_FIELD_NAME);
+            var goodGuid = outlookItem.GetGuid(IndividualDiscountsOutlookItem.GOODS_INDIVIDUALDISCOUNT_FIELD_NAME);
+            var priceListGroupGuid = outlookItem.GetGuid(IndividualDiscountsOutlookItem.PRICE_LIST_GROUP_GUID_FIELD_NAME);
 
             // For product price synchronization are required: company AND (product OR price list group)
             if (!companyGuid.HasValue ||
@@ -121,7 +135,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         private ItemIdentificator GetItemIdentificatorByPohodaId(string folderName, int pohodaId)
         {
             // Returns null when no item in the folder carries this Pohoda ID.
-            string filter = PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ID + " = @PohodaId";
+            string filter = PohodaSynchronizationSystemFields.Server_PohodaId + " = @PohodaId";
 
             return itemStore.SearchItemsIdentifiers(filter, folderName, new DbQueryParameter("@PohodaId", pohodaId).ConvertToArray())
                             .FirstOrDefault();

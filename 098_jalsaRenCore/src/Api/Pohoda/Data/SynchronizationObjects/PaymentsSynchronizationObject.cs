@@ -1,3 +1,4 @@
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -17,7 +18,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         /// Initializes a new instance of the <see cref="PaymentsSynchronizationObject"/> class.
         /// </summary>
         public PaymentsSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider, IPohodaDataProvider dataProvider)
-            : base(SynchronizationObject.Payments, SynchronizationFolder.Payments, 16, settingsProvider, dataProvider)
+            : base(SynchronizationObject.Payments, FolderNameConstants.Payments, 16, settingsProvider, dataProvider)
         { }
 
         /// <inherit />
@@ -25,6 +26,19 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
         /// <inherit />
         public override bool CanImportToPohoda => false;
+
+        /// <summary>
+        /// Items flow from Pohoda only, so nothing is built or written for an import into Pohoda.
+        /// </summary>
+        protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string pohodaFieldSignature, object value)
+        {
+            throw new NotSupportedException();
+        }
 
         /// <inherit />
         protected override bool ArePohodaItemsDistributedBetweenAccountingUnits => false;
@@ -40,7 +54,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
             // Payments without an accounting unit that are dated before the current year are kept.
             // A missing date counts as MinValue, so such items are kept too.
-            if (item.GetString(PohodaSynchronizationConstants.FieldNames.SERVER_POHODA_ACCOUNTING_UNIT) == null)
+            if (item.GetString(PohodaSynchronizationSystemFields.Server_PohodaAccountingUnit) == null)
             {
                 if (item.GetDateTime(ItemsCommonPropertyNames.Date, DateTime.MinValue).Value.Year < DateTime.Now.Year)
                 {

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -14,12 +15,25 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
     public class PriceListGroupsSynchronizationObject : SynchronizationObjectBase
     {
         public PriceListGroupsSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider, IPohodaDataProvider dataProvider)
-            : base(SynchronizationObject.PriceListGroups, SynchronizationFolder.PriceListGroups, 2, settingsProvider, dataProvider)
+            : base(SynchronizationObject.PriceListGroups, FolderNameConstants.PriceListGroups, 2, settingsProvider, dataProvider)
         { }
 
         public override bool IsMappingCustomizable => false;
 
         public override bool CanImportToPohoda => false;
+
+        /// <summary>
+        /// Items flow from Pohoda only, so nothing is built or written for an import into Pohoda.
+        /// </summary>
+        protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string pohodaFieldSignature, object value)
+        {
+            throw new NotSupportedException();
+        }
 
         protected override void OnDeleteItem(KeyValuePair<Guid, int> itemToBeDeleted)
         {
@@ -28,7 +42,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
             var parameters = new DbQueryParameter("@PriceListGroupGuid", itemToBeDeleted.Key).ConvertToArray();
 
             // Search all individual discounts
-            var individualDiscounts = itemStore.SearchItemsIdentifiers("PriceListGroupGUID = @PriceListGroupGuid", SynchronizationFolder.IndividualDiscounts, parameters);
+            var individualDiscounts = itemStore.SearchItemsIdentifiers("PriceListGroupGUID = @PriceListGroupGuid", FolderNameConstants.IndividualDiscounts, parameters);
             if (!individualDiscounts.IsEmpty())
             {
                 foreach (var pohodaIndividualDiscount in individualDiscounts)

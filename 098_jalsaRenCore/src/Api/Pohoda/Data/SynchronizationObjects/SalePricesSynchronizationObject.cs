@@ -1,11 +1,8 @@
-using jalsaRen.Core.Api.Pohoda.Data.Providers;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
-using jalsaRen.Core.Api.Pohoda.PohodaLicenseStore;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Shared.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +16,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         public SalePricesSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider,
             IPohodaDataProvider dataProvider)
             : base(
-                SynchronizationObject.SalePrices, "SalePrices", PohodaLicense.ImportPohodaOrders,
+                SynchronizationObject.SalePrices, "SalePrices", 5,
                 settingsProvider,
                 dataProvider)
         {
@@ -33,6 +30,19 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         /// Import-only: sale prices are never written back to Pohoda.
         /// </summary>
         public override bool CanImportToPohoda => false;
+
+        /// <summary>
+        /// Items flow from Pohoda only, so nothing is built or written for an import into Pohoda.
+        /// </summary>
+        protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string pohodaFieldSignature, object value)
+        {
+            throw new NotSupportedException();
+        }
 
         #endregion
 

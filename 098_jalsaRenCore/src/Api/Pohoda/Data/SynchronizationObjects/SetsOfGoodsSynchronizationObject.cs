@@ -1,14 +1,12 @@
-using jalsaRen.Core.Api.Pohoda.Data.Providers;
+using System;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Shared.Interfaces;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 {
-    using PohodaLicenseStore;
 
     /// <summary>
     /// Import-only synchronization object for sets of goods, registered under the name
@@ -20,7 +18,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
 
         public SetsOfGoodsSynchronizationObject(PohodaSynchronizationSettingsProviderBase settingsProvider,
             IPohodaDataProvider dataProvider) :
-            base(SynchronizationObject.SetsOfGoods, "GoodsInSet", PohodaLicense.ImportPohodaReservations, settingsProvider, dataProvider)
+            base(SynchronizationObject.SetsOfGoods, "GoodsInSet", 7, settingsProvider, dataProvider)
         {
         }
 
@@ -37,6 +35,19 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         /// Data flows only into the CRM; sets of goods are never exported back to Pohoda.
         /// </summary>
         public override bool CanImportToPohoda => false;
+
+        /// <summary>
+        /// Items flow from Pohoda only, so nothing is built or written for an import into Pohoda.
+        /// </summary>
+        protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void SetPohodaFieldValueInternal(DataPack dataPack, OutlookItem outlookItem, string pohodaFieldSignature, object value)
+        {
+            throw new NotSupportedException();
+        }
 
         #endregion
     }

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using jalsaRen.Core.Api.Pohoda.Constants;
 using jalsaRen.Core.Api.Pohoda.Data.OutlookItems;
 using jalsaRen.Core.Api.Pohoda.Exceptions;
-using jalsaRen.Core.Api.Pohoda.Extensions;
 using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
@@ -17,7 +16,6 @@ using jalsaRen.Core.Api.Pohoda.Services;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Utility;
 using Enumerations = jalsaRen.Core.Api.Pohoda.Enumerations;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
@@ -1164,7 +1162,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
       {
         switch (response.State)
         {
-          case Enumerations.PohodaResultState.Success:
+          case Enumerations.PohodaResultState.Ok:
 
             this.OnAfterSuccessfulImport(response);
             break;
@@ -1400,9 +1398,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
     {
       switch (this.synchronizationObject)
       {
-        // None, and any value not listed here, fall through to return null.
-        case Enumerations.SynchronizationObject.None:
-          break;
+        // Any value not listed here falls through to return null.
         case Enumerations.SynchronizationObject.Contacts:
         case Enumerations.SynchronizationObject.Companies:
           return "adresar";
@@ -1419,8 +1415,8 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         case Enumerations.SynchronizationObject.Proposals:
         case Enumerations.SynchronizationObject.ProposalItems:
           return "nabidky";
-        case Enumerations.SynchronizationObject.Carts:
-        case Enumerations.SynchronizationObject.CartItems:
+        case Enumerations.SynchronizationObject.SalesVouchers:
+        case Enumerations.SynchronizationObject.SalesVoucherItems:
           return "prodejky";
       }
 

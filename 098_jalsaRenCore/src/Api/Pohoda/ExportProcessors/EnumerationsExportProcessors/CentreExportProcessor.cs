@@ -13,6 +13,8 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors.EnumerationsExportProcessors
 		{
 		}
 
+		protected override string PohodaBaseTableName => "sStr";
+
 		protected override string SqlQuery => QUERY;
 	}
 }

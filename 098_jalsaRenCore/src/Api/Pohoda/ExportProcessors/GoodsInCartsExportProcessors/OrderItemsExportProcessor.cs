@@ -37,6 +37,8 @@ WHERE [OBJ].[RelTpObj] IN (1, 2) AND NOT (KcDPH < 0 AND Kc = 0)";
 		{
 		}
 
+		protected override string PohodaBaseTableName => "OBJpol";
+
 		protected override string SqlQuery => string.Format(QUERY, "Order");
 	}
 }

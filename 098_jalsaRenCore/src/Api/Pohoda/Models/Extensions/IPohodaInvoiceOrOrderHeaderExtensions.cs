@@ -5,6 +5,8 @@ using jalsaRen.Core.Data;
 
 namespace jalsaRen.Core.Api.Pohoda.Models.Extensions
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
     public static class IPohodaInvoiceOrOrderHeaderExtensions
     {
         /// <summary>

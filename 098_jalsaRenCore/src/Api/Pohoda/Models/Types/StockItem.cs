@@ -24,7 +24,7 @@ namespace jalsaRen.Core.Api.Pohoda.Models.Types
         /// </summary>
         /// <param name="id"></param>
         /// <param name="insertAttachStock"></param>
-        public StockItem(string id, bool insertAttachStock)
+        public StockItem(string id, bool insertAttachStock = false)
         {
             // Id goes through Reference. It is written only when it parses to a positive integer,
             // or parsing throws on non-numeric text.

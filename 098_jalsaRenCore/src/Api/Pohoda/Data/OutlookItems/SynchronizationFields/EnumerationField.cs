@@ -3,6 +3,7 @@ using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Exceptions;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields

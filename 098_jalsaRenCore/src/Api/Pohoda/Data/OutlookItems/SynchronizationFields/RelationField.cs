@@ -10,6 +10,8 @@ using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
     /// <summary>
     /// Maps a field to relations of a given type pointing at items in one or more related tables;
     /// the value is read from the related item's referenced field.

@@ -1,13 +1,15 @@
 using System.Collections.Generic;
-using jalsaRen.Core.Protocols.Soap;
-using jalsaRen.Core.Localization;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
+using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data;
 using System;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields
 {
+	using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
 	/// <summary>
 	/// A field that holds either free text or a relation to an item, but never both.
 	/// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.GoodsInCartRelatedSynchronizationObjects;
-using jalsaRen.Core.Api.Pohoda.Data.SynchronizationSettingsProviders;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Exceptions;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
@@ -16,6 +15,8 @@ using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchronizationObjects
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
     /// <summary>
     /// Common base class for all cart synchronization object providers.
     /// </summary>

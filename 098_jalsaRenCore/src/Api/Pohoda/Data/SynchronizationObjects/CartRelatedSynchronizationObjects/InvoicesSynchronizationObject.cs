@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using jalsaRen.Core.Api.Pohoda.Data.Invoicing;
 using jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.GoodsInCartRelatedSynchronizationObjects;
 using jalsaRen.Core.Api.Pohoda.Enumerations;
 using jalsaRen.Core.Api.Pohoda.Helpers;
@@ -10,9 +9,7 @@ using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
 using jalsaRen.Core.Api.Pohoda.Models.Types;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Enumeration;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.Entities;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Workflow;
@@ -105,7 +102,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
 
                 string invoiceTypesEnumName = this.itemStore.LoadItem(invoiceTypesEnumerationGuid, "EnumTypes").GetString("EnumName");
 
-                string paidStateName = new GlobalSettingsManager(this.itemStore).GetSetting("CartPaidState");
+                string paidStateName = new GlobalSettingsManager(this.itemStore).CartPaidState;
 
                 // Without a configured paid state, the state cannot be compared, so only the
                 // timestamp test above decides.
@@ -194,7 +191,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
             foreach (string cartType in _typesOfCartSupportsInvoiceImport) {
                 EnumValueItem enumerationValueItem =
                     enumerationsManager.GetEnumValueItemByName(cartType,
-                        nameof(EnumerationsValuesSourceType.CartType));
+                        jalsaRen.Core.Constants.EnumTypes.CartType);
                 if (enumerationValueItem == null)
                     throw new InvalidOperationException("'" + cartType + "' enumeration value was not found");
                 identificators.Add(enumerationValueItem.ItemGuid);
@@ -399,16 +396,16 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
                 case "sUcet.IDS":
                     // Both account cases assign header.Account, as does RefUcet, so the last one
                     // mapped wins.
-                    header.Account = dataProvider.GetPohodaAccount(Convert.ToString(value), nameof(AccountType.IDS));
+                    header.Account = dataProvider.GetPohodaAccount(Convert.ToString(value), "IDS");
                     break;
                 case "sUcet.SText":
-                    header.Account = dataProvider.GetPohodaAccount(Convert.ToString(value), nameof(AccountType.SText));
+                    header.Account = dataProvider.GetPohodaAccount(Convert.ToString(value), "SText");
                     break;
                 case "sDPH.IDS":
-                    header.ClassificationVAT = dataProvider.GetPohodaClassificationVat(GetValueAsString(value), nameof(PohodaClassificationVat.IDS));
+                    header.ClassificationVAT = dataProvider.GetPohodaClassificationVat(GetValueAsString(value), "IDS");
                     break;
                 case "sDPH.SText":
-                    header.ClassificationVAT = dataProvider.GetPohodaClassificationVat(GetValueAsString(value), nameof(PohodaClassificationVat.SText));
+                    header.ClassificationVAT = dataProvider.GetPohodaClassificationVat(GetValueAsString(value), "SText");
                     break;
                 case "KcZaloha":
                 case "CmZaloha":
@@ -463,7 +460,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
         /// </summary>
         protected override void SetCartType(DataPack dataPack, OutlookItem outlookItem, object value) {
            // The cast throws if the value is not a boxed Guid.
-           EnumValueItem cartTypeEnumValue = enumerationsManager.GetEnumValueItem((Guid)value, nameof(EnumerationsValuesSourceType.CartType));
+           EnumValueItem cartTypeEnumValue = enumerationsManager.GetEnumValueItem((Guid)value, jalsaRen.Core.Constants.EnumTypes.CartType);
 
             if (cartTypeEnumValue == null) {
                 throw new InvalidOperationException(string.Format("Cart type '{0}' is missing in enumeration values.", value));
@@ -485,12 +482,10 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
                     invoiceType = InvoiceType.ReceivedAdvanceInvoice;
                     break;
                 case "CartType - Issued correction invoice":
-                    // Corrective documents use a different invoice type when the Pohoda
-                    // localization is CS.
-                    invoiceType = (dataProvider.GetPohodaLocalization() == PohodaLocalization.CS) ? InvoiceType.IssuedCorrectiveTaxDoc : InvoiceType.IssuedCorrectiveInvoice;
+                    invoiceType = InvoiceType.IssuedCorrectiveTax;
                     break;
                 case "CartType - Received correction invoice":
-                    invoiceType = (dataProvider.GetPohodaLocalization() == PohodaLocalization.CS) ? InvoiceType.ReceivedCorrectiveTaxDoc : InvoiceType.ReceivedCorrectiveInvoice;
+                    invoiceType = InvoiceType.ReceivedCorrectiveTax;
                     break;
                 default:
                     throw new InvalidOperationException(string.Format("Cart type '{0}' is not allowed to import.", value));

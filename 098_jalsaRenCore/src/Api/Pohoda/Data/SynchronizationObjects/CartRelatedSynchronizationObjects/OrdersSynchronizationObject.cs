@@ -8,7 +8,6 @@ using jalsaRen.Core.Api.Pohoda.Helpers;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Api.Pohoda.Models;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Enumeration;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 
@@ -113,7 +112,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
             foreach (string cartType in _typesOfCartsSupportsOrderImport) {
                 EnumValueItem enumerationValueItem =
                     enumerationsManager.GetEnumValueItemByName(cartType,
-                        nameof(EnumerationsValuesSourceType.CartType));
+                        jalsaRen.Core.Constants.EnumTypes.CartType);
                 if (enumerationValueItem == null)
                     throw new InvalidOperationException("'" + cartType + "' enumeration value was not found");
                 identificators.Add(enumerationValueItem.ItemGuid);
@@ -276,7 +275,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
         /// </summary>
         protected override void SetCartType(DataPack dataPack, OutlookItem item, object value) {
             // The cast throws if the value is not a boxed Guid.
-            EnumValueItem cartTypeEnumValue = enumerationsManager.GetEnumValueItem((Guid)value, nameof(EnumerationsValuesSourceType.CartType));
+            EnumValueItem cartTypeEnumValue = enumerationsManager.GetEnumValueItem((Guid)value, jalsaRen.Core.Constants.EnumTypes.CartType);
 
             if (cartTypeEnumValue == null) {
                 throw new InvalidOperationException(string.Format("Cart type '{0}' is missing in enumeration values.", value));

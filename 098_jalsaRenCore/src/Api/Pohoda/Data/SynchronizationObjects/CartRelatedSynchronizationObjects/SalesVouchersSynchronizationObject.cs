@@ -56,5 +56,33 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
 				return SynchronizationObject.SalesVoucherItems;
 			}
 		}
+
+		protected override GoodsInCartsItemsBase GetChildSynchronizationObject()
+		{
+			return new SalesVoucherItemsSynchronizationObject(settingsProvider, dataProvider);
+		}
+
+		/// <summary>
+		/// Nothing is imported into the accounting system, so no document is built for it.
+		/// </summary>
+		protected override DataPack CreateNewPohodaItemForImport(OutlookItem outlookItem)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		protected override IPohodaInvoiceOrOrderHeader GetHeaderObject(DataPack dataPack)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		protected override IPohodaInvoiceOrOrderSummary GetSummaryObject(DataPack dataPack)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		protected override void SetCartType(DataPack dataPack, OutlookItem item, object value)
+		{
+			throw new System.NotSupportedException();
+		}
 	}
 }

@@ -15,6 +15,8 @@ using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.GoodsInCartRelatedSynchronizationObjects
 {
+    using RelationsManager = jalsaRen.Core.Data.RelationsManager;
+
     /// <summary>
     /// Cart of goods item synchronization object
     /// </summary>

@@ -1,0 +1,318 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+using System.Security.Principal;
+using System.Xml;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace jalsaRen.Core
+{
+    /// <summary>
+    /// Small helpers about the running environment and about strings.
+    /// </summary>
+    public static class Utility
+    {
+        public const string OUTLOOK_PROCESS_NAME = "OUTLOOK.EXE";
+        public const string OUTLOOK_PROCESS_NAME_SHORT = "OUTLOOK";
+
+        /// <summary>
+        /// Friendly name of the application domain the Outlook add-in runs in.
+        /// </summary>
+        private const string ADDIN_APP_DOMAIN_NAME = "jalsaRen-CRM Outlook Addin";
+
+        public static bool IsInsideAddinAppDomain()
+        {
+            return AppDomain.CurrentDomain.FriendlyName == ADDIN_APP_DOMAIN_NAME;
+        }
+
+        /// <summary>
+        /// True inside Outlook or inside the agent program (jalsaRenAgent.exe).
+        /// </summary>
+        public static bool IsInsideOutlookOrAgent()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return string.Equals(process.ProcessName, OUTLOOK_PROCESS_NAME_SHORT, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(process.ProcessName, Path.GetFileNameWithoutExtension(ApplicationSettings.AGENT_APPLICATION_FILENAME), StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>
+        /// True inside the Outlook process.
+        /// </summary>
+        public static bool IsInsideOutlook()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return string.Equals(process.ProcessName, OUTLOOK_PROCESS_NAME_SHORT, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>
+        /// Joins the two parts, or gives emptyValue when either part is empty.
+        /// </summary>
+        public static string IsNullOrEmpty(string emptyValue, string part1, string part2)
+        {
+            return string.IsNullOrEmpty(part1) || string.IsNullOrEmpty(part2) ? emptyValue : part1 + part2;
+        }
+
+        /// <summary>
+        /// True inside the web service (an ASP.NET hosted application).
+        /// </summary>
+        public static bool IsInsideWebService()
+        {
+            return System.Web.Hosting.HostingEnvironment.IsHosted;
+        }
+
+        /// <summary>
+        /// True inside the server's timer program (its entry assembly is named after the timer).
+        /// </summary>
+        public static bool IsInsideTimer()
+        {
+            var entryAssembly = Assembly.GetEntryAssembly();
+            return entryAssembly != null && entryAssembly.GetName().Name.IndexOf("Timer", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// True when the exception, or one of its inner exceptions, is an HTTP 401 answer.
+        /// </summary>
+        public static bool IsAuthenticationException(Exception exception)
+        {
+            for (var ex = exception; ex != null; ex = ex.InnerException)
+            {
+                if ((ex as WebException)?.Response is HttpWebResponse response && response.StatusCode == HttpStatusCode.Unauthorized)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// True for a Guid and for a text that parses as one.
+        /// </summary>
+        public static bool IsGuid(object value)
+        {
+            return value is Guid || (value is string text && Guid.TryParse(text, out _));
+        }
+
+        /// <summary>
+        /// True when the process runs under the current user's account; a process whose owner
+        /// cannot be read (another user's) counts as not owned.
+        /// </summary>
+        public static bool IsCurrentUserProcessOwner(Process process)
+        {
+            IntPtr token = IntPtr.Zero;
+            try
+            {
+                if (!OpenProcessToken(process.Handle, TOKEN_QUERY, out token))
+                {
+                    return false;
+                }
+                using (var owner = new WindowsIdentity(token))
+                using (var current = WindowsIdentity.GetCurrent())
+                {
+                    return owner.User != null && owner.User.Equals(current.User);
+                }
+            }
+            catch (Exception ex) when (ex is Win32Exception || ex is InvalidOperationException || ex is UnauthorizedAccessException)
+            {
+                return false;
+            }
+            finally
+            {
+                if (token != IntPtr.Zero)
+                {
+                    CloseHandle(token);
+                }
+            }
+        }
+
+        private const uint TOKEN_QUERY = 0x0008;
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool OpenProcessToken(IntPtr processHandle, uint desiredAccess, out IntPtr tokenHandle);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr handle);
+
+        /// <summary>
+        /// Drops the characters XML cannot hold and shortens the text to maxLength (see Trim).
+        /// </summary>
+        public static string FormatStringForXml(string text, int maxLength, bool trimWhiteSpaces)
+        {
+            if (text == null)
+            {
+                return null;
+            }
+            var valid = new string(text.Where(XmlConvert.IsXmlChar).ToArray());
+            return Trim(valid, maxLength, trimWhiteSpaces, false);
+        }
+
+        /// <summary>
+        /// Starts the process with administrator rights (the system may ask the user).
+        /// </summary>
+        public static Process RunEvaluated(ProcessStartInfo startInfo)
+        {
+            startInfo.UseShellExecute = true;
+            startInfo.Verb = "runas";
+            return Process.Start(startInfo);
+        }
+
+        /// <summary>
+        /// Drops the characters XML cannot hold, lone surrogate halves included.
+        /// </summary>
+        public static string RemoveInvalidCodePointsAndXmlCharacters(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+
+            var result = new StringBuilder(text.Length);
+            for (var i = 0; i < text.Length; i++)
+            {
+                if (char.IsHighSurrogate(text[i]) && i + 1 < text.Length && char.IsLowSurrogate(text[i + 1]))
+                {
+                    result.Append(text[i]).Append(text[++i]);
+                }
+                else if (XmlConvert.IsXmlChar(text[i]))
+                {
+                    result.Append(text[i]);
+                }
+            }
+            return result.ToString();
+        }
+
+        public static bool IsInsideNUnit()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Any(a => a.FullName.StartsWith("nunit.framework", StringComparison.OrdinalIgnoreCase));
+        }
+
+        public static bool IsInsideVisualStudio()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return string.Equals(process.ProcessName, "devenv", StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>
+        /// A development build is one compiled without optimizations (a debug build).
+        /// </summary>
+        public static bool IsDevVersion()
+        {
+            var debuggable = (DebuggableAttribute)Attribute.GetCustomAttribute(typeof(Utility).Assembly, typeof(DebuggableAttribute));
+            return debuggable != null && debuggable.IsJITOptimizerDisabled;
+        }
+
+        public static bool Is64Bit()
+        {
+            return Environment.Is64BitProcess;
+        }
+
+        public static bool Is32Bit()
+        {
+            return !Is64Bit();
+        }
+
+        /// <summary>
+        /// A culture is supported when the application is translated into its language.
+        /// </summary>
+        public static bool IsCultureSupported(CultureInfo culture)
+        {
+            return culture != null && Languages.LANGUAGES.Contains(culture.TwoLetterISOLanguageName);
+        }
+
+        public static string GetFirtsNotEmptyValueOrEmptyString(params string[] values)
+        {
+            return values?.FirstOrDefault(value => !string.IsNullOrEmpty(value)) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Replaces every run of white space by one space.
+        /// </summary>
+        public static string NormalizeWhiteSpaces(string text)
+        {
+            return text == null ? null : Regex.Replace(text, @"\s+", " ");
+        }
+
+        /// <summary>
+        /// Doubles single quotes so the text can stand inside a quoted SQL literal.
+        /// </summary>
+        public static string EscapeStringForSQLQuery(string text)
+        {
+            return text?.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// Bracketed, comma separated column list; no columns select all ("*").
+        /// </summary>
+        public static string GetColumnsForSelect(string[] fields)
+        {
+            if (fields == null || fields.Length == 0)
+            {
+                return "*";
+            }
+            return string.Join(", ", fields.Select(field => "[" + field + "]"));
+        }
+
+        /// <summary>
+        /// Removes the text between each pair of delimiters, keeping the delimiters.
+        /// </summary>
+        public static string RemoveTextBetweenDelimiters(string text, char delimiter)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+
+            var result = new StringBuilder(text.Length);
+            var inside = false;
+            foreach (var c in text)
+            {
+                if (c == delimiter)
+                {
+                    inside = !inside;
+                    result.Append(c);
+                }
+                else if (!inside)
+                {
+                    result.Append(c);
+                }
+            }
+            return result.ToString();
+        }
+
+        /// <summary>
+        /// Shortens the text to at most maxLength characters; optionally trims white space first
+        /// and ends a shortened text with "...".
+        /// </summary>
+        public static string Trim(string text, int maxLength, bool trimWhiteSpaces, bool addEllipsis)
+        {
+            if (text == null)
+            {
+                return null;
+            }
+            if (trimWhiteSpaces)
+            {
+                text = text.Trim();
+            }
+            if (text.Length <= maxLength)
+            {
+                return text;
+            }
+            return addEllipsis && maxLength > 3
+                ? text.Substring(0, maxLength - 3) + "..."
+                : text.Substring(0, maxLength);
+        }
+    }
+}
