@@ -2075,7 +2075,7 @@ namespace jalsaRen.Core
         /// </summary>
         public static BusinessType BusinessType
         {
-            get => (BusinessType)RegistrySettings.GetDWordUserSetting("BusinessType", (int)BusinessType.Free);
+            get => (BusinessType)RegistrySettings.GetDWordUserSetting("BusinessType", (int)BusinessType.Basic);
             set
             {
                 RegistrySettings.SaveUserSetting("BusinessType", (int)value);

@@ -129,6 +129,45 @@ namespace jalsaRen.Core
     }
 
     /// <summary>
+    /// Fills the document fields of the item (name, extension, size, times) from the file.
+    /// </summary>
+    public static void FillDocumentInfo(string path, jalsaRen.Core.Data.OutlookItem item)
+    {
+      if (File.Exists(path))
+      {
+        FileInfo fileInfo = new FileInfo(path);
+        item["DocName"] = Path.GetFileNameWithoutExtension(path);
+        item["Extension"] = fileInfo.Extension != null && fileInfo.Extension.Length > 0 ? fileInfo.Extension.Substring(1) : "";
+        item["DocSize"] = fileInfo.Length;
+        item["CreationTime"] = fileInfo.CreationTimeUtc + new TimeSpan(1, 0, 0);
+        item["LastWriteTime"] = fileInfo.LastWriteTimeUtc + new TimeSpan(1, 0, 0);
+      }
+    }
+
+    /// <summary>
+    /// Keeps a copy of the item's file in the local temporary store until it is saved, so that a
+    /// sudden crash does not lose it.
+    /// </summary>
+    public static void CopyToTemp(Guid itemGuid, string sourceFile)
+    {
+      var destination = GetTempStoreFilePath(itemGuid);
+      CreateDirectoryForFile(destination);
+      CopyFileWithAttributes(sourceFile, destination, true);
+    }
+
+    public static void DeleteFileFromTempStore(Guid itemGuid)
+    {
+      var path = GetTempStoreFilePath(itemGuid);
+      if (File.Exists(path))
+        File.Delete(path);
+    }
+
+    private static string GetTempStoreFilePath(Guid itemGuid)
+    {
+      return Path.Combine(ApplicationSettings.ApplicationDataPath, "TmpStore", itemGuid.ToString());
+    }
+
+    /// <summary>
     /// Creates a new, empty folder in the temporary folder and gives its path.
     /// </summary>
     public static string GetRandomTempDirectoryPath()

@@ -9,6 +9,11 @@ namespace jalsaRen.Core
 	[Serializable()]
 	public class SynchronizationSettings
 	{
+		/// <summary>
+		/// Synchronization interval read from Synchronization.xml.
+		/// </summary>
+		public int Interval;
+
 		public SynchronizationItem[] Items;
 
 		public UploadQueue[] UploadQueues;

@@ -16,5 +16,14 @@ namespace jalsaRen.Core.jalsaRenWS {
         
         /// <remarks/>
         Free,
+        
+        /// <remarks/>
+        Basic,
+        
+        /// <remarks/>
+        Ultimate,
+        
+        /// <remarks/>
+        SiteLicenceForeign,
     }
 }
