@@ -1,0 +1,307 @@
+// Stand-in for the product's server database (not the real one): item tables held in one in-memory DataSet, saved to
+// a data file after every change and seeded from jalsaRenServer.seed.xml. The T-SQL filter and order fragments that
+// the client sends are turned into DataTable expressions by a few small rewrites.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using jalsaRen.Core.jalsaRenWS;
+
+namespace jalsaRenServer
+{
+    public sealed class DataStore
+    {
+        public const string SeedFileName = "jalsaRenServer.seed.xml";
+        private static readonly Regex SubSelect = new Regex(@"^\(\s*SELECT\s+(?:DISTINCT\s+)?(?<col>[\w\[\]\.]+)\s+FROM\s+(?<table>[\w\[\]\.]+)(?:\s+(?:AS\s+)?(?!WHERE\b)\w+)?(?:\s+WHERE\s+(?<where>.*))?\)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex InList = new Regex(@"\bIN\s*\([^()]*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex Qualifier = new Regex(@"(?<![\w\.])(?:\[?[A-Za-z_]\w*\]?\.)+(?=\[?[A-Za-z_])");
+
+        private readonly string dataFile;
+
+        public DataStore(string dataFile)
+        {
+            this.dataFile = Path.GetFullPath(dataFile);
+            Data = new DataSet("jalsaRenData");
+            var seed = Path.Combine(Path.GetDirectoryName(typeof(DataStore).Assembly.Location), SeedFileName);
+            if (!File.Exists(seed))
+                seed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SeedFileName);
+            Data.ReadXml(File.Exists(this.dataFile) ? this.dataFile : seed, XmlReadMode.ReadSchema);
+            Data.AcceptChanges();
+            // As in the database, flags of a new row are false and its version 1 unless the client sends them.
+            foreach (var column in Data.Tables.Cast<DataTable>().SelectMany(t => t.Columns.Cast<DataColumn>()))
+            {
+                if (column.DataType == typeof(bool))
+                    column.DefaultValue = false;
+                else if (column.ColumnName == "ItemVersion")
+                    column.DefaultValue = 1;
+            }
+            if (!File.Exists(this.dataFile))
+            {
+                // Each installation made from the seed gets its own identifier (GetInfo's UniqueID).
+                Data.ExtendedProperties["UniqueID"] = Guid.NewGuid().ToString();
+                Save();
+            }
+        }
+
+        public DataSet Data { get; }
+
+        /// <summary>Size of the data file in megabytes.</summary>
+        public decimal SizeInMegabytes => File.Exists(dataFile) ? new FileInfo(dataFile).Length / 1048576m : 0m;
+
+        public void Save()
+        {
+            Data.AcceptChanges();
+            var temporary = dataFile + ".tmp";
+            Data.WriteXml(temporary, XmlWriteMode.WriteSchema);
+            if (File.Exists(dataFile))
+                File.Delete(dataFile);
+            File.Move(temporary, dataFile);
+        }
+
+        /// <summary>The table of a folder; database names (EWD_Users, dbo.EWR_ObjectRelations) lead to the same tables.</summary>
+        public DataTable Table(string folderName)
+        {
+            var name = (folderName ?? string.Empty).Replace("[", "").Replace("]", "");
+            name = name.Substring(name.LastIndexOf('.') + 1);
+            if (Regex.IsMatch(name, "^EW[A-Z]_", RegexOptions.IgnoreCase))
+                name = name.Substring(4);
+            if (string.Equals(name, "ObjectRelations", StringComparison.OrdinalIgnoreCase))
+                name = "Relations";
+            var table = Data.Tables.Cast<DataTable>().FirstOrDefault(t => string.Equals(t.TableName, name, StringComparison.OrdinalIgnoreCase));
+            if (table == null)
+                throw new InvalidOperationException("Invalid object name '" + folderName + "'.");
+            return table;
+        }
+
+        public DataRow Find(DataTable table, Guid itemGuid)
+        {
+            return table.Rows.Cast<DataRow>().FirstOrDefault(r => r["ItemGUID"] is Guid g && g == itemGuid);
+        }
+
+        /// <summary>Rows of the folder matching the T-SQL filter, sorted by the T-SQL order.</summary>
+        public DataRow[] Select(string folderName, string filter, string order, WsQueryParameter[] parameters)
+        {
+            var table = Table(folderName);
+            var sort = string.IsNullOrWhiteSpace(order) ? string.Empty : Qualifier.Replace(order, string.Empty);
+            return table.Select(Rewrite(filter, parameters), sort);
+        }
+
+        /// <summary>A copy of the rows with the given fields (all when none are given), paged by startAt and limit.</summary>
+        public DataSet ToDataSet(string folderName, IEnumerable<DataRow> rows, string[] fields, int startAt = 0, int limit = 0)
+        {
+            var table = Table(folderName);
+            var columns = table.Columns.Cast<DataColumn>().Where(c => c.ColumnName != Service.PasswordColumn
+                && (fields == null || fields.Length == 0 || fields.Any(f => string.Equals(Unquote(f.Substring(f.LastIndexOf('.') + 1)), c.ColumnName, StringComparison.OrdinalIgnoreCase))));
+            var result = new DataTable(table.TableName);
+            foreach (var column in columns)
+                result.Columns.Add(column.ColumnName, column.DataType);
+            var paged = rows.Skip(Math.Max(0, startAt));
+            if (limit > 0)
+                paged = paged.Take(limit);
+            foreach (var row in paged)
+                result.Rows.Add(result.Columns.Cast<DataColumn>().Select(c => row[c.ColumnName]).ToArray());
+            var dataSet = new DataSet("dsItems");
+            dataSet.Tables.Add(result);
+            dataSet.AcceptChanges();
+            return dataSet;
+        }
+
+        /// <summary>Inserts or updates the rows by ItemGUID; columns the table lacks are added with the sent type.</summary>
+        public void SaveRows(string folderName, DataTable incoming)
+        {
+            var table = Table(folderName);
+            foreach (DataColumn column in incoming.Columns)
+            {
+                if (!table.Columns.Contains(column.ColumnName))
+                    table.Columns.Add(column.ColumnName, column.DataType);
+            }
+
+            foreach (DataRow source in incoming.Rows)
+            {
+                if (source.RowState == DataRowState.Deleted)
+                    continue;
+                var itemGuid = (Guid)Coerce(source["ItemGUID"], typeof(Guid));
+                var target = Find(table, itemGuid);
+                var isNew = target == null;
+                if (isNew)
+                    target = table.NewRow();
+                foreach (DataColumn column in incoming.Columns)
+                    target[column.ColumnName] = Coerce(source[column], table.Columns[column.ColumnName].DataType);
+                if (isNew)
+                    table.Rows.Add(target);
+                LogChange(table, itemGuid, target, false);
+            }
+        }
+
+        /// <summary>Appends to the ItemChanges table, from which clients fetch what changed since their last change id.</summary>
+        private void LogChange(DataTable table, Guid itemGuid, DataRow row, bool removed)
+        {
+            var changes = Table("ItemChanges");
+            var last = changes.Rows.Cast<DataRow>().Select(r => (long)r["ChangeID"]).DefaultIfEmpty(0).Max();
+            var version = table.Columns.Contains("ItemVersion") && row["ItemVersion"] != DBNull.Value ? row["ItemVersion"] : 1;
+            changes.Rows.Add(last + 1, itemGuid, table.TableName, version, removed, DateTime.UtcNow);
+        }
+
+        /// <summary>Removes the items and the relations that point to them; gives the number of removed items.</summary>
+        public int Remove(string folderName, IEnumerable<Guid> itemGuids)
+        {
+            var table = Table(folderName);
+            var ids = new HashSet<Guid>(itemGuids ?? Enumerable.Empty<Guid>());
+            var removed = 0;
+            foreach (var row in table.Rows.Cast<DataRow>().Where(r => r["ItemGUID"] is Guid g && ids.Contains(g)).ToList())
+            {
+                LogChange(table, (Guid)row["ItemGUID"], row, true);
+                table.Rows.Remove(row);
+                removed++;
+            }
+
+            var relations = Table("Relations");
+            foreach (var row in relations.Rows.Cast<DataRow>().Where(r => ids.Contains(AsGuid(r["ItemGUID1"])) || ids.Contains(AsGuid(r["ItemGUID2"]))).ToList())
+            {
+                LogChange(relations, (Guid)row["ItemGUID"], row, true);
+                relations.Rows.Remove(row);
+            }
+            return removed;
+        }
+
+        /// <summary>Relations between the item and others, in both directions, optionally of one relation type.</summary>
+        public IEnumerable<DataRow> Relations(Guid itemGuid, string relationType = null)
+        {
+            return Table("Relations").Rows.Cast<DataRow>().Where(r =>
+                (AsGuid(r["ItemGUID1"]) == itemGuid || AsGuid(r["ItemGUID2"]) == itemGuid)
+                && (string.IsNullOrEmpty(relationType) || string.Equals(r["RelationType"] as string, relationType, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        public static Guid AsGuid(object value)
+        {
+            return value is Guid g ? g : Guid.Empty;
+        }
+
+        public static object Coerce(object value, Type type)
+        {
+            if (value == null || value == DBNull.Value)
+                return DBNull.Value;
+            if (type.IsInstanceOfType(value))
+                return value;
+            if (type == typeof(Guid))
+                return new Guid(Convert.ToString(value, CultureInfo.InvariantCulture));
+            if (type == typeof(DateTimeOffset))
+                return value is DateTime d ? new DateTimeOffset(d) : DateTimeOffset.Parse(Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            if (value is DateTimeOffset o && type == typeof(DateTime))
+                return o.LocalDateTime;
+            if (type == typeof(string))
+                return Convert.ToString(value, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Turns a T-SQL condition into a DataTable expression: parameters become literals, table qualifiers and N''
+        /// prefixes go, != becomes &lt;&gt;, and "col IN (SELECT x FROM t WHERE ...)" is worked out into a value list.
+        /// </summary>
+        public string Rewrite(string filter, WsQueryParameter[] parameters)
+        {
+            if (string.IsNullOrWhiteSpace(filter))
+                return null;
+
+            var values = new Dictionary<string, WsQueryParameter>(StringComparer.OrdinalIgnoreCase);
+            foreach (var parameter in (parameters ?? new WsQueryParameter[0]).Where(p => !string.IsNullOrEmpty(p.Name)))
+                values[parameter.Name.StartsWith("@") ? parameter.Name : "@" + parameter.Name] = parameter;
+            var code = MapCode(filter, part => Regex.Replace(part, @"@\w+", m => values.TryGetValue(m.Value, out var p) ? Literal(p) : m.Value));
+            code = MapCode(code, part => Qualifier.Replace(Regex.Replace(part.Replace("!=", "<>"), @"\bN$", string.Empty), string.Empty));
+            // A list of quoted identifiers compares with a Guid column only once the strings are made Guids.
+            code = InList.Replace(code, list => Regex.Replace(list.Value, @"'\{?([0-9a-fA-F]{8}(?:-[0-9a-fA-F]{4}){3}-[0-9a-fA-F]{12})\}?'", g => Literal(new Guid(g.Groups[1].Value))));
+            return ReplaceSubSelects(code, parameters);
+        }
+
+        private string ReplaceSubSelects(string code, WsQueryParameter[] parameters)
+        {
+            var start = IndexOfCode(code, "(SELECT");
+            if (start < 0)
+                return code;
+            var depth = 0;
+            var end = start;
+            var quoted = false;
+            for (; end < code.Length; end++)
+            {
+                if (code[end] == '\'')
+                    quoted = !quoted;
+                else if (!quoted && code[end] == '(')
+                    depth++;
+                else if (!quoted && code[end] == ')' && --depth == 0)
+                    break;
+            }
+
+            var match = SubSelect.Match(code.Substring(start, end - start + 1));
+            if (!match.Success)
+                throw new InvalidOperationException("Unsupported sub-query: " + code.Substring(start));
+            var table = Table(match.Groups["table"].Value);
+            var column = Unquote(match.Groups["col"].Value.Substring(match.Groups["col"].Value.LastIndexOf('.') + 1));
+            var rows = table.Select(match.Groups["where"].Success ? ReplaceSubSelects(match.Groups["where"].Value, parameters) : null);
+            var list = rows.Select(r => r[column]).Where(v => v != DBNull.Value).Distinct().Select(v => Literal(v)).ToList();
+            if (list.Count == 0)
+                list.Add(table.Columns[column].DataType == typeof(Guid) ? Literal(Guid.Empty) : "NULL");
+            return ReplaceSubSelects(code.Substring(0, start) + "(" + string.Join(", ", list) + ")" + code.Substring(end + 1), parameters);
+        }
+
+        private static int IndexOfCode(string code, string text)
+        {
+            var quoted = false;
+            for (var i = 0; i < code.Length; i++)
+            {
+                if (code[i] == '\'')
+                    quoted = !quoted;
+                else if (!quoted && string.Compare(code, i, text, 0, text.Length, StringComparison.OrdinalIgnoreCase) == 0)
+                    return i;
+            }
+            return -1;
+        }
+
+        /// <summary>Applies the change to the parts of the text outside quoted string literals.</summary>
+        private static string MapCode(string text, Func<string, string> change)
+        {
+            var parts = Regex.Split(text, "('(?:[^']|'')*')");
+            var result = new StringBuilder();
+            for (var i = 0; i < parts.Length; i++)
+                result.Append(i % 2 == 0 ? change(parts[i]) : parts[i]);
+            return result.ToString();
+        }
+
+        private static string Literal(WsQueryParameter parameter)
+        {
+            var text = parameter.Value ?? string.Empty;
+            switch (parameter.Type)
+            {
+                case "System.Guid": return Literal(new Guid(text));
+                case "System.Boolean": return bool.Parse(text) ? "true" : "false";
+                case "System.Byte": case "System.Int16": case "System.Int32": case "System.Int64":
+                case "System.Decimal": case "System.Double": case "System.Single":
+                    return text;
+                case "System.DateTime": case "System.DateTimeOffset":
+                    return "Convert('" + text + "', '" + parameter.Type + "')";
+                default: return Literal((object)text);
+            }
+        }
+
+        private static string Literal(object value)
+        {
+            switch (value)
+            {
+                case Guid g: return "Convert('" + g + "', 'System.Guid')";
+                case string s: return "'" + s.Replace("'", "''") + "'";
+                case bool b: return b ? "true" : "false";
+                case DateTime d: return "Convert('" + d.ToString("o") + "', 'System.DateTime')";
+                case DateTimeOffset o: return "Convert('" + o.ToString("o") + "', 'System.DateTimeOffset')";
+                default: return Convert.ToString(value, CultureInfo.InvariantCulture);
+            }
+        }
+
+        private static string Unquote(string name)
+        {
+            return name.Trim().Trim('[', ']');
+        }
+    }
+}
