@@ -1,0 +1,220 @@
+// Stand-in for DevExpress XtraGrid (not the real library): plain WinForms written from what this project calls.
+// GridControl hosts a DataGridView that shows the bound data through the main view's columns.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Registrator;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+    public enum ColumnFilterMode { Value, DisplayText }
+    public enum ColumnGroupInterval { Default, Value, Date, DateMonth, DateYear, DateRange, Alphabetical, DisplayText }
+    public enum FormatConditionEnum { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+
+    public delegate void PaintExEventHandler(object sender, PaintExEventArgs e);
+    public class PaintExEventArgs : EventArgs
+    {
+        public PaintExEventArgs(DevExpress.Utils.Drawing.GraphicsCache cache, Rectangle clip) { Cache = cache; ClipRectangle = clip; }
+        public Rectangle ClipRectangle { get; }
+        public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
+    }
+
+    /// <summary>The views a grid holds (main view and level views).</summary>
+    public class ViewRepositoryCollection : CollectionBase
+    {
+        readonly GridControl grid;
+        public ViewRepositoryCollection(GridControl grid) { this.grid = grid; }
+        public BaseView this[int index] => (BaseView)List[index];
+        public void Add(BaseView view) { if (!List.Contains(view)) { List.Add(view); view.SetGridControlCore(grid); } }
+        public void AddRange(BaseView[] views) { foreach (var v in views) Add(v); }
+        public bool Contains(BaseView view) => List.Contains(view);
+        public void Remove(BaseView view) => List.Remove(view);
+    }
+
+    public class GridLevelNode
+    {
+        public string RelationName { get; set; }
+        public BaseView LevelTemplate { get; set; }
+        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
+    }
+    public class GridLevelNodeCollection : List<GridLevelNode>
+    {
+        public GridLevelNode Add(string relationName, BaseView template) { var n = new GridLevelNode { RelationName = relationName, LevelTemplate = template }; Add(n); return n; }
+    }
+
+    public class GridControlNavigator : DevExpress.XtraEditors.ControlNavigator
+    {
+        public GridControlNavigator(GridControl grid) { Grid = grid; Dock = DockStyle.Bottom; }
+        public GridControl Grid { get; }
+        public string TextStringFormat { get; set; } = "Record {0} of {1}";
+    }
+
+    public class GridControl : DevExpress.XtraEditors.Container.EditorContainer
+    {
+        public const int InvalidRowHandle = -2147483648;
+        public const int NewItemRowHandle = -2147483647;
+        public const int AutoFilterRowHandle = -2147483646;
+
+        internal readonly DataGridView Grid;
+        internal readonly BindingSource Binding = new BindingSource();
+        object dataSource;
+        string dataMember = "";
+        BaseView mainView;
+        InfoCollection availableViews;
+        int updateCount;
+        GridControlNavigator navigator;
+
+        public GridControl()
+        {
+            Grid = new DataGridView
+            {
+                Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false, BackgroundColor = SystemColors.Window,
+                BorderStyle = BorderStyle.None
+            };
+            Controls.Add(Grid);
+            ViewCollection = new ViewRepositoryCollection(this);
+            LevelTree = new GridLevelNode();
+            Grid.CellFormatting += (s, e) => (mainView as ColumnView)?.OnCellFormatting(e);
+            Grid.CellPainting += (s, e) => (mainView as ColumnView)?.OnCellPainting(e);
+            Grid.CurrentCellChanged += (s, e) => (mainView as ColumnView)?.OnCurrentCellChanged();
+            Grid.CellValueChanged += (s, e) => (mainView as ColumnView)?.OnGridCellValueChanged(e);
+            Grid.CellBeginEdit += (s, e) => (mainView as ColumnView)?.OnGridCellBeginEdit(e);
+            Grid.CellValidating += (s, e) => (mainView as ColumnView)?.OnGridCellValidating(e);
+            Grid.RowValidating += (s, e) => (mainView as ColumnView)?.OnGridRowValidating(e);
+            Grid.MouseDown += (s, e) => (mainView as ColumnView)?.OnGridMouseDown(e);
+            Grid.MouseUp += (s, e) => { (mainView as ColumnView)?.OnGridMouseUp(e); OnMouseUp(e); };
+            Grid.DoubleClick += (s, e) => { mainView?.RaiseDoubleClick(e); OnDoubleClick(e); };
+            Grid.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
+            Grid.MouseClick += (s, e) => OnMouseClick(e);
+            Grid.Click += (s, e) => { mainView?.RaiseClick(e); OnClick(e); };
+            Grid.KeyDown += (s, e) => { mainView?.RaiseKeyDown(e); if (!e.Handled) OnKeyDown(e); };
+            Grid.KeyUp += (s, e) => { mainView?.RaiseKeyUp(e); if (!e.Handled) OnKeyUp(e); };
+            Grid.KeyPress += (s, e) => { mainView?.RaiseKeyPress(e); if (!e.Handled) OnKeyPress(e); };
+            Grid.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
+            Grid.ColumnHeaderMouseClick += (s, e) => (mainView as ColumnView)?.OnHeaderClick(e);
+            Grid.Paint += (s, e) => PaintEx?.Invoke(this, new PaintExEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), e.ClipRectangle));
+            Grid.DataError += (s, e) => { e.ThrowException = false; };
+        }
+
+        [DefaultValue(null), AttributeProvider(typeof(IListSource))]
+        public object DataSource { get => dataSource; set { dataSource = value; Bind(); } }
+        [DefaultValue("")]
+        public string DataMember { get => dataMember; set { dataMember = value ?? ""; Bind(); } }
+
+        public BaseView MainView
+        {
+            get { if (mainView == null && !DesignMode) MainView = CreateDefaultView(); return mainView; }
+            set
+            {
+                if (mainView == value) return;
+                mainView = value;
+                if (value != null) { ViewCollection.Add(value); value.SetGridControlCore(this); }
+                Bind();
+            }
+        }
+        public BaseView DefaultView => MainView;
+        public BaseView FocusedView { get => MainView; set { } }
+        public ViewRepositoryCollection ViewCollection { get; }
+        public GridLevelNode LevelTree { get; }
+        public GridControlNavigator EmbeddedNavigator => navigator ?? (navigator = CreateEmbeddedNavigator());
+        protected virtual GridControlNavigator CreateEmbeddedNavigator() => new GridControlNavigator(this);
+        public bool UseEmbeddedNavigator { get => EmbeddedNavigator.Parent == this; set { if (value && EmbeddedNavigator.Parent != this) Controls.Add(EmbeddedNavigator); else if (!value && EmbeddedNavigator.Parent == this) Controls.Remove(EmbeddedNavigator); } }
+        public bool ShowOnlyPredefinedDetails { get; set; }
+        public bool UseDisabledStatePainter { get; set; }
+        public bool ShowLoadingPanelOnAsyncDataLoading { get; set; } = true;
+        public bool IsLoading => updateCount > 0;
+        public bool IsLoaded => IsHandleCreated;
+        public bool IsUpdateLocked => updateCount > 0;
+
+        public event PaintExEventHandler PaintEx;
+        public event ViewOperationEventHandler ViewRegistered;
+        public event EventHandler DataSourceChanged;
+
+        protected InfoCollection AvailableViews
+        {
+            get
+            {
+                if (availableViews == null) { availableViews = new InfoCollection(); RegisterAvailableViewsCore(availableViews); }
+                return availableViews;
+            }
+        }
+        protected virtual void RegisterAvailableViewsCore(InfoCollection collection)
+        {
+            collection.Add(new GridInfoRegistrator());
+            collection.Add(new DevExpress.XtraGrid.Registrator.BandedGridInfoRegistrator());
+            collection.Add(new DevExpress.XtraGrid.Registrator.AdvBandedGridInfoRegistrator());
+        }
+        protected virtual BaseView CreateDefaultView() => CreateView("GridView");
+
+        /// <summary>Creates a view by its registered name.</summary>
+        public BaseView CreateView(string viewName)
+        {
+            var info = AvailableViews[viewName];
+            if (info == null) throw new ArgumentException("Unknown view: " + viewName);
+            var view = info.CreateView(this);
+            view.Registrator = info;
+            return view;
+        }
+
+        protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); mainView?.RaiseVisibleChanged(); }
+        protected override void OnCreateControl() { base.OnCreateControl(); if (!DesignMode) { var v = MainView; } }
+
+        internal void Bind()
+        {
+            if (updateCount > 0 || mainView == null) return;
+            object list = dataSource;
+            if (list is DataGridView) list = null;
+            try
+            {
+                Binding.DataSource = list;
+                Binding.DataMember = list == null ? "" : dataMember;
+            }
+            catch (ArgumentException) { Binding.DataMember = ""; }
+            var cv = mainView as ColumnView;
+            cv?.SyncColumns();
+            Grid.DataSource = list == null ? null : Binding;
+            cv?.ApplyFilterAndSort();
+            DataSourceChanged?.Invoke(this, EventArgs.Empty);
+            cv?.OnDataSourceBound();
+        }
+
+        internal IList List => Binding.DataSource == null ? null : Binding.List;
+
+        public virtual void RefreshDataSource()
+        {
+            Binding.ResetBindings(false);
+            (mainView as ColumnView)?.SyncColumns();
+            Grid.Invalidate();
+        }
+        public void BeginUpdate() { updateCount++; }
+        public void EndUpdate() { if (updateCount > 0 && --updateCount == 0) Bind(); }
+        public override void BeginInit() { base.BeginInit(); updateCount++; }
+        public override void EndInit() { base.EndInit(); EndUpdate(); }
+        protected override DevExpress.XtraEditors.Container.EditorContainerHelper CreateHelper() => new GridEditorContainerHelper(this);
+        public bool AllowRestoreSelectionAndFocusedRow { get; set; } = true;
+        public void ForceInitialize() { var v = MainView; }
+        public void ExportToXlsx(string path) => (MainView as ColumnView)?.ExportToXlsx(path);
+        public void ExportToXls(string path) => (MainView as ColumnView)?.ExportToXlsx(path);
+        public void ExportToCsv(string path) => (MainView as ColumnView)?.ExportToCsv(path);
+        public void ShowPrintPreview() { }
+        public void Print() { }
+
+        /// <summary>The view under the given client point (this stand-in has one view on screen).</summary>
+        public BaseView GetViewAt(Point pt) => MainView;
+    }
+
+    public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
+    public class ViewOperationEventArgs : EventArgs
+    {
+        public ViewOperationEventArgs(BaseView view) { View = view; }
+        public BaseView View { get; }
+    }
+}
