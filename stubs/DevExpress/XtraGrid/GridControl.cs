@@ -38,17 +38,6 @@ namespace DevExpress.XtraGrid
         public void Remove(BaseView view) => List.Remove(view);
     }
 
-    public class GridLevelNode
-    {
-        public string RelationName { get; set; }
-        public BaseView LevelTemplate { get; set; }
-        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
-    }
-    public class GridLevelNodeCollection : List<GridLevelNode>
-    {
-        public GridLevelNode Add(string relationName, BaseView template) { var n = new GridLevelNode { RelationName = relationName, LevelTemplate = template }; Add(n); return n; }
-    }
-
     public class GridControlNavigator : DevExpress.XtraEditors.ControlNavigator
     {
         public GridControlNavigator(GridControl grid) { Grid = grid; Dock = DockStyle.Bottom; }
@@ -81,7 +70,6 @@ namespace DevExpress.XtraGrid
             };
             Controls.Add(Grid);
             ViewCollection = new ViewRepositoryCollection(this);
-            LevelTree = new GridLevelNode();
             Grid.CellFormatting += (s, e) => (mainView as ColumnView)?.OnCellFormatting(e);
             Grid.CellPainting += (s, e) => (mainView as ColumnView)?.OnCellPainting(e);
             Grid.CurrentCellChanged += (s, e) => (mainView as ColumnView)?.OnCurrentCellChanged();
@@ -123,19 +111,16 @@ namespace DevExpress.XtraGrid
         public BaseView DefaultView => MainView;
         public BaseView FocusedView { get => MainView; set { } }
         public ViewRepositoryCollection ViewCollection { get; }
-        public GridLevelNode LevelTree { get; }
         public GridControlNavigator EmbeddedNavigator => navigator ?? (navigator = CreateEmbeddedNavigator());
         protected virtual GridControlNavigator CreateEmbeddedNavigator() => new GridControlNavigator(this);
         public bool UseEmbeddedNavigator { get => EmbeddedNavigator.Parent == this; set { if (value && EmbeddedNavigator.Parent != this) Controls.Add(EmbeddedNavigator); else if (!value && EmbeddedNavigator.Parent == this) Controls.Remove(EmbeddedNavigator); } }
         public bool ShowOnlyPredefinedDetails { get; set; }
-        public bool UseDisabledStatePainter { get; set; }
         public bool ShowLoadingPanelOnAsyncDataLoading { get; set; } = true;
         public bool IsLoading => updateCount > 0;
         public bool IsLoaded => IsHandleCreated;
         public bool IsUpdateLocked => updateCount > 0;
 
         public event PaintExEventHandler PaintEx;
-        public event ViewOperationEventHandler ViewRegistered;
         public event EventHandler DataSourceChanged;
 
         protected InfoCollection AvailableViews
@@ -178,6 +163,7 @@ namespace DevExpress.XtraGrid
                 Binding.DataMember = list == null ? "" : dataMember;
             }
             catch (ArgumentException) { Binding.DataMember = ""; }
+            SourceList = list == null ? null : Binding.List;
             var cv = mainView as ColumnView;
             cv?.SyncColumns();
             Grid.DataSource = list == null ? null : Binding;
@@ -187,11 +173,22 @@ namespace DevExpress.XtraGrid
         }
 
         internal IList List => Binding.DataSource == null ? null : Binding.List;
+        /// <summary>The bound list itself (the shown list may be a filtered/sorted copy of it).</summary>
+        internal IList SourceList { get; private set; }
+        /// <summary>Shows a filtered/sorted copy of a list that cannot filter or sort itself; null shows the list itself.</summary>
+        internal void ShowProjection(IList projection)
+        {
+            var target = projection ?? (object)SourceList;
+            if (SourceList == null || ReferenceEquals(Binding.DataSource, target) || (projection == null && ReferenceEquals(Binding.List, SourceList))) return;
+            Binding.DataMember = "";
+            Binding.DataSource = target;
+        }
 
         public virtual void RefreshDataSource()
         {
             Binding.ResetBindings(false);
             (mainView as ColumnView)?.SyncColumns();
+            (mainView as ColumnView)?.ApplyFilterAndSort();
             Grid.Invalidate();
         }
         public void BeginUpdate() { updateCount++; }
@@ -211,10 +208,4 @@ namespace DevExpress.XtraGrid
         public BaseView GetViewAt(Point pt) => MainView;
     }
 
-    public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
-    public class ViewOperationEventArgs : EventArgs
-    {
-        public ViewOperationEventArgs(BaseView view) { View = view; }
-        public BaseView View { get; }
-    }
 }

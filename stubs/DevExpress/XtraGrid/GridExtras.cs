@@ -73,7 +73,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public DragObjectOverEventArgs(object dragObject, object dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
         public object DragObject { get; }
         public object DropInfo { get; set; }
-        public bool CanDrop { get; set; } = true;
     }
     public class DragObjectDropEventArgs : EventArgs
     {
@@ -173,7 +172,6 @@ namespace DevExpress.XtraGrid.Controls
         }
         public ColumnView View { get; }
         public object Properties { get; }
-        public TextEdit FindEditControl => FindEdit;
         public bool ShowClearButton { get; set; } = true;
         public bool EmbeddedMode { get; set; }
         public void FocusFindEdit() => FindEdit.Focus();
@@ -268,11 +266,6 @@ namespace DevExpress.XtraGrid.Views.Printing
     }
 }
 
-namespace DevExpress.XtraGrid.Views.Layout
-{
-    public class LayoutViewColumn : GridColumn { }
-}
-
 namespace DevExpress.XtraGrid.Dragging
 {
     /// <summary>Where a dragged column header would be dropped.</summary>
@@ -284,9 +277,8 @@ namespace DevExpress.XtraGrid.Dragging
         public bool Valid { get; set; } = true;
     }
 }
-namespace DevExpress.XtraGrid.Extension { public static class GridExtension { } }
-namespace DevExpress.XtraGrid.Options { public class ViewPrintOptionsBase { } }
-namespace DevExpress.XtraGrid.Repository { public class GridRepositoryItems { } }
-namespace DevExpress.XtraGrid.Filter { public class FilterCustomDialog { } }
-namespace DevExpress.XtraGrid.Views.Grid.Customization { public class CustomizationForm : Form { } }
-namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo { public class BandedGridHitInfo : DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo { public DevExpress.XtraGrid.Views.BandedGrid.GridBand Band { get; set; } } }
+namespace DevExpress.XtraGrid.Views.Grid.Customization
+{
+    /// <summary>The column chooser window of a grid view.</summary>
+    public class CustomizationForm : Form { }
+}

@@ -16,7 +16,6 @@ namespace DevExpress.XtraGrid
         public string FieldName { get; set; } = "";
         public string DisplayFormat { get; set; } = "";
         public object Tag { get; set; }
-        public object SummaryValue { get; internal set; }
         public SummaryMode Mode { get; set; }
         public void SetSummary(SummaryItemType type, string format) { SummaryType = type; DisplayFormat = format; }
         public string GetDisplayText(object value, bool includeFormat) => string.IsNullOrEmpty(DisplayFormat) ? Convert.ToString(value) : string.Format(DisplayFormat, value);
@@ -42,7 +41,6 @@ namespace DevExpress.XtraGrid
     {
         public string Name { get; set; }
         public GridColumn Column { get; set; }
-        public GridColumn ColumnApplyTo { get; set; }
         public DevExpress.XtraEditors.FormatConditionRuleBase Rule { get; set; }
         public bool ApplyToRow { get; set; }
         public bool StopIfTrue { get; set; }

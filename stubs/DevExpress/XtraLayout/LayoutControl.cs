@@ -73,37 +73,22 @@ namespace DevExpress.XtraLayout
     {
         public bool UseParentAutoScaleFactor { get; set; }
         public bool UseDefaultDragAndDropRendering { get; set; } = true;
-        public bool AllowItemSkinning { get; set; } = true;
         public bool AllowHotTrack { get; set; }
         public bool AutoSizeInLayoutControl { get; set; }
-        public bool EnableIndentsInGroupsWithoutBorders { get; set; }
         public bool ShareLookAndFeelWithChildren { get; set; } = true;
         public bool HighlightFocusedItem { get; set; }
         public bool IsReadOnly { get => readOnly == DefaultBoolean.True; set => readOnly = value ? DefaultBoolean.True : DefaultBoolean.False; }
         DefaultBoolean readOnly;
-        public bool DrawItemBorders { get; set; }
         public bool EnableTransparentBackColor { get; set; } = true;
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
         public bool AllowGlyphSkinning { get; set; }
-        public bool AllowScaleControlsToDisplayDpi { get; set; } = true;
-        public bool FitControlsToDisplayAreaHeight { get; set; }
-        public bool FitControlsToDisplayAreaWidth { get; set; }
-        public bool AllowLockSizeIndicators { get; set; }
         public DefaultBoolean GroupStyle { get; set; }
     }
     public class OptionsCustomizationForm
     {
         public bool DesignTimeCustomizationFormPositionAndSize { get; set; }
-        public bool ShowLayoutTreeView { get; set; } = true;
         public bool ShowPropertyGrid { get; set; }
-        public bool ShowUndoButton { get; set; } = true;
-        public bool ShowRedoButton { get; set; } = true;
-        public bool ShowLoadButton { get; set; } = true;
-        public bool ShowSaveButton { get; set; } = true;
-        public bool EnableUndoManager { get; set; } = true;
         public bool AllowHandleDeleteKey { get; set; } = true;
-        public bool AllowUndoManager { get; set; } = true;
-        public Rectangle DefaultRestoreDirectory { get; set; }
     }
     public class OptionsCustomizationLayout { public bool AllowHandleDeleteKey { get; set; } = true; public bool ShowPropertyGrid { get; set; } }
     public class LayoutSerializationOptions
@@ -113,20 +98,9 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean StorePrintOptions { get; set; }
         public bool RestoreLayoutItemText { get; set; } = true;
         public bool RestoreLayoutItemCustomizationFormText { get; set; } = true;
-        public bool RestoreAppearanceItemCaption { get; set; } = true;
-        public bool RestoreAppearanceGroup { get; set; } = true;
-        public bool RestoreAppearanceTabPage { get; set; } = true;
-        public bool RestoreGroupPadding { get; set; } = true;
-        public bool RestoreGroupSpacing { get; set; } = true;
-        public bool RestoreLayoutGroupAppearanceGroup { get; set; } = true;
-        public bool RestoreRootGroupPadding { get; set; } = true;
-        public bool RestoreRootGroupSpacing { get; set; } = true;
-        public bool RestoreTabbedGroupAppearancePage { get; set; } = true;
-        public bool RestoreTextToControlDistance { get; set; } = true;
-        public bool RecreateRoot { get; set; }
         public bool DiscardOldItems { get; set; }
     }
-    public class OptionsPrintControl { public bool OldPrinting { get; set; } public AppearanceObject AppearanceGroupCaption { get; } = new AppearanceObject(); public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); public bool AllowFitToPage { get; set; } = true; }
+    public class OptionsPrintControl { public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
 
     /// <summary>Options of keyboard focus in a layout control.</summary>
     public class OptionsFocus
@@ -135,14 +109,6 @@ namespace DevExpress.XtraLayout
         public OptionsFocus(ILayoutControl owner) { this.owner = owner; }
         bool enableAutoTabOrder = true;
         public bool EnableAutoTabOrder { get => enableAutoTabOrder; set { if (StartChange()) enableAutoTabOrder = value; } }
-        public bool ActivateSelectedControlOnGotFocus { get; set; } = true;
-        public bool AllowFocusGroups { get; set; } = true;
-        public bool AllowFocusTabbedGroups { get; set; } = true;
-        public bool AllowFocusControlOnActivatedTabPage { get; set; }
-        public bool AllowFocusControlOnLabelClick { get; set; }
-        public bool AllowFocusReadonlyEditors { get; set; } = true;
-        public bool MoveFocusRightToLeft { get; set; }
-        public bool MoveFocusDirection { get; set; }
         protected virtual bool StartChange() => true;
     }
 
@@ -179,10 +145,6 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControlDefaultsPropertyBag
     {
-        public Padding DefaultItemPadding { get; set; } = new Padding(5);
-        public Padding DefaultGroupPadding { get; set; } = new Padding(5);
-        public Padding DefaultRootGroupPadding { get; set; } = new Padding(5);
-        public Padding DefaultSpacing { get; set; }
         public int TextToControlDistance { get; set; } = 5;
     }
 
@@ -201,21 +163,8 @@ namespace DevExpress.XtraLayout
     public class LayoutAppearanceCollection
     {
         public AppearanceObject Control { get; } = new AppearanceObject();
-        public AppearanceObject ControlFocused { get; } = new AppearanceObject();
-        public AppearanceObject ControlDisabled { get; } = new AppearanceObject();
-        public AppearanceObject ControlReadOnly { get; } = new AppearanceObject();
-        public AppearanceObject ControlDropDown { get; } = new AppearanceObject();
-        public AppearanceObject ControlDropDownHeader { get; } = new AppearanceObject();
-        public AppearanceObject DisabledLayoutItem { get; } = new AppearanceObject();
-        public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject();
     }
 
-    public delegate void LayoutGroupCancelEventHandler(object sender, LayoutGroupCancelEventArgs e);
-    public class LayoutGroupCancelEventArgs : CancelEventArgs
-    {
-        public LayoutGroupCancelEventArgs(LayoutGroup group) { Group = group; }
-        public LayoutGroup Group { get; }
-    }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
     public class PopupMenuShowingEventArgs : EventArgs
     {
@@ -263,7 +212,6 @@ namespace DevExpress.XtraLayout
         public virtual LayoutSerializationOptions OptionsSerialization => optionsSerializationCore ?? (optionsSerializationCore = new LayoutSerializationOptions());
         public virtual OptionsFocus OptionsFocus => focusOptions ?? (focusOptions = new OptionsFocus(as_I));
         public virtual FocusHelperBase FocusHelper { get => focusHelper ?? (focusHelper = new FocusHelperBase(as_I)); set => focusHelper = value; }
-        public List<Type> FixedItemTypes => fixedItemTypes;
         public bool IsDeserializing { get; protected set; }
         public bool HasUndoManager => (owner as LayoutControl)?.UndoManager != null;
 
@@ -427,9 +375,8 @@ namespace DevExpress.XtraLayout
         Size DevExpress.Utils.Controls.IXtraResizableControl.MaxSize => MaximumSize;
         bool DevExpress.Utils.Controls.IXtraResizableControl.IsCaptionVisible => false;
 
-        public event EventHandler ItemAdded, ItemRemoved, Updated, LayoutUpdate, ShowCustomization, HideCustomization, DefaultLayoutLoading, DefaultLayoutLoaded, ItemSelectionChanged, LayoutUpgrade, Changed;
+        public event EventHandler ItemAdded, ItemRemoved, Updated, ShowCustomization, HideCustomization, DefaultLayoutLoading, DefaultLayoutLoaded, Changed;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
-        public event LayoutGroupCancelEventHandler GroupExpandChanging;
 
         public void RaiseOwnerEvent_DefaultLayoutLoading(object sender, EventArgs e) => DefaultLayoutLoading?.Invoke(sender, e);
         public void RaiseOwnerEvent_DefaultLayoutLoaded(object sender, EventArgs e) => DefaultLayoutLoaded?.Invoke(sender, e);
@@ -511,7 +458,6 @@ namespace DevExpress.XtraLayout
                 AutoScrollMinSize = new Size(extent.Max(p => p.X), extent.Max(p => p.Y));
             }
             finally { inLayout = false; }
-            LayoutUpdate?.Invoke(this, EventArgs.Empty);
             Invalidate();
         }
 

@@ -113,13 +113,8 @@ namespace DevExpress.XtraLayout.Converter
     }
 }
 
-namespace DevExpress.XtraLayout.Serialization { public class LayoutSerializationHelper { } }
-namespace DevExpress.XtraLayout.Serializing { public class LayoutXmlSerializer { } }
-namespace DevExpress.XtraLayout.Serialization.XmlXtraSerializer { public class LayoutXmlXtraSerializerHelper { } }
-namespace DevExpress.XtraLayout.ViewInfo { public class LayoutControlItemViewInfo { } }
-namespace DevExpress.XtraLayout.Resizing { public class Resizer { } }
-namespace DevExpress.XtraLayout.HitInfo { public enum LayoutItemHitTest { None, Item, TextArea, ControlsArea } }
-namespace DevExpress.XtraLayout.Handlers { public class LayoutControlHandler { } }
-namespace DevExpress.XtraLayout.Customization.Controls { public class CustomizationListBoxBase : ListBox { } }
-namespace DevExpress.XtraLayout.Controls { public class LayoutControlHost { } }
-namespace DevExpress.XtraLayout.Accessibility { public class LayoutControlAccessible { } }
+namespace DevExpress.XtraLayout.Resizing
+{
+    /// <summary>Which size limit a resize works against.</summary>
+    public enum Constraints { Min, Max }
+}

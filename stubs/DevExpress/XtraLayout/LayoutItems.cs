@@ -23,7 +23,7 @@ namespace DevExpress.XtraLayout
 
     public class OptionsTableLayoutItem { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; }
     public class OptionsCustomizationItem { public ItemDragDropMode AllowDrag { get; set; } public ItemDragDropMode AllowDrop { get; set; } }
-    public class OptionsPrintItem { public bool AllowPrint { get; set; } = true; public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
+    public class OptionsPrintItem { public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject(); }
     public class BaseLayoutItemOptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } }
 
     /// <summary>Base of all layout items.</summary>
@@ -76,7 +76,6 @@ namespace DevExpress.XtraLayout
         internal void SetTabOwner(TabbedGroup t) => TabOwner = t;
         public AppearanceObject AppearanceItemCaptionBase { get; } = new AppearanceObject();
         public virtual AppearanceObject AppearanceItemCaption => AppearanceItemCaptionBase;
-        public AppearanceObject AppearanceItemCaptionDisabled { get; } = new AppearanceObject();
         public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
         public OptionsCustomizationItem OptionsCustomization { get; } = new OptionsCustomizationItem();
         public OptionsPrintItem OptionsPrint { get; } = new OptionsPrintItem();
@@ -115,6 +114,9 @@ namespace DevExpress.XtraLayout
         }
         public void RestoreFromCustomization(BaseLayoutItem baseItem, InsertType insertType) => RestoreFromCustomization(baseItem?.Parent ?? Owner?.RootGroup);
         protected virtual void OnItemRestored() { }
+        /// <summary>The new width (horizontal) or height of an item resized by dif.</summary>
+        protected virtual int ChangeItemSize(BaseLayoutItem item, int dif, LayoutType layoutType, DevExpress.XtraLayout.Resizing.Constraints constraint)
+            => Math.Max(0, (layoutType == LayoutType.Horizontal ? item.Width : item.Height) + dif);
         public void Move(BaseLayoutItem baseItem, InsertType type) { if (baseItem?.Parent != null && baseItem.Parent != Parent) { Parent?.Items.Remove(this); baseItem.Parent.Items.Add(this); } }
         public void Move(BaseLayoutItem baseItem, InsertType type, MoveType moveType) => Move(baseItem, type);
         protected virtual bool OnAllowSerializationProperty(OptionsLayoutBase options, string propertyName, int id) => true;
@@ -180,9 +182,7 @@ namespace DevExpress.XtraLayout
         public HorzAlignment ContentHorzAlignment { get; set; }
         public bool ContentVisible { get; set; } = true;
         public bool FillControlToClientArea { get; set; } = true;
-        public int ControlMaxSizeHeight { get; set; }
         public bool TrimClientAreaToControl { get; set; } = true;
-        public virtual string ImageToolTip { get; set; }
         public override string TypeName => "LayoutControlItem";
         /// <summary>The size the caption needs.</summary>
         protected virtual Size GetTextSize()
@@ -223,13 +223,7 @@ namespace DevExpress.XtraLayout
         public bool Inverted { get; set; }
         public bool ShowSplitGlyph { get; set; }
         public int Position { get; set; }
-        public event EventHandler PositionChanged;
         public override string TypeName => "SplitterItem";
-    }
-
-    public class LayoutGroupAppearance
-    {
-        public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
     }
 
     public class OptionsTableLayoutGroup
@@ -250,7 +244,6 @@ namespace DevExpress.XtraLayout
         protected LayoutGroup Owner { get; }
         public TextAlignModeGroup TextAlignMode { get; set; }
         public int TextToControlDistance { get; set; } = 5;
-        public bool AlignControlsWithHiddenText { get; set; }
         protected int GetTextToControlDistance(BaseLayoutItem item) => item?.TextToControlDistance > 0 && item.TextToControlDistance != 5 ? item.TextToControlDistance : TextToControlDistance;
     }
 
@@ -304,7 +297,6 @@ namespace DevExpress.XtraLayout
         public void Add(BaseLayoutItem item) => Items.Add(item);
         public override string TypeName => "LayoutControlGroup";
         public bool ShowTabPageCloseButton { get; set; }
-        public int TabPageWidth { get; set; }
     }
 
     public class LayoutGroupCollection : List<LayoutGroup>
@@ -341,8 +333,6 @@ namespace DevExpress.XtraLayout
         public LayoutGroup AddTabPage(string text) { var p = TabPages.Add(); p.Text = text; return p; }
         public override string TypeName => "TabbedGroup";
         public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; }
-        public bool ShowTabHeader { get => showTabHeader != DefaultBoolean.False; set => showTabHeader = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean showTabHeader;
     }
 
     public class TabbedControlGroup : TabbedGroup
@@ -353,5 +343,4 @@ namespace DevExpress.XtraLayout
         public override string TypeName => "TabbedControlGroup";
     }
 
-    public static class LayoutGroupExtensions { }
 }

@@ -58,5 +58,4 @@ namespace DevExpress.XtraLayout.Utils
         protected override void OnClearComplete() => owner.OnItemsChanged();
     }
 
-    public class TabbedGroupsCollection : List<TabbedGroup> { }
 }

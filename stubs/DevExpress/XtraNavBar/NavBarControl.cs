@@ -21,20 +21,11 @@ namespace DevExpress.XtraNavBar
         public NavBarLinkEventArgs(NavBarItemLink link) { Link = link; }
         public NavBarItemLink Link { get; }
     }
-    public delegate void NavBarGroupEventHandler(object sender, NavBarGroupEventArgs e);
-    public class NavBarGroupEventArgs : EventArgs
-    {
-        public NavBarGroupEventArgs(NavBarGroup group) { Group = group; }
-        public NavBarGroup Group { get; }
-    }
 
     public class NavPaneOptions
     {
         public int ExpandedWidth { get; set; } = 200;
         public NavPaneState NavPaneState { get; set; }
-        public bool ShowExpandButton { get; set; } = true;
-        public bool ShowOverflowPanel { get; set; } = true;
-        public bool AllowOptionsMenuItem { get; set; }
     }
 
     /// <summary>A view of the bar (all views draw alike here).</summary>
@@ -64,7 +55,6 @@ namespace DevExpress.XtraNavBar
         public Image LargeImage { get; set; }
         public NavElementImageOptions ImageOptions { get; } = new NavElementImageOptions();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHotTracked { get; } = new AppearanceObject();
         public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
         public NavBarControl NavBar { get; internal set; }
         internal virtual void Changed() => NavBar?.Rebuild();
@@ -87,10 +77,8 @@ namespace DevExpress.XtraNavBar
         public NavBarItem(string caption) { Caption = caption; }
         public bool Visible { get => visible; set { visible = value; Changed(); } }
         public bool Enabled { get => enabled; set { enabled = value; Changed(); } }
-        public bool CanDrag { get; set; } = true;
-        public event NavBarLinkEventHandler LinkClicked, LinkPressed;
+        public event NavBarLinkEventHandler LinkClicked;
         internal void RaiseLinkClicked(NavBarItemLink link) => LinkClicked?.Invoke(this, new NavBarLinkEventArgs(link));
-        internal void RaiseLinkPressed(NavBarItemLink link) => LinkPressed?.Invoke(this, new NavBarLinkEventArgs(link));
     }
 
     public class NavBarItemLink
@@ -145,9 +133,6 @@ namespace DevExpress.XtraNavBar
         public NavBarGroupStyle GroupStyle { get; set; }
         public int GroupClientHeight { get; set; } = 80;
         public NavBarGroupControlContainer ControlContainer { get => container; set { container = value; if (value != null) value.OwnerGroup = this; Changed(); } }
-        public AppearanceObject AppearanceBackground { get; } = new AppearanceObject();
-        public bool UseSmallImage { get; set; } = true;
-        public bool ShowIcons { get; set; } = true;
         public event EventHandler ItemChanged;
         internal override void Changed() { ItemChanged?.Invoke(this, EventArgs.Empty); base.Changed(); }
     }
@@ -204,7 +189,7 @@ namespace DevExpress.XtraNavBar
         public NavBarGroup ActiveGroup
         {
             get => activeGroup ?? Groups.FirstOrDefault(g => g.Visible);
-            set { if (activeGroup == value) return; activeGroup = value; if (value != null) value.Expanded = true; ActiveGroupChanged?.Invoke(this, new NavBarGroupEventArgs(value)); Rebuild(); }
+            set { if (activeGroup == value) return; activeGroup = value; if (value != null) value.Expanded = true; Rebuild(); }
         }
         public BaseViewInfoRegistrator View { get; set; }
         public NavBarViewCollection AvailableNavBarViews { get; } = new NavBarViewCollection();
@@ -215,17 +200,13 @@ namespace DevExpress.XtraNavBar
         public SkinExplorerBarViewScrollStyle SkinExplorerBarViewScrollStyle { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public NavBarAppearances Appearance { get; } = new NavBarAppearances();
-        public bool ExplorerBarShowGroupButtons { get; set; } = true;
-        public int LinkInterval { get; set; } = 3;
-        public string PaintStyleName { get; set; }
         public bool StoreDefaultPaintStyleName { get; set; }
         public string ContentButtonHint { get; set; }
         public int ExplorerBarGroupInterval { get; set; } = 3;
         public int ExplorerBarGroupOuterIndent { get; set; } = 3;
         public int NavigationPaneMaxVisibleGroups { get; set; } = -1;
 
-        public event NavBarLinkEventHandler LinkClicked, LinkPressed, SelectedLinkChanged;
-        public event NavBarGroupEventHandler ActiveGroupChanged, GroupExpanded, GroupCollapsed;
+        public event NavBarLinkEventHandler LinkClicked;
 
         public void BeginUpdate() => lockCount++;
         public void EndUpdate() { if (lockCount > 0 && --lockCount == 0) Rebuild(); }
@@ -243,7 +224,7 @@ namespace DevExpress.XtraNavBar
             foreach (var g in Groups.Where(g => g.Visible))
             {
                 var header = new Button { Text = g.Caption, Width = w, FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleLeft, Tag = g };
-                header.Click += (s, e) => { g.Expanded = !g.Expanded; (g.Expanded ? GroupExpanded : GroupCollapsed)?.Invoke(this, new NavBarGroupEventArgs(g)); ActiveGroup = g; };
+                header.Click += (s, e) => { g.Expanded = !g.Expanded; ActiveGroup = g; };
                 flow.Controls.Add(header);
                 if (!g.Expanded) continue;
                 if (g.GroupStyle == NavBarGroupStyle.ControlContainer && g.ControlContainer != null)
@@ -256,7 +237,7 @@ namespace DevExpress.XtraNavBar
                 {
                     var label = new LinkLabel { Text = link.Caption, Width = w, Enabled = link.Enabled, Padding = new System.Windows.Forms.Padding(12, 2, 0, 2), AutoSize = false, Height = 22, Tag = link };
                     var l = link;
-                    label.LinkClicked += (s, e) => { l.Item.RaiseLinkPressed(l); LinkPressed?.Invoke(this, new NavBarLinkEventArgs(l)); l.Item.RaiseLinkClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); SelectedLinkChanged?.Invoke(this, new NavBarLinkEventArgs(l)); };
+                    label.LinkClicked += (s, e) => { l.Item.RaiseLinkClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); };
                     flow.Controls.Add(label);
                 }
             }
@@ -272,9 +253,6 @@ namespace DevExpress.XtraNavBar
     public class NavBarAppearances
     {
         public AppearanceObject Background { get; } = new AppearanceObject();
-        public AppearanceObject GroupHeader { get; } = new AppearanceObject();
         public AppearanceObject Item { get; } = new AppearanceObject();
-        public AppearanceObject ItemHotTracked { get; } = new AppearanceObject();
-        public AppearanceObject ItemPressed { get; } = new AppearanceObject();
     }
 }

@@ -13,9 +13,6 @@ using DevExpress.XtraTab.ViewInfo;
 namespace DevExpress.XtraTab
 {
     public enum TabHeaderLocation { Top, Bottom, Left, Right }
-    public enum TabOrientation { Default, Horizontal, Vertical }
-    public enum TabButtonShowMode { Default, Always, Never, WhenNeeded }
-    public enum ClosePageButtonShowMode { Default, InAllTabPageHeaders, InActiveTabPageHeader, InActiveTabPageHeaderAndOnMouseHover, InAllTabPagesAndTabControlHeader, InAllTabPageHeadersAndOnMouseHover, InTabControlHeader }
     [Flags] public enum TabButtons { None = 0, Prev = 1, Next = 2, Close = 4, Default = 8 }
 
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
@@ -67,8 +64,6 @@ namespace DevExpress.XtraTab
     {
         public AppearanceObject Header { get; } = new AppearanceObject();
         public AppearanceObject HeaderActive { get; } = new AppearanceObject();
-        public AppearanceObject HeaderDisabled { get; } = new AppearanceObject();
-        public AppearanceObject HeaderHotTracked { get; } = new AppearanceObject();
         public AppearanceObject PageClient { get; } = new AppearanceObject();
     }
 
@@ -93,11 +88,9 @@ namespace DevExpress.XtraTab
         }
         public XtraTabPageImageOptions ImageOptions { get; } = new XtraTabPageImageOptions();
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
-        public int ImageIndex2 { get => ImageOptions.ImageIndex; set => ImageOptions.ImageIndex = value; }
         public PageAppearance Appearance { get; } = new PageAppearance();
         public string Tooltip { get => ToolTipText; set => ToolTipText = value; }
         public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
-        public int TabPageWidth { get; set; }
         public DefaultBoolean ShowCloseButton { get; set; }
         public XtraTabControl TabControl => Parent as XtraTabControl ?? owner;
         internal XtraTabControl owner;
@@ -151,27 +144,17 @@ namespace DevExpress.XtraTab
             get => SelectedTabPage == null ? -1 : TabPages.IndexOf(SelectedTabPage);
             set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; }
         }
-        public PageAppearance AppearancePage { get; } = new PageAppearance();
         public new AppearanceObject Appearance { get; } = new AppearanceObject();
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
-        public DevExpress.XtraEditors.Controls.BorderStyles BorderStylePage { get; set; }
         public TabHeaderLocation HeaderLocation { get => (TabHeaderLocation)(int)Alignment; set => Alignment = (TabAlignment)(int)value; }
-        public TabOrientation HeaderOrientation { get; set; }
         public TabButtons HeaderButtons { get; set; }
-        public TabButtonShowMode HeaderButtonsShowMode { get; set; }
-        public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
-        public DefaultBoolean ShowTabHeader { get; set; }
         public DefaultBoolean MultiLine { get => base.Multiline ? DefaultBoolean.True : DefaultBoolean.False; set => base.Multiline = value == DefaultBoolean.True; }
-        public bool ShowHeaderFocus { get; set; }
-        public int TabPageWidth { get; set; }
         public object Images { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
 
         public event TabPageChangedEventHandler SelectedPageChanged;
         public event TabPageChangingEventHandler SelectedPageChanging;
-        public event TabPageCancelEventHandler Selecting, Deselecting;
-        public event EventHandler CloseButtonClick;
-        public event TabHeaderCustomDrawEventHandler CustomDrawHeaderButton;
+        public event TabPageCancelEventHandler Selecting;
 
         internal void SyncPages()
         {

@@ -62,7 +62,6 @@ namespace DevExpress.XtraTreeList
         }
         public TreeListColumnCollection Columns { get; } = new TreeListColumnCollection();
         public TreeNodeCollection Nodes => tree.Nodes;
-        public TreeNode FocusedNode { get => tree.SelectedNode; set => tree.SelectedNode = value; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public event CustomDrawColumnHeaderEventHandler CustomDrawColumnHeader;

@@ -32,7 +32,6 @@ namespace DevExpress.XtraGrid.Columns
         public bool ReadOnly { get; set; }
         public bool ShowCaption { get; set; } = true;
         public bool ShowInCustomizationForm { get; set; } = true;
-        public bool ShowInExpressionEditor { get; set; } = true;
         public bool Printable { get => printable != DefaultBoolean.False; set => printable = value ? DefaultBoolean.True : DefaultBoolean.False; }
         DefaultBoolean printable;
         public bool TabStop { get; set; } = true;
@@ -44,10 +43,8 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
         public AutoFilterCondition AutoFilterCondition { get; set; }
-        public bool FilterBySortField { get; set; }
         public FilterPopupMode FilterPopupMode { get; set; }
         public bool ImmediateUpdateAutoFilter { get; set; } = true;
-        public bool ShowEmptyDateFilter { get; set; } = true;
         public bool ShowBlanksFilterItems { get; set; }
         public DefaultBoolean AllowFilterModeChanging { get; set; }
     }
@@ -109,7 +106,6 @@ namespace DevExpress.XtraGrid.Columns
         public string GetTextCaption() => GetCaption();
         [DevExpress.Utils.Serializing.XtraSerializableProperty]
         public string FieldName { get => fieldName; set { fieldName = value ?? ""; Changed(); } }
-        public string FieldNameSortGroup { get; set; } = "";
         [DevExpress.Utils.Serializing.XtraSerializableProperty]
         public string Name { get => name; set => name = value ?? ""; }
         public bool Visible
@@ -127,7 +123,6 @@ namespace DevExpress.XtraGrid.Columns
         public int MinWidth { get; set; } = 20;
         public int MaxWidth { get; set; }
         public RepositoryItem ColumnEdit { get => columnEdit; set { columnEdit = value; Changed(); } }
-        public RepositoryItem RealColumnEdit => columnEdit;
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
@@ -135,7 +130,6 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnSummaryItem SummaryItem => summaryItem ?? (summaryItem = new GridColumnSummaryItem { FieldName = fieldName });
         public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
         public UnboundColumnType UnboundType { get; set; }
-        public string UnboundExpression { get; set; } = "";
         public bool IsUnbound => UnboundType != UnboundColumnType.Bound;
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo GroupFormat { get; } = new FormatInfo();

@@ -7,11 +7,9 @@ namespace DevExpress.XtraGrid.Scrolling
     public class ScrollInfo
     {
         DevExpress.XtraEditors.VScrollBar vscroll;
-        DevExpress.XtraEditors.HScrollBar hscroll;
         public ScrollInfo(BaseView view) { View = view; }
         public BaseView View { get; }
         public DevExpress.XtraEditors.VScrollBar VScroll => vscroll ?? (vscroll = CreateVScroll());
-        public DevExpress.XtraEditors.HScrollBar HScroll => hscroll ?? (hscroll = CreateHScroll());
         protected virtual VCrkScrollBar CreateVScroll() => new VCrkScrollBar(this);
         protected virtual HCrkScrollBar CreateHScroll() => new HCrkScrollBar(this);
         public virtual int VScrollSize => System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;

@@ -16,7 +16,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public bool FixedWidth { get; set; }
         public bool AllowMove { get; set; } = true;
         public bool AllowHotTrack { get; set; } = true;
-        public bool AllowPress { get; set; } = true;
         public bool ShowCaption { get; set; } = true;
         public bool ShowInCustomizationForm { get; set; } = true;
     }
@@ -26,7 +25,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     {
         public GridBand OwnerBand { get; internal set; }
         public int RowIndex { get; set; }
-        public int ColIndex { get; set; }
         public bool AutoFillDown { get; set; }
         public int RowCount { get; set; } = 1;
     }
@@ -90,8 +88,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public new BandedGridColumnCollection Columns => (BandedGridColumnCollection)base.Columns;
         public GridBandCollection Bands { get; }
         public new BandedGridOptionsView OptionsView { get; } = new BandedGridOptionsView();
-        public int MinBandPanelRowCount { get; set; } = 1;
-        public int BandPanelRowHeight { get; set; } = -1;
     }
 
     public class AdvBandedGridView : BandedGridView

@@ -30,14 +30,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public AppearanceObject Empty => Get("Empty");
     }
 
-    public class OptionsLayoutGridColumns { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreLayout { get; set; } = true; public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } }
+    public class OptionsLayoutGridColumns { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } }
     public class OptionsLayoutGrid : OptionsLayoutBase
     {
         public OptionsLayoutGridColumns Columns { get; } = new OptionsLayoutGridColumns();
         public bool StoreAllOptions { get; set; }
         public bool StoreAppearance { get; set; }
-        public bool StoreDataSettings { get; set; } = true;
-        public bool StoreVisualOptions { get; set; } = true;
         public bool StoreFormatRules { get; set; }
     }
 
@@ -48,24 +46,17 @@ namespace DevExpress.XtraGrid.Views.Base
         public EditorShowMode EditorShowMode { get; set; }
         public bool FocusLeaveOnTab { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
-        public bool AutoSelectAllInEditor { get; set; } = true;
         public bool ImmediateUpdateRowPosition { get; set; } = true;
-        public bool CacheValuesOnRowUpdating { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
         public DefaultBoolean AllowDeleteRows { get; set; }
         public bool AllowIncrementalSearch { get; set; }
-        public bool AutoExpandAllGroups { get; set; }
-        public bool AllowPixelScrolling { get => allowPixelScrolling != DefaultBoolean.False; set => allowPixelScrolling = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean allowPixelScrolling;
         public bool KeepFocusedRowOnUpdate { get; set; } = true;
         public bool SmartVertScrollBar { get; set; } = true;
-        public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
     }
     public class ColumnViewOptionsView
     {
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public bool ShowViewCaption { get; set; }
         public bool EnableTransparentBackColor { get; set; }
         public DevExpress.XtraEditors.FilterCriteriaDisplayStyle FilterCriteriaDisplayStyle { get; set; }
     }
@@ -85,16 +76,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowFilterIncrementalSearch { get; set; } = true;
         public bool AllowMultiSelectInCheckedFilterPopup { get; set; } = true;
         public bool ShowAllTableValuesInFilterPopup { get; set; }
-        public bool ShowAllTableValuesInCheckedFilterPopup { get; set; } = true;
         public DevExpress.Utils.DefaultBoolean ShowCustomFunctions { get; set; }
         public FilterEditorViewMode DefaultFilterEditorView { get; set; }
         public DefaultBoolean FilterEditorAggregateEditing { get; set; }
         public bool FilterEditorUseMenuForOperandsAndOperators { get; set; } = true;
-        public FilterPopupMode ColumnFilterPopupMode { get; set; }
-        public int ColumnFilterPopupMaxRecordsCount { get; set; } = -1;
-        public int MaxCheckedListItemCount { get; set; } = -1;
     }
-    public class ColumnViewOptionsFind { public bool AlwaysVisible { get; set; } public bool AllowFindPanel { get; set; } = true; public string FindNullPrompt { get; set; } public FindMode FindMode { get; set; } public DevExpress.XtraGrid.Views.Grid.GridFindPanelLocation FindPanelLocation { get; set; } public bool ShowCloseButton { get; set; } = true; public bool ClearFindOnClose { get; set; } = true; public int FindDelay { get; set; } = 1000; public string FindFilterColumns { get; set; } = "*"; public bool ShowFindButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; public bool HighlightFindResults { get; set; } = true; }
+    public class ColumnViewOptionsFind { public string FindNullPrompt { get; set; } public FindMode FindMode { get; set; } public DevExpress.XtraGrid.Views.Grid.GridFindPanelLocation FindPanelLocation { get; set; } public bool ShowCloseButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; }
     public enum FindMode { Default, Always, FindClick }
     public enum FilterEditorViewMode { Visual, Text, VisualAndText, TextAndVisual }
 
@@ -120,21 +107,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public string Name { get; set; } = "";
         public object Tag { get; set; }
         public string ViewCaption { get; set; } = "";
-        public int ViewCaptionHeight { get; set; } = -1;
         public BorderStyles BorderStyle { get; set; }
         public BaseInfoRegistrator Registrator { get; internal set; }
         protected internal virtual string ViewName => "BaseView";
         public string BaseInfoName => ViewName;
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => lookAndFeel ?? (lookAndFeel = new DevExpress.LookAndFeel.UserLookAndFeel(this));
-        public ViewAppearances BaseAppearance { get; } = new ViewAppearances();
         public virtual bool IsFocusedView => gridControl != null && gridControl.MainView == this && gridControl.ContainsFocus;
         public bool IsLoading => updateCount > 0 || (gridControl?.IsLoading ?? false);
         public bool IsDisposing { get; private set; }
         public bool IsInitialized => gridControl != null && !IsLoading;
-        public bool IsDetailView => false;
-        public BaseView ParentView => null;
-        public BaseView SourceView => null;
-        public int SourceRowHandle => GridControl.InvalidRowHandle;
         public OptionsLayoutGrid OptionsLayout { get; } = new OptionsLayoutGrid();
         public object DataSource => gridControl?.DataSource;
         public DevExpress.Data.BaseGridController DataController => dataController ?? (dataController = CreateDataController());

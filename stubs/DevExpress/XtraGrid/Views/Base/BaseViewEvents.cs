@@ -48,7 +48,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public string DisplayText { get; set; }
         public int ListSourceRowIndex { get; }
         public int GroupRowHandle { get; }
-        public bool IsForGroupRow => GroupRowHandle < 0 && GroupRowHandle != GridControl.InvalidRowHandle;
     }
 
     public class CustomDrawEventArgs : EventArgs
@@ -151,7 +150,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Row { get; }
         public object Value { get; set; }
         public bool IsGetData { get; }
-        public bool IsSetData => !IsGetData;
     }
 
     public class ColumnEventArgs : EventArgs
@@ -170,6 +168,5 @@ namespace DevExpress.XtraGrid.Views.Base
         public int ControllerRow { get; }
     }
 
-    public delegate void CustomFilterDialogEventHandler(object sender, EventArgs e);
 
 }

@@ -78,7 +78,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event SelectionChangedEventHandler SelectionChanged;
         public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event EventHandler ColumnPositionChanged;
-        public event ColumnEventHandler ColumnChanged, ColumnWidthChanged;
+        public event ColumnEventHandler ColumnChanged;
         public event EventHandler DataSourceChanged;
         public event EventHandler AsyncCompleted;
         public event EventHandler<SubstituteFilterEventArgs> SubstituteFilter;
@@ -107,6 +107,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var gc = GridControl;
             if (gc?.List == null) return;
+            BeginUpdate();
             Columns.Clear();
             int i = 0;
             foreach (PropertyDescriptor pd in gc.Binding.GetItemProperties(null))
@@ -115,6 +116,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 var c = CreateColumnCore(); c.FieldName = pd.Name; c.Caption = pd.DisplayName; c.Name = "col" + pd.Name;
                 Columns.Add(c); c.VisibleIndex = i++;
             }
+            EndUpdate();
         }
 
         internal virtual void SyncColumns()
@@ -197,17 +199,55 @@ namespace DevExpress.XtraGrid.Views.Base
             if (gc == null || gc.MainView != this || gc.Binding.DataSource == null) return;
             var text = GetFilterText();
             if (SubstituteFilter != null && !string.IsNullOrEmpty(text)) { var se = new SubstituteFilterEventArgs(DevExpress.Data.Filtering.CriteriaOperator.Parse(text)); SubstituteFilter(this, se); text = ReferenceEquals(se.Filter, null) ? "" : se.Filter.ToString(); }
-            try { gc.Binding.Filter = activeFilterEnabled ? NullIfEmpty(ToDataViewFilter(text)) : null; }
-            catch (Exception) { try { gc.Binding.RemoveFilter(); } catch { } }
-            var sort = string.Join(", ", SortInfo.Where(s => s.SortOrder != ColumnSortOrder.None && !s.Column.IsUnbound)
-                .Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
-            try { if (gc.Binding.SupportsSorting) gc.Binding.Sort = NullIfEmpty(sort); } catch (Exception) { }
+            var sorts = SortInfo.Where(s => s.SortOrder != ColumnSortOrder.None && !s.Column.IsUnbound).ToList();
+            if (gc.SourceList is IBindingListView blv && blv.SupportsFiltering)
+            {
+                gc.ShowProjection(null);
+                try { gc.Binding.Filter = activeFilterEnabled ? NullIfEmpty(ToDataViewFilter(text)) : null; }
+                catch (Exception)
+                {
+                    // A criteria the list's own filter syntax cannot take is evaluated on the rows instead.
+                    try { gc.Binding.RemoveFilter(); } catch { }
+                    gc.ShowProjection(Project(gc.SourceList, text, sorts));
+                    sorts.Clear();
+                }
+                var sort = string.Join(", ", sorts.Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
+                try { if (gc.Binding.SupportsSorting) gc.Binding.Sort = NullIfEmpty(sort); } catch (Exception) { }
+            }
+            else gc.ShowProjection(Project(gc.SourceList, activeFilterEnabled ? text : "", sorts));
             if (Grid != null)
                 foreach (DataGridViewColumn col in Grid.Columns)
                     if (col.Tag is GridColumn c)
                         col.HeaderCell.SortGlyphDirection = c.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : c.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
         }
         static string NullIfEmpty(string s) => string.IsNullOrEmpty(s) ? null : s;
+
+        /// <summary>A filtered and sorted copy of a plain list (criteria evaluated on the items' properties); null when nothing applies.</summary>
+        static IList Project(IList source, string filter, List<GridColumnSortInfo> sorts)
+        {
+            if (source == null || (string.IsNullOrEmpty(filter) && sorts.Count == 0)) return null;
+            var props = ListBindingHelper.GetListItemProperties(source);
+            object Value(object item, string field) => props.Find(field, true)?.GetValue(item);
+            IEnumerable<object> items = source.Cast<object>();
+            if (!string.IsNullOrEmpty(filter))
+            {
+                var crit = DevExpress.Data.Filtering.CriteriaOperator.Parse(filter);
+                if (!ReferenceEquals(crit, null))
+                    items = items.Where(it => { try { return crit.Fit(f => Value(it, f)); } catch (Exception) { return false; } });
+            }
+            IOrderedEnumerable<object> ordered = null;
+            foreach (var s in sorts)
+            {
+                var field = s.Column.FieldName;
+                Func<object, object> key = it => Value(it, field);
+                var cmp = Comparer<object>.Create((a, b) => a == null ? (b == null ? 0 : -1) : b == null ? 1 : a is IComparable ca && a.GetType() == b.GetType() ? ca.CompareTo(b) : string.Compare(Convert.ToString(a), Convert.ToString(b), StringComparison.CurrentCulture));
+                bool desc = s.SortOrder == ColumnSortOrder.Descending;
+                ordered = ordered == null ? (desc ? items.OrderByDescending(key, cmp) : items.OrderBy(key, cmp)) : (desc ? ordered.ThenByDescending(key, cmp) : ordered.ThenBy(key, cmp));
+            }
+            var result = (IList)Activator.CreateInstance(typeof(BindingList<>).MakeGenericType(ListBindingHelper.GetListItemType(source)));
+            foreach (var it in (IEnumerable<object>)ordered ?? items) result.Add(it);
+            return result;
+        }
 
         internal void OnHeaderClick(DataGridViewCellMouseEventArgs e)
         {
@@ -248,7 +288,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var list = List;
             if (list == null || rowHandle < 0 || rowHandle >= list.Count) return -1;
             if (list[rowHandle] is DataRowView drv) return drv.Row.Table.Rows.IndexOf(drv.Row);
-            var src = GridControl.Binding.DataSource as IList;
+            var src = GridControl.SourceList;
             if (src != null && !ReferenceEquals(src, list)) return src.IndexOf(list[rowHandle]);
             return rowHandle;
         }
@@ -278,9 +318,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public object GetListSourceRowCellValue(int listSourceRowIndex, GridColumn column) => GetListSourceRowCellValue(listSourceRowIndex, column?.FieldName);
         public object GetListSourceRowCellValue(int listSourceRowIndex, string fieldName)
         {
-            var src = GridControl?.Binding.List;
+            var src = GridControl?.SourceList;
             object row = null;
-            if (GridControl?.Binding.List is DataView dv && listSourceRowIndex >= 0 && listSourceRowIndex < dv.Table.Rows.Count) return dv.Table.Rows[listSourceRowIndex][fieldName];
+            if (src is DataView dv && listSourceRowIndex >= 0 && listSourceRowIndex < dv.Table.Rows.Count) return dv.Table.Rows[listSourceRowIndex][fieldName];
             if (src != null && listSourceRowIndex >= 0 && listSourceRowIndex < src.Count) row = src[listSourceRowIndex];
             return row == null ? null : GetProperty(fieldName)?.GetValue(row);
         }

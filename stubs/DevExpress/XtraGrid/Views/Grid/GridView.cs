@@ -24,7 +24,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     public enum GridMenuType { User, Summary, Column, Group, Row, AutoFilter }
     public enum GroupDrawMode { Default, Standard, Office, Office2003 }
     public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
-    public enum GridEditingMode { Default, Inplace, EditForm, EditFormInplace, EditFormInplaceHideCurrentRow }
 
     public class GridOptionsView : ColumnViewOptionsView
     {
@@ -38,7 +37,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowVerticalLines { get => showV != DefaultBoolean.False; set => showV = value ? DefaultBoolean.True : DefaultBoolean.False; }
         DefaultBoolean showV;
         public bool ShowVertLines { get => ShowVerticalLines; set => ShowVerticalLines = value; }
-        public bool ShowHorzLines { get => ShowHorizontalLines; set => ShowHorizontalLines = value; }
         public bool ColumnAutoWidth { get; set; } = true;
         public bool ColumnHeaderAutoHeight { get => colHeaderAutoHeight == DefaultBoolean.True; set => colHeaderAutoHeight = value ? DefaultBoolean.True : DefaultBoolean.False; }
         DefaultBoolean colHeaderAutoHeight;
@@ -49,32 +47,23 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowPreview { get; set; }
         public bool ShowPreviewRowLines { get => showPreviewLines != DefaultBoolean.False; set => showPreviewLines = value ? DefaultBoolean.True : DefaultBoolean.False; }
         DefaultBoolean showPreviewLines;
-        public bool ShowGroupedColumns { get; set; }
         public NewItemRowPosition NewItemRowPosition { get; set; }
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
         public GroupDrawMode GroupDrawMode { get; set; }
         public bool ShareLookAndFeelWithChildren { get; set; } = true;
         public bool UseDefaultDragAndDropRendering { get; set; } = true;
         public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
         public int AnimationType { get; set; }
-        public bool BestFitMaxRowCount { get; set; }
         public bool WaitAnimationOptions { get; set; }
-        public bool ShowChildrenInGroupPanel { get; set; }
     }
     public class GridOptionsMenu
     {
         public bool EnableColumnMenu { get; set; } = true;
         public bool EnableFooterMenu { get; set; } = true;
         public bool EnableGroupPanelMenu { get; set; } = true;
-        public bool EnableGroupRowMenu { get; set; }
         public bool ShowAutoFilterRowItem { get; set; } = true;
         public bool ShowConditionalFormattingItem { get; set; }
         public bool ShowGroupSummaryEditorItem { get; set; }
-        public bool ShowAddNewSummaryItem { get; set; }
-        public bool ShowDateTimeGroupIntervalItems { get; set; } = true;
-        public bool ShowGroupSortSummaryItems { get; set; } = true;
-        public bool ShowSplitItem { get; set; } = true;
     }
     public class GridOptionsCustomization
     {
@@ -87,8 +76,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowQuickHideColumns { get; set; } = true;
         public bool AllowRowSizing { get; set; }
         public bool AllowSort { get; set; } = true;
-        public bool AllowChangeColumnParent { get; set; }
-        public bool CustomizationFormSearchBoxVisible { get; set; }
         public DefaultBoolean UseAdvancedCustomizationForm { get; set; }
         public CustomizationFormSortMode AdvancedCustomizationFormSortMode { get; set; }
     }
@@ -96,19 +83,11 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridMultiSelectMode MultiSelectMode { get; set; }
         public bool UseIndicatorForSelection { get; set; } = true;
-        public DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; }
-        public bool CheckBoxSelectorColumnWidth { get; set; }
     }
-    public class GridOptionsNavigation { public bool UseTabKey { get; set; } = true; public bool AutoFocusNewRow { get; set; } public bool EnterMoveNextColumn { get; set; } public bool AutoMoveRowFocus { get; set; } = true; public bool UseOfficePageNavigation { get; set; } = true; }
+    public class GridOptionsNavigation { public bool UseTabKey { get; set; } = true; }
     public class GridOptionsBehavior : ColumnViewOptionsBehavior
     {
-        public bool AllowFixedGroups { get; set; }
-        public bool AllowPartialGroups { get; set; }
-        public bool AllowPartialRedrawOnScrolling { get; set; } = true;
-        public bool AutoUpdateTotalSummary { get; set; } = true;
         public bool SmartVertScrollBar { get; set; } = true;
-        public GridEditingMode EditingMode { get; set; }
-        public bool AllowGroupExpandAnimation { get; set; }
         public DefaultBoolean AlignGroupSummaryInGroupRow { get; set; }
     }
     public class GridOptionsFilter : ColumnViewOptionsFilter
@@ -116,14 +95,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowFilterModeChanging { get; set; }
         public bool ShowAllTableValuesInFilterPopup { get; set; }
         public bool UseNewCustomFilterDialog { get; set; }
-        public DefaultBoolean ShowInHeaderSearchTextMode { get; set; }
     }
-    public class GridOptionsDetail { public bool AllowExpandEmptyDetails { get; set; } public bool EnableMasterViewMode { get; set; } = true; public bool ShowDetailTabs { get; set; } = true; public bool SmartDetailExpand { get; set; } = true; public bool AllowZoomDetail { get; set; } = true; }
-    public class GridOptionsEditForm { public DefaultBoolean ShowOnDoubleClick { get; set; } public DefaultBoolean ShowOnEnterKey { get; set; } public DefaultBoolean ShowOnF2Key { get; set; } }
-    public class GridOptionsClipboard { public DevExpress.Export.PasteMode PasteMode { get; set; } public DefaultBoolean AllowCopy { get; set; } public DefaultBoolean CopyColumnHeaders { get; set; } public DefaultBoolean ClipboardMode { get; set; } }
-    public class GridOptionsPrint { public bool PrintHeader { get; set; } = true; public bool AutoWidth { get; set; } = true; public bool PrintFooter { get; set; } = true; public bool PrintGroupFooter { get; set; } = true; public bool ExpandAllGroups { get; set; } = true; public bool PrintDetails { get; set; } public bool PrintHorzLines { get; set; } = true; public bool PrintVertLines { get; set; } = true; public bool PrintSelectedRowsOnly { get; set; } public bool AllowMultilineHeaders { get; set; } public bool EnableAppearanceEvenRow { get; set; } public bool UsePrintStyles { get; set; } = true; public bool ShowPrintExportProgress { get; set; } = true; }
-    public class GridOptionsHint { public bool ShowColumnHeaderHints { get; set; } = true; public bool ShowCellHints { get; set; } = true; public bool ShowFooterHints { get; set; } = true; }
-    public class GridOptionsScrollAnnotations { public DefaultBoolean ShowSelectedRows { get; set; } public DefaultBoolean ShowFocusedRow { get; set; } }
+    public class GridOptionsDetail { public bool AllowExpandEmptyDetails { get; set; } }
+    public class GridOptionsEditForm { public DefaultBoolean ShowOnDoubleClick { get; set; } }
+    public class GridOptionsClipboard { public DevExpress.Export.PasteMode PasteMode { get; set; } }
+    public class GridOptionsPrint { public bool AutoWidth { get; set; } = true; public bool ExpandAllGroups { get; set; } = true; public bool EnableAppearanceEvenRow { get; set; } public bool ShowPrintExportProgress { get; set; } = true; }
     public class GridOptionsCustomizationForm { public bool DesignTimeCustomizationFormPositionAndSize { get; set; } }
 
     public class GridViewAppearances : ViewAppearances
@@ -169,7 +145,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
         public int RowHandle { get; }
         public AppearanceObject Appearance { get; }
-        public bool HighPriority { get; set; }
     }
 
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
@@ -210,8 +185,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle1 { get; }
         public int RowHandle2 { get; }
         public GridColumn Column { get; }
-        public object CellValue1 { get; set; }
-        public object CellValue2 { get; set; }
         public bool Merge { get; set; }
         public bool Handled { get; set; }
     }
@@ -233,9 +206,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object FieldValue { get; }
         public object Item { get; }
         public object TotalValue { get; set; }
-        public bool TotalValueReady { get; set; }
         public object Row { get; internal set; }
-        public bool IsTotalSummary => true;
     }
 
     public delegate void SubstituteSortInfoEventHandler(object sender, SubstituteSortInfoEventArgs e);
@@ -278,26 +249,18 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
         public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
         public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
-        public GridOptionsHint OptionsHint { get; } = new GridOptionsHint();
         public GridOptionsCustomizationForm OptionsCustomizationForm { get; } = new GridOptionsCustomizationForm();
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
-        public GridViewAppearances AppearancePrint { get; } = new GridViewAppearances();
         public GridGroupSummaryItemCollection GroupSummary { get; } = new GridGroupSummaryItemCollection();
         public virtual DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
         public int IndicatorWidth { get; set; } = -1;
         public int LevelIndent { get; set; } = -1;
         public int GroupRowHeight { get; set; } = -1;
         public int FixedLineWidth { get; set; } = 2;
-        public int HorzScrollStep { get; set; }
-        public ScrollVisibility HorzScrollVisibility { get; set; }
-        public ScrollVisibility VertScrollVisibility { get; set; }
         public string NewItemRowText { get; set; } = "";
-        public string PreviewFieldName { get; set; } = "";
-        public int PreviewIndent { get; set; } = -1;
         public object Images { get; set; }
         public int LeftCoord { get => Grid?.HorizontalScrollingOffset ?? 0; set { if (Grid != null) Grid.HorizontalScrollingOffset = Math.Max(0, value); } }
         public bool FindPanelVisible { get; set; }
-        public bool IsShowDetailButtons => false;
         public bool LoadingPanelVisible { get; private set; }
         public GridViewMenu GridViewMenu { get; protected set; }
         public virtual int RowHeight { get => rowHeight; set { rowHeight = value; if (Grid != null && value > 0) Grid.RowTemplate.Height = value; } }
@@ -311,30 +274,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event InitNewRowEventHandler InitNewRow;
         public event RowHeightEventHandler CalcRowHeight;
         public event ColumnHeaderCustomDrawEventHandler CustomDrawColumnHeader;
-        public event RowCellCustomDrawEventHandler CustomDrawFooterCell, CustomDrawRowFooterCell, CustomDrawGroupRow;
-        public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
-        public event CustomDrawEventHandler CustomDrawEmptyForeground, CustomDrawGroupPanel, CustomDrawFilterPanel;
-        public event CustomRowCellEditEventHandler CustomRowCellEdit, CustomRowCellEditForEditing;
+        public event CustomDrawEventHandler CustomDrawGroupPanel;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event CellMergeEventHandler CellMerge;
         public event ClipboardRowPastingEventHandler ClipboardRowPasting;
         public event CustomSummaryEventHandler CustomSummaryCalculate;
         public event SubstituteSortInfoEventHandler SubstituteSortInfo;
         public event GridMenuItemClickEventHandler GridMenuItemClick;
-        public event EventHandler ShowCustomizationForm, HideCustomizationForm, LeftCoordChanged, TopRowChanged, ColumnFilterChanged2;
-        public event RowObjectEventHandler MasterRowExpanded, MasterRowCollapsed;
+        public event EventHandler ShowCustomizationForm, HideCustomizationForm, LeftCoordChanged;
         public event RowEventHandler GroupRowExpanded, GroupRowCollapsed;
-        public event CustomMasterRowEventHandler MasterRowGetChildList, MasterRowEmpty, MasterRowGetRelationCount;
-        public event FilterPopupListBoxEventHandler ShowFilterPopupListBox;
         public event FilterPopupCheckedListBoxEventHandler ShowFilterPopupCheckedListBox;
         public event FilterEditorCreatedEventHandler FilterEditorCreated;
-        public event EventHandler BeforeLeaveRow;
         public event CustomColumnSortEventHandler CustomColumnGroup;
         public event EventHandler<FormatRuleManagerFormEventArgs> FormatRuleManagerFormCreated;
 
         protected override void OnGridControlChanged(GridControl prevControl)
         {
             base.OnGridControlChanged(prevControl);
-            if (Grid != null) Grid.Scroll += (s, e) => { if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) LeftCoordChanged?.Invoke(this, EventArgs.Empty); else TopRowChanged?.Invoke(this, EventArgs.Empty); };
+            if (Grid != null) Grid.Scroll += (s, e) => { if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) LeftCoordChanged?.Invoke(this, EventArgs.Empty); };
         }
 
         protected override void ApplyViewOptions(DataGridView dgv)
@@ -441,7 +398,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public string GetRelationName(int rowHandle, int relationIndex) => "";
         public bool IsMasterRowEmptyEx(int rowHandle, int relationIndex) => true;
         public bool IsLastRow => FocusedRowHandle == RowCount - 1;
-        public bool IsFirstRow => FocusedRowHandle == 0;
         /// <summary>Shows the find panel above the grid.</summary>
         public void ShowFindPanel()
         {
@@ -536,28 +492,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         protected virtual bool OnAllowSerializationProperty(OptionsLayoutBase options, string propertyName, int id) => true;
     }
 
-    public enum ScrollVisibility { Auto, Always, Never }
     /// <summary>Marks a view that can serve as a look-up editor's drop-down.</summary>
     public interface IGridLookUp { }
 
-    public delegate void RowIndicatorCustomDrawEventHandler(object sender, RowIndicatorCustomDrawEventArgs e);
-    public class RowIndicatorCustomDrawEventArgs : CustomDrawEventArgs
-    {
-        public RowIndicatorCustomDrawEventArgs(GraphicsCache cache, int rowHandle, Rectangle bounds) : base(cache, bounds, new AppearanceObject()) { RowHandle = rowHandle; }
-        public int RowHandle { get; }
-        public object Info { get; set; }
-    }
 
-    public delegate void CustomMasterRowEventHandler(object sender, CustomMasterRowEventArgs e);
-    public class CustomMasterRowEventArgs : EventArgs
-    {
-        public CustomMasterRowEventArgs(int rowHandle, int relationIndex) { RowHandle = rowHandle; RelationIndex = relationIndex; }
-        public int RowHandle { get; }
-        public int RelationIndex { get; }
-        public bool IsEmpty { get; set; }
-        public object ChildList { get; set; }
-        public int RelationCount { get; set; }
-    }
 
     public class GridCell
     {
@@ -566,7 +504,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridColumn Column { get; }
     }
 
-    public delegate void FilterPopupListBoxEventHandler(object sender, EventArgs e);
     public delegate void FilterPopupCheckedListBoxEventHandler(object sender, FilterPopupCheckedListBoxEventArgs e);
     public class FilterPopupCheckedListBoxEventArgs : EventArgs
     {

@@ -24,11 +24,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InDataRow => InRow && RowHandle >= 0;
         public bool InGroupRow => false;
         public bool InColumn => HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnFilterButton || HitTest == GridHitTest.ColumnEdge;
-        public bool InColumnPanel => InColumn || HitTest == GridHitTest.ColumnPanel;
         public bool InGroupPanel => HitTest == GridHitTest.GroupPanel || HitTest == GridHitTest.GroupPanelColumn;
-        public bool InFilterPanel => HitTest == GridHitTest.FilterPanel;
-        public bool InFooter => HitTest == GridHitTest.Footer;
-        public bool InGroupColumn => false;
         public bool IsValid => HitTest != GridHitTest.None;
     }
 
@@ -94,7 +90,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public Rectangle IndicatorBounds { get; set; }
         public Rectangle Footer { get; set; }
         public Rectangle FilterPanel { get; set; }
-        public Rectangle EmptyRows { get; set; }
         public int ColumnTotalWidth { get; set; }
         public int ColumnPanelWidth => ColumnPanel.Width;
         public int IndicatorWidth => IndicatorBounds.Width;
@@ -156,7 +151,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridCellInfo GetGridCellInfo(GridHitInfo hi) => GetGridCellInfo(hi.RowHandle, hi.Column);
         public GridRowInfo GetGridRowInfo(int rowHandle) => RowsInfo.FindRow(rowHandle);
         public AppearanceObject PaintAppearance => View.Appearance.Row;
-        public GridViewAppearances PaintAppearances => View.Appearance;
         public int CalcRealViewHeight(Rectangle viewRect, bool all)
         {
             var dgv = View.GridControl?.Grid;
@@ -169,8 +163,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         protected virtual GroupPanelRow CalcGroupPanelRowDrawInfo(Rectangle bounds, bool showCaption, bool lineStyle) => new GroupPanelRow { Bounds = bounds };
         protected virtual bool CalcRulesCore(int rowHandle, IRowConditionFormatProvider provider) => false;
         public GridPainter Painter { get; } = new GridPainter();
-        public int ColumnRowHeight => View.GridControl?.Grid?.ColumnHeadersHeight ?? 0;
-        public int MinRowHeight => View.GridControl?.Grid?.RowTemplate.Height ?? 0;
         public virtual void Calc(Graphics g, Rectangle bounds) { Bounds = bounds; }
     }
 
@@ -218,7 +210,6 @@ namespace DevExpress.XtraGrid.Drawing
         public string Caption { get; set; }
         public AppearanceObject Appearance { get; set; } = new AppearanceObject();
         public DevExpress.Utils.Drawing.GraphicsCache Cache { get; set; }
-        public Rectangle CaptionRect { get; set; }
         public DrawElementInfoCollection InnerElements { get; } = new DrawElementInfoCollection();
         public DevExpress.Data.ColumnSortOrder SortOrder => Column?.SortOrder ?? DevExpress.Data.ColumnSortOrder.None;
     }
