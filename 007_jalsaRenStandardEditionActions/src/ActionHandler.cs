@@ -6,6 +6,7 @@ using System.Text;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.Xml.Actions;
 using jalsaRen.Core.Interfaces;
+using IItemStore = jalsaRen.Core.Interfaces.IItemStore;
 
 namespace jalsaRen.StandardEdition.Actions
 {
@@ -38,7 +39,7 @@ namespace jalsaRen.StandardEdition.Actions
       {
         foreach (Event item in customActions.EventList)
         {
-          if (item.Type == eventType && item.ActionList != null)
+          if (item.Type.ToString() == eventType.ToString() && item.ActionList != null)
           {
             foreach (jalsaRen.Core.Xml.Actions.Action action in item.ActionList)
             {
@@ -78,7 +79,7 @@ namespace jalsaRen.StandardEdition.Actions
       {
         foreach (Event item in customActions.EventList)
         {
-          if (item.Type == eventType && item.ActionList != null)
+          if (item.Type.ToString() == eventType.ToString() && item.ActionList != null)
           {
             foreach (jalsaRen.Core.Xml.Actions.Action action in item.ActionList)
             {
@@ -243,7 +244,7 @@ namespace jalsaRen.StandardEdition.Actions
     {
       // Returns null when the item or its Xml field is missing, which callers treat as having no
       // steps.
-      OutlookItem item = itemStore.LoadItem(actionId, "Actions");
+      jalsaRen.Core.Data.OutlookItem item = itemStore.LoadItem(new Guid(actionId), "Actions");
 
       if (item != null && item["Xml"] != null)
       {

@@ -8,14 +8,15 @@ namespace jalsaRen.StandardEdition.RegistrySettings
 	{
 		const string PATH_ROOT="Software\\Contoso\\jalsaRen Outlook Client";
 
-		public object GetSetting(string name,object defaultValue)
+		public object GetSetting(string name,object defaultValue,bool decrypt=false)
 		{
-			return GetSetting(name,string.Empty,defaultValue);
+			object setting=GetSetting(name,string.Empty,defaultValue);
+			return decrypt?jalsaRen.Core.Security.Decrypt(Convert.ToString(setting)):setting;
 		}
 
-		public bool SetSetting(string name,object value)
+		public bool SetSetting(string name,object value,bool encrypt=false)
 		{
-			return SetSetting(name,string.Empty,value);
+			return SetSetting(name,string.Empty,encrypt?jalsaRen.Core.Security.Encrypt(Convert.ToString(value)):value);
 		}
 
 		public object GetSetting(string name,string path,object defaultValue)
@@ -76,6 +77,14 @@ namespace jalsaRen.StandardEdition.RegistrySettings
 			if(key==null) return true;
 			key.Close();
 			Registry.CurrentUser.DeleteSubKeyTree(fullPath);
+			return true;
+		}
+
+		public bool SettingsPathExists(string path)
+		{
+			RegistryKey key=Registry.CurrentUser.OpenSubKey(FullPath(path));
+			if(key==null) return false;
+			key.Close();
 			return true;
 		}
 

@@ -27,7 +27,7 @@ namespace jalsaRenSetupLuncher
         /// All installer files are resolved against the launcher's own directory, so the launcher
         /// works whatever the current working directory is.
         /// </summary>
-        private static readonly string _moduleDirectory = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+        private static readonly string _moduleDirectory = Path.GetDirectoryName(typeof(Program).Assembly.Location);
 
         /// <summary>
         /// Set only by the -SVR parameter; it adds SINGLE_VERSION=1 to the msi arguments.
@@ -634,7 +634,7 @@ namespace jalsaRenSetupLuncher
         {
             // Uses the application config file next to the executable. Without it log4net stays
             // unconfigured and log calls produce no output.
-            string configPath = Process.GetCurrentProcess().MainModule.FileName + ".config";
+            string configPath = typeof(Program).Assembly.Location + ".config";
             var filePath = new FileInfo(configPath);
             if (!filePath.Exists)
                 return;

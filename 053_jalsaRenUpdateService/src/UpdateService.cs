@@ -70,7 +70,7 @@ namespace jalsaRen.UpdateService
 			// Any recorded status, including the failure value "-1", counts as an update in
 			// progress, so after a failure no further command starts the updater until the status
 			// is cleared.
-			var status = InstallationStatusLogger.GetInformation(InstallationStatusType.Status);
+			var status = InstallationStatusLogger.GetInformation(InstallationStatusType.InstallationStatus);
 
 			return status != null;
 		}
@@ -82,7 +82,7 @@ namespace jalsaRen.UpdateService
 			try
 			{
 				string updateFolderPath = InstallationStatusLogger.UpdateFolderPath;
-				var version = InstallationStatusLogger.GetInformation(InstallationStatusType.Version);
+				var version = InstallationStatusLogger.GetInformation(InstallationStatusType.AvailableVersion);
 				var updaterStarter = new ClientUpdaterStarter();
 				updaterStarter.UpdateToVersion(updateFolderPath, version);
 			}
@@ -90,7 +90,7 @@ namespace jalsaRen.UpdateService
 			{
 				// Recording "-1" keeps later commands from retrying until the status is cleared;
 				// the rethrow lets OnCustomCommand log the error.
-				InstallationStatusLogger.SetInformation(InstallationStatusType.Status, "-1");
+				InstallationStatusLogger.SetInformation(InstallationStatusType.InstallationStatus, "-1");
 				throw;
 			}
 		}

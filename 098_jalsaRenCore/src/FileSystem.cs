@@ -114,6 +114,9 @@ namespace jalsaRen.Core
     /// </summary>
     public static void MakeFileEditableByEveryone(string filePath)
     {
+      // Windows access rules do not exist under Mono on Unix (GetAccessControl throws there).
+      if (Environment.OSVersion.Platform == PlatformID.Unix)
+        return;
       var everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
       var security = File.GetAccessControl(filePath);
       security.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.FullControl, AccessControlType.Allow));
@@ -165,6 +168,26 @@ namespace jalsaRen.Core
     private static string GetTempStoreFilePath(Guid itemGuid)
     {
       return Path.Combine(ApplicationSettings.ApplicationDataPath, "TmpStore", itemGuid.ToString());
+    }
+
+    /// <summary>
+    /// Deletes the file when it exists.
+    /// </summary>
+    public static void DeleteFile(string filePath)
+    {
+      if (!string.IsNullOrEmpty(filePath) && File.Exists(filePath))
+        File.Delete(filePath);
+    }
+
+    /// <summary>
+    /// Path of the lock file that marks the file as being written: "~name.lock" beside it.
+    /// </summary>
+    public static string GetLockFile(string filePath)
+    {
+      if (string.IsNullOrEmpty(filePath))
+        return null;
+
+      return Path.Combine(Path.GetDirectoryName(filePath) ?? string.Empty, "~" + Path.GetFileName(filePath) + ".lock");
     }
 
     /// <summary>

@@ -56,6 +56,15 @@ namespace jalsaRen.Core
         }
 
         /// <summary>
+        /// True on Windows 11 (Windows NT 10.0 from build 22000 on).
+        /// </summary>
+        public static bool IsWindows11()
+        {
+            var version = Environment.OSVersion;
+            return version.Platform == PlatformID.Win32NT && version.Version.Major >= 10 && version.Version.Build >= 22000;
+        }
+
+        /// <summary>
         /// Joins the two parts, or gives emptyValue when either part is empty.
         /// </summary>
         public static string IsNullOrEmpty(string emptyValue, string part1, string part2)

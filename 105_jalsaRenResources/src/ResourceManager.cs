@@ -106,16 +106,14 @@ namespace jalsaRen.Resources
             {
                 switch (OfficeUtils.CurrentOfficeSkinVersion)
                 {
-                    case OfficeSkinVersion.Office2010Blue:
-                    case OfficeSkinVersion.Office2010Black:
-                    case OfficeSkinVersion.Office2010Silver:
+                    case OfficeSkinVersion.Office2010:
                         return "2010";
-                    case OfficeSkinVersion.Office2013Gray:
-                    case OfficeSkinVersion.Office2013White:
+                    case OfficeSkinVersion.Office2013:
+                    case OfficeSkinVersion.Office2016:
                         return "2013";
                     case OfficeSkinVersion.Office2019:
                         // Theme value 4 selects the dark icon variants for the 2019 skin.
-                        return OfficeUtils.GetOfficeTheme(OfficeVersionType.Office2019) == 4 ? "2019_BlackTheme" : "2019";
+                        return OfficeUtils.GetOfficeTheme(OfficeVersionType.Office2016) == 4 ? "2019_BlackTheme" : "2019";
                     default:
                         // Any skin outside the listed ones throws, so every resource lookup that
                         // needs SubFolder fails for it.

@@ -6,7 +6,7 @@ namespace jalsaRen.Core.Enums
   public enum GlobalSettingsType
   {
     /// <summary>
-    /// Explicit values 0 to 9, so reordering members does not renumber them.
+    /// Explicit values 0 to 11, so reordering members does not renumber them.
     /// </summary>
     String = 0,
     Bit = 1,
@@ -17,6 +17,8 @@ namespace jalsaRen.Core.Enums
     CheckedComboBox = 6,
     GroupsCheckedComboBox = 7,
     LastActivityCheckedComboBox = 8,
-    TimeInterval = 9
+    TimeInterval = 9,
+    CheckedList = 10,
+    ItemsOrder = 11
   }
 }

@@ -71,6 +71,15 @@ namespace jalsaRen.Core.jalsaRenWS {
         UserNewPasswordLengthIsIncorrect,
         ccInvalidSession,
         ccTokenNotMatching,
+        AccessTokenExpired,
+        AccessTokenRevoked,
+        VersionMismatch,
+        WebServiceMoved,
+        SqlAdHocDistributedQueriesDisabled,
+        PasswordRegulationsError,
+        LastPasswordWarning,
+        recordNotFound,
+        databaseOrWebserviceIsNotOnItsNewLocation,
     }
 
     /// <remarks/>
