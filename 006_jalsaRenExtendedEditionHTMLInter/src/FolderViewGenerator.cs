@@ -13,7 +13,6 @@ namespace jalsaRen.ExtendedEdition.HTMLInterface
 
 	using jalsaRen.Core;
 	using jalsaRen.Core.Interfaces;
-	using jalsaRen.Core.Common;
 
 	public class FolderViewGenerator : MarshalByRefObject, IHTMLInterface, IDisposable 
 	{
@@ -63,7 +62,7 @@ namespace jalsaRen.ExtendedEdition.HTMLInterface
                     "Module manager is not set.");
             }
 
-            string culture = ApplicationSettings.GetUserSetting("Culture") as string;
+            string culture = RegistrySettings.GetStringUserSetting("Culture", null);
             // With no saved culture setting, the current thread culture is applied again
             // unchanged.
             if (culture != null)

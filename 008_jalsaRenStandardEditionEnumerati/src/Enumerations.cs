@@ -7,6 +7,8 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Threading;
+using ILocalItemStore = jalsaRen.Core.Interfaces.ILocalItemStore;
+using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 
 namespace jalsaRen.StandardEdition.Enumerations
 {
@@ -17,14 +19,14 @@ namespace jalsaRen.StandardEdition.Enumerations
 
 		private readonly SyncLock			_syncObject = new SyncLock("EnumerationsLock");
 		private readonly Hashtable			cachedEnums = new Hashtable(20);
-		private readonly ILocalItemStore	itemStore	= DataStorage.LocalItemStore;
+		private readonly ILocalItemStore	itemStore	= DataStorage.CreateLocalItemStore();
 
 		public Enumerations()
 		{
 			PluginManager.SynchronizationInterface.ItemChanged += new ItemChangedDelegate(SynchronizationInterface_ItemChanged);
 		}
 
-		private void SynchronizationInterface_ItemChanged(ILocalItemStore itemStore, OutlookItem diItem)
+		private void SynchronizationInterface_ItemChanged(ILocalItemStore itemStore, OutlookItem diItem, OutlookItem previousVersion)
 		{
 			// Any change to a value or a type clears every cached list, not just the one affected.
 			if (diItem.ParentID.Equals(VALUES_FOLDER) || diItem.ParentID.Equals(TYPES_FOLDER))

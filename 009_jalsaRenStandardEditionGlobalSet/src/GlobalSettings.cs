@@ -5,6 +5,8 @@ using jalsaRen.Core;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.Interfaces;
+using ILocalItemStore = jalsaRen.Core.Interfaces.ILocalItemStore;
+using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 
 namespace jalsaRen.StandardEdition.GlobalSettings
 {
@@ -24,7 +26,7 @@ namespace jalsaRen.StandardEdition.GlobalSettings
         /// <summary>
         /// The store is captured once, when the object is created.
         /// </summary>
-        private readonly ILocalItemStore itemStore = DataStorage.LocalItemStore;
+        private readonly ILocalItemStore itemStore = DataStorage.CreateLocalItemStore();
 
 
         public GlobalSettings()
@@ -38,7 +40,7 @@ namespace jalsaRen.StandardEdition.GlobalSettings
         /// </summary>
         /// <param name="itemStore">itemStore</param>
         /// <param name="diItem">diItem</param>
-        private void SynchronizationInterface_ItemChanged(ILocalItemStore itemStore, OutlookItem diItem)
+        private void SynchronizationInterface_ItemChanged(ILocalItemStore itemStore, OutlookItem diItem, OutlookItem previousVersion)
         {
             // Any change to any row of the settings table drops the whole cache rather than just
             // one entry.
@@ -55,7 +57,7 @@ namespace jalsaRen.StandardEdition.GlobalSettings
         /// <param name="name">A case sensitive setting name</param>
         /// <param name="defaultValue">The value to return if the setting doesn't exist in the library</param>
         /// <returns>The stored value or default if the setting doesn't exist</returns>
-        public object GetSetting(string name, object defaultValue)
+        public object GetSetting(string name, object defaultValue, bool decrypt = false)
         {
             if (!loaded)
             {
@@ -78,8 +80,30 @@ namespace jalsaRen.StandardEdition.GlobalSettings
             }
             else
             {
-                return value;
+                return decrypt ? Security.Decrypt(Convert.ToString(value)) : value;
             }
+        }
+
+        /// <summary>
+        /// Changes the value of a setting that exists in the settings library; an unknown name is
+        /// not created and gives false.
+        /// </summary>
+        public bool SetSetting(string name, object value, bool encrypt = false)
+        {
+            if (itemStore == null)
+            {
+                return false;
+            }
+            OutlookItem[] items = itemStore.SearchItems(NAME_COLUMN + " = @Name", SETTINGS_TABLENAME,
+                new[] { new DbQueryParameter("@Name", name) });
+            if (items == null || items.Length == 0)
+            {
+                return false;
+            }
+            items[0][VALUE_COLUMN] = encrypt ? Security.Encrypt(Convert.ToString(value)) : value;
+            itemStore.SaveItem(items[0]);
+            PurgeCache();
+            return true;
         }
 
         /// <summary>

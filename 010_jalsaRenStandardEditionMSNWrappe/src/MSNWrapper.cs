@@ -23,7 +23,7 @@ namespace jalsaRen.StandardEdition.MSNWrapper
         {
             // Installed if the registry setting exists or the default executable is present;
             // either one is enough.
-            this.installed = jalsaRen.Core.ApplicationSettings.IsUserSetting(
+            this.installed = jalsaRen.Core.RegistrySettings.IsUserSetting(
                     @"Software\Microsoft\MSNMessenger", "MessengerPath")
                     || System.IO.File.Exists(Environment.ExpandEnvironmentVariables(@"%ProgramFiles%\Messenger\msmsgs.exe"));
             // A connection is only created at startup when the messenger is already running;
@@ -35,23 +35,23 @@ namespace jalsaRen.StandardEdition.MSNWrapper
         public MessengerStatusEnum GetContactStatus(string contactName)
         {
             if (string.IsNullOrEmpty(contactName))
-                return MessengerStatusEnum.NotConnected;
+                return MessengerStatusEnum.Unknown;
 
             // Both status and chat require a live connection and a signed-in user; any other state
-            // reports NotConnected rather than throwing.
+            // reports Unknown rather than throwing.
             if (this.messenger == null || !this.IsUserLoggedIn)
-                return MessengerStatusEnum.NotConnected;
+                return MessengerStatusEnum.Unknown;
 
             // The signed-in user's own name is never treated as a contact.
             if (this.messenger.MySigninName.Equals(contactName))
-                return MessengerStatusEnum.NotConnected;
+                return MessengerStatusEnum.Unknown;
 
             this.CheckMessangerAvailability();
 
             IMessengerContact contact = this.messenger.GetContact(contactName,
                                                             this.messenger.MyServiceId) as IMessengerContact;
             if (contact == null)
-                return MessengerStatusEnum.NotConnected;
+                return MessengerStatusEnum.Unknown;
 
 
             switch (contact.Status)
@@ -65,16 +65,16 @@ namespace jalsaRen.StandardEdition.MSNWrapper
                 case MISTATUS.MISTATUS_BUSY:
                     return MessengerStatusEnum.Busy;
                 case MISTATUS.MISTATUS_BE_RIGHT_BACK:
-                    return MessengerStatusEnum.BeRightBack;
+                    return MessengerStatusEnum.BeInAMinute;
                 case MISTATUS.MISTATUS_OUT_TO_LUNCH:
-                    return MessengerStatusEnum.OutToLunch;
-                // On-the-phone is reported as Idle because MessengerStatusEnum has no matching
-                // value.
+                    return MessengerStatusEnum.Lunch;
+                // On-the-phone and idle are reported as Away because MessengerStatusEnum has no
+                // matching value.
                 case (MISTATUS.MISTATUS_ON_THE_PHONE):
                 case (MISTATUS.MISTATUS_IDLE):
-                    return MessengerStatusEnum.Idle;
+                    return MessengerStatusEnum.Away;
                 default:
-                    return MessengerStatusEnum.NotConnected;
+                    return MessengerStatusEnum.Unknown;
             }
         }
 
@@ -204,8 +204,8 @@ namespace jalsaRen.StandardEdition.MSNWrapper
             catch
             {
                 // A failed connection is only logged; messenger stays null and callers report
-                // NotConnected.
-                Logger.LogEntry("Cannot connect to the MSN Messenger.", LogEntryType.Warning);
+                // Unknown.
+                Logger.LogEntry("Cannot connect to the MSN Messenger.", jalsaRen.Core.Enums.LogEntryType.leWarning);
             }
         }
     }

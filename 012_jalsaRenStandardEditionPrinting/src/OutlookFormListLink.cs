@@ -13,6 +13,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Forms;
+using jalsaRen.Core.Enums;
 
 namespace jalsaRen.StandardEdition.Printing
 {
@@ -142,7 +143,7 @@ namespace jalsaRen.StandardEdition.Printing
 
 		private void DrawControlContent( BrickGraphics graph, Control ctrl, Control nextCtrl )
 		{
-			if ( ctrl is Core.GUI.Lang.LangLabel ||
+			if ( ctrl is Core.GUI.Common.Lang.LangLabel ||
 				ctrl is jalsaRenMenuButton ||
 				ctrl is DevExpress.XtraEditors.LabelControl )
 			{
@@ -186,7 +187,7 @@ namespace jalsaRen.StandardEdition.Printing
 
 				DrawTabPage( graph, ctrl );
 			}
-			else if ( ctrl is Core.GUI.Lang.LangGroupBox )
+			else if ( ctrl is Core.GUI.Common.Lang.LangGroupBox )
 			{
 				IncrementCurrentTop( graph, 1 );
 				DrawGroupBox( graph, ctrl );
@@ -242,7 +243,7 @@ namespace jalsaRen.StandardEdition.Printing
 				catch ( Exception )
 				{
 #line hidden
-					Logger.LogEntry( "Print: Invalid format of TabPage header ('" + text + "')", LogEntryType.Error );
+					Logger.LogEntry( "Print: Invalid format of TabPage header ('" + text + "')", LogEntryType.leError );
 #line default
 				}
 				if ( countInBracket == 0 )

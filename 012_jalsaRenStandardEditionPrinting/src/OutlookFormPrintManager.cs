@@ -18,6 +18,7 @@ using System.Reflection;
 using System.IO;
 using System.Text;
 using System.Globalization;
+using ILocalItemStore = jalsaRen.Core.Interfaces.ILocalItemStore;
 
 namespace jalsaRen.StandardEdition.Printing
 {
@@ -351,7 +352,7 @@ namespace jalsaRen.StandardEdition.Printing
             // the application temp path is used and created if needed.
             if (tempPath == null || !Directory.Exists(tempPath))
             {
-                tempPath = ApplicationSettings.TempPath;
+                tempPath = ApplicationSettings.UploadPath;
                 if (!Directory.Exists(tempPath))
                 {
                     Directory.CreateDirectory(tempPath);

@@ -9,6 +9,8 @@ using jalsaRen.Core.Threading;
 using jalsaRen.Core.Interfaces;
 
 using LockToken = MiscUtil.Threading.LockToken;
+using ILocalItemStore = jalsaRen.Core.Interfaces.ILocalItemStore;
+using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 
 namespace jalsaRen.StandardEdition.UserSettings
 {
@@ -46,7 +48,7 @@ namespace jalsaRen.StandardEdition.UserSettings
         #region Fields
 
         private readonly SyncLock _syncObject = new SyncLock("UserSettingsLock");
-        private readonly ILocalItemStore _itemStore = new CachedItemStore(DataStorage.LocalItemStore, null);
+        private readonly ILocalItemStore _itemStore = new CachedItemStore(DataStorage.CreateLocalItemStore(), null);
 
         /// <summary>
         /// Cache of path -&gt; (name -&gt; setting); a path present with an empty inner dictionary
@@ -70,7 +72,7 @@ namespace jalsaRen.StandardEdition.UserSettings
             // Any stored change to an item in the settings folder empties both caches, so values
             // written elsewhere are read again on next access.
             PluginManager.SynchronizationInterface.ItemChanged += this.SynchronizationInterface_ItemChanged;
-            _userID = ApplicationSettings.GetUserId(_itemStore);
+            _userID = _itemStore.UserGuid.ToString();
         }
 
         #endregion
@@ -86,7 +88,7 @@ namespace jalsaRen.StandardEdition.UserSettings
             return value == null ? null : value.Replace("'", "''");
         }
 
-        private void SynchronizationInterface_ItemChanged(ILocalItemStore itemStore, OutlookItem diItem)
+        private void SynchronizationInterface_ItemChanged(ILocalItemStore itemStore, OutlookItem diItem, OutlookItem previousVersion)
         {
             if (diItem.ParentID.Equals(FOLDER))
             {
@@ -223,20 +225,19 @@ namespace jalsaRen.StandardEdition.UserSettings
                 if (this.GetSetting(name, path, null) != null)
                 {
                     itemID = this._cacheValues[path][name].ItemID;
-                    oItem = _itemStore.LoadItem(itemID, FOLDER);
-                    ItemManager.SetChangedItemCompulsoryFields(oItem, ApplicationSettings.GetUserId(_itemStore));
+                    oItem = _itemStore.LoadItem(new Guid(itemID), FOLDER);
+                    ItemManager.SetChangedItemCompulsoryFields(oItem, _itemStore.UserGuid);
                     oItem["Value"] = value;
                 }
                 else
                 {
-                    oItem = new OutlookItem();
-                    itemID = oItem.ItemID;
-                    ItemManager.SetCreatedItemCompulsoryFields(oItem, ApplicationSettings.GetUserId(_itemStore));
-                    ItemManager.SetChangedItemCompulsoryFields(oItem, ApplicationSettings.GetUserId(_itemStore));
-                    oItem.ParentID = FOLDER;
-                    oItem.AddField("Path", typeof(string), path);
-                    oItem.AddField("Name", typeof(string), name);
-                    oItem.AddField("Value", typeof(object), value);
+                    oItem = new OutlookItem(FOLDER);
+                    itemID = oItem.ItemGuid.ToString();
+                    ItemManager.SetCreatedItemCompulsoryFields(oItem, _itemStore.UserGuid);
+                    ItemManager.SetChangedItemCompulsoryFields(oItem, _itemStore.UserGuid);
+                    oItem.SetFieldValue("Path", typeof(string), path);
+                    oItem.SetFieldValue("Name", typeof(string), name);
+                    oItem.SetFieldValue("Value", typeof(object), value);
                 } //if
 
                 // The cache is updated only after a successful save, so a failed save leaves the
@@ -362,7 +363,7 @@ namespace jalsaRen.StandardEdition.UserSettings
 
                 // Deletes of every item under the path and its descendants are grouped in one
                 // transaction.
-                _itemStore.TryBeginTransaction();
+                Guid transactionId = _itemStore.TryBeginTransaction();
 
                 try
                 {
@@ -383,19 +384,19 @@ namespace jalsaRen.StandardEdition.UserSettings
 
                         foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
                         {
-                            _itemStore.DeleteItem(dr["ItemID"].ToString(), FOLDER);
+                            _itemStore.DeleteItem(new Guid(dr["ItemID"].ToString()), FOLDER);
                         }
                     }
                     catch
                     {
-                        _itemStore.RollbackTransaction();
+                        _itemStore.RollbackTransaction(transactionId);
                     }
                 }
                 finally
                 {
                     // Runs on every exit, including the early return after a failed query and
                     // after a rollback; the caches are always purged afterwards.
-                    _itemStore.CommitTransaction();
+                    _itemStore.CommitTransaction(transactionId);
                     this.PurgeCache();
                 }
             }
@@ -410,14 +411,22 @@ namespace jalsaRen.StandardEdition.UserSettings
         /// <summary>
         /// Overloads that read and write settings at the root path.
         /// </summary>
-        public object GetSetting(string name, object defaultValue)
+        public object GetSetting(string name, object defaultValue, bool decrypt = false)
         {
-            return this.GetSetting(name, PATH_ROOT, defaultValue);
+            object value = this.GetSetting(name, PATH_ROOT, defaultValue);
+            return decrypt ? Security.Decrypt(Convert.ToString(value)) : value;
         }
 
-        public bool SetSetting(string name, object value)
+        public bool SetSetting(string name, object value, bool encrypt = false)
         {
-            return this.SetSetting(name, PATH_ROOT, value);
+            return this.SetSetting(name, PATH_ROOT, encrypt ? Security.Encrypt(Convert.ToString(value)) : value);
+        }
+
+        public bool SettingsPathExists(string path)
+        {
+            // A path exists when it or a path below it holds a setting.
+            string[] paths = this.GetSubPathsAt(path);
+            return paths != null && paths.Length > 0;
         }
 
         #endregion ICategorizedSettings Members

@@ -1,9 +1,6 @@
 using DevExpress.XtraEditors;
 
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Bindings;
-using jalsaRen.Core.Bindings.Errors;
-using jalsaRen.Core.Bindings.Execution;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;

@@ -7,6 +7,7 @@ using jalsaRen.Core.GUI.Reports;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using EFGoals.Layout;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 
 
 namespace EFGoals

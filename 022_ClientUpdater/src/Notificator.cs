@@ -78,7 +78,7 @@ namespace ClientUpdater
       CommonMessageBoxHelper.ShowError(ResourceManager.Instance.GetString("INSTALLATION_FAILED"));
       
       // Display error end dialog
-      string errorType = InstallationStatusLogger.GetInformation(InstallationStatusType.Error, null);
+      string errorType = InstallationStatusLogger.GetInformation(InstallationStatusType.InstallationExitCode, null);
       // The error code is passed only when the stored error text parses as an integer; otherwise
       // the dialog is shown without a code.
       using (var form = errorType != null && int.TryParse(errorType, out int errorCode)
@@ -119,7 +119,7 @@ namespace ClientUpdater
       string forbiddenProcesses = null;
       // Loops until no forbidden process remains; the user is asked again after every message box,
       // so the update waits as long as one keeps running.
-      while (!Installer.CheckForbiddenProcessesAreNotRunning(ref forbiddenProcesses))
+      while (!Installer.CheckForbiddenProcessesAreNotRunning(out forbiddenProcesses))
       {
         // The checker fills forbiddenProcesses with a resource key, which is looked up to get the
         // message text.
@@ -206,7 +206,7 @@ namespace ClientUpdater
     {
       // Any stored status, including "0" written by a running updater, counts as in progress.
       bool installationIsInProgress =
-        InstallationStatusLogger.GetInformation(InstallationStatusType.Status, null) != null;
+        InstallationStatusLogger.GetInformation(InstallationStatusType.InstallationStatus, null) != null;
       return !installationIsInProgress;
     }
 
@@ -219,7 +219,7 @@ namespace ClientUpdater
     private void PrepareUpdateData(string availableVersion)
     {
       InstallationStatusLogger.SetInformation(
-        InstallationStatusType.SourceVersion,
+        InstallationStatusType.AvailableVersion,
         ApplicationSettings.AvailableVersion);
 
       // Content of folder specified by availableVersion has to be copied
@@ -326,7 +326,7 @@ namespace ClientUpdater
     {
       // The default "0" keeps the wait going while the status entry is absent.
       this.installationStatus = InstallationStatusLogger.GetInformation(
-        InstallationStatusType.Status,
+        InstallationStatusType.InstallationStatus,
         "0");
     }
 

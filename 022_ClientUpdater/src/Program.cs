@@ -49,7 +49,7 @@ namespace ClientUpdater
       // Writing "0" marks the installation as in progress before any work, so notificators wait
       // instead of triggering another update.
       InstallationStatusLogger.SetInformation(
-        InstallationStatusType.Status,
+        InstallationStatusType.InstallationStatus,
         "0");
 
       var update = new Update(updatesFolderPath, availableVersion);

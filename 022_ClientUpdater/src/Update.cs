@@ -97,11 +97,11 @@ namespace ClientUpdater
         // An error code is recorded only when an installer step returned a non-zero code; other
         // exceptions leave it unset.
         if (result != null)
-          InstallationStatusLogger.SetInformation(InstallationStatusType.Error, result.ToString());
+          InstallationStatusLogger.SetInformation(InstallationStatusType.InstallationExitCode, result.ToString());
       }
       finally
       {
-        InstallationStatusLogger.SetInformation(InstallationStatusType.Status, currentStatus.ToString());
+        InstallationStatusLogger.SetInformation(InstallationStatusType.InstallationStatus, currentStatus.ToString());
       }
     }
 

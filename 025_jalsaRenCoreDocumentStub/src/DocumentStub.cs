@@ -84,7 +84,7 @@ namespace jalsaRen.Core.DocumentStub
                 return;
             }
 
-            Design.DisplayWaitCursor(
+            GUI.Common.Design.DisplayWaitCursor(
                 delegate
                 {
                     // If saving produced no file, the item is left untouched and nothing is
@@ -114,7 +114,7 @@ namespace jalsaRen.Core.DocumentStub
         /// </summary>
         private void SaveNewDocument(ItemWrapper itemWrapper, string userDefinedDocumentName = null, bool isGdprRelevant = false)
         {
-            Design.DisplayWaitCursor(
+            GUI.Common.Design.DisplayWaitCursor(
                 delegate
                 {
                     string extension = itemWrapper.GetExtension();

@@ -75,7 +75,7 @@ namespace jalsaRen.Core.DocumentStub
 			object missing = Missing.Value;
 			FileSystem.CreateDirectoryForFile(fileName);
 
-			Application app = oWorkbook.Application;
+			Microsoft.Office.Interop.Excel.Application app = oWorkbook.Application;
 			object version = app.GetType().InvokeMember("Version",
 								BindingFlags.GetProperty, null, app, null, new System.Globalization.CultureInfo("en-US"));
 

@@ -129,7 +129,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 lstCompletion.Items.Add(new CheckedListBoxItem(ALL_GROUPS_PLACEHOLDER));
 
                 // Groups are listed by FileAs using the current culture's string comparison.
-                var orderedItems = groups.OrderBy(x => x.FileAs, CurrentCultureStringComparer);
+                var orderedItems = groups.OrderBy(x => x.FileAs, AdministrationPageBase.CurrentCultureStringComparer);
 
                 foreach (var group in orderedItems)
                 {

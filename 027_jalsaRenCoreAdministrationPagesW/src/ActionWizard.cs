@@ -8,17 +8,9 @@ using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.WorkflowPage.Enums;
 using jalsaRen.Core.Administration.Wizard;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.GUI.Admin.Dialog;
-using jalsaRen.Core.GUI.Common.Editors.RepositoryItems;
-using jalsaRen.Core.GUI.Common.Grid;
-using jalsaRen.Core.GUI.Common.Grid.UserDefinedView;
 using jalsaRen.Core.GUI.Common.Lang;
-using jalsaRen.Core.GUI.Common.Printing;
 using jalsaRen.Core.Xml;
 using jalsaRen.Core.Xml.Actions;
-using jalsaRen.Core.Xml.Actions.Reader;
-using jalsaRen.Core.Xml.Templates;
-using jalsaRen.Shared.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,7 +87,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			// The select page's first argument is true only when adding, that is when action is
 			// null.
 			WizardPage actionSelectPage = new ActionSelectPage(action == null, GetActionTypes(actionType));
-			AddPage(actionSelectPage, WizardPageType.Start);
+			AddPage(actionSelectPage, WizardPageType.FirstPage);
 		    
             // When adding, every settings page for the chosen timing is registered. When editing,
             // only the page that matches the existing action's type is registered.
@@ -104,18 +96,18 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 switch (actionType)
                 {
                     case ActionType.Before:
-                        AddPage(new ActionAreEqualPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionRelationPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionDbFieldPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionSetFieldValuePage(), WizardPageType.Intermediate);
+                        AddPage(new ActionAreEqualPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionRelationPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionDbFieldPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionSetFieldValuePage(), WizardPageType.NormalPage);
                         break;
                     case ActionType.After:
-                        AddPage(new ActionJournalEntryPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionSendMailPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionLockItemPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionCreateTaskPage(), WizardPageType.Intermediate);
-                        AddPage(new ActionSetItemOwner(), WizardPageType.Intermediate);
-                        AddPage(new ActionCreateRelation(), WizardPageType.Intermediate);
+                        AddPage(new ActionJournalEntryPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionSendMailPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionLockItemPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionCreateTaskPage(), WizardPageType.NormalPage);
+                        AddPage(new ActionSetItemOwner(), WizardPageType.NormalPage);
+                        AddPage(new ActionCreateRelation(), WizardPageType.NormalPage);
                         break;
                 }
             }
@@ -135,7 +127,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                     // page and the title stays as it was before the settings page was added.
                     var title = Text;
 
-                    AddPage(page, WizardPageType.Intermediate);
+                    AddPage(page, WizardPageType.NormalPage);
 
                     // Values are loaded without raising change events, so filling in existing data
                     // does not count as a user edit.
@@ -150,7 +142,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 }
             }
 
-			AddPage(new ActionSummaryPage(), WizardPageType.Final);            
+			AddPage(new ActionSummaryPage(), WizardPageType.LastPage);            
         }
 
         private WizardPage CreatePageFromAction(Action action)

@@ -112,9 +112,9 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 switch (this.GetSelectedActionType())
                 {
                     case ActionType.Before:
-                        return ActionEventType.BeforeFlow;
+                        return ActionEventType.OnSaving;
                     case ActionType.After:
-                        return ActionEventType.AfterFlow;
+                        return ActionEventType.OnSaved;
                     default:
                         throw new NotImplementedException();
                 }

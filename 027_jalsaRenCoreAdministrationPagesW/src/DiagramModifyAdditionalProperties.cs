@@ -147,7 +147,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
             var findFilterParameters = new[] { new DbQueryParameter("@EnumTypeGUID", this.workflowDiagramItem.ItemGuid) };
             var properties = new[] { "ItemGUID", "EnumTypeGUID", "IsUsingFlows", "ParentType", "IsSystem" };
-            DataSet modelItems = this.Connection.SearchItemsIntoDataSet("EnumTypeGUID = @EnumTypeGUID", "Models", findFilterParameters, properties: properties);
+            DataSet modelItems = this.Connection.SearchItemsIntoDataSet("EnumTypeGUID = @EnumTypeGUID", "Models", findFilterParameters, fields: properties);
             // A workflow enum type without a Models row cannot be rebuilt, so this fails loudly
             // rather than leaving the cache null.
             if (!modelItems.DataSetHasData())

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using jalsaRen.Core.DevExpressGUI.LookAndFeel;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Lang;
 
@@ -73,7 +72,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             {
                 switch (this.DataStore.WizardMode)
                 {
-                    case ChangePageActionEnum.Delete:
+                    case ChangePageActionEnum.DeleteExisting:
                         return this.GetResourceString("DiagramDeleteParentStatusHeaderText");
                     default:
                         return this.GetResourceString("DiagramSelectParentAndChildStatus");
@@ -102,7 +101,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                     return "DiagramEditNamePage";
                 case ChangePageActionEnum.Extend:
                     return "DiagramEditNamePage";
-                case ChangePageActionEnum.Delete:
+                case ChangePageActionEnum.DeleteExisting:
                     return "DiagramSummaryPage";
                 case ChangePageActionEnum.Cancel:
                     throw new InvalidOperationException(string.Format("Unknown ChangePageAction '{0}'", DataStore.WizardMode));
@@ -166,7 +165,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
                     break;
 
-                case ChangePageActionEnum.Delete:
+                case ChangePageActionEnum.DeleteExisting:
                 case ChangePageActionEnum.Extend:
                     StateItem[] resultingStates = null;
                     // Guid.Empty asks for the states reached from the initial state. The initial
@@ -225,7 +224,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 return false;
             }
 
-            if ((this.DataStore.WizardMode == ChangePageActionEnum.Delete ||
+            if ((this.DataStore.WizardMode == ChangePageActionEnum.DeleteExisting ||
                 this.DataStore.WizardMode == ChangePageActionEnum.Extend ||
                 this.DataStore.WizardMode == ChangePageActionEnum.Create) &&
                 this.cmbExistingState.EditValue == null)
@@ -256,7 +255,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             this.DataStore.ChildState = flowItem.ChildState;
 
             if (delete)
-                this.DataStore.WizardMode = ChangePageActionEnum.Delete;
+                this.DataStore.WizardMode = ChangePageActionEnum.DeleteExisting;
         }
 
         /// <summary>
@@ -353,7 +352,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
             switch (wizardMode)
             {
-                case ChangePageActionEnum.Delete:
+                case ChangePageActionEnum.DeleteExisting:
                 case ChangePageActionEnum.Extend:
                     // On first entry no ChildState is saved yet, so the child of the preselected
                     // flow is used.

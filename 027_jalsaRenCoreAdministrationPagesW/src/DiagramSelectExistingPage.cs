@@ -14,6 +14,7 @@ using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.Interfaces;
+using FlowItem = jalsaRen.Core.Administration.Wizard.Models.FlowItem;
 using jalsaRen.Core.WebService;
 
 
@@ -64,7 +65,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 		{
             get
             {
-                if (DataStore.WizardMode == ChangePageActionEnum.Delete)
+                if (DataStore.WizardMode == ChangePageActionEnum.DeleteExisting)
                 {
                     return this.GetResourceString("DiagramDeleteExistingHeaderText");
                 }
@@ -83,7 +84,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 		/// </summary>
 		public override string NextPage()
 		{
-			if (DataStore.WizardMode != ChangePageActionEnum.Delete)
+			if (DataStore.WizardMode != ChangePageActionEnum.DeleteExisting)
 				return "DiagramEditNamePage";
 			else
 				return "DiagramSummaryPage";
@@ -114,7 +115,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			// Modify and Delete list only states the parent already leads to, so the choice names
 			// an existing flow. New flows list every state except the parent, so a flow never
 			// points back at its own source.
-			if (DataStore.WizardMode == ChangePageActionEnum.Modify || DataStore.WizardMode == ChangePageActionEnum.Delete)
+			if (DataStore.WizardMode == ChangePageActionEnum.ModifyExisting || DataStore.WizardMode == ChangePageActionEnum.DeleteExisting)
 			{
 				results = DataStore.WorkflowDiagram.GetResultingStates(DataStore.ParentState?.ItemGuid ?? Guid.Empty);
 				foreach (StateItem ci in results)

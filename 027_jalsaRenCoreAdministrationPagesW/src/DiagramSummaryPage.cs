@@ -72,17 +72,17 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			// Modes without a case here, such as FlowProperties or States, get no banner line.
 			switch (DataStore.WizardMode)
 			{
-				case ChangePageActionEnum.New:
+				case ChangePageActionEnum.CreateNewFlow:
 					sb.AppendFormat("** {0} **", this.GetResourceString("SummaryCreateNewFlow"));
 					sb.AppendLine(Environment.NewLine);
 					break;
 				
-				case ChangePageActionEnum.Modify:
+				case ChangePageActionEnum.ModifyExisting:
 					sb.AppendFormat("** {0} **", this.GetResourceString("SummaryModifyExistingFlow"));
 					sb.AppendLine(Environment.NewLine);
 					break;
 
-				case ChangePageActionEnum.Delete:
+				case ChangePageActionEnum.DeleteExisting:
 					sb.AppendFormat("** {0} **", this.GetResourceString("SummaryDeleteExistingFlow"));
 					sb.AppendLine(Environment.NewLine);
 					break;
@@ -128,7 +128,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				{
 					foreach (Event ev in ca.EventList)
 					{
-						if (ev.Type == ActionEventType.AfterStateChange)
+						if (ev.Type == ActionEventType.OnSaving)
 						{
 							tmp = ev.ActionList;
 							break;
@@ -149,7 +149,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				{
 					foreach (Event ev in ca.EventList)
 					{
-						if (ev.Type == ActionEventType.OnStateChange)
+						if (ev.Type == ActionEventType.OnSaved)
 						{
 							tmp = ev.ActionList;
 							break;
@@ -231,7 +231,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			// relations.
 			ChangePageActionEnum wizardMode = DataStore.WizardMode;
 
-			if (wizardMode == ChangePageActionEnum.Delete)
+			if (wizardMode == ChangePageActionEnum.DeleteExisting)
 			{
 				DeleteFlow();
 			}
@@ -280,7 +280,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 					String filter = String.Format("(ItemGUID1 IN ({0}) AND ItemGUID2 = '{1}') OR (ItemGUID2 IN ({2}) AND ItemGUID1 = '{3}')", sb.ToString(), flowItem.ItemGuid, sb.ToString(), flowItem.ItemGuid);
 					OutlookItem[] itemsToRemove = Connection.SearchItems(filter, "Relations");
 
-					RelationsManager relManager = new RelationsManager(Connection);
+					Data.RelationsManager relManager = new Data.RelationsManager(Connection);
 					relManager.RemoveRelations(itemsToRemove);
 				}
 

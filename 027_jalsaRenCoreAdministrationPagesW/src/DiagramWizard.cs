@@ -56,42 +56,42 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             switch (mode)
             {
                 case DiagramWizardMode.dwmComplete:
-                    AddPage(new DiagramEditEnumPage("CreateListOfStatuses"), WizardPageType.Final);
+                    AddPage(new DiagramEditEnumPage("CreateListOfStatuses"), WizardPageType.TheOnlyPage);
                     Width = 690;
                     break;
                 case DiagramWizardMode.dwmDelete:
-                    DataStore.WizardMode = ChangePageActionEnum.Delete;
-                    AddPage(new DiagramParentPage(), WizardPageType.Initial);
-                    AddPage(new DiagramSelectExistingPage(), WizardPageType.Normal);
+                    DataStore.WizardMode = ChangePageActionEnum.DeleteExisting;
+                    AddPage(new DiagramParentPage(), WizardPageType.FirstPage);
+                    AddPage(new DiagramSelectExistingPage(), WizardPageType.NormalPage);
                     break;
                 case DiagramWizardMode.dwmParentSelected:
-                    AddPage(new DiagramSelectExistingPage(), WizardPageType.Initial);
-                    AddPage(new DiagramEditNamePage(), WizardPageType.Normal);
+                    AddPage(new DiagramSelectExistingPage(), WizardPageType.FirstPage);
+                    AddPage(new DiagramEditNamePage(), WizardPageType.NormalPage);
                     break;
                 case DiagramWizardMode.dwmChildSelected:
-                    AddPage(new DiagramEditNamePage(), WizardPageType.Initial);
+                    AddPage(new DiagramEditNamePage(), WizardPageType.FirstPage);
                     break;
 				case DiagramWizardMode.dwmEditFlow:
-					AddPage(new DiagramEditNamePage(), WizardPageType.Normal);
-					AddPage(new DiagramParentPage(), WizardPageType.Initial);
-					AddPage(new DiagramEditEnumPage("DiagramModifyListOfStatusesHeaderText"), WizardPageType.Modal);
+					AddPage(new DiagramEditNamePage(), WizardPageType.NormalPage);
+					AddPage(new DiagramParentPage(), WizardPageType.FirstPage);
+					AddPage(new DiagramEditEnumPage("DiagramModifyListOfStatusesHeaderText"), WizardPageType.LastPage);
 					break;
                 // FlowProperties and States return early, so they never get the summary,
                 // permissions or action pages added below.
                 case DiagramWizardMode.dwmDiagramProperties:
-                    DataStore.WizardMode = ChangePageActionEnum.FlowProperties;
-                    AddPage(GetNewDiagramModifyAdditionalPropertiesPage(), WizardPageType.Final);
+                    DataStore.WizardMode = ChangePageActionEnum.ModifyAdditionalProperties;
+                    AddPage(GetNewDiagramModifyAdditionalPropertiesPage(), WizardPageType.TheOnlyPage);
                     return;
                 case DiagramWizardMode.dwmDiagramStates:
-                    DataStore.WizardMode = ChangePageActionEnum.States;
-                    AddPage(new DiagramEditEnumPage("DiagramModifyListOfStatusesHeaderText"), WizardPageType.Final);
+                    DataStore.WizardMode = ChangePageActionEnum.ModifyList;
+                    AddPage(new DiagramEditEnumPage("DiagramModifyListOfStatusesHeaderText"), WizardPageType.TheOnlyPage);
                     FormBorderStyle = FormBorderStyle.Sizable;
                     Width = 690;
                     return;
                 case DiagramWizardMode.dwmNewFlow:
-                    DataStore.WizardMode = ChangePageActionEnum.New;
-                    AddPage(new DiagramParentPage(), WizardPageType.Initial);
-                    AddPage(new DiagramEditNamePage(), WizardPageType.Normal);
+                    DataStore.WizardMode = ChangePageActionEnum.CreateNewFlow;
+                    AddPage(new DiagramParentPage(), WizardPageType.FirstPage);
+                    AddPage(new DiagramEditNamePage(), WizardPageType.NormalPage);
                     break;
                 default:
                     throw new ArgumentException("Unknown DiagramWizard mode " + mode);
@@ -101,11 +101,11 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             // through it. The permissions and action pages follow it for every mode that reaches
             // this point.
             DiagramSummaryPage finalPage = new DiagramSummaryPage(administrationInterface.ItemStore);
-            AddPage(finalPage, WizardPageType.Modal);
+            AddPage(finalPage, WizardPageType.LastPage);
 
-            AddPage(new DiagramPermissionsIntoPage(), WizardPageType.Normal);
-            AddPage(new DiagramActionsPage(), WizardPageType.Normal);
-            AddPage(new DiagramActionsAfterPage(), WizardPageType.Normal);
+            AddPage(new DiagramPermissionsIntoPage(), WizardPageType.NormalPage);
+            AddPage(new DiagramActionsPage(), WizardPageType.NormalPage);
+            AddPage(new DiagramActionsAfterPage(), WizardPageType.NormalPage);
         }
         #endregion
 
@@ -139,7 +139,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 {
                     ((DiagramPermissionsIntoPage)workflowPages["DiagramPermissionsIntoPage"]).LoadFlow(flowStateItem);
                     CurrentPage = workflowPages["DiagramPermissionsIntoPage"];
-                    DataStore.WizardMode = ChangePageActionEnum.Modify;
+                    DataStore.WizardMode = ChangePageActionEnum.ModifyExisting;
                     LoadSelectedFlow(flowStateItem, false);
                 }
             }

@@ -11,6 +11,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.Administration.AdministrationPage;
+using MessageBoxHelper = jalsaRen.Core.Administration.AdministrationPage.MessageBoxHelper;
 using jalsaRen.Core.Administration.AdministrationPage.Controls;
 using jalsaRen.Core.Administration.Pages.WorkflowPage.Enums;
 using jalsaRen.Core.Administration.Wizard.Models;
@@ -95,7 +96,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
         public override int Index => 2;
 
         /// <inheritdoc />
-        public override AdminPageEditAbilityEnum EditAbility => AdminPageEditAbilityEnum.aee_AllEnabled;
+        public override AdminPageEditAbilityEnum EditAbility => AdminPageEditAbilityEnum.New | AdminPageEditAbilityEnum.Edit | AdminPageEditAbilityEnum.Delete | AdminPageEditAbilityEnum.Copy;
 
         /// <inheritdoc />
         public override void LoadPage()
@@ -613,8 +614,8 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             var query = new DbQueryParameter("@ModelGUID", modelGuid).ConvertToArray();
 
             var flowDataSet = AdministrationInterface.ItemStore.SearchItemsIntoDataSet(
-                Where: "ModelGUID = @ModelGUID",
-                itemType: "Flows",
+                filterCondition: "ModelGUID = @ModelGUID",
+                tableName: "Flows",
                 queryParameters: query);
 
             // A diagram with no flows, or with an enum that has no values, leaves the flows list
@@ -628,8 +629,8 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             var parameters = new DbQueryParameter("@ItemGUID", enumTypeGuid).ConvertToArray();
 
             var statesDataSet = AdministrationInterface.ItemStore.SearchItemsIntoDataSet(
-                Where: "EnumType = @ItemGUID",
-                itemType: "EnumValues",
+                filterCondition: "EnumType = @ItemGUID",
+                tableName: "EnumValues",
                 queryParameters: parameters,
                 fields: GetStateItemFields());
 

@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using jalsaRen.Core.Administration.AdministrationPage;
-using jalsaRen.Core.Administration.Workspaces;
 using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
@@ -11,7 +10,6 @@ using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Workspace;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -184,7 +182,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             var isSimple = chbSimpleDefinition.Checked;
             if (isSimple)
             {
-                if(license.IsFunctionalityRestrictedByLoadedLicense(Functionality.AddIncompleteGroupWorkflowLimiting, out restriction))
+                if(license.IsFunctionalityRestrictedByLoadedLicense(Functionality.WorkflowBasicDefinitions, out restriction))
                 {
                     // A restriction that is not a numeric limit blocks outright. A numeric limit
                     // blocks once the count reaches it. For example, a limit of 3 with 3 enabled
@@ -197,7 +195,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             } 
             else
             {
-                if (license.IsFunctionalityRestrictedByLoadedLicense(Functionality.AddCompleteGroupWorkflowLimiting, out restriction))
+                if (license.IsFunctionalityRestrictedByLoadedLicense(Functionality.WorkflowAdvancedDefinitions, out restriction))
                 {
                     if (!restriction.IsLimiting || restriction.CurrentLimit <= complexDefinitionCount)
                     {
@@ -339,7 +337,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             {
                 // Reloads the types for the newly chosen module's enum type. The previous type
                 // selection is cleared.
-                this.LoadTypeCombo(((WorkflowFolderItem)this.cboModule.SelectedItem).FolderName.GetEnumTypeByFolderName());
+                this.LoadTypeCombo(Constants.EnumTypes.GetEnumTypeByFolderName(((WorkflowFolderItem)this.cboModule.SelectedItem).FolderName));
             }
             finally
             {

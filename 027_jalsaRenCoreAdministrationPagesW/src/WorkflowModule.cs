@@ -14,7 +14,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
         public override PageTypes PageType
         {
-            get { return PageTypes.Workflow; }
+            get { return PageTypes.WorkflowDiagrams; }
         }
     }
 }

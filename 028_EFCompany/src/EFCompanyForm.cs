@@ -47,12 +47,12 @@ namespace EFCompany
             {
                 // The license check runs again on click, so a restricted user gets the upgrade
                 // prompt and no lookup is made.
-                if (ItemStore.UserLicenseHelper.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.GetAgendaInformationOnline))
+                if (ItemStore.UserLicenseHelper.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.CompaniesBussinesRegisterApiIntegration))
                 {
                     return;
                 }
                 classicItemDetailContainer.LoadCompanyInformationsFromTaxRegister();
-            }, restrictedFunctionality: Functionality.GetAgendaInformationOnline);
+            }, restrictedFunctionality: Functionality.CompaniesBussinesRegisterApiIntegration);
         }
 
         private void OnCheckOnlineAvailabilityChanged(object sender, bool enabled)

@@ -1,7 +1,6 @@
 namespace EFTeam
 {
     using EFTeam.Controls;
-    using jalsaRen.Core.Base.Enums;
     using jalsaRen.Core.Data;
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI.Base;

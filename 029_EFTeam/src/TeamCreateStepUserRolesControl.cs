@@ -116,7 +116,7 @@ namespace EFTeam
 		/// <returns>false pokud je operace zrušena uživatelem</returns>
 		private bool _team_AddMemberRoleError(TeamChangeErrorType error)
 		{
-			if (error == TeamChangeErrorType.TeamPMAlreadyInTeam)
+			if (error == TeamChangeErrorType.AlreadyHasProjectManager)
 			{
 				string message = parentForm.GetFormResourceString("WARN_PM_ALREADY_IN_TEAM");
 				// The resource string must contain a {0} placeholder for the current project

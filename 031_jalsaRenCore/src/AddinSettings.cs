@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
-using jalsaRen.Core.Results;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Data;
 

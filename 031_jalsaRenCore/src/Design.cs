@@ -26,7 +26,7 @@ namespace jalsaRen.Core
    else
    {
     LookAndFeel.CurrentXpTheme = XPThemeColors.CurrentTheme;
-    LookAndFeel.CurrentStyle = Style.XPTheme;
+    LookAndFeel.CurrentStyle = Style.Office2003;
     UserLookAndFeel.Default.SetWindowsXPStyle();
    }
   }

@@ -5,7 +5,6 @@ using System.Resources;
 using System.Globalization;
 using System.Threading;
 
-using jalsaRen.Shared;
 
 namespace jalsaRen.Core
 {
@@ -24,7 +23,7 @@ namespace jalsaRen.Core
     return translate;
    }
 
-   ResourceManager resourceManager = new ResourceManager(assembly.GetName().Name + ".Resource", assembly);
+   System.Resources.ResourceManager resourceManager = new System.Resources.ResourceManager(assembly.GetName().Name + ".Resource", assembly);
 
    CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
 

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Xml.Serialization;
 using System.IO;

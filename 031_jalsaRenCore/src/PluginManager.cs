@@ -10,14 +10,11 @@ using DevExpress.Data;
 using DevExpress.Utils;
 
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Encryption;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Controls;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Threading;
 using jalsaRen.Core.Profiling;
-using jalsaRen.Core.Security;
 
 namespace jalsaRen.Core
 {

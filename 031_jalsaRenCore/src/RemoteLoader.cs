@@ -3,9 +3,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Reflection;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.ErrorManagement;
 using jalsaRen.Core.Resources;
-using jalsaRen.Core.Results;
 
 namespace jalsaRen.Core
 {

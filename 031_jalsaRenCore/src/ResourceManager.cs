@@ -1,3 +1,4 @@
+using jalsaRen.Core.Enums;
 using System;
 using System.Reflection;
 using System.Resources;
@@ -19,7 +20,7 @@ namespace jalsaRen.Core
         {
 			try {
 				System.Resources.ResourceManager resource = new System.Resources.ResourceManager(assembly.GetName().Name + ".Resource", assembly);
-				return resource.GetString(translateKey, ApplicationSettings.CurrentCulture);
+				return resource.GetString(translateKey, ApplicationSettings.CurrentUICulture);
 			} catch (Exception ex) {
 				Logger.LogEntry("Cannot load resource string " + translateKey + "\n" + ex.ToString(), LogEntryType.leWarning);
 			}

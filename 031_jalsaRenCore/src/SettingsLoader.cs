@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using jalsaRen.Core.ErrorManagement;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Data;

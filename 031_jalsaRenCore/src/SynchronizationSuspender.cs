@@ -1,5 +1,4 @@
 using System;
-using jalsaRen.Core.ErrorManagement;
 using jalsaRen.Core.Remoting;
 
 namespace jalsaRen.Core
@@ -29,7 +28,7 @@ namespace jalsaRen.Core
 
             if (ApplicationSettings.SynchronizationSuspendCounter == 0)
             {
-                RemoteObjectCaller.ExecuteCommand(Enums.RemoteCommands.SynchronizeAll, null);                
+                RemoteObjectCaller.ExecuteCommand(Enums.RemoteCommands.SynchronizeNow, null);                
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using jalsaRen.Core.ErrorManagement;
 
 namespace jalsaRen.Core
 {

@@ -9,7 +9,6 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Workflow;
 using jalsaRen.Core.WmiWrapper;
-using jalsaRen.Core.ErrorManagement;
 using System.Windows.Forms;
 using jalsaRen.Core.Extensions;
 
@@ -54,7 +53,7 @@ namespace jalsaRen.Core
                 { "FolderName", folderName }
             };
 
-            RemoteObjectCaller.ExecuteCommand(RemoteCommands.CreateNewElement, parameters);
+            RemoteObjectCaller.ExecuteCommand(RemoteCommands.NewRecord, parameters);
         }
 
         public static void OpenWindow(string folder, Guid itemGuid, bool openAttachment, Hashtable parameters = null)
@@ -82,7 +81,7 @@ namespace jalsaRen.Core
                 parameters.AddOrUpdate("OpenAttachment", openAttachment);
             }
 
-            RemoteObjectCaller.ExecuteCommand(RemoteCommands.OpenShellRequest, parameters);
+            RemoteObjectCaller.ExecuteCommand(RemoteCommands.OpenRecord, parameters);
         }
 
         /// <summary>
@@ -131,9 +130,9 @@ namespace jalsaRen.Core
 
         public static bool IsDatabaseReadyAndIsAgentRunning()
         {
-            // Checked in order, short-circuiting, so the CheckAgentsRunning command is sent only
+            // Checked in order, short-circuiting, so the IsAgentLoaded command is sent only
             // when the server is up and the database is ready.
-            return RemoteObjectCaller.IsRemoteServerAliveQuick() && ApplicationSettings.IsDatabaseReady && Convert.ToBoolean(RemoteObjectCaller.ExecuteCommand(RemoteCommands.CheckAgentsRunning, null));
+            return RemoteObjectCaller.IsRemoteServerAliveQuick() && ApplicationSettings.IsDatabaseReady && Convert.ToBoolean(RemoteObjectCaller.ExecuteCommand(RemoteCommands.IsAgentLoaded, null));
         }
 
         public static bool IsAgentProcessRunning()
@@ -154,7 +153,7 @@ namespace jalsaRen.Core
 
         public static void StartSynchronization()
         {
-            RemoteObjectCaller.ExecuteCommand(RemoteCommands.SynchronizeAll, null);
+            RemoteObjectCaller.ExecuteCommand(RemoteCommands.SynchronizeNow, null);
         }
 
         public static void SynchronizeAllData(string reason)
@@ -181,7 +180,7 @@ namespace jalsaRen.Core
             {
                 // The item's window is closed before the veto check, so it stays closed even if
                 // removal is then refused.
-                RemoteObjectCaller.ExecuteCommand(RemoteCommands.CloseItemDialog, parameters);
+                RemoteObjectCaller.ExecuteCommand(RemoteCommands.CloseForm, parameters);
             }
 
             // A module that gives no bool answer does not block removal; only an explicit false
@@ -250,7 +249,7 @@ namespace jalsaRen.Core
                     { "ItemStore", itemStore }
                 };
 
-                RemoteObjectCaller.ExecuteCommand(RemoteCommands.CloseItemDialog, parameters);
+                RemoteObjectCaller.ExecuteCommand(RemoteCommands.CloseForm, parameters);
             }
         }
     }

@@ -41,7 +41,7 @@ namespace jalsaRen.Applications.Agent {
 				// The resolver is created first so later code that needs the Office interop
 				// assemblies can load them.
 				var piasResolver = new PiasResolver();
-				new DomainSetupHelper().SetUp(canRecoverFromCorruptedIndex: true, enableMapiLogging: true);
+				new DomainSetupHelper().SetUp(true, true);
 				// The data folders are created once, before anything that may write logs or
 				// settings there.
 				if (!Directory.Exists(ApplicationSettings.ApplicationDataPath)) {

@@ -202,7 +202,7 @@ namespace jalsaRen.Core.Telephony
 				throw new ArgumentNullException(nameof(phoneNumber));
 			}
 
-			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.Telephony))
+			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TapiIntegration))
 			{
 				return null;
 			}
@@ -309,7 +309,7 @@ namespace jalsaRen.Core.Telephony
 				copyInterestManager.CopyRelations(item, relations);
 
                 // Runs after the local save so the remote side copies an item that already exists.
-                RemoteObjectCaller.ExecuteCommand(RemoteCommands.RemoteCopyItem, saveArgs);
+                RemoteObjectCaller.ExecuteCommand(RemoteCommands.CopyRecords, saveArgs);
             }
 			else
 			{
@@ -319,7 +319,7 @@ namespace jalsaRen.Core.Telephony
 				}
 
 				saveArgs.Add("Relations", relations.ToArray());
-                RemoteObjectCaller.ExecuteCommand(RemoteCommands.RemoteCreateJornal, saveArgs);
+                RemoteObjectCaller.ExecuteCommand(RemoteCommands.NewRecord, saveArgs);
             } 
 		}
 
@@ -387,7 +387,7 @@ namespace jalsaRen.Core.Telephony
 		
 		private static void OnIncomingCall(object sender, TapiEventArgs args)
 		{
-			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.Telephony))
+			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TapiIntegration))
 			{
 				return;
 			}
@@ -399,7 +399,7 @@ namespace jalsaRen.Core.Telephony
 
 		private static void OnOutgoingCall(object sender, TapiEventArgs args)
 		{
-			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.Telephony))
+			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TapiIntegration))
 			{
 				return;
 			}

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using jalsaRen.Core.BusinessLayer.Interfaces;
-using jalsaRen.Core.BusinessLayer.Util;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
@@ -10,7 +8,6 @@ using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Modules;
-using jalsaRen.Core.GUI.Util;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.Excel;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
@@ -14,12 +13,10 @@ using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Modules;
-using jalsaRen.Core.GUI.Utils;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
-using jalsaRen.Shared;
 using jalsaRen.Core.Xml.TableDefinition;
 
 namespace EFGoodsInCart
@@ -86,8 +83,21 @@ namespace EFGoodsInCart
             // return value.
             return true;
         }
+        public object GetSupportForFunctionality(string name, Hashtable parameters) {
+            if (name == "RemoveRelatedItems") {
+                return RemoveRelatedItems(parameters);
+            }
+            return null;
+        }
         public bool ExecuteFunctionality(string name, Hashtable parameters) {
             return false;
+        }
+
+        /// <summary>
+        /// Goods in a cart are edited inside the cart's form, so this module has no form of its own.
+        /// </summary>
+        public OutlookForm CreateForm(IUserLicenseLocalItemStore itemStore, IFormManager formManager, Hashtable parameters = null, Guid? itemGuid = null, bool isPrintOnly = false) {
+            return null;
         }
 
         protected override string CopyItemRulesResourceName => "EFGoodsInCart.CopyItemRules.xml";

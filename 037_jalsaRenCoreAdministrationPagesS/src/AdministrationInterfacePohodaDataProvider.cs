@@ -5,7 +5,6 @@ using jalsaRen.Core.Api.Pohoda.Interfaces;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Resources.Core;
 using System;
 using System.Data;
 

@@ -7,11 +7,7 @@ using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.Common.Progress;
-using jalsaRen.Core.GUI.Common.StringGridControl;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Resources.Core;
-using jalsaRen.Shared.Globalization;
 
 
 namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage

@@ -15,7 +15,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
         /// <summary>
         /// Specifies access right for page under Administration module is EDIT
         /// </summary>
-        public override AdminPageEditAbilityEnum EditAbility { get => AdminPageEditAbilityEnum.EditAlways; }
+        public override AdminPageEditAbilityEnum EditAbility { get => AdminPageEditAbilityEnum.Edit; }
 
         /// <summary>
         /// Overriding the icon name of module
@@ -25,6 +25,6 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
         /// <summary>
         /// Overriding the type of module - page in Administration module
         /// </summary>
-        public override PageTypes PageType => PageTypes.SynchronizationPohodaPage;
+        public override PageTypes PageType => PageTypes.SynchronizationWithPohoda;
     }
 }

@@ -172,7 +172,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
             accountingControl.Initialize(synchronizationManager, settingsProvider, AdministrationInterface, passwordControl, accountingUnitsCheckStatus);
             databaseBox.Initialize(settingsProvider, dataProvider, AdministrationInterface, accountingControl, databaseCheckStatus);
 
-            if (!itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.SynchronizationInterval, out LicenseRestriction intervalRestriction))
+            if (!itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.PohodaSynchronizationIntervalCustomization, out LicenseRestriction intervalRestriction))
             {
                 numInterval.Value = settingsProvider.SynchronizationInterval;
             }
@@ -391,7 +391,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
         {
             // When activation is not licensed the button shows a lock icon and always reads
             // Activate, even if the stored state is active.
-            bool syncLicensed = !itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.PohodaConnectaSynchronizationActivation);
+            bool syncLicensed = !itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.PohodaIntegration);
 
             if (!syncLicensed)
             {
@@ -416,7 +416,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
         {
             // The license message takes priority over every other hint. Otherwise the hint depends
             // on whether the button is enabled, which only a successful database check turns on.
-            if (itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.PohodaConnectaSynchronizationActivation, out LicenseRestriction synchronizationRestriction))
+            if (itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.PohodaIntegration, out LicenseRestriction synchronizationRestriction))
             {
                 this.lblHintMessage.Text = synchronizationRestriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.Small);
                 return;
@@ -446,7 +446,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
             EditorButton button = new(ButtonPredefines.Glyph);
             button.ImageOptions.SvgImage = ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage;
             button.ImageOptions.SvgImageSize = DevExpressGuiHelper.GetEditorButtonImageSize();
-            button.Click += (sender, e) => itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.SynchronizationInterval);
+            button.Click += (sender, e) => itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaSynchronizationIntervalCustomization);
             numInterval.Properties.Buttons.Add(button);
         }
 
@@ -456,7 +456,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
         {
             // ShowUpgradeLicenceWhenFunctionalityIsRestricted returns true when the functionality
             // is restricted, so the status toggles only under a valid license.
-            if (itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaConnectaSynchronizationActivation))
+            if (itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaIntegration))
                 return;
             this.ChangeActivationStatus();
         }
@@ -562,7 +562,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
             // When the restriction is lifted, the stored interval and the spin button are restored
             // and the lock glyph is hidden rather than removed. LockSynchronizationIntervalEditor
             // can then reuse the glyph without adding another.
-            if (!itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.SynchronizationInterval, out LicenseRestriction intervalRestriction))
+            if (!itemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.PohodaSynchronizationIntervalCustomization, out LicenseRestriction intervalRestriction))
             {
                 numInterval.Value = settingsProvider.SynchronizationInterval;
                 numInterval.ReadOnly = false;
@@ -585,7 +585,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
         /// <param name="e">The <see cref="ItemClickEventArgs"/> instance containing the event data.</param>
         private void ResetToDefaultOnAllModulesBarButtonItem_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (!itemStore.IsLoggedUserJalsarenAdmin && itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaConnectaSynchronizationCustomization))
+            if (!itemStore.IsLoggedUserJalsarenAdmin && itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaSynchronizationFieldMappingCustomization))
                 return;
 
             if (MessageBoxHelper.Ask(this.GetResourceString("PromptResetMapingOnAllModules"), this, MessageBoxDefaultButton.Button1, MessageBoxIcon.Question) != DialogResult.Yes)

@@ -9,7 +9,6 @@ using jalsaRen.Core;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Copying;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.DevExpressGUI.GridPreview;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon;
@@ -24,8 +23,8 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Workflow;
-using jalsaRen.Core.XmlData;
 using EFLead.Layout;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 
 namespace EFLead
 {

@@ -10,7 +10,7 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage
 	{
 		public override AdministrationPage.AdminPageEditAbilityEnum EditAbility
 		{
-			get { return AdministrationPage.AdminPageEditAbilityEnum.AssignItem; }
+			get { return AdministrationPage.AdminPageEditAbilityEnum.New | AdministrationPage.AdminPageEditAbilityEnum.Edit; }
 		}
 
 		public override string ModuleIconName

@@ -54,7 +54,7 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage
 
 		public override AdministrationPage.AdminPageEditAbilityEnum EditAbility
 		{
-			get { return AdministrationPage.AdminPageEditAbilityEnum.AssignItem | AdministrationPage.AdminPageEditAbilityEnum.DeleteItem; }
+			get { return AdministrationPage.AdminPageEditAbilityEnum.New | AdministrationPage.AdminPageEditAbilityEnum.Edit | AdministrationPage.AdminPageEditAbilityEnum.Delete; }
 		}
 
 		public override void InitUserInterface()
@@ -289,7 +289,7 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage
 			// A negative handle is a group row or no row, so nothing is deleted.
 			if (gridView.FocusedRowHandle >= 0)
 			{
-				if (MessageBoxHelper.Ask(GetResourceString("PromptDeleteReport"), this, MessageBoxDefaultButton.Button1, MessageBoxIcon.Question) != DialogResult.Yes)
+				if (MessageBoxHelper.Ask(this.GetResourceString("PromptDeleteReport"), this, MessageBoxDefaultButton.Button1, MessageBoxIcon.Question) != DialogResult.Yes)
 					return;
 
 				var selectedId = gridView.FocusedItemGuid;

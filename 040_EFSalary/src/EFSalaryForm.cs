@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using jalsaRen.Core.GUI.jalsaRenDevExpress.Properties;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Interfaces;
@@ -12,8 +11,6 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.GUI.SmartControls.Common.Controllers;
-using jalsaRen.Core.DB;
 
 using jalsaRen.Core.GUI.Modules;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 
-using jalsaRen.Core.DB;
-using jalsaRen.Core.Dynamics.Sec;
-using jalsaRen.Core.GUI.Filter;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Interfaces;
@@ -12,15 +9,13 @@ using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Modules;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.Shared.Database.DBModels;
 using jalsaRen.Core.Workflow;
-using jalsaRen.Core.GUI.Properties;
-using jalsaRen.Core.GUI.jalsaRenDevExpress.Properties;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
 using jalsaRen.Core.Interfaces;
 
 using EFSalary.Layout;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 
 namespace EFSalary
 {

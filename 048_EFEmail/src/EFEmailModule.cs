@@ -25,10 +25,9 @@ namespace EFEmail
     using jalsaRen.Core.Xml.TableDefinition;
     using jalsaRen.Core.Extensions;
     using Layout;
-    using jalsaRen.Core.GUI.GridView;
+    using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
     using jalsaRen.Core.Interfaces;
-    using ItemStoreBase = jalsaRen.Core.Database.Base.ItemStoreBase;
-    using ProgressBar = jalsaRen.Core.GUI.Base.ProgressBar;
+    using ProgressBar = jalsaRen.Core.GUI.Dialogs.ProgressBar;
 
     /// <summary>
     /// Provides a module for emails.

@@ -89,7 +89,7 @@ namespace jalsaRen.Core.GUI
             control.ItemLocked += this.OnAdditionalFieldLocked;
         }
 
-        private void OnAdditionalFieldEditValueChanged(object sender, EventArgs e)
+        private void OnAdditionalFieldEditValueChanged(object sender, System.EventArgs e)
         {
             this.SynchronizeControls(
                 sender,
@@ -104,7 +104,7 @@ namespace jalsaRen.Core.GUI
                 });
         }
 
-        private void OnAdditionalFieldMandatoryTypeChanged(object sender, EventArgs e)
+        private void OnAdditionalFieldMandatoryTypeChanged(object sender, System.EventArgs e)
         {
             this.SynchronizeControls(
                 sender,

@@ -23,8 +23,6 @@ using UserControl = jalsaRen.Core.GUI.Common.Editors.UserControl;
 
 namespace jalsaRen.Core.GUI
 {
-    public delegate void OptionValueChangedDelegate(ContactEdit sender, string option, string value);
-
     [ToolboxItem(true)]
     public class ContactEdit : UserControl, IOutlookControl, IIsChanged, ISkipChildControls, IFieldControl, ISimpleFieldControl,
         IPermissionEnabledControl, IPermissionEnabledControlBase, IPrintableLabel, IPrintableControl, IPrintableTextBox, ILabelContainingControl {
@@ -425,7 +423,7 @@ namespace jalsaRen.Core.GUI
 
         #region events handlers
 
-        private void tbValue_EditValueChanged(object sender, EventArgs e)
+        private void tbValue_EditValueChanged(object sender, System.EventArgs e)
         {
             // A programmatic load skips the save and the event, but it still refreshes the
             // mandatory back color, because emptiness may have changed.
@@ -436,7 +434,7 @@ namespace jalsaRen.Core.GUI
             ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
         }
 
-        private void btnShowAvailableOptions_Click(object sender, EventArgs e)
+        private void btnShowAvailableOptions_Click(object sender, System.EventArgs e)
         {
             // Menu items are built once on the first click. Later clicks only refresh their check
             // marks, because other controls bound to the same fields may have changed those
@@ -685,13 +683,13 @@ namespace jalsaRen.Core.GUI
             tbValue.ResetBackColor();
         }
 
-        protected override void OnSizeChanged(EventArgs e)
+        protected override void OnSizeChanged(System.EventArgs e)
         {
             base.OnSizeChanged(e);
             btnShowAvailableOptions.Height = tbValue.Height;
         }
 
-        protected override void OnClientSizeChanged(EventArgs e)
+        protected override void OnClientSizeChanged(System.EventArgs e)
         {
             base.OnClientSizeChanged(e);
 

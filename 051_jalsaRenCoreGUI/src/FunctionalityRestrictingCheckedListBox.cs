@@ -107,7 +107,7 @@ namespace jalsaRen.Core.GUI
 			base.OnMouseDown(e);
 		}
 
-		protected override void OnClick(EventArgs e)
+		protected override void OnClick(System.EventArgs e)
 		{
 			if (IsFunctionalityRestricted && IsButtonHighlighted)
 			{
@@ -160,7 +160,7 @@ namespace jalsaRen.Core.GUI
 			base.OnMouseMove(e);
 		}
 
-		protected override void OnMouseLeave(EventArgs e)
+		protected override void OnMouseLeave(System.EventArgs e)
 		{
 			base.OnMouseLeave(e);
 
@@ -217,7 +217,7 @@ namespace jalsaRen.Core.GUI
 
 		#region Other event handlers
 
-		private void OnLicenseChanged(object sender, EventArgs e)
+		private void OnLicenseChanged(object sender, System.EventArgs e)
 		{
 			if (IsDisposed || this.IsDisposing)
 				return;

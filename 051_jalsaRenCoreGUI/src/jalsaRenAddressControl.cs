@@ -478,7 +478,7 @@ namespace jalsaRen.Core.GUI
 
 
 
-        private void jalsaRenAddressControl_Load(object sender, EventArgs e)
+        private void jalsaRenAddressControl_Load(object sender, System.EventArgs e)
         {
             // In the designer the label keeps its literal Text. At run time each label's Translate
             // key is looked up.

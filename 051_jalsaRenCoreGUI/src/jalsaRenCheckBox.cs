@@ -66,7 +66,7 @@ namespace jalsaRen.Core.GUI
         EventHandler mandatoryTypeChanged = this.MandatoryTypeChanged;
         if (mandatoryTypeChanged == null)
           return;
-        mandatoryTypeChanged((object) this, EventArgs.Empty);
+        mandatoryTypeChanged((object) this, System.EventArgs.Empty);
       }
     }
 
@@ -179,7 +179,7 @@ namespace jalsaRen.Core.GUI
         // to unchecked.
         EventHandler setInitialState = this.SetInitialState;
         if (setInitialState != null)
-          setInitialState((object) this, new EventArgs());
+          setInitialState((object) this, new System.EventArgs());
         else
           this.Checked = false;
       }

@@ -96,7 +96,7 @@ namespace jalsaRen.Core.GUI
 
     private void SavePopupFormSize()
     {
-      this.popupFormSizeHelper.SavePopupFormSize((ICommonControl) this);
+      this.popupFormSizeHelper.SavePopupFormSize(this);
     }
 
     protected override System.Drawing.Size CalcPopupFormSize()

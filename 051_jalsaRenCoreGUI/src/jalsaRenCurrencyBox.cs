@@ -107,7 +107,7 @@ public class jalsaRenCurrencyBox : OutlookUserControl, IFieldControl, ISimpleFie
         InitializeComponent();
         // The size adjustment runs only when parented to a ModernLayoutControl, and once per such
         // reparenting.
-        ParentChanged += delegate(object _, EventArgs _)
+        ParentChanged += delegate(object _, System.EventArgs _)
         {
             if (base.Parent is jalsaRen.Core.GUI.WPF.ModernLayoutControl)
             {
@@ -376,17 +376,17 @@ public class jalsaRenCurrencyBox : OutlookUserControl, IFieldControl, ISimpleFie
 
     public decimal NumericValue => nbCurrencyValue.NumericValue;
 
-    private void cbCurrencyType_EditValueChanged(object sender, EventArgs e)
+    private void cbCurrencyType_EditValueChanged(object sender, System.EventArgs e)
     {
         OnCurrencyChanged();
     }
 
     protected virtual void OnCurrencyChanged()
     {
-        this.CurrencyValueChanged?.Invoke(this, EventArgs.Empty);
+        this.CurrencyValueChanged?.Invoke(this, System.EventArgs.Empty);
     }
 
-    private void nbCurrencyValue_EditValueChanged(object sender, EventArgs e)
+    private void nbCurrencyValue_EditValueChanged(object sender, System.EventArgs e)
     {
         OnEditValueChanged();
         // Background colour is recomputed on every value change so mandatory highlighting clears
@@ -396,7 +396,7 @@ public class jalsaRenCurrencyBox : OutlookUserControl, IFieldControl, ISimpleFie
 
     protected virtual void OnEditValueChanged()
     {
-        this.EditValueChanged?.Invoke(this, EventArgs.Empty);
+        this.EditValueChanged?.Invoke(this, System.EventArgs.Empty);
     }
 
     public event EventHandler EditValueChanged;

@@ -299,7 +299,7 @@ namespace jalsaRen.Core.GUI
 
                 {
 
-                    MandatoryTypeChanged(this, EventArgs.Empty);
+                    MandatoryTypeChanged(this, System.EventArgs.Empty);
 
                 }
 
@@ -660,7 +660,7 @@ namespace jalsaRen.Core.GUI
 
                             {
 
-                                SetInitialState.Invoke(this, new EventArgs());
+                                SetInitialState.Invoke(this, new System.EventArgs());
 
                             }
 

@@ -401,7 +401,7 @@ namespace jalsaRen.Core.GUI
 
 		#region Controls event handlers
 
-		private void dateEdit_EditValueChanged(object sender, EventArgs e)
+		private void dateEdit_EditValueChanged(object sender, System.EventArgs e)
 		{
 			if (suspendDateAndTimeFieldsSynchronization)
 			{
@@ -424,7 +424,7 @@ namespace jalsaRen.Core.GUI
 			}
 		}
 
-		private void timeEdit_EditValueChanged(object sender, EventArgs e)
+		private void timeEdit_EditValueChanged(object sender, System.EventArgs e)
 		{
 			if (!suspendDateAndTimeFieldsSynchronization)
 			{
@@ -580,7 +580,7 @@ namespace jalsaRen.Core.GUI
 		private void OnEditValueChanged()
 		{
 			IsChanged = true;
-			EditValueChanged?.Invoke(this, EventArgs.Empty);
+			EditValueChanged?.Invoke(this, System.EventArgs.Empty);
 			ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
 		}
 
@@ -663,7 +663,7 @@ namespace jalsaRen.Core.GUI
 				{
 					if (SetInitialState != null)
 					{
-						SetInitialState(this, new EventArgs());
+						SetInitialState(this, new System.EventArgs());
 					}
 					else
 					{

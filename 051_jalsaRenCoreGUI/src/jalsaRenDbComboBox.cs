@@ -765,7 +765,7 @@ namespace jalsaRen.Core.GUI
 
         /// </summary>
 
-        private void comboBox_EditValueChanged(object sender, EventArgs e)
+        private void comboBox_EditValueChanged(object sender, System.EventArgs e)
 
         {
 

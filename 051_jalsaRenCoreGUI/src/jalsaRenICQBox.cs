@@ -62,7 +62,7 @@ namespace jalsaRen.Core.GUI
             // designer.
             if (!DesignMode)
             {
-                this.lblStatus.Appearance.Image = Resources.ResourceManager.Instance.GetIcon("Icq");
+                this.lblStatus.Appearance.Image = jalsaRen.Resources.ResourceManager.Instance.GetIcon("Icq");
             }
         }
 
@@ -190,7 +190,7 @@ namespace jalsaRen.Core.GUI
                     isChanged = false;
                     return;
                 }
-            this.lblStatus.Appearance.Image = Resources.ResourceManager.Instance.GetIcon("Icq");
+            this.lblStatus.Appearance.Image = jalsaRen.Resources.ResourceManager.Instance.GetIcon("Icq");
         }
 
 
@@ -231,7 +231,7 @@ namespace jalsaRen.Core.GUI
             }
             catch (System.Net.WebException)
             {
-                this.Invoke(new SetStatusIconDelegate(SetIcon), new object[] { Resources.ResourceManager.Instance.GetIcon("Icq") });
+                this.Invoke(new SetStatusIconDelegate(SetIcon), new object[] { jalsaRen.Resources.ResourceManager.Instance.GetIcon("Icq") });
             }
         }
 

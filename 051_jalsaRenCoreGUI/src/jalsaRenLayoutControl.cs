@@ -55,7 +55,7 @@ namespace jalsaRen.Core.GUI
 			InitializeComponent();
 		}
 
-		protected override void OnSizeChanged(EventArgs e)
+		protected override void OnSizeChanged(System.EventArgs e)
 		{
 			CheckRecalculateDesign();
 
@@ -413,7 +413,7 @@ namespace jalsaRen.Core.GUI
 
 			if (LayoutChanged != null)
 			{
-				LayoutChanged(this, EventArgs.Empty);
+				LayoutChanged(this, System.EventArgs.Empty);
 			}
 		}
 
@@ -474,7 +474,7 @@ namespace jalsaRen.Core.GUI
 				layoutControlGroup.Items.Count*AdditionalFieldsHelper.LayoutControlSeparatorHeight;
 		}
 
-		public event EventHandler<EventArgs> LayoutChanged;
+		public event EventHandler<System.EventArgs> LayoutChanged;
 
 		#region Component Designer generated code
 

@@ -150,7 +150,7 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl
             // with the same result do not notify listeners.
             if (mandatoryType == value) return;
             mandatoryType = value;
-            MandatoryTypeChanged?.Invoke(this, EventArgs.Empty);
+            MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
         }
     }
 
@@ -316,7 +316,7 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl
     /// <summary>
     /// Dialog for file type link.
     /// </summary>
-    private void OnOpenLinkButtonClick(object? sender, EventArgs e)
+    private void OnOpenLinkButtonClick(object? sender, System.EventArgs e)
     {
         using var fileDialog = new OpenFileDialog();
         fileDialog.Multiselect = false;
@@ -468,7 +468,7 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl
             // rather than selecting a word.
             if (msg.Msg == 0x203 && !linkTextBox.Properties.SingleClick)
             {
-                linkTextBox.OnMaskBox_DoubleClick(this, EventArgs.Empty);
+                linkTextBox.OnMaskBox_DoubleClick(this, System.EventArgs.Empty);
             }
             else
             {

@@ -66,7 +66,7 @@ namespace jalsaRen.Core.GUI
         }
 
 
-        private bool MsnWrapper_RunRequest(object sender, EventArgs e)
+        private bool MsnWrapper_RunRequest(object sender, System.EventArgs e)
         {
             return false;
         }
@@ -82,11 +82,11 @@ namespace jalsaRen.Core.GUI
             switch (status)
             {
                 case MessengerStatusEnum.Online:
-                    img = Resources.ResourceManager.Instance.GetBitmap("Msnonline");
+                    img = jalsaRen.Resources.ResourceManager.Instance.GetBitmap("Msnonline");
                     enableBtnMessage = true;
                     break;
                 case MessengerStatusEnum.Offline:
-                    img = Resources.ResourceManager.Instance.GetBitmap("Msnoffline");
+                    img = jalsaRen.Resources.ResourceManager.Instance.GetBitmap("Msnoffline");
                     enableBtnMessage = false;
                     break;
                 case MessengerStatusEnum.CompletelyOffline:
@@ -95,17 +95,17 @@ namespace jalsaRen.Core.GUI
                     // Away, hidden and fully offline contacts still get the chat button; only
                     // Offline and unknown states disable it.
                     enableBtnMessage = true;
-                    img = Resources.ResourceManager.Instance.GetBitmap("Msnwait");
+                    img = jalsaRen.Resources.ResourceManager.Instance.GetBitmap("Msnwait");
                     break;
                 case MessengerStatusEnum.DoNotDisturb:
                 case MessengerStatusEnum.BusyInACall:
-                    img = Resources.ResourceManager.Instance.GetBitmap("Msndnb");
+                    img = jalsaRen.Resources.ResourceManager.Instance.GetBitmap("Msndnb");
                     enableBtnMessage = true;
                     break;
                 case MessengerStatusEnum.NotInstalled:
                 case MessengerStatusEnum.TryingToConnect:
                 case MessengerStatusEnum.Unknown:
-                    img = Resources.ResourceManager.Instance.GetBitmap("Msnunknown");
+                    img = jalsaRen.Resources.ResourceManager.Instance.GetBitmap("Msnunknown");
                     enableBtnMessage = false;
                     break;
                 default:

@@ -65,7 +65,7 @@ namespace jalsaRen.Core.GUI
                 }
 
                 mandatoryType = value;
-                MandatoryTypeChanged?.Invoke(this, EventArgs.Empty);
+                MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
 

@@ -209,7 +209,7 @@ namespace jalsaRen.Core.GUI
       /// <summary>
       /// Shows context menu.
       /// </summary>
-      protected override void OnClick(EventArgs e)
+      protected override void OnClick(System.EventArgs e)
       {
          // The menu is built once, on the first click, and reused, so enumeration changes made
          // later are not picked up until the control is recreated.
@@ -254,7 +254,7 @@ namespace jalsaRen.Core.GUI
       /// <summary>
       /// Event handler for menu item click.
       /// </summary>
-      private void MenuItem_Click(object sender, EventArgs e)
+      private void MenuItem_Click(object sender, System.EventArgs e)
       {
          MenuItem mi = sender as MenuItem;
          if (mi != null)

@@ -347,7 +347,7 @@ namespace jalsaRen.Core.GUI
             }
         }
         #region Event handling
-        private void OnFullNameEditorButtonClick(object sender, EventArgs e)
+        private void OnFullNameEditorButtonClick(object sender, System.EventArgs e)
         {
             // Only Disabled is blocked here; for ReadOnly, the dialog still opens.
             if (this.Permission == jalsaRen.Core.Data.Permissions.ControlPermissionType.Disabled) {
@@ -355,7 +355,7 @@ namespace jalsaRen.Core.GUI
             }
             ShowFullNameDialog();
         }
-        private void OnFullNameEditorValueChanged(object sender, EventArgs e)
+        private void OnFullNameEditorValueChanged(object sender, System.EventArgs e)
         {
             // Parses only real user edits, not loading or programmatic writes, so stored parts are
             // not replaced by what the parser infers.
@@ -368,7 +368,7 @@ namespace jalsaRen.Core.GUI
             ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
             EditValueChanged?.Invoke(sender, e);
         }
-        private void OnFullNameEditorLostFocus(object sender, EventArgs e)
+        private void OnFullNameEditorLostFocus(object sender, System.EventArgs e)
         {
             // Does nothing when the text was not edited or is empty, leaving an empty name empty.
             if (!IsChanged || string.IsNullOrEmpty(Text)) {
@@ -474,13 +474,13 @@ namespace jalsaRen.Core.GUI
         #endregion
         #endregion
         #region Overrides
-        protected override void OnResize(EventArgs e)
+        protected override void OnResize(System.EventArgs e)
         {
             base.OnResize(e);
             // Keeps the button the same height as the text box, which may size itself to its font.
             this.btnFullName.Height = this.tbxFullName.Height;
         }
-        protected override void OnSizeChanged(EventArgs e)
+        protected override void OnSizeChanged(System.EventArgs e)
         {
             base.OnSizeChanged(e);
             // The button size is fixed by equal minimum and maximum sizes, so both bounds must

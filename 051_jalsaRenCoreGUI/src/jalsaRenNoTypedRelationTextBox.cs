@@ -172,7 +172,7 @@ namespace jalsaRen.Core.GUI
 		/// copy of that table's small icon. A null TableNames throws here and is reported through
 		/// ErrorForm, leaving only the Combo button.
 		/// </summary>
-		private void jalsaRenNoTypedRelationTextBox_Load(object sender, EventArgs e)
+		private void jalsaRenNoTypedRelationTextBox_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -271,14 +271,14 @@ namespace jalsaRen.Core.GUI
 		/// Keeps the text box's right edge fixed while it sits 5 pixels right of the label. If the
 		/// label grows from 88 to 100 wide, X moves from 96 to 105 and the width drops by 9.
 		/// </summary>
-		private void langLabel_SizeChanged(object sender, EventArgs e)
+		private void langLabel_SizeChanged(object sender, System.EventArgs e)
 		{
 			int originWidth = txtItemName.Location.X;
 			txtItemName.Location = new Point(langLabel.Location.X + langLabel.Size.Width + 5, txtItemName.Location.Y);
 			txtItemName.Width += (originWidth - txtItemName.Location.X);
 		}
 
-		private void txtItemName_DoubleClick(object sender, EventArgs e)
+		private void txtItemName_DoubleClick(object sender, System.EventArgs e)
 		{
 			try 
 			{

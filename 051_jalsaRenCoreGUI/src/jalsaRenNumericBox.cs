@@ -160,7 +160,7 @@ namespace jalsaRen.Core.GUI
 					return;
 
 				mandatoryType = value;
-				MandatoryTypeChanged?.Invoke(this, EventArgs.Empty);
+				MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace jalsaRen.Core.GUI
 				EditValue = GetNumericValue(diItem[Field]);
 			}
 
-			SetInitialState?.Invoke(this, new EventArgs());
+			SetInitialState?.Invoke(this, new System.EventArgs());
 			// Cleared after the value and the initial-state handlers have run, so those
 			// programmatic changes are not reported as user edits.
 			IsChanged = false;

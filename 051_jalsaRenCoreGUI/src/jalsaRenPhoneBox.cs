@@ -437,12 +437,12 @@ namespace jalsaRen.Core.GUI
     #endregion
 
     #region udalosti z GUI
-    void OnCallButtonClick(object sender, EventArgs e)
+    void OnCallButtonClick(object sender, System.EventArgs e)
     {
       this.OnCall();
     }
 
-    void OnMenuItemClick(object sender, EventArgs e)
+    void OnMenuItemClick(object sender, System.EventArgs e)
     {
       // Tag holds the enum value set in CreateMenuItems. Any other sender would make this cast
       // fail.
@@ -462,7 +462,7 @@ namespace jalsaRen.Core.GUI
       }
     }
 
-    private void OnPhoneNumberChanged(object sender, EventArgs e)
+    private void OnPhoneNumberChanged(object sender, System.EventArgs e)
     {
       var isPhoneNumberValid = PhoneNumberHelper.ValidatePhoneNumber(this.Text);
       switch (ControlVisualStyle)

@@ -169,7 +169,7 @@ namespace jalsaRen.Core.GUI
       return new DocumentFormatsDependencies((IDocumentExportManagerService) exportManager, importManager, exporterFactory, importFactory);
     }
 
-    private void OnSelectionChanged(object? sender, EventArgs e)
+    private void OnSelectionChanged(object? sender, System.EventArgs e)
     {
       this.isHyperlinkSelected = this.IsHyperlinkSelected();
       this.AnalyzeSelectedParagraphs();
@@ -350,7 +350,7 @@ namespace jalsaRen.Core.GUI
         ((DXSubMenuItem) e.Menu).Items.Insert(1, new DXMenuItem(ResourceManager.GetResourceString("CopyHyperlink"), new EventHandler(this.OnHyperlinkCopyClick)));
     }
 
-    private void OnHyperlinkCopyClick(object? sender, EventArgs e)
+    private void OnHyperlinkCopyClick(object? sender, System.EventArgs e)
     {
       Hyperlink? selectedHyperlink = this.GetSelectedHyperlink();
       if (selectedHyperlink == null)
@@ -464,7 +464,7 @@ namespace jalsaRen.Core.GUI
         EventHandler? mandatoryTypeChanged = this.MandatoryTypeChanged;
         if (mandatoryTypeChanged == null)
           return;
-        mandatoryTypeChanged((object) this, EventArgs.Empty);
+        mandatoryTypeChanged((object) this, System.EventArgs.Empty);
       }
     }
 
@@ -636,7 +636,7 @@ namespace jalsaRen.Core.GUI
       return this.ReadOnly ? DevExpress.Skins.CommonSkins.GetSkin((DevExpress.Skins.ISkinProvider) UserLookAndFeel.Default.ActiveLookAndFeel).Colors[(object) "ReadOnly"] : SystemColors.Window;
     }
 
-    protected override void OnReadOnlyChanged(object? sender, EventArgs e)
+    protected override void OnReadOnlyChanged(object? sender, System.EventArgs e)
     {
       base.OnReadOnlyChanged(sender, e);
       this.ActiveView.BackColor = this.GetBackColor();
@@ -670,7 +670,7 @@ namespace jalsaRen.Core.GUI
     /// Changes made while disabled do not count as edits. This covers the placeholder text set by
     /// SetControlValue.
     /// </summary>
-    protected override void OnPlainTextChanged(object sender, EventArgs e)
+    protected override void OnPlainTextChanged(object sender, System.EventArgs e)
     {
       base.OnPlainTextChanged(sender, e);
       if (this.Permission != ControlPermissionType.Disabled)
@@ -679,7 +679,7 @@ namespace jalsaRen.Core.GUI
       EventHandler? editValueChanged = this.EditValueChanged;
       if (editValueChanged == null)
         return;
-      editValueChanged((object) this, EventArgs.Empty);
+      editValueChanged((object) this, System.EventArgs.Empty);
     }
 
     public string? PrintText => this.Text;
@@ -695,7 +695,7 @@ namespace jalsaRen.Core.GUI
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, this.ItemStore);
     }
 
-    protected override void OnGotFocus(EventArgs e)
+    protected override void OnGotFocus(System.EventArgs e)
     {
       base.OnGotFocus(e);
       // Focusing an empty field activates the formatting ribbon right away, because there is no

@@ -432,7 +432,7 @@ namespace jalsaRen.Core.GUI
         /// The toolbar commands act on the focused rich edit, so the bar is shown when the editor
         /// gains focus. The first time, the bar is created as well.
         /// </summary>
-        private void OnRichEditGotFocus(object sender, EventArgs e)
+        private void OnRichEditGotFocus(object sender, System.EventArgs e)
         {
             // We need the control with focus in the toolbar to work
             if (barManager == null)

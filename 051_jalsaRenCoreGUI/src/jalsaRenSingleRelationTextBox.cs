@@ -1512,7 +1512,7 @@ namespace jalsaRen.Core.GUI
             // Only the second button gets a tooltip, and its Tag is used as the resource key.
             if (Properties.Buttons.Count >= 2)
             {
-                this.Properties.Buttons[1].ToolTip = Resources.StaticCachedResourceStringManager.GetResourceString(
+                this.Properties.Buttons[1].ToolTip = Core.Resources.StaticCachedResourceStringManager.GetResourceString(
                     typeof(jalsaRenSingleRelationTextBox).Assembly,
                     (string)Properties.Buttons[1].Tag);
             }

@@ -7,6 +7,7 @@ using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Skype;
+using SkypeStatusEnum = jalsaRen.Core.Skype.SkypeStatusEnum;
 using jalsaRen.Resources;
 
 namespace jalsaRen.Core.GUI
@@ -168,12 +169,12 @@ namespace jalsaRen.Core.GUI
       this.btnCall.Enabled = enabled;
     }
 
-    private void SkypeWrapperInterface_CallEnded(object sender, EventArgs e)
+    private void SkypeWrapperInterface_CallEnded(object sender, System.EventArgs e)
     {
       this.calling = false;
     }
 
-    private void SkypeWrapperInterface_CallStarted(object sender, EventArgs e)
+    private void SkypeWrapperInterface_CallStarted(object sender, System.EventArgs e)
     {
       this.calling = true;
     }
@@ -184,7 +185,7 @@ namespace jalsaRen.Core.GUI
     /// Status is refreshed on every edit and again on focus loss, so the buttons follow the name as
     /// typed.
     /// </summary>
-    private void txtSkype_EditValueChanged(object sender, EventArgs e)
+    private void txtSkype_EditValueChanged(object sender, System.EventArgs e)
     {
       this.GetUserStatus();
     }
@@ -193,7 +194,7 @@ namespace jalsaRen.Core.GUI
     /// The call button toggles: it calls when no call is known to be active and hangs up otherwise,
     /// using the flag the wrapper's CallStarted and CallEnded events keep.
     /// </summary>
-    private void btnCall_Click(object sender, EventArgs e)
+    private void btnCall_Click(object sender, System.EventArgs e)
     {
       if (!this.calling)
       {
@@ -205,12 +206,12 @@ namespace jalsaRen.Core.GUI
       }
     }
 
-    private void btnMessage_Click(object sender, EventArgs e)
+    private void btnMessage_Click(object sender, System.EventArgs e)
     {
       this.SendMessage();
     }
 
-    private void txtSkype_LostFocus(object sender, EventArgs e)
+    private void txtSkype_LostFocus(object sender, System.EventArgs e)
     {
       this.GetUserStatus();
     }

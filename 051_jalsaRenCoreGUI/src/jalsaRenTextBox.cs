@@ -90,7 +90,7 @@ namespace jalsaRen.Core.GUI
                 if (mandatoryType == value)
                     return;
                 mandatoryType = value;
-                this.MandatoryTypeChanged?.Invoke(this, EventArgs.Empty);
+                this.MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
 
@@ -259,7 +259,7 @@ namespace jalsaRen.Core.GUI
             ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
         }
 
-        private void jalsaRenTextBox_EditValueChanged(object sender, EventArgs e)
+        private void jalsaRenTextBox_EditValueChanged(object sender, System.EventArgs e)
         {
             ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
         }

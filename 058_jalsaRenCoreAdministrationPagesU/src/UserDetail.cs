@@ -14,21 +14,16 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.AdministrationPage.Controls;
 using jalsaRen.Core.Administration.AdministrationPage.Licences;
-using jalsaRen.Core.Administration.AdministrationPage.Users;
-using jalsaRen.Core.Administration.Helpers;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.jalsaRenWS;
-using jalsaRen.Core.GUI.Common.LabelProcessor;
-using NamingStandards = jalsaRen.Core.Data.NamingStandards;
+using NamingStandards = jalsaRen.Core.NamingStandards;
 
 using DevExpress.XtraGrid.Views.Grid;
 using System.Runtime.ExceptionServices;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
-using jalsaRen.Core.Shared.Helpers;
 
-using EmailAddressCollection = jalsaRen.Core.Administration.AdministrationPage.Controls.EmailAddressCollection;
 using jalsaRen.Core.GUI.Common.Dialogs;
 using jalsaRen.Core.GUI.Common.Lang;
 
@@ -579,7 +574,7 @@ namespace jalsaRen.Core.Administration.Pages.UsersPage
 			var addedBundlesCodes = selectedBundlesCodes.Where(b => !this.assignedBundlesBefore.Contains(b));
 			if (addedBundlesCodes.Any())
 			{
-				var unusedKeyFeature = this.administrationInterface.ItemStore.GetLicenseKey();
+				this.administrationInterface.ItemStore.GetLicenseKey();
 				var allActiveUsers = this.administrationInterface.ItemStore.GetUserLicencesOfActiveUsers();
 
 				foreach (var bundleCode in addedBundlesCodes)

@@ -137,7 +137,7 @@ namespace EFWorkReport
         /// </summary>
         private static bool RemoveWorkReports(IUserLicenseLocalItemStore itemStore, Guid superiorItemGuid)
         {
-            OutlookItem[] workReportItems = new RelationsManager(itemStore).GetRelatedItemsAsOutlookItems(superiorItemGuid, itemFolderName: "WorkReports", relationType: "PROJECT");
+            OutlookItem[] workReportItems = new RelationsManager(itemStore).GetRelatedItemsAsOutlookItems(superiorItemGuid, relatedFolder: "WorkReports", relationType: "PROJECT");
             // With no related reports the removal counts as done, and no permission manager is
             // created.
             if (workReportItems.IsEmpty())

@@ -30,7 +30,7 @@ namespace jalsaRen.Core.Administration.Pages.ActivityHistoryTrackingPage {
 		public override PageTypes PageType {
 			// Returning Page rather than a folder type means this module is shown as a page of its
 			// own and needs no parent folder.
-			get { return PageTypes.Page; }
+			get { return PageTypes.ActivityHistoryTracking; }
 		}
 
 		/// <summary>

@@ -9,7 +9,6 @@ using DevExpress.XtraEditors.Controls;
 
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.AdministrationPage.Controls;
-using jalsaRen.Core.Entity;
 using jalsaRen.Core.Extensions;
 
 namespace jalsaRen.Core.Administration.Pages.ActivityHistoryTrackingPage
@@ -54,7 +53,7 @@ namespace jalsaRen.Core.Administration.Pages.ActivityHistoryTrackingPage
             _modules.Clear();
 
             var itemStore = AdministrationInterface.ItemStore;
-            DataRowCollection modules = itemStore.GetModules();
+            DataRow[] modules = itemStore.GetModules();
 
             foreach (DataRow r in modules)
             {

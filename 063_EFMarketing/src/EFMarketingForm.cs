@@ -7,7 +7,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.Data.Lookup;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Bars.Menu;
 using jalsaRen.Core.GUI.DataImport;
@@ -74,9 +73,9 @@ namespace EFMarketing
             barButtonAction.ButtonStyle = BarButtonStyle.DropDown;
             BarLinkContainerItem smMarketing = new BarLinkContainerItem();
             // Created with no page group so it appears only as a link in the popup menu below.
-            btnMailMerge = AddNewRibbonButton("START_MAIL_MERGE", "SendMail", null, mailMerge_ItemClick, RibbonItemStyles.SmallWithText, -1, null, Functionality.MailMargeInMarketingEFMarketing);
+            btnMailMerge = AddNewRibbonButton("START_MAIL_MERGE", "SendMail", null, mailMerge_ItemClick, RibbonItemStyles.SmallWithText, -1, null, Functionality.WordEmailMerge);
             // Shares its caption key with mail merge; only one of the two is visible at a time.
-            btnSendBulkMail = AddNewRibbonButton("START_MAIL_MERGE", "SendMail", null, sendBulkEmail_ItemClick, RibbonItemStyles.SmallWithText, -1, null, Functionality.MailerEmailkampane);
+            btnSendBulkMail = AddNewRibbonButton("START_MAIL_MERGE", "SendMail", null, sendBulkEmail_ItemClick, RibbonItemStyles.SmallWithText, -1, null, Functionality.ProfessionalEmailCampaigns);
             btnImportResponses = AddNewRibbonButton("IMPORT_RESPONSES", null, null, importResponsesAction_ItemClick, RibbonItemStyles.Large);
 
             // The menu is built once and reused; each popup re-evaluates enabled states in
@@ -85,12 +84,12 @@ namespace EFMarketing
             popupMenu.Popup += OnActionsPopup;
             popupMenu.ItemLinks.Add(btnMailMerge);
             popupMenu.ItemLinks.Add(btnSendBulkMail);
-            popupMenu.ItemLinks.Add(AddNewRibbonButton("PRINT_LABELS", null, null, OnPrintLabelsItemClick, RibbonItemStyles.Large, -1, null, Functionality.PrintLabelsInMarketing));
-            popupMenu.ItemLinks.Add(AddNewRibbonButton("PRINT_ENVELOPES", null, null, OnPrintEnvelopesItemClick, RibbonItemStyles.Large, -1, null, Functionality.PrintEnvelopesInMarketing));
+            popupMenu.ItemLinks.Add(AddNewRibbonButton("PRINT_LABELS", null, null, OnPrintLabelsItemClick, RibbonItemStyles.Large, -1, null, Functionality.PrintLabels));
+            popupMenu.ItemLinks.Add(AddNewRibbonButton("PRINT_ENVELOPES", null, null, OnPrintEnvelopesItemClick, RibbonItemStyles.Large, -1, null, Functionality.PrintEnvelopes));
             // The second argument starts a new group, drawing a separator above import responses.
             popupMenu.ItemLinks.Add(btnImportResponses, true);
             barButtonAction.DropDownControl = popupMenu;
-            barButtonCheckMarketingResults = AddNewRibbonButton("CheckMarketingResults", "MarketingStatistics", pageGroup, OnCheckMarketingResultsClick, RibbonItemStyles.Large,-1, null, Functionality.CheckMarketingResultsInMarketing);
+            barButtonCheckMarketingResults = AddNewRibbonButton("CheckMarketingResults", "MarketingStatistics", pageGroup, OnCheckMarketingResultsClick, RibbonItemStyles.Large,-1, null, Functionality.ProfessionalEmailCampaignsAdvancedStatistics);
 
 
         }

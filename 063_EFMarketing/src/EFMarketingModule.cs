@@ -34,6 +34,7 @@ using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Extensions;
 using EFMarketing.Layout;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using EFMarketing.Helpers;
 
 namespace EFMarketing
@@ -200,7 +201,7 @@ namespace EFMarketing
 			if (!TryCheckIfEmailCampaignAccountIsActive(itemStore, false, out bool active, parent) || !active)
 				return false;
 
-			EmailCampaignConnector campaignConnector = new(emailCampaignAccount, emailCampaignHash, ApiServer.CzechRepublic);
+			EmailCampaignConnector campaignConnector = new(emailCampaignAccount, emailCampaignHash, ApiServer.Production);
 			string campaignHash = GetEmailCampaignHash(itemStore, campaignDataItemOrItemIdentificator);
 
 			if (string.IsNullOrEmpty(campaignHash))
@@ -359,7 +360,7 @@ namespace EFMarketing
 			IUserLicenseLocalItemStore itemStore = parameters["ItemStore"] as IUserLicenseLocalItemStore;
 			Guid sourceGuid = (Guid)parameters["OriginalItemId"];
 			DbQueryParameter[] queryParameters = new DbQueryParameter("@MarketingGUID", sourceGuid).ConvertToArray();
-			OutlookItem[] items = itemStore.SearchItems(String.Format("MarketingGUID = @MarketingGUID AND ItemState <> {0}", (int)ItemState.Deleted), "MarketingList", queryParameters);
+			OutlookItem[] items = itemStore.SearchItems(String.Format("MarketingGUID = @MarketingGUID AND ItemState <> {0}", (int)ItemState.isRemoved), "MarketingList", queryParameters);
 
 			if (items.IsEmpty()) return true;
 

@@ -97,8 +97,8 @@ namespace EFMarketing
 					   
 			// A NULL state from an unmatched outer join is replaced by Deleted, so a campaign
 			// qualifies only if at least one join found a live row.
-			sb.AppendFormat(" WHERE (ISNULL([MarketingList].[ItemState], {0}) <> {0} OR ISNULL([Relations].[ItemState], {0}) <> {0})", (int)ItemState.Deleted);
-			sb.AppendFormat(" AND [{0}].[ItemState] <> {1}", folderName, (int)ItemState.Deleted);
+			sb.AppendFormat(" WHERE (ISNULL([MarketingList].[ItemState], {0}) <> {0} OR ISNULL([Relations].[ItemState], {0}) <> {0})", (int)ItemState.isRemoved);
+			sb.AppendFormat(" AND [{0}].[ItemState] <> {1}", folderName, (int)ItemState.isRemoved);
 
 			if (!String.IsNullOrEmpty(joinSql))
 			{

@@ -15,6 +15,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
 using DorveZa.Layout;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 
 #endregion
 

@@ -3,8 +3,6 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Shared.ResourceText;
-using jalsaRen.Shared.SalesPluginTypes;
 
 namespace EFGoods
 {

@@ -6,11 +6,8 @@ using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Modules;
-using jalsaRen.Core.GUI.Plugins;
-using jalsaRen.Core.GUI.Toolbar;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
-using jalsaRen.Shared.Report;
 
 namespace EFGoods
 {

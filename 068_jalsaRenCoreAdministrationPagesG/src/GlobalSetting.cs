@@ -1,6 +1,5 @@
 using System;
 
-using jalsaRen.Core.Administration.Models;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;

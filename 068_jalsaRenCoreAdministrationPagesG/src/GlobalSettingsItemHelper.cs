@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 
-using jalsaRen.Core.Administration.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
@@ -39,7 +38,7 @@ namespace jalsaRen.Core.Administration.Pages.GlobalSettings
 						return value;
 					}
 					return GetTranslatedComboBoxValue(name, displayText);
-				case GlobalSettingsType.CheckedListBox:
+				case GlobalSettingsType.CheckedComboBox:
 					string checkedItems = globalSettingsItem.GetString("Value");
 
 					if (String.IsNullOrEmpty(checkedItems))

@@ -13,10 +13,10 @@ using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.GlobalSettings.Dialogs;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.DevExpressExtensions;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
+using MessageBoxHelper = jalsaRen.Core.Administration.AdministrationPage.MessageBoxHelper;
 using jalsaRen.Core.GUI.Common.DataGrid;
 using jalsaRen.Core.GUI.Common.Dialogs;
 using jalsaRen.Core.Resources;
@@ -41,7 +41,7 @@ namespace jalsaRen.Core.Administration.Pages.GlobalSettings
 
 				var globalSetting = (GlobalSetting)((BaseView)gridView).GetRow(e.RowHandle);
 
-				if (globalSetting.Type != GlobalSettingsType.Flag) return;
+				if (globalSetting.Type != GlobalSettingsType.Bit) return;
 				// Flag values are stored as text; only "1" shows a tick, and any other value,
 				// including null, shows a cross.
 				e.DisplayText = (string)e.CellValue == "1" ? "✓" : "✕";
@@ -51,7 +51,7 @@ namespace jalsaRen.Core.Administration.Pages.GlobalSettings
 		public override AdminPageEditAbilityEnum EditAbility
 		{
 			// The page can only be edited when connected to the jalsaRen server.
-			get { return AdminPageEditAbilityEnum.EditableOnJalsaRenServer; }
+			get { return AdminPageEditAbilityEnum.Edit; }
 		}
 
 		public override int Index

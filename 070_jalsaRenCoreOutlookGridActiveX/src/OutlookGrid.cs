@@ -8,11 +8,11 @@ using jalsaRen.Core.GUI.ActiveX;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Resources;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Net;
 using System.Runtime.InteropServices;
 using jalsaRen.Core.GUI.Base;
+using jalsaRen.Core.GUI.Common;
 
 namespace jalsaRen.Core.OutlookGridActiveX
 {

@@ -17,7 +17,7 @@ namespace jalsaRen.StandardEdition.SkypeWrapper {
         /// kept, so repeated calls do not reconnect.
         /// </summary>
         public void InitializeSkype() {
-            installed = ApplicationSettings.IsUserSetting("Software\\Skype\\Phone", "SkypePath");
+            installed = RegistrySettings.IsUserSetting("Software\\Skype\\Phone", "SkypePath");
             if ((skype == null) && (installed && this.IsRunning())) {
                 CreateSkypeConnection();
             }
@@ -30,55 +30,55 @@ namespace jalsaRen.StandardEdition.SkypeWrapper {
         private SkypeStatusEnum GetSkypeUserStatus(string userName, bool starting) {
             try {
                 if (string.IsNullOrEmpty(userName)) {
-                    return SkypeStatusEnum.STATUS_NOT_AVAILABLE;
+                    return SkypeStatusEnum.Unknown;
                 }
                 if (skype == null) {
-                    return SkypeStatusEnum.NO_SKYPE_CONNECTION;
+                    return SkypeStatusEnum.SkypeNotRunning;
                 }
                 // The status is read only for a running client, and never for the starting
-                // overload, which falls through to NO_SKYPE_CONNECTION.
+                // overload, which falls through to SkypeNotRunning.
                 if (((SKYPE4COMLib.ISkype)skype).Client.IsRunning && (!starting)) {
                     User user = ((SKYPE4COMLib.ISkype)skype).get_User(userName);
                     if (user != null) {
                         switch (user.OnlineStatus) {
                             case SKYPE4COMLib.TOnlineStatus.olsAway:
-                                return SkypeStatusEnum.AWAY;
+                                return SkypeStatusEnum.Away;
 
                             case SKYPE4COMLib.TOnlineStatus.olsDoNotDisturb:
-                                return SkypeStatusEnum.DO_NOT_DISTURB;
+                                return SkypeStatusEnum.DoNotDisturb;
 
                             case SKYPE4COMLib.TOnlineStatus.olsNotAvailable:
-                                return SkypeStatusEnum.INVISIBLE;
+                                return SkypeStatusEnum.NotAvailable;
 
                             case SKYPE4COMLib.TOnlineStatus.olsOffline:
-                                return SkypeStatusEnum.OFFLINE;
+                                return SkypeStatusEnum.Offline;
 
                             case SKYPE4COMLib.TOnlineStatus.olsOnline:
-                                return SkypeStatusEnum.ONLINE;
+                                return SkypeStatusEnum.Online;
 
                             case SKYPE4COMLib.TOnlineStatus.olsSkypeMe:
-                                return SkypeStatusEnum.SKYPE_ME;
+                                return SkypeStatusEnum.SkypeMe;
 
                             case SKYPE4COMLib.TOnlineStatus.olsSkypeOut:
-                                return SkypeStatusEnum.SKYPE_OUT;
+                                return SkypeStatusEnum.SkypeOut;
 
                             case SKYPE4COMLib.TOnlineStatus.olsUnknown:
                             default:
-                                return SkypeStatusEnum.STATUS_NOT_AVAILABLE;
+                                return SkypeStatusEnum.Unknown;
                         }
                     } else {
                         // An unknown user is only logged; the method then returns
-                        // NO_SKYPE_CONNECTION rather than a user status.
-                        Logger.LogEntry(string.Format("Skype user {0} was not found.", userName), Core.LogEntryType.ERROR);
+                        // SkypeNotRunning rather than a user status.
+                        Logger.LogEntry(string.Format("Skype user {0} was not found.", userName), Core.Enums.LogEntryType.leError);
                     }
                 }
             } catch (Exception exception) {
                 // Any failure while querying the client is logged and reported as
-                // STATUS_NOT_AVAILABLE instead of being thrown.
-                Logger.LogEntry(string.Format("Failed to get skype status for user {0}. Error={1}", userName, exception.Message), Core.LogEntryType.ERROR);
-                return SkypeStatusEnum.STATUS_NOT_AVAILABLE;
+                // Unknown instead of being thrown.
+                Logger.LogEntry(string.Format("Failed to get skype status for user {0}. Error={1}", userName, exception.Message), Core.Enums.LogEntryType.leError);
+                return SkypeStatusEnum.Unknown;
             }
-            return SkypeStatusEnum.NO_SKYPE_CONNECTION;
+            return SkypeStatusEnum.SkypeNotRunning;
         }
 
         private bool IsAvailable(string userName) {
@@ -88,7 +88,7 @@ namespace jalsaRen.StandardEdition.SkypeWrapper {
             SkypeStatusEnum skypeUserStatus = GetSkypeUserStatus(userName);
             // Away, do not disturb, invisible and the other statuses still count as reachable;
             // only offline, unavailable and no connection do not.
-            if (((skypeUserStatus != SkypeStatusEnum.OFFLINE) && (skypeUserStatus != SkypeStatusEnum.STATUS_NOT_AVAILABLE)) && (skypeUserStatus != SkypeStatusEnum.NO_SKYPE_CONNECTION)) {
+            if (((skypeUserStatus != SkypeStatusEnum.Offline) && (skypeUserStatus != SkypeStatusEnum.Unknown)) && (skypeUserStatus != SkypeStatusEnum.SkypeNotRunning)) {
                 return true;
             }
             return false;
@@ -168,6 +168,21 @@ namespace jalsaRen.StandardEdition.SkypeWrapper {
                         CreateSkypeConnection();
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Connects to the running client and listens to its call status; a failed connection is
+        /// only logged and leaves skype null.
+        /// </summary>
+        private void CreateSkypeConnection() {
+            try {
+                skype = new SKYPE4COMLib.Skype();
+                skype.CallStatus += skype_CallStatus;
+                ((SKYPE4COMLib.ISkype)skype).Attach(5, false);
+            } catch (Exception exception) {
+                skype = null;
+                Logger.LogEntry("Cannot connect to Skype. Error=" + exception.Message, Core.Enums.LogEntryType.leError);
             }
         }
 

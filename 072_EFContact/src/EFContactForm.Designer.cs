@@ -1,7 +1,5 @@
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Common.Controls.Base;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.GUI.Management;
 using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.GUI;
 

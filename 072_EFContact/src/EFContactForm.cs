@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
-using jalsaRen.Core.BusinessCore;
-using jalsaRen.Core.DataModel;
 using jalsaRen.Core.FormsCommon.Controls;
 using jalsaRen.Core.FormsCommon.Forms;
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Common.Controls.Base;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Properties;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.OutlookAccess;
@@ -43,7 +39,7 @@ namespace EFContact
 		{
 			get
 			{
-				return Functionality.SynchronizeContactToOutlook;
+				return Functionality.ContactsAutomaticSynchronizationWithOutlook;
 			}
 		}
 

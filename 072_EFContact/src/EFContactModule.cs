@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using jalsaRen.Core.DataModel;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon;
 using jalsaRen.Core.FormsCommon.Controls;

@@ -12,7 +12,6 @@ using Microsoft.Win32;
 using System.Threading;
 
 using jalsaRen.Core.GUI;
-using jalsaRen.Core.Networking;
 
 namespace jalsaRen.Core.ApplicationFramework
 {

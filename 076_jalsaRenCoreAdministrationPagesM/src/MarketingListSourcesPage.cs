@@ -74,7 +74,7 @@ namespace jalsaRen.Core.Administration.Pages.MarketingListSources
         {
             get
             {
-                return AdminPageEditAbilityEnum.NewEdit | AdminPageEditAbilityEnum.NewDelete | AdminPageEditAbilityEnum.EditDelete;
+                return AdminPageEditAbilityEnum.New | AdminPageEditAbilityEnum.Edit | AdminPageEditAbilityEnum.Delete;
             }
         }
 

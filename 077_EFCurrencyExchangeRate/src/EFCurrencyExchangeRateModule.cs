@@ -1,4 +1,5 @@
 using System;
+using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Grid;
 using jalsaRen.Core.GUI.Interfaces;

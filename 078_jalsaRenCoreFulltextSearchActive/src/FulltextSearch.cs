@@ -1,5 +1,6 @@
 using jalsaRen.Core.GUI.ActiveX;
 using jalsaRen.Core.GUI.Base;
+using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Forms;
 using System;

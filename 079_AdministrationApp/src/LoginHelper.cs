@@ -17,7 +17,6 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.WebService;
-using jalsaRen.Shared.Common;
 using Drawing = System.Drawing;
 
 namespace AdministrationApp
@@ -101,7 +100,7 @@ namespace AdministrationApp
 			if (userName == "admin")
 				return true; //until Admin are able to upgrade plan, we must allow all legacy features to use initial admin login
 
-			if (!ItemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.AdministrationLegacy, out LicenseRestriction restriction))
+			if (!ItemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.LegacyAdministration, out LicenseRestriction restriction))
 				return true;
 
 			XtraMessageBoxArgs args = new XtraMessageBoxArgs
@@ -117,7 +116,7 @@ namespace AdministrationApp
 			{
 				int additionalWidth = DevExpressGuiHelper.GetDpiScaledSize(8); // 8 px margin on both sides
 				SimpleButton buttonOk = e.Buttons[DialogResult.OK];
-				buttonOk.Text = ResourceManager.GetResourceString("UpgradePlan");
+				buttonOk.Text = jalsaRen.Core.Resources.StaticCachedResourceStringManager.GetSharedResourceString("UpgradePlan");
 				// The width is the text's best width plus a scaled margin on each side, e.g. a
 				// margin of 8 and a best width of 60 give 76.
 				buttonOk.Size = new Drawing.Size(buttonOk.CalcBestSize().Width + additionalWidth * 2, buttonOk.Size.Height);

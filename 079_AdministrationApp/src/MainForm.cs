@@ -17,7 +17,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
-using jalsaRen.Core.Administration.AdministrationPage.Customer;
 using jalsaRen.Core.Administration.AdministrationPage.Licences;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.jalsaRenWS;
@@ -436,18 +435,18 @@ namespace AdministrationApp
             // The trailing numbers are the positions that the designer's ImageIndex and
             // LargeImageIndex values refer to. Adding or reordering images here shifts every
             // button's icon.
-            ribbonImageCollection.AddImage(instance.GetIconAsBitmap("About", IconSizes.Icon16x16)); //0
-            ribbonImageCollection.AddImage(instance.GetIconAsBitmap("Refresh", IconSizes.Icon16x16)); //1
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Copy", IconSizes.Icon32x32)); //0
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("DeleteFile", IconSizes.Icon32x32)); //1
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Edit", IconSizes.Icon32x32)); //2
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Help", IconSizes.Icon32x32)); //3
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("New", IconSizes.Icon32x32)); //4
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("About", IconSizes.Icon32x32)); //5
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Close", IconSizes.Icon32x32)); //6
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("jalsaRen", IconSizes.Icon32x32)); //7
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("DownloadLicenceKey", IconSizes.Icon32x32)); // 8
-            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Refresh", IconSizes.Icon32x32)); // 9
+            ribbonImageCollection.AddImage(instance.GetIconAsBitmap("About", IconSizes.Size16)); //0
+            ribbonImageCollection.AddImage(instance.GetIconAsBitmap("Refresh", IconSizes.Size16)); //1
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Copy", IconSizes.Size32)); //0
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("DeleteFile", IconSizes.Size32)); //1
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Edit", IconSizes.Size32)); //2
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Help", IconSizes.Size32)); //3
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("New", IconSizes.Size32)); //4
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("About", IconSizes.Size32)); //5
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Close", IconSizes.Size32)); //6
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("jalsaRen", IconSizes.Size32)); //7
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("DownloadLicenceKey", IconSizes.Size32)); // 8
+            ribbonImageCollectionLarge.AddImage(instance.GetIconAsBitmap("Refresh", IconSizes.Size32)); // 9
         }
 
         private void TranslateRibbonMenu()
@@ -841,7 +840,7 @@ namespace AdministrationApp
             // All buttons are re-enabled here. Visibility alone then decides which actions the
             // page offers.
             EditEnabled = DeleteEnabled = CreateNewEnabled = CopyEnabled = true;
-            mnuNew.Visibility = editAbility.HasFlag(AdminPageEditAbilityEnum.Create) ? BarItemVisibility.Always : BarItemVisibility.Never;
+            mnuNew.Visibility = editAbility.HasFlag(AdminPageEditAbilityEnum.New) ? BarItemVisibility.Always : BarItemVisibility.Never;
             mnuEdit.Visibility = editAbility.HasFlag(AdminPageEditAbilityEnum.Edit) ? BarItemVisibility.Always : BarItemVisibility.Never;
             mnuDelete.Visibility = editAbility.HasFlag(AdminPageEditAbilityEnum.Delete) ? BarItemVisibility.Always : BarItemVisibility.Never;
             mnuCopy.Visibility = editAbility.HasFlag(AdminPageEditAbilityEnum.Copy) ? BarItemVisibility.Always : BarItemVisibility.Never;
@@ -1046,7 +1045,7 @@ namespace AdministrationApp
 
                 switch (action)
                 {
-                    case AdminPageEditAbilityEnum.Create:
+                    case AdminPageEditAbilityEnum.New:
                         page.OnNew();
                         break;
                     case AdminPageEditAbilityEnum.Edit:

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 
+using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 
 namespace AdministrationApp

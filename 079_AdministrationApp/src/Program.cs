@@ -13,6 +13,7 @@ using jalsaRen.Core.GUI.Common.Dialogs;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Helpers;
+using ErrorDialog = jalsaRen.Core.Administration.AdministrationPage.ErrorDialog;
 
 using Microsoft.Win32;
 
@@ -109,7 +110,7 @@ namespace AdministrationApp
                     }
                     else
                     {
-                        AuthorizeDialogHelper.ExtractReferenceAccessToken(ref accessToken, ref webServiceUrl, ref userName);
+                        AuthorizeDialogHelper.ExtractReferenceAccessToken(ref accessToken, out webServiceUrl, out userName);
                     }
                 }
 

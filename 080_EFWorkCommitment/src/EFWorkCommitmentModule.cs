@@ -2,7 +2,6 @@ using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Modules;
-using jalsaRen.Core.GUI.Util;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;

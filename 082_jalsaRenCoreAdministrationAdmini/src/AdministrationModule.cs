@@ -7,6 +7,7 @@ using DevExpress.XtraNavBar;
 using jalsaRen.Core.Administration.AdministrationPage.Helpers;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Resources;
+using ResourceManager = jalsaRen.Resources.ResourceManager;
 using System.Drawing;
 using jalsaRen.Core.Extensions;
 
@@ -82,7 +83,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 // The icon is added to the image list once per page, so a module with 3 pages adds
                 // 3 copies.
-                Bitmap icon = ResourceManager.Instance.GetIconAsBitmap(this.ModuleIconName, IconSizes.Size16x16);
+                Bitmap icon = ResourceManager.Instance.GetIconAsBitmap(this.ModuleIconName, IconSizes.Size16);
                 int iconIndex = adminInterface.Images.Images.Add(icon);
                 page.Node.ImageIndex = page.Node.SelectedImageIndex = iconIndex;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using jalsaRen.Core.Administration.AdministrationPage.Helpers;
-using jalsaRen.Core.Administration.AdministrationPage.UserControls;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Modules;
 using DevExpress.XtraNavBar;

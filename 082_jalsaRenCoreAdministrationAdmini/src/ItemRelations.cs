@@ -97,7 +97,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
     {
       string whereString = string.Format("(ItemGUID1 = '{0}' AND ItemGUID2 = '{1}') OR (ItemGUID1 = '{2}' AND ItemGUID2 = '{3}')", ItemGuid1, ItemGuid2, ItemGuid2, ItemGuid1);
 
-      var relationManager = new RelationsManager(connection);
+      var relationManager = new Data.RelationsManager(connection);
       relationManager.RemoveRelations(connection.SearchItems(whereString, "Relations"));
     }
 

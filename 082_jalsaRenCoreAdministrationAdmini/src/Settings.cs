@@ -58,10 +58,11 @@ namespace jalsaRen.Core.Administration.AdministrationPage
         #region fields
 
         /// <summary>
-        /// Resolved once when the type is first used, from the running executable's folder. It has
+        /// Resolved once when the type is first used, from the folder of the program (the entry
+        /// assembly; under Mono the process itself is mono). It has
         /// no trailing separator.
         /// </summary>
-        private static readonly string _moduleDirectory = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+        private static readonly string _moduleDirectory = Path.GetDirectoryName((System.Reflection.Assembly.GetEntryAssembly() ?? typeof(Settings).Assembly).Location);
 
         #endregion
     }

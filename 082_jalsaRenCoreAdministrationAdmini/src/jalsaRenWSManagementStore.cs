@@ -24,9 +24,8 @@ using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.WebService;
-using jalsaRen.Shared;
-using jalsaRen.Shared.Enumerations;
-using jalsaRen.Shared.IO;
+using SynchronizationObject = jalsaRen.Core.Api.Pohoda.Enumerations.SynchronizationObject;
+using PohodaImportData = jalsaRen.Core.Api.Pohoda.Data.PohodaImportData;
 
 using GeneralResponse = jalsaRen.Core.jalsaRenWS.GeneralResponse;
 using InfoResponse = jalsaRen.Core.jalsaRenWS.InfoResponse;
@@ -36,11 +35,12 @@ using AvailableVersionResponse = jalsaRen.Core.jalsaRenWS.AvailableVersionRespon
 using CheckStatusMethodResponse = jalsaRen.Core.jalsaRenWS.CheckStatusMethodResponse;
 
 using PohodaImportResponse = jalsaRen.Core.Api.Pohoda.Data.PohodaImportResponse;
+using PohodaResultState = jalsaRen.Core.Api.Pohoda.Enumerations.PohodaResultState;
 using LicenseResponse = jalsaRen.Core.jalsaRenWS.LicenseResponse;
 
 namespace jalsaRen.Core.Administration.AdministrationPage
 {
-    public class jalsaRenWSManagementStore : BasicItemStore, Interfaces.IItemStore
+    public class jalsaRenWSManagementStore : BasicItemStore, Core.Interfaces.IItemStore
     {
         #region Fields
 
@@ -242,9 +242,9 @@ namespace jalsaRen.Core.Administration.AdministrationPage
                     throw new Core.Exceptions.jalsaRenWebServiceException(response.Description, response);
                 }
 
-                // The manager is replaced only after a successful download. On failure the
-                // previous manager stays.
-                licenseKeyManager = new LicenseKeyManager(response);
+                // The manager is replaced (with the downloaded key read back from the server) only
+                // after a successful download. On failure the previous manager stays.
+                GetLicenseKey();
             }
             catch (ThreadAbortException)
             {
@@ -324,7 +324,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
             // New items start at version 1 and get creation fields. Existing items have their
             // current version raised by one, so the server can detect concurrent edits.
-            if (!ItemExists(item.ItemGuid, item.FolderName))
+            if (!this.ItemExists(item.ItemGuid, item.FolderName))
             {
                 item["ItemVersion"] = 1;
                 item["Server_ItemCreated"] = DateTimeOffset.Now;
@@ -1397,7 +1397,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
                 var response = CallWebServiceMethod(
                     () => Connection.WebService.GetDataFromPohodaForImport(
                         Connection.SID,
-                        synchronizationObject,
+                        (jalsaRenWS.SynchronizationObject)synchronizationObject,
                         pohodaExecutablePath,
                         pohodaUserName,
                         Security.Encrypt(pohodaUserPassword),
@@ -1455,7 +1455,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
         {
             try
             {
-                var response = CallWebServiceMethod(() => Connection.WebService.ImportDataIntoPohoda(Connection.SID, synchronizationObject, importData.Select(x => x.ConvertForWebService()).ToArray()));
+                var response = CallWebServiceMethod(() => Connection.WebService.ImportDataIntoPohoda(Connection.SID, (jalsaRenWS.SynchronizationObject)synchronizationObject, importData.Select(x => x.ConvertForWebService()).ToArray()));
 
                 if (response.ReturnCode != enReturnCode.rcSuccess)
                 {
@@ -1495,7 +1495,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
         {
             try
             {
-                var response = CallWebServiceMethod(() => Connection.WebService.UpdatePohodaData(Connection.SID, synchronizationObject, sqlCommand));
+                var response = CallWebServiceMethod(() => Connection.WebService.UpdatePohodaData(Connection.SID, (jalsaRenWS.SynchronizationObject)synchronizationObject, sqlCommand));
 
                 // A failed return code gives false instead of throwing. Only transport errors and
                 // other exceptions throw.
@@ -1752,7 +1752,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             {
                 result = base.CallWebServiceMethod(method);
             }
-            catch (jalsaRenWebServiceException exc) when (exc.ReturnCode == enReturnCode.PasswordChangeRequired)
+            catch (jalsaRenWebServiceException exc) when (exc.ReturnCode == enReturnCode.rcLoginPasswordChangeForced)
             {
                 // The warning is shown before the restart so the user knows why the application is
                 // closing. The default result returned after it is never meant to be used by
@@ -1762,7 +1762,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
                 Application.Restart();
                 return default(TResult);
             }
-            catch (jalsaRenWebServiceException exc) when (exc.ReturnCode == enReturnCode.InvalidAccessToken || exc.ReturnCode == enReturnCode.AccessTokenExpired || exc.ReturnCode == enReturnCode.AccessTokenRevoked)
+            catch (jalsaRenWebServiceException exc) when (exc.ReturnCode == enReturnCode.rcBadAccessToken || exc.ReturnCode == enReturnCode.AccessTokenExpired || exc.ReturnCode == enReturnCode.AccessTokenRevoked)
             {
                 // The token is refreshed only through the RefreshAccessToken handlers. If no
                 // handler is attached, or none sets Argument, the original exception is rethrown

@@ -12,7 +12,6 @@ using jalsaRen.Core.GUI.Common.Dialogs;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Threading;
-using jalsaRen.Common;
 using WpfSkins = DevExpress.Xpf.Core;
 using jalsaRen.Core.Enums;
 using DevExpress.XtraEditors;
@@ -222,13 +221,13 @@ namespace jalsaRen.Core.GUI.Common
             Font font;
             switch (ApplicationSettings.ApplicationVisualStyle)
             {
-                case ApplicationVisualStyle.WinForms:
+                case ApplicationVisualStyle.Classic:
                     // A null DefaultFontSize falls back to 8.25 pt Tahoma here and 10.5 pt Segoe
                     // UI for WPF.
                     font = new Font("Tahoma", ApplicationSettings.DefaultFontSize ?? 8.25f);
                     break;
 
-                case ApplicationVisualStyle.WPF:
+                case ApplicationVisualStyle.Modern:
                     font = new Font("Segoe UI", ApplicationSettings.DefaultFontSize ?? 10.5f);
                     break;
 
@@ -264,14 +263,14 @@ namespace jalsaRen.Core.GUI.Common
             {
                 switch (ApplicationSettings.ApplicationVisualStyle)
                 {
-                    case ApplicationVisualStyle.WinForms:
+                    case ApplicationVisualStyle.Classic:
                         // Skip unsupported WPF skins
                         break;
 
                     // Names are matched by substring in this order: a name holding both "Black"
                     // and "Dark" becomes Black, and any name holding none of the three words, the
                     // classic one included, becomes White.
-                    case ApplicationVisualStyle.WPF:
+                    case ApplicationVisualStyle.Modern:
                         // Convert to supported WPF skins
                         if (skinName.Contains("Black"))
                         {

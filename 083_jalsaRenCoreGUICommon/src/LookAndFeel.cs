@@ -61,7 +61,7 @@ namespace jalsaRen.Core.GUI.Common
             // getters.
             switch (OfficeUtils.CurrentOfficeSkinVersion)
             {
-                case OfficeSkinVersion.Standard:
+                case OfficeSkinVersion.Office2003:
                     return Color.White;
                 case OfficeSkinVersion.Office2007:
                     return Styles.Office2007.BannerPanel.BackGroundColor;
@@ -89,7 +89,7 @@ namespace jalsaRen.Core.GUI.Common
             {
                 case OfficeSkinVersion.Office2007:
                     return Styles.Office2007.GroupBox.BackGroundColor;
-                case OfficeSkinVersion.Standard:
+                case OfficeSkinVersion.Office2003:
                 case OfficeSkinVersion.Office2010:
                 case OfficeSkinVersion.Office2013:
                 case OfficeSkinVersion.Office2016:
@@ -109,7 +109,7 @@ namespace jalsaRen.Core.GUI.Common
             {
                 case OfficeSkinVersion.Office2007:
                     return Styles.Office2007.GroupBox.FontColor;
-                case OfficeSkinVersion.Standard:
+                case OfficeSkinVersion.Office2003:
                 case OfficeSkinVersion.Office2010:
                 case OfficeSkinVersion.Office2013:
                 case OfficeSkinVersion.Office2016:

@@ -12,6 +12,6 @@ namespace jalsaRen.Core.Administration.Pages.ColumnPermissionsPage
         /// <summary>
         /// Places this module in the customization section.
         /// </summary>
-        public override PageTypes PageType => PageTypes.Customization;
+        public override PageTypes PageType => PageTypes.ColumnPermissions;
     }
 }

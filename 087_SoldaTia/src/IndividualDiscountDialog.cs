@@ -7,7 +7,6 @@ using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.Common.Design;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Helpers;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.ModuleCreating;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
@@ -21,7 +20,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using jalsaRen.Resources;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Data.FilterDescriptors;
 using ResMan = jalsaRen.Resources.ResourceManager;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.GUI.Grid;
@@ -59,7 +57,7 @@ namespace SoldaTia
                     return GetPricelistTableDefinition(form.ItemStore, form.FolderName);
 
                 case "GetRelationGridTabIcon":
-                    Image img = ResMan.Instance.GetIconAsBitmap("PriceList", IconSizes.Size16x16);
+                    Image img = ResMan.Instance.GetIconAsBitmap("PriceList", IconSizes.Size16);
                     return new ImageWrapper(img);
 
                 case "GetRelatedRecordsCount":

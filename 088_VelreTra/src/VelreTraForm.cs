@@ -115,8 +115,8 @@ namespace VelreTra
 
         private void InitializePopupMenu()
         {
-            this.imageCollection.AddImage(global::jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ExportXls", global::jalsaRen.Resources.IconSizes._16));
-            this.imageCollection.AddImage(global::jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ExportXml", global::jalsaRen.Resources.IconSizes._16));
+            this.imageCollection.AddImage(global::jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ExportXls", global::jalsaRen.Resources.IconSizes.Size16));
+            this.imageCollection.AddImage(global::jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ExportXml", global::jalsaRen.Resources.IconSizes.Size16));
 
             // The image indexes follow the order of the AddImage calls above: 0 is XLS and 1 is
             // XML.

@@ -47,14 +47,14 @@ namespace VelreTra
         /// </summary>
         private static readonly AdditionalFieldType[] supportedAdditionalFieldsTypes = new[]
                                                                                        {
-                                                                                           AdditionalFieldType.Text,
-                                                                                           AdditionalFieldType.MemoText,
-                                                                                           AdditionalFieldType.Number,
-                                                                                           AdditionalFieldType.Date,
-                                                                                           AdditionalFieldType.Time,
-                                                                                           AdditionalFieldType.LogicalYesNo,
-                                                                                           AdditionalFieldType.Options,
-                                                                                           AdditionalFieldType.Integer
+                                                                                           AdditionalFieldType.TextBox,
+                                                                                           AdditionalFieldType.MemoBox,
+                                                                                           AdditionalFieldType.NumericBox,
+                                                                                           AdditionalFieldType.DateEdit,
+                                                                                           AdditionalFieldType.DateEdit,
+                                                                                           AdditionalFieldType.CheckBox,
+                                                                                           AdditionalFieldType.ComboBox,
+                                                                                           AdditionalFieldType.NumericBox
                                                                                        };
 
         #endregion
@@ -69,7 +69,7 @@ namespace VelreTra
         {
             // The module works on the marketing list folder and takes its fields from
             // MarketingList.xml.
-            return new ModuleInformation { Folder = FolderNames.MarketingList, Name = "VelreTra", TableDefinitionFileName = "MarketingList.xml" };
+            return new ModuleInformation { Folder = jalsaRen.Core.Constants.Tables.MarketingList, Name = "VelreTra", TableDefinitionFileName = "MarketingList.xml" };
         }
 
         #endregion
@@ -125,24 +125,24 @@ namespace VelreTra
         {
             switch (name)
             {
-                case ModuleSupportedFunctionality.GetRelationDataSource:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.GetRelationDataSource:
                     return GetRelationDataSource(parameters);
-                case ModuleSupportedFunctionality.GetRelatedRecordsCount:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.GetRelatedRecordsCount:
                     return GetRelatedRecordsCount(parameters);
-                case ModuleSupportedFunctionality.CreateNewMenuItem:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.CreateNewMenuItem:
                     return CreateNewMenuItem(parameters);
-                case ModuleSupportedFunctionality.OnExtendedNewItemCreated:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.OnExtendedNewItemCreated:
                     return OnExtendedNewItemCreated(parameters);
-                case ModuleSupportedFunctionality.RemoveRelatedItems:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.RemoveRelatedItems:
                     // Nothing is returned for removal, so the caller gets null from the final
                     // return.
                     RemoveRelatedItems(parameters);
                     break;
-                case ModuleSupportedFunctionality.CanRemoveRelationItem:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.CanRemoveRelationItem:
                     return CanRemoveRelationItem((IUserLicenseLocalItemStore)parameters["ItemStore"], (Guid)parameters["ItemId"]);
-                case ModuleSupportedFunctionality.CanEnableRemoveMenuItem:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.CanEnableRemoveMenuItem:
                     return CanEnableRemoveMenuItem(parameters);
-                case ModuleSupportedFunctionality.ShowMarketingListDialog:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.ShowMarketingListDialog:
                     // The dialog needs the calling form to be a detail form whose container is a
                     // marketing container. Each failure gets its own exception.
                     if (parameters == null)
@@ -169,7 +169,7 @@ namespace VelreTra
 
                     // A new dialog is created on every request.
                     return new VelreTraForm(parentForm.FormManager, parentForm.ItemStore, parentContainer);
-                case ModuleSupportedFunctionality.GetSupportedAdditionalFieldTypes:
+                case jalsaRen.Core.Constants.GetSupportForFunctionalityNames.GetSupportedAdditionalFieldTypes:
                     // Only these additional field types are offered for this module.
                     return supportedAdditionalFieldsTypes;
             }
@@ -188,13 +188,13 @@ namespace VelreTra
         {
             switch (name)
             {
-                case ModuleSupportedFunctionality.OpenItems:
+                case jalsaRen.Core.Constants.ExecuteFunctionalityNames.OpenItems:
                     return OpenItems(parameters);
-                case ModuleSupportedFunctionality.PrintItems:
+                case jalsaRen.Core.Constants.ExecuteFunctionalityNames.PrintItems:
                     return PrintItems(parameters);
-                case ModuleSupportedFunctionality.SetInCellContextMenuState:
+                case jalsaRen.Core.Constants.ExecuteFunctionalityNames.SetInCellContextMenuState:
                     return SetInCellContextMenuState(parameters);
-                case ModuleSupportedFunctionality.SetMenuItemState:
+                case jalsaRen.Core.Constants.ExecuteFunctionalityNames.SetMenuItemState:
                     return SetMenuItemState(parameters);
             }
 
@@ -235,7 +235,7 @@ namespace VelreTra
 
             GridDataProvider gridDataProvider = new GridDataProvider(parentForm.ItemStore, tableView, false);
 
-            var res = gridDataProvider.ListFolder(FolderNames.MarketingList, null, true, CreateFilter(parentForm));
+            var res = gridDataProvider.ListFolder(jalsaRen.Core.Constants.Tables.MarketingList, null, true, CreateFilter(parentForm));
 
             // When the listing returns no tables, the result is null rather than an empty view.
             if (!res.DataSetHasTables())
@@ -251,7 +251,7 @@ namespace VelreTra
             var relationForm = parameters["ParentOutlookForm"] as IRelationGridParent;
             // The count uses the same filter as the grid data source, so both see the same set of
             // entries.
-            return relationForm.ItemStore.CountItems(CreateFilter(relationForm), FolderNames.MarketingList);
+            return relationForm.ItemStore.CountItems(CreateFilter(relationForm), jalsaRen.Core.Constants.Tables.MarketingList);
         }
 
         private bool PrintItems(Hashtable parameters)
@@ -330,7 +330,7 @@ namespace VelreTra
                                             string filter =
                                                 string.Format("[MarketingGUID] = @MarketingGUID AND [{0}] = @RespondentItemId", participantColumnName);
 
-                                            OutlookItem[] items = itemStore.SearchItems(filter, FolderNames.MarketingList,
+                                            OutlookItem[] items = itemStore.SearchItems(filter, jalsaRen.Core.Constants.Tables.MarketingList,
                                                                                         new[]
                                                                                         {
                                                                                             new DbQueryParameter(
@@ -408,7 +408,7 @@ namespace VelreTra
             }
 
             // An entry that cannot be loaded cannot be removed.
-            OutlookItem marketingListItem = itemStore.LoadItem(itemGuid, FolderNames.MarketingList);
+            OutlookItem marketingListItem = itemStore.LoadItem(itemGuid, jalsaRen.Core.Constants.Tables.MarketingList);
             if (marketingListItem == null)
             {
                 return false;
@@ -431,9 +431,9 @@ namespace VelreTra
                 // Removing a campaign deletes every list entry that points to it. Deletion stops
                 // at the first entry without deleting permission, and entries handled before it
                 // stay deleted.
-                case FolderNames.Marketing:
+                case jalsaRen.Core.Constants.Tables.Marketing:
                     filterParameters = new[] { new DbQueryParameter("@MarketingGUID", itemId) };
-                    marketingListItems = itemStore.SearchItems("MarketingGUID = @MarketingGUID", FolderNames.MarketingList, filterParameters, null);
+                    marketingListItems = itemStore.SearchItems("MarketingGUID = @MarketingGUID", jalsaRen.Core.Constants.Tables.MarketingList, filterParameters, null);
 
                     if (marketingListItems.IsEmpty())
                     {
@@ -445,7 +445,7 @@ namespace VelreTra
                     {
                         if (!permissionsManager.RequestModulePermission(ModulePermission.Deleting, marketingListItem))
                         {
-                            throw new RemoveRelatedItemsForbiddenException(itemId, FolderNames.Marketing);
+                            throw new RemoveRelatedItemsForbiddenException(itemId, jalsaRen.Core.Constants.Tables.Marketing);
                         }
 
                         itemStore.DeleteItemWithRelations(marketingListItem.ItemGuid, marketingListItem.FolderName);
@@ -455,21 +455,21 @@ namespace VelreTra
 
                 // Removing a contact, lead or company does not delete the list entry. Only that
                 // participant's link column is cleared, so the entry itself stays on the list.
-                case FolderNames.Contacts:
-                case FolderNames.Leads:
-                case FolderNames.Companies:
+                case jalsaRen.Core.Constants.Tables.Contacts:
+                case jalsaRen.Core.Constants.Tables.Leads:
+                case jalsaRen.Core.Constants.Tables.Companies:
                     var fieldNamesToBeCleared = new string[1];
                     switch (folderName)
                     {
-                        case FolderNames.Contacts:
+                        case jalsaRen.Core.Constants.Tables.Contacts:
                             fieldNamesToBeCleared[0] = "ContactGUID";
                             break;
 
-                        case FolderNames.Leads:
+                        case jalsaRen.Core.Constants.Tables.Leads:
                             fieldNamesToBeCleared[0] = "LeadGUID";
                             break;
 
-                        case FolderNames.Companies:
+                        case jalsaRen.Core.Constants.Tables.Companies:
                             fieldNamesToBeCleared[0] = "CompanyGUID";
                             break;
 
@@ -477,7 +477,7 @@ namespace VelreTra
                             throw new NotImplementedException("Unsupported item type '" + folderName + "'");
                     }
 
-                    ItemManager.ClearColumnValues(itemStore, itemId, FolderNames.MarketingList, fieldNamesToBeCleared);
+                    ItemManager.ClearColumnValues(itemStore, itemId, jalsaRen.Core.Constants.Tables.MarketingList, fieldNamesToBeCleared);
 
                     break;
             }
@@ -499,7 +499,7 @@ namespace VelreTra
             }
             var menuItemClick = new DXMenuItem(caption);
 
-            menuItemClick.Image = ResourceManager.Instance.GetIconAsBitmap(FolderNames.MarketingList, IconSizes.Icon16x16);
+            menuItemClick.Image = ResourceManager.Instance.GetIconAsBitmap(jalsaRen.Core.Constants.Tables.MarketingList, IconSizes.Size16);
 
             // SetMenuItemState finds this entry by its Tag rather than by its caption, which comes
             // from resources and can differ.
@@ -611,7 +611,7 @@ namespace VelreTra
                                                                      }
                                                                  };
 
-            parentForm.ActivateTab(FolderNames.Journal, filterColumns);
+            parentForm.ActivateTab(jalsaRen.Core.Constants.Tables.Journal, filterColumns);
         }
 
         private Hashtable OnExtendedNewItemCreated(Hashtable parameters)
@@ -627,7 +627,7 @@ namespace VelreTra
 
             var marketingListGuid = (Guid)parameters["ItemId"];
 
-            OutlookItem marketingListItem = itemStore.LoadItem(marketingListGuid, FolderNames.MarketingList);
+            OutlookItem marketingListItem = itemStore.LoadItem(marketingListGuid, jalsaRen.Core.Constants.Tables.MarketingList);
 
             // Both the list entry and its respondent must exist. If either is missing, no copy
             // instructions are produced.
@@ -714,7 +714,7 @@ namespace VelreTra
                 return false;
             }
 
-            if ((string)parameters["FolderName"] != FolderNames.MarketingList)
+            if ((string)parameters["FolderName"] != jalsaRen.Core.Constants.Tables.MarketingList)
             {
                 return false;
             }
@@ -726,7 +726,7 @@ namespace VelreTra
             foreach (var item in items)
             {
                 // Identifiers from other folders are skipped, not treated as errors.
-                if (item.FolderName != FolderNames.MarketingList)
+                if (item.FolderName != jalsaRen.Core.Constants.Tables.MarketingList)
                 {
                     continue;
                 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using jalsaRen.Core.Administration.AdministrationPage;
+using MessageBoxHelper = jalsaRen.Core.Administration.AdministrationPage.MessageBoxHelper;
 using jalsaRen.Core.Administration.AdministrationPage.Controls;
 using jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs;
 using jalsaRen.Core.Data;
@@ -20,7 +21,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
 {
     public partial class CustomFieldsPage : AdministrationPageBase
     {
-        public override AdminPageEditAbilityEnum EditAbility => AdminPageEditAbilityEnum.New | AdminPageEditAbilityEnum.Modify | AdminPageEditAbilityEnum.Delete;
+        public override AdminPageEditAbilityEnum EditAbility => AdminPageEditAbilityEnum.New | AdminPageEditAbilityEnum.Edit | AdminPageEditAbilityEnum.Delete;
 
         public override int Index
         {
@@ -45,9 +46,9 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
 
 		    // The check runs inside a wait-cursor callback, so its result is passed out through a
 		    // local flag and the dialog is not opened from within the callback.
-		    Common.Design.DisplayWaitCursor(() =>
+		    GUI.Common.Design.DisplayWaitCursor(() =>
 		    {
-		        if (AdministrationInterface.ItemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.MaxNumberOfCustomFields,
+		        if (AdministrationInterface.ItemStore.LicenseKeyManager.IsFunctionalityGloballyRestrictedByLicense(Functionality.CustomFields,
 		                out var licenseRestriction))
 		        {
 		            // Adding is blocked when the licence gives no limit value at all, or when the
@@ -86,21 +87,21 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
             
             switch (fieldType)
             {
-                case AdditionalFieldType.Enum:
+                case AdditionalFieldType.ComboBox:
                     return new EnumFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
-                case AdditionalFieldType.MultiEnumValues:
+                case AdditionalFieldType.MultiSelectComboBox:
                     return new MultiEnumValuesFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
                 case AdditionalFieldType.Relation:
                     return new RelationFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
-                case AdditionalFieldType.Text:
+                case AdditionalFieldType.TextBox:
                     return new TextFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField, fieldType);
-                case AdditionalFieldType.Link:
+                case AdditionalFieldType.LinkTextBox:
                     return new LinkTextBoxDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
-                case AdditionalFieldType.Memo:
+                case AdditionalFieldType.MemoBox:
                     return new MemoFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
-                case AdditionalFieldType.Number:
+                case AdditionalFieldType.NumericBox:
                     return new NumericFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
-                case AdditionalFieldType.DateTime:
+                case AdditionalFieldType.DateEdit:
                     return new DateTimeFieldDialog(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField);
                 default:
                     return new FieldDialogBase(AdministrationInterface, objectTypeID, existingAdditionalFields, additionalField, fieldType);
@@ -242,7 +243,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
             foreach (DataRow module in modules)
             {
                 string folderName = (string)module["FolderName"];
-                string friendlyName = ModuleManager.GetModuleFriendlyName((string)module["FolderName"]);
+                string friendlyName = Modules.ModuleManager.GetModuleFriendlyName((string)module["FolderName"]);
                 // ObjectTypeID is stored as a byte in the source rows and is unboxed as a byte
                 // here; any other stored type throws.
                 customFieldsDataset.Modules.AddModulesRow(folderName, (byte)module["ObjectTypeID"], friendlyName);
@@ -360,12 +361,12 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
 
         private void moveUpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Common.Design.DisplayWaitCursor(() => { OnMoveItemUp(); });
+            GUI.Common.Design.DisplayWaitCursor(() => { OnMoveItemUp(); });
         }
 
         private void moveDownToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Common.Design.DisplayWaitCursor(() => { OnMoveItemDown(); });
+            GUI.Common.Design.DisplayWaitCursor(() => { OnMoveItemDown(); });
         }
 
         private bool IsMoveItemPossible(out OutlookItem focusedItem)

@@ -1,16 +1,13 @@
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Business;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Enums;
-using jalsaRen.Core.GUI.Events;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Modules;
-using jalsaRen.Core.GUI.Panels;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
@@ -102,6 +99,14 @@ namespace EFRevisionsHistory
         public bool ExecuteFunctionality(string name, Hashtable parameters)
         {
             return false;
+        }
+
+        /// <summary>
+        /// Revisions are shown in the document's revisions dialog, so this module has no form of its own.
+        /// </summary>
+        public OutlookForm CreateForm(IUserLicenseLocalItemStore itemStore, IFormManager formManager, Hashtable parameters = null, Guid? itemGuid = null, bool isPrintOnly = false)
+        {
+            return null;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;

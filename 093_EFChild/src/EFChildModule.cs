@@ -5,7 +5,6 @@ using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Modules;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Interfaces.Collections;
 using jalsaRen.Core.Modules;
 using System;
 using System.Collections;

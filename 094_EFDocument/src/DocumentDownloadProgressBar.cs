@@ -1,4 +1,5 @@
 using jalsaRen.Core.GUI.Base;
+using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Interfaces;
 
 namespace EFDocument

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.Filters;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Synchronization;
 

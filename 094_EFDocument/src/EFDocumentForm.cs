@@ -6,7 +6,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Bars;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.FunctionalitySupporters;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.SmartControls;

@@ -20,7 +20,7 @@ using jalsaRen.Core.Licence;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Synchronization;
 using jalsaRen.Core.Licence.Restrictions;
-using ProgressBar = jalsaRen.Core.GUI.Base.ProgressBar;
+using ProgressBar = jalsaRen.Core.GUI.Dialogs.ProgressBar;
 
 namespace EFDocument
 {

@@ -1,6 +1,5 @@
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.DataMaps;
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Expressions;
 using jalsaRen.Core.GUI;
@@ -12,17 +11,9 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Grid;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Menus;
-using jalsaRen.Core.GUI.Reporting.Utils;
-using jalsaRen.Core.GUI.Searching;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
-using jalsaRen.Core.Resources.StringManipulators;
 using jalsaRen.Core.Synchronization;
-using jalsaRen.Core.Workflow.Browser;
-using jalsaRen.Core.Workflow.Defaults;
-using jalsaRen.Core.Workflow.Export;
-using jalsaRen.Core.Workflow.Invitations;
 using jalsaRen.Core.Xml.TableDefinition;
 using System;
 using System.Collections.Generic;
@@ -228,7 +219,7 @@ namespace EFDocument
             if (ContainsLatestLocalRevision(dataRow))
             {
                 bool isDocumentOutdated = !AttachmentUtility.LocalDocumentAttachmentExistsAndItIsUpToDate(ItemStore, documentForm.DataItem);
-                bool openedSuccesfully = EFDocumentModule.OpenDocument(new jalsaRen.Core.GUI.Base.ProgressBar(), documentForm.DataItem.ItemGuid, documentForm.ItemStore);
+                bool openedSuccesfully = EFDocumentModule.OpenDocument(new jalsaRen.Core.GUI.Dialogs.ProgressBar(), documentForm.DataItem.ItemGuid, documentForm.ItemStore);
                 if (openedSuccesfully && isDocumentOutdated)
                 {
                     DataStorage.NotifyAboutDataUpdate();
@@ -276,7 +267,7 @@ namespace EFDocument
                 }
             }
 
-            bool loadSucesfull = EFDocumentModule.LoadDocument(ItemStore, new jalsaRen.Core.GUI.Base.ProgressBar(), currentDocument.ItemGuid, documentPath, revision, true);
+            bool loadSucesfull = EFDocumentModule.LoadDocument(ItemStore, new jalsaRen.Core.GUI.Dialogs.ProgressBar(), currentDocument.ItemGuid, documentPath, revision, true);
             if (loadSucesfull)
             {
                 // A freshly downloaded copy is opened with false, while a reused valid copy is

@@ -42,28 +42,22 @@ namespace ObmeRex
                         switch (sourceField.Type)
                         {
                             case AdditionalFieldType.CheckBox:
-                            case AdditionalFieldType.DateTime:
-                            case AdditionalFieldType.Email:
-                            case AdditionalFieldType.Integer:
-                            case AdditionalFieldType.Memo:
-                            case AdditionalFieldType.RealIntegerEuro:
-                            case AdditionalFieldType.Text:
+                            case AdditionalFieldType.DateEdit:
+                            case AdditionalFieldType.LinkTextBox:
+                            case AdditionalFieldType.NumericBox:
+                            case AdditionalFieldType.MemoBox:
+                            case AdditionalFieldType.TextBox:
                                 var value  = parentItemDataProvider[sourceField.ColumnName];
                                 // The raw column value is passed through as it is.
                                 // preventValueChanged decides whether the form raises its change
                                 // events for this write.
                                 targetForm.SetControlValue(columnName, value, preventValueChanged);
                                 break;
-                            case AdditionalFieldType.Decimal:
-                                var value1 =
-                                    (parentItemDataProvider[sourceField.ColumnName]);
-                                targetForm.SetControlValue(columnName, value1, preventValueChanged);
-                                break;
                             // Multiple-choice values are held as related enum items rather than in
                             // a column, so they are read through the relation helper. An empty
                             // selection is skipped, which leaves the target's existing value
                             // untouched.
-                            case AdditionalFieldType.MultipleChoice:
+                            case AdditionalFieldType.MultiSelectComboBox:
                                 var value2 =
                                     EnumValuesRelationsHelper.GetRelatedEnumValueItemsIdentifiers(itemStore,
                                         parentItemDataProvider, sourceField.ColumnName);

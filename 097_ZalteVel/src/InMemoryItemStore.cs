@@ -243,8 +243,7 @@ namespace ZalteVel
             // with the same pending rows.
             dataTable.AcceptChanges();
             return true;
-          },
-        useBackgroundExecution: false);
+          });
     }
 
     private bool SaveItemToParentStore(OutlookItem item, DataRow row)

@@ -18,10 +18,8 @@ using jalsaRen.Core.GUI.Common.Extensions;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.EventArgs;
-using jalsaRen.Core.GUI.Export;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Helpers;
-using jalsaRen.Core.GUI.Import;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.GUI.Modules;
@@ -31,7 +29,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon.Controls;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Settings;
 using jalsaRen.Core.Xml.Base;
 
 namespace ZalteVel
@@ -243,7 +240,7 @@ namespace ZalteVel
 				return true;
 			}
 
-			var mandatoryUniqueColumns = mandatoryColumns.Where(x => x.Value == ColumnMandatoryType.UniqueValues).Select(x => x.Key);
+			var mandatoryUniqueColumns = mandatoryColumns.Where(x => x.Value == ColumnMandatoryType.Unique).Select(x => x.Key);
 			// Only columns marked UniqueValues are checked here. Standard mandatory columns are
 			// checked per item in CheckMandatoryFieldsHaveValueSet.
 			foreach (var mandatoryUniqueColumnName in mandatoryUniqueColumns)
@@ -282,7 +279,7 @@ namespace ZalteVel
 			{
 				switch (keyValuePair.Value)
 				{
-					case ColumnMandatoryType.Standard:
+					case ColumnMandatoryType.None:
 						if (item[keyValuePair.Key].IsNullOrEmptyOrDefault())
 						{
 							MessageBoxHelper.Warn(string.Format(this.GetResourceString("MandatoryFieldIsEmpty"), GetFriendlyColumnName(keyValuePair.Key), item.FileAs));
@@ -291,7 +288,7 @@ namespace ZalteVel
 
 						break;
 
-					case ColumnMandatoryType.UniqueValues:
+					case ColumnMandatoryType.Unique:
 						if (!MandatoryRuleValidationHelper.CheckIfValueIsUnique(ItemStore, item, keyValuePair.Key, item[keyValuePair.Key]))
 						{
 							MessageBoxHelper.Warn(string.Format(this.GetResourceString("MandatoryUniqueFieldIsNotUnique"), GetFriendlyColumnName(keyValuePair.Key), item.FileAs));

@@ -5,11 +5,9 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils.Menu;
 using ZalteVel.Controls;
-using ZalteVel.DataObjects;
 using ZalteVel.Utils;
 using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Database;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Events;
@@ -17,6 +15,7 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Data;
+using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Forms;
@@ -24,10 +23,7 @@ using jalsaRen.Core.GUI.Grid;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Core.GUI.Lang.Messages;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Lang;
-using jalsaRen.Core.Lang.Messages;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Xml.ItemOperations;
@@ -315,8 +311,8 @@ namespace ZalteVel
             // CartEditationMode value throws.
             FormMode = new GlobalSettingsManager(ItemStore, permissionsManager).CartEditationMode switch
             {
-                CartEditationType.ParentOnly => FormMode.Editing,
-                CartEditationType.ParentAndChild => GoodsItemHelper.IsSetParentItem(item) || GoodsItemHelper.IsFromSetItem(item) ? FormMode.Opening : FormMode.Editing,
+                CartEditationType.EditOrReplace => FormMode.Editing,
+                CartEditationType.EditOrAddNew => GoodsItemHelper.IsSetParentItem(item) || GoodsItemHelper.IsFromSetItem(item) ? FormMode.Opening : FormMode.Editing,
                 _ => throw new ArgumentOutOfRangeException()
             };
 

@@ -15,8 +15,6 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Grid;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Core.GUI.OutlookInspector;
-using jalsaRen.Core.GUI.Utils;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Resources;
 
@@ -384,7 +382,7 @@ namespace ZalteVel
 
 		private DXMenuItem CreatePasteMenuItem()
 		{
-			return new DXMenuItem(this.GetResourceString("MENU_ITEM_PASTE"), new EventHandler(PasteMenuItem_Click), ResourceManager.Instance.GetIconAsBitmap("Paste", IconSizes.Icon16))
+			return new DXMenuItem(this.GetResourceString("MENU_ITEM_PASTE"), new EventHandler(PasteMenuItem_Click), ResourceManager.Instance.GetIconAsBitmap("Paste", IconSizes.Size16))
 			{
 				Tag = TagMenuItemPaste, Shortcut = Shortcut.CtrlV
 			};
@@ -406,7 +404,7 @@ namespace ZalteVel
 			var copyMenuItem = new DXMenuItem(
 				this.GetResourceString("MENU_ITEM_COPY"),
 				new EventHandler(CopyMenuItem_Click),
-				resourceManager.GetIconAsBitmap("Copy", IconSizes.Icon16))
+				resourceManager.GetIconAsBitmap("Copy", IconSizes.Size16))
 			{
 				BeginGroup = true,
 				Tag = TagMenuItemCopy,
@@ -425,7 +423,7 @@ namespace ZalteVel
 			var editMenuItem = new DXMenuItem(
 				this.GetResourceString("MENU_ITEM_EDIT"),
 				new EventHandler(EditMenuItem_Click),
-				resourceManager.GetIconAsBitmap("Edit", IconSizes.Icon16))
+				resourceManager.GetIconAsBitmap("Edit", IconSizes.Size16))
 			{
 				Tag = TagMenuItemEdit
 			};

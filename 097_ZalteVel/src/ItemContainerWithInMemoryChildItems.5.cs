@@ -7,7 +7,6 @@ namespace ZalteVel
     using System.Windows.Forms;
     using DevExpress.Data;
     using DevExpress.XtraEditors;
-    using DevExpress.XtraEditors.Layout;
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraLayout;
     using DevExpress.XtraLayout.Utils;
@@ -20,23 +19,14 @@ namespace ZalteVel
     using jalsaRen.Core.GUI;
     using jalsaRen.Core.GUI.Common;
     using jalsaRen.Core.GUI.Common.Editors;
-    using jalsaRen.Core.GUI.Common.EventArgs;
     using jalsaRen.Core.GUI.EventArgs;
-    using jalsaRen.Core.GUI.Events;
     using jalsaRen.Core.GUI.Grid;
     using jalsaRen.Core.GUI.Interfaces;
     using jalsaRen.Core.GUI.Layout;
-    using jalsaRen.Core.GUI.Layout.Controls;
-    using jalsaRen.Core.GUI.Layout.Controls.Grid;
-    using jalsaRen.Core.GUI.ViewModel;
     using jalsaRen.Core.Interfaces;
-    using jalsaRen.Core.Relations;
     using jalsaRen.Core.Workflow;
     using jalsaRen.Core.Xml;
     using jalsaRen.Core.Xml.Base;
-    using jalsaRen.Core.Xml.Layout.Base;
-    using jalsaRen.Shared;
-    using jalsaRen.Shared.Controls;
     using DataColumn = System.Data.DataColumn;
     using DataRow = System.Data.DataRow;
     using DataTable = System.Data.DataTable;
@@ -320,7 +310,7 @@ namespace ZalteVel
                 // comparison.
                 DataRow[] goodSetInfoFromDb = ItemStore.SearchItemsIntoDataSet(
                     string.Format(@"SELECT Goods.Code, Goods.Structure, GoodsInSet.Quantity FROM GoodsInSet INNER JOIN Goods ON GoodsInSet.ChildGUID = Goods.ItemID 
-                        WHERE GoodsInSet.ParentGUID = @ParentGUID AND GoodsInSet.ItemState <> {0}", (int)ItemState.RemovedFromFolder),
+                        WHERE GoodsInSet.ParentGUID = @ParentGUID AND GoodsInSet.ItemState <> {0}", (int)ItemState.isRemoved),
                     new[] { new DbQueryParameter("@ParentGUID", goodsItemIdentifier) }).Tables[0].Select();
 
                 // If the line has children but the database defines no set, the line is not

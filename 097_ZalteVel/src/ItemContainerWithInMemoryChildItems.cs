@@ -8,12 +8,10 @@ using DevExpress.XtraRichEdit.API.Native;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Extentions;
 using jalsaRen.Core.FormsCommon.Controls;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.Common.Design;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
@@ -28,12 +26,9 @@ using DevExpress.XtraEditors.Controls;
 using jalsaRen.Core.Data.Permissions;
 using ZalteVel.Controls;
 using ZalteVel.Interfaces;
-using ZalteVel.Processors;
-using ZalteVel.Properties;
 using ZalteVel.Utils;
 using FormMode = global::ZalteVel.FormMode;
 using BusinessObject = global::jalsaRen.Core.GUI.Data.BusinessObjects.BusinessObject;
-using UnboundDataSource = global::jalsaRen.Core.GUI.Data.BusinessObjects.UnboundDataSource;
 
 namespace ZalteVel
 {
@@ -491,8 +486,8 @@ namespace ZalteVel
 
             // Editing starts a fresh item that keeps some values from the edited row. A null
             // selection then leaves that new item with default currencies.
-            CreateNewItem(isSomeValuesFromDataRowStayUnchanged: true);
-            LoadItemToChildren(withCreateNewItem: true);
+            CreateNewItem(setCorespondingFormMode: false);
+            LoadItemToChildren(isNew: true);
 
             if (goodsItem == null)
             {
@@ -517,8 +512,8 @@ namespace ZalteVel
                     return;
                 }
 
-                CreateNewItem(isSomeValuesFromDataRowStayUnchanged: true);
-                LoadItemToChildren(withCreateNewItem: true);
+                CreateNewItem(setCorespondingFormMode: false);
+                LoadItemToChildren(isNew: true);
                 SetDefaultCurrencyOnControls();
                 return;
             }
@@ -743,11 +738,11 @@ namespace ZalteVel
             // A column listed as both not-empty and unique makes Dictionary.Add throw. The code
             // relies on each column having a single mandatory type.
             permissionsManager
-                .GetColumnNamesOfMandatoryType("GoodsInCart", ColumnMandatoryType.NotEmpty)
-                .ForEach(x => mandatoryColumns.Add(x, ColumnMandatoryType.NotEmpty));
+                .GetColumnNamesOfMandatoryType("GoodsInCart", ColumnMandatoryType.Mandatory)
+                .ForEach(x => mandatoryColumns.Add(x, ColumnMandatoryType.Mandatory));
             permissionsManager
-                .GetColumnNamesOfMandatoryType("GoodsInCart", ColumnMandatoryType.UniqueValue)
-                .ForEach(x => mandatoryColumns.Add(x, ColumnMandatoryType.UniqueValue));
+                .GetColumnNamesOfMandatoryType("GoodsInCart", ColumnMandatoryType.Unique)
+                .ForEach(x => mandatoryColumns.Add(x, ColumnMandatoryType.Unique));
 
             return mandatoryColumns;
         }

@@ -193,8 +193,8 @@ namespace ZalteVel
             // then they come from the goods. They also become read-only when the form is not
             // editable; otherwise the current ReadOnly value of each box is kept.
             var isReadOnly = (dataSet != null && dataSet.Tables[0].Rows.Count > 0) || !this.IsEditable();
-            this.nbPriceTotalExcludingVat.ReadOnly = isReadOnly ? CurrencyBoxReadOnlyType.AllReadOnly : this.nbPriceTotalExcludingVat.ReadOnly;
-            this.nbPriceTotal.ReadOnly = isReadOnly ? CurrencyBoxReadOnlyType.AllReadOnly : this.nbPriceTotal.ReadOnly;
+            this.nbPriceTotalExcludingVat.ReadOnly = isReadOnly ? CurrencyBoxReadOnlyType.Whole : this.nbPriceTotalExcludingVat.ReadOnly;
+            this.nbPriceTotal.ReadOnly = isReadOnly ? CurrencyBoxReadOnlyType.Whole : this.nbPriceTotal.ReadOnly;
         }
 
         private void RefreshCurrencyOnCart()

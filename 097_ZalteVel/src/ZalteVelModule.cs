@@ -9,8 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.CachedData;
-using jalsaRen.Core.Data.Exceptions;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
@@ -18,23 +16,15 @@ using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Controls;
 using jalsaRen.Core.GUI.Enums;
-using jalsaRen.Core.GUI.Events;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Grid;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.GUI.Modules;
-using jalsaRen.Core.GUI.Modules.Loader.CopyItemRule;
-using jalsaRen.Core.GUI.Modules.LookupEditForm;
-using jalsaRen.Core.GUI.Modules.LookupListFilter;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.GUI.Utils.PrintTemplates;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Outlook;
-using jalsaRen.Core.Reports.Common.Info;
-using jalsaRen.Core.Security.Rights;
 using jalsaRen.Core.Xml;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
@@ -49,11 +39,7 @@ using ZalteVel.ValidationRules;
 using ClassicItemDetailContainer = ZalteVel.Layout.ClassicItemDetailContainer;
 using ModernItemDetailContainer = ZalteVel.Layout.ModernItemDetailContainer;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
-using jalsaRen.Core.GUI.Modules.Loader;
-using Currency = jalsaRen.Core.Data.Currency;
 using File = System.IO.File;
-using ObjectType = jalsaRen.Core.Outlook.ObjectType;
-using OutlookTools = jalsaRen.Core.GUI.Utils.OutlookTools;
 
 namespace ZalteVel
 {
@@ -289,7 +275,7 @@ namespace ZalteVel
             // Selects all columns of Goods In Cart
             TableView transformedTableView = originalTableView.ConvertToAllColumnsTableView();
 
-            DataSet dataSet = new RelatedGridDataProvider(container.InMemoryItemStore, transformedTableView, form.ItemGuid, container.RelationItem, displayOnlySuperiorItem: false).GetRelatedItems();
+            DataSet dataSet = new RelatedGridDataProvider(container.InMemoryItemStore, transformedTableView, form.ItemGuid, container.RelationItem).GetRelatedItems();
 
             if (!dataSet.DataSetHasTables())
             {
@@ -826,10 +812,10 @@ namespace ZalteVel
                     string relationType = Convert.ToString(item["RelationType"]);
 
                     relationID = item.GetGuid("ItemGUID1").Value;
-                    ItemIdentificator itemIdentification1 = new ItemIdentificator(relationID);
+                    ItemIdentificator itemIdentification1 = new ItemIdentificator(relationID, ObjectTypeItem.GetObjectTypeItem(itemStore, item.GetByte("ObjectTypeID1").Value).FolderName);
 
                     relationID = item.GetGuid("ItemGUID2").Value;
-                    ItemIdentificator itemIdentification2 = new ItemIdentificator(relationID);
+                    ItemIdentificator itemIdentification2 = new ItemIdentificator(relationID, ObjectTypeItem.GetObjectTypeItem(itemStore, item.GetByte("ObjectTypeID2").Value).FolderName);
 
                     UniqueRelation outlookItem = new UniqueRelation(
                         itemIdentification1.ItemGuid,
@@ -876,8 +862,8 @@ namespace ZalteVel
                 $@"SELECT MAX(Rank) Rank FROM GoodsInCart " +
                 $@"INNER JOIN Relations ON GoodsInCart.ItemID = Relations.ItemGUID1 AND Relations.RelationTypeID = {(byte)RelationType.GOODSINCART} " +
                 $@"WHERE Relations.ItemGUID2 = @CartItemGUID " +
-                $@"AND GoodsInCart.ItemState <> {(byte)ItemState.Deleted} " +
-                $@"AND Relations.ItemState <> {(byte)ItemState.Deleted}",
+                $@"AND GoodsInCart.ItemState <> {(byte)ItemState.isRemoved} " +
+                $@"AND Relations.ItemState <> {(byte)ItemState.isRemoved}",
                 parameters
             ).GetFirstRow();
 

@@ -323,5 +323,33 @@ namespace jalsaRen.Core
                 ? text.Substring(0, maxLength - 3) + "..."
                 : text.Substring(0, maxLength);
         }
+
+        /// <summary>
+        /// Opens the page in the default web browser.
+        /// </summary>
+        public static void DisplayWebPage(string url)
+        {
+            if (string.IsNullOrEmpty(url))
+                return;
+
+            Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+        }
+
+        /// <summary>
+        /// Address of a page of the web administration beside the web service: the page path, the
+        /// given query and the signed-in user (and session, when there is one) as query parameters.
+        /// </summary>
+        public static string GetAdministrationPortalUrl(string server, string userName, Guid userGuid, string page, string urlParams, Guid? sessionId)
+        {
+            var query = new System.Collections.Generic.List<string>();
+            if (!string.IsNullOrEmpty(urlParams))
+                query.Add(urlParams);
+            query.Add("user=" + Uri.EscapeDataString(userName ?? string.Empty));
+            query.Add("userGuid=" + userGuid);
+            if (sessionId.HasValue)
+                query.Add("sessionId=" + sessionId.Value);
+
+            return server.TrimEnd('/') + "/" + (page ?? string.Empty).TrimStart('/') + "?" + string.Join("&", query);
+        }
     }
 }

@@ -7,10 +7,7 @@ using jalsaRen.Core.FormsCommon;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common.Layout;
-using jalsaRen.Core.GUI.Common.Layout.RelationControls;
-using jalsaRen.Core.Extensions.Controls;
 using EFVacation.Controls;
-using jalsaRen.Core.Extensions.Forms;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using System;
@@ -20,7 +17,6 @@ using jalsaRen.Core.GUI.EventArgs;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.Extensions.Data;
 
 
 
@@ -276,7 +272,7 @@ namespace EFVacation.Layout
             this.dtpStartDate.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.dtpStartDate.Appearance.Options.UseBackColor = true;
             this.dtpStartDate.AutoValidate = System.Windows.Forms.AutoValidate.EnablePreventFocusChange;
-            this.dtpStartDate.DateTimeDataType = jalsaRen.Core.Enums.DateTimeDataType.Date;
+            this.dtpStartDate.DateTimeDataType = jalsaRen.Core.Enums.DateTimeDataType.DateTime;
             this.dtpStartDate.EditValue = null;
             this.dtpStartDate.Field = "StartDate";
             this.dtpStartDate.Location = new System.Drawing.Point(364, 35);
@@ -289,7 +285,7 @@ namespace EFVacation.Layout
             this.dtpEndDate.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.dtpEndDate.Appearance.Options.UseBackColor = true;
             this.dtpEndDate.AutoValidate = System.Windows.Forms.AutoValidate.EnablePreventFocusChange;
-            this.dtpEndDate.DateTimeDataType = jalsaRen.Core.Enums.DateTimeDataType.Date;
+            this.dtpEndDate.DateTimeDataType = jalsaRen.Core.Enums.DateTimeDataType.DateTime;
             this.dtpEndDate.EditValue = null;
             this.dtpEndDate.Field = "EndDate";
             this.dtpEndDate.Location = new System.Drawing.Point(364, 59);

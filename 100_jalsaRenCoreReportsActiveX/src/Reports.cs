@@ -20,7 +20,7 @@ namespace jalsaRen.Core.ReportsActiveX
 	[Guid("7D42088D-2547-4e57-8D1E-382D0475BC45")]
     [ClassInterface(ClassInterfaceType.None)]
     [ProgId("jalsaRen.Core.ReportsActiveX.Reports")]
-	public class Reports : jalsaRen.Core.GUI.Base.ActiveXControl, IObjSafe, IDisposable
+	public class Reports : jalsaRen.Core.GUI.Common.ActiveXControl, IObjSafe, IDisposable
 	{
 		private const int INTERFACESAFE_FOR_UNTRUSTED_CALLER = 0x00000001;
 		private const int INTERFACESAFE_FOR_UNTRUSTED_DATA = 0x00000002;

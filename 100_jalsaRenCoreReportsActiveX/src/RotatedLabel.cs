@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using jalsaRen.Core.GUI.Lang;
+using jalsaRen.Core.GUI.Common.Lang;
 
 namespace jalsaRen.Core.ReportsActiveX
 {

@@ -17,7 +17,6 @@ using jalsaRen.Core.Licence.Enumerations;
 using Exception = System.Exception;
 using COMException = System.Runtime.InteropServices.COMException;
 using jalsaRen.Core.OutlookAccess.Extensions;
-using jalsaRen.Core.Data.Searching;
 
 namespace jalsaRen.Core.OutlookAccess
 {
@@ -537,7 +536,7 @@ namespace jalsaRen.Core.OutlookAccess
                     return false;
                 }
 
-                return !((UserLicenseHelper)UserLicenseLocalHelper.Instance).IsFunctionalityRestrictedByLoadedLicense(Functionality.Synchronization);
+                return !((UserLicenseHelper)UserLicenseLocalHelper.Instance).IsFunctionalityRestrictedByLoadedLicense(Functionality.ContactsAutomaticSynchronizationWithOutlook);
             }
 
             set

@@ -55,7 +55,7 @@ namespace jalsaRen.Core.OutlookAccess
                     // Uses the native handle when the Redemption object exposes IWin32Window.
                     // Otherwise it falls back to the first top-level window whose title equals the
                     // caption, which can be a different window if two share a title.
-                    if (InteropUtils.IsComObjectOfType(typeof(IWin32Window), this.SafeInspector))
+                    if (jalsaRen.Core.InteropUtils.IsComObjectOfType(typeof(IWin32Window), this.SafeInspector))
                     {
                         return ((IWin32Window)this.SafeInspector).Handle;
                     }

@@ -14,9 +14,10 @@ namespace jalsaRen.Core.OutlookAccess
         /// <param name="com">The COM object to be released. May be null.</param>
         public static void ReleaseComObject(object com)
         {
-            // Null is allowed and ignored. Releasing until the count reaches zero drops every
+            // Null is allowed and ignored, and so are plain .NET objects (such as an in-memory
+            // Outlook), which hold no COM reference. Releasing until the count reaches zero drops every
             // reference held by this wrapper, so no other holder can use it afterward.
-            if (com == null)
+            if (com == null || !Marshal.IsComObject(com))
             {
                 return;
             }

@@ -25,7 +25,7 @@ namespace jalsaRen.Core.OutlookAccess
             this.getCountFunction = () => items.Count;
         }
 
-        public ItemBaseCollection(IOutlookApplication outlookApplication, Selection selection, bool disposeItems = true)
+        public ItemBaseCollection(IOutlookApplication outlookApplication, Microsoft.Office.Interop.Outlook.Selection selection, bool disposeItems = true)
             : this(outlookApplication, (IEnumerable)selection, disposeItems)
         {
             this.getCountFunction = () => selection.Count;

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Helpers;
-using jalsaRen.Core.Language;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess.Interfaces;
@@ -42,7 +41,7 @@ namespace jalsaRen.Core.OutlookAccess
             APIWrapper.SendMessage(outlookApplication.ActiveExplorerHandle, 0x8001, IntPtr.Zero, IntPtr.Zero);
 
             // aktualizace ribbonu po provedení funkce
-            foreach (IModulesRibbonForm mrf in Application.OpenForms.OfType<IModulesRibbonForm>())
+            foreach (IModulesRibbonForm mrf in System.Windows.Forms.Application.OpenForms.OfType<IModulesRibbonForm>())
                 mrf.RefreshRibbon();
         }
 
@@ -119,7 +118,7 @@ namespace jalsaRen.Core.OutlookAccess
 
         public static bool IsFolderSynchronizedWithOutlook(string folderName)
         {
-            SynchronizationSettings.OutlookSynchronization os;
+            Xml.SynchronizationSettings.OutlookSynchronization os;
             return IsFolderSynchronizedWithOutlook(folderName, out os);
         }
 
@@ -127,7 +126,7 @@ namespace jalsaRen.Core.OutlookAccess
         /// A folder counts as synchronized only when it has a setting and that setting is
         /// Automatic.
         /// </summary>
-        public static bool IsFolderSynchronizedWithOutlook(string folderName, out SynchronizationSettings.OutlookSynchronization outlookSynchronization)
+        public static bool IsFolderSynchronizedWithOutlook(string folderName, out Xml.SynchronizationSettings.OutlookSynchronization outlookSynchronization)
         {
             var sSettings = XmlManager.SynchronizationSettings;
             outlookSynchronization = sSettings.GetOutlookSynchronizationSetting(folderName);
@@ -155,7 +154,7 @@ namespace jalsaRen.Core.OutlookAccess
             if (itemStore == null)
                 throw new ArgumentNullException("itemStore");
 
-            SynchronizationSettings.OutlookSynchronization outlookSynchronization;
+            Xml.SynchronizationSettings.OutlookSynchronization outlookSynchronization;
             if (!IsFolderSynchronizedWithOutlook(folderName, out outlookSynchronization))
                 return false;
 
@@ -188,7 +187,7 @@ namespace jalsaRen.Core.OutlookAccess
         /// must also pass the condition filter when full automatic sync is on. Tasks need automatic
         /// task sync, no sync-on-start, and a TASKSOLVER relation with the current user.
         /// </summary>
-        public static bool AllowCreateNewItem(SynchronizationSettings.OutlookSynchronization outlookSynchronization, IUserLicenseLocalItemStore itemStore, string folderName, Guid itemGuid)
+        public static bool AllowCreateNewItem(Xml.SynchronizationSettings.OutlookSynchronization outlookSynchronization, IUserLicenseLocalItemStore itemStore, string folderName, Guid itemGuid)
         {
             if (outlookSynchronization == null)
                 throw new ArgumentNullException("outlookSynchronization");
@@ -341,7 +340,7 @@ namespace jalsaRen.Core.OutlookAccess
         /// Writes the related value only when it differs from the current one, so an unchanged item
         /// is not marked as changed. Null values on either side count as empty strings.
         /// </summary>
-        public static void UpdateFieldFromRelation(OutlookItem item, ILocalItemStore itemStore, ItemBase baseItem, SynchronizationSettings.OutlookField field)
+        public static void UpdateFieldFromRelation(OutlookItem item, ILocalItemStore itemStore, ItemBase baseItem, Xml.SynchronizationSettings.OutlookField field)
         {
             if (item == null)
                 throw new ArgumentNullException("item");
@@ -590,7 +589,7 @@ namespace jalsaRen.Core.OutlookAccess
         /// part in the comparison. First will throw if DatabaseFieldNames contains a name that has
         /// no matching entry in Fields.
         /// </summary>
-        public static bool CompareItems(OutlookItem item1, OutlookItem item2, SynchronizationSettings.OutlookSynchronization synchronizationSetting)
+        public static bool CompareItems(OutlookItem item1, OutlookItem item2, Xml.SynchronizationSettings.OutlookSynchronization synchronizationSetting)
         {
             if (item1 == null)
                 throw new ArgumentNullException("item1");
@@ -717,9 +716,9 @@ namespace jalsaRen.Core.OutlookAccess
             switch (itemFolderName)
             {
                 case FolderBase.FolderNameContacts:
-                    return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Enumerations.Functionality.OutlookSynchronizationContacts);
+                    return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.ContactsAutomaticSynchronizationWithOutlook);
                 case FolderBase.FolderNameTasks:
-                    return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Enumerations.Functionality.OutlookSynchronizationTasks);
+                    return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.TasksAutomaticSynchronizationWithOutlook);
             }
 
             return false;
@@ -762,7 +761,7 @@ namespace jalsaRen.Core.OutlookAccess
 
             // Filtrujeme dle ItemState, nepotřebujeme znát informaci u smazané položky...
             var data = itemStore.SearchItemsIntoDataSet(
-                string.Format("[ItemID] = @ItemGUID AND [ItemState] <> {0}", (int)ItemState.Deleted)
+                string.Format("[ItemID] = @ItemGUID AND [ItemState] <> {0}", (int)ItemState.isRemoved)
                 , itemIdentificator.FolderName, parameter.ConvertToArray(), null, "GDPR");
 
             if (!data.DataSetHasData())

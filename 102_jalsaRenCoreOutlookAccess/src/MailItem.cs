@@ -13,7 +13,6 @@ namespace jalsaRen.Core.OutlookAccess
   using System;
   using System.Collections.Generic;
   using System.Linq;
-  using Attachment = jalsaRen.Core.OutlookAccess.Attachment;
   using _OlSaveAsType = Microsoft.Office.Interop.Outlook.OlSaveAsType;
 
   /// <summary>
@@ -520,7 +519,7 @@ namespace jalsaRen.Core.OutlookAccess
       try
       {
         // check uf the recepient already exists
-        String[] currentBccs = GetRecipientsAddressItems(RecipientType.Bcc).Select(x => x.SmtpAddress).ToArray();
+        String[] currentBccs = GetRecipientsAddressItems(RecipientType.BCC).Select(x => x.SmtpAddress).ToArray();
         if (currentBccs != null && !currentBccs.IsEmpty())
         {
           foreach (string currentBcc in currentBccs)
@@ -753,8 +752,8 @@ namespace jalsaRen.Core.OutlookAccess
         var generalSettingsManager = new GlobalSettingsManager(itemStore, null);
         if (!generalSettingsManager.TrackToAddressesOnly)
         {
-          addressList.AddRange(this.GetRecipientsEmailAddresses(RecipientType.Cc));
-          addressList.AddRange(this.GetRecipientsEmailAddresses(RecipientType.Bcc));
+          addressList.AddRange(this.GetRecipientsEmailAddresses(RecipientType.CC));
+          addressList.AddRange(this.GetRecipientsEmailAddresses(RecipientType.BCC));
         }
       }
       if (mailDirection != MailDirection.Incoming)
@@ -785,15 +784,15 @@ namespace jalsaRen.Core.OutlookAccess
 
     public string CcAddresses
     {
-      get { return EmailsHelper.JoinEmailRecipientsAddresses(GetRecipientsEmailAddresses(RecipientType.Cc)); }
+      get { return EmailsHelper.JoinEmailRecipientsAddresses(GetRecipientsEmailAddresses(RecipientType.CC)); }
     }
 
     public string BccAddresses
     {
-      get { return EmailsHelper.JoinEmailRecipientsAddresses(GetRecipientsEmailAddresses(RecipientType.Bcc)); }
+      get { return EmailsHelper.JoinEmailRecipientsAddresses(GetRecipientsEmailAddresses(RecipientType.BCC)); }
     }
 
-    public string[] GetRecipientsEmailAddresses(RecipientType recipientType = RecipientType.None)
+    public string[] GetRecipientsEmailAddresses(RecipientType recipientType = RecipientType.All)
     {
       return GetRecipientsAddressItems(recipientType).Select(x => x.SmtpAddress).ToArray();
     }

@@ -19,7 +19,7 @@ namespace jalsaRen.Core.OutlookAccess
         {
             StringBuilder strTemp = new StringBuilder();
             EnumerationsManager enumManager = new EnumerationsManager(itemStore, true, null);
-            RelationsManager relationsManager = new RelationsManager(itemStore);
+            Data.RelationsManager relationsManager = new Data.RelationsManager(itemStore);
             DataSet journalDataSet = relationsManager.GetAnyRelationTypeRelatedItems(itemGuid,"Journal", null, "System = 0", "[EventStart] DESC");
 
             if (journalDataSet.DataSetHasData() == false)

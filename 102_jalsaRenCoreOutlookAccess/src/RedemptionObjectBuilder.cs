@@ -81,7 +81,7 @@ namespace jalsaRen.Core.OutlookAccess
                     }
                     pIClassFactory = pDynamicDelegateIUnknown as IClassFactory;
                     object result = null;
-                    pIClassFactory.CreateInstance(null, ref IID_IUnknown, ref result);
+                    pIClassFactory.CreateInstance(null, ref IID_IUnknown, out result);
                     return result as stdole.IUnknown;
                 }
                 finally
@@ -94,6 +94,15 @@ namespace jalsaRen.Core.OutlookAccess
             }
         }
         #endregion
+        /// <summary>
+        /// True once InitializeRedemption has loaded the library. Where COM does not exist (the
+        /// library cannot be loaded, as under Mono), the Create methods give the library's classes
+        /// directly.
+        /// </summary>
+        internal static bool IsLibraryLoaded
+        {
+            get { return _getClassObjectHandle != IntPtr.Zero; }
+        }
         #region Public Methods
         /// <summary>
         /// Must run before any Create method. The DLL has to match the process bitness, because a
@@ -132,7 +141,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeAppointmentItem CreateSafeAppointmentItem()
         {
             Logger.LogTrace("Creating Redemption SafeAppointmentItem item");
-            return (SafeAppointmentItem)NewRedemptionObject(new Guid("620D55B0-F2FB-464E-A278-B4308DB1DB2B"));
+            return IsLibraryLoaded ? (SafeAppointmentItem)NewRedemptionObject(new Guid("620D55B0-F2FB-464E-A278-B4308DB1DB2B")) : new SafeAppointmentItem();
         }
         /// <summary>
         /// Loads a new instance of <see cref="SafeInspector"/>.
@@ -141,7 +150,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeInspector CreateSafeInspector()
         {
             Logger.LogTrace("Creating Redemption SafeInspector item");
-            return (SafeInspector)NewRedemptionObject(new Guid("ED323630-B4FD-4628-BC6A-D4CC44AE3F00"));
+            return IsLibraryLoaded ? (SafeInspector)NewRedemptionObject(new Guid("ED323630-B4FD-4628-BC6A-D4CC44AE3F00")) : new SafeInspector();
         }
         /// <summary>
         /// Loads a new instance of <see cref="SafeTaskItem"/>.
@@ -150,7 +159,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeTaskItem CreateSafeTaskItem()
         {
             Logger.LogTrace("Creating Redemption SafeTaskItem item");
-            return (SafeTaskItem)NewRedemptionObject(new Guid("7A41359E-0407-470F-B3F7-7C6A0F7C449A"));
+            return IsLibraryLoaded ? (SafeTaskItem)NewRedemptionObject(new Guid("7A41359E-0407-470F-B3F7-7C6A0F7C449A")) : new SafeTaskItem();
         }
         /// <summary>
         /// Loads a new instance of <see cref="SafeMailItem"/>.
@@ -159,7 +168,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeMailItem CreateSafeMailItem()
         {
             Logger.LogTrace("Creating Redemption SafeMailItem item");
-            return (SafeMailItem)NewRedemptionObject(new Guid("741BEEFD-AEC0-4AFF-84AF-4F61D15F5526"));
+            return IsLibraryLoaded ? (SafeMailItem)NewRedemptionObject(new Guid("741BEEFD-AEC0-4AFF-84AF-4F61D15F5526")) : new SafeMailItem();
         }
         /// <summary>
         /// Loads a new instance of <see cref="MAPIUtils"/>.
@@ -168,7 +177,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static MAPIUtils CreateMAPIUtils()
         {
             Logger.LogTrace("Creating Redemption MAPIUtils item");
-            return (MAPIUtils)NewRedemptionObject(new Guid("4A5E947E-C407-4DCC-A0B5-5658E457153B"));
+            return IsLibraryLoaded ? (MAPIUtils)NewRedemptionObject(new Guid("4A5E947E-C407-4DCC-A0B5-5658E457153B")) : new MAPIUtils();
         }
         /// <summary>
         /// Loads a new instance of <see cref="RDOSession"/>.
@@ -177,7 +186,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static RDOSession CreateRDOSession()
         {
             Logger.LogTrace("Creating Redemption RDOSession item");
-            return (RDOSession)NewRedemptionObject(new Guid("29AB7A12-B531-450E-8F7A-EA94C2F3C05F"));
+            return IsLibraryLoaded ? (RDOSession)NewRedemptionObject(new Guid("29AB7A12-B531-450E-8F7A-EA94C2F3C05F")) : new RDOSession();
         }
         /// <summary>
         /// Loads a new instance of <see cref="SafeContactItem"/>.
@@ -186,7 +195,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeContactItem CreateSafeContactItem()
         {
             Logger.LogTrace("Creating Redemption SafeContactItem item");
-            return (SafeContactItem)NewRedemptionObject(new Guid("4FD5C4D3-6C15-4EA0-9EB9-EEE8FC74A91B"));
+            return IsLibraryLoaded ? (SafeContactItem)NewRedemptionObject(new Guid("4FD5C4D3-6C15-4EA0-9EB9-EEE8FC74A91B")) : new SafeContactItem();
         }
         /// <summary>
         /// Loads a new instance of <see cref="SafeExplorer"/>.
@@ -195,7 +204,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeExplorer CreateSafeExplorer()
         {
             Logger.LogTrace("Creating Redemption SafeExplorer item");
-            return (SafeExplorer)NewRedemptionObject(new Guid("C3B05695-AE2C-4FD5-A191-2E4C782C03E0"));
+            return IsLibraryLoaded ? (SafeExplorer)NewRedemptionObject(new Guid("C3B05695-AE2C-4FD5-A191-2E4C782C03E0")) : new SafeExplorer();
         }
         /// <summary>
         /// Loads a new instance of <see cref="SafeCurrentUser"/>.
@@ -204,7 +213,7 @@ namespace jalsaRen.Core.OutlookAccess
         public static SafeCurrentUser CreateSafeCurrentUser()
         {
             Logger.LogTrace("Creating Redemption SafeCurrentUser item");
-            return (SafeCurrentUser)NewRedemptionObject(new Guid("7ED1E9B1-CB57-4FA0-84E8-FAE653FE8E6B"));
+            return IsLibraryLoaded ? (SafeCurrentUser)NewRedemptionObject(new Guid("7ED1E9B1-CB57-4FA0-84E8-FAE653FE8E6B")) : new SafeCurrentUser();
         }
         #endregion Public Methods & Properties
         #region Delegates

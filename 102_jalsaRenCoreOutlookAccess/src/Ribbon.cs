@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Logging;
 using Redemption;
 
 namespace jalsaRen.Core.OutlookAccess

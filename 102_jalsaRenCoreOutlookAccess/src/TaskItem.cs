@@ -233,7 +233,7 @@ namespace jalsaRen.Core.OutlookAccess
             get
             {
                 var delegators = new List<string>();
-                delegators.AddRange(this.GetRecipientsAddressItems(RecipientType.ToDo).Select(x => x.SmtpAddress).ToArray());
+                delegators.AddRange(this.GetRecipientsAddressItems(RecipientType.CC).Select(x => x.SmtpAddress).ToArray());
 
                 if (delegators.Count == 0)
                     return null;
@@ -273,7 +273,7 @@ namespace jalsaRen.Core.OutlookAccess
                 }
                 else
                 {
-                    return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TaskSynchronization) == false;
+                    return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TasksAutomaticSynchronizationWithOutlook) == false;
                 }
             }
             set { this.SetBooleanUserProperty("jalsaRen", value, true); }
@@ -367,8 +367,8 @@ namespace jalsaRen.Core.OutlookAccess
         /// </summary>
         public override Importance Importance
         {
-            get { return this.outlookTaskItem.Importance; }
-            set { this.outlookTaskItem.Importance = value; }
+            get { return (Importance)this.outlookTaskItem.Importance; }
+            set { this.outlookTaskItem.Importance = (Microsoft.Office.Interop.Outlook.OlImportance)value; }
         }
 
         public override Microsoft.Office.Interop.Outlook.OlSensitivity Sensitivity
@@ -500,7 +500,7 @@ namespace jalsaRen.Core.OutlookAccess
         public void SwitchToAssignMode()
         {
             // Assign is called here only on Outlook 2007.
-            if (this.OutlookApplication.OutlookVersionType == OfficeVersionType.Outlook2007)
+            if (this.OutlookApplication.OutlookVersionType == OfficeVersionType.Office2007)
                 this.outlookTaskItem.Assign();
         }
 
@@ -555,7 +555,7 @@ namespace jalsaRen.Core.OutlookAccess
             {
                 var isInValidFolder = this.OutlookApplication.GetTrackedTaskIdentifiers().Contains(folder.EntryID);
                 if (!isInValidFolder)
-                    this.Logger.LogDebug("Item is created in Tasks folder '" + folder.EntryID + "' on path '" + folder.FolderPath + "' which is not tracked");
+                    Logger.LogDebug("Item is created in Tasks folder '" + folder.EntryID + "' on path '" + folder.FolderPath + "' which is not tracked");
 
                 return isInValidFolder;
             }
@@ -709,6 +709,14 @@ namespace jalsaRen.Core.OutlookAccess
             return this.CanSynchronizeFromOutlookInternal(itemStore);
         }
 
+        /// <summary>
+        /// The task's superior CRM item, or null for a task with no parent or not yet in the CRM.
+        /// </summary>
+        public ItemIdentificator GetTaskParentItemIdentificator(ILocalItemStore itemStore)
+        {
+            return this.ItemGuid.HasValue ? new TasksHelper(itemStore).GetSuperiorItem(this.ItemGuid.Value) : null;
+        }
+
         public void RemoveSuperiorItemInformation()
         {
             this.SetIntegerUserProperty("LinkWithChange-Type", null);
@@ -856,7 +864,7 @@ namespace jalsaRen.Core.OutlookAccess
                 case "High":
                     return 2;
                 default:
-                    this.Logger.LogWarning(String.Format("'{0}' importance is not supported by Outlook TaskItem", taskImportanceFileAs));
+                    Logger.LogWarning(String.Format("'{0}' importance is not supported by Outlook TaskItem", taskImportanceFileAs));
                     // Unknown importance names are logged and mapped to Normal.
                     goto case "Normal";
             }

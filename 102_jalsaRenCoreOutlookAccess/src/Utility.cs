@@ -25,7 +25,27 @@ namespace jalsaRen.Core.OutlookAccess
 		static readonly DateTime officeDateTimeUnspecified = new DateTime(4501, 1, 1);
 		Utility(){ }
 
-		public static void CopyItemInfo( OutlookItem diItem, ItemBase olItem, Interfaces.OutlookSynchronization synchronization )
+		public static bool IsGuid( string value )
+		{
+			return JalsarenCore.Utility.IsGuid( value );
+		}
+
+		public static bool IsInsideOutlook()
+		{
+			return JalsarenCore.Utility.IsInsideOutlook();
+		}
+
+		public static string IsNullOrEmpty( string emptyValue, string part1, string part2 )
+		{
+			return JalsarenCore.Utility.IsNullOrEmpty( emptyValue, part1, part2 );
+		}
+
+		public static bool Is64Bit()
+		{
+			return JalsarenCore.Utility.Is64Bit();
+		}
+
+		public static void CopyItemInfo( OutlookItem diItem, ItemBase olItem, Xml.SynchronizationSettings.OutlookSynchronization synchronization )
 		{
 			for( int i = 0; i < synchronization.Fields.Length; i++ )
 			{
@@ -53,7 +73,7 @@ namespace jalsaRen.Core.OutlookAccess
 			}
 		}
 
-		public static void CopyJalsarenItemInfo( OutlookItem diItem, ItemBase olItem, Interfaces.OutlookSynchronization synchronization )
+		public static void CopyJalsarenItemInfo( OutlookItem diItem, ItemBase olItem, Xml.SynchronizationSettings.OutlookSynchronization synchronization )
 		{
 			// Values are copied without conversion, so a DBNull or null in the record goes
 			// straight to the Outlook field.
@@ -63,12 +83,12 @@ namespace jalsaRen.Core.OutlookAccess
 
 		public static bool CheckPermissions( string folder )
 		{
-			IPermissionManager permissionManager = RemoteObject<PluginManager>.Instance.PermissionManagerInterface;
+			IPermissionManager permissionManager = RemoteObject<Remoting.PluginManager>.Instance.PermissionManagerInterface;
 			OutlookItem checkPermissions = new OutlookItem();
 			checkPermissions.ParentID = folder;
 			checkPermissions[ "OwnerGUID" ] = permissionManager.UserItem.ItemID;
 
-			return( permissionManager.RequestModulePermission( ModulePermission.Folder, checkPermissions ) );
+			return( permissionManager.RequestModulePermission( ModulePermission.mpView, checkPermissions ) );
 		}
 
 		public static void RemoveItemFromOutlook( string ItemID, JalsarenCore.OutlookAccess.Folders.FolderBase olFolder )
@@ -86,7 +106,7 @@ namespace jalsaRen.Core.OutlookAccess
 			}
 			catch( System.Exception ex )
 			{
-				JalsarenCore.Logger.LogEntry( "Cannot remove the item from Outlook.\r\n" + ex.ToString(), LogEntryType.Error );
+				JalsarenCore.Logger.LogEntry( "Cannot remove the item from Outlook.\r\n" + ex.ToString(), Enums.LogEntryType.leError );
 			}
 			finally
 			{

@@ -13,7 +13,7 @@ namespace Office.Windows.Controls
         Black = 3
     }
 
-    public enum Style { Office2003, Office2007 }
+    public enum Style { Office2003, Office2007, Xp }
 
     /// <summary>
     /// Values 0..4 serve as indexes into the color tables; System (-1) must first go through

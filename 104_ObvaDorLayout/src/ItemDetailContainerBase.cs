@@ -2,35 +2,17 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI;
-using jalsaRen.Core.Common.Managed.Gui;
-using jalsaRen.Core.Common.Workflow;
-using jalsaRen.Core.Common.Workflow.Guid;
 using jalsaRen.Core.GUI.Common.Interfaces;
 using jalsaRen.Core.GUI.Interfaces;
 using DevExpress.XtraEditors;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraPrinting;
-using jalsaRen.Core.Common.Managed;
-using jalsaRen.Core.Common.Managed.Configuration;
-using jalsaRen.Core.Common.Managed.DataMapping;
-using jalsaRen.Core.Common.Managed.Dialogs;
-using jalsaRen.Core.Common.Managed.Types;
-using jalsaRen.Core.Common.Services.Filters;
-using jalsaRen.Core.Common.Services.Stores;
-using jalsaRen.Core.Common.Types;
-using jalsaRen.Core.GUI.Base.EditCollection;
 using jalsaRen.Core.GUI.Common.Editors;
-using jalsaRen.Core.GUI.Common.Editors.DropDowns;
-using jalsaRen.Core.GUI.Common.Editors.ReadOnlyControls;
 using jalsaRen.Core.GUI.Common.Extensions;
 using jalsaRen.Core.GUI.Common.Forms;
-using jalsaRen.Core.GUI.Common.PivotGrid;
-using jalsaRen.Core.GUI.DevExpressCommon.Extensions;
 using jalsaRen.Core.GUI.Forms;
-using jalsaRen.Core.GUI.WindowsControls;
 using System.Drawing;
-using jalsaRen.Core.GUI.Common.Forms.ItemForms;
 
 namespace ObvaDor.Layout
 {

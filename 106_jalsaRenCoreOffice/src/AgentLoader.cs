@@ -24,7 +24,6 @@ using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Office.Controls;
 using jalsaRen.Core.Office.Services;
 using jalsaRen.Core.Remoting;
-using jalsaRen.Core.Remoting.Events;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Synchronization;
 using jalsaRen.Core.Telephony;
@@ -312,7 +311,7 @@ namespace jalsaRen.Core.Office
         {
             // The progress percentages differ by visual style. ModernUi leaves room above 60% for
             // later steps, while the classic style reaches 80% by the web server step.
-            bool isModernVisualStyle = ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.ModernUi;
+            bool isModernVisualStyle = ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Modern;
 
             ReportProgress(isModernVisualStyle ? 5 : 10, "MESSAGE_START_REMOTING_SERVER");
             // The remoting server must be registered first. The sign-up dialog below signals its

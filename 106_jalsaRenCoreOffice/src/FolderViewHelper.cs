@@ -77,21 +77,21 @@ namespace jalsaRen.Core.Office
         /// </summary>
         public bool IsFolderViewActive(FolderViewType view)
         {
-            // A missing view parameter is treated as empty, which matches only WebSite.
+            // A missing view parameter is treated as empty, which matches only Classic.
             string viewParameter = urlBuilder["view"] ?? string.Empty;
 
             switch (view)
             {
-                // Board and Diagram share the "plan" parameter, so the URL cannot tell them apart
+                // WorkCommitment and ResourcePlan share the "plan" parameter, so the URL cannot tell them apart
                 // and both report active together.
-                case FolderViewType.Board:
-                case FolderViewType.Diagram:
+                case FolderViewType.WorkCommitment:
+                case FolderViewType.ResourcePlan:
                     return viewParameter == "plan";
 
-                case FolderViewType.PlanListing:
+                case FolderViewType.AvailableResources:
                     return viewParameter == "availableplan";
 
-                case FolderViewType.WebSite:
+                case FolderViewType.Classic:
                     return (string.IsNullOrEmpty(viewParameter) || (viewParameter == "classic"));
                 default:
                     // Any view type not listed here throws.
@@ -174,16 +174,16 @@ namespace jalsaRen.Core.Office
         {
             switch (view)
             {
-                case FolderViewType.WebSite:
+                case FolderViewType.Classic:
                     return "classic";
 
-                // Board and Diagram map to the same parameter, so converting back to a view type
+                // WorkCommitment and ResourcePlan map to the same parameter, so converting back to a view type
                 // cannot recover which one was meant.
-                case FolderViewType.Board:
-                case FolderViewType.Diagram:
+                case FolderViewType.WorkCommitment:
+                case FolderViewType.ResourcePlan:
                     return "plan";
 
-                case FolderViewType.PlanListing:
+                case FolderViewType.AvailableResources:
                     return "availableplan";
 
                 default:

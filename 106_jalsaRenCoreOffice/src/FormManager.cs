@@ -1,7 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.Data.RelationTypeAssistant;
 using jalsaRen.Core.DocumentStub;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
@@ -14,27 +13,17 @@ using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Interfaces.Data;
 using jalsaRen.Core.GUI.Modules;
 using jalsaRen.Core.GUI.Printing;
 using jalsaRen.Core.GUI.WPF.Forms;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Interfaces.Templates;
-using jalsaRen.Core.Localization;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
-using jalsaRen.Core.Modules.Templates;
 using jalsaRen.Core.Office.Addins.OutlookAddin;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Folders;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Resources;
-using jalsaRen.Core.Services;
-using jalsaRen.Core.Services.MetaData;
-using jalsaRen.Core.Shared;
-using jalsaRen.Core.Shared.Exceptions;
-using jalsaRen.Core.Shared.Logger;
-using jalsaRen.Core.Shared.Utility;
 using jalsaRen.Core.Telephony;
 using jalsaRen.Core.Xml.ItemOperations;
 using System;
@@ -48,6 +37,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.Office
 {
@@ -188,17 +178,17 @@ namespace jalsaRen.Core.Office
 			string visualStyle;
 			switch (applicationVisualStyle)
 			{
-				case Enums.ApplicationVisualStyle.Old:
+				case Enums.ApplicationVisualStyle.Classic:
 					visualStyle = nameof(ResourceNames.ApplicationOfOldVisualStyle);
 					break;
-				case Enums.ApplicationVisualStyle.New:
+				case Enums.ApplicationVisualStyle.Modern:
 					visualStyle = nameof(ResourceNames.ApplicationOfNewVisualStyle);
 					break;
 				default:
 					throw new NotImplementedException();
 			}
 
-			Design.DisplayWaitPanel(() =>
+			GUI.Common.Design.DisplayWaitPanel(() =>
 			{
 				sucessful = true;
 				// Materialised with ToArray because KillForm below removes entries from the forms
@@ -330,10 +320,10 @@ namespace jalsaRen.Core.Office
 			{
                 switch (ApplicationSettings.ApplicationVisualStyle)
                 {
-                    case Enums.ApplicationVisualStyle.Old:
+                    case Enums.ApplicationVisualStyle.Classic:
                         return GetAssembly(folderName).Module.CreateForm(ItemStore, this, parameters, itemGuid, isPrintOnly);
 
-                    case Enums.ApplicationVisualStyle.New:
+                    case Enums.ApplicationVisualStyle.Modern:
                         // Carts always use their module form, even under the new style; every
                         // other folder gets the shared WPF ItemDetailWindow.
                         if (folderName == "Carts")
@@ -572,7 +562,7 @@ namespace jalsaRen.Core.Office
 
 									while (ApplicationSettings.LastSynchronized < synchronizationStart.Ticks && (DateTime.Now - synchronizationStart).TotalSeconds < 90)
 									{
-										Application.DoEvents();
+										System.Windows.Forms.Application.DoEvents();
 										System.Threading.Thread.Sleep(100);
 									}
 								}
@@ -744,7 +734,7 @@ namespace jalsaRen.Core.Office
 					case Enums.RemoteCommands.GetAllOpenedAgents:
 						return AgentLoader.Initialized;
 
-					case Enums.RemoteCommands.DefragmentationRequest:
+					case Enums.RemoteCommands.DefragmentIndexes:
 						AgentLoader.RequestDefragmentationOfIndexes();
 						return true;
 
@@ -752,7 +742,7 @@ namespace jalsaRen.Core.Office
 						DownloadUpdateProgressDialogRunner.Show(GetOutlookActiveExplorerWindowWrapper());
 						break;
 
-					case Enums.RemoteCommands.HotKeyPressed:
+					case Enums.RemoteCommands.ProcessHotKey:
 						ProcessHotKey(parameters);
 						break;
 
@@ -772,7 +762,7 @@ namespace jalsaRen.Core.Office
 					case Enums.RemoteCommands.GetDatabaseReadyStatus:
 						return AgentLoader._threadSynchronizationInstance?.CurrentStatusText;
 
-					case Enums.RemoteCommands.ShowLogViewer:
+					case Enums.RemoteCommands.ShowApplicationLog:
 						new LogViewer().Show(GetOutlookActiveExplorerWindowWrapper());
 						break;
 
@@ -948,7 +938,7 @@ namespace jalsaRen.Core.Office
 			{
 				var permissionItem = new OutlookItem(itemGuid, folderName, 0);
 				permissionItem["OwnerGUID"] = PermissionsManager.UserGuid;
-				if (!PermissionsManager.RequestModulePermission(ModulePermission.Display, permissionItem))
+				if (!PermissionsManager.RequestModulePermission(ModulePermission.mpView, permissionItem))
 				{
 					MessageBoxHelper.Warn(ResourceManager.GetResourceString("ITEM_DISPLAY_FORBIDDEN"));
 					return null;
@@ -1078,7 +1068,7 @@ namespace jalsaRen.Core.Office
 							// relations and enum relations point to it.
 							tempItemStore.SaveItem(itemCopy);
 
-							var relationsManager = new RelationsManager(tempItemStore);
+							var relationsManager = new Data.RelationsManager(tempItemStore);
 							// copy all relations from origin
 							relationsManager.CopyRelations(originalItem.ItemGuid, itemCopy.ItemGuid, copyRules);
 
@@ -1231,7 +1221,7 @@ namespace jalsaRen.Core.Office
 							// GetMergedRelations).
 							var mergedRelations = GetMergedRelations(reporter, tempItemStore, itemsToMerge, copyRules);
 
-							var rm = new RelationsManager(tempItemStore);
+							var rm = new Data.RelationsManager(tempItemStore);
 							// Copy merged relations.
 							foreach (var x in mergedRelations)
 							{
@@ -1499,7 +1489,7 @@ namespace jalsaRen.Core.Office
 
 			// A refused display permission also starts a full data sync, with a reason string
 			// naming the item.
-			if (PermissionsManager.RequestModulePermission(ModulePermission.Display, itemStore, itemGuid.Value, folderName))
+			if (PermissionsManager.RequestModulePermission(ModulePermission.mpView, itemStore, itemGuid.Value, folderName))
 			{
 				return true;
 			}
@@ -1650,7 +1640,7 @@ namespace jalsaRen.Core.Office
 				currentItemIndex++;
 
 				var mergeableRelations = new List<OutlookItem>();
-				foreach (var relation in new RelationsManager(itemStore).GetRelationItems(item.ItemGuid, false))
+				foreach (var relation in new Data.RelationsManager(itemStore).GetRelationItems(item.ItemGuid, false))
 				{
 					// Only relations in which the item is the first side are considered.
 					if (relation.GetGuid("ItemGUID1", null) == item.ItemGuid)

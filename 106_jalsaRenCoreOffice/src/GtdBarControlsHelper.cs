@@ -1,4 +1,5 @@
 using jalsaRen.Core.Collections;
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Enums;
@@ -17,6 +18,7 @@ using Microsoft.Office.Core;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 
 namespace jalsaRen.Core.Office
@@ -27,6 +29,36 @@ namespace jalsaRen.Core.Office
 		public const string GTD_TODAY_BUTTON = "GTD_Today";
 		public const string GTD_TOMORROW_BUTTON = "GTD_Tomorrow";
 		public const string GTD_CUSTOM_BUTTON = "GTD_Custom";
+
+		/// <summary>
+		/// The GTD buttons work on e-mails and tasks only: a button is enabled when the database is ready and
+		/// every selected item is an e-mail or a task; the follow-up buttons make or change tasks, so they
+		/// also need the right to create tasks.
+		/// </summary>
+		public static bool IsGtdButtonEnabled( ILocalItemStore itemStore, IEnumerable<IItemBase> selection,
+			string controlTag )
+		{
+			if( string.IsNullOrEmpty( controlTag ) )
+				throw new ArgumentNullException( "controlTag" );
+
+			if( !ApplicationSettings.IsDatabaseReady )
+				return false;
+
+			if( selection.IsEmpty() || selection.Any( x => !( x is IMailItem || x is TaskItem ) ) )
+				return false;
+
+			switch( controlTag )
+			{
+				case GTD_CATEGORIZE_BUTTON:
+					return true;
+				case GTD_TODAY_BUTTON:
+				case GTD_TOMORROW_BUTTON:
+				case GTD_CUSTOM_BUTTON:
+					return Addins.AddinsHelper.CanCreateNewRecordInModule( Tables.Tasks );
+				default:
+					return false;
+			}
+		}
 
 		/// Call ItemStoreProvider.Instance.UpdateItemStoreConnection(...) before calling this method.
 		public static bool IsGtdButtonPressed( ILocalItemStore itemStore, IEnumerable<IItemBase> selection,
@@ -70,17 +102,17 @@ namespace jalsaRen.Core.Office
 		}
 
 		/// Call ItemStoreProvider.Instance.UpdateItemStoreConnection(...) before calling this method.
-		public static TaskFollowUpType GetTaskFollowUpType( ILocalItemStore itemStore, IEnumerable<IItemBase> selection )
+		public static TaskFollowUpType? GetTaskFollowUpType( ILocalItemStore itemStore, IEnumerable<IItemBase> selection )
 		{
-			// Any selection other than exactly one item reports MultipleSelection, which never
-			// equals Today or Tomorrow, so no follow-up button shows as pressed.
+			// Any selection other than exactly one item reports no type, which never equals
+			// Today or Tomorrow, so no follow-up button shows as pressed.
 			if( selection.Count() > 1 )
-				return TaskFollowUpType.MultipleSelection;
+				return null;
 
 			var selectedItem = selection.FirstOrDefault();
 
 			if( selectedItem == null )
-				return TaskFollowUpType.MultipleSelection;
+				return null;
 
 			OutlookItem taskItem = null;
 
@@ -92,8 +124,8 @@ namespace jalsaRen.Core.Office
 					new EmailsHelper( itemStore ).GetStoredMailGuidByHash( mailItem.Hash );
 
 				if( taskItemOriginGuid.HasValue )
-					taskItem = new RelationsManager( itemStore )
-						.GetSingleRelatedItem( taskItemOriginGuid.Value, ItemFolderNames.Tasks,
+					taskItem = new Data.RelationsManager( itemStore )
+						.GetSingleRelatedItem( taskItemOriginGuid.Value, Tables.Tasks,
 							"TASKORIGIN" );
 			}
 			else
@@ -101,18 +133,18 @@ namespace jalsaRen.Core.Office
 				var tasksItem = selectedItem as TaskItem;
 
 				if( tasksItem != null && tasksItem.ItemGuid.HasValue )
-					taskItem = itemStore.LoadItem( tasksItem.ItemGuid.Value, ItemFolderNames.Tasks );
+					taskItem = itemStore.LoadItem( tasksItem.ItemGuid.Value, Tables.Tasks );
 			}
 
 			// No stored task, whether from a mail with no TASKORIGIN task or an unsaved task, is
-			// also reported as MultipleSelection.
+			// also reported as no type.
 			if( taskItem == null )
-				return TaskFollowUpType.MultipleSelection;
+				return null;
 
-			// A completed task reports MultipleSelection so no follow-up button is pressed for it;
+			// A completed task reports no type so no follow-up button is pressed for it;
 			// GetBoolean must return a value here or .Value throws.
 			if( taskItem.GetBoolean( "Complete" ).Value )
-				return TaskFollowUpType.MultipleSelection;
+				return null;
 
 			var startDate = taskItem.GetDateTime( "StartDate" );
 			var dueDate = taskItem.GetDateTime( "DueDate" );
@@ -124,7 +156,7 @@ namespace jalsaRen.Core.Office
 		public static void CategorizeSelectedItems( IUserLicenseLocalItemStore itemStore,
 			IEnumerable<IItemBase> selection, Guid categoryGuid, bool remove = false )
 		{
-			Design.DisplayWaitCursor( () =>
+			GUI.Common.Design.DisplayWaitCursor( () =>
 			{
 				var selectedItems = selection.Where( x => x is IMailItem || x is TaskItem );
 				if( selectedItems.IsEmpty() )
@@ -153,7 +185,7 @@ namespace jalsaRen.Core.Office
 			}
 
 			var permissionsManager = PermissionsManager.Create( itemStore );
-			var categoryItem = new CategoriesManager( itemStore, permissionsManager, useOutlookBasic: true)
+			var categoryItem = new CategoriesManager( itemStore, permissionsManager, useOutlookCategories: true)
 				.GetCategoryItem( categoryGuid );
 
 			var relation = new Relation( itemDescriptor.ItemGuid.Value, categoryGuid, item.FolderName, "Groups",
@@ -162,22 +194,22 @@ namespace jalsaRen.Core.Office
 
 			// A category given to an email is also given to the task created from it, through the
 			// TASKORIGIN relation.
-			if( item.FolderName == ItemFolderNames.Emails )
+			if( item.FolderName == Tables.Emails )
 			{
 				var taskItemGuid =
-					new RelationsManager( itemStore )
+					new Data.RelationsManager( itemStore )
 						.GetSingleRelatedItemGuid( itemDescriptor.ItemGuid.Value,
 							"TASKORIGIN",
-							ItemFolderNames.Tasks );
+							Tables.Tasks );
 
 				if( taskItemGuid.HasValue )
 					relationFromMailToTaskItem = new Relation( taskItemGuid.Value, categoryGuid,
-						ItemFolderNames.Tasks, "Groups", itemStore.UserGuid,
+						Tables.Tasks, "Groups", itemStore.UserGuid,
 						"GROUP" );
 			}
 
 			// don't allow categorize task with private category
-			if( item.FolderName == ItemFolderNames.Tasks && !categoryItem.IsCategory )
+			if( item.FolderName == Tables.Tasks && !categoryItem.IsCategory )
 				return;
 
 			if( !removeCategories )
@@ -318,39 +350,20 @@ namespace jalsaRen.Core.Office
 				{
 					itemsCategories.Clear();
 
-					foreach( var category in itemStoreCategories )
+					// The categories of an item are the groups related to it by the GROUP relation;
+					// an item that is not stored yet has none.
+					if( item.ItemGuid != null )
 					{
-						var checkCatExpr = new DbQueryFilterExpression();
-						DbQueryItem itemIdField, itemIdParam, catIdField, catIdParam;
+						DataSet related = new Data.RelationsManager( itemStore ).GetRelatedItems( item.ItemGuid.Value, Tables.Groups,
+							new[] { itemStore.GetPrimaryKeyColumnName() }, "GROUP" );
+						var relatedGuids = related.Tables[0].Rows.Cast<DataRow>().Select( row => (Guid)row[0] ).ToList();
 
-						// A stored item is matched by its own guid; an item without one can only
-						// be matched by folder name, which matches any relation of that folder
-						// type.
-						if( item.ItemGuid != null ) //Item is took from DB
+						foreach( var category in itemStoreCategories )
 						{
-							itemIdField = new RelationItemextendedField();
-							itemIdParam = item.ItemGuid;
-						}
-						else //Item is came from Outlook
-						{
-							itemIdField = new RelationItemtypeField();
-							itemIdParam = item.FolderName;
-						}
-
-						catIdField = new RelationDestinationitemtypeField();
-						catIdParam = "Groups";
-
-						checkCatExpr.Add( itemIdField, QueryOperator.Equal, itemIdParam );
-						checkCatExpr.Add( catIdField, QueryOperator.Equal, catIdParam, QueryMultiParameterOperator.And );
-						checkCatExpr.Add( new RelationRefidField(), QueryOperator.Equal, category.Key,
-						                  QueryMultiParameterOperator.And );
-						checkCatExpr.Add( new RelationReftypeField(), QueryOperator.Equal,
-						                  "GROUP", QueryMultiParameterOperator.And );
-
-						if( itemStore.ItemExists( new RelationIdentificator(), checkCatExpr ) == true &&
-						    !itemsCategories.Contains( category.Value.CategoryName ) )
-						{
-							itemsCategories.Add( category.Value.CategoryName );
+							if( relatedGuids.Contains( category.Key ) && !itemsCategories.Contains( category.Value.CategoryName ) )
+							{
+								itemsCategories.Add( category.Value.CategoryName );
+							}
 						}
 					}
 
@@ -397,7 +410,7 @@ namespace jalsaRen.Core.Office
 		                                       IEnumerable<IItemBase> items,
 		                                       TaskFollowUpType taskFollowUpType )
 		{
-			Design.DisplayWaitCursor( () =>
+			GUI.Common.Design.DisplayWaitCursor( () =>
 				{
 					var parameters = GetFollowUpParameters( itemStore, items, taskFollowUpType );
 
@@ -427,7 +440,7 @@ namespace jalsaRen.Core.Office
 							// parameters.
 							if( taskItemOriginGuid.HasValue )
 							{
-								var taskItemGuid = new RelationsManager( itemStore )
+								var taskItemGuid = new Data.RelationsManager( itemStore )
 									.GetSingleRelatedItemGuid( taskItemOriginGuid.Value, "TASKORIGIN" );
 
 								if( taskItemGuid.HasValue )
@@ -439,7 +452,7 @@ namespace jalsaRen.Core.Office
 
 							itemStore.ExecuteWithClientVersion( "ImportFromOutlook", store =>
 								new ConvertToHelper( store, PermissionsManager.Create( store ) )
-									.TryConvertTo( emailItem, ItemFolderNames.Tasks, out taskItemOriginGuid, false,
+									.TryConvertTo( emailItem, Tables.Tasks, out taskItemOriginGuid, false,
 										parameters ) );
 						}
 					}
@@ -503,7 +516,7 @@ namespace jalsaRen.Core.Office
 				// or the cast throws.
 				case TaskFollowUpType.Custom:
 					var resultValue
-						= ModuleManager.GetSupportForFunctionality( ModuleNames.Tasks,
+						= ModuleManager.GetSupportForFunctionality( Tables.Tasks,
 						                                            "GetTaskFollowUpParameters",
 						                                            GetInputParametersForGetTaskFollowUpParametersFunctionality( itemStore, items ) );
 
@@ -554,23 +567,23 @@ namespace jalsaRen.Core.Office
 			{
 				switch( itemBase.FolderName )
 				{
-					case ItemFolderNames.Emails:
+					case Tables.Emails:
 						var taskItemOriginGuid =
 							new EmailsHelper( itemStore ).GetStoredMailGuidByHash( ( (IMailItem)itemBase ).Hash );
 
 						if( taskItemOriginGuid.HasValue )
 						{
-							var taskItem = new RelationsManager( itemStore )
+							var taskItem = new Data.RelationsManager( itemStore )
 								.GetSingleRelatedItem( taskItemOriginGuid.Value, "TASKORIGIN" );
 
 							if( taskItem != null )
 								yield return taskItem;
 						}
 						break;
-					case ItemFolderNames.Tasks:
+					case Tables.Tasks:
 						if( itemBase.ItemGuid != null )
 						{
-							var taskItem = itemStore.LoadItem( itemBase.ItemGuid.Value, ItemFolderNames.Tasks );
+							var taskItem = itemStore.LoadItem( itemBase.ItemGuid.Value, Tables.Tasks );
 
 							if( taskItem != null )
 								yield return taskItem;

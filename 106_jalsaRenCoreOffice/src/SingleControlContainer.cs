@@ -6,7 +6,6 @@ using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Forms;
 using Control = System.Windows.Forms.Control;
 using CreateParams = System.Windows.Forms.CreateParams;
-using jalsaRen.Core.GUI.Common.Controls.XtraContainers;
 using System.Windows.Forms;
 
 namespace jalsaRen.Core.Office

@@ -17,7 +17,6 @@ using jalsaRen.Core.GUI.SmartControls;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.OutlookAccess;
-using Native = EFTask.Resources.Native;
 
 namespace EFTask
 {
@@ -46,7 +45,7 @@ namespace EFTask
             itemDetailContainer.CompletedStatusChanged += OnCompletedStatusChanged;
         }
 
-        protected override Functionality SynchronizationFunctionality => Functionality.Tasks;
+        protected override Functionality SynchronizationFunctionality => Functionality.TasksAutomaticSynchronizationWithOutlook;
 
         #region Overrides
 
@@ -58,9 +57,9 @@ namespace EFTask
             this.markCompleteRibbonButton.ButtonStyle = BarButtonStyle.Check;
 
             var recurrenceGroup = this.AddNewRibbonGroup("MG_Recurrence");
-            recurrenceRibbonButton = this.AddNewRibbonButton("MI_Recurrence", KeyTipResourceManager, recurrenceGroup, OnRecurrenceButtonItemClick, RibbonItemStyles.Large, imageName: "TaskRecurrence", functionality: Functionality.Advanced);
+            recurrenceRibbonButton = this.AddNewRibbonButton("MI_Recurrence", KeyTipResourceManager, recurrenceGroup, OnRecurrenceButtonItemClick, RibbonItemStyles.Large, imageName: "TaskRecurrence", functionality: Functionality.TasksRecurrentTasks);
             recurrenceRibbonButton.ButtonStyle = BarButtonStyle.Check;
-            skipOccurrenceRibbonButton = this.AddNewRibbonButton("MI_SkipOccurrence", KeyTipResourceManager, recurrenceGroup, OnSkipOccurrenceButtonItemClick, RibbonItemStyles.Large, imageName: "TaskSkipOccurrence", functionality: Functionality.Advanced);
+            skipOccurrenceRibbonButton = this.AddNewRibbonButton("MI_SkipOccurrence", KeyTipResourceManager, recurrenceGroup, OnSkipOccurrenceButtonItemClick, RibbonItemStyles.Large, imageName: "TaskSkipOccurrence", functionality: Functionality.TasksRecurrentTasks);
             // Hidden until a recurrence exists; UpdateOutlookRibbonButtonsState decides when it is
             // shown.
             skipOccurrenceRibbonButton.Visibility = BarItemVisibility.Never;

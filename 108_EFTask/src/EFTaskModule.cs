@@ -23,7 +23,7 @@ using jalsaRen.Core.Xml.TableDefinition;
 using EFTask.Controls;
 using EFTask.Dialogs;
 using EFTask.Layout;
-using Native = EFTask.Resources.Native;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 
 namespace EFTask
 {

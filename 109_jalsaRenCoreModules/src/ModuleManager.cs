@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Modules;

@@ -24,6 +24,8 @@ namespace jalsaRen.Core.WSDataInterface
     using Core.Helpers;
 
     using WebServiceException = Exceptions.jalsaRenWebServiceException;
+    using DatabaseColumn = jalsaRen.Core.Data.DatabaseColumn;
+    using ClientTypes = jalsaRen.Core.Enums.ClientTypes;
     using static Core.WebService.IWebServiceClientBuilder;
 
     /// <summary>
@@ -277,7 +279,7 @@ namespace jalsaRen.Core.WSDataInterface
 
                     var itemGuid = (Guid)row["ItemGUID"];
 
-                    ItemState state = Convert.ToBoolean(row["Removed"]) ? ItemState.Removed : ItemState.NotRemoved;
+                    ItemState state = Convert.ToBoolean(row["Removed"]) ? ItemState.isRemoved : ItemState.isChanged;
                     var version = Convert.ToInt32(row["ItemVersion"]);
 
                     versions[i] = new ItemVersion(itemGuid, folderName, version, state);
@@ -943,7 +945,7 @@ namespace jalsaRen.Core.WSDataInterface
 
                         switch (retValue.ReturnCode)
                         {
-                            case enReturnCode.PARENT_ON_SERVER_DELETED:
+                            case enReturnCode.rcItemNoLongerExists:
                                 // TVD-16406: Ability to synchronize item changes when the article has been removed from server
                                 Logger.LogWarning($"Can not upload document with id '{attachment.ParentGuid}', because the document has been removed from the server. The error description is: {retValue.Description}");
                                 // A parent removed on the server counts as success so that
@@ -1565,7 +1567,9 @@ namespace jalsaRen.Core.WSDataInterface
         {
             try
             {
-                return CallWebServiceMethod(() => WebService.GetModuleVersion(clientType)).StringData;
+                // The web service's ClientTypes has the same names but not always the same values.
+                var serviceClientType = (Core.jalsaRenWS.ClientTypes)Enum.Parse(typeof(Core.jalsaRenWS.ClientTypes), clientType.ToString());
+                return CallWebServiceMethod(() => WebService.GetModuleVersion(serviceClientType)).StringData;
             }
             catch (WebException ex)
             {

@@ -113,7 +113,7 @@ namespace jalsaRen.Core.WSDataInterface
 
                 var generalResonse = new GeneralResponse()
                 {
-                    ReturnCode = enReturnCode.General_NewVersion
+                    ReturnCode = enReturnCode.rcVersionNotUpToDate
                 };
                 throw new jalsaRenWebServiceException("New version of jalsaRen-CRM (" + infoResponse.jalsaRenVersion + ") is available", generalResonse);
             }

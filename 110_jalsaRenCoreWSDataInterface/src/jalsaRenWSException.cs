@@ -1,6 +1,6 @@
 using jalsaRen.Core.DataInterface;
-using jalsaRen.Core.WSDataInterface.jalsaRenWS;
-using jalsaRen.Shared;
+using jalsaRen.Core.Exceptions;
+using jalsaRen.Core.jalsaRenWS;
 
 namespace jalsaRen.Core.WSDataInterface
 {

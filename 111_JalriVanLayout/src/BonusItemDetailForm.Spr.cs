@@ -19,7 +19,6 @@ namespace JalriVan.Layout
     using System;
     using System.ComponentModel;
 
-    using DevExpress.Data.Linq;
     using DevExpress.XtraEditors;
     using DevExpress.XtraLayout;
     using DevExpress.XtraLayout.Utils;

@@ -4,7 +4,6 @@ namespace JalriVan.Layout
 	using System.ComponentModel;
 	using System.Collections.Generic;
 
-	using DevExpress.Data.Linq;
 	
 	
 	using jalsaRen.Core.Data;

@@ -33,15 +33,15 @@ namespace EmailsDocumentsPage
         /// 
         private void InitializeComponent()
         {
-            this.gbxEmailsIncomig = new jalsaRen.Core.GUI.Lang.LangGroupBox();
-            this.chkSavingIncomingMailsEnableAutoFromCompanies = new jalsaRen.Core.GUI.Lang.LangCheckBox();
-            this.chkSavingIncomingMailsEnableAutoFromUsers = new jalsaRen.Core.GUI.Lang.LangCheckBox();
-            this.chkSavingIncomingMailsEnableAutoFromContacts = new jalsaRen.Core.GUI.Lang.LangCheckBox();
-            this.chkSavingOutgoingMailsEnableToCompanies = new jalsaRen.Core.GUI.Lang.LangCheckBox();
-            this.chkSavingOutgoingMailsEnableToUsers = new jalsaRen.Core.GUI.Lang.LangCheckBox();
+            this.gbxEmailsIncomig = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
+            this.chkSavingIncomingMailsEnableAutoFromCompanies = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
+            this.chkSavingIncomingMailsEnableAutoFromUsers = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
+            this.chkSavingIncomingMailsEnableAutoFromContacts = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
+            this.chkSavingOutgoingMailsEnableToCompanies = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
+            this.chkSavingOutgoingMailsEnableToUsers = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
             this.rgbAssigningOutgoingMails = new DevExpress.XtraEditors.RadioGroup();
-            this.chkSavingOutgoingMailsEnableToContacts = new jalsaRen.Core.GUI.Lang.LangCheckBox();
-            this.gbxEmailsOutgoing = new jalsaRen.Core.GUI.Lang.LangGroupBox();
+            this.chkSavingOutgoingMailsEnableToContacts = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
+            this.gbxEmailsOutgoing = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
             ((System.ComponentModel.ISupportInitialize)(this.gbxEmailsIncomig)).BeginInit();
             this.gbxEmailsIncomig.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chkSavingIncomingMailsEnableAutoFromCompanies.Properties)).BeginInit();
@@ -173,19 +173,19 @@ namespace EmailsDocumentsPage
         /// The group box name is spelled "Incomig" here and in InitializeComponent; renaming it
         /// means changing both places together.
         /// </summary>
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbxEmailsIncomig;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbxEmailsIncomig;
         /// <summary>
         /// Has no items at design time; Initialize adds them, so EditValue is only meaningful after
         /// Initialize has run.
         /// </summary>
         private DevExpress.XtraEditors.RadioGroup rgbAssigningOutgoingMails;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkSavingOutgoingMailsEnableToContacts;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkSavingIncomingMailsEnableAutoFromContacts;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkSavingIncomingMailsEnableAutoFromUsers;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkSavingIncomingMailsEnableAutoFromCompanies;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkSavingOutgoingMailsEnableToCompanies;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkSavingOutgoingMailsEnableToUsers;
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbxEmailsOutgoing;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkSavingOutgoingMailsEnableToContacts;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkSavingIncomingMailsEnableAutoFromContacts;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkSavingIncomingMailsEnableAutoFromUsers;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkSavingIncomingMailsEnableAutoFromCompanies;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkSavingOutgoingMailsEnableToCompanies;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkSavingOutgoingMailsEnableToUsers;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbxEmailsOutgoing;
       
     }
 }

@@ -14,6 +14,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using EFJournal.Layout;
+using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 
 namespace EFJournal
 {

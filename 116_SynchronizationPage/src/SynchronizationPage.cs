@@ -26,9 +26,9 @@ namespace SynchronizationPage
 
 
         private UserSettingUtility _utility = new UserSettingUtility();
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbxContacts;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkRemoveeWayContacts;
-        private jalsaRen.Core.GUI.Lang.LangCheckBox chkRemoveOutlookContacts;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbxContacts;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkRemoveeWayContacts;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkRemoveOutlookContacts;
         #endregion
         
         #region Vytvoreni
@@ -40,9 +40,9 @@ namespace SynchronizationPage
         #region Components
         private void InitializeComponent()
         {
-            this.gbxContacts = new jalsaRen.Core.GUI.Lang.LangGroupBox();
-            this.chkRemoveeWayContacts = new jalsaRen.Core.GUI.Lang.LangCheckBox();
-            this.chkRemoveOutlookContacts = new jalsaRen.Core.GUI.Lang.LangCheckBox();
+            this.gbxContacts = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
+            this.chkRemoveeWayContacts = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
+            this.chkRemoveOutlookContacts = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.gbxContacts)).BeginInit();
             this.gbxContacts.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chkRemoveeWayContacts.Properties)).BeginInit();

@@ -55,15 +55,15 @@ namespace AdvancedPage
         #endregion
 
         #region Member Variables
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbxSQLServer;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbxSQLServer;
         private DevExpress.XtraEditors.TrackBarControl tbcMemoryUsage;
         /// <summary> 
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblMinimumResources;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblMaximumPerformance;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblAddress;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblMinimumResources;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblMaximumPerformance;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblAddress;
         #endregion
 
         #region Constructors / Destructor
@@ -84,11 +84,11 @@ namespace AdvancedPage
         /// </summary>
         private void InitializeComponent()
         {
-            this.gbxSQLServer = new jalsaRen.Core.GUI.Lang.LangGroupBox();
-            this.lblMaximumPerformance = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lblMinimumResources = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.gbxSQLServer = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
+            this.lblMaximumPerformance = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lblMinimumResources = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             this.tbcMemoryUsage = new DevExpress.XtraEditors.TrackBarControl();
-            this.lblAddress = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.lblAddress = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             ((System.ComponentModel.ISupportInitialize)(this.gbxSQLServer)).BeginInit();
             this.gbxSQLServer.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.tbcMemoryUsage.Properties)).BeginInit();
@@ -186,10 +186,10 @@ namespace AdvancedPage
         public override void Save()
         {
             base.Save();
-            var items = DataStorage.GetLocalItemStore();
+            var items = DataStorage.CreateLocalItemStore();
             // The memory setting is applied to the local store before it is written to the
             // registry, so a failure here leaves the registry value unchanged.
-            items.SetServerMemoryUsage(tbcMemoryUsage.Value);
+            items.ExecuteScalar("jalsaRenSPLocal_SetServerMemoryUsage", new object[] { tbcMemoryUsage.Value });
             // The store is disposed right after the single call, so no store handle outlives this
             // save.
             items.Dispose();

@@ -6,8 +6,6 @@ using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.Common.Editors.ClearableControls;
 using jalsaRen.Core.GUI.Enums;
-using jalsaRen.Core.GUI.PropertyGrid;
-using jalsaRen.Core.GUI.WorkflowBase;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using System.Windows.Forms;
@@ -134,7 +132,7 @@ namespace EFGoals.Layout
             // 
             dtpStartDate.EditValue = null;
             dtpStartDate.Field = "StartDate";
-            dtpStartDate.InitValue = DateTimePickerInitValueType.CurrentWorkingDayTime;
+            dtpStartDate.InitValue = DateTimePickerInitValueType.CurrentTime;
             dtpStartDate.Location = new System.Drawing.Point(71, 83);
             dtpStartDate.MinimumSize = new System.Drawing.Size(80, 20);
             dtpStartDate.Name = "dtpStartDate";

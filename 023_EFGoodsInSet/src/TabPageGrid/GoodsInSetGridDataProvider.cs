@@ -58,8 +58,8 @@ namespace EFGoodsInSet.TabPageGrid
             // checks exclude soft-deleted rows from either table.
             query.Append(
                 " INNER JOIN [Goods] ON [Goods].[ItemID] = [GoodsInSet].[ChildGUID] " +
-                $"WHERE [GoodsInSet].[ParentGUID] = @ItemGUID AND [GoodsInSet].[ItemState] <> {(int)ItemState.Deleted} " +
-                $"AND [Goods].[ItemState] <> {(int)ItemState.Deleted}");
+                $"WHERE [GoodsInSet].[ParentGUID] = @ItemGUID AND [GoodsInSet].[ItemState] <> {(int)ItemState.isRemoved} " +
+                $"AND [Goods].[ItemState] <> {(int)ItemState.isRemoved}");
 
             if (!string.IsNullOrEmpty(filter))
                 query.AppendFormat(" AND ({0})", filter);

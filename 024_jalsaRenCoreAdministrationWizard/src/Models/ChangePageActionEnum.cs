@@ -10,6 +10,10 @@ namespace jalsaRen.Core.Administration.Wizard.Models
         DeleteExisting,
         ModifyList,
         ModifyAdditionalProperties,
-        Unknown
+        Unknown,
+        Create,
+        Extend,
+        Cancel,
+        Permissions
     }
 }

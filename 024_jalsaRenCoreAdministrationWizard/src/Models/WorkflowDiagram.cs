@@ -133,7 +133,7 @@ namespace jalsaRen.Core.Administration.Wizard.Models
         {
             get
             {
-                return AdminPageEditAbilityEnum.IsNotModifiable;
+                return AdminPageEditAbilityEnum.None;
             }
         }
         

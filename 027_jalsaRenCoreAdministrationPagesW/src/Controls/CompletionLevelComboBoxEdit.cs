@@ -14,7 +14,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage.Controls
     {
         private jalsaRenWSManagementStore itemStore;
 
-        private Functionality RestrictingFunctionality { get { return Functionality.UseCompletionLevelTagAndPreset; } }
+        private Functionality RestrictingFunctionality { get { return Functionality.WorkflowGroupLevelActions; } }
 
         /// <summary>
         /// Rebuilds the buttons from the licence state. Restricted mode hides the combo button,

@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors.Controls;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.GUI;
-using jalsaRen.Core.Modules.Wrappers;
 using jalsaRen.Core.WebService;
 using jalsaRen.Core.Licence;
 using System;
@@ -15,7 +14,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage.Controls
     {
         private jalsaRenWSManagementStore itemStore;
 
-        public override Functionality RestrictingFunctionality { get; set; } = Functionality.UseCompletionLevelTagAndPreset;
+        public override Functionality RestrictingFunctionality { get; set; } = Functionality.WorkflowGroupLevelActions;
 
         /// <summary>
         /// Returns false because Initialize subscribes its own handler, which avoids a second

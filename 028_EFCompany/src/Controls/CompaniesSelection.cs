@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Log;
 
 namespace EFCompany.Controls
 {
@@ -20,7 +19,7 @@ namespace EFCompany.Controls
             InitializeComponent();
             grdCompaniesSelection.InitializeGrid(itemStore, companies);
             companiesList = companies;
-            pbxCompanyLogo.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("CompanyCheckInfoOnline", jalsaRen.Resources.IconSizes.Icon48x48);
+            pbxCompanyLogo.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("CompanyCheckInfoOnline", jalsaRen.Resources.IconSizes.Size48);
         }
 
         /// <summary>

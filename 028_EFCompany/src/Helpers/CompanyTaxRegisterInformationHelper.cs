@@ -6,7 +6,6 @@ using jalsaRen.Core.Api.Vies;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Log;
 
 namespace EFCompany.Helpers
 {

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using EFCompany.Alerts;
 using EFCompany.Helpers;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
@@ -26,7 +25,6 @@ using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Threading;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Filters;
 using jalsaRen.Core.Api.Ares;
 using EFCompany.Controls;
 using BackgroundWorker = jalsaRen.Core.Threading.BackgroundWorker;
@@ -55,7 +53,7 @@ namespace EFCompany.Layout
         protected jalsaRen.Core.GUI.jalsaRenDateEdit deLastActivity;
         protected jalsaRen.Core.GUI.jalsaRenTextBox txtMailingListOther;
         protected DevExpress.XtraEditors.ComboBoxEdit cboInYear;
-        protected jalsaRen.Core.GUI.Base.NumericBoxBase nbxOurRevenue;
+        protected jalsaRen.Core.GUI.Common.NumericBoxBase nbxOurRevenue;
         protected jalsaRen.Core.GUI.jalsaRenNumericBox cbxAdditionalDiscount;
         protected jalsaRen.Core.GUI.jalsaRenDbComboBox dbcSalePrice;
         protected jalsaRen.Core.GUI.jalsaRenEnumComboBox cboImportance;
@@ -285,7 +283,7 @@ namespace EFCompany.Layout
 
             // The check comes after the defaults are read. A restricted licence silently ends the
             // lookup.
-            if (this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.CompaniesOnlineSearch))
+            if (this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.CompaniesBussinesRegisterApiIntegration))
                 return;
 
             var success = false;
@@ -369,7 +367,7 @@ namespace EFCompany.Layout
         {
             // Only register results of origin RES that lack a VAT number trigger the second
             // lookup. If that lookup fails, the original record is returned unchanged.
-            if(company.InformationOrigin == CompaniesRegisters.RES && string.IsNullOrEmpty(company.VatNumber))
+            if(company.InformationOrigin == CompaniesRegisters.ARES && string.IsNullOrEmpty(company.VatNumber))
             {
                 CompanyTaxRegisterInformation resInformation;
                 if(AresCompanyInformationService.TryLoadByIdentificationNumber(company.IdentificationNumber, out resInformation))
@@ -397,7 +395,7 @@ namespace EFCompany.Layout
             this.txtAddress1City.Text = companyInfo.Address1City ?? txtAddress1City.Text;
             // The logo is cleared before the VAT number is written below. A filled picture blocks
             // the download that the VAT change would start.
-            if(!this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.LogoBoxEnabled))
+            if(!this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.LogoboxIntegration))
                 this.picPicture.EditValue = null;
             this.txtVatNumber.Text = companyInfo.VatNumber ?? txtVatNumber.Text;
             this.txtIdentificationNumber.Text = companyInfo.IdentificationNumber ?? txtIdentificationNumber.Text;
@@ -520,7 +518,7 @@ namespace EFCompany.Layout
                 return;
             if (picPicture.IsFilled)
                 return;
-            if (this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.LogoBoxEnabled))
+            if (this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.LogoboxIntegration))
                 return;
 
             this.TryLoadImageFromLogoBox();
@@ -568,7 +566,7 @@ namespace EFCompany.Layout
             this.deLastActivity = new jalsaRen.Core.GUI.jalsaRenDateEdit();
             this.txtMailingListOther = new jalsaRen.Core.GUI.jalsaRenTextBox();
             this.cboInYear = new DevExpress.XtraEditors.ComboBoxEdit();
-            this.nbxOurRevenue = new jalsaRen.Core.GUI.Base.NumericBoxBase();
+            this.nbxOurRevenue = new jalsaRen.Core.GUI.Common.NumericBoxBase();
             this.cbxAdditionalDiscount = new jalsaRen.Core.GUI.jalsaRenNumericBox();
             this.dbcSalePrice = new jalsaRen.Core.GUI.jalsaRenDbComboBox();
             this.cboImportance = new jalsaRen.Core.GUI.jalsaRenEnumComboBox();
@@ -736,7 +734,7 @@ namespace EFCompany.Layout
             this.nbxOurRevenue.Properties.ReadOnly = true;
             this.nbxOurRevenue.Size = new System.Drawing.Size(53, 20);
             this.nbxOurRevenue.TabIndex = 27;
-            this.nbxOurRevenue.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Decimal;
+            this.nbxOurRevenue.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
             // 
             // cbxAdditionalDiscount
             // 
@@ -806,7 +804,7 @@ namespace EFCompany.Layout
             this.jalsaRenNumericBox1.Properties.MaxLength = 256;
             this.jalsaRenNumericBox1.Size = new System.Drawing.Size(67, 20);
             this.jalsaRenNumericBox1.TabIndex = 8;
-            this.jalsaRenNumericBox1.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+            this.jalsaRenNumericBox1.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // txtAccountNumber
             // 
@@ -834,7 +832,7 @@ namespace EFCompany.Layout
             this.txtReversal.Properties.MaskSettings.Set("mask", "###,###,###,###,##0.00");
             this.txtReversal.Size = new System.Drawing.Size(67, 20);
             this.txtReversal.TabIndex = 6;
-            this.txtReversal.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Decimal;
+            this.txtReversal.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
             // 
             // txtVatNumber
             // 
@@ -1027,7 +1025,7 @@ namespace EFCompany.Layout
             | System.Windows.Forms.AnchorStyles.Right)));
             this.txtWWW.Cursor = System.Windows.Forms.Cursors.Hand;
             this.txtWWW.Field = "WebPage";
-            this.txtWWW.LinkType = jalsaRen.Core.Enums.LinkTypes.Web;
+            this.txtWWW.LinkType = jalsaRen.Core.Enums.LinkTypes.Http;
             this.txtWWW.Location = new System.Drawing.Point(672, 107);
             this.txtWWW.MinimumSize = new System.Drawing.Size(60, 20);
             this.txtWWW.Name = "txtWWW";

@@ -58,14 +58,14 @@ namespace EFCompany.Layout
             var country = GetCompanyCountry();
             if ((country?.Name == "CZ" || country?.Name == "SK")) // only for CZ and SK
             {
-                return new HeaderButtonDescriptor(OnCheckOnlineClick, menuItemName: menuItemName, menuItemText: menuItemText, menuItemDescription: "MI_CheckOnline_TOOLTIP", GetType().Assembly, functionality: Functionality.TaxRegister)
+                return new HeaderButtonDescriptor(OnCheckOnlineClick, menuItemName: menuItemName, menuItemText: menuItemText, menuItemDescription: "MI_CheckOnline_TOOLTIP", GetType().Assembly, functionality: Functionality.CompaniesBussinesRegisterApiIntegration)
                 {
                     Enabled = enabled
                 };
             }
             else
             {
-                return new MenuItemDescriptor(menuItemName: menuItemName, menuItemText: menuItemText, OnCheckOnlineClick, functionality: Functionality.TaxRegister, assembly: GetType().Assembly)
+                return new MenuItemDescriptor(menuItemName: menuItemName, menuItemText: menuItemText, OnCheckOnlineClick, functionality: Functionality.CompaniesBussinesRegisterApiIntegration, assembly: GetType().Assembly)
                 {
                     Enabled = enabled
                 };
@@ -301,14 +301,14 @@ namespace EFCompany.Layout
             // 
             this.deNextStep.EditValue = null;
             this.deNextStep.StyleController = this.layoutControl;
-            this.deNextStep.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.WPF;
+            this.deNextStep.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             // 
             // deLastActivity
             // 
             this.deLastActivity.EditValue = null;
             this.deLastActivity.Size = new System.Drawing.Size(136, 20);
             this.deLastActivity.StyleController = this.layoutControl;
-            this.deLastActivity.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.WPF;
+            this.deLastActivity.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             // 
             // txtMailingListOther
             // 
@@ -467,7 +467,7 @@ namespace EFCompany.Layout
             // 
             this.txtMobile.Location = new System.Drawing.Point(690, 58);
             this.txtMobile.Size = new System.Drawing.Size(294, 20);
-            this.txtMobile.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.WPF;
+            this.txtMobile.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             // 
             // jalsaRenICQBox1
             // 
@@ -504,7 +504,7 @@ namespace EFCompany.Layout
             // 
             this.txtBusinessTelephoneNumber.Location = new System.Drawing.Point(14, 105);
             this.txtBusinessTelephoneNumber.Size = new System.Drawing.Size(240, 22);
-            this.txtBusinessTelephoneNumber.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.WPF;
+            this.txtBusinessTelephoneNumber.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             // 
             // txtFaxTelephoneNumber
             // 

@@ -46,7 +46,7 @@ namespace EFTeam.Controls
                 if (string.IsNullOrEmpty(value))
                     return;
 
-                this.picBannerPicture.Image = (Image)jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(value, jalsaRen.Resources.IconSizes.Large);
+                this.picBannerPicture.Image = (Image)jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(value, jalsaRen.Resources.IconSizes.Size48);
                 UpdateControlsPosition();
             }
         }

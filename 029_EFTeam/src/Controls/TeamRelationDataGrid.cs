@@ -144,7 +144,7 @@ namespace EFTeam.Controls
             return new DevExpress.Utils.Menu.DXMenuItem()
             {
                 Caption = this.GetResourceString("MENU_ITEM_OPEN"),
-                Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("TeamRoles", IconSizes.Inline)
+                Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("TeamRoles", IconSizes.Size16)
             };
         }
 
@@ -160,7 +160,7 @@ namespace EFTeam.Controls
             return new DevExpress.Utils.Menu.DXMenuItem()
             {
                 Caption = RelationGridParent.FormManager.GetModuleResourceString("TeamRoles", "MENU_ITEM_CHANGE_ROLES"),
-                Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("TeamRoles", IconSizes.Inline)
+                Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("TeamRoles", IconSizes.Size16)
             };
         }
 

@@ -59,13 +59,13 @@ namespace jalsaRen.Core.Data
 
 					switch (columnPermissionType)
 					{
-						case ColumnPermissionType.ReadOnly:
-						case ColumnPermissionType.NoAccess:
+						case ColumnPermissionType.Readonly:
+						case ColumnPermissionType.Invisible:
 							continue;
 
-						// OwnedOnly columns are skipped when the current user owns the item, and
+						// Own columns are skipped when the current user owns the item, and
 						// copied otherwise.
-						case ColumnPermissionType.OwnedOnly:
+						case ColumnPermissionType.Own:
 							if (itemOwner == permissions.UserGuid)
 							{
 								continue;

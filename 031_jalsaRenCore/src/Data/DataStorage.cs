@@ -203,7 +203,7 @@ namespace jalsaRen.Core.Data
 			if (string.IsNullOrEmpty(userName)) throw new ArgumentNullException("userName");
 			// Example: user "jan" with uniqueId "7" gives "jalsaRen_jan_7"; an empty uniqueId
 			// gives "jalsaRen_jan".
-			return "jalsaRen_" + userName + Utility.IsNullOrEmpty(string.Empty, "_", uniqueId);
+			return "jalsaRen_" + userName + Core.Utility.IsNullOrEmpty(string.Empty, "_", uniqueId);
 		}
 
 		public static IList<string> GetDatabasesNames(string server, string userName, string userPassword)
@@ -244,11 +244,11 @@ namespace jalsaRen.Core.Data
 					result = DbConnectionCheckResult.LoginFailedAccountDisabled;
 					break;
 
-				case SqlDbConnectionCheckResult.LoginFailedDatabase:
+				case SqlDbConnectionCheckResult.LoginFailed2Database:
 					result = DbConnectionCheckResult.LoginFailed2Database;
 					break;
 
-				case SqlDbConnectionCheckResult.LoginFailedDefaultDatabase:
+				case SqlDbConnectionCheckResult.LoginFailed2DefaultDatabase:
 					result = DbConnectionCheckResult.LoginFailed2DefaultDatabase;
 					break;
 

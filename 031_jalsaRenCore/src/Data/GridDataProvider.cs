@@ -52,7 +52,7 @@ namespace jalsaRen.Core.Data
 
 			sqlQuery.Append(" WHERE ");
 			sqlQuery.Append(folderName);
-			sqlQuery.AppendFormat(".ItemState <> {0}", (int)ItemState.Deleted);
+			sqlQuery.AppendFormat(".ItemState <> {0}", (int)ItemState.isRemoved);
 
 			if (!string.IsNullOrEmpty(filterSql))
 			{
@@ -85,7 +85,7 @@ namespace jalsaRen.Core.Data
 				// Lookup columns sort by the joined table's display field; the alias index must
 				// match the one used by GetTableListSql, e.g. column 3 sorts by
 				// RelatedTable3.FileAs.
-				if (tableColumn.Type == ColumnType.ItemID)
+				if (tableColumn.Type == ColumnType.ctRelation)
 				{
 					sqlQuery.Append("RelatedTable");
 					sqlQuery.Append(Array.IndexOf(tableView.DatabaseColumns, sortByColumn));

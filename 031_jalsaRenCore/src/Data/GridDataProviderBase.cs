@@ -109,7 +109,7 @@ namespace jalsaRen.Core.Data
 			{
 				TableColumn column = GetColumnDefinition(tableView.DatabaseColumns[i]);
 
-				if (column.Type == ColumnType.Object)
+				if (column.Type == ColumnType.ctRelation)
 				{
 					var relationsTable = "[Relations]";
 					if (!String.IsNullOrEmpty(column.RelatedTableFilter) && !String.IsNullOrWhiteSpace(column.RelatedTableFilter))
@@ -159,7 +159,7 @@ namespace jalsaRen.Core.Data
 					fieldList += ", " + fieldToCollateWith + " AS " + column.ColumnName;
 					composedColumns += ", " + fieldToCollateWith;
 				}
-				else if (column.Type == ColumnType.Enum)
+				else if (column.Type == ColumnType.ctComboBox)
 				{
 					// Enum values are stored per field name, so the lookup uses the column name
 					// without the "Grouped" suffix.
@@ -282,7 +282,7 @@ namespace jalsaRen.Core.Data
 		protected virtual bool EnsureRowsAreUnique()
 		{
 			return
-				tableView.GetAllColumns(x => x.Type == ColumnType.Object || x.Type == ColumnType.Enum)
+				tableView.GetAllColumns(x => x.Type == ColumnType.ctRelation || x.Type == ColumnType.ctComboBox)
 						 .Any(x => tableView.DatabaseColumns.Contains(x.ColumnName));
 		}
 
@@ -305,13 +305,13 @@ namespace jalsaRen.Core.Data
 			var lastRelatedColumns = new List<TableColumn>();
 
 			// _ID is always the first field, which is where the select appender puts DISTINCT.
-			columnAppender.AppendColumn(fields, parentTable, ColumnType.Integer, "_ID", addedColumns);
+			columnAppender.AppendColumn(fields, parentTable, ColumnType.ctNumericBox, "_ID", addedColumns);
 
 			foreach (var columnName in tableView.DatabaseColumns)
 			{
 				var columnDefinition = GetColumnDefinition(columnName);
 
-				bool relatedColumn = columnDefinition.Type == ColumnType.Object || columnDefinition.Type == ColumnType.Enum;
+				bool relatedColumn = columnDefinition.Type == ColumnType.ctRelation || columnDefinition.Type == ColumnType.ctComboBox;
 
 				if (relatedColumn)
 				{
@@ -376,7 +376,7 @@ namespace jalsaRen.Core.Data
 			{
 				if (!addedColumns.Contains(systemColumnName))
 				{
-					columnAppender.AppendColumn(fields, parentTable, ColumnType.Integer, systemColumnName, addedColumns);
+					columnAppender.AppendColumn(fields, parentTable, ColumnType.ctNumericBox, systemColumnName, addedColumns);
 				}
 			}
 
@@ -510,15 +510,15 @@ namespace jalsaRen.Core.Data
 			{
 				switch (columnType)
 				{
-					case ColumnType.Boolean:
+					case ColumnType.ctCheckBox:
 						string expression = "ISNULL(" + String.Format("[{0}].[{1}]", table, column) + ", 0)";
 						AppendExpression(fields, expression, column, addedColumns);
 						return;
-					case ColumnType.Attachment:
+					case ColumnType.ctFileSizeBox:
 						// Attachment size is shown divided by 1024, e.g. 2048 becomes 2.
 						AppendExpression(fields, String.Format("[{0}].[{1}] / 1024", table, column), column, addedColumns);
 						return;
-					case ColumnType.DateTimeOffset:
+					case ColumnType.ctDateTimeOffsetEdit:
 						// DateTimeOffset values are given their own alias, so later lookups must
 						// use the "_DateTimeOffset" name.
 						columnAlias = column + "_DateTimeOffset";

@@ -3,7 +3,6 @@ using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.TypedRelations;
 using jalsaRen.Core.Xml.TableDefinition;
 
 namespace jalsaRen.Core.Data

@@ -1,6 +1,5 @@
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.TypedRelations;
 
 namespace jalsaRen.Core.Data
 {

@@ -84,7 +84,7 @@ namespace jalsaRen.Core.Data
 
 			// When the loaded licence restricts xlsx formatting, conditional formats and their
 			// icons are left out of the file.
-			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.XlsxFormatting))
+			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.GridConditionalFormating))
 			{
 				xlsxExportOptions.AllowConditionalFormatting = DevExpress.Utils.DefaultBoolean.False;
 				xlsxExportOptions.AllowConditionalFormattingGlyphs = DevExpress.Utils.DefaultBoolean.False;
@@ -100,7 +100,7 @@ namespace jalsaRen.Core.Data
 			if (CustomizeCell != null)
 				xlsxExportOptions.CustomizeCell += CustomizeCell;
 
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				gridView.ExportToXlsx(filePath, xlsxExportOptions);
 			});

@@ -4,6 +4,7 @@ using System.Linq;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Enums;
+using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Threading;
@@ -122,8 +123,7 @@ namespace jalsaRen.Core.Helpers
 					{
 						SaveDocument(itemStore, outlookItem);
 						return true;
-					},
-					throwOnError:false);
+					});
 
 					reporter.ReportProgress(
 						(int)Math.Round(((double)(++i)/documents.Count*100), 0),
@@ -144,8 +144,8 @@ namespace jalsaRen.Core.Helpers
 		private void SaveDocument(IUserLicenseLocalItemStore itemStore, OutlookItem document)
 		{
 			itemStore.SaveItem( document );
-			// Imported documents are always marked as favourite offline documents.
-			AttachmentUtility.SetAttachmentOfflineState((ILocalItemStore)itemStore, document.ItemGuid, document.FolderName, OfflineDocumentsStates.Favourite);
+			// Imported documents are always kept offline.
+			AttachmentUtility.SetAttachmentOfflineState((ILocalItemStore)itemStore, document.ItemGuid, document.FolderName, OfflineDocumentsStates.OFFLINE);
 
 			new RelationWithCurrentUserCreator(itemStore).Create(document);
 
@@ -202,7 +202,7 @@ namespace jalsaRen.Core.Helpers
 		private OutlookItem[] FindDistinctRelation(ILocalItemStore itemStore, Guid itemGuid,
 			byte relatedOjectTypeId, string relationType)
 		{
-			OutlookItem[] items = new RelationsManager(itemStore).GetRelationItems(itemGuid, relatedOjectTypeId, relationType);
+			OutlookItem[] items = new Core.Data.RelationsManager(itemStore).GetRelationItems(itemGuid, relatedOjectTypeId, relationType, false);
 			if (items.IsEmpty())
 			{
 				return null;

@@ -2,6 +2,7 @@ using System;
 using jalsaRen.Core.Modules;
 using System.Collections;
 using System.Drawing;
+using jalsaRen.Core.Xml.TableDefinition;
 
 namespace jalsaRen.Core.Interfaces
 {

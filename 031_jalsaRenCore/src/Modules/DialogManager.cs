@@ -65,7 +65,7 @@ namespace jalsaRen.Core.Modules
  #region Assembly
  public class FormAssemblyBase : ModuleAssembly
  {
-  private Interfaces.IFormModuleBase _FormModule;
+  private Core.Interfaces.IFormModuleBase _FormModule;
 
   public FormAssemblyBase(Assembly assembly)
    : base(assembly)
@@ -74,9 +74,9 @@ namespace jalsaRen.Core.Modules
 
    foreach (Type type in assembly.GetTypes())
    {
-    if (type.GetInterface("jalsaRen.Core.Interfaces.IFormModuleBase") != null)
+    if (type.GetInterface("jalsaRen.Core.Core.Interfaces.IFormModuleBase") != null)
     {
-     _FormModule = this.Assembly.CreateInstance(type.FullName) as Interfaces.IFormModuleBase;
+     _FormModule = this.Assembly.CreateInstance(type.FullName) as Core.Interfaces.IFormModuleBase;
      break;
     }
    }
@@ -84,11 +84,11 @@ namespace jalsaRen.Core.Modules
    if (_FormModule == null)
    {
     throw new InvalidOperationException(assembly.CodeBase + " is not an form module.\n" +
-     "Module class must implemented jalsaRen.Core.Interfaces.IFormModuleBase interface!");
+     "Module class must implemented jalsaRen.Core.Core.Interfaces.IFormModuleBase interface!");
    }
   }
 
-  public Interfaces.IFormModuleBase FormModule
+  public Core.Interfaces.IFormModuleBase FormModule
   {
    get { return _FormModule; }
   }
@@ -129,6 +129,7 @@ namespace jalsaRen.Core.Modules
  #endregion
 
  #region Qm
+#if LEGACY_MODULE_MANAGER // older copy of ModuleManager; 109 (jalsaRen.Core.Modules) builds the one in use
  public class ModuleManager : DialogManager, Interfaces.IModuleManager
  {
   protected static ModuleManager instance;
@@ -242,6 +243,7 @@ namespace jalsaRen.Core.Modules
   {
   }
  }
+#endif
  #endregion
 
 

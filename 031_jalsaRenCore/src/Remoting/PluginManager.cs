@@ -50,7 +50,7 @@ namespace jalsaRen.Core.Remoting
 		/// <summary>
 		/// RemoteObject calls this to confirm the remote end answers before handing out the proxy.
 		/// </summary>
-		public bool IsObjectAvailable() {
+		public bool Ping() {
 			return true;
 		}
 	}

@@ -23,7 +23,7 @@ namespace jalsaRen.Core.Remoting {
 							throw new Exception("The object type does not contain needed constructor.");
 
 						IRemotable instance = constructor.Invoke(new Object[] { }) as IRemotable;
-						if (instance != null && instance.IsObjectAvailable())
+						if (instance != null && instance.Ping())
 							return (T)instance;
 					} catch (System.Runtime.Remoting.RemotingException) {
 						tryNext = true;

@@ -13,7 +13,6 @@ using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Remoting.Interfaces;
-using jalsaRen.Core.Services.Licence.LicenceProvider;
 
 namespace jalsaRen.Core.Remoting
 {
@@ -219,7 +218,7 @@ namespace jalsaRen.Core.Remoting
 		{
 			// Only commands that bring a window to the front need foreground rights passed to
 			// Outlook.
-			if (command != RemoteCommands.ShowOutlookWindow && command != RemoteCommands.ToggleDefaultDialog)
+			if (command != RemoteCommands.OpenRecord && command != RemoteCommands.NewRecord)
 			{
 				return;
 			}

@@ -95,7 +95,7 @@ namespace jalsaRen.Core.Remoting {
 			return ms.GetBuffer();
 		}
 
-		public bool IsObjectAvailable() {
+		public bool Ping() {
 			return true;
 		}
 	}

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Xml.Serialization;
 
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Encryption;
 using jalsaRen.Core.Profiling;
 
 namespace jalsaRen.Core.Remoting
@@ -27,7 +26,7 @@ namespace jalsaRen.Core.Remoting
 			}
 		}
 
-		public bool IsObjectAvailable() {
+		public bool Ping() {
 			return true;
 		}
 	}

@@ -4,14 +4,13 @@ using System.Resources;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Editors;
-using jalsaRen.Core.GUI.Common.Editors.Graphics;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Common.Lang;
 using ResourceManager = jalsaRen.Core.GUI.Common.ResourceManager;
 
 namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 {
-    public partial class ErrorInformationProvider : UserControl
+    public partial class ErrorInformationProvider : jalsaRen.Core.GUI.Common.Editors.UserControl
     {
         /// <summary>
         /// Both captions are loaded once from resources so the link can toggle between them.

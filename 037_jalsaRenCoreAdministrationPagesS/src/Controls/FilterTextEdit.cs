@@ -6,7 +6,6 @@ using System.Security.Permissions;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using jalsaRen.Shared.Globalization;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Dialogs;
 using jalsaRen.Core.Data;

@@ -6,7 +6,6 @@ using jalsaRen.Core.Administration.AdministrationPage.Extensions;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Models;
-using Properties = jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Properties;
 
 namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 {
@@ -38,8 +37,8 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 
             // Order matters: index 0 is the current-module reset and index 1 the all-modules
             // reset, matching the buttons' LargeImageIndex.
-            largeImageCollection.AddImage(resourceManager.GetIconAsBitmap("ResetSettings", IconSizes._32));
-            largeImageCollection.AddImage(resourceManager.GetIconAsBitmap("ResetSettingsAll", IconSizes._32));
+            largeImageCollection.AddImage(resourceManager.GetIconAsBitmap("ResetSettings", IconSizes.Size32));
+            largeImageCollection.AddImage(resourceManager.GetIconAsBitmap("ResetSettingsAll", IconSizes.Size32));
         }
 
         #region IPageContextualRibbonControlProperties

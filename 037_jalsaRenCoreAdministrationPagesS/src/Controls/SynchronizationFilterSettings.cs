@@ -186,7 +186,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
         {
             // When the licence restricts this interface the upgrade prompt replaces the run and no
             // request is raised.
-            if (itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.POHODAInterface))
+            if (itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaIntegration))
             {
                 return;
             }

@@ -154,7 +154,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
         /// <summary>
         /// Indicates edition required for usage of a synchronization object with non-standard mapping of fields
         /// </summary>
-        public Functionality RestrictingFunctionality => Functionality.SynchronizationWithMicrosoftDynamicsAx;
+        public Functionality RestrictingFunctionality => Functionality.PohodaIntegration;
 
         #endregion
 

@@ -18,7 +18,6 @@ using jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers;
 using jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Models;
 using jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects;
 using jalsaRen.Core.Api.Pohoda.Exceptions;
-using jalsaRen.Core.Api.Pohoda.Extensions;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Dialogs;

@@ -2,17 +2,14 @@ using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Models;
 using jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects;
 using jalsaRen.Core.Api.Pohoda.Interfaces;
-using jalsaRen.Core.Api.Pohoda.Synchronization;
 using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Modules.ItemStores;
 using jalsaRen.Core.WebService;
 using jalsaRen.Core.Xml.TableDefinition;
-using jalsaRen.TranslationPackage.Translation;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -274,9 +271,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
                 synchronizationFields.Add(new SynchronizationField(tableColumn, folderName));
             }
 
-            // Folder references, reverse references and binary additional fields are not offered
-            // for synchronization.
-            var additionalFieldItemCandidates = additionalFieldsManager.GetFields(folderName).Where(x=> x.Type!= AdditionalFieldType.FolderReference && x.Type != AdditionalFieldType.Binary && x.Type != AdditionalFieldType.FolderReferenceReverse);
+            var additionalFieldItemCandidates = additionalFieldsManager.GetFields(folderName);
             foreach(var additionalFieldItem in additionalFieldItemCandidates)
             {
                 synchronizationFields.Add(new SynchronizationField(additionalFieldItem, folderName));
@@ -484,8 +479,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
                 return false;
             }
 
-            return (additionalField.Type != AdditionalFieldType.FolderReference) && 
-                   (additionalField.Type != AdditionalFieldType.FolderReferenceReverse);
+            return true;
         }
 
         private bool IsCommonColumn(TableColumn leadTableColumn, TableColumn projectTableColumn)
@@ -504,12 +498,11 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
                 }
                 switch (leadAdditionalFieldItem.Type)
                 {
-                    case AdditionalFieldType.Boolean:
-                    case AdditionalFieldType.DateTime:
-                    case AdditionalFieldType.Decimal:
-                    case AdditionalFieldType.Integer:
-                    case AdditionalFieldType.ShortText:
-                    case AdditionalFieldType.LongText:
+                    case AdditionalFieldType.CheckBox:
+                    case AdditionalFieldType.DateEdit:
+                    case AdditionalFieldType.NumericBox:
+                    case AdditionalFieldType.TextBox:
+                    case AdditionalFieldType.MemoBox:
                        return true;
                     default:
                         return false;

@@ -206,22 +206,22 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Models
         {
             switch (additionalFieldType)
             {
-                case AdditionalFieldType.Text:
+                case AdditionalFieldType.TextBox:
+                case AdditionalFieldType.MemoBox:
                     return SynchronizationFieldDataType.Text;
-                case AdditionalFieldType.Url:
-                case AdditionalFieldType.Color:
+                case AdditionalFieldType.LinkTextBox:
                     return SynchronizationFieldDataType.Text;
-                case AdditionalFieldType.Numeric:
+                case AdditionalFieldType.NumericBox:
                     return SynchronizationFieldDataType.Numeric;
-                case AdditionalFieldType.Bit:
+                case AdditionalFieldType.CheckBox:
                     return SynchronizationFieldDataType.Boolean;
-                case AdditionalFieldType.DateTime:
+                case AdditionalFieldType.DateEdit:
                     return SynchronizationFieldDataType.DateTime;
                 // Enumeration, relation and multi-select additional fields are kept but marked as
                 // not synchronizable.
-                case AdditionalFieldType.Enumeration:
+                case AdditionalFieldType.ComboBox:
                 case AdditionalFieldType.Relation:
-                case AdditionalFieldType.MultiSelectEnumeration:
+                case AdditionalFieldType.MultiSelectComboBox:
                     return SynchronizationFieldDataType.Unsynchronizable;
                 default:
                     throw new InvalidOperationException($"'{additionalFieldType}' is unsupported data type");

@@ -3,7 +3,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon.Helpers;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Components;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Filtering;
 using jalsaRen.Core.GUI.Interfaces;

@@ -19,7 +19,6 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Layout;
-using jalsaRen.Core.GUI.Projections;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
 
@@ -365,9 +364,9 @@ namespace EFLead.Layout
             CopyAddressFromCustomer(company, copyFromAddress);
 
             // if the copyFromAddress is billing && is empty => copy address from main (see ticket: MSF-3845)
-            if (company != null && copyFromAddress == AddressType.Billing && !addressControlsWrapper.IsFilled)
+            if (company != null && copyFromAddress == AddressType.Invoice && !addressControlsWrapper.IsFilled)
             {
-                CopyAddressFromCustomer(company, AddressType.Main);
+                CopyAddressFromCustomer(company, AddressType.Postal);
             }
         }
 
@@ -671,7 +670,7 @@ namespace EFLead.Layout
             jalsaRenNBProbability.Properties.MaskSettings.Set("mask", "###,##0.0# %");
             jalsaRenNBProbability.Size = new System.Drawing.Size(181, 20);
             jalsaRenNBProbability.TabIndex = 13;
-            jalsaRenNBProbability.ValidatorType = ValidatorTypes.PositiveInteger;
+            jalsaRenNBProbability.ValidatorType = ValidatorTypes.Int;
             jalsaRenNBProbability.EditValueChanging += OnProbabilityEditValueChanging;
             // 
             // crbPrice
@@ -767,7 +766,7 @@ namespace EFLead.Layout
             // 
             dtpReceiveDate.EditValue = null;
             dtpReceiveDate.Field = "ReceiveDate";
-            dtpReceiveDate.InitValue = DateTimePickerInitValueType.SystemDateTime;
+            dtpReceiveDate.InitValue = DateTimePickerInitValueType.CurrentTime;
             dtpReceiveDate.Location = new System.Drawing.Point(250, 59);
             dtpReceiveDate.MinimumSize = new System.Drawing.Size(80, 20);
             dtpReceiveDate.Name = "dtpReceiveDate";
@@ -830,7 +829,7 @@ namespace EFLead.Layout
             cbEstimatedValue.Location = new System.Drawing.Point(704, 152);
             cbEstimatedValue.Name = "cbEstimatedValue";
             cbEstimatedValue.ProbabilityNumericBox = jalsaRenNBProbability;
-            cbEstimatedValue.ReadOnly = CurrencyBoxReadOnlyType.ReadOnly;
+            cbEstimatedValue.ReadOnly = CurrencyBoxReadOnlyType.Whole;
             cbEstimatedValue.Size = new System.Drawing.Size(189, 20);
             cbEstimatedValue.TabIndex = 41;
             cbEstimatedValue.TrackDateChanged = false;

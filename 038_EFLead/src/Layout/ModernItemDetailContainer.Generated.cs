@@ -178,12 +178,12 @@ namespace EFLead.Layout
             // 
             // deNextStep
             //
-            this.deNextStep.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Office365;
+            this.deNextStep.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.deNextStep.StyleController = this.layoutControl;
             // 
             // deLastActivity
             // 
-            this.deLastActivity.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Office365;
+            this.deLastActivity.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.deLastActivity.StyleController = this.layoutControl;
             // 
             // srtMarketing
@@ -194,7 +194,7 @@ namespace EFLead.Layout
             // 
             // dtpProjectEnd
             // 
-            this.dtpProjectEnd.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Office365;
+            this.dtpProjectEnd.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.dtpProjectEnd.Location = new System.Drawing.Point(484, 105);
             this.dtpProjectEnd.Size = new System.Drawing.Size(207, 20);
             this.dtpProjectEnd.StyleController = this.layoutControl;
@@ -252,7 +252,7 @@ namespace EFLead.Layout
             // 
             // dtpReceiveDate
             // 
-            this.dtpReceiveDate.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Office365;
+            this.dtpReceiveDate.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.dtpReceiveDate.EditValue = null;
             this.dtpReceiveDate.Location = new System.Drawing.Point(14, 295);
             this.dtpReceiveDate.Size = new System.Drawing.Size(136, 20);
@@ -266,7 +266,7 @@ namespace EFLead.Layout
             // 
             // txtContactPhone
             // 
-            this.txtContactPhone.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Office365;
+            this.txtContactPhone.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.txtContactPhone.Location = new System.Drawing.Point(14, 246);
             this.txtContactPhone.Size = new System.Drawing.Size(207, 22);
             // 

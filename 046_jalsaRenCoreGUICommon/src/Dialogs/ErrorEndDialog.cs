@@ -10,7 +10,6 @@ namespace jalsaRen.Core.GUI.Common.Dialogs
     {
         public ErrorEndDialog(int? errorCode)
         {
-            this.Title = ApplicationSettings.ApplicationName;
             this.Description = errorCode != null
                 ? string.Format("The installation ended with error code {0}.", errorCode)
                 : "The installation did not end successfully.";

@@ -11,7 +11,6 @@ using DevExpress.XtraRichEdit.API.Native;
 using jalsaRen.Core;
 using jalsaRen.Core.Synchronization;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.OutlookAccess.Lang;
 using jalsaRen.Core.Modules;
 
 using jalsaRen.Core.FormsCommon;
@@ -20,11 +19,7 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.GUI.Common.Lang;
-using jalsaRen.Core.GUI.DevExpressGUI;
-using jalsaRen.Core.GUI.DevExpressGUI.Printing;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.OutlookAccess.Mail;
-using jalsaRen.Shared.Calendars;
 
 namespace EFEmail.Layout
 {

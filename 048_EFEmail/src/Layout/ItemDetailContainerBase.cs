@@ -144,7 +144,7 @@ namespace EFEmail.Layout
             this.nbxAttachmentCount.Size = new System.Drawing.Size(216, 20);
             this.nbxAttachmentCount.TabIndex = 1;
             this.nbxAttachmentCount.TabStop = false;
-            this.nbxAttachmentCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Numeric;
+            this.nbxAttachmentCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
             // 
             // dtpSentOn
             // 
@@ -177,7 +177,7 @@ namespace EFEmail.Layout
             | System.Windows.Forms.AnchorStyles.Right)));
             this.txtSenderName.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.txtSenderName.Field = "SenderEmailAddress";
-            this.txtSenderName.LinkType = jalsaRen.Core.Enums.LinkTypes.Mailto;
+            this.txtSenderName.LinkType = jalsaRen.Core.Enums.LinkTypes.Email;
             this.txtSenderName.Location = new System.Drawing.Point(114, 83);
             this.txtSenderName.MinimumSize = new System.Drawing.Size(60, 20);
             this.txtSenderName.Name = "txtSenderName";
@@ -195,7 +195,7 @@ namespace EFEmail.Layout
             this.txtTo.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.txtTo.EditValue = "";
             this.txtTo.Field = "To";
-            this.txtTo.LinkType = jalsaRen.Core.Enums.LinkTypes.Mailto;
+            this.txtTo.LinkType = jalsaRen.Core.Enums.LinkTypes.Email;
             this.txtTo.Location = new System.Drawing.Point(114, 107);
             this.txtTo.MinimumSize = new System.Drawing.Size(60, 20);
             this.txtTo.Name = "txtTo";
@@ -223,7 +223,7 @@ namespace EFEmail.Layout
             | System.Windows.Forms.AnchorStyles.Right)));
             this.jalsaRenLinkTextBox2.Cursor = System.Windows.Forms.Cursors.IBeam;
             this.jalsaRenLinkTextBox2.Field = "Cc";
-            this.jalsaRenLinkTextBox2.LinkType = jalsaRen.Core.Enums.LinkTypes.Mailto;
+            this.jalsaRenLinkTextBox2.LinkType = jalsaRen.Core.Enums.LinkTypes.Email;
             this.jalsaRenLinkTextBox2.Location = new System.Drawing.Point(114, 131);
             this.jalsaRenLinkTextBox2.MinimumSize = new System.Drawing.Size(60, 20);
             this.jalsaRenLinkTextBox2.Name = "jalsaRenLinkTextBox2";

@@ -164,7 +164,7 @@ namespace EFEmail.Layout
             // 
             this.dtpSentOn.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.dtpSentOn.Appearance.Options.UseBackColor = true;
-            this.dtpSentOn.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.flat;
+            this.dtpSentOn.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.dtpSentOn.Location = new System.Drawing.Point(460, 171);
             this.dtpSentOn.Size = new System.Drawing.Size(309, 20);
             // 
@@ -190,7 +190,7 @@ namespace EFEmail.Layout
             // 
             this.dtpReceivedTime.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.dtpReceivedTime.Appearance.Options.UseBackColor = true;
-            this.dtpReceivedTime.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.flat;
+            this.dtpReceivedTime.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.dtpReceivedTime.Location = new System.Drawing.Point(460, 171);
             this.dtpReceivedTime.Size = new System.Drawing.Size(309, 20);
             // 

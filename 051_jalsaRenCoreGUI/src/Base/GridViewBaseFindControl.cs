@@ -766,7 +766,7 @@ namespace jalsaRen.Core.GUI.Base
         /// <param name="e">
         /// The event parameter.
         /// </param>
-        private void OnCreateNewItemButtonClick(object sender, EventArgs e)
+        private void OnCreateNewItemButtonClick(object sender, System.EventArgs e)
         {
             // The button is created only when the parent is an outlook grid, so a different parent
             // here means the grid was re-parented.
@@ -964,7 +964,7 @@ namespace jalsaRen.Core.GUI.Base
         /// <param name="e">
         /// Тhe event parameter.
         /// </param>
-        private void OnUserViewsChanged(object sender, EventArgs e)
+        private void OnUserViewsChanged(object sender, System.EventArgs e)
         {
             this.RecreateUserViews();
         }

@@ -39,7 +39,7 @@ namespace jalsaRen.Core.GUI.Base
         /// Requires row multi-select. The rows saved on mouse down are selected again, except the
         /// focused row, which is already selected, and then cleared so this happens only once.
         /// </summary>
-        private void ShownEditor(object sender, EventArgs e)
+        private void ShownEditor(object sender, System.EventArgs e)
         {
             var multiSelectMode = view.OptionsSelection.MultiSelectMode;
 

@@ -131,7 +131,7 @@ namespace jalsaRen.Core.GUI.Base
                 }
 
                 this.mandatoryType = value;
-                this.MandatoryTypeChanged?.Invoke(this, EventArgs.Empty);
+                this.MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
 
@@ -146,7 +146,7 @@ namespace jalsaRen.Core.GUI.Base
         /// Runs again each time the parent changes, so child editors pick up the nearest style
         /// controller of the new parent chain, or lose it when there is none.
         /// </summary>
-        protected override void OnParentChanged(EventArgs e)
+        protected override void OnParentChanged(System.EventArgs e)
         {
             base.OnParentChanged(e);
 

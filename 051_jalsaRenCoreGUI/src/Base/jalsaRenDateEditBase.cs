@@ -114,7 +114,7 @@ namespace jalsaRen.Core.GUI.Base
                     if (modernEditorButton != null)
                     {
                         modernEditorButton.Kind = ButtonPredefines.Combo;
-                        modernEditorButton.ImageOptions.SvgImage = Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("Calendar").SvgImage;
+                        modernEditorButton.ImageOptions.SvgImage = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("Calendar").SvgImage;
                         modernEditorButton.ImageOptions.SvgImageSize = new System.Drawing.Size(14, 14);
                     }
 

@@ -144,13 +144,13 @@ namespace jalsaRen.Core.GUI.Common
             Properties.Mask.EditMask = mask;
         }
 
-        protected override void OnGotFocus(EventArgs e)
+        protected override void OnGotFocus(System.EventArgs e)
         {
             base.OnGotFocus(e);
             Properties.AllowMouseWheel = true;
         }
 
-        protected override void OnLostFocus(EventArgs e)
+        protected override void OnLostFocus(System.EventArgs e)
         {
             base.OnLostFocus(e);
             Properties.AllowMouseWheel = false;

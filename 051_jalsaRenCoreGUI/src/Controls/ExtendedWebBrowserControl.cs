@@ -10,7 +10,7 @@ namespace jalsaRen.Core.GUI.Controls
     /// </summary>
     public class ExtendedWebBrowserControl : WebBrowser
     {
-        public delegate void WebBrowserClosingEventHandler(object sender, EventArgs e);
+        public delegate void WebBrowserClosingEventHandler(object sender, System.EventArgs e);
         public event WebBrowserClosingEventHandler WebBrowserClosing;
 
         public ExtendedWebBrowserControl()
@@ -31,7 +31,7 @@ namespace jalsaRen.Core.GUI.Controls
                     {
                         if (this.WebBrowserClosing != null)
                         {
-                            this.WebBrowserClosing(this, new EventArgs());
+                            this.WebBrowserClosing(this, new System.EventArgs());
                         }
                     }
                 }

@@ -38,7 +38,7 @@ namespace jalsaRen.Core.GUI.Controls
             this.ForeColor = LookAndFeel.GetFontColor();
 
             // A 32-pixel icon, matching the 32x32 picture box.
-            this.pbxNewItem.Image = (Image)Resources.ResourceManager.Instance.GetIconAsBitmap("EmptyGridNewRecord", Resources.IconSizes.X32);
+            this.pbxNewItem.Image = (Image)jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("EmptyGridNewRecord", jalsaRen.Resources.IconSizes.X32);
         }
 
         #endregion
@@ -84,7 +84,7 @@ namespace jalsaRen.Core.GUI.Controls
             // control, not the link editor.
             if (this.OpenLink != null)
             {
-                this.OpenLink(this, new EventArgs());
+                this.OpenLink(this, new System.EventArgs());
             }
         }
 

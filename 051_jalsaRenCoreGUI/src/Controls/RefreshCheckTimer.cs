@@ -61,7 +61,7 @@ namespace jalsaRen.Core.GUI.Controls
             }
         }
 
-        protected override void OnTick(EventArgs e)
+        protected override void OnTick(System.EventArgs e)
         {
             if (isDisposed || refreshSuspendedCounter != 0)
             {

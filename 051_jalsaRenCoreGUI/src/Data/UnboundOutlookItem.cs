@@ -63,7 +63,7 @@ namespace jalsaRen.Core.GUI.Data
             if (suppresDataChanged) return;
             var handler = DataChanged;
             if (handler != null)
-                handler(this, EventArgs.Empty);
+                handler(this, System.EventArgs.Empty);
         }
 
     }

@@ -111,7 +111,7 @@ namespace jalsaRen.Core.GUI.DataImport
 
         protected override Size? DefaultWindowSize { get; }
 
-        protected override void OnLocationChanged(EventArgs e)
+        protected override void OnLocationChanged(System.EventArgs e)
         {
             base.OnLocationChanged(e);
         }
@@ -242,7 +242,7 @@ namespace jalsaRen.Core.GUI.DataImport
             }
         }
 
-        private void OnAccordionControlClientSizeChanged(object sender, EventArgs e)
+        private void OnAccordionControlClientSizeChanged(object sender, System.EventArgs e)
         {
             this.UpdateElementsHeight();
         }
@@ -313,7 +313,7 @@ namespace jalsaRen.Core.GUI.DataImport
 
         protected override Icon GetWindowIcon()
         {
-            return Resources.ResourceManager.Instance.GetIcon("ImportXls");
+            return jalsaRen.Resources.ResourceManager.Instance.GetIcon("ImportXls");
         }
 
         protected override void OnCreateControl()
@@ -326,7 +326,7 @@ namespace jalsaRen.Core.GUI.DataImport
             }
         }
 
-        protected override void OnLoad(EventArgs e)
+        protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
 
@@ -370,7 +370,7 @@ namespace jalsaRen.Core.GUI.DataImport
 
             // This is hooked to both FormClosing and Disposed so the setup thread cannot outlive
             // the form. It only aborts a thread that is still running.
-            void AbortSetupThread(object sender, EventArgs args)
+            void AbortSetupThread(object sender, System.EventArgs args)
             {
                 if (thread.IsAlive)
                 {
@@ -811,7 +811,7 @@ namespace jalsaRen.Core.GUI.DataImport
             }));
         }
 
-        private void OnInnerPageInitializationCompleted(object sender, EventArgs e)
+        private void OnInnerPageInitializationCompleted(object sender, System.EventArgs e)
         {
             this.InnerPageInitializationCompleted((DataImportDialogPageBase)sender);
         }
@@ -883,7 +883,7 @@ namespace jalsaRen.Core.GUI.DataImport
             return ApplicationSettings.Synchronized;
         }
 
-        private void OnProcessButtonClick(object sender, EventArgs e)
+        private void OnProcessButtonClick(object sender, System.EventArgs e)
         {
             // A button carrying a DialogResult closes the form through WinForms, so this handler
             // only acts on buttons whose DialogResult is None.
@@ -910,7 +910,7 @@ namespace jalsaRen.Core.GUI.DataImport
             throw new NotImplementedException();
         }
 
-        private void OnCancelButtonClick(object sender, EventArgs e)
+        private void OnCancelButtonClick(object sender, System.EventArgs e)
         {
             // A button with a DialogResult other than None closes the dialog on its own, so there
             // is nothing to do here.

@@ -74,7 +74,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
 		#region Event Handling
 
-		private void CategorizeContacts_Load(object sender, EventArgs e)
+		private void CategorizeContacts_Load(object sender, System.EventArgs e)
 		{
 			this.Text = ResourceManager.GetResourceString("CATEGORIZE_CONTACTS_DIALOG_TEXT");
 
@@ -260,7 +260,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		#endregion
 		#region Event Handling
 
-		private void btnOK_Click(object sender, EventArgs e)
+		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			DataTable data = (DataTable)dtgContactCategories.DataSource;
 

@@ -89,7 +89,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             this.LoadData();
         }
 
-        protected override void OnLoad(EventArgs e)
+        protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
 
@@ -629,7 +629,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             return keyFieldValue;
         }
 
-        private void cmdKeepLocal_Click(object sender, EventArgs e)
+        private void cmdKeepLocal_Click(object sender, System.EventArgs e)
         {
             // Keeping the local version overwrites the server changes. A system journal entry
             // records those changes so they are not lost without trace.
@@ -672,7 +672,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void copyToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
             this.CopyInformationIntoClipBoard();
         }

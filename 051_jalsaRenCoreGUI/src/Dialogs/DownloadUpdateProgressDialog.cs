@@ -244,7 +244,7 @@ public sealed partial class DownloadUpdateProgressDialog : jalsaRenDialog
 			worker.ReportProgress(100);
 		}
 
-		private void btnAbort_Click(object sender, EventArgs e)
+		private void btnAbort_Click(object sender, System.EventArgs e)
 		{
 			aborted = true;
 			btnAbort.Enabled = false;
@@ -257,12 +257,12 @@ public sealed partial class DownloadUpdateProgressDialog : jalsaRenDialog
 			Close();
 		}
 
-		private void DownloadUpdateProgressDialog_Load(object sender, EventArgs e)
+		private void DownloadUpdateProgressDialog_Load(object sender, System.EventArgs e)
 		{
 			ControlBox = false;
 		}
 
-		private void DownloadUpdateProgressDialog_Shown(object sender, EventArgs e)
+		private void DownloadUpdateProgressDialog_Shown(object sender, System.EventArgs e)
 		{
 			FileInfo f = new FileInfo(updateZipFilePath);
 

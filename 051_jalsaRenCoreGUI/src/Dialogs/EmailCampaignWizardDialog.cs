@@ -343,7 +343,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
       "(" + EmailCampaignConnector.EMAIL_CAMPAIGN_APP_ADDRESS + @")(?<lang>[a-z]{2})/(?<action>[a-z]+)/(?<step>[a-z]+)/(?<id>[0-9]+)");
     #endregion
 
-    private void timer_Tick(object sender, EventArgs e) {
+    private void timer_Tick(object sender, System.EventArgs e) {
 
       // The timer ticks every second and renews the token once fewer than 5 minutes remain. A
       // renewal that fails to move the expiry repeats on every tick.

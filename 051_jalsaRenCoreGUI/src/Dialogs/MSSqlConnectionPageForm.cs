@@ -35,7 +35,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void MSSqlConnectionPageForm_Load(object sender, EventArgs e)
+        private void MSSqlConnectionPageForm_Load(object sender, System.EventArgs e)
         {
             this.Text = global::jalsaRen.Core.ResourceManager.GetResourceString(Assembly.GetExecutingAssembly(), @"MSSQL_CONNECTIONPAGE_CAPTION");
             BindServers();//automaticky přidá všechny dostupné servery
@@ -50,7 +50,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnRefreshServers_Click(object sender, EventArgs e)
+        private void btnRefreshServers_Click(object sender, System.EventArgs e)
         {
             BindServers();
             lueDatabases.Properties.DataSource = null;
@@ -61,7 +61,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnVerifyConnection_Click(object sender, EventArgs e)
+        private void btnVerifyConnection_Click(object sender, System.EventArgs e)
         {
             // Clicking Verify replaces the flag with this check's outcome, so a failed recheck
             // after an earlier success makes Cancel warn again.
@@ -73,7 +73,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnOk_Click(object sender, EventArgs e)
+        private void btnOk_Click(object sender, System.EventArgs e)
         {
             string connectionString = this.VerifyConnection(false);
             if (connectionString != null)
@@ -92,7 +92,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnCancel_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, System.EventArgs e)
         {
             // The Cancel button has DialogResult.Cancel set in the designer, so the form closes
             // whether or not this warning is shown; the warning only informs and does not keep the
@@ -111,7 +111,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             lueServers.ItemIndex = 0;
         }
 
-        private void lueServers_EditValueChanged(object sender, EventArgs e)
+        private void lueServers_EditValueChanged(object sender, System.EventArgs e)
         {
             // A database list belongs to one server, so changing the server drops it and the user
             // must reload it.

@@ -325,7 +325,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             return false;
         }
 
-        private void OnAcceptDialog(object sender, EventArgs e)
+        private void OnAcceptDialog(object sender, System.EventArgs e)
         {
             bool atLeastOneLayoutModelDeleted = false;
 
@@ -427,7 +427,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        private void OnDeleteLayout(object sender, EventArgs e)
+        private void OnDeleteLayout(object sender, System.EventArgs e)
         {
             var rowToDelete = gridView.GetDataRow(gridView.FocusedRowHandle);
 

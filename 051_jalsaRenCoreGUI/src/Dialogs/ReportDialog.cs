@@ -54,7 +54,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
       return ResourceManager.Instance.GetIcon("Reports");
     }
 
-    protected override void OnLoad(EventArgs e) {
+    protected override void OnLoad(System.EventArgs e) {
       base.OnLoad(e);
       // The report opens in OnLoad rather than in the constructor, so the form and the viewer
       // already exist when it renders.

@@ -184,7 +184,7 @@ namespace jalsaRen.Core.GUI.Dialogs
       return paths;
     }
 
-    private void btnOK_Click( object sender, EventArgs e )
+    private void btnOK_Click( object sender, System.EventArgs e )
     {
       try
       {
@@ -202,12 +202,12 @@ namespace jalsaRen.Core.GUI.Dialogs
       }
     }
 
-    private void btnCancel_Click( object sender, EventArgs e )
+    private void btnCancel_Click( object sender, System.EventArgs e )
     {
       DeleteDirectory();
     }
 
-    private void hyperlinkEdit_Click(object sender, EventArgs e)
+    private void hyperlinkEdit_Click(object sender, System.EventArgs e)
     {
       // Uses the focused row, which the click on the link cell has just focused.
       var attachmentName = (string)gvAttachments.GetFocusedRowCellValue("AttachmentFileName");

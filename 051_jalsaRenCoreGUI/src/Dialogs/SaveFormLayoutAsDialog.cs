@@ -642,7 +642,7 @@ ORDER BY ItemTypeRank";
 					var editor = this.gcIsDefaultLayoutForType.ColumnEdit.CreateEditor();
 					editor.EditValue = value;
 
-					this.OnIsCurrentLayoutDefaultLayoutForTypeColumnCheckedChanged(editor, EventArgs.Empty);
+					this.OnIsCurrentLayoutDefaultLayoutForTypeColumnCheckedChanged(editor, System.EventArgs.Empty);
 
 					this.gridView.CloseEditor();
 					break;
@@ -654,12 +654,12 @@ ORDER BY ItemTypeRank";
 
 		#region Event Handlers
 
-		private void OnLayoutNameChanged(object sender, EventArgs e)
+		private void OnLayoutNameChanged(object sender, System.EventArgs e)
 		{
 			this.rilLayout.NullText = this.FileAs; // keep lookup host edit in sync with dialog edit name
 		}
 
-		private void OnIsCurrentLayoutDefaultLayoutForTypeColumnCheckedChanged(object sender, EventArgs e)
+		private void OnIsCurrentLayoutDefaultLayoutForTypeColumnCheckedChanged(object sender, System.EventArgs e)
 		{
 			var layoutModelItem = (LayoutsModelItem)this.gridView.GetFocusedRow();
 			// Indeterminate is never passed on. It turns into checked, the editor is reset, and
@@ -684,7 +684,7 @@ ORDER BY ItemTypeRank";
 		private Guid GetDefaultLayoutGuid()
 			=> this.layoutsManager.GetAvailableLayouts().FirstOrDefault(x => x.IsDefault)?.ItemGuid ?? Guid.Empty;
 
-		private void OnCurrentTypeOnlyCheckedChanged(object sender, EventArgs e)
+		private void OnCurrentTypeOnlyCheckedChanged(object sender, System.EventArgs e)
 		{
 			if (!this.chbCurrentTypeOnly.Checked)
 				return;
@@ -699,7 +699,7 @@ ORDER BY ItemTypeRank";
 			this.SetIsDefaultLayoutForTypeValue(this.currentItemTypeGuid.Value);
 		}
 
-		private void OnAllTypesCheckedChanged(object sender, EventArgs e)
+		private void OnAllTypesCheckedChanged(object sender, System.EventArgs e)
 		{
 			if (!this.chbAllTypes.Checked)
 				return;
@@ -708,7 +708,7 @@ ORDER BY ItemTypeRank";
 			this.SetIsDefaultLayoutForTypeValue(ALL_TYPES_ROW_IDENTIFIER);
 		}
 
-		private void OnAdvancedEditModeSwitch(object sender, EventArgs e)
+		private void OnAdvancedEditModeSwitch(object sender, System.EventArgs e)
 		{
 			this.editMode = this.editMode == EditMode.Simple ? EditMode.Advanced : EditMode.Simple;
 			this.ChangeDialogLayoutByCurrentEditMode();

@@ -34,7 +34,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		private TimeSpan? loggedUserWorkdayEnd;
 
 		public TasksRemindersDialog()
-			: base(justUtility: true)
+			: base(savePosition: true)
 		{
 			this.SetClassicStyle();
 
@@ -54,7 +54,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 				throw new ArgumentNullException("itemStore");
 
 			this.itemStore = itemStore;
-			this.enumerationsManager = new EnumerationsManager(itemStore, justUtility: true);
+			this.enumerationsManager = new EnumerationsManager(itemStore, useStaticCache: true);
 			notificationTimer.Tick += (sender, e) =>
 			{
 				// The designer starts the timer at 10000 ms and RefreshReminders drops it to 1000
@@ -166,7 +166,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			return ResourceManager.Instance.GetIcon("TaskReminder");
 		}
 
-		protected override void OnLoad(EventArgs e)
+		protected override void OnLoad(System.EventArgs e)
 		{
 			base.OnLoad(e);
 
@@ -323,12 +323,12 @@ namespace jalsaRen.Core.GUI.Dialogs
 			}
 		}
 
-		private void OnRemindersListSelectedItemChanged(object sender, EventArgs e)
+		private void OnRemindersListSelectedItemChanged(object sender, System.EventArgs e)
 		{
 			UpdateListSelectedItemDescription();
 		}
 
-		private void OnRemindersListDoubleClick(object sender, EventArgs e)
+		private void OnRemindersListDoubleClick(object sender, System.EventArgs e)
 		{
 			Design.DisplayWaitCursor(() =>
 			{
@@ -383,7 +383,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 				OnInsufficientPermissionToCompleteAction();
 		}
 
-		private void OnReminderSnooze(object sender, EventArgs e)
+		private void OnReminderSnooze(object sender, System.EventArgs e)
 		{
 			PerformSnooze();
 		}
@@ -410,12 +410,12 @@ namespace jalsaRen.Core.GUI.Dialogs
 				OnInsufficientPermissionToCompleteAction();
 		}
 
-		private void OnReminderDismiss(object sender, EventArgs e)
+		private void OnReminderDismiss(object sender, System.EventArgs e)
 		{
 			PerformDismiss();
 		}
 
-		private void OnDismissAllReminders(object sender, EventArgs e)
+		private void OnDismissAllReminders(object sender, System.EventArgs e)
 		{
 			bool successful = true;
 			Design.DisplayWaitCursor(() =>
@@ -807,7 +807,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			}
 		}
 
-		public class OpenRecordEventArgs : EventArgs
+		public class OpenRecordEventArgs : System.EventArgs
 		{
 			public OpenRecordEventArgs(ItemIdentificator itemIdentificator)
 			{

@@ -146,7 +146,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			}
 		}
 
-		private void WelcomeScreen_Load(object sender, EventArgs e)
+		private void WelcomeScreen_Load(object sender, System.EventArgs e)
 		{
 			CenterToScreen();
 			FillLanguages();
@@ -221,7 +221,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			return this.pagesStack.Contains(WelcomeScreenPages.CustomizeSettings);
 		}
-		private void btnNext_Click(object sender, EventArgs e)
+		private void btnNext_Click(object sender, System.EventArgs e)
 		{
 			if (!this.pages[this.currentPage].ValidatePage())
 			{
@@ -305,7 +305,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 				this.GoToFinalizationWithoutImport();
 			}
 		}
-		private void btnBack_Click(object sender, EventArgs e)
+		private void btnBack_Click(object sender, System.EventArgs e)
 		{
 			this.ShowPreviousPage();
 		}
@@ -318,7 +318,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		/// A language change takes effect only after the host application restarts. If the user
 		/// declines the restart, the form stays open.
 		/// </summary>
-		private void btnStart_Click(object sender, EventArgs e)
+		private void btnStart_Click(object sender, System.EventArgs e)
 		{
 			if (this.languageChanged)
 			{
@@ -749,13 +749,13 @@ namespace jalsaRen.Core.GUI.Dialogs
         {
             if (this.ShowCommercialOfferPage == null)
                 throw new InvalidOperationException("ShowCommercialOfferPage event is not handled");
-            this.ShowCommercialOfferPage(this, EventArgs.Empty);
+            this.ShowCommercialOfferPage(this, System.EventArgs.Empty);
         }
         /// <summary>
         /// When the worker is busy, closing waits for RunWorkerCompleted. In either case a language
         /// changed in this session is restored to the culture read when the form was created.
         /// </summary>
-        private void btnCancel_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			this.CancellationProgress = true;
 			bool closeForm = StopImportProgress();
@@ -799,7 +799,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		/// every language-aware control and page. The selection repeats the current culture when
 		/// FillLanguages sets it, and the early return keeps that from counting as a change.
 		/// </summary>
-		private void OnLanguagesSelectionValueChanged(object sender, EventArgs e)
+		private void OnLanguagesSelectionValueChanged(object sender, System.EventArgs e)
 		{
 			string culture = lueLanguagesSelection.EditValue.ToString();
 
@@ -891,7 +891,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 				? BorderlessWindowHelper.GetMouseCursorByLocation(mouseLocation.Value) 
 				: Cursors.Default;
 		}
-		private void FormMouseLeave(object sender, EventArgs e)
+		private void FormMouseLeave(object sender, System.EventArgs e)
 		{
 			if (Control.MouseButtons != MouseButtons.Left)
 			{
@@ -968,7 +968,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
 			this.InitializationFailed.Set();
         }
-        private void btnCopyToClipboard_Click(object sender, EventArgs e)
+        private void btnCopyToClipboard_Click(object sender, System.EventArgs e)
 		{
 			FinalizationSignUpSuccessfulPage finalizationPage = GetPage<FinalizationSignUpSuccessfulPage>(WelcomeScreenPages.FinalizationSignUpSuccessful);
 			finalizationPage.CopyInfoToClipboard();

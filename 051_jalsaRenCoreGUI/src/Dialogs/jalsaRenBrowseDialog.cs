@@ -289,7 +289,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		}
 
 		#region Event handlers
-		private void jalsaRenBrowseDialog_Load(object sender, EventArgs e)
+		private void jalsaRenBrowseDialog_Load(object sender, System.EventArgs e)
 		{
 			dataGrid.Focus();
 			dataGrid.InitializeDataGrid(itemStore, tableName);
@@ -316,7 +316,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 				case BrowseDialogDoubleClickBehavior.SelectAndClose:
 					// Goes through the OK path so the empty-selection check and closing behave the
 					// same as pressing OK.
-					btnOK_Click(this, EventArgs.Empty);
+					btnOK_Click(this, System.EventArgs.Empty);
 					break;
 
 				default:
@@ -334,7 +334,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			});
 		}
 
-		private void btnOK_Click(object sender, EventArgs e)
+		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			if (dataGrid.GetSelectedItemIdentificators().IsEmpty())
 			{

@@ -115,7 +115,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
     /// </summary>
     /// <param name="sender">Sender.</param>
     /// <param name="e">Event arguments.</param>
-    private void button_Click(object sender, EventArgs e) {
+    private void button_Click(object sender, System.EventArgs e) {
       SimpleButton button = sender as SimpleButton;
 
       // Tag is always set in CreateModuleButton, and this handler is attached only to those
@@ -235,7 +235,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
         return svgImage.Render(DevExpressGuiHelper.GetDpiScaledSize(imageSize, imageSize), null, DevExpress.Utils.DefaultBoolean.Default, DevExpress.Utils.DefaultBoolean.Default);
       }
 
-      protected override void OnMouseEnter(EventArgs e) {
+      protected override void OnMouseEnter(System.EventArgs e) {
         // The tooltip is built on the first hover and reused after that.
         if(SuperTip == null) {
           SuperTip = LicenseRestrictionsHelper.CreateRestrictedFunctionalitySuperToolTip(restriction);
@@ -244,7 +244,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
         base.OnMouseEnter(e);
       }
 
-      protected override void OnClick(EventArgs e) {
+      protected override void OnClick(System.EventArgs e) {
         base.OnClick(e);
         UpgradeUserLicenseDialog.Show(restriction);
       }

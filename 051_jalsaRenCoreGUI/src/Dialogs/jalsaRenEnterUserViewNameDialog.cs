@@ -165,14 +165,14 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        private void jalsaRenEnterUserViewNameDialog_Load(object sender, EventArgs e)
+        private void jalsaRenEnterUserViewNameDialog_Load(object sender, System.EventArgs e)
         {
             // Runs on Load rather than in the constructor, so the height change applies after the
             // designer layout.
             CheckLicenseRestriction();
         }
 
-        private void OnViewNameComboBoxSelectedIndexChanged(object sender, EventArgs e)
+        private void OnViewNameComboBoxSelectedIndexChanged(object sender, System.EventArgs e)
         {
             if (this.viewNameComboBox.SelectedIndex != -1)
             {
@@ -187,7 +187,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        private void OnViewNameComboBoxTextChanged(object sender, EventArgs e)
+        private void OnViewNameComboBoxTextChanged(object sender, System.EventArgs e)
         {
             // txtFileAs is hidden; the combo box is the visible editor and its text is mirrored
             // here so FileAs and its validation use it.
@@ -314,7 +314,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
     }
 
-    public class UserViewNameValidationEventArgs : EventArgs
+    public class UserViewNameValidationEventArgs : System.EventArgs
     {
         public UserViewNameValidationEventArgs(string userViewName, bool shareWithEveryone)
         {

@@ -81,7 +81,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
     }
   }
 
-  class jalsaRenItemDraggingEventArgs : EventArgs {
+  class jalsaRenItemDraggingEventArgs : System.EventArgs {
     public LayoutItemDragController DragController { get; private set; }
     public bool AllowDrop { get; set; } = true;
     public jalsaRenItemDraggingEventArgs(LayoutItemDragController dragController) {

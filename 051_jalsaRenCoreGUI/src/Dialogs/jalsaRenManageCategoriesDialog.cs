@@ -70,7 +70,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
         protected override Icon GetWindowIcon()
         {
-            return Resources.ResourceManager.Instance.GetIcon("Groups");
+            return jalsaRen.Resources.ResourceManager.Instance.GetIcon("Groups");
         }
 
 
@@ -124,14 +124,14 @@ namespace jalsaRen.Core.GUI.Dialogs
             {
                 Tag = EDIT_CONTEXT_MENU_ITEM_TAG
             };
-            editMenuItem.Image = Resources.ResourceManager.Instance.GetIconAsBitmap(EDIT_CONTEXT_MENU_ITEM_TAG);
+            editMenuItem.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(EDIT_CONTEXT_MENU_ITEM_TAG);
             menu.Items.Add(editMenuItem);
 
             DevExpress.Utils.Menu.DXMenuItem deleteMenuItem = new DevExpress.Utils.Menu.DXMenuItem(this.GetResourceString("DeleteCategory"), OnContextMenuItemClick)
             {
                 Tag = DELETE_CONTEXT_MENU_ITEM_TAG
             };
-            deleteMenuItem.Image = Resources.ResourceManager.Instance.GetIconAsBitmap(DELETE_CONTEXT_MENU_ITEM_TAG);
+            deleteMenuItem.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(DELETE_CONTEXT_MENU_ITEM_TAG);
             menu.Items.Add(deleteMenuItem);
 
             return menu;
@@ -170,7 +170,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             return this.permissionsManager.RequestModulePermission(ModulePermission.DeleteCategory, category);
         }
 
-        void OnLoad(object sender, EventArgs e)
+        void OnLoad(object sender, System.EventArgs e)
         {
             LoadCategories();
         }
@@ -237,7 +237,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        void OnContextMenuBeforePopup(object sender, EventArgs e)
+        void OnContextMenuBeforePopup(object sender, System.EventArgs e)
         {
             GridViewMenu menu = sender as GridViewMenu;
             if (menu == null)
@@ -261,7 +261,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        void OnContextMenuItemClick(object sender, EventArgs e)
+        void OnContextMenuItemClick(object sender, System.EventArgs e)
         {
             DevExpress.Utils.Menu.DXMenuItem menuItem = sender as DevExpress.Utils.Menu.DXMenuItem;
             if (menuItem == null)
@@ -316,17 +316,17 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        void OnOkButtonClick(object sender, EventArgs e)
+        void OnOkButtonClick(object sender, System.EventArgs e)
         {
             SaveChanges();
         }
 
-        void OnCancelButtonClick(object sender, EventArgs e)
+        void OnCancelButtonClick(object sender, System.EventArgs e)
         {
 
         }
 
-        void OnDeleteButtonClick(object sender, EventArgs e)
+        void OnDeleteButtonClick(object sender, System.EventArgs e)
         {
             // Batches the Deleted flag changes so the filter is applied once after all selected
             // rows are marked.

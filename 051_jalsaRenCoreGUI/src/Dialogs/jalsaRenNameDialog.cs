@@ -166,7 +166,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
     #region Dialog Events
 
-    private void btnOK_Click(object sender, EventArgs e)
+    private void btnOK_Click(object sender, System.EventArgs e)
     {
       try
       {
@@ -188,7 +188,7 @@ namespace jalsaRen.Core.GUI.Dialogs
     }
 
     //Dialog loaded event
-    private void OnLoad(object sender, EventArgs e)
+    private void OnLoad(object sender, System.EventArgs e)
     {
       try
       {

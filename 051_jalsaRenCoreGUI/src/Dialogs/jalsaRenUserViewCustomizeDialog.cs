@@ -92,7 +92,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
         #region event handlers
 
-        private void jalsaRenUserViewCustomizeDialog_Load(object sender, EventArgs e)
+        private void jalsaRenUserViewCustomizeDialog_Load(object sender, System.EventArgs e)
         {
             Text = ResourceManager.GetResourceString("UserViews_ViewsCustomization");
             gcOrder.Caption = ResourceManager.GetResourceString("UserViews_ViewsCustomization_Order");
@@ -109,17 +109,17 @@ namespace jalsaRen.Core.GUI.Dialogs
             }
         }
 
-        private void btnDelete_Click(object sender, EventArgs e)
+        private void btnDelete_Click(object sender, System.EventArgs e)
         {
             DeleteSelectedRow();
         }
 
-        private void btnUp_Click(object sender, EventArgs e)
+        private void btnUp_Click(object sender, System.EventArgs e)
         {
             MoveSelectedRowUp();
         }
 
-        private void btnDown_Click(object sender, EventArgs e)
+        private void btnDown_Click(object sender, System.EventArgs e)
         {
             MoveSelectedRowDown();
         }

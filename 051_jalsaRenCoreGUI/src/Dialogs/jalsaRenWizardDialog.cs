@@ -51,22 +51,22 @@ namespace jalsaRen.Core.GUI.Dialogs
 
     #region Buttons
 
-    void btnCancel_Click( object sender, EventArgs e )
+    void btnCancel_Click( object sender, System.EventArgs e )
     {
       Close();
     }
 
-    void btnBack_Click( object sender, EventArgs e )
+    void btnBack_Click( object sender, System.EventArgs e )
     {
       ShowNextControl( -1 );
     }
 
-    void btnNext_Click( object sender, EventArgs e )
+    void btnNext_Click( object sender, System.EventArgs e )
     {
       ShowNextControl( +1 );
     }
 
-    void btnFinish_Click( object sender, EventArgs e )
+    void btnFinish_Click( object sender, System.EventArgs e )
     {
       // Finish does nothing before the last step, even though its DialogResult is OK.
       if ( currentStepIndex < wizardStepsControls.Length - 1 ) return;
@@ -128,9 +128,9 @@ namespace jalsaRen.Core.GUI.Dialogs
     }
     #endregion
 
-    private void FireWizardFinishEvent() { if ( WizardFinish != null ) WizardFinish( this, EventArgs.Empty ); }
+    private void FireWizardFinishEvent() { if ( WizardFinish != null ) WizardFinish( this, System.EventArgs.Empty ); }
 
-    private void jalsaRenWizardDialog_Load( object sender, EventArgs e )
+    private void jalsaRenWizardDialog_Load( object sender, System.EventArgs e )
     {
       if ( DesignMode ) return;
 

@@ -64,7 +64,7 @@ namespace jalsaRen.Core.GUI.Extensions
                                                           };
 
 
-            TableDefinition tableDefinition = Modules.ModuleManager.GetSupportForFunctionality(relationItem.TableName, "GetRelationGridTableDefinition", parameters) as TableDefinition;
+            TableDefinition tableDefinition = Core.Modules.ModuleManager.GetSupportForFunctionality(relationItem.TableName, "GetRelationGridTableDefinition", parameters) as TableDefinition;
 
             if (tableDefinition == null)
             {

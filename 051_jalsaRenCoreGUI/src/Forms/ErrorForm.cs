@@ -58,7 +58,7 @@ namespace jalsaRen.Core.GUI.Forms {
     #endregion
     #region Event handling
 
-    private void btnSendError_Click(object sender, EventArgs e) {
+    private void btnSendError_Click(object sender, System.EventArgs e) {
       MailItem mailItem = null;
       try {
         mailItem = OutlookApplicationManager.Instance.CreateEmail();

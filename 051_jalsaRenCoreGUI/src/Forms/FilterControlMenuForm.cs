@@ -110,12 +110,12 @@ namespace jalsaRen.Core.GUI.Forms
 			Close();
 		}
 
-		private void MenuForm_Deactivate(object sender, EventArgs e)
+		private void MenuForm_Deactivate(object sender, System.EventArgs e)
 		{
 			ClosePopup();
 		}
 
-		protected void OnForm_MoveOrResize(object sender, EventArgs e)
+		protected void OnForm_MoveOrResize(object sender, System.EventArgs e)
 		{
 			ClosePopup();
 		}
@@ -177,7 +177,7 @@ namespace jalsaRen.Core.GUI.Forms
 			}
 		}
 
-		protected override void OnVisibleChanged(EventArgs e)
+		protected override void OnVisibleChanged(System.EventArgs e)
 		{
 			base.OnVisibleChanged(e);
 			if (base.Visible)
@@ -206,7 +206,7 @@ namespace jalsaRen.Core.GUI.Forms
 			e.Handled = true;
 		}
 
-		private void tbLookup_EditValueChanged(object sender, EventArgs e)
+		private void tbLookup_EditValueChanged(object sender, System.EventArgs e)
 		{
 			if (string.IsNullOrEmpty(tbLookup.Text))
 			{
@@ -255,7 +255,7 @@ namespace jalsaRen.Core.GUI.Forms
 			return stringBuilder.ToString();
 		}
 
-		private void lbLookupItems_Click(object sender, EventArgs e)
+		private void lbLookupItems_Click(object sender, System.EventArgs e)
 		{
 			ExecuteItemIfSelected();
 		}

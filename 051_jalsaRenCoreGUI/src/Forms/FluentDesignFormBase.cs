@@ -98,7 +98,7 @@ namespace jalsaRen.Core.GUI.Forms
         /// </summary>
         /// <param name="e">Třída obsahující data o události Forms.Load.</param>
         /// <remarks>Událost je volaná vždy před událostí Forms.OnShown, a před timto, vždy také při použití metody Show()</remarks>
-        protected override void OnLoad(EventArgs e)
+        protected override void OnLoad(System.EventArgs e)
         {
             // The designer skips the title and icon lookups, which rely on runtime settings and
             // resources.

@@ -15,7 +15,7 @@ namespace jalsaRen.Core.GUI.Forms
       InitializeComponent();
     }
 
-    private void LogViewer_Load(object sender, EventArgs e)
+    private void LogViewer_Load(object sender, System.EventArgs e)
     {
       // A missing log file leaves the dialog empty rather than failing to open.
       if (!System.IO.File.Exists(ApplicationSettings.LogPath))
@@ -40,7 +40,7 @@ namespace jalsaRen.Core.GUI.Forms
       this.Close();
     }
 
-    private void LogViewer_Shown(object sender, EventArgs e)
+    private void LogViewer_Shown(object sender, System.EventArgs e)
     {
       // Runs on Shown, after Load has filled the document, so the view can move to the last line.
       this.richEditControl.Document.CaretPosition = this.richEditControl.Document.Range.End;

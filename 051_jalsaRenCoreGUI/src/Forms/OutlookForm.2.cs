@@ -552,7 +552,7 @@ namespace jalsaRen.Core.GUI.Forms
 			StatusBar.ItemLinks.Add(barEditItemZoom, true);
 		}
 
-		protected sealed override void OnActivated(EventArgs e)
+		protected sealed override void OnActivated(System.EventArgs e)
 		{
 			base.OnActivated(e);
 			// Focus is set only on the first activation. Later activations leave the user's

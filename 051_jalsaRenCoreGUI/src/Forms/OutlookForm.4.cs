@@ -355,7 +355,7 @@ namespace jalsaRen.Core.GUI.Forms
 
         protected void AddImageToRibbonButton(BarButtonItem ribbonButton, string bitmapResourceName, bool addGreyScale = false)
         {
-            var smallImage = resourceManager.GetIconAsBitmap(bitmapResourceName, Resources.IconSizes.Size16x16);
+            var smallImage = resourceManager.GetIconAsBitmap(bitmapResourceName, jalsaRen.Resources.IconSizes.Size16x16);
             // The button stores the image's index returned by Add, so the image collection has to
             // stay in step with the buttons that use it.
             ribbonButton.ImageIndex = ImageCollection.Images.Add(smallImage);
@@ -372,7 +372,7 @@ namespace jalsaRen.Core.GUI.Forms
                 return;
             }
 
-            var largeImage = resourceManager.GetIconAsBitmap(bitmapResourceName, Resources.IconSizes.Size32x32);
+            var largeImage = resourceManager.GetIconAsBitmap(bitmapResourceName, jalsaRen.Resources.IconSizes.Size32x32);
             ribbonButton.LargeImageIndex = LargeImageCollection.Images.Add(largeImage);
 
             if (addGreyScale)

@@ -207,16 +207,11 @@ namespace jalsaRen.Core.GUI.Forms {
 
 		Control.ControlCollection IPersistStateWindow.Controls => this.Controls;
 
-		private enum ViewType {
-			General,
-			CustomFields,
-			History,
-		}
 		/// <summary>
 		/// Re-reads the reset, undo and redo availability after each change to the layout undo
 		/// stack, so the ribbon buttons never offer a step that is not there.
 		/// </summary>
-		private void OnUndoRedoUpdated(object sender, EventArgs e)
+		private void OnUndoRedoUpdated(object sender, System.EventArgs e)
 		{
 			((BarItem)this.barButtonLayoutResetToDefault).Enabled = this.ItemDetailContainer.IsResetLayoutToDefaultEnabled;
 			((BarItem)this.barButtonLayoutUndo).Enabled = this.ItemDetailContainer.IsUndoLayoutChangeEnabled;

@@ -295,8 +295,6 @@ public partial class OutlookForm : RibbonFormBase, IDataItemDetailForm, IResourc
 
 	protected readonly ResourceManager resourceManager = ResourceManager.Instance;
 
-	public virtual jalsaRenOutlookFormLayoutControl LayoutControl { get; }
-
 	public IFormManager FormManager => formManager;
 
 	public PermissionsManager PermissionsManager { get; }

@@ -98,7 +98,7 @@ namespace jalsaRen.Core.GUI.Forms
 			RegistrySettings.SaveUserSetting(settingName, Convert.ToInt32(value), PersistState.RegistryKey);
 		}
 
-		protected override void OnHandleCreated(EventArgs e)
+		protected override void OnHandleCreated(System.EventArgs e)
 		{
 			base.OnHandleCreated(e);
 			if (!base.DesignMode)
@@ -109,7 +109,7 @@ namespace jalsaRen.Core.GUI.Forms
 			}
 		}
 
-		protected override void OnShown(EventArgs e)
+		protected override void OnShown(System.EventArgs e)
 		{
 			base.OnShown(e);
 			SwitchTo();

@@ -7,7 +7,7 @@ namespace jalsaRen.Core.GUI.Grid
 	/// DataSource is settable so a handler can supply the data; it starts null until a handler
 	/// assigns it.
 	/// </summary>
-	public class DataLoadEventArgs : EventArgs
+	public class DataLoadEventArgs : System.EventArgs
 	{
 		private object dataSource;
 

@@ -6,7 +6,7 @@ namespace jalsaRen.Core.GUI.Grid
 	/// <summary>
 	/// RowHandle is fixed at construction, while FolderName is left for handlers to fill in.
 	/// </summary>
-	public class FolderEventArgs : EventArgs
+	public class FolderEventArgs : System.EventArgs
 	{
 		private int rowHandle;
 		private string folderName;

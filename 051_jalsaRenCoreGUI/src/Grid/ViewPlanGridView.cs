@@ -40,7 +40,7 @@ namespace jalsaRen.Core.GUI.Grid
       // A subscriber is required; it runs after the base has built the columns.
       if (this.OnColumnsCreated == null)
         throw new InvalidOperationException("OnColumnsCreated event should be subscribed");
-      this.OnColumnsCreated((object) this, (EventArgs) null);
+      this.OnColumnsCreated((object) this, (System.EventArgs) null);
     }
 
     /// <summary>
@@ -92,7 +92,7 @@ namespace jalsaRen.Core.GUI.Grid
       base.OnGridControlChanged(prevControl);
     }
 
-    private void grid_AfterDataSourceUpdated(object sender, EventArgs e)
+    private void grid_AfterDataSourceUpdated(object sender, System.EventArgs e)
     {
       try
       {
@@ -109,7 +109,7 @@ namespace jalsaRen.Core.GUI.Grid
       }
     }
 
-    private void grid_BeforeDataSourceUpdated(object sender, EventArgs e)
+    private void grid_BeforeDataSourceUpdated(object sender, System.EventArgs e)
     {
       // Row handles and cell positions are kept, not row identities, so after reload they point at
       // the same positions.

@@ -10,7 +10,6 @@ using jalsaRen.Core.WebService;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.Launcher;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Data;

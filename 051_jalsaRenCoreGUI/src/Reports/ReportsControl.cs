@@ -514,7 +514,7 @@ namespace jalsaRen.Core.GUI.Reports
             MoveSpiltter();
         }
 
-        private void OnReportListClick(object sender, EventArgs e)
+        private void OnReportListClick(object sender, System.EventArgs e)
         {
             MoveSpiltter();
         }

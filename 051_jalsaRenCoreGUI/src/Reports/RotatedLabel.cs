@@ -161,7 +161,7 @@ namespace jalsaRen.Core.GUI.Reports
 		/// Raises the <see cref="Control.MouseHover" /> event.
 		/// </summary>
 		/// <param name="e">An <see cref="EventArgs" /> that contains the event data.</param>
-		protected override void OnMouseHover(EventArgs e)
+		protected override void OnMouseHover(System.EventArgs e)
 		{
 			// An empty hover color means the background is left unchanged on hover.
 			if(!BackColorOnMouseHover.IsEmpty)
@@ -184,7 +184,7 @@ namespace jalsaRen.Core.GUI.Reports
 		/// Raises the <see cref="Control.MouseLeave" /> event.
 		/// </summary>
 		/// <param name="e">An <see cref="EventArgs" /> that contains the event data.</param>
-		protected override void OnMouseLeave(EventArgs e)
+		protected override void OnMouseLeave(System.EventArgs e)
 		{
 			// The background is restored only if a color was ever assigned from outside.
 			if(!defaultBackColor.IsEmpty)

@@ -846,7 +846,7 @@ namespace jalsaRen.Core.GUI.Reports
 			}
 		}
 
-		private void Parameter_EditValueChanged(object sender, EventArgs e)
+		private void Parameter_EditValueChanged(object sender, System.EventArgs e)
 		{
 			var control = (IParameterControl)sender;
 			// Control names are "Parameter_" + parameter name (set in CreateParameterControl). The
@@ -994,7 +994,7 @@ namespace jalsaRen.Core.GUI.Reports
 			reloadBackgroundWorker.RunWorkerAsync(changedParameterName);
 		}
 
-		private void nbgParameters_ItemChanged(object sender, EventArgs e)
+		private void nbgParameters_ItemChanged(object sender, System.EventArgs e)
 		{
 			nbcParameters.Height = nbgParameters.Expanded
 										? nbgParameters.GroupClientHeight + GetNavBarGroupHeight()
@@ -1050,7 +1050,7 @@ namespace jalsaRen.Core.GUI.Reports
 			}
 		}
 
-		private void lacParameters_LayoutChanged(object sender, EventArgs e)
+		private void lacParameters_LayoutChanged(object sender, System.EventArgs e)
 		{
 			UpdateGroupClientHeight();
 		}

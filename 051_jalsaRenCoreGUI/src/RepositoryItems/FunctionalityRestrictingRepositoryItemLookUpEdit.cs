@@ -53,7 +53,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
             }
         }
 
-        protected override void OnDataSourceChanged(object sender, EventArgs e)
+        protected override void OnDataSourceChanged(object sender, System.EventArgs e)
         {
             base.OnDataSourceChanged(sender, e);
 

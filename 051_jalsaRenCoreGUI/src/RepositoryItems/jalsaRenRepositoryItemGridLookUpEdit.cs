@@ -128,7 +128,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                     return;
 
                 base.ReadOnly = value;
-                ReadOnlyChanged?.Invoke(this, EventArgs.Empty);
+                ReadOnlyChanged?.Invoke(this, System.EventArgs.Empty);
 
                 if (DesignMode)
                     return;
@@ -276,7 +276,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                     AddNewButtonLayoutControlItem.Control.Enabled = ownerEdit.CanCreateNewItem();
 				}
 
-				private void OnAddAsTextButtonClick(object sender, EventArgs e)
+				private void OnAddAsTextButtonClick(object sender, System.EventArgs e)
 				{
 					// Typed text longer than the editor's MaxLength (256 by default) is refused
 					// with a warning, and the add-as-text action is not run.
@@ -430,12 +430,12 @@ namespace jalsaRen.Core.GUI.RepositoryItems
 	        popup.Disposed += OnPopupDisposed;
 			return popup;
 
-			void OnPopupDisposed(object sender, EventArgs e)
+			void OnPopupDisposed(object sender, System.EventArgs e)
 			{
 				popup.ParentChanged -= OnPopupParentChanged;
 			}
 
-			void OnPopupParentChanged(object sender, EventArgs e)
+			void OnPopupParentChanged(object sender, System.EventArgs e)
 			{
 				if (popup.Disposing || popup.IsDisposed || popup.ParentForm == null) return;
 				

@@ -100,12 +100,12 @@ namespace jalsaRen.Core.GUI.SmartControls
                 ? DevExpress.XtraLayout.Utils.LayoutVisibility.Never : DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
         }
 
-        private void OnLayoutControlGroupHidden(object sender, EventArgs e)
+        private void OnLayoutControlGroupHidden(object sender, System.EventArgs e)
         {
             this.UpdateSplitterVisibility();
         }
 
-        private void OnLayoutControlGroupShown(object sender, EventArgs e)
+        private void OnLayoutControlGroupShown(object sender, System.EventArgs e)
         {
             this.UpdateSplitterVisibility();
         }

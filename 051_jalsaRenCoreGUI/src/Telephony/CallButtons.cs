@@ -192,13 +192,13 @@ namespace jalsaRen.Core.GUI.Telephony
 			btnNewJournal.Translate = nameof(Common.Lang.WordGlobal.NewJournal);
 		}
 
-		private void btnAnswer_Click(object sender, EventArgs e)
+		private void btnAnswer_Click(object sender, System.EventArgs e)
 		{
 			OnCallConnected();
 			OnAnswerRequest?.Invoke(sender, e);
 		}
 
-		private void btnNewJournal_Click(object sender, EventArgs e)
+		private void btnNewJournal_Click(object sender, System.EventArgs e)
 		{
 			// For an inbound call on a line that can answer, a new journal also answers the call
 			// first.
@@ -208,14 +208,14 @@ namespace jalsaRen.Core.GUI.Telephony
 			OnNewJournalRequest?.Invoke(sender, e);
 		}
 
-		private void btnEndCall_Click(object sender, EventArgs e)
+		private void btnEndCall_Click(object sender, System.EventArgs e)
 		{
 			// Disabled at once so a second click cannot send another disconnect request.
 			btnEndCall.Enabled = false;
 			OnDisconnectCallRequest?.Invoke(sender, e);
 		}
 
-		private void callTimer_Tick(object sender, EventArgs e)
+		private void callTimer_Tick(object sender, System.EventArgs e)
 		{
 			// The format is built once from the current caption, which is assumed to be the
 			// translated end-call text before the first tick.

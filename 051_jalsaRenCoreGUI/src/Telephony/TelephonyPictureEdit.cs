@@ -160,7 +160,7 @@ namespace jalsaRen.Core.GUI.Telephony
             return sourceimage;
         }
 
-        private void timer_Tick(object sender, EventArgs e)
+        private void timer_Tick(object sender, System.EventArgs e)
         {
             string[] animationFrames = this.GetAnimationFrameNames();
 

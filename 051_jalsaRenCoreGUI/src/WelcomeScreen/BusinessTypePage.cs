@@ -32,7 +32,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
 			return true;
 		}
 
-		private void btnGroupBusinessType_SelectedIndexChanged(object sender, EventArgs e)
+		private void btnGroupBusinessType_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// The index follows the radio item order: 0 is ProjectOriented, 1 is SalesOriented,
 			// and -1 means nothing is selected.

@@ -111,7 +111,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
         /// designer, while "continue anyway" has no handler and relies solely on its DialogResult
         /// of Ignore.
         /// </summary>
-        private void btnUpgrade_Click(object sender, EventArgs e)
+        private void btnUpgrade_Click(object sender, System.EventArgs e)
         {
             this.welcomeScreenDialog.RaiseShowCommercialOfferPage();
         }

@@ -54,7 +54,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
         /// <summary>
         /// Assigns value according to the selected radio button
         /// </summary>
-        private void btnGroupDatabaseSelection_SelectedIndexChanged(object sender, EventArgs e)
+        private void btnGroupDatabaseSelection_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             var radioGroup = sender as RadioGroup;
 

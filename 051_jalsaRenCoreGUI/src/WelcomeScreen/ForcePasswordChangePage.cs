@@ -7,7 +7,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
     /// <summary>
     /// Page of welcome screen for password change.
     /// </summary>
-    public partial class ForcePasswordChangePage : Common.WelcomeScreenPageBase
+    public partial class ForcePasswordChangePage : WelcomeScreenPageBase
     {
         /// <summary>
         /// Needed to reach the sign-in page, which holds the old password and the remember-password

@@ -75,7 +75,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
         /// <summary>
         /// Shows the commercial offer page.
         /// </summary>
-        private void OnUpgradeClick(object sender, EventArgs e)
+        private void OnUpgradeClick(object sender, System.EventArgs e)
         {
             // Only raises the request on the welcome screen; the button's DialogResult of OK is
             // set in the designer, so the outcome seen by the caller depends on both.

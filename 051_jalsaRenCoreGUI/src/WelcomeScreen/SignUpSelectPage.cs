@@ -74,13 +74,13 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
 		/// Records the choice before navigating, so the info page can read IsFree when it is shown;
 		/// reversing these two lines would let it see the previous value.
 		/// </summary>
-		private void btnSingUpFree_Click(object sender, EventArgs e)
+		private void btnSingUpFree_Click(object sender, System.EventArgs e)
 		{
 			IsFree = true;
 			welcomeScreen.GoToSignUpInfoPage();
 		}
 
-		private void btnSignUpTrial_Click(object sender, EventArgs e)
+		private void btnSignUpTrial_Click(object sender, System.EventArgs e)
 		{
 			IsFree = false;
 			welcomeScreen.GoToSignUpInfoPage();

@@ -45,7 +45,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
         protected WelcomePage()
         {
             InitializeComponent();
-            picLogo.SvgImage = Resources.ResourceManager.Instance.GetScalableBitmap("Logo").SvgImage;
+            picLogo.SvgImage = jalsaRen.Resources.ResourceManager.Instance.GetScalableBitmap("Logo").SvgImage;
         }
 
         public WelcomePage(Dialogs.WelcomeScreen welcomeScreen) : this()
@@ -58,12 +58,12 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             this.welcomeScreen =
                 welcomeScreen;
         }
-        private void lblSignUp_Click(object sender, EventArgs e)
+        private void lblSignUp_Click(object sender, System.EventArgs e)
         {
             welcomeScreen.SwitchToPage(WelcomeScreenPages.SignUp);
         }
 
-        private void lblSignIn_Click(object sender, EventArgs e)
+        private void lblSignIn_Click(object sender, System.EventArgs e)
         {
             welcomeScreen.SwitchToPage(WelcomeScreenPages.SignIn);
         }

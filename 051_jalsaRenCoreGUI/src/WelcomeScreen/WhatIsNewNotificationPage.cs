@@ -115,7 +115,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
         /// The base constructor's layout can raise this before layoutControl is assigned, hence the
         /// null check.
         /// </summary>
-        protected override void OnResize(EventArgs e)
+        protected override void OnResize(System.EventArgs e)
         {
             if (this.layoutControl == null)
             {

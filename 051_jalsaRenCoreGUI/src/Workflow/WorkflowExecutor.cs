@@ -107,7 +107,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 }
                 );
             actionsExecutor.FormLocked += new EventHandler(
-                delegate(object sender, EventArgs e)
+                delegate(object sender, System.EventArgs e)
                 {
                     this.IsFormLockedByAction = true;
                 }
@@ -137,7 +137,7 @@ namespace jalsaRen.Core.GUI.Workflow
             private set
             {
                 workflowItems = value;
-                WorkflowItemsChanged?.Invoke(this, EventArgs.Empty);
+                WorkflowItemsChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
 
@@ -533,7 +533,7 @@ namespace jalsaRen.Core.GUI.Workflow
 
         protected virtual bool CanBeWorkflowHistoryDeleted()
         {
-            return MessageBoxHelper.Ask(Resources.StaticCachedResourceStringManager.GetResourceString(GetType().Assembly, "WARN_WORKFLOWCHANGE_DELETEHISTORY"),
+            return MessageBoxHelper.Ask(Core.Resources.StaticCachedResourceStringManager.GetResourceString(GetType().Assembly, "WARN_WORKFLOWCHANGE_DELETEHISTORY"),
                 MessageBoxIcon.Question,
                 MessageBoxDefaultButton.Button1) == DialogResult.Yes;
         }
@@ -1356,7 +1356,7 @@ namespace jalsaRen.Core.GUI.Workflow
 
         private string GetFieldControlTranslation(string fieldName)
         {
-            var tableColumn = Modules.ModuleManager.GetTableDefinition(this.itemStore, WorkflowBusinessObject.FolderName).DefaultView.GetColumn(fieldName);
+            var tableColumn = Core.Modules.ModuleManager.GetTableDefinition(this.itemStore, WorkflowBusinessObject.FolderName).DefaultView.GetColumn(fieldName);
             if (tableColumn == null)
             {
                 return fieldName;

@@ -529,7 +529,7 @@ namespace EFWorkReport.Layout
 			this.edtFrom.Appearance.BackColor = System.Drawing.Color.Transparent;
 			this.edtFrom.Appearance.Options.UseBackColor = true;
 			this.edtFrom.AutoValidate = System.Windows.Forms.AutoValidate.EnablePreventFocusChange;
-			this.edtFrom.DateTimeDataType = ((jalsaRen.Core.Enums.DateTimeDataType)(jalsaRen.Core.Enums.DateTimeDataType.DateAndTime));
+			this.edtFrom.DateTimeDataType = ((jalsaRen.Core.Enums.DateTimeDataType)(jalsaRen.Core.Enums.DateTimeDataType.DateTime));
 			this.edtFrom.EditValue = null;
 			this.edtFrom.Field = "FromTime";
 			this.edtFrom.IsDateVisible = false;
@@ -545,7 +545,7 @@ namespace EFWorkReport.Layout
 			this.dtpDate.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right));
 			this.dtpDate.EditValue = null;
 			this.dtpDate.Field = "Date";
-			this.dtpDate.InitValue = ((jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType)(jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.Today));
+			this.dtpDate.InitValue = ((jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType)(jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentDate));
 			this.dtpDate.Location = new System.Drawing.Point(391, 59);
 			this.dtpDate.MinimumSize = new System.Drawing.Size(80, 20);
 			this.dtpDate.Name = "dtpDate";
@@ -568,10 +568,10 @@ namespace EFWorkReport.Layout
 			this.edtTo.Appearance.BackColor = System.Drawing.Color.Transparent;
 			this.edtTo.Appearance.Options.UseBackColor = true;
 			this.edtTo.AutoValidate = System.Windows.Forms.AutoValidate.EnablePreventFocusChange;
-			this.edtTo.DateTimeDataType = ((jalsaRen.Core.Enums.DateTimeDataType)(jalsaRen.Core.Enums.DateTimeDataType.DateAndTime));
+			this.edtTo.DateTimeDataType = ((jalsaRen.Core.Enums.DateTimeDataType)(jalsaRen.Core.Enums.DateTimeDataType.DateTime));
 			this.edtTo.EditValue = null;
 			this.edtTo.Field = "ToTime";
-			this.edtTo.InitValue = ((jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType)(jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.OneHourLater));
+			this.edtTo.InitValue = ((jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType)(jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentTime));
 			this.edtTo.IsDateVisible = false;
 			this.edtTo.Location = new System.Drawing.Point(591, 59);
 			this.edtTo.Name = "edtTo";

@@ -234,17 +234,15 @@ namespace EFMarketing.Emailkampanecz
                     Messages.Inform("EmailCampaignWasCanceled");
                     return false;
 
-                case CampaignStatus.NeedCredit:
+                case CampaignStatus.NotEnoughCredits:
                     Messages.Inform("NotEnoughCreditsToSentEmails");
                     return false;
 
                 case CampaignStatus.Sent:
-                case CampaignStatus.Finished:
-                case CampaignStatus.Archive:
                     Messages.Inform("EmailCampaignWasSent");
                     return false;
 
-                case CampaignStatus.Draft:
+                case CampaignStatus.Created:
                     return true;
 
                 default:

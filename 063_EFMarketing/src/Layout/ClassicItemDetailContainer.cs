@@ -6,10 +6,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using EFMarketing.BusinessLogic;
-using EFMarketing.Dialogs;
 
-using jalsaRen.Core.DevExpressGUI.Common.Documents.SubSystem;
 using jalsaRen.Core.FormsCommon;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common.Lang;

@@ -134,7 +134,7 @@ namespace EFMarketing.Layout
       this.nboTargetGroup.Size = new System.Drawing.Size(194, 20);
       this.nboTargetGroup.TabIndex = 6;
       this.nboTargetGroup.TabStop = false;
-      this.nboTargetGroup.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+      this.nboTargetGroup.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // nboRevenues
             // 
@@ -179,7 +179,7 @@ namespace EFMarketing.Layout
                         | System.Windows.Forms.AnchorStyles.Right)));
       this.dtpStart.EditValue = null;
       this.dtpStart.Field = "RealStart";
-      this.dtpStart.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.Empty;
+      this.dtpStart.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
       this.dtpStart.Location = new System.Drawing.Point(423, 35);
       this.dtpStart.MinimumSize = new System.Drawing.Size(80, 20);
       this.dtpStart.Name = "dtpStart";
@@ -209,7 +209,7 @@ namespace EFMarketing.Layout
       this.nboID.Properties.ReadOnly = true;
       this.nboID.Size = new System.Drawing.Size(273, 20);
       this.nboID.TabIndex = 1;
-      this.nboID.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+      this.nboID.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // txtName
             // 
@@ -250,7 +250,7 @@ namespace EFMarketing.Layout
       this.nboPeopleUnsubscribed.Size = new System.Drawing.Size(159, 20);
       this.nboPeopleUnsubscribed.TabIndex = 10;
       this.nboPeopleUnsubscribed.TabStop = false;
-      this.nboPeopleUnsubscribed.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+      this.nboPeopleUnsubscribed.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // nboEmailsViewed
             // 
@@ -269,7 +269,7 @@ namespace EFMarketing.Layout
       this.nboEmailsViewed.Size = new System.Drawing.Size(159, 20);
       this.nboEmailsViewed.TabIndex = 9;
       this.nboEmailsViewed.TabStop = false;
-      this.nboEmailsViewed.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+      this.nboEmailsViewed.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // nboEmailsDelivered
             // 
@@ -288,7 +288,7 @@ namespace EFMarketing.Layout
       this.nboEmailsDelivered.Size = new System.Drawing.Size(159, 20);
       this.nboEmailsDelivered.TabIndex = 8;
       this.nboEmailsDelivered.TabStop = false;
-      this.nboEmailsDelivered.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+      this.nboEmailsDelivered.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // nboEmailsSent
             // 
@@ -307,7 +307,7 @@ namespace EFMarketing.Layout
       this.nboEmailsSent.Size = new System.Drawing.Size(159, 20);
       this.nboEmailsSent.TabIndex = 7;
       this.nboEmailsSent.TabStop = false;
-      this.nboEmailsSent.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+      this.nboEmailsSent.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
             // 
             // picPicture
             // 

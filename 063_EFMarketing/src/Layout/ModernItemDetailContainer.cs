@@ -6,9 +6,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.AdditionalData;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.Data.Interfaces;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common.Lang;
@@ -141,8 +139,8 @@ namespace EFMarketing.Layout
       yield return CreateCheckMarketingResultsButtonDescriptor();
 
       var modernItemDetailContainerAssembly = typeof(ModernItemDetailContainer).Assembly;
-      yield return new MenuItemDescriptor("PRINT_LABELS", null, PrintLabels, null, modernItemDetailContainerAssembly, Functionality.Marketing_LabelsGeneration);
-      yield return new MenuItemDescriptor("PRINT_ENVELOPES", null, PrintEnvelopes, null, modernItemDetailContainerAssembly, Functionality.Marketing_EnvelopesGeneration);
+      yield return new MenuItemDescriptor("PRINT_LABELS", null, PrintLabels, null, modernItemDetailContainerAssembly, Functionality.PrintLabels);
+      yield return new MenuItemDescriptor("PRINT_ENVELOPES", null, PrintEnvelopes, null, modernItemDetailContainerAssembly, Functionality.PrintEnvelopes);
     }
 
     private EditMarketingListHeaderButtonDescriptor CreateEditMarketingListHeaderButtonDescriptor()
@@ -163,7 +161,7 @@ namespace EFMarketing.Layout
 
     private HeaderButtonDescriptor CreateStartMailMergeButtonDescriptor()
     {
-      var startMailMergeButtonDescriptor = new HeaderButtonDescriptor(MailMerge, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.Marketing_MailMerge);
+      var startMailMergeButtonDescriptor = new HeaderButtonDescriptor(MailMerge, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.WordEmailMerge);
       // Mail merge and bulk e-mail buttons are mutually exclusive: exactly one is visible
       // depending on whether the type is an e-mail campaign.
       ItemTypeControl.EditValueChanged += (sender, e) => UpdateStartMailMergeButtonDescriptorVisibility();
@@ -182,7 +180,7 @@ namespace EFMarketing.Layout
     {
       // Shares the mail merge captions and icon; only the action, functionality and visibility
       // rule differ.
-      var sendBulkEmailButtonDescriptor = new HeaderButtonDescriptor(SendBulkEmailThroughEmailkampane, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.Marketing_BulkEMailDelivery);
+      var sendBulkEmailButtonDescriptor = new HeaderButtonDescriptor(SendBulkEmailThroughEmailkampane, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.ProfessionalEmailCampaigns);
       ParentItemDetailForm.DataItemCreatedChanged += (sender, e) => UpdateSendBulkEmailButtonStatus();
       ItemTypeControl.EditValueChanged += (sender, e) => UpdateSendBulkEmailButtonVisibility();
       // Both status and visibility are set up front because the handlers above fire only on later
@@ -210,7 +208,7 @@ namespace EFMarketing.Layout
     {
       // A new settings manager is built on every click, so statistics always use current global
       // settings.
-      var checkMarketingResultsButtonDescriptor = new HeaderButtonDescriptor(() => EFMarketingModule.ShowCampaignStatistics(ItemStore, DataItem, new GlobalSettingsManager(ItemStore, null), this), "CheckMarketingResults", "MarketingStatistics", "CheckMarketingResults_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.Marketing_ResultCheck);
+      var checkMarketingResultsButtonDescriptor = new HeaderButtonDescriptor(() => EFMarketingModule.ShowCampaignStatistics(ItemStore, DataItem, new GlobalSettingsManager(ItemStore, null), this), "CheckMarketingResults", "MarketingStatistics", "CheckMarketingResults_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.ProfessionalEmailCampaignsAdvancedStatistics);
       ParentItemDetailForm.DataItemCreatedChanged += (sender, e) => UpdateCheckMarketingResultsButtonDescriptorEnabled();
       UpdateCheckMarketingResultsButtonDescriptorEnabled();
       return checkMarketingResultsButtonDescriptor;
@@ -389,7 +387,7 @@ namespace EFMarketing.Layout
       // 
       // dtpEnd 
       // 
-      this.dtpEnd.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.VS_2013;
+      this.dtpEnd.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
       this.dtpEnd.EditValue = null;
       this.dtpEnd.Location = new System.Drawing.Point(167, 131);
       this.dtpEnd.Size = new System.Drawing.Size(141, 20);
@@ -397,7 +395,7 @@ namespace EFMarketing.Layout
       // 
       // dtpStart 
       // 
-      this.dtpStart.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.VS_2013;
+      this.dtpStart.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
       this.dtpStart.EditValue = null;
       this.dtpStart.Location = new System.Drawing.Point(14, 131);
       this.dtpStart.Size = new System.Drawing.Size(141, 20);

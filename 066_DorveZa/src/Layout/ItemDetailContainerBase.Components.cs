@@ -334,7 +334,7 @@ namespace DorveZa.Layout
             | System.Windows.Forms.AnchorStyles.Right)));
             this.tbxFullName.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.tbxFullName.Appearance.Options.UseBackColor = true;
-            this.tbxFullName.ControlVisualStyle = ControlVisualStyle.Enabled;
+            this.tbxFullName.ControlVisualStyle = ControlVisualStyle.Classic;
             this.tbxFullName.Location = new System.Drawing.Point(14, 56);
             this.tbxFullName.MinimumSize = new System.Drawing.Size(160, 20);
             this.tbxFullName.Name = "tbxFullName";
@@ -479,7 +479,7 @@ namespace DorveZa.Layout
             this.txtRemainingDaysOfHoliday.Properties.ReadOnly = true;
             this.txtRemainingDaysOfHoliday.Size = new System.Drawing.Size(171, 20);
             this.txtRemainingDaysOfHoliday.TabIndex = 21;
-            this.txtRemainingDaysOfHoliday.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Numeric;
+            this.txtRemainingDaysOfHoliday.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
             // 
             // cboDateOfSalary
             // 
@@ -507,7 +507,7 @@ namespace DorveZa.Layout
             this.nbxHolidayLength.Size = new System.Drawing.Size(171, 20);
             this.nbxHolidayLength.TabIndex = 20;
             this.nbxHolidayLength.UseCustomEditMask = true;
-            this.nbxHolidayLength.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Numeric;
+            this.nbxHolidayLength.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
             // 
             // tbxHealthInsurance
             // 

@@ -16,7 +16,7 @@ namespace DorveZa.Layout
     /// Person or user detail panel with three columns: name and contacts, address, and note.
     /// Optional fields start in the layout's hidden items so users can add them.
     /// </summary>
-    public class ModernItemDetailContainer : jalsaRen.Core.GUI.Common.ItemDetailContainerBase
+    public class ModernItemDetailContainer : ItemDetailContainerBase
     {
         private System.ComponentModel.IContainer components;
         private jalsaRen.Core.GUI.jalsaRenRichEditWithToolBar txtNote;

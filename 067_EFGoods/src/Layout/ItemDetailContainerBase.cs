@@ -38,11 +38,11 @@ namespace EFGoods.Layout
             // the unit is disabled; both are touched only when the control is visible under
             // permissions.
             bool isSum = Convert.ToBoolean(this.DataItem["IsPriceSum"]);
-            if (crbSalePrice.Permission == ControlPermissionType.Visible)
+            if (crbSalePrice.Permission == ControlPermissionType.Enabled)
             {
-                crbSalePrice.ReadOnly = isSum ? jalsaRen.Core.GUI.Enums.CurrencyBoxReadOnlyType.Full : crbSalePrice.ReadOnly;
+                crbSalePrice.ReadOnly = isSum ? jalsaRen.Core.GUI.Enums.CurrencyBoxReadOnlyType.Whole : crbSalePrice.ReadOnly;
             }
-            if (cboUnit.Permission == ControlPermissionType.Visible)
+            if (cboUnit.Permission == ControlPermissionType.Enabled)
             {
                 cboUnit.Enabled = !isSum;
             }

@@ -21,7 +21,7 @@ namespace jalsaRen.Core.Administration.Pages.GlobalSettings.GlobalSettingsEditor
 			if (editItem.GetString("Value").Trim() == "1"
 				&& AskUserToShowActivityHistoryTrackingPage())
 			{
-				administrationInterface.NavigateToPage(PageTypes.Default);
+				administrationInterface.NavigateToPage(PageTypes.ActivityHistoryTracking);
 				// Returns None rather than OK, so OnEdit skips the grid refresh because the page
 				// is being left.
 				return DialogResult.None;

@@ -8,6 +8,7 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
+using MessageBoxHelper = jalsaRen.Core.Administration.AdministrationPage.MessageBoxHelper;
 
 namespace jalsaRen.Core.Administration.Pages.GlobalSettings.GlobalSettingsEditors
 {

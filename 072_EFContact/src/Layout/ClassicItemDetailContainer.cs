@@ -55,7 +55,7 @@ namespace EFContact.Layout
 					}
 
 					var columnName = this.ParentItemDetailForm.TableDefinition.DefaultView.GetColumn(telField).Caption;
-					if (columnPermission == ColumnMandatoryType.OptionalMandatory)
+					if (columnPermission == ColumnMandatoryType.Optional)
 					{
 						emptyColumns.Add(columnName);
 					}

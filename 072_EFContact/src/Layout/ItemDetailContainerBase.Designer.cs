@@ -174,7 +174,7 @@ namespace EFContact.Layout
 		    // 
 		    this.tbxFullName.Appearance.BackColor = System.Drawing.Color.Transparent;
 		    this.tbxFullName.Appearance.Options.UseBackColor = true;
-		    this.tbxFullName.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Layout;
+		    this.tbxFullName.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Classic;
 		    this.tbxFullName.Location = new System.Drawing.Point(0, 0);
 		    this.tbxFullName.MinimumSize = new System.Drawing.Size(160, 20);
 		    this.tbxFullName.Name = "tbxFullName";
@@ -238,7 +238,7 @@ namespace EFContact.Layout
 		    // txtWWW
 		    // 
 		    this.txtWWW.Field = "WebPage";
-		    this.txtWWW.LinkType = jalsaRen.Core.Enums.LinkTypes.Link;
+		    this.txtWWW.LinkType = jalsaRen.Core.Enums.LinkTypes.Http;
 		    this.txtWWW.Location = new System.Drawing.Point(0, 0);
 		    this.txtWWW.MinimumSize = new System.Drawing.Size(60, 20);
 		    this.txtWWW.Name = "txtWWW";

@@ -7,13 +7,10 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
 using jalsaRen.Core;
-using jalsaRen.Core.Block;
-using jalsaRen.Core.Common;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
-using jalsaRen.Core.GUI.Attributes;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Dialogs;
@@ -22,7 +19,6 @@ using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.LogFacility;
 
 namespace EFContact.Layout
 {

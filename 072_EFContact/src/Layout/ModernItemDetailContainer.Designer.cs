@@ -276,14 +276,14 @@ namespace EFContact.Layout
             // 
             // deNextStep
             // 
-            this.deNextStep.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.deNextStep.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.deNextStep.EditValue = null;
             this.deNextStep.Size = new System.Drawing.Size(136, 20);
             this.deNextStep.StyleController = this.layoutControl;
             // 
             // deLastActivity
             // 
-            this.deLastActivity.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.deLastActivity.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.deLastActivity.EditValue = null;
             this.deLastActivity.Size = new System.Drawing.Size(136, 20);
             this.deLastActivity.StyleController = this.layoutControl;
@@ -313,7 +313,7 @@ namespace EFContact.Layout
             // 
             this.tbxFullName.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.tbxFullName.Appearance.Options.UseBackColor = true; 
-            this.tbxFullName.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.tbxFullName.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.tbxFullName.Location = new System.Drawing.Point(14, 51);
             this.tbxFullName.Size = new System.Drawing.Size(238, 20);
             this.tbxFullName.Space = 0;
@@ -326,28 +326,28 @@ namespace EFContact.Layout
             // 
             // tbxEmail3Address
             // 
-            this.tbxEmail3Address.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.tbxEmail3Address.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.tbxEmail3Address.Location = new System.Drawing.Point(14, 257);
             this.tbxEmail3Address.Size = new System.Drawing.Size(312, 22);
             this.tbxEmail3Address.StyleController = this.layoutControl;
             // 
             // tbxEmail2Address
             // 
-            this.tbxEmail2Address.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.tbxEmail2Address.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.tbxEmail2Address.Location = new System.Drawing.Point(14, 211);
             this.tbxEmail2Address.Size = new System.Drawing.Size(238, 22);
             this.tbxEmail2Address.StyleController = this.layoutControl;
             // 
             // tbxEmail1Address
             // 
-            this.tbxEmail1Address.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.tbxEmail1Address.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.tbxEmail1Address.Location = new System.Drawing.Point(14, 171);
             this.tbxEmail1Address.Size = new System.Drawing.Size(238, 22);
             this.tbxEmail1Address.StyleController = this.layoutControl;
             // 
             // txtWWW
             // 
-            this.txtWWW.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.txtWWW.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.txtWWW.Location = new System.Drawing.Point(14, 380);
             this.txtWWW.Size = new System.Drawing.Size(312, 20);
             this.txtWWW.StyleController = this.layoutControl;
@@ -621,7 +621,7 @@ namespace EFContact.Layout
             // 
             // phoneContactEdit1
             // 
-            this.phoneContactEdit1.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.phoneContactEdit1.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.phoneContactEdit1.EditValue = "";
             this.phoneContactEdit1.Field = "TelephoneNumber1";
             this.phoneContactEdit1.Location = new System.Drawing.Point(14, 336);
@@ -633,7 +633,7 @@ namespace EFContact.Layout
             // 
             // phoneContactEdit2
             // 
-            this.phoneContactEdit2.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.phoneContactEdit2.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.phoneContactEdit2.EditValue = "";
             this.phoneContactEdit2.Field = "TelephoneNumber2";
             this.phoneContactEdit2.Location = new System.Drawing.Point(14, 420);
@@ -645,7 +645,7 @@ namespace EFContact.Layout
             // 
             // phoneContactEdit3
             // 
-            this.phoneContactEdit3.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.phoneContactEdit3.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.phoneContactEdit3.EditValue = "";
             this.phoneContactEdit3.Field = "TelephoneNumber3";
             this.phoneContactEdit3.Location = new System.Drawing.Point(14, 378);
@@ -657,7 +657,7 @@ namespace EFContact.Layout
             // 
             // phoneContactEdit4
             // 
-            this.phoneContactEdit4.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.phoneContactEdit4.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.phoneContactEdit4.EditValue = "";
             this.phoneContactEdit4.Field = "TelephoneNumber4";
             this.phoneContactEdit4.Location = new System.Drawing.Point(14, 420);
@@ -669,7 +669,7 @@ namespace EFContact.Layout
             // 
             // phoneContactEdit5
             // 
-            this.phoneContactEdit5.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.ReadOnly;
+            this.phoneContactEdit5.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.phoneContactEdit5.EditValue = "";
             this.phoneContactEdit5.Field = "TelephoneNumber5";
             this.phoneContactEdit5.Location = new System.Drawing.Point(14, 449);
@@ -689,7 +689,7 @@ namespace EFContact.Layout
             // 
             // phoneContactEdit6
             // 
-            this.phoneContactEdit6.ControlVisualStyle = ControlVisualStyle.ReadOnly;
+            this.phoneContactEdit6.ControlVisualStyle = ControlVisualStyle.Modern;
             this.phoneContactEdit6.EditValue = "";
             this.phoneContactEdit6.Field = "TelephoneNumber6";
             this.phoneContactEdit6.Location = new System.Drawing.Point(14, 490);

@@ -46,8 +46,8 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
 
       // Only these two types are accepted, so the null defaults in the switches below are never
       // reached.
-      if (permissionObjectType != OutlookItem.ModulePermissions_ObjectType &&
-          permissionObjectType != OutlookItem.ColumnPermissions_ObjectType)
+      if (permissionObjectType != Constants.Tables.ModulePermissions &&
+          permissionObjectType != Constants.Tables.ColumnPermissions)
       {
         throw new ArgumentException($"'{permissionObjectType}' is not supported object type", nameof(permissionObjectType));
       }
@@ -62,7 +62,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
     public bool CopyPermission(Guid sourceGroupGuid, string sourceGroupName, Guid targetGroupGuid, string targetGroupName, IWin32Window parentWindow)
     {
       string text = string.Format(this.GetResourceString("PromptPermissionGroupRewrite"), GetPermissionCaption(), targetGroupName, sourceGroupName);
-      DialogResult result = MessageBoxHelper.Ask(text, owner: parentWindow,
+      DialogResult result = MessageBoxHelper.Ask(text, window: parentWindow,
                         defaultButton: MessageBoxDefaultButton.Button1, icon: MessageBoxIcon.Question);
       if (result != DialogResult.Yes)
       {
@@ -83,9 +83,9 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
       {
         switch (permissionObjectType)
         {
-          case OutlookItem.ColumnPermissions_ObjectType:
+          case Constants.Tables.ColumnPermissions:
             return columnPermissionFields;
-          case OutlookItem.ModulePermissions_ObjectType:
+          case Constants.Tables.ModulePermissions:
             return modulePermissionFields;
           default:
             return null;
@@ -99,7 +99,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
     /// </summary>
     public OutlookItem CreateNewPermissionItem(Guid groupGuid, int objectTypeId, string columnName = null)
     {
-      if (this.permissionObjectType == OutlookItem.ColumnPermissions_ObjectType)
+      if (this.permissionObjectType == Constants.Tables.ColumnPermissions)
       {
         if (String.IsNullOrEmpty(columnName))
             throw new InvalidOperationException("columnName cannot be null when creating new column permission");
@@ -117,11 +117,11 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
       newItem["GroupGUID"] = groupGuid;
       newItem["ObjectTypeID"] = objectTypeId;
 
-      if (this.permissionObjectType == OutlookItem.ColumnPermissions_ObjectType)
+      if (this.permissionObjectType == Constants.Tables.ColumnPermissions)
       {
         newItem["ColumnName"] = columnName;
-        newItem["Type"] = (int)OutlookFieldTypeEnum.olText;
-        newItem["Mandatory"] = (int)MandatoryTypeEnum.mtNONE;
+        newItem["Type"] = (int)Data.Permissions.ColumnPermissionType.All;
+        newItem["Mandatory"] = (int)Data.Permissions.ColumnMandatoryType.None;
       }
       else
       {
@@ -133,7 +133,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
         // History is set here but is not in modulePermissionFields, so a copy never overwrites it
         // and never compares it.
         newItem["History"] = ItemPermissions.ALL;
-        newItem["RowsRestriction"] = (int)RowsRestriction.All;
+        newItem["RowsRestriction"] = 0; // no limit on the number of rows
       }
       
       return newItem;
@@ -143,9 +143,9 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
     {
       switch (permissionObjectType)
       {
-        case OutlookItem.ColumnPermissions_ObjectType:
+        case Constants.Tables.ColumnPermissions:
           return CopyColumnPermissions(sourceGroupGuid, targetGroupGuid);
-        case OutlookItem.ModulePermissions_ObjectType:
+        case Constants.Tables.ModulePermissions:
           return CopyModulePermissions(sourceGroupGuid, targetGroupGuid);
         default:
           return false;
@@ -281,9 +281,9 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
     {
       switch (permissionObjectType)
       {
-        case OutlookItem.ColumnPermissions_ObjectType:
+        case Constants.Tables.ColumnPermissions:
           return this.GetResourceString("ColumnPermissionCaption");
-        case OutlookItem.ModulePermissions_ObjectType:
+        case Constants.Tables.ModulePermissions:
           return this.GetResourceString("ModulePermissionCaption");
         default:
           return null;

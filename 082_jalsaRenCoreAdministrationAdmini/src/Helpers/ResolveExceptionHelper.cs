@@ -59,7 +59,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
                             return true;
                         }
 
-                    case enReturnCode.cloudStorageFull:
+                    case enReturnCode.rcDataStorageFull:
                         {
                             Logger.LogWarning(exception.Message, exception);
                             MessageBoxHelper.ShowError(this.GetResourceString("WarnCloudStorageIsFull"));

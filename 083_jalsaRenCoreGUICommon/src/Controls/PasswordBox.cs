@@ -8,7 +8,6 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.TextEdit;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Resources;
 using jalsaRen.Resources;

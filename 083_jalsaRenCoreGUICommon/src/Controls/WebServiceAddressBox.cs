@@ -269,7 +269,7 @@ namespace jalsaRen.Core.GUI.Common.Controls
 				string text = (value.Value ? "SecuredConnection" : "UnsecuredConnection");
 				ToolTip = this.GetResourceString(text);
 				// Fonts smaller than 10 pt get the 12 px icon; all other sizes get the 16 px icon.
-				IconSizes size = ((base.Font.SizeInPoints < 10f) ? IconSizes.IconSize12 : IconSizes.IconSize16);
+				IconSizes size = ((base.Font.SizeInPoints < 10f) ? IconSizes.Size12 : IconSizes.Size16);
 				Properties.Image = ResourceManager.Instance.GetIconAsBitmap(text, size);
 			}
 		}

@@ -176,7 +176,7 @@ namespace jalsaRen.Core.GUI.Common.Dialogs
       processFailedMessage = null;
       switch (result)
       {
-        case jalsaRenWS.enReturnCode.Ok:
+        case jalsaRenWS.enReturnCode.rcSuccess:
           return true;
         case jalsaRenWS.enReturnCode.UserPassIsNotCorrect:
           processFailedMessage = GetResourceString("WarnCurrentPasswordIsNotCorrect");

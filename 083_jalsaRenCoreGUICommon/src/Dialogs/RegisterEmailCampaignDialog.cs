@@ -225,7 +225,7 @@ namespace jalsaRen.Core.GUI.Common.Dialogs
         /// <returns>true - successfully logged in; false - unable to log in</returns>
         private bool TryLoginToEmailCampaign(string email, string password)
         {
-            var emailCampaignConnector = new EmailCampaignConnector(email, ApiServer.EmailCampaign);
+            var emailCampaignConnector = new EmailCampaignConnector(email, ApiServer.Production);
 
             if (emailCampaignConnector.LoginUser(password, out string sessionId))
             {
@@ -239,7 +239,7 @@ namespace jalsaRen.Core.GUI.Common.Dialogs
 
         private bool CreateNewAccount(string email, string password)
         {
-            var emailCampaignConnector = new EmailCampaignConnector(email, ApiServer.EmailCampaign);
+            var emailCampaignConnector = new EmailCampaignConnector(email, ApiServer.Production);
 
             if (emailCampaignConnector.CreateNewAccount(password, out string hash))
             {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Drawing.Design;
-using DevExpress.Utils.Design;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

@@ -1,7 +1,6 @@
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Layout;
 using DevExpress.XtraEditors;
 using System.ComponentModel;
 using System.Drawing;

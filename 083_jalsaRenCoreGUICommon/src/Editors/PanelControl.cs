@@ -1,5 +1,4 @@
 using DevExpress.Utils;
-using OfficeSkins;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -16,8 +15,8 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 			if (this.DesignMode) {
 				return;
 			}
-			// The IntelliJ skin keeps the default panel colors.
-			if (OfficeUtils.CurrentOfficeSkinVersion == Core.Enums.OfficeSkinVersion.IntelliJ) {
+			// Without an Office skin the default panel colors are kept.
+			if (OfficeUtils.CurrentOfficeSkinVersion == Core.Enums.OfficeSkinVersion.Office2003) {
 				return;
 			}
 			Color backColor = SystemColors.Control;

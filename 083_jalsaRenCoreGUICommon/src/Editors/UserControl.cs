@@ -29,7 +29,7 @@ namespace jalsaRen.Core.GUI.Common.Editors
             // those skins the themed color from SetColors is used even if transparency is
             // requested.
             if (this.UseTransparentBackground &&
-                OfficeUtils.CurrentOfficeSkinVersion != OfficeSkinVersion.Office2016White &&
+                OfficeUtils.CurrentOfficeSkinVersion != OfficeSkinVersion.Office2019 &&
                 OfficeUtils.CurrentOfficeSkinVersion != OfficeSkinVersion.Office2016)
             {
                 this.SetBackColor(Color.Transparent);
@@ -64,14 +64,14 @@ namespace jalsaRen.Core.GUI.Common.Editors
             {
                 switch (OfficeUtils.CurrentOfficeSkinVersion)
                 {
-                    case OfficeSkinVersion.Office2016White:
+                    case OfficeSkinVersion.Office2013:
                         color = Color.White;
                         break;
                     case OfficeSkinVersion.Office2016:
-                        color = Office2016.GroupBox.BackGroundColor;
+                        color = Styles.Office2016.GroupBox.BackGroundColor;
                         break;
-                    case OfficeSkinVersion.Office365:
-                        color = Office2019.OutlookInspector.BackGroundColor;
+                    case OfficeSkinVersion.Office2019:
+                        color = Styles.Office2019.OutlookInspector.BackGroundColor;
                         break;
                 }
             }

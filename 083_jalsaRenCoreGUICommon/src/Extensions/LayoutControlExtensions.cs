@@ -3,12 +3,8 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraTab;
 using jalsaRen.Core.Constants;
-using jalsaRen.Core.ExceptionHandling;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Editors;
-using jalsaRen.Core.GUI.Common.Fonts;
-using jalsaRen.Core.GUI.Common.Templates;
-using jalsaRen.Core.GUI.Common.UserControls;
 using jalsaRen.Resources;
 
 namespace jalsaRen.Core.GUI.Common.Extensions

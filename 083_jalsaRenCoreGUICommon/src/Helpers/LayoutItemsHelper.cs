@@ -20,13 +20,13 @@ namespace jalsaRen.Core.GUI.Common.Helpers
             BaseLayoutItem[] itemsToProcess = null;
             switch (layoutItem)
             {
-                case LayoutGroup _:
-                    itemsToProcess = ((LayoutGroup)layoutItem).Items.ToArray();
-                    break;
-
                 case TabbedGroup _:
                     foreach (LayoutGroup tabPage in ((TabbedGroup)layoutItem).TabPages)
                         HideToCustomization(tabPage);
+                    break;
+
+                case LayoutGroup _:
+                    itemsToProcess = ((LayoutGroup)layoutItem).Items.ToArray();
                     break;
 
                 default:

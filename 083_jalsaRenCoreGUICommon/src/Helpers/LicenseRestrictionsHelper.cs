@@ -143,8 +143,8 @@ namespace jalsaRen.Core.GUI.Common.Helpers
             // Restrictions with a numeric limit use the limit wording; the others use the plain
             // blocked wording. Both add a purchase hint.
             string text = restriction.CurrentLimit.HasValue
-                ? restriction.GetRestrictionLimitUserFriendlyString(MoreInfoTypeHint.Purchase)
-                : restriction.GetRestrictionUserFriendlyString(MoreInfoTypeHint.Purchase);
+                ? restriction.GetRestrictionLimitUserFriendlyString(MoreInfoTypeHint.ClickOnLockIcon)
+                : restriction.GetRestrictionUserFriendlyString(MoreInfoTypeHint.ClickOnLockIcon);
 
             return CreateRestrictedFunctionalitySuperToolTip(text);
         }
@@ -191,15 +191,15 @@ namespace jalsaRen.Core.GUI.Common.Helpers
         /// <returns></returns>
         public static string GetRestrictionLimitExceededTip(Functionality functionality, LicenseRestriction restriction, int elementsCount)
         {
-            // Accepts only the *Limit functionalities; CurrentLimit.Value throws if the
+            // Accepts only the field-count functionalities; CurrentLimit.Value throws if the
             // restriction has no numeric limit.
             switch (functionality)
             {
-                case Functionality.CustomFieldsLimit:
-                case Functionality.ImportantFieldsLimit:
-                case Functionality.MandatoryFieldsLimit:
-                case Functionality.UniqueFieldsLimit:
-                case Functionality.ReadOnlyFieldsLimit:
+                case Functionality.CustomFields:
+                case Functionality.ImportantFields:
+                case Functionality.MandatoryFields:
+                case Functionality.UniqueFields:
+                case Functionality.ReadOnlyFields:
                     // Layout: the exceeded message, a blank line, then the upgrade tip followed by
                     // the functionality-specific additional tip.
                     return $"{string.Format(GetSharedResourceString($"{functionality}LimitExceededTip"), restriction.CurrentLimit.Value, elementsCount)}{System.Environment.NewLine}{System.Environment.NewLine}{GetSharedResourceString("LicenseUpgradeToIncreaseLimitTip")} {GetSharedResourceString($"{functionality}LimitExceededAdditionalTip")}";

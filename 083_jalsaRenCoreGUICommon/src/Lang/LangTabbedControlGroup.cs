@@ -98,7 +98,7 @@ namespace jalsaRen.Core.GUI.Common.Lang
 				return;
 			}
 
-			if (ApplicationSettings.ApplicationVisualStyle != ApplicationVisualStyle.Bitbay)
+			if (ApplicationSettings.ApplicationVisualStyle != ApplicationVisualStyle.Modern)
 			{
 				return;
 			}

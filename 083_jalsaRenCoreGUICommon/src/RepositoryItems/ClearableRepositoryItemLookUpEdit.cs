@@ -7,7 +7,6 @@ using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using jalsaRen.Core.GUI.Common.RepositoryItems.EditorButtons;
 using System.Linq;
-using jalsaRen.Core.Dialogs;
 using jalsaRen.Core.GUI.Common.Editors.ClearableControls;
 using jalsaRen.Core.GUI.Common.Helpers;
 

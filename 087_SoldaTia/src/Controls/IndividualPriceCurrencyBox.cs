@@ -6,7 +6,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.ItemAccessors;
 using DevExpress.Utils;
 using DevExpress.Utils.Controls;
 using DevExpress.XtraEditors;

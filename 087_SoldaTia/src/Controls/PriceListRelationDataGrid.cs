@@ -17,7 +17,6 @@ using System.Drawing;
 using System.Reflection;
 using DevExpress.Utils.Menu;
 using System.Windows.Forms;
-using jalsaRen.Core.Extensions.Collections;
 using jalsaRen.Core.Resources;
 
 namespace SoldaTia.Controls
@@ -37,7 +36,7 @@ namespace SoldaTia.Controls
         {
             return new DXMenuItem(StaticCachedResourceStringManager.GetResourceString(Assembly.GetAssembly(GetType()), "MENU_SETUP_INDIVIDUAL_DISCOUNT"))
             {
-                Image = ResourceManager.Instance.GetIconAsBitmap("IndividualDiscounts", IconSizes.Size16x16),
+                Image = ResourceManager.Instance.GetIconAsBitmap("IndividualDiscounts", IconSizes.Size16),
                 BeginGroup = true
             };
         }
@@ -163,7 +162,7 @@ namespace SoldaTia.Controls
             // Table-level check first; it is cheap and avoids loading each discount record.
             foreach (var keyFieldToCheck in permissionKeyFieldsToCheck)
             {
-                if (PermissionsManager.RequestColumnPermission("IndividualDiscounts", keyFieldToCheck) == ColumnPermissionType.Passive)
+                if (PermissionsManager.RequestColumnPermission("IndividualDiscounts", keyFieldToCheck) == ColumnPermissionType.Readonly)
                 {
                     return false;
                 }
@@ -186,14 +185,14 @@ namespace SoldaTia.Controls
 							return false;
 						}
 
-                        if (ControlPermissions.GetControlPermissionType(individualDiscountOutlookItem, keyFieldToCheck) != ControlPermissionType.Active)
+                        if (ControlPermissions.GetControlPermissionType(individualDiscountOutlookItem, keyFieldToCheck) != ControlPermissionType.Enabled)
                         {
                             return false;
                         }
                     }
                     else
                     {
-                        if (ControlPermissions.GetNewItemControlPermissionType("IndividualDiscounts", keyFieldToCheck) != ControlPermissionType.Active)
+                        if (ControlPermissions.GetNewItemControlPermissionType("IndividualDiscounts", keyFieldToCheck) != ControlPermissionType.Enabled)
                         {
                             return false;
                         }

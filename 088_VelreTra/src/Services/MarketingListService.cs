@@ -6,7 +6,6 @@ using VelreTra.Models;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.ExceptionHandling;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Interfaces;
@@ -286,7 +285,7 @@ namespace VelreTra.Services
 			var existingItemsSearchQuery = string.Format(
 				@"SELECT ISNULL(ISNULL(ContactGUID, CompanyGUID), LeadGUID) ParticipantItemGUID, ItemID MarketingListItemId, OwnerGUID
                 FROM MarketingList
-                WHERE MarketingGUID = @MarketingGUID AND MarketingList.ItemState <> {0}", (int)ItemState.SystemRemoved);
+                WHERE MarketingGUID = @MarketingGUID AND MarketingList.ItemState <> {0}", (int)ItemState.isRemoved);
 			var dbQeryParameters = new[] { new DbQueryParameter("@MarketingGUID", marketingGuid) };
 			var existingItems = this.itemStore.SearchItemsIntoDataSet(existingItemsSearchQuery, dbQeryParameters);
 

@@ -161,7 +161,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 		{
 			if (txtFieldName.Text == null || txtFieldName.Text.Trim().Length == 0)
 			{
-				MessageBoxHelper.ShowWarning(GetResourceString("WarnFieldCannotBeEmpty"), this);
+				MessageBoxHelper.ShowWarning(this.GetResourceString("WarnFieldCannotBeEmpty"), this);
 				return false;
 			}
 
@@ -178,7 +178,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 
 			if (isAdditionalFieldSpecifiedOneExisting)
 			{
-				MessageBoxHelper.ShowWarning(GetResourceString("WarnFieldNameAlreadyExists"), this);
+				MessageBoxHelper.ShowWarning(this.GetResourceString("WarnFieldNameAlreadyExists"), this);
 				return false;
 			}
 

@@ -20,12 +20,12 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 		#region Constructors
 
 		public NumericFieldDialog(AdministrationPage.IAdministrationInterface administrationInterface, int moduleId, System.Collections.Generic.List<Data.AdditionalFieldItem> existingAdditionalFields, Data.OutlookItem additionalFieldItem)
-			: base(administrationInterface, moduleId, existingAdditionalFields, additionalFieldItem, Data.AdditionalFieldType.Numeric)
+			: base(administrationInterface, moduleId, existingAdditionalFields, additionalFieldItem, Data.AdditionalFieldType.NumericBox)
 		{
 			this.InitializeComponent();
-			// Every validator type except String becomes a choice, sorted by its localized display
+			// Every validator type except None (plain text) becomes a choice, sorted by its localized display
 			// text using the culture-aware comparer shared with the administration pages.
-			this.formatTypes = [.. ((Enums.ValidatorTypes[])(System.Enum.GetValues(typeof(Enums.ValidatorTypes)))).Where(x => x != Enums.ValidatorTypes.String).Select(x => new FormatType(x)).OrderBy(x => x.ToString(), AdministrationPage.AdministrationPageBase.CurrentCultureStringComparer)];
+			this.formatTypes = [.. ((Enums.ValidatorTypes[])(System.Enum.GetValues(typeof(Enums.ValidatorTypes)))).Where(x => x != Enums.ValidatorTypes.None).Select(x => new FormatType(x)).OrderBy(x => x.ToString(), AdministrationPage.AdministrationPageBase.CurrentCultureStringComparer)];
 			// These names are stored verbatim under "SummaryType" and also build the
 			// "SummarizationType" resource keys, so renaming one orphans saved values.
 			this.summaryTypes =
@@ -50,9 +50,9 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 			// load.
 			var formatType = ((FormatType)this.cmbFormatType.SelectedItem)?.Type
 				?? Enums.ValidatorTypes.Double;
-			// String is filtered out of formatTypes, so this branch only runs if the combo holds
+			// None is filtered out of formatTypes, so this branch only runs if the combo holds
 			// an item from outside that list.
-			if (formatType == Enums.ValidatorTypes.String)
+			if (formatType == Enums.ValidatorTypes.None)
 			{
 				this.RemoveDataValue("FormatType");
 			}

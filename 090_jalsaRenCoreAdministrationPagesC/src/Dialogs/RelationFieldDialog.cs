@@ -20,7 +20,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 		/// chosen from those the current user may access.
 		/// </summary>
 		public RelationFieldDialog(IAdministrationInterface administrationInterface, int moduleId, List<AdditionalFieldItem> existingAdditionalFields, OutlookItem additionalFieldItem)
-			: base(administrationInterface, moduleId, existingAdditionalFields, additionalFieldItem, AdditionalFieldType.RTyp_Relation)
+			: base(administrationInterface, moduleId, existingAdditionalFields, additionalFieldItem, AdditionalFieldType.Relation)
 		{
 			InitializeComponent();
 

@@ -99,10 +99,10 @@ namespace EFDocument.Layout
 		{
 			FileSystem.FillDocumentInfo(fileName, this.DataItem);
 
-			stExtension.LoadItem(this.DataItem);
-			stDocSize.LoadItem(this.DataItem);
-			stCreationTime.LoadItem(this.DataItem);
-			stLastWriteTime.LoadItem(this.DataItem);
+			stExtension.LoadItem(this.DataItem, false);
+			stDocSize.LoadItem(this.DataItem, false);
+			stCreationTime.LoadItem(this.DataItem, false);
+			stLastWriteTime.LoadItem(this.DataItem, false);
 			picPreview.LoadFromFile(fileName);
 
 			this.selectedFilePath = fileName;
@@ -245,7 +245,7 @@ namespace EFDocument.Layout
 
 			if (this.selectedFilePath != null)
 			{
-				AttachmentUtility.SetAttachmentOfflineState(this.ItemStore, this.DataItem.ItemGuid, this.FolderName, OfflineDocumentsStates.OfflineEditable);
+				AttachmentUtility.SetAttachmentOfflineState(this.ItemStore, this.DataItem.ItemGuid, this.FolderName, OfflineDocumentsStates.OFFLINE);
 				this.selectedFilePath = null;
 			}
 
@@ -341,7 +341,7 @@ namespace EFDocument.Layout
 
 		private bool DownloadMostRecentDocument()
 		{
-			using (var progress = new jalsaRen.Core.GUI.Base.ProgressBar() {StartPosition = FormStartPosition.CenterScreen})
+			using (var progress = new jalsaRen.Core.GUI.Dialogs.ProgressBar() {StartPosition = FormStartPosition.CenterScreen})
 			{
 				return EFDocumentModule.LoadMostRecentDocumentAttachment(this.ItemStore, progress, this.DataItem, true);
 			}

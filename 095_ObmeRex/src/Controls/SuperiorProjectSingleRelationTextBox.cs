@@ -9,7 +9,7 @@ namespace ObmeRex.Controls
 		{
 			// Returning before the base call skips the standard creation entirely when the loaded
 			// license restricts OP.
-			if (this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.OP))
+			if (this.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.SubProjects))
 			{
 				return;
 			}

@@ -5,7 +5,6 @@ using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.FormsCommon;
-using jalsaRen.Core.FormsCommon.ItemDetail;
 
 namespace ObmeRex.Layout
 {

@@ -21,12 +21,8 @@ using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Core.GUI.ListViewSelectors;
-using jalsaRen.Core.GUI.ListViewSelectors.InformationControls;
-using jalsaRen.Core.GUI.ListViewSelectors.InformationControls.RelationGrid;
 using jalsaRen.Core.GUI.WPF;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Permissions;
 
 namespace ObmeRex.Layout
 {
@@ -303,7 +299,7 @@ namespace ObmeRex.Layout
             // 
             // dtpProjectStart
             // 
-            this.dtpProjectStart.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.dtpProjectStart.ControlVisualStyle = ControlVisualStyle.Modern;
             this.dtpProjectStart.EditValue = null;
             this.dtpProjectStart.Location = new System.Drawing.Point(269, 51);
             this.dtpProjectStart.Size = new System.Drawing.Size(187, 20);
@@ -316,7 +312,7 @@ namespace ObmeRex.Layout
             // 
             // dtpProjectEnd
             // 
-            this.dtpProjectEnd.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.dtpProjectEnd.ControlVisualStyle = ControlVisualStyle.Modern;
             this.dtpProjectEnd.EditValue = null;
             this.dtpProjectEnd.Location = new System.Drawing.Point(269, 91);
             this.dtpProjectEnd.Size = new System.Drawing.Size(187, 20);
@@ -375,7 +371,7 @@ namespace ObmeRex.Layout
             // 
             // dtpProjectRealEnd
             // 
-            this.dtpProjectRealEnd.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.dtpProjectRealEnd.ControlVisualStyle = ControlVisualStyle.Modern;
             this.dtpProjectRealEnd.Location = new System.Drawing.Point(484, 91);
             this.dtpProjectRealEnd.Size = new System.Drawing.Size(187, 20);
             this.dtpProjectRealEnd.StyleController = this.layoutControl;
@@ -428,7 +424,7 @@ namespace ObmeRex.Layout
             // 
             // dtpInvoiceDate
             // 
-            this.dtpInvoiceDate.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.dtpInvoiceDate.ControlVisualStyle = ControlVisualStyle.Modern;
             this.dtpInvoiceDate.EditValue = null;
             this.dtpInvoiceDate.Location = new System.Drawing.Point(310, 263);
             this.dtpInvoiceDate.Size = new System.Drawing.Size(395, 20);
@@ -436,7 +432,7 @@ namespace ObmeRex.Layout
             // 
             // dtpPaymentDate
             // 
-            this.dtpPaymentDate.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.dtpPaymentDate.ControlVisualStyle = ControlVisualStyle.Modern;
             this.dtpPaymentDate.EditValue = null;
             this.dtpPaymentDate.Location = new System.Drawing.Point(310, 343);
             this.dtpPaymentDate.Size = new System.Drawing.Size(395, 20);
@@ -450,14 +446,14 @@ namespace ObmeRex.Layout
             // 
             // deLastActivity
             // 
-            this.deLastActivity.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.deLastActivity.ControlVisualStyle = ControlVisualStyle.Modern;
             this.deLastActivity.Location = new System.Drawing.Point(651, 298);
             this.deLastActivity.Size = new System.Drawing.Size(302, 20);
             this.deLastActivity.StyleController = this.layoutControl;
             // 
             // deNextStep
             // 
-            this.deNextStep.ControlVisualStyle = ControlVisualStyle.FlatTransparent;
+            this.deNextStep.ControlVisualStyle = ControlVisualStyle.Modern;
             this.deNextStep.Location = new System.Drawing.Point(651, 298);
             this.deNextStep.Size = new System.Drawing.Size(302, 20);
             this.deNextStep.StyleController = this.layoutControl;

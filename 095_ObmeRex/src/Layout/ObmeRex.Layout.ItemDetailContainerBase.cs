@@ -14,25 +14,19 @@ namespace ObmeRex.Layout
 	using jalsaRen.Core.GUI.Base;
 	using jalsaRen.Core.Data;
 	using jalsaRen.Core.Extensions;
-	using jalsaRen.Core.GUI.Capture;
-	using jalsaRen.Core.GUI.Search;
 	using jalsaRen.Core.GUI.Dialogs;
 	using jalsaRen.Core.GUI.Extensions;
 	using jalsaRen.Core.FormsCommon;
 	using jalsaRen.Core.FormsCommon.Controls;
 	using jalsaRen.Core.GUI.Enums;
-	using jalsaRen.Core.GUI.DatePickerHelpers;
 	using jalsaRen.Core.GUI.Filtering;
 	using jalsaRen.Core.GUI.Helpers;
-	using jalsaRen.Core.FormsCommon.Enums;
 	using jalsaRen.Core.Licence.Enumerations;
 	using jalsaRen.Core.GUI.Common;
 	using jalsaRen.Core.Helpers;
 	using jalsaRen.Core.GUI.Forms;
-	using jalsaRen.Core.Search.Serialization;
 	using jalsaRen.Core.Interfaces;
 	using jalsaRen.Core.Data.Helpers;
-	using jalsaRen.Core.Search;
 	using ObmeRex.Controls;
 
     public class ItemDetailContainerBase : jalsaRen.Core.GUI.Base.ItemDetailContainerBase
@@ -283,7 +277,7 @@ namespace ObmeRex.Layout
 			// The superior relation is prefilled only when the licence allows superior projects.
 			// It is marked not changed so it does not count as a user edit. Additional fields are
 			// copied from the parent project regardless of the licence.
-			if (!ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.SuperiorProject))
+			if (!ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.SubProjects))
 			{
 				srtSuperiorProject.SetCurrentRelationInfo(args.ParentItemGuid);
 				srtSuperiorProject.MakeNotChanged();
@@ -607,9 +601,9 @@ namespace ObmeRex.Layout
 				{
 					return;
 				}
-				crbEstimatedOtherExpenses.ReadOnly = countEstimatedOtherExpenses ? CurrencyBoxReadOnlyType.OnlyNumeric : CurrencyBoxReadOnlyType.False;
-				crbEstimatedPeopleExpenses.ReadOnly = countEstimatedPeopleExpenses ? CurrencyBoxReadOnlyType.OnlyNumeric : CurrencyBoxReadOnlyType.False;
-				crbEstimatedPrice.ReadOnly = countEstimatedPrice ? CurrencyBoxReadOnlyType.OnlyNumeric : CurrencyBoxReadOnlyType.False;
+				crbEstimatedOtherExpenses.ReadOnly = countEstimatedOtherExpenses ? CurrencyBoxReadOnlyType.NumericPart : CurrencyBoxReadOnlyType.None;
+				crbEstimatedPeopleExpenses.ReadOnly = countEstimatedPeopleExpenses ? CurrencyBoxReadOnlyType.NumericPart : CurrencyBoxReadOnlyType.None;
+				crbEstimatedPrice.ReadOnly = countEstimatedPrice ? CurrencyBoxReadOnlyType.NumericPart : CurrencyBoxReadOnlyType.None;
 			}
 		}
 
@@ -783,7 +777,7 @@ namespace ObmeRex.Layout
 			nbxEstimatedWorkHours.Properties.Mask.UseMaskAsDisplayFormat = true;
 			nbxEstimatedWorkHours.Size = new System.Drawing.Size(161, 20);
 			nbxEstimatedWorkHours.TabIndex = 7;
-			nbxEstimatedWorkHours.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.IntegralNonNegativeNumber;
+			nbxEstimatedWorkHours.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
 			// 
 			// crbEstimatedOtherExpenses
 			// 
@@ -813,13 +807,13 @@ namespace ObmeRex.Layout
 			jalsaRenNBEstimatedMargin.Properties.Mask.UseMaskAsDisplayFormat = true;
 			jalsaRenNBEstimatedMargin.Size = new System.Drawing.Size(155, 20);
 			jalsaRenNBEstimatedMargin.TabIndex = 11;
-			jalsaRenNBEstimatedMargin.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Number;
+			jalsaRenNBEstimatedMargin.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
 			// 
 			// dtpProjectStart
 			// 
 			dtpProjectStart.EditValue = null;
 			dtpProjectStart.Field = "ProjectStart";
-			dtpProjectStart.InitValue = DateTimePickerInitValueType.SetEmptyValue;
+			dtpProjectStart.InitValue = DateTimePickerInitValueType.None;
 			dtpProjectStart.Location = new System.Drawing.Point(466, 35);
 			dtpProjectStart.MinimumSize = new System.Drawing.Size(80, 20);
 			dtpProjectStart.Name = "dtpProjectStart";
@@ -921,7 +915,7 @@ namespace ObmeRex.Layout
 			tbxHID.Size = new System.Drawing.Size(208, 20);
 			tbxHID.TabIndex = 1;
 			tbxHID.TabStop = false;
-			tbxHID.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.IntegralNonNegativeNumber;
+			tbxHID.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
 			// 
 			// txtProjectName
 			// 
@@ -958,7 +952,7 @@ namespace ObmeRex.Layout
 			nbxTotalWorkHours.Properties.Mask.UseMaskAsDisplayFormat = true;
 			nbxTotalWorkHours.Size = new System.Drawing.Size(227, 20);
 			nbxTotalWorkHours.TabIndex = 14;
-			nbxTotalWorkHours.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.NonNegativeNumber;
+			nbxTotalWorkHours.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
 			// 
 			// crbPrice
 			// 
@@ -1042,7 +1036,7 @@ namespace ObmeRex.Layout
 			jalsaRenNBMargin.Properties.Mask.UseMaskAsDisplayFormat = true;
 			jalsaRenNBMargin.Size = new System.Drawing.Size(221, 20);
 			jalsaRenNBMargin.TabIndex = 18;
-			jalsaRenNBMargin.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Number;
+			jalsaRenNBMargin.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
 			// 
 			// nbxDelay
 			// 
@@ -1136,7 +1130,7 @@ namespace ObmeRex.Layout
 			jalsaRenNBLicensesCount.Properties.Mask.UseMaskAsDisplayFormat = true;
 			jalsaRenNBLicensesCount.Size = new System.Drawing.Size(236, 20);
 			jalsaRenNBLicensesCount.TabIndex = 25;
-			jalsaRenNBLicensesCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.IntegralNonNegativeNumber;
+			jalsaRenNBLicensesCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
 			// 
 			// dtpInvoiceDate
 			// 
@@ -1188,7 +1182,7 @@ namespace ObmeRex.Layout
 			nbxPaymentMaturity.Properties.Mask.UseMaskAsDisplayFormat = true;
 			nbxPaymentMaturity.Size = new System.Drawing.Size(204, 20);
 			nbxPaymentMaturity.TabIndex = 23;
-			nbxPaymentMaturity.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.IntegralNonNegativeNumber;
+			nbxPaymentMaturity.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
 			// 
 			// crbEstimatedProfit
 			// 

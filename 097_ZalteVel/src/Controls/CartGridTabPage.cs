@@ -2,30 +2,21 @@ using System;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.SaveValidation;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Functions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Controls;
-using jalsaRen.Core.GUI.Controls.ColorPicker;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Grid;
-using jalsaRen.Core.GUI.Grid.Editors;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Interfaces.AddressBook;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Core.GUI.Outlook;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.GUI.Text;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Xml.TableDefinition;
-using ZalteVel.Resources;
 using ZalteVel.Utils;
-using DragDropEffects = DevExpress.Utils.DragDropEffects;
 
 namespace ZalteVel.Controls
 {

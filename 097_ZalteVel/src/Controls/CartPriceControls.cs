@@ -13,7 +13,6 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
-using ZalteVel.Resources;
 using ZalteVel.Utils;
 
 
@@ -232,7 +231,7 @@ namespace ZalteVel.Controls
         /// </summary>
         private bool IsEditAllowed(bool defaultValue = false)
         {
-            if (this.Permission != jalsaRen.Core.Data.Permissions.ControlPermissionType.Edit)
+            if (this.Permission != jalsaRen.Core.Data.Permissions.ControlPermissionType.Enabled)
                 return false;
 
             if (OutlookItemContainer.IsFormLocked)

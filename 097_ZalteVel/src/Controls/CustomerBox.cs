@@ -6,7 +6,6 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Extensions;
-using jalsaRen.Core.GUI.Outlook;
 
 namespace ZalteVel.Controls
 {
@@ -25,7 +24,7 @@ namespace ZalteVel.Controls
         {
             base.OnNewRelatedItemCreated(args);
 
-            if (Permission != ControlPermissionType.Edit)
+            if (Permission != ControlPermissionType.Enabled)
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Grid;
-using jalsaRen.Core.GUI.Grid.Events;
 using jalsaRen.Core.GUI.Interfaces;
 
 namespace ZalteVel.Controls

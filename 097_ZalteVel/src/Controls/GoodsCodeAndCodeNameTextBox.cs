@@ -5,7 +5,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Grid;
-using jalsaRen.Core.GUI.Grid.Editors;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Xml.TableDefinition;

@@ -152,7 +152,7 @@ namespace ZalteVel.Controls
 
             // A NullText default is set only when the column permission is neither ReadWrite nor
             // None, meaning the user can see the column but cannot edit it.
-            if (projectColumnPermission == ColumnPermissionType.ReadWrite || projectColumnPermission == ColumnPermissionType.None)
+            if (projectColumnPermission == ColumnPermissionType.All || projectColumnPermission == ColumnPermissionType.None)
             {
                 return;
             }

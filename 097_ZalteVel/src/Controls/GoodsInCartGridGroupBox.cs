@@ -8,25 +8,15 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.Data.Linq;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Grid;
-using jalsaRen.Core.GUI.Grid.Columns;
-using jalsaRen.Core.GUI.Grid.Editors;
-using jalsaRen.Core.GUI.Grid.Events;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Core.GUI.Linqq;
-using jalsaRen.Core.GUI.Outlook;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.GUI.Text;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Service;
 using jalsaRen.Core.Xml.Base;
-using jalsaRen.Core.Xml.GridColumnDefinition;
 using jalsaRen.Core.Xml.TableDefinition;
-using ZalteVel.Resources;
 using ZalteVel.Utils;
 
 namespace ZalteVel.Controls

@@ -5,21 +5,13 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Registrator;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Interfaces;
-using jalsaRen.Core.Data.SaveValidation;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Controls.Linqq;
 using jalsaRen.Core.GUI.Grid;
-using jalsaRen.Core.GUI.Grid.Events;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Linqq;
 using jalsaRen.Core.GUI;
-using jalsaRen.Core.GUI.Interfaces.AddressBook;
-using jalsaRen.Core.GUI.Text;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Base;
-using jalsaRen.Core.Xml.Base.Collections;
 using jalsaRen.Core.Xml.TableDefinition;
 
 namespace ZalteVel.Controls

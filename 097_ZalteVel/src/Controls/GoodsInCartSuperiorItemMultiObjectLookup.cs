@@ -2,13 +2,11 @@ using System;
 using System.Windows.Forms;
 using DevExpress.Data;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Interfaces;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Base;
-using jalsaRen.Core.Xml.Base.Collections;
 using jalsaRen.Core.GUI;
 
 

@@ -112,7 +112,7 @@ namespace ZalteVel.Controls
             {
                 // A hidden quantity reports placeholder text instead of its value, so the real
                 // number never leaves the control.
-                if (nbQuantity.Permission == ControlPermissionType.Hidden)
+                if (nbQuantity.Permission == ControlPermissionType.Disabled)
                     return ControlPermissions.DISABLED_CONTROL_TEXT;
 
                 return nbQuantity.EditValue;
@@ -120,7 +120,7 @@ namespace ZalteVel.Controls
             set
             {
                 //this hack fixes nullified values being entered into the fields, that are hidden by permissions
-                if (nbQuantity.Permission == ControlPermissionType.Hidden)
+                if (nbQuantity.Permission == ControlPermissionType.Disabled)
                     return;
 
                 // Null becomes zero because the numeric box is validated as NotNull.

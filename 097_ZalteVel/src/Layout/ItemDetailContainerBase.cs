@@ -234,10 +234,10 @@ namespace ZalteVel.Layout
 			// Any refresh logic other than the two handled cases only reloads the grid data.
 			switch (globalSettingsManager.CartRefreshLogic)
 			{
-				case CartRefreshLogicType.RefreshPrice:
+				case CartRefreshLogicType.RefreshAndUpdateGoodsPrices:
 					itemContainerWithInMemoryChildItems.RecalculateGoodsInCartPrices(srtCustomer.SelectedItemGuid);
 					break;
-				case CartRefreshLogicType.AllFields:
+				case CartRefreshLogicType.RefreshAndUpdateGoodsData:
 					itemContainerWithInMemoryChildItems.UpdateGoodsInCartData(srtCustomer.SelectedItemGuid);
 					break;
 			}
@@ -666,7 +666,7 @@ namespace ZalteVel.Layout
 			this.txtId.Size = new System.Drawing.Size(100, 20);
 			this.txtId.TabIndex = 1;
 			this.txtId.TabStop = false;
-			this.txtId.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Integer;
+			this.txtId.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
 			// 
 			// txtName
 			// 
@@ -682,7 +682,7 @@ namespace ZalteVel.Layout
 			// 
 			this.edeEffectiveFrom.EditValue = null;
 			this.edeEffectiveFrom.Field = "EffectiveFrom";
-			this.edeEffectiveFrom.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.Today;
+			this.edeEffectiveFrom.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentDate;
 			this.edeEffectiveFrom.Location = new System.Drawing.Point(0, 0);
 			this.edeEffectiveFrom.MinimumSize = new System.Drawing.Size(80, 20);
 			this.edeEffectiveFrom.Name = "edeEffectiveFrom";

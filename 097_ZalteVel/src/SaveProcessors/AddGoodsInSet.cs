@@ -3,7 +3,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.DevExpressGUI.Controls;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Xml.ItemOperations;

@@ -1,6 +1,5 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.GUI.DevExpressGUI.Controls;
 using ZalteVel.Utils;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.GUI.DevExpressGUI.Controls;
 using jalsaRen.Core.GUI.Interfaces;
 using ZalteVel.Utils;
 

@@ -80,7 +80,7 @@ namespace ZalteVel.SaveProcessors
 
 		protected void UpdateVatDependentFields(OutlookItem item)
 		{
-			if (item.FolderName != Constants.GoodsInCartFolderName)
+			if (item.FolderName != jalsaRen.Core.Constants.Tables.GoodsInCart)
 			{
 				throw new ArgumentException("Invalid OutlookItem ObjectType");
 			}
@@ -117,8 +117,8 @@ namespace ZalteVel.SaveProcessors
 		protected void UpdatePriceChangedFields(IItemStore itemStore, OutlookItem item, DataRow existingDataRow)
 		{
 			var priceColumnNames =
-				new CurrencyExchangeRateHelper(itemStore, false).GetPriceColumnNames(Constants.GoodsInCartFolderName,
-					PriceColumnInformationType.WithIsRelativeColumn);
+				new CurrencyExchangeRateHelper(itemStore, false).GetPriceColumnNames(jalsaRen.Core.Constants.Tables.GoodsInCart,
+					PriceColumnInformationType.PriceChangedColumnName);
 
 			foreach (var columnName in priceColumnNames)
 			{
@@ -140,10 +140,10 @@ namespace ZalteVel.SaveProcessors
 
 		protected void SetPriceDateChangedFields(IItemStore itemStore, OutlookItem goodsInCart)
 		{
-			if (goodsInCart.FolderName != Constants.GoodsInCartFolderName)
+			if (goodsInCart.FolderName != jalsaRen.Core.Constants.Tables.GoodsInCart)
 			{
 				throw new InvalidOperationException(
-					$"FolderName of {nameof(goodsInCart)} must be {Constants.GoodsInCartFolderName}");
+					$"FolderName of {nameof(goodsInCart)} must be {jalsaRen.Core.Constants.Tables.GoodsInCart}");
 			}
 
 			new CurrencyExchangeRateHelper(itemStore, false).SetEmptyPriceChangedFields(goodsInCart);

@@ -102,7 +102,7 @@ namespace ZalteVel.SaveProcessors
 					// With no superior item the parent currency is cleared with DBNull rather than
 					// left stale.
 					rowItem["ParentCurrencyEn"] = parentCurrency ?? (object)DBNull.Value;
-					GoodsItemHelper.UpdateOtherCurrencyFields(itemStore, new RowItem(rowItem, Constants.GoodsInCartFolderName), parentCurrency);
+					GoodsItemHelper.UpdateOtherCurrencyFields(itemStore, new RowItem(rowItem, jalsaRen.Core.Constants.Tables.GoodsInCart), parentCurrency);
 				}
 			}
 
@@ -123,7 +123,7 @@ namespace ZalteVel.SaveProcessors
 			// Remove old relation
 			if (previousSuperiorItemIdentificator != null)
 			{
-				var oldRelation = new Relation(goodInSetGuid, previousSuperiorItemIdentificator.ItemGuid, Constants.GoodsInCartFolderName,
+				var oldRelation = new Relation(goodInSetGuid, previousSuperiorItemIdentificator.ItemGuid, jalsaRen.Core.Constants.Tables.GoodsInCart,
 					previousSuperiorItemIdentificator.FolderName, itemStore.UserGuid, "PROJECT");
 				itemStore.RemoveRelation(oldRelation);
 			}
@@ -139,7 +139,7 @@ namespace ZalteVel.SaveProcessors
 			}
 
 			// Create new relation
-			var newRelation = new Relation(goodInSetGuid, superiorItem.ItemGuid, Constants.GoodsInCartFolderName,
+			var newRelation = new Relation(goodInSetGuid, superiorItem.ItemGuid, jalsaRen.Core.Constants.Tables.GoodsInCart,
 				superiorItem.FolderName, itemStore.UserGuid, "PROJECT");
 			itemStore.SaveRelation(newRelation);
 		}

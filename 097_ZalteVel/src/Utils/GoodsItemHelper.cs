@@ -670,12 +670,12 @@ namespace ZalteVel.Utils
             }
 
             AdditionalFieldType additionalFieldType = additionalFieldsManager.GetAdditionalFieldItem("GoodsInCart", columnName).Type;
-            stringSeparator = additionalFieldType == AdditionalFieldType.Memo ? Environment.NewLine + Environment.NewLine : ", ";
+            stringSeparator = additionalFieldType == AdditionalFieldType.MemoBox ? Environment.NewLine + Environment.NewLine : ", ";
             switch (additionalFieldType)
             {
-                case AdditionalFieldType.String:
-                case AdditionalFieldType.List:
-                case AdditionalFieldType.Memo:
+                case AdditionalFieldType.TextBox:
+                case AdditionalFieldType.ComboBox:
+                case AdditionalFieldType.MemoBox:
                     return true;
             }
 

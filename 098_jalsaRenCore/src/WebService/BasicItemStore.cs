@@ -287,7 +287,7 @@ namespace jalsaRen.Core.WebService
 		}
 
 		/// <inheritdoc />
-		public override OutlookItem[] SearchItems(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters, string orderBy)
+		public override OutlookItem[] SearchItems(string filterCondition, string folderName, IEnumerable<DbQueryParameter> queryParameters, string orderBy = null)
 		{
 			var dataSet = SearchItemsIntoDataSet(filterCondition, folderName, queryParameters, orderBy);
 

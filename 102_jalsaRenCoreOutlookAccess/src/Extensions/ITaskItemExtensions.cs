@@ -207,5 +207,14 @@ namespace jalsaRen.Core.OutlookAccess.Extensions
 
         }
         #endregion
+
+        /// <summary>
+        /// True when the current CRM user is a solver of the task (TASKSOLVER relation).
+        /// </summary>
+        public static bool IsCurrentUserTaskSolver(this ITaskItem taskItem, IUserLicenseLocalItemStore itemStore)
+        {
+            var itemGuid = taskItem.ItemGuid;
+            return itemGuid.HasValue && itemStore.IsRelationPresent(itemGuid.Value, itemStore.UserGuid, "TASKSOLVER", false);
+        }
     }
 }

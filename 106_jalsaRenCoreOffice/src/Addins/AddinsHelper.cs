@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 
-using RedemptionConnectWrap;
 
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
@@ -10,7 +9,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Resources;
 
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.OutlookAccess.TypedCollections;
 
 using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
 using Microsoft.Office.Interop.Outlook;
@@ -82,7 +80,7 @@ namespace jalsaRen.Core.Office.Addins
 			return FormManager.Instance.PermissionsManager.IsModuleAccessible(folderName, suppressLicenseRestrictionsCheck);
 		}
 
-		public static bool IsAnyOfModulesAccessible(string[] folderNames)
+		public static bool IsAnyOfModulesAccessible(params string[] folderNames)
 		{
 			foreach (string folderName in folderNames)
 			{
@@ -138,9 +136,9 @@ namespace jalsaRen.Core.Office.Addins
         /// <returns>True it is supported otherwise false.</returns>
         private static bool IsProtectedViewSupported(string version)
         {
-            // Versions below Office12 have no protected view, so the reflective lookup is never
+            // Versions below Office 2007 have no protected view, so the reflective lookup is never
             // run for them.
-            if (OfficeUtils.GetOfficeVersionType(version) < OfficeVersionType.Office12)
+            if (OfficeUtils.GetOfficeVersionType(version) < OfficeVersionType.Office2007)
                 return false;
             return true;
         }

@@ -11,24 +11,17 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Interfaces;
 using jalsaRen.Core.Enums;
-using jalsaRen.Core.ErrorHandler;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Dialogs;
-using jalsaRen.Core.GUI.Forms.Synchronization;
-using jalsaRen.Core.Logging.Trace;
 using jalsaRen.Core.Office.Controllers;
 using jalsaRen.Core.Office.Controllers.Base;
-using jalsaRen.Core.Office.EventHandlers;
 using jalsaRen.Core.Office.Interop;
 using jalsaRen.Core.Office.Interop.Ribbon;
 using jalsaRen.Core.Office.ItemManagers;
 using jalsaRen.Core.Office.Wrappers;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Synchronization;
-using jalsaRen.Core.AdvancedSearchInterface;
-using jalsaRen.Core.GUI.Common.Managers;
 using jalsaRen.Resources;
 
 using OutlookMailItem = jalsaRen.Core.OutlookAccess.MailItem;
@@ -42,7 +35,6 @@ using ErrorForm = jalsaRen.Core.GUI.Forms.ErrorForm;
 using Exception = System.Exception;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Extensions;
-using jalsaRen.Core.Misc;
 using jalsaRen.Core.OutlookAccess.Interfaces;
 using jalsaRen.Core.GUI.Common;
 
@@ -289,9 +281,9 @@ namespace jalsaRen.Core.Office.Base
 
         protected virtual void OnNewInspector(OutlookInspector inspector)
         {
-            // Only the OfficeVersionType.Outlook branch attaches by subclassing the inspector
+            // Only Outlook 2007 and older attach by subclassing the inspector
             // handle; any other version type attaches nothing here.
-            if (outlookApplication.OutlookVersionType != OfficeVersionType.Outlook)
+            if (outlookApplication.OutlookVersionType > OfficeVersionType.Office2007)
                 return;
             AttachWindow(inspector, new AfxWndWAttachController(inspector.Handle));
         }
@@ -503,14 +495,14 @@ namespace jalsaRen.Core.Office.Base
         {
             // in Outlook 2007 we have not the BeforeContextMenuShow event, so
             // we need to hack a little bit and hook Outlook's commandBars.OnUpdate
-            if (outlookApplication.OutlookVersionType == OfficeVersionType.Outlook)
+            if (outlookApplication.OutlookVersionType <= OfficeVersionType.Office2007)
             {
                 // The OnUpdate path rebuilds the menu from the current folder's selection, while
                 // Outlook14 gets the selection passed in with the event.
                 BindOnUpdateEvent();
             }
             // up from Outlook 2010 the event BeforeContextMenuShow is fired when Outlook's context menu (command bars) are refreshed
-            else if (outlookApplication.OutlookVersionType == OfficeVersionType.Outlook14)
+            else if (outlookApplication.OutlookVersionType >= OfficeVersionType.Office2010)
             {
                 BindItemContextMenuDisplayEvent();
             }

@@ -24,9 +24,11 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using WindowManager = jalsaRen.Core.GUI.WindowManager;
+using WindowManager = jalsaRen.Core.WindowManager;
 using Application = jalsaRen.Core.OutlookAccess.Application;
+using OutlookImportType = jalsaRen.Core.OutlookStub.OutlookImportType;
 using Inspector = jalsaRen.Core.OutlookAccess.Inspector;
+using OutlookImportThread = jalsaRen.Core.Office.Import.OutlookImportThread;
 
 namespace jalsaRen.Core.Office.Base
 {
@@ -346,20 +348,20 @@ namespace jalsaRen.Core.Office.Base
             {
                 case BUTTON_SAVE_TO_JALSAREN:
 
-                    return ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", IconSizes.Size32x32);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRen.Resources.IconSizes.Size32);
 
                 case BUTTON_SYNCRONIZE_WITH_JALSAREN:
 
-                    return ResourceManager.Instance.GetIconAsBitmap("Synchronize", IconSizes.Size32x32);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("Synchronize", jalsaRen.Resources.IconSizes.Size32);
 
                 case MENU_SAVE_TO_JALSAREN:
 
-                    return ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", IconSizes.Size16x16);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRen.Resources.IconSizes.Size16);
 
                 case BUTTON_OPEN_IN_JALSAREN:
                 case MENU_OPEN_IN_JALSAREN:
 
-                    return ResourceManager.Instance.GetIconAsBitmap("OpenIneWay", IconSizes.Size16x16);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("OpenIneWay", jalsaRen.Resources.IconSizes.Size16);
 
                 // sync menu icon shouldn't be used -> special case
                 default:
@@ -593,7 +595,7 @@ namespace jalsaRen.Core.Office.Base
         {
             // The whole loop runs under the wait cursor; a window opens only for items whose CRM
             // record still exists.
-            Design.DisplayWaitCursor(
+            GUI.Common.Design.DisplayWaitCursor(
                 () =>
                 {
                     var items = selection.GetItems<T>();

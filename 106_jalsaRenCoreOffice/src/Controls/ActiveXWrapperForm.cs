@@ -85,7 +85,7 @@ namespace jalsaRen.Core.Office.Controls
 			ribbonControl.BeginInit();
 			try
 			{
-				Design.DisplayWaitCursor(() =>
+				GUI.Common.Design.DisplayWaitCursor(() =>
 					{
 						// Image sizes must be fixed before any item adds images, otherwise bitmaps
 						// added later would be scaled into the old 16/32 size.
@@ -274,7 +274,7 @@ namespace jalsaRen.Core.Office.Controls
 			Control oldContentControl = contentControl;
 			this.Text = GetWindowText(folderName);
 			this.Icon = GetWindowIcon(folderName);
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 				{
 					// Until the database is ready the URL is shown as a web page; once it becomes
 					// ready, the next navigation is routed back through GoToUrl and replaced by
@@ -401,7 +401,7 @@ namespace jalsaRen.Core.Office.Controls
 		{
 			if (string.IsNullOrEmpty(ribbonControl.ApplicationButtonText))
 			{
-				this.ribbonControl.ApplicationButtonText = ResourceManager.GetResourceString("MG_File");
+				this.ribbonControl.ApplicationButtonText = GUI.ResourceManager.GetResourceString("MG_File");
 			}
 			// The close button is created once and reused, since the menu is cleared and rebuilt
 			// repeatedly.
@@ -512,8 +512,8 @@ namespace jalsaRen.Core.Office.Controls
 			// Close button
 			BarButtonItem result = new BarButtonItem
 			{
-				Caption = ResourceManager.GetResourceString("MI_Close"),
-				Description = ResourceManager.GetResourceString("MI_Close_TOOLTIP"),
+				Caption = GUI.ResourceManager.GetResourceString("MI_Close"),
+				Description = GUI.ResourceManager.GetResourceString("MI_Close_TOOLTIP"),
 				RibbonStyle = RibbonItemStyles.Large,
 			};
 
@@ -547,12 +547,12 @@ namespace jalsaRen.Core.Office.Controls
 		{
 			// Each call appends a new image, so repeated menu rebuilds keep growing the
 			// collections. A large image is only added for items styled Large.
-			barItem.ImageIndex = imageCollection.Images.Add(Resources.ResourceManager.Instance.GetIconAsBitmap(imageResourceName, Resources.IconSizes.Size16));
+			barItem.ImageIndex = imageCollection.Images.Add(jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(imageResourceName, jalsaRen.Resources.IconSizes.Size16));
 			if (!barItem.RibbonStyle.HasFlag(RibbonItemStyles.Large))
 			{
 				return;
 			}
-			barItem.LargeImageIndex = largeImageCollection.Images.Add(Resources.ResourceManager.Instance.GetIconAsBitmap(imageResourceName, Resources.IconSizes.Size32));
+			barItem.LargeImageIndex = largeImageCollection.Images.Add(jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(imageResourceName, jalsaRen.Resources.IconSizes.Size32));
 		}
 
 		/// <summary>
@@ -669,15 +669,15 @@ namespace jalsaRen.Core.Office.Controls
 		{
 			if (ObjectTypeItem.IsFolderNameCorrect(folderName))
 			{
-				return Resources.ResourceManager.Instance.GetIcon(folderName);
+				return jalsaRen.Resources.ResourceManager.Instance.GetIcon(folderName);
 			}
 
 			switch (folderName)
 			{
 				case "jalsaRenReports":
-					return Resources.ResourceManager.Instance.GetIcon("Reports");
+					return jalsaRen.Resources.ResourceManager.Instance.GetIcon("Reports");
 				case "jalsaRenToday":
-					return Resources.ResourceManager.Instance.GetIcon("Hub");
+					return jalsaRen.Resources.ResourceManager.Instance.GetIcon("Hub");
 				default:
 					return base.GetWindowIcon();
 			}
@@ -725,7 +725,7 @@ namespace jalsaRen.Core.Office.Controls
 								RibbonStyle = RibbonItemStyles.Large
 							};
 							newButtonBarItem.ItemClick +=
-							(itemClickSender, itemClickArgs) => Design.DisplayWaitCursor(() => WindowManager.NewWindow(dataGrid.TableName));
+							(itemClickSender, itemClickArgs) => GUI.Common.Design.DisplayWaitCursor(() => WindowManager.NewWindow(dataGrid.TableName));
 							CreateBarButtonSuperTipFromCaptionAndDescription(newButtonBarItem);
 							AssignImageToItem(newButtonBarItem, "NewRecord");
 							ApplicationMenu.ItemLinks.Add(newButtonBarItem);

@@ -16,16 +16,12 @@ using DevExpress.Utils.Svg;
 using DevExpress.XtraEditors;
 
 using jalsaRen.Core;
-using jalsaRen.Core.Configuration;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Diagnostic;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.jalsaRenWS;
-using jalsaRen.Core.Forms;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Synchronization;
 using jalsaRen.Core.Telephony;
-using jalsaRen.Core.Telephony.Events;
 using jalsaRen.Core.GUI.Common.Forms;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Forms;
@@ -35,10 +31,10 @@ using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Resources;
 using jalsaRen.Core.Interfaces;
-using APIWrapper;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Enums;
 using jalsaRen.Core.Resources;
+using RemoteCommands = jalsaRen.Core.Enums.RemoteCommands;
 
 namespace jalsaRen.Core.Office.Controls
 {
@@ -152,7 +148,7 @@ namespace jalsaRen.Core.Office.Controls
       // Only the premium splash is drawn without the orange border.
       displayBorder = imageName != "SplashPremium";
 
-      return ResourceManager.Instance.GetScalableBitmap(imageName);
+      return jalsaRen.Resources.ResourceManager.Instance.GetScalableBitmap(imageName);
     }
 
     #endregion
@@ -340,7 +336,7 @@ namespace jalsaRen.Core.Office.Controls
       {
         return;
       }
-      this.notifyIcon.Icon = ResourceManager.Instance.GetIcon(iconName);
+      this.notifyIcon.Icon = jalsaRen.Resources.ResourceManager.Instance.GetIcon(iconName);
     }
 
     public void SetClientIsUpToDate(bool isUpToDate)
@@ -372,7 +368,7 @@ namespace jalsaRen.Core.Office.Controls
     /// <param name="e"></param>
     private void miUpdate_Click(object sender, EventArgs e)
     {
-      RemoteObjectCaller.ExecuteCommand(RemoteCommands.StartInstaller, null);
+      RemoteObjectCaller.ExecuteCommand(RemoteCommands.DownloadUpdate, null);
     }
 
     /// <summary>
@@ -396,7 +392,7 @@ namespace jalsaRen.Core.Office.Controls
       if (m.Msg == 0x0312)
       {
         RemoteObjectCaller.ExecuteCommand(
-          RemoteCommands.InvokeHotkeyEvent,
+          RemoteCommands.ProcessHotKey,
           HotKeyManager.GetKeyParameters(m));
       }
       else
@@ -477,7 +473,7 @@ namespace jalsaRen.Core.Office.Controls
 
     private void miViewLog_Click(object sender, EventArgs e)
     {
-      RemoteObjectCaller.ExecuteCommand(RemoteCommands.ViewLogForm, null);
+      RemoteObjectCaller.ExecuteCommand(RemoteCommands.ShowApplicationLog, null);
     }
 
     private void miStartRemoteSupport_Click(object sender, EventArgs e)

@@ -11,7 +11,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Providers.Data;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Xml.TableDefinition;
@@ -71,6 +70,14 @@ namespace jalsaRen.Core.Office.Controls
             return EditValue.IsNullOrEmptyOrDefault() ? null : base.GetStringValue();
         }
         #endregion
+
+        /// <summary>
+        /// The superior item lookup of an Outlook window is no field of an item form and has no mandatory
+        /// rule, so there is nothing to validate or show.
+        /// </summary>
+        protected override void ValidateMandatoryRule()
+        {
+        }
 
         #region Private
         /// <summary>

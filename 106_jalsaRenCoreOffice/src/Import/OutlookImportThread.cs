@@ -16,6 +16,7 @@ using jalsaRen.Core.Threading;
 using jalsaRen.Core.OutlookAccess.Interfaces;
 
 using Timer = System.Timers.Timer;
+using MailDirection = jalsaRen.Core.Enums.MailDirection;
 
 namespace jalsaRen.Core.Office.Import
 {
@@ -106,12 +107,12 @@ namespace jalsaRen.Core.Office.Import
         {
             Hashtable parameters = new Hashtable
             {
-                { "MailDirection", MailDirection.Received }
+                { "MailDirection", MailDirection.Incoming }
             };
 
             // Batch settings apply only when this call creates the batch; a batch already pending
             // for the same type keeps its own settings.
-            return Add(outlookApplication, itemStore, new[] {item}, parameters, false, true, false, OutlookImportType.UserSelection);
+            return Add(outlookApplication, itemStore, new[] {item}, parameters, false, true, false, OutlookImportType.FromFolderHandler);
         }
 
         /// <summary>
@@ -121,38 +122,38 @@ namespace jalsaRen.Core.Office.Import
         {
             Hashtable parameters = new Hashtable
             {
-                { "MailDirection", MailDirection.Sent }
+                { "MailDirection", MailDirection.Outgoing }
             };
 
-            return Add(outlookApplication, itemStore, new[] {item}, parameters, false, true, false, OutlookImportType.UserSelection);
+            return Add(outlookApplication, itemStore, new[] {item}, parameters, false, true, false, OutlookImportType.FromFolderHandler);
         }
 
         public Boolean AddEmails(jalsaRen.Core.OutlookAccess.Application outlookApplication, IUserLicenseLocalItemStore itemStore, IEnumerable<MailItem> items)
         {
             Hashtable parameters = new Hashtable
             {
-                { "MailDirection", MailDirection.MailSel }
+                { "MailDirection", MailDirection.Unknown }
             };
 
-            return Add(outlookApplication, itemStore, items, parameters, true, false, true, OutlookImportType.Undefined);
+            return Add(outlookApplication, itemStore, items, parameters, true, false, true, OutlookImportType.MailFromExplorer);
         }
 
         public Boolean AddEmails(jalsaRen.Core.OutlookAccess.Application outlookApplication, IUserLicenseLocalItemStore itemStore, IEnumerable<MailItem> items, bool gdprRelevant, bool showImportResultDialog = false)
         {
             Hashtable parameters = new Hashtable
             {
-                { "MailDirection", MailDirection.MailSel },
+                { "MailDirection", MailDirection.Unknown },
                 { "GdprRelevant", gdprRelevant }
             };
 
-            return Add(outlookApplication, itemStore, items, parameters, showImportResultDialog, false, true, OutlookImportType.Undefined);
+            return Add(outlookApplication, itemStore, items, parameters, showImportResultDialog, false, true, OutlookImportType.MailFromExplorer);
         }
 
         public Boolean AddContacts(jalsaRen.Core.OutlookAccess.Application outlookApplication, IUserLicenseLocalItemStore itemStore, IEnumerable<ContactItem> items)
         {
             Hashtable parameters = new Hashtable();
 
-            return Add(outlookApplication, itemStore, items, parameters, true, false, true, OutlookImportType.ContactSelection);
+            return Add(outlookApplication, itemStore, items, parameters, true, false, true, OutlookImportType.ContactFromExplorer);
         }
 
         public Boolean Add(

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Localization;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Extensions;
 using jalsaRen.Core.Extensions;
@@ -220,7 +219,7 @@ namespace jalsaRen.Core.Office.ItemManagers
         	if (items == null || items.Length == 0) 
         		return;
 
-        	RelationsManager relationsManager = new RelationsManager(itemStore);
+        	Data.RelationsManager relationsManager = new Data.RelationsManager(itemStore);
 
             // Throws KeyNotFoundException for any response status missing from the map.
             string localRelationType = ResponseStatususRelations[recipient.ResponseStatus];
@@ -256,7 +255,7 @@ namespace jalsaRen.Core.Office.ItemManagers
         	if (itemsToRemove == null || itemsToRemove.Count == 0) 
         		return;
 
-        	RelationsManager relationsManager = new RelationsManager(itemStore);
+        	Data.RelationsManager relationsManager = new Data.RelationsManager(itemStore);
 
             foreach (Guid itemToRemoveGuid in itemsToRemove)
             {

@@ -1,6 +1,5 @@
 using System;
 using jalsaRen.Core.GUI.Dialogs;
-using jalsaRen.Core.Office.Synchronization;
 using jalsaRen.Core.OutlookAccess;
 using Microsoft.Office.Interop.Outlook;
 using Application = jalsaRen.Core.OutlookAccess.Application;
@@ -140,7 +139,7 @@ namespace jalsaRen.Core.Office.ItemManagers
             return true;
         }
 
-        protected override void OnAfterItemAdded(Interfaces.IUserLicenseLocalItemStore itemStore, ItemBase item)
+        protected override void OnAfterItemAdded(Core.Interfaces.IUserLicenseLocalItemStore itemStore, ItemBase item)
         {
             base.OnAfterItemAdded(itemStore, item);
             if (!(item is ContactItem))
@@ -157,7 +156,7 @@ namespace jalsaRen.Core.Office.ItemManagers
             CategorizeContacts.ShowCategorizeDialog(itemStore, new Guid[]{ item.ItemGuid.Value}, true);
         }
 
-        protected override void OnAfterItemChanged(Interfaces.ILocalItemStore itemStore, ItemBase item)
+        protected override void OnAfterItemChanged(Core.Interfaces.ILocalItemStore itemStore, ItemBase item)
         {
             base.OnAfterItemChanged(itemStore, item);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using jalsaRen.Core.Controls;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
@@ -24,6 +23,7 @@ using Application = jalsaRen.Core.OutlookAccess.Application;
 using Convert = System.Convert;
 using Exception = System.Exception;
 using MailItem = jalsaRen.Core.OutlookAccess.MailItem;
+using OutlookImportThread = jalsaRen.Core.Office.Import.OutlookImportThread;
 
 namespace jalsaRen.Core.Office.ItemManagers
 {
@@ -42,6 +42,32 @@ namespace jalsaRen.Core.Office.ItemManagers
         private readonly List<FolderBase> inboxes = new List<FolderBase>();
         private readonly List<FolderBase> sentItemsFolders = new List<FolderBase>();
         
+        /// <summary>
+        /// Watches the inboxes and the sent items folders of every store: received and sent e-mails are
+        /// imported as they arrive.
+        /// </summary>
+        public EmailItemManager(Application outlookApplication, OutlookWindowsManager windowManager)
+            : base(outlookApplication, windowManager)
+        {
+            foreach (FolderBase inbox in outlookApplication.GetDefaultFolders(OlDefaultFolders.olFolderInbox))
+            {
+                inbox.EnableItemAddTracking(true);
+                inbox.ItemAdded += Inbox_ItemAdded;
+                inboxes.Add(inbox);
+            }
+
+            foreach (FolderBase sentItems in outlookApplication.GetDefaultFolders(OlDefaultFolders.olFolderSentMail))
+            {
+                sentItems.EnableItemAddTracking(true);
+                sentItems.ItemAdded += SentItems_ItemAdded;
+                sentItems.EnableItemChangedTracking(true);
+                sentItems.ItemChanged += SentItems_ItemChanged;
+                sentItemsFolders.Add(sentItems);
+            }
+
+            ((ApplicationEvents_11_Event)outlookApplication.WrapperInstance).NewMailEx += outlookApplication_OnNewMail;
+        }
+
         protected override bool IsSynchronizationFunctionalityAllowed()
         {
             return true;
@@ -110,7 +136,7 @@ namespace jalsaRen.Core.Office.ItemManagers
             {
                 return true;
             }
-            if (((int)OutlookApplication.OutlookVersionType >= (int)OutlookType.Outlook2016) && OutlookApplication.IsStoreInExchangeCachedMode(storeId))
+            if (((int)OutlookApplication.OutlookVersionType >= (int)Enums.OfficeVersionType.Office2016) && OutlookApplication.IsStoreInExchangeCachedMode(storeId))
             {
                 return true;
             } 

@@ -6,8 +6,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Office.Helpers;
-using jalsaRen.Core.Office.Properties;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Extensions;
 using jalsaRen.Core.OutlookAccess.Interfaces;
@@ -15,8 +13,6 @@ using jalsaRen.Core.OutlookStub;
 using jalsaRen.Core.OutlookStub.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.Office.Settings;
-using jalsaRen.Core.Office.Logging;
 using Microsoft.Office.Interop.Outlook;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Licence.Enumerations;
@@ -219,7 +215,7 @@ namespace jalsaRen.Core.Office.ItemManagers
                     }
                     else
                     {
-                        RelationsManager manager = new RelationsManager(itemStore);
+                        Data.RelationsManager manager = new Data.RelationsManager(itemStore);
                         OutlookItem solver =
                             manager.GetSingleRelatedItem(taskItem.ItemGuid.Value, "Users", "TASKSOLVER");
                         // With no stored solver there is no delegator to use, so the method stops
@@ -292,7 +288,7 @@ namespace jalsaRen.Core.Office.ItemManagers
                     userGuid,
                     relationType);
 
-                if (changeType == ItemChangeType.New)
+                if (changeType == ItemChangeType.Created)
                 {
                     // Saving is skipped when an equal relation already exists, so repeated
                     // creation does not add duplicates.
@@ -306,12 +302,12 @@ namespace jalsaRen.Core.Office.ItemManagers
                     UniqueRelation parentRelation = GetParentRelationFromItemCreated(itemStore, item);
                     if (parentRelation != null)
                     {
-                        if (parentRelation.RelationType == RelationKind.GENERAL.ToString())
+                        if (parentRelation.RelationType == Constants.RelationTypes.GENERAL)
                         {
                             relation.ChangeFirstItem(parentRelation.ItemGuid2, parentRelation.FolderName2);
                             if (relation.FolderName2 == "Tasks")
                             {
-                                RelationsManager relationsManager = new RelationsManager(itemStore);
+                                Data.RelationsManager relationsManager = new Data.RelationsManager(itemStore);
                                 ItemIdentificator closestProject =
                                     relationsManager.GetSingleRelatedItemIdentificator(
                                         relation.ItemGuid2, "TOPLEVELPROJECT");
@@ -322,12 +318,12 @@ namespace jalsaRen.Core.Office.ItemManagers
                                 }
                             }
 
-                            relation.ChangeRelationType(RelationKind.GENERAL.ToString());
+                            relation.ChangeRelationType(Constants.RelationTypes.GENERAL);
                             relation.SaveRelation(itemStore);
                         }
                     }
                 }
-                else if (changeType == ItemChangeType.Delete)
+                else if (changeType == ItemChangeType.Removed)
                 {
                     relation.RemoveRelation(itemStore);
                 }
@@ -356,7 +352,7 @@ namespace jalsaRen.Core.Office.ItemManagers
         /// </summary>
         private void CreateSolverRelations(TaskItem taskItem, ILocalItemStore itemStore, Guid delegatorGuid)
         {
-            RelationsManager relationsManager = new RelationsManager(itemStore);
+            Data.RelationsManager relationsManager = new Data.RelationsManager(itemStore);
             Guid? solverGuid = GetTaskSolverGuid(itemStore, taskItem);
             relationsManager.GetSingleRelatedItemGuid(taskItem.ItemGuid.Value, "TASKSOLVER", "Users");
 
@@ -458,7 +454,7 @@ namespace jalsaRen.Core.Office.ItemManagers
             // A GENERAL link to a journal needs a related item. Without one the user is told the
             // task will not be saved. If the new item is not related to it, the user is only
             // warned and the import continues.
-            if (linkRelationType == RelationKind.GENERAL.ToString() && linkFolder == "Journal")
+            if (linkRelationType == Constants.RelationTypes.GENERAL && linkFolder == "Journal")
             {
                 Guid? relatedItemGuid = task.GetGuidUserProperty("LinkWithChange-RelationItem-ItemId2");
                 if (relatedItemGuid == null)

@@ -4,7 +4,6 @@ using System.Text;
 using jalsaRen.Core.Resources.Base;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Settings;
 using jalsaRen.Core.Threading;
 using DevExpress.Skins;
 

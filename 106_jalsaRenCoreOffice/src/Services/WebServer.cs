@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 
-using jalsaRen.Core.Office.Properties;
 
 namespace jalsaRen.Core.Office.Services
 {

@@ -7,7 +7,6 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Office.ItemManagers;
 using jalsaRen.Core.Office;
 using jalsaRen.Core.Office.Wrappers;
-using jalsaRen.Core.OutlookAccess.Events;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Extensions;
 using jalsaRen.Core.Properties;
@@ -15,12 +14,9 @@ using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.OutlookStub.Helpers;
 using jalsaRen.Core.GUI.Helpers;
-using jalsaRen.Core.Data.DatabaseObjects;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.ItemStores.Helpers;
 using System.Linq;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Localization;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Interfaces;
 #pragma warning disable 618
@@ -232,7 +228,7 @@ namespace jalsaRen.Core.Office.Wrappers
                         else if (appointmentItem.ItemGuid != null && appointmentItem.EntryID != null)
                         {
                             this.disableSuperiorItemChange = true;
-                            var relatedIdentifiers = new RelationsManager(formManager.ItemStore).GetRelatedItemIdentificators(appointmentItem.ItemGuid.Value, "TASKPARENT", null, null);
+                            var relatedIdentifiers = new Data.RelationsManager(formManager.ItemStore).GetRelatedItemIdentificators(appointmentItem.ItemGuid.Value, "TASKPARENT", null, null);
                             if (!relatedIdentifiers.IsEmpty())
                             {
                                 var parentIdentifier = relatedIdentifiers.First();

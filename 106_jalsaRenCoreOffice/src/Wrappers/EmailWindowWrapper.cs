@@ -190,7 +190,7 @@ namespace jalsaRen.Core.Office.Wrappers
                 case jalsaRenActions.AddNewRelation:
                     if (mailItem != null)
                     {
-                        Design.DisplayWaitCursor(() =>
+                        GUI.Common.Design.DisplayWaitCursor(() =>
                         {
                             // With a "GdprRelevant" entry, the flag is written into the descriptor
                             // parameters for the import. Without one, any flag left by an earlier
@@ -240,7 +240,7 @@ namespace jalsaRen.Core.Office.Wrappers
                     var relation = Addins.EmailsAddin.Utility.GetMailItemByHash(mailItem);
                     if (Utility.CheckPermissionForRemove(relation))
                     {
-                        Design.DisplayWaitCursor(() =>
+                        GUI.Common.Design.DisplayWaitCursor(() =>
                         {
                             // The panel is notified before the record is deleted, while the
                             // relation still exists.
@@ -297,7 +297,7 @@ namespace jalsaRen.Core.Office.Wrappers
 
         private void ConvertToOutlookItem(MailItem mailItem, string folderName)
         {
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 Guid? guid;
                 bool isSuccess = new ConvertToHelper(formManager.ItemStore, formManager.PermissionsManager)

@@ -3,11 +3,9 @@ using System.Collections;
 using Microsoft.Office.Core;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.Collections;
-using jalsaRen.Core.Office.Forms;
 using System.Windows.Forms;
 using jalsaRen.Core.Office.Wrappers;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.GUI.LayoutStorageManager;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Data;
@@ -100,7 +98,7 @@ namespace jalsaRen.Core.Office.Wrappers
 
         protected void OpenIneWay(T item)
         {
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 FormManager.Instance.OpenRecord(item.ItemGuid.Value, item.FolderName, true);
             });

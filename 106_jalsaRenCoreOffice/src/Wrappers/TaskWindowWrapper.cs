@@ -9,7 +9,6 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Forms;
-using jalsaRen.Core.GUI.Components;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
@@ -18,12 +17,13 @@ using jalsaRen.Core.Office.Addins.TasksAddin.Controls;
 using jalsaRen.Core.Office.Controllers.Base;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Interfaces;
-using jalsaRen.Core.openFrame.Controls;
 using jalsaRen.Core.Xml.Base;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Outlook;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Exception = System.Exception;
+using Inspector = jalsaRen.Core.OutlookAccess.Inspector;
+using TaskItem = jalsaRen.Core.OutlookAccess.TaskItem;
 
 namespace jalsaRen.Core.Office.Wrappers
 {
@@ -311,7 +311,7 @@ namespace jalsaRen.Core.Office.Wrappers
       else
       {
         // Get the greatest superior item using the relations
-        var relationsManager = new RelationsManager(ItemStore);
+        var relationsManager = new Data.RelationsManager(ItemStore);
         // Lookup order sets precedence: an explicit TASKPARENT relation wins, then CONTACT, then
         // COMPANY, and the first non-null result is shown.
         var relation = relationsManager.GetSingleRelatedItemIdentificator(taskItem.ItemGuid.Value, "TASKPARENT");
@@ -514,7 +514,7 @@ namespace jalsaRen.Core.Office.Wrappers
     {
       try
       {
-        Common.Design.DisplayWaitCursor(() =>
+        GUI.Common.Design.DisplayWaitCursor(() =>
         {
           if (string.IsNullOrEmpty(args.ChildTableName))
             return;
@@ -604,7 +604,7 @@ namespace jalsaRen.Core.Office.Wrappers
         if (task == null)
           return;
 
-        office2003commandBar = navigationControlsBuilder.CreateCommandBar(inspector.CommandBars, JALSAREN_COMMANDBAR_CAPTION, Visible: true, Temporary: false);
+        office2003commandBar = navigationControlsBuilder.CreateCommandBar(inspector.CommandBars, JALSAREN_COMMANDBAR_CAPTION, temporary: false);
 
         CreateGtdControls(task, office2003commandBar, isContact: false);
         base.AddOffice2003Toolbar(inspector);

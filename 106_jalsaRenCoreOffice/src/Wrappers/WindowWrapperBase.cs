@@ -153,13 +153,13 @@ namespace jalsaRen.Core.Office.Wrappers
 		{
 			get
 			{
-                // The padding exists only for the Office 2003 and Office 2007 visual styles. Any
+                // The padding exists only for the classic and modern visual styles. Any
                 // other style throws, and that also makes PanelExtendedHeight throw.
                 switch (jalsaRen.Core.ApplicationSettings.ApplicationVisualStyle)
 				{
-                    case ApplicationVisualStyle.Office2003:
+                    case ApplicationVisualStyle.Classic:
 						return 5;
-                    case ApplicationVisualStyle.Office2007:
+                    case ApplicationVisualStyle.Modern:
 						return 8;
 					default:
 						throw new NotImplementedException();
@@ -481,7 +481,7 @@ namespace jalsaRen.Core.Office.Wrappers
 
                     
                     var control = this.CreateDockedControl();
-                    if (this.OutlookVersionType == OfficeVersionType.Outlook2003)
+                    if (this.OutlookVersionType == OfficeVersionType.Office2003)
                     {
                         AddOffice2003Toolbar(inspector);
                         LoadOffice2003ToolbarPosition();
@@ -611,13 +611,13 @@ namespace jalsaRen.Core.Office.Wrappers
 
 		public virtual void Close()
 		{
-            if (OutlookVersionType == OfficeVersionType.Outlook2003)
+            if (OutlookVersionType == OfficeVersionType.Office2003)
                 SaveOffice2003ToolbarPosition();
 
             // Up to Outlook 2013 the wrapper is disposed when the window closes. Newer versions
             // wait for the Destroy notification instead, and Destroy checks the same boundary, so
             // each version disposes exactly once.
-            if (OutlookVersionType <= OfficeVersionType.Outlook2013)
+            if (OutlookVersionType <= OfficeVersionType.Office2013)
                 Dispose(true);
 		}
 
@@ -626,7 +626,7 @@ namespace jalsaRen.Core.Office.Wrappers
             // This mirrors Close: versions newer than Outlook 2013 are disposed here and older
             // ones were already disposed in Close. The panel and the subclass handle are released
             // on every version.
-            if (OutlookVersionType > OfficeVersionType.Outlook2013)
+            if (OutlookVersionType > OfficeVersionType.Office2013)
                 Dispose(true);
 
 			lock (this)
@@ -844,7 +844,7 @@ namespace jalsaRen.Core.Office.Wrappers
             // not checked here.
             using (var item = this.GetItemBase())
             {
-                GtdBarControlsHelper.SetFollowUpOnItems(jalsaRen.Core.FormManager.Instance.ItemStore, item.ToEnumerable(), taskFollowUpType);
+                GtdBarControlsHelper.SetFollowUpOnItems(jalsaRen.Core.Office.FormManager.Instance.ItemStore, item.ToEnumerable(), taskFollowUpType);
             }
 
             RefreshRibbonControlsAndStatusBar();
@@ -1032,6 +1032,42 @@ namespace jalsaRen.Core.Office.Wrappers
             commandBarPopup.Enabled = WindowManager.IsDatabaseReadyAndIsAgentRunning();
             commandBarPopup.Visible = true; 
             return commandBarPopup;
+        }
+
+        /// <summary>
+        /// Builds the GTD controls of the Office 2003 item toolbar: the categorize popup with one button
+        /// per category, and for items other than contacts the follow-up buttons, each in the state of
+        /// the item.
+        /// </summary>
+        protected void CreateGtdControls(ItemBase item, CommandBar commandBar, bool isContact)
+        {
+            CommandBarPopup categorizePopUp = CreateOffice2003CategorizePopUp(commandBar);
+            categorizePopUp.BeginGroup = true;
+            GtdBarControlsHelper.FillCategorizeMenu(ItemStore, categorizePopUp, item,
+                categoryItem =>
+                {
+                    var button = (CommandBarButton)categorizePopUp.CommandBar.Controls.Add(
+                        MsoControlType.msoControlButton, OfficeUtils.MissingValue, OfficeUtils.MissingValue, OfficeUtils.MissingValue, OfficeUtils.TRUE);
+                    button.Caption = categoryItem.Value.CategoryName;
+                    button.Tag = "Gtd.CategorizeMenuItem." + categoryItem.Key;
+                    button.Style = MsoButtonStyle.msoButtonCaption;
+                    button.Click += OnCategorizeItemClick;
+                    return button;
+                },
+                !(item is TaskItem));
+
+            if (isContact)
+                return;
+
+            CommandBarButton today = CreateOffice2003Button(commandBar, "GTD_Today_Label", "FlagToday", OnGtdTodayItemClick);
+            today.Tag = GtdBarControlsHelper.GTD_TODAY_BUTTON;
+            UpdateGdprButtonFlag(item, today);
+            CommandBarButton tomorrow = CreateOffice2003Button(commandBar, "GTD_Tomorrow_Label", "FlagTomorrow", OnGtdTomorrowItemClick);
+            tomorrow.Tag = GtdBarControlsHelper.GTD_TOMORROW_BUTTON;
+            UpdateGdprButtonFlag(item, tomorrow);
+            CommandBarButton custom = CreateOffice2003Button(commandBar, "GTD_Custom_Label", "FlagToday", OnGtdCustomItemClick);
+            custom.Tag = GtdBarControlsHelper.GTD_CUSTOM_BUTTON;
+            UpdateGdprButtonFlag(item, custom);
         }
 
         protected CommandBarButton CreateOffice2003Button(CommandBar commandBar, string captionResourceName, string iconName, _CommandBarButtonEvents_ClickEventHandler clickMethod)

@@ -27,7 +27,7 @@ namespace LocalSettings
         /// </summary>
         private void InitializeComponent()
         {
-			this.langGroupBox1 = new jalsaRen.Core.GUI.Lang.LangGroupBox();
+			this.langGroupBox1 = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
 			this.jalsaRenGridTabControl1 = new jalsaRen.Core.GUI.SmartControls.jalsaRenGridTabControl();
 			this.xtraTabPage1 = new DevExpress.XtraTab.XtraTabPage();
 			this.xtraTabPage2 = new DevExpress.XtraTab.XtraTabPage();
@@ -89,7 +89,7 @@ namespace LocalSettings
 
         #endregion
 
-        private jalsaRen.Core.GUI.Lang.LangGroupBox langGroupBox1;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox langGroupBox1;
         private jalsaRen.Core.GUI.SmartControls.jalsaRenGridTabControl jalsaRenGridTabControl1;
         private DevExpress.XtraTab.XtraTabPage xtraTabPage1;
         private DevExpress.XtraTab.XtraTabPage xtraTabPage2;

@@ -27,7 +27,7 @@ namespace Settings
         /// </summary>
         private void InitializeComponent()
         {
-			this.langGroupBox1 = new jalsaRen.Core.GUI.Lang.LangGroupBox();
+			this.langGroupBox1 = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
 			((System.ComponentModel.ISupportInitialize)(this.langGroupBox1)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -53,6 +53,6 @@ namespace Settings
 
         #endregion
 
-        private jalsaRen.Core.GUI.Lang.LangGroupBox langGroupBox1;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox langGroupBox1;
     }
 }

@@ -225,12 +225,12 @@ namespace EFTask.Controls
 
                 // Hide disables the control instead of hiding it, and LoadItem and SaveIntoItem
                 // then leave the value untouched.
-                case ControlPermissionType.Hide:
+                case ControlPermissionType.Disabled:
                     this.Properties.Mask.UseMaskAsDisplayFormat = false;
                     this.Enabled = false;
                     break;
 
-                case ControlPermissionType.Edit:
+                case ControlPermissionType.Enabled:
                     this.SetMandatoryState();
                     break;
 
@@ -243,7 +243,7 @@ namespace EFTask.Controls
         {
             // A hidden field keeps its previous value and IsChanged flag, because nothing is read
             // from the item.
-            if (this.Permission == ControlPermissionType.Hide)
+            if (this.Permission == ControlPermissionType.Disabled)
             {
                 return;
             }
@@ -275,7 +275,7 @@ namespace EFTask.Controls
         {
             // Only editable fields write back; ReadOnly and Hide report success without touching
             // the item.
-            if (this.Permission != ControlPermissionType.Edit)
+            if (this.Permission != ControlPermissionType.Enabled)
             {
                 return true; // Not need to save into the item
             }

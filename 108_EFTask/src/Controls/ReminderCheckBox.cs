@@ -22,12 +22,12 @@ namespace EFTask.Controls
         private int? modernStyleControlWidth;
 
         /// <summary>
-        /// Gets or sets the visual style of the control. By default <see cref="ControlVisualStyle.Legacy"/>.
+        /// Gets or sets the visual style of the control. By default <see cref="ControlVisualStyle.Classic"/>.
         /// </summary>
         /// <value>The visual style of the control.</value>
         [Category("jalsaRen"), Description("Control visual style."),
         DesignerSerializationVisibility(DesignerSerializationVisibility.Visible),
-        DefaultValue(typeof(ControlVisualStyle), nameof(ControlVisualStyle.Legacy))]
+        DefaultValue(typeof(ControlVisualStyle), nameof(ControlVisualStyle.Classic))]
         public ControlVisualStyle ControlVisualStyle
         {
             get
@@ -64,7 +64,7 @@ namespace EFTask.Controls
         {
             switch (this.controlVisualStyle)
             {
-                case ControlVisualStyle.Legacy:
+                case ControlVisualStyle.Classic:
                     this.Properties.AutoWidth = true;
                     break;
 

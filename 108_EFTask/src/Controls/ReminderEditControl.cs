@@ -7,7 +7,6 @@ namespace EFTask.Controls
 
     using jalsaRen.Core;
     using jalsaRen.Core.Enums;
-    using jalsaRen.Core.FormsCommon.Dialogs.Forms;
     using jalsaRen.Core.FormsCommon.Helpers;
     using jalsaRen.Core.GUI;
     using jalsaRen.Core.GUI.Common.Lang;
@@ -42,11 +41,11 @@ namespace EFTask.Controls
             this.chbReminder.SetCultureText();
             // The date picker takes the WinForms style under the modern UI and the CRM style
             // otherwise.
-            this.dtpReminderDate.ControlVisualStyle = ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.ModernUI ? ControlVisualStyle.WinFormDefault : ControlVisualStyle.CrmDefault;
+            this.dtpReminderDate.ControlVisualStyle = ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Modern ? ControlVisualStyle.Modern : ControlVisualStyle.Classic;
 
             // Only the CRM style locks the date while unchecked; the check handler keeps this in
             // step only under the legacy style.
-            if (this.dtpReminderDate.ControlVisualStyle == ControlVisualStyle.CrmDefault)
+            if (this.dtpReminderDate.ControlVisualStyle == ControlVisualStyle.Classic)
             {
                 this.dtpReminderDate.ReadOnly = !this.chbReminder.Checked;
             }
@@ -66,7 +65,7 @@ namespace EFTask.Controls
         [Category("jalsaRen")]
         [Description("Control visual style.")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        [DefaultValue(ControlVisualStyle.CrmDefault)]
+        [DefaultValue(ControlVisualStyle.Classic)]
         public ControlVisualStyle ControlVisualStyle
         {
             get
@@ -157,7 +156,7 @@ namespace EFTask.Controls
 
                 // The text width only affects layout in the CRM style; the WinForms style sizes
                 // the caption from the check box.
-                if (this.chbReminder.ControlVisualStyle != ControlVisualStyle.CrmDefault)
+                if (this.chbReminder.ControlVisualStyle != ControlVisualStyle.Classic)
                 {
                     return;
                 }
@@ -182,7 +181,7 @@ namespace EFTask.Controls
             {
                 this.textToControlDistance = value;
 
-                if (this.chbReminder.ControlVisualStyle != ControlVisualStyle.CrmDefault)
+                if (this.chbReminder.ControlVisualStyle != ControlVisualStyle.Classic)
                 {
                     return;
                 }
@@ -274,11 +273,11 @@ namespace EFTask.Controls
             int captionWidth;
             switch (this.chbReminder.ControlVisualStyle)
             {
-                case ControlVisualStyle.CrmDefault:
+                case ControlVisualStyle.Classic:
                     captionWidth = this.TextWidth +
                         this.TextToControlDistance;
                     break;
-                case ControlVisualStyle.WinFormDefault:
+                case ControlVisualStyle.Modern:
                     captionWidth = this.chbReminder.Width + MODERN_STYLE_DATE_LEFT_PADDING;
                     break;
                 default:
@@ -342,7 +341,7 @@ namespace EFTask.Controls
                 return;
             }
 
-            if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Legacy)
+            if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Classic)
             {
                 this.dtpReminderDate.ReadOnly = !this.chbReminder.Checked;
             }
@@ -436,7 +435,7 @@ namespace EFTask.Controls
             this.dtpReminderDate.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.dtpReminderDate.DateTimeDataType = jalsaRen.Core.Enums.DateTimeDataType.Date;
+            this.dtpReminderDate.DateTimeDataType = jalsaRen.Core.Enums.DateTimeDataType.DateTime;
             this.dtpReminderDate.EditValue = null;
             this.dtpReminderDate.Field = "ReminderDate";
             this.dtpReminderDate.Location = new System.Drawing.Point(73, 0);

@@ -39,7 +39,7 @@ namespace EFTask.Controls
             // Values are item IDs, taken from the OutlookItem member so a rename stays in step.
             this.ValueMember = StaticMemberHelper<OutlookItem>.GetMemberName(oi => oi.ItemID);
 
-            var restrictedProjectModule = UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.Projects, out var licenseRestriction);
+            var restrictedProjectModule = UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TasksSubtasks, out var licenseRestriction);
             
             // The restricted case switches descriptor type as well as the table list; both must
             // change together.

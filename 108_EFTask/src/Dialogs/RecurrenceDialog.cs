@@ -8,7 +8,6 @@ using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.Interfaces;
 using EFTask.Controls;
-using jalsaRen.Shared;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -82,6 +81,20 @@ namespace EFTask.Dialogs
         private bool suspendPattnerEndRelatedControlValuesUpdate;
         private RecurrenceDialogStartDateEndDateValidator dateTimeControlsValidator;
         private RecurrenceType currentRecurrenceType = RecurrenceType.Weekly;
+
+        /// <summary>
+        /// The recurrence type as SaveRecurrencePattern stores it: the monthly and yearly
+        /// kinds have an "nth weekday" variant each.
+        /// </summary>
+        private enum StoredRecurrenceType : byte
+        {
+            Daily = 0,
+            Weekly = 1,
+            Monthly = 2,
+            MonthNth = 3,
+            Yearly = 5,
+            YearNth = 6
+        }
 
         private IContainer components;
         private EFTask.Controls.RadioButton chbDaily;
@@ -351,9 +364,9 @@ namespace EFTask.Dialogs
             // yearly options do not read it except in the regenerate case.
             int monthsDayOrWeeksBetweenRecurrences = taskRecurrencePattern.GetByte( "Interval", 0 ).Value;
             bool regenerateAfterCompletion = taskRecurrencePattern.GetBoolean( "Regenerate", false ).Value;
-            switch( (RecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value )
+            switch( (StoredRecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value )
             {
-                case RecurrenceType.Daily:
+                case StoredRecurrenceType.Daily:
                     chbDaily.Checked = true;
                     // A daily pattern with interval 0 and no regeneration means "every weekday". A
                     // positive interval means every N days.
@@ -373,7 +386,7 @@ namespace EFTask.Dialogs
                     }
                     break;
 
-                case RecurrenceType.Weekly:
+                case StoredRecurrenceType.Weekly:
                     chbWeekly.Checked = true;
                     if( !regenerateAfterCompletion )
                     {
@@ -390,19 +403,19 @@ namespace EFTask.Dialogs
                     }
                     break;
 
-                case RecurrenceType.Monthly:
+                case StoredRecurrenceType.Monthly:
                 // Both monthly kinds share one radio button. MonthNth always loads as "nth
                 // weekday" whatever its Regenerate flag is. Only plain Monthly with Regenerate set
                 // reaches the "after completed" branch.
-                case RecurrenceType.MonthNth:
+                case StoredRecurrenceType.MonthNth:
                     chbMonthly.Checked = true;
-                    if( (RecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == RecurrenceType.Monthly && !regenerateAfterCompletion )
+                    if( (StoredRecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == StoredRecurrenceType.Monthly && !regenerateAfterCompletion )
                     {
                         chbRecurEveryMonth.Checked = true;
                         spnDays2.Value = taskRecurrencePattern.GetByte( "DayOfMonth", 0 ).Value;
                         spnMonths.Value = monthsDayOrWeeksBetweenRecurrences;
                     }
-                    else if( (RecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == RecurrenceType.MonthNth )
+                    else if( (StoredRecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == StoredRecurrenceType.MonthNth )
                     {
                         chbRecurEveryDayOfMonth.Checked = true;
                         cboInstance.EditValue = taskRecurrencePattern.GetByte( "Instance", 0 ).Value;
@@ -417,18 +430,18 @@ namespace EFTask.Dialogs
                     }
                     break;
 
-                case RecurrenceType.Yearly:
+                case StoredRecurrenceType.Yearly:
                 // As with monthly, YearNth always loads as "nth weekday of month". Only plain
                 // Yearly with Regenerate set reaches the "after completed" branch.
-                case RecurrenceType.YearNth:
+                case StoredRecurrenceType.YearNth:
                     chbYearly.Checked = true;
-                    if( (RecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == RecurrenceType.Yearly && !regenerateAfterCompletion )
+                    if( (StoredRecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == StoredRecurrenceType.Yearly && !regenerateAfterCompletion )
                     {
                         chbRecurEveryYear.Checked = true;
                         spnDays3.Value = taskRecurrencePattern.GetByte( "DayOfMonth", 0 ).Value;
                         cboMonthOfTheYear.EditValue = taskRecurrencePattern.GetByte( "MonthOfYear", 0 ).Value;
                     }
-                    else if( (RecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == RecurrenceType.YearNth )
+                    else if( (StoredRecurrenceType)taskRecurrencePattern.GetByte( "RecurrenceType" ).Value == StoredRecurrenceType.YearNth )
                     {
                         chbRecurEveryMonthOfYear.Checked = true;
                         cboInstance2.EditValue = taskRecurrencePattern.GetByte( "Instance", 0 ).Value;
@@ -453,18 +466,18 @@ namespace EFTask.Dialogs
             dtePatternEndDate.EditValue = taskRecurrencePattern.GetDateTime( "PatternEndDate" )?.Date;
             switch( (RecurrenceEndKind)taskRecurrencePattern.GetByte( "EndKind" ).Value )
             {
-                case RecurrenceEndKind.Never:
+                case RecurrenceEndKind.NoEnd:
                     chbNoEndDate.Checked = true;
                     break;
 
-                case RecurrenceEndKind.After:
+                case RecurrenceEndKind.EndAfterNOccurrences:
                     chbEndAfter.Checked = true;
                     // The occurrence count is read only for "end after". Other end kinds leave the
                     // spin edit at its current value.
                     spnOcurrences.Value = taskRecurrencePattern.GetInteger( "Occurrences" ).Value;
                     break;
 
-                case RecurrenceEndKind.By:
+                case RecurrenceEndKind.EndByDate:
                     chbEndBy.Checked = true;
                     break;
 

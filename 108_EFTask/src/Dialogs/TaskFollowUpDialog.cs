@@ -3,20 +3,15 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using jalsaRen.Core;
-using jalsaRen.Core.CacheProvider;
-using jalsaRen.Core.Common.Log;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Extensions.GUI;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Common.Layout;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.GUI.Controls;
-using jalsaRen.Core.GUI.Controls.Lookup;
-using jalsaRen.Core.GUI.Controls.TabbedControls;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Helpers;
@@ -25,12 +20,8 @@ using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Log;
 using jalsaRen.Core.OutlookAccess.Interfaces;
-using EFTask.ActionHandlers;
 using EFTask.Controls;
-using EFTask.Service;
-using EFTaskObjects;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -75,8 +66,8 @@ namespace EFTask.Dialogs {
 			InitializeComponent();
 
 			// The new visual style is applied to the date editors only.
-			if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.New) {
-				dteStartDate.ControlVisualStyle = dteDueDate.ControlVisualStyle = ControlVisualStyle.New;
+			if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Modern) {
+				dteStartDate.ControlVisualStyle = dteDueDate.ControlVisualStyle = ControlVisualStyle.Modern;
 			}
 
 			LayoutControl.SizeChanged += (sender, e) => {
@@ -91,7 +82,7 @@ namespace EFTask.Dialogs {
 				LayoutControl.RescaleControls(LayoutControl.Controls.OfType<UserControl>().ToArray());
 			}
 
-			if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.New) {
+			if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Modern) {
 				LayoutControl.Root.Padding = new Padding(20, LayoutControl.Root.Padding.Top, 20, LayoutControl.Root.Padding.Bottom);
 			}
 		}
@@ -311,7 +302,7 @@ namespace EFTask.Dialogs {
 			// 
 			this.dteDueDate.EditValue = null;
 			this.dteDueDate.Field = "DueDate";
-			this.dteDueDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.Null;
+			this.dteDueDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
 			this.dteDueDate.Location = new System.Drawing.Point(92, 36);
 			this.dteDueDate.MinimumSize = new System.Drawing.Size(60, 20);
 			this.dteDueDate.Name = "dteDueDate";
@@ -325,7 +316,7 @@ namespace EFTask.Dialogs {
 			| System.Windows.Forms.AnchorStyles.Right)));
 			this.dteStartDate.EditValue = null;
 			this.dteStartDate.Field = "StartDate";
-			this.dteStartDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.Null;
+			this.dteStartDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
 			this.dteStartDate.Location = new System.Drawing.Point(92, 12);
 			this.dteStartDate.MinimumSize = new System.Drawing.Size(60, 20);
 			this.dteStartDate.Name = "dteStartDate";

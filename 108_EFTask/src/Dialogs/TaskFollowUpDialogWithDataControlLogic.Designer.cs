@@ -229,7 +229,7 @@ namespace EFTask.Dialogs
                             continue;
                         }
 
-                        if (items.Any(x => controlPermissions.GetControlPermissionType(x, control.Field, false) != ControlPermissionType.Edit))
+                        if (items.Any(x => controlPermissions.GetControlPermissionType(x, control.Field, false) != ControlPermissionType.Enabled))
                         {
                             control.Enabled = false;
                         }

@@ -2,14 +2,12 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using EFTask.Controls;
 using EFTask.Dialogs;
-using EFTask.Enums;
 using System;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Xpo;
-using EFTask.Utils;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Events;
@@ -20,7 +18,6 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Controls;
-using jalsaRen.Core.GUI.Common.DevExpress;
 using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.Enums;
@@ -237,7 +234,7 @@ namespace EFTask.Layout
 
 			// When the series ends after a number of occurrences, a skipped occurrence uses one of
 			// them up.
-			if ((EndKind?)recurrencePatternItem.GetByte("EndKind") == EndKind.AfterNumberOfOccurences)
+			if ((jalsaRen.Core.Enums.RecurrenceEndKind?)recurrencePatternItem.GetByte("EndKind") == jalsaRen.Core.Enums.RecurrenceEndKind.EndAfterNOccurrences)
 			{
 				recurrencePatternItem["Occurrences"] = recurrencePatternItem.GetInteger("Occurrences") - 1;
 				ItemStore.SaveItem(recurrencePatternItem);
@@ -930,7 +927,7 @@ namespace EFTask.Layout
 			var query =
 				$"ItemGUID1 = @TaskItemGUID AND ObjectTypeID2 = {ObjectTypeItem.ObjectTypeId(ItemStore, "Tasks")} " +
 				$"AND RelationTypeID = {(int)UnifiedRelationType.TaskCombinedTask} AND Direction = 2 " +
-				$"AND ItemState <> {(int)OutlookItem.ItemState.Deleted}";
+				$"AND ItemState <> {(int)OutlookItem.ItemState.isRemoved}";
 
 			Guid? parentGuid = null;
 

@@ -69,7 +69,7 @@ namespace EFTask.Layout
             this.ItemTypeControl.EditValueChanged += (sender, e) => this.UpdateMarkCompletedButtonState(this.IsTaskCompleted());
 
             yield return this.recurrenceHeaderButtonDescriptor = new ToggleHeaderButtonDescriptor(this.OnRecurrenceButtonClick, "MI_Recurrence", "TaskRecurrence",
-                "MI_Recurrence_TOOLTIP", this.GetType().Assembly, Functionality.Work)
+                "MI_Recurrence_TOOLTIP", this.GetType().Assembly, Functionality.TasksRecurrentTasks)
             {
                 Enabled = !isTaskCompleted,
                 Checked = this.IsTaskOccurrenceExists()
@@ -78,7 +78,7 @@ namespace EFTask.Layout
             var displaySkipOccurrenceButton = this.recurrenceHeaderButtonDescriptor.Checked && !this.IsTaskRecurrence();
 
             yield return this.skipOccurrenceHeaderButtonDescriptor = new HeaderButtonDescriptor(this.OnSkipOccurrenceButtonClick, "MI_SkipOccurrence", "TaskSkipOccurrence",
-                "MI_SkipOccurrence_TOOLTIP", this.GetType().Assembly, licenceFunctionality: Functionality.Work)
+                "MI_SkipOccurrence_TOOLTIP", this.GetType().Assembly, licenceFunctionality: Functionality.TasksRecurrentTasks)
             {
                 Visibility = displaySkipOccurrenceButton ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed,
                 Enabled = displaySkipOccurrenceButton && !isTaskCompleted && this.IsSkipOccurenceEnabled()
@@ -290,7 +290,7 @@ namespace EFTask.Layout
             // 
             // dteStartDate
             // 
-            this.dteStartDate.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.TextBox;
+            this.dteStartDate.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.dteStartDate.EditValue = null;
             this.dteStartDate.Location = new System.Drawing.Point(14, 152);
             this.dteStartDate.Size = new System.Drawing.Size(247, 20);
@@ -298,7 +298,7 @@ namespace EFTask.Layout
             // 
             // dteDueDate
             // 
-            this.dteDueDate.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.TextBox;
+            this.dteDueDate.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.dteDueDate.EditValue = null;
             this.dteDueDate.Location = new System.Drawing.Point(14, 199);
             this.dteDueDate.Size = new System.Drawing.Size(247, 20);
@@ -329,7 +329,7 @@ namespace EFTask.Layout
             // 
             // rmcReminder
             // 
-            this.rmcReminder.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.TextBox;
+            this.rmcReminder.ControlVisualStyle = jalsaRen.Core.GUI.Enums.ControlVisualStyle.Modern;
             this.rmcReminder.Location = new System.Drawing.Point(14, 246);
             this.rmcReminder.Size = new System.Drawing.Size(247, 20);
             // 

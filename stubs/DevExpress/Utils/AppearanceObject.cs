@@ -29,7 +29,8 @@ namespace DevExpress.Utils
         public virtual VertAlignment VAlignment { get; set; }
         public virtual WordWrap WordWrap { get; set; }
         public virtual Trimming Trimming { get; set; }
-        public virtual HKeyPrefix HotkeyPrefix { get; set; }
+        HKeyPrefix hotKeyPrefix;
+        public virtual HKeyPrefix HotkeyPrefix { get => hotKeyPrefix; set => hotKeyPrefix = value; }
         public TextOptions() { }
         public TextOptions(AppearanceObject owner) { }
         public virtual void Assign(TextOptions source)
@@ -129,6 +130,12 @@ namespace DevExpress.Utils
             var g = DevExpress.Utils.Drawing.GraphicsCache.GraphicsOf(cache);
             if (g == null) return;
             using (var b = new SolidBrush(GetForeColor())) g.DrawString(text ?? "", GetFont(), b, bounds, format);
+        }
+        public void DrawString(object cache, string text, Rectangle bounds, Brush foreBrush)
+        {
+            var g = DevExpress.Utils.Drawing.GraphicsCache.GraphicsOf(cache);
+            if (g == null) return;
+            using (var f = GetStringFormat()) g.DrawString(text ?? "", GetFont(), foreBrush, bounds, f);
         }
         public void DrawBackground(object cache, Rectangle bounds)
         {

@@ -10,7 +10,7 @@ namespace DevExpress.Utils
     public class ImageCollectionImages : List<Image>
     {
         readonly List<string> keys = new List<string>();
-        public new void Add(Image image) { base.Add(image); keys.Add(""); }
+        public new int Add(Image image) { base.Add(image); keys.Add(""); return Count - 1; }
         public void Add(Image image, string key) { base.Add(image); keys.Add(key ?? ""); }
         public void AddImage(Image image) => Add(image);
         public void AddImage(Image image, string key) => Add(image, key);

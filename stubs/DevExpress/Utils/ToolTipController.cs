@@ -15,7 +15,7 @@ namespace DevExpress.Utils
         public string Text { get; set; }
         public Image Image { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool AllowHtmlText { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
         public ToolTipItemImageOptions ImageOptions { get; } = new ToolTipItemImageOptions();
     }
     public class ToolTipItemImageOptions { public Image Image { get; set; } public Svg.SvgImage SvgImage { get; set; } public ToolTipImageAlignment Alignment { get; set; } public Size ImageSize { get; set; } }

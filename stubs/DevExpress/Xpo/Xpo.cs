@@ -62,6 +62,14 @@ namespace DevExpress.Xpo
             if (key != null) identityMap[(obj.ClassInfo, key)] = obj;
         }
         public void DropIdentityMap() => identityMap.Clear();
+        /// <summary>Runs a SQL command on the data store's connection (a data store with a Connection property).</summary>
+        public int ExecuteNonQuery(string sql)
+        {
+            var store = DataLayer?.ConnectionProvider;
+            if (!(store?.GetType().GetProperty("Connection")?.GetValue(store) is System.Data.IDbConnection connection)) throw new InvalidOperationException("The data store has no SQL connection.");
+            if (connection.State != System.Data.ConnectionState.Open) connection.Open();
+            using (var command = connection.CreateCommand()) { command.CommandText = sql; return command.ExecuteNonQuery(); }
+        }
         public void Save(object obj) { if (obj is XPBaseObject b) Register(b); }
         public void Delete(object obj) { if (obj is XPBaseObject b) { var key = b.ClassInfo.KeyProperty?.GetValue(b); if (key != null) identityMap.Remove((b.ClassInfo, key)); } }
     }

@@ -14,6 +14,7 @@ namespace DevExpress.XtraBars
 {
     public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
     public enum BarButtonStyle { Default, DropDown, Check, CheckDropDown }
+    public enum BarLinkProperty { Caption, Glyph, Enabled, Visible, Hint, ShortCut, Width }
     public enum BarItemLinkAlignment { Default, Left, Right }
     public enum BarItemPaintStyle { Standard, Caption, CaptionGlyph, CaptionInMenu }
     public enum BarLinkUserDefines { None = 0, Caption = 1, PaintStyle = 2, Glyph = 4, Width = 8, KeyTip = 16 }
@@ -120,6 +121,8 @@ namespace DevExpress.XtraBars
 
         internal void ClickFromLink(BarItemLink link) => OnClick(link);
 
+        /// <summary>Shows a changed property (caption, image, ...) on all links again.</summary>
+        protected void UpdateLinkProperty(BarLinkProperty property) => Refresh();
         /// <summary>Pushes the item's state into the ToolStrip items that show it.</summary>
         public virtual void Refresh()
         {
@@ -256,6 +259,7 @@ namespace DevExpress.XtraBars
     public class BarStaticItem : BarItem
     {
         public BarStaticItem() { }
+        protected internal override BarItemLink CreateLink(BarItemLinkReadOnlyCollection links, object linkedObject) => new BarStaticItemLink(links, this, linkedObject);
         public bool AutoSize { get; set; } = true;
         public int Width { get; set; }
         public StringAlignment TextAlignment { get; set; }
@@ -403,6 +407,12 @@ namespace DevExpress.XtraBars
     {
         public BarButtonItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject) { }
         public new BarButtonItem Item => (BarButtonItem)base.Item;
+    }
+
+    public class BarStaticItemLink : BarItemLink
+    {
+        public BarStaticItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject) { }
+        public new BarStaticItem Item => (BarStaticItem)base.Item;
     }
 
     public class BarCheckItemLink : BarItemLink

@@ -251,7 +251,7 @@ namespace DevExpress.XtraBars
     public class BarAndDockingControllerPropertiesBar
     {
         public bool AllowLinkLighting { get; set; } = true;
-        public DefaultBoolean ScaleIcons { get; set; }
+        public bool ScaleIcons { get; set; }
         public Size DefaultGlyphSize { get; set; } = new Size(16, 16);
         public Size DefaultLargeGlyphSize { get; set; } = new Size(32, 32);
         public bool MenuAnimationType { get; set; }
@@ -268,7 +268,7 @@ namespace DevExpress.XtraBars
         public AppearanceObject MainMenu { get; } = new AppearanceObject();
         public AppearanceObject StatusBar { get; } = new AppearanceObject();
         public AppearanceObject SubMenu { get; } = new AppearanceObject();
-        public AppearanceObject ItemsFont { get; } = new AppearanceObject();
+        public Font ItemsFont { get; set; }
     }
 
     /// <summary>Shared look settings of bar managers.</summary>
@@ -296,7 +296,7 @@ namespace DevExpress.XtraBars
         public PopupControl(IContainer container) : this() { container?.Add(this); }
     }
 
-    public class PopupMenuBase : PopupControl
+    public class PopupMenuBase : PopupControl, IDXDropDownControl
     {
         private BarManager manager;
         private ContextMenuStrip shown;
@@ -351,6 +351,8 @@ namespace DevExpress.XtraBars
             shown.Show(screenPoint);
         }
         public void HidePopup() { if (shown != null && shown.Visible) shown.Close(); }
+        void IDXDropDownControl.Show(IDXMenuManager manager, Control control, Point pos) => ShowPopup(control.PointToScreen(pos));
+        void IDXDropDownControl.Hide() => HidePopup();
 
         protected override void Dispose(bool disposing)
         {

@@ -16,6 +16,9 @@ namespace DevExpress.XtraBars.MessageFilter
 
 namespace DevExpress.XtraBars.Docking2010
 {
+    /// <summary>How a header button behaves: a push button or a check button.</summary>
+    public enum ButtonStyle { PushButton, CheckButton }
+
     /// <summary>Draws a soft shadow frame around a borderless form while it is shown.</summary>
     public class ShadowManager : IDisposable
     {

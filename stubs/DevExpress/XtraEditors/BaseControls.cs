@@ -107,6 +107,8 @@ namespace DevExpress.XtraEditors
     }
 
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    /// <summary>How a control shows that it is loading data.</summary>
+    public enum WaitAnimationOptions { Default, Panel, Indicator }
     public enum LabelLineOrientation { Default, Horizontal, Vertical }
     public enum LineLocation { Default, Top, Center, Bottom, Left, Right }
     public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
@@ -216,6 +218,8 @@ namespace DevExpress.XtraEditors
     /// <summary>A form with a look-and-feel.</summary>
     public class XtraForm : Form
     {
+        /// <summary>True while this form is the active window.</summary>
+        public bool IsActive => Form.ActiveForm == this;
         public XtraForm() { }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -250,12 +254,14 @@ namespace DevExpress.XtraEditors
         public event EventHandler Changed;
         protected void RaiseSizeableChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public XtraUserControl() { }
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+        public DevExpress.LookAndFeel.Helpers.ContainerUserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.Helpers.ContainerUserLookAndFeel(null);
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public ToolTipController ToolTipController { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public bool IsLoading { get; protected set; }
         protected virtual Utils.Controls.IXtraResizableControl GetInnerIXtraResizableControl() => null;
+        /// <summary>Whether MinSize/MaxSize are taken from the inner resizable control.</summary>
+        public bool EnableIXtraResizeableControlInterfaceProxy { get; set; } = true;
     }
 
     /// <summary>A scrollable panel with a look-and-feel.</summary>

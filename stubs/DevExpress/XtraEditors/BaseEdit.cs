@@ -135,6 +135,13 @@ namespace DevExpress.XtraEditors
             return !e.Cancel;
         }
         public bool DoValidate(PopupCloseMode closeMode) => DoValidate();
+        /// <summary>The look of the editor (its repository item's appearance).</summary>
+        public AppearanceObject Appearance => Properties.Appearance;
+        public void BeginUpdate() => Properties.BeginUpdate();
+        public void EndUpdate() => Properties.EndUpdate();
+        protected bool IsDesignMode => DesignMode;
+        /// <summary>Validates the value and writes it to the bound data at once.</summary>
+        public void CompleteChanges() { if (DoValidate()) foreach (Binding b in DataBindings) b.WriteValue(); }
         protected void RaiseInvalidValue(InvalidValueExceptionEventArgs e) => InvalidValue?.Invoke(this, e);
         public virtual void Reset() => EditValue = null;
         public virtual void SelectAll() { }
@@ -330,6 +337,13 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "MemoEdit";
         public new RepositoryItemMemoEdit Properties => base.Properties as RepositoryItemMemoEdit;
         public string[] Lines { get => MaskBox.Lines; set => MaskBox.Lines = value; }
+        int lastHeight;
+        public event EventHandler HeightChanged;
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            if (Height != lastHeight) { lastHeight = Height; HeightChanged?.Invoke(this, EventArgs.Empty); }
+        }
         protected override void UpdateMaskBoxProperties(bool always)
         {
             base.UpdateMaskBoxProperties(always);
@@ -466,7 +480,7 @@ namespace DevExpress.XtraEditors
 
         public virtual void ShowPopup()
         {
-            if (IsPopupOpen || Properties.ReadOnly && !Properties.AllowDropDownWhenReadOnly) return;
+            if (IsPopupOpen || Properties.ReadOnly && Properties.AllowDropDownWhenReadOnly != DefaultBoolean.True) return;
             if (!Properties.RaiseQueryPopUp(this)) return;
             DoShowPopup();
         }
@@ -489,13 +503,16 @@ namespace DevExpress.XtraEditors
             if (closeMode == PopupCloseMode.Normal && !Properties.RaiseQueryCloseUp(this)) return;
             var form = popupForm;
             popupForm = null;
+            form.IsPopupFormClosing = true;
             var e = new CloseUpEventArgs(form.ResultValue, closeMode != PopupCloseMode.Cancel, closeMode);
             OnPopupClosing(e);
             form.HidePopupForm();
-            if (e.AcceptValue) AcceptPopupValue(e.Value);
+            if (e.AcceptValue) { IsAcceptingEditValue = true; try { AcceptPopupValue(e.Value); } finally { IsAcceptingEditValue = false; } }
             OnPopupClosed(closeMode);
         }
         protected virtual void AcceptPopupValue(object value) => EditValue = value;
+        /// <summary>True while the value chosen in the popup is being put into the editor.</summary>
+        protected bool IsAcceptingEditValue { get; private set; }
         protected virtual void OnPopupClosing(CloseUpEventArgs e) => Properties.RaiseCloseUp(this, e);
         protected virtual void OnPopupClosed(PopupCloseMode closeMode) => Properties.RaiseClosed(new ClosedEventArgs(closeMode));
         protected virtual void OnPropertiesChanged_SyncPopup() { }
@@ -942,6 +959,8 @@ namespace DevExpress.XtraEditors.Popup
         }
         public PopupBaseEdit OwnerEdit { get; }
         public Control EmbeddedControl { get; protected set; }
+        /// <summary>True from the moment the editor starts closing this popup.</summary>
+        public bool IsPopupFormClosing { get; internal set; }
         /// <summary>True once the user picked a value in the popup; closing otherwise keeps the editor's value.</summary>
         protected bool ValueChosen { get; set; }
         public virtual object ResultValue => QueryResultValue();

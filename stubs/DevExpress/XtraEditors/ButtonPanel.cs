@@ -55,7 +55,6 @@ namespace DevExpress.XtraEditors.ButtonsPanelControl
         public string ToolTip { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public ButtonImageOptions ImageOptions { get; private set; } = new ButtonImageOptions();
-        /// <summary>A Docking2010 ButtonStyle value (typed as object until that enum exists in the stand-in).</summary>
-        public object Style { get; set; }
+        public DevExpress.XtraBars.Docking2010.ButtonStyle Style { get; set; }
     }
 }

@@ -138,6 +138,7 @@ namespace DevExpress.XtraEditors
             switch (DropDownControl)
             {
                 case Utils.Menu.DXPopupMenu m: m.ShowPopup(this, new Point(0, Height)); break;
+                case Utils.Menu.IDXDropDownControl d: d.Show(null, this, new Point(0, Height)); break;
                 case ContextMenuStrip c: c.Show(this, new Point(0, Height)); break;
                 case Control c: c.Location = PointToScreen(new Point(0, Height)); c.Show(); break;
                 default: DropDownControl?.GetType().GetMethod("ShowPopup", new[] { typeof(Point) })?.Invoke(DropDownControl, new object[] { PointToScreen(new Point(0, Height)) }); break;

@@ -119,6 +119,10 @@ namespace DevExpress.XtraEditors.Repository
         XtraGrid.Views.Base.ColumnView view;
         public RepositoryItemGridLookUpEditBase() { }
         public XtraGrid.Views.Base.ColumnView PopupView { get => view ?? (view = CreateViewInstance()); set => view = value; }
+        public XtraGrid.Views.Base.GridLookUpViewType ViewType { get; set; }
+        public DefaultBoolean SelectFirstRowOnEnterKey { get; set; }
+        /// <summary>Drops the cached rows and display texts; with fireRefresh the editors show the values again.</summary>
+        protected void ResetValuesCache(bool fireRefresh) { controller = null; if (fireRefresh) OnPropertiesChanged(); }
         public bool ShowFooter { get; set; }
         public bool AutoComplete { get; set; }
         public GridLookUpSearchMode SearchMode { get; set; }
@@ -129,6 +133,17 @@ namespace DevExpress.XtraEditors.Repository
         public FindMode PopupFindMode { get; set; }
         protected virtual XtraGrid.GridControl CreateGrid() => new XtraGrid.GridControl();
         protected virtual BaseGridController CreateDataControllerInstance() => new CurrencyDataController();
+        BaseGridController controller;
+        /// <summary>The controller over the look-up's data source (made by CreateDataControllerInstance).</summary>
+        protected BaseGridController Controller
+        {
+            get
+            {
+                if (controller == null) controller = CreateDataControllerInstance();
+                if (controller != null && !ReferenceEquals(controller.DataSource, DataSource)) controller.DataSource = DataSource;
+                return controller;
+            }
+        }
         public void BestFitPopup() { }
     }
 
@@ -238,6 +253,7 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "SearchLookUpEdit";
         public new RepositoryItemSearchLookUpEdit Properties => base.Properties as RepositoryItemSearchLookUpEdit;
         protected override PopupBaseForm CreatePopupForm() => new PopupSearchLookUpEditForm(this);
+        public event AddNewValueEventHandler AddNewValue { add => Properties.AddNewValue += value; remove => Properties.AddNewValue -= value; }
     }
 
     /// <summary>A drop-down of check boxes; the value is the checked values joined by the separator.</summary>
@@ -289,9 +305,24 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Base of the list boxes: a plain list box over items or a data source.</summary>
+    /// <summary>Scroll bars of a list box: the vertical one shows when the items do not fit.</summary>
+    public class ListBoxScrollInfo
+    {
+        public ListBoxScrollInfo(ListBox list)
+        {
+            bool overflow = list.Items.Count * list.ItemHeight > list.ClientSize.Height;
+            VScroll = new ScrollBarInfo(overflow, SystemInformation.VerticalScrollBarWidth);
+        }
+        public ScrollBarInfo VScroll { get; }
+        public class ScrollBarInfo { public ScrollBarInfo(bool visible, int width) { Visible = visible; Width = width; } public bool Visible { get; } public int Width { get; } }
+    }
+
     public class BaseListBoxControl : BaseStyleControl
     {
         protected readonly ListBox list;
+        public Padding ItemPadding { get; set; }
+        /// <summary>State of the list's scroll bars.</summary>
+        protected ListBoxScrollInfo ScrollInfo => new ListBoxScrollInfo(list);
         public BaseListBoxControl()
         {
             list = CreateListBox();
@@ -471,6 +502,8 @@ namespace DevExpress.XtraEditors.Popup
     {
         public PopupGridLookUpEditForm(GridLookUpEditBase ownerEdit) : this(ownerEdit, false) { }
         protected PopupGridLookUpEditForm(GridLookUpEditBase ownerEdit, bool showFind) : base(ownerEdit, showFind) { }
+        /// <summary>The popup's grid view (the repository item's PopupView).</summary>
+        public XtraGrid.Views.Grid.GridView View => (OwnerEdit as GridLookUpEditBase)?.Properties is RepositoryItemGridLookUpEditBase p ? p.View : null;
         protected virtual bool ShouldStoreGridLayout => true;
     }
 

@@ -14,7 +14,7 @@ namespace DevExpress.XtraEditors
         public static DefaultBoolean AllowRoundedWindowCorners { get; set; }
         public static FilterCriteriaDisplayStyle FilterCriteriaDisplayStyle { get; set; }
         public static DefaultBoolean OptimizeRemoteConnectionPerformance { get; set; }
-        public static DefaultBoolean FormThickBorder { get; set; }
+        public static bool FormThickBorder { get; set; }
         public static bool IsPerMonitorDpiAware { get; private set; }
         public static void ForceDirectXPaint() { }
         public static void SetPerMonitorDpiAware() => IsPerMonitorDpiAware = true;

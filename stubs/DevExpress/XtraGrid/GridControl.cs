@@ -45,8 +45,10 @@ namespace DevExpress.XtraGrid
         public string TextStringFormat { get; set; } = "Record {0} of {1}";
     }
 
-    public class GridControl : DevExpress.XtraEditors.Container.EditorContainer
+    public class GridControl : DevExpress.XtraEditors.Container.EditorContainer, DevExpress.XtraEditors.Filtering.IFilteredComponent
     {
+        DevExpress.XtraEditors.Filtering.IBoundPropertyCollection DevExpress.XtraEditors.Filtering.IFilteredComponent.CreateFilterColumnCollection()
+            => new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(MainView as ColumnView);
         public const int InvalidRowHandle = -2147483648;
         public const int NewItemRowHandle = -2147483647;
         public const int AutoFilterRowHandle = -2147483646;
@@ -196,7 +198,7 @@ namespace DevExpress.XtraGrid
         public override void BeginInit() { base.BeginInit(); updateCount++; }
         public override void EndInit() { base.EndInit(); EndUpdate(); }
         protected override DevExpress.XtraEditors.Container.EditorContainerHelper CreateHelper() => new GridEditorContainerHelper(this);
-        public bool AllowRestoreSelectionAndFocusedRow { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowRestoreSelectionAndFocusedRow { get; set; }
         public void ForceInitialize() { var v = MainView; }
         public void ExportToXlsx(string path) => (MainView as ColumnView)?.ExportToXlsx(path);
         public void ExportToXls(string path) => (MainView as ColumnView)?.ExportToXlsx(path);

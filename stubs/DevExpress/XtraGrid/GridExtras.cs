@@ -155,7 +155,7 @@ namespace DevExpress.XtraGrid.Controls
     /// <summary>The find panel over a grid: a text box whose text filters the view.</summary>
     public class FindControl : XtraUserControl
     {
-        protected readonly TextEdit FindEdit = new TextEdit();
+        protected readonly MRUEdit FindEdit = new MRUEdit();
         protected DevExpress.XtraLayout.LayoutControl findLayoutControl = new DevExpress.XtraLayout.LayoutControl { Dock = DockStyle.Fill };
         protected DevExpress.XtraLayout.LayoutControlGroup lcGroupMain = new DevExpress.XtraLayout.LayoutControlGroup { GroupBordersVisible = false };
         protected DevExpress.XtraLayout.LayoutControlItem lciFind = new DevExpress.XtraLayout.LayoutControlItem { TextVisible = false, Size = new Size(200, 26) };
@@ -169,6 +169,9 @@ namespace DevExpress.XtraGrid.Controls
             lciFind.Control = FindEdit;
             lcGroupMain.Items.Add(lciFind);
             FindEdit.EditValueChanged += (s, e) => { if (View != null) View.FindFilterText = FindEdit.Text; };
+            // The clear button empties the find text.
+            FindEdit.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Delete));
+            FindEdit.ButtonClick += (s, e) => { if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete) FindEdit.EditValue = null; };
         }
         public ColumnView View { get; }
         public object Properties { get; }

@@ -86,7 +86,7 @@ namespace DevExpress.XtraLayout
     }
     public class OptionsCustomizationForm
     {
-        public bool DesignTimeCustomizationFormPositionAndSize { get; set; }
+        public System.Drawing.Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
         public bool ShowPropertyGrid { get; set; }
         public bool AllowHandleDeleteKey { get; set; } = true;
     }
@@ -223,6 +223,8 @@ namespace DevExpress.XtraLayout
         public virtual void RegisterFixedItemType(Type itemType) { if (!fixedItemTypes.Contains(itemType)) fixedItemTypes.Add(itemType); }
         public virtual void UnRegisterFixedItemType(Type itemType) => fixedItemTypes.Remove(itemType);
         public virtual void OnEndDeserializing(string restoredVersion) { IsDeserializing = false; }
+        /// <summary>The menu manager that shows the layout's context menus.</summary>
+        public virtual DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         /// <summary>Adds an item for every child control that has none.</summary>
         public virtual void CheckControlsWithoutItems()
         {
@@ -358,7 +360,7 @@ namespace DevExpress.XtraLayout
         public LayoutAppearanceCollection Appearance { get; } = new LayoutAppearanceCollection();
         public UndoManager UndoManager { get; } = new UndoManager();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
-        public object MenuManager { get; set; }
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get => Impl.MenuManager; set => Impl.MenuManager = value; }
         public DevExpress.XtraEditors.IStyleController StyleController { get; set; }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public bool AllowWheelScrollProcessing { get; set; }

@@ -44,7 +44,10 @@ namespace DevExpress.XtraLayout
         [XtraSerializableProperty] public virtual bool TextVisible { get => isTextVisible; set { isTextVisible = value; Changed(); } }
         [XtraSerializableProperty] public virtual Size TextSize { get => textSize; set { textSize = value; Changed(); } }
         [XtraSerializableProperty] public virtual Locations TextLocation { get; set; }
-        public virtual int TextToControlDistance { get; set; } = 5;
+        int textToControlDistance = 5;
+        public virtual int TextToControlDistance { get => textToControlDistance; set => textToControlDistance = value; }
+        /// <summary>The distance set on this item itself.</summary>
+        protected int GetCustomTextToControlDistance() => textToControlDistance;
         public virtual TextAlignModeItem TextAlignMode { get; set; }
         public bool AllowHotTrack { get; set; }
         public bool AllowHtmlStringInCaption { get; set; }
@@ -74,7 +77,8 @@ namespace DevExpress.XtraLayout
         public virtual ILayoutControl Owner { get => owner ?? Parent?.Owner ?? TabOwner?.Owner; set => owner = value; }
         internal TabbedGroup TabOwner { get; private set; }
         internal void SetTabOwner(TabbedGroup t) => TabOwner = t;
-        public AppearanceObject AppearanceItemCaptionBase { get; } = new AppearanceObject();
+        AppearanceObject appearanceItemCaption = new AppearanceObject();
+        public AppearanceObject AppearanceItemCaptionBase => appearanceItemCaption;
         public virtual AppearanceObject AppearanceItemCaption => AppearanceItemCaptionBase;
         public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
         public OptionsCustomizationItem OptionsCustomization { get; } = new OptionsCustomizationItem();
@@ -251,8 +255,10 @@ namespace DevExpress.XtraLayout
     /// <summary>An item that holds other items (groups and tabbed groups).</summary>
     public abstract class LayoutItemContainer : BaseLayoutItem
     {
-        public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceTabPage { get; } = new AppearanceObject();
+        AppearanceObject appearanceGroup = new AppearanceObject();
+        Helpers.LayoutPageAppearance appearanceTabPage = new Helpers.LayoutPageAppearance();
+        public AppearanceObject AppearanceGroup => appearanceGroup;
+        public Helpers.LayoutPageAppearance AppearanceTabPage => appearanceTabPage;
     }
 
     public class LayoutGroup : LayoutItemContainer
@@ -260,7 +266,8 @@ namespace DevExpress.XtraLayout
         public LayoutGroup() { Items = new LayoutGroupItemCollection(this); OptionsItemText = new OptionsItemTextGroup(this); Padding = new Padding(5); }
         public LayoutGroup(LayoutGroup parent) : this() { parent?.Items.Add(this); }
         public LayoutGroupItemCollection Items { get; }
-        public OptionsItemTextGroup OptionsItemText { get; protected set; }
+        OptionsItemTextGroup optionsItemTextCore;
+        public OptionsItemTextGroup OptionsItemText { get => optionsItemTextCore; protected set => optionsItemTextCore = value; }
         public bool GroupBordersVisible { get; set; } = true;
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public LayoutType DefaultLayoutType { get; set; }

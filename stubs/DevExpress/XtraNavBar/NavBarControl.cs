@@ -173,6 +173,12 @@ namespace DevExpress.XtraNavBar
 
     public class NavBarControl : Panel, ISupportInitialize
     {
+        /// <summary>The border: none for NoBorder, else a single line.</summary>
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Default;
+            set => base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
         NavBarGroup activeGroup;
         int lockCount;
         readonly FlowLayoutPanel flow = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true };

@@ -316,6 +316,9 @@ namespace DevExpress.XtraRichEdit.Forms
         }
     }
 
+    /// <summary>Window of the find and replace dialog.</summary>
+    public class SearchTextForm : DevExpress.XtraEditors.XtraForm { }
+
     /// <summary>Asks for a link's text and address.</summary>
     public class HyperlinkDialog : DevExpress.XtraEditors.XtraForm
     {

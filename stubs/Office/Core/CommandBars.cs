@@ -23,6 +23,7 @@ namespace Microsoft.Office.Core
 
     public delegate void _CommandBarButtonEvents_ClickEventHandler(CommandBarButton Ctrl, ref bool CancelDefault);
     public delegate void _CommandBarComboBoxEvents_ChangeEventHandler(CommandBarComboBox Ctrl);
+    public delegate void _CommandBarsEvents_OnUpdateEventHandler();
 
     public class CommandBars : IEnumerable
     {
@@ -47,6 +48,12 @@ namespace Microsoft.Office.Core
             => bars.Select(b => b.FindControl(Type, Id, Tag, Visible, true)).FirstOrDefault(c => c != null);
 
         internal void Remove(CommandBar bar) => bars.Remove(bar);
+
+        /// <summary>Raised when the bars change (Outlook 2007 rebuilds its context menu then).</summary>
+        public event _CommandBarsEvents_OnUpdateEventHandler OnUpdate;
+
+        /// <summary>Raises OnUpdate, as the host does after it changed the bars.</summary>
+        public void Update() => OnUpdate?.Invoke();
 
         public IEnumerator GetEnumerator() => bars.ToList().GetEnumerator();
     }
@@ -181,7 +188,14 @@ namespace Microsoft.Office.Core
 
     public class CommandBarPopup : CommandBarControl
     {
-        internal CommandBarPopup(CommandBarControls owner) : base(owner, MsoControlType.msoControlPopup) => Controls = new CommandBarControls(this);
+        internal CommandBarPopup(CommandBarControls owner) : base(owner, MsoControlType.msoControlPopup)
+        {
+            CommandBar = new CommandBar(null, "Popup");
+            Controls = CommandBar.Controls;
+        }
+
+        /// <summary>The bar of the popup's own controls (the same controls as Controls).</summary>
+        public CommandBar CommandBar { get; }
 
         public CommandBarControls Controls { get; }
     }

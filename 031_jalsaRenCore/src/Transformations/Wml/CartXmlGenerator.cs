@@ -26,7 +26,7 @@ namespace jalsaRen.Core.Transformations.Wml
         public CartXmlGenerator(IUserLicenseLocalItemStore itemStore, string transformation, OutlookItem cartItem)
             : base(itemStore, transformation, ROOT_ELEMENT_NAME, cartItem, "Carts")
         {
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new Core.Data.RelationsManager(itemStore);
             // The superior item is found through the CART relation, not SUPERIORITEM, although it
             // is written and keyed as SuperiorItem.
             _superiorItem = relationsManager.GetSingleRelatedItem(cartItem.ItemGuid, "CART");
@@ -82,7 +82,7 @@ namespace jalsaRen.Core.Transformations.Wml
         /// </summary>
         private OutlookItem[] GetGoodsInCart(string filter = null, string order = null)
         {
-            var relationsManager = new RelationsManager(ItemStore);
+            var relationsManager = new Core.Data.RelationsManager(ItemStore);
             return relationsManager.GetRelatedItemsAsOutlookItems(ItemGuid, "GoodsInCart", "GOODSINCART", filter, order);
         }
 

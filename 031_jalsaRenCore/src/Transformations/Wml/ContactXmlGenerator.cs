@@ -26,7 +26,7 @@ namespace jalsaRen.Core.Transformations.Wml
 
             // The company is looked up only in the Companies folder; if no relation exists,
             // _company stays null.
-            var relationsManager = new RelationsManager(ItemStore);
+            var relationsManager = new Core.Data.RelationsManager(ItemStore);
 
             var companyGuid = relationsManager.GetSingleRelatedItemGuid(contactItem.ItemGuid, "COMPANY", "Companies");
             if (companyGuid != null)

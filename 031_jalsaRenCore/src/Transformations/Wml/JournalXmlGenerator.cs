@@ -27,7 +27,7 @@ namespace jalsaRen.Core.Transformations.Wml
         {
             // Every relation is looked up once here, and each field stays null when no such
             // relation exists.
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new Core.Data.RelationsManager(itemStore);
             _superiorItem = relationsManager.GetSingleRelatedItem(journalItem.ItemGuid, "SUPERIORITEM");
             _company = relationsManager.GetSingleRelatedItem(journalItem.ItemGuid, "COMPANY");
             _contact = relationsManager.GetSingleRelatedItem(journalItem.ItemGuid, "CONTACT");

@@ -23,7 +23,7 @@ namespace jalsaRen.Core.Transformations.Wml
                 leadItem, 
                 "Leads")
         {
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new Core.Data.RelationsManager(itemStore);
             _customer = relationsManager.GetSingleRelatedItem(leadItem.ItemGuid, "CUSTOMER");
             _contactPerson = relationsManager.GetSingleRelatedItem(leadItem.ItemGuid, "CONTACTPERSON");
         }

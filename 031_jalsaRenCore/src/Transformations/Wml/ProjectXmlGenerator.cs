@@ -26,7 +26,7 @@ namespace jalsaRen.Core.Transformations.Wml
                 "Projects")
         {
             // Each relation is resolved once; a missing relation leaves its field null.
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new Core.Data.RelationsManager(itemStore);
             _customer = relationsManager.GetSingleRelatedItem(projectItem.ItemGuid, "CUSTOMER");
             _contactPerson = relationsManager.GetSingleRelatedItem(projectItem.ItemGuid, "CONTACTPERSON");
             _supervisor = relationsManager.GetSingleRelatedItem(projectItem.ItemGuid, "SUPERVISOR");

@@ -25,7 +25,7 @@ namespace jalsaRen.Core.Transformations.Wml
 		public ProposalXmlGenerator(IUserLicenseLocalItemStore itemStore, string transformation, OutlookItem cartItem)
 			: base(itemStore, transformation, ROOT_ELEMENT_NAME, cartItem, "Carts")
 		{
-			var relationsManager = new RelationsManager(itemStore);
+			var relationsManager = new Core.Data.RelationsManager(itemStore);
 			itemParent = relationsManager.GetSingleRelatedItem(cartItem.ItemGuid, "CART");
 			// Customer and contact are looked up with the original parent, before it may be
 			// replaced below, so a null parent is passed to them as null.
@@ -159,7 +159,7 @@ namespace jalsaRen.Core.Transformations.Wml
 
 		private OutlookItem[] GetGoodsInCart(string filter, string order)
 		{
-			var relationsManager = new RelationsManager(ItemStore);
+			var relationsManager = new Core.Data.RelationsManager(ItemStore);
 			return relationsManager.GetRelatedItemsAsOutlookItems(
 				ItemGuid, "GoodsInCart", "GOODSINCART", filter, order);
 		}
@@ -354,7 +354,7 @@ namespace jalsaRen.Core.Transformations.Wml
 				throw new ArgumentNullException("itemStore");
 			}
 
-			var relationsManager = new RelationsManager(itemStore);
+			var relationsManager = new Core.Data.RelationsManager(itemStore);
 
 			// Get customer company from the cart
 			var customer = relationsManager.GetSingleRelatedItem(cartGuid, "Companies", "CUSTOMER");
@@ -425,7 +425,7 @@ namespace jalsaRen.Core.Transformations.Wml
 			{
 				throw new ArgumentNullException("itemStore");
 			}
-			var relationsManager = new RelationsManager(itemStore);
+			var relationsManager = new Core.Data.RelationsManager(itemStore);
 
 			// Get contact person from the cart
 			var contact = relationsManager.GetSingleRelatedItem(cartGuid, "Contacts", "CONTACTPERSON");

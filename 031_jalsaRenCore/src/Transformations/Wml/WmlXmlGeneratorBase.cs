@@ -399,7 +399,7 @@ namespace jalsaRen.Core.Transformations.Wml
 
             // Rich editor content is Markdown. It is converted to HTML and then to plain text,
             // because the Word data file takes plain text.
-            if (tableColumn.Type == ColumnType.RichEditor)
+            if (tableColumn.Type == ColumnType.ctMemoBox)
             {
                 return GetMarkdownFieldValueAsPlainText(item, fieldName);
             }
@@ -457,7 +457,7 @@ namespace jalsaRen.Core.Transformations.Wml
                             // throw. That is why those callers pass false for
                             // writeRelatedItemsData.
                             Guid itemId = new Guid(valueProvider("ItemID"));
-                            OutlookItem relatedItem = new RelationsManager(ItemStore).GetSingleRelatedItem(itemId, additionalFieldItem.RelationType);
+                            OutlookItem relatedItem = new Core.Data.RelationsManager(ItemStore).GetSingleRelatedItem(itemId, additionalFieldItem.RelationType);
                             if (relatedItem != null)
                             {
                                 string newParent = fieldTemplateDefinition.ParentNode ?? parentNode;
@@ -512,9 +512,9 @@ namespace jalsaRen.Core.Transformations.Wml
             }
 
             additionalFieldItem = AdditionalFieldsManager.GetAdditionalFieldItem(additionalFieldFolderName, fieldName);
-            // Only RelationTable additional fields count as relations. An unknown folder is logged
+            // Only Relation additional fields count as relations. An unknown folder is logged
             // and treated as a plain field.
-            return additionalFieldItem?.Type == AdditionalFieldType.RelationTable;
+            return additionalFieldItem?.Type == AdditionalFieldType.Relation;
         }
 
         protected void WriteSystemVariables(XmlWriter writer, string namespacePrefix, Dictionary<string, object> keyValueDictionary, string elementName)
@@ -601,20 +601,20 @@ namespace jalsaRen.Core.Transformations.Wml
 
                 switch (additionalField.Type)
                 {
-                    case AdditionalFieldType.YesNo:
+                    case AdditionalFieldType.CheckBox:
                         return Convert.ToBoolean(item[fieldName]).ToYesNoString();
 
-                    case AdditionalFieldType.Date:
+                    case AdditionalFieldType.DateEdit:
                         return GetDate(item.GetDateTime(fieldName));
 
                     case AdditionalFieldType.ComboBox:
                         return GetEnumValue(item, fieldName, additionalField.EnumName);
 
-                    case AdditionalFieldType.Currency:
+                    case AdditionalFieldType.NumericBox:
                         return GetFormattedCurrency(item, fieldName);
 
-                    case AdditionalFieldType.RelationTable:
-                        RelationsManager relationsManager = new RelationsManager(ItemStore);
+                    case AdditionalFieldType.Relation:
+                        Core.Data.RelationsManager relationsManager = new Core.Data.RelationsManager(ItemStore);
                         OutlookItem relation = relationsManager.GetSingleRelatedItem(item.ItemGuid, additionalField.RelationType);
                         if (relation == null)
                         {

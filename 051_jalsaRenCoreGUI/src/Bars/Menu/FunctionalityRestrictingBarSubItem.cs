@@ -96,7 +96,7 @@ namespace jalsaRen.Core.GUI.Bars.Menu
 				}
 			}
 
-			private void OnPopupBarControlSizeChanged(object sender, EventArgs e)
+			private void OnPopupBarControlSizeChanged(object sender, System.EventArgs e)
 			{
 				// The handler unsubscribes itself, so the minimum width is set once from the first
 				// size. It adds 24 scaled pixels, for example a 200-pixel popup becomes 224.
@@ -104,7 +104,7 @@ namespace jalsaRen.Core.GUI.Bars.Menu
 				subItemParent.PopupMinWidth = subPopupBarControl.Size.Width + DevExpressGuiHelper.GetDpiScaledSize(24);
 			}
 
-			private void OnPopupBarControlDisposed(object sender, EventArgs e)
+			private void OnPopupBarControlDisposed(object sender, System.EventArgs e)
 			{
 				// The handlers are detached when the control is disposed, so paint and size events
 				// stop reaching a disposed control.

@@ -45,7 +45,7 @@ namespace jalsaRen.Core.GUI.Base.Filtering
                 // The handler detaches itself on its first run, so it fires once for this refresh
                 // only. Once loading has finished, it clears the flag and marks the old cached
                 // rows invalid.
-                asyncCompletedHandler = delegate (object sender, EventArgs e)
+                asyncCompletedHandler = delegate (object sender, System.EventArgs e)
                 {
                     gridView.AsyncCompleted -= asyncCompletedHandler;
                     IsDataSourceRefreshing = false;

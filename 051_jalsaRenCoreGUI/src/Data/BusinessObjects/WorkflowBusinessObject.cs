@@ -69,7 +69,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
             }
         }
 
-        void OnWorkflowItemsChanged(object sender, EventArgs e)
+        void OnWorkflowItemsChanged(object sender, System.EventArgs e)
         {
             if (WorkflowItemsChanged != null)
                 WorkflowItemsChanged(sender, e);

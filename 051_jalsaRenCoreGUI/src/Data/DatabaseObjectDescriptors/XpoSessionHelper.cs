@@ -562,7 +562,7 @@ namespace jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors
         Disposed += ( sender, e ) => unboundOutlookItem.DataChanged -= OnUnboundItemDataChanged;
       }
 
-      private void OnUnboundItemDataChanged( object sender, EventArgs e )
+      private void OnUnboundItemDataChanged( object sender, System.EventArgs e )
       {
         // The CTE is replaced, not updated: unregister first, then register the body rebuilt from
         // the item's current values, then refresh the grid so it queries again.

@@ -19,7 +19,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
 
         internal bool PreferedValue { get; set; }
 
-        private void OnEnabledChanged(object sender, EventArgs e)
+        private void OnEnabledChanged(object sender, System.EventArgs e)
         {
             // The flag stops the programmatic Checked change from overwriting PreferedValue.
             try
@@ -33,7 +33,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             }
         }
 
-        private void OnCheckedChanged(object sender, EventArgs e)
+        private void OnCheckedChanged(object sender, System.EventArgs e)
         {
             if (this.suppressPreferedValueChanging)
             {

@@ -68,7 +68,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             this.Click = null;
         }
 
-        private void OnButtonClick(object sender, EventArgs e)
+        private void OnButtonClick(object sender, System.EventArgs e)
         {
             this.Click?.Invoke(sender, e);
         }

@@ -114,7 +114,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             /// The sender is the in-place editor. It is needed so the popup can size itself and
             /// centre on that editor's button.
             /// </summary>
-            private void OnPopup(object sender, EventArgs e)
+            private void OnPopup(object sender, System.EventArgs e)
             {
                 ((PreviewExcelDataPopupControl)this.PopupControl).UpdateContent((PreviewExcelDataPopupEditor)sender);
             }

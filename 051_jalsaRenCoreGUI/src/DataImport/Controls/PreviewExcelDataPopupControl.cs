@@ -223,7 +223,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             return parent;
         }
 
-        private void OnHorizontalScrollBarVisibleChanged(object sender, EventArgs e)
+        private void OnHorizontalScrollBarVisibleChanged(object sender, System.EventArgs e)
         {
             if (this.suppressPopupSizeUpdating)
             {

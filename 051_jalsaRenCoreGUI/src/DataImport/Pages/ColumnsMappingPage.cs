@@ -232,7 +232,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			}
 		}
 
-		protected override void OnHandleCreated(EventArgs e)
+		protected override void OnHandleCreated(System.EventArgs e)
 		{
 			base.OnHandleCreated(e);
 
@@ -652,7 +652,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 				TrimToByte(regularTextColor.B + ((cellColor.B - regularTextColor.B) / 2)));
 		}
 
-		private void OnSheetsComboBoxSelectedIndexChanged(object sender, EventArgs e)
+		private void OnSheetsComboBoxSelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			SheetComboBoxItem selectedSheet = this.SheetsComboBox.SelectedItem as SheetComboBoxItem;
 			if (selectedSheet == null)
@@ -708,7 +708,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			this.UpdateExcelMapedFieldOnImportFieldItem((string)e.Value, (string)this.grdvMappings.GetRowCellValue(e.RowHandle, this.excelFieldGridColumn));
 		}
 
-		private void OnMappingsShownEditor(object sender, EventArgs e)
+		private void OnMappingsShownEditor(object sender, System.EventArgs e)
 		{
 			bool isProcessedByUser = Convert.ToBoolean(this.grdvMappings.GetRowCellValue(this.grdvMappings.FocusedRowHandle, this.isProcessedGridColumn));
 			this.grdvMappings.ActiveEditor.Properties.NullText = isProcessedByUser ? this.doNotImportDisplayText : this.notRecognizedDisplayText;
@@ -755,7 +755,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			repositoryItem.SetNullTextWithoutPropertyChangeEventCall(nullText);
 		}
 
-		private void OnFieldGridLookUpEditRepositoryItemPopup(object sender, EventArgs e)
+		private void OnFieldGridLookUpEditRepositoryItemPopup(object sender, System.EventArgs e)
 		{
 			this.SetGridLookUpViewActiveFilterAndSort((SearchLookUpEdit)sender);
 		}
@@ -905,7 +905,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			}
 		}
 
-		private void OnGridMappingEditValueChanged(object sender, EventArgs e)
+		private void OnGridMappingEditValueChanged(object sender, System.EventArgs e)
 		{
 			this.UpdateMappedFieldCellEditorAppearance((BaseEdit)sender);
 		}
@@ -950,7 +950,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			public string MappedExcelField { get; set; }
 		}
 
-		internal class MappingChangedArgs : EventArgs
+		internal class MappingChangedArgs : System.EventArgs
 		{
 			internal MappingChangedArgs(bool isAnyFieldMapped)
 			{

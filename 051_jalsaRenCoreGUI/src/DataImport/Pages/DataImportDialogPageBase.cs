@@ -36,7 +36,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
                 if (value == false) throw new InvalidOperationException($"'{value}' is not valid value");
 
                 isInitialized = true;
-                InitializationCompleted?.Invoke(this, EventArgs.Empty);
+                InitializationCompleted?.Invoke(this, System.EventArgs.Empty);
             }
         }
         public virtual ImportDialogButtonDescriptor BackButton { get; }

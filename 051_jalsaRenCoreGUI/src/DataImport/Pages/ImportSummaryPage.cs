@@ -135,7 +135,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 
         #region   Event Handlers
         
-        protected override void OnHandleCreated(EventArgs e)
+        protected override void OnHandleCreated(System.EventArgs e)
         {
             base.OnHandleCreated(e);
 
@@ -160,7 +160,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
         }
 
 
-        private void OnOpenImportReportClick(object sender, EventArgs e)
+        private void OnOpenImportReportClick(object sender, System.EventArgs e)
         {
             FileCommander.OpenFile(importReportFilePath, onlyIfHasDefaultApplication: false);
         }
@@ -454,14 +454,14 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
         }
 
 
-        private void OnSendLogButtonClick(object sender, EventArgs e)
+        private void OnSendLogButtonClick(object sender, System.EventArgs e)
         {
             SendLogByEmailHelper.CreateAndDisplayMailWithErrorLog();
             (sender as BaseButton).Enabled = false;
         }
 
 
-        private void OnRepeatDataImportButtonClick(object sender, EventArgs e)
+        private void OnRepeatDataImportButtonClick(object sender, System.EventArgs e)
         {
             // The state is switched to DataProcessing before ImportData is called again.
             DataImportDialog.CurrentDialogState = DataImportDialog.DialogState.DataProcessing;

@@ -162,7 +162,7 @@ namespace jalsaRen.Core.GUI.Grid.ViewPlan
       // Two-line caption: the localized word for week with number and year, then the day and month
       // range of the week.
       return string.Format("{0} {1}, {2}\n{3} - {4}",
-        Resources.StaticCachedResourceStringManager.GetResourceString(System.Reflection.Assembly.GetAssembly(typeof(WeekColumn)), "WEEK"),
+        Core.Resources.StaticCachedResourceStringManager.GetResourceString(System.Reflection.Assembly.GetAssembly(typeof(WeekColumn)), "WEEK"),
         WeekYear.WeekNumber.ToString(), WeekYear.Year.ToString(),
         WeekYear.WeekStart.ToDayAndMonthString(),
         WeekYear.WeekEnd.ToDayAndMonthString());

@@ -26,7 +26,7 @@ namespace jalsaRen.Core.GUI.Reports.ParameterControls
 
         protected void InvokeEditValueChanged()
         {
-            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            EditValueChanged?.Invoke(this, System.EventArgs.Empty);
         }
 
         protected override IXtraResizableControl GetInnerIXtraResizableControl()

@@ -103,7 +103,7 @@ namespace jalsaRen.Core.GUI.Reports.ParameterControls
         /// Events are held back while the popup is open and sent once it closes and the value
         /// settles.
         /// </summary>
-        private void cmbParameter_EditValueChanged(object sender, EventArgs e)
+        private void cmbParameter_EditValueChanged(object sender, System.EventArgs e)
         {
             if (cmbParameter.IsPopupOpen)
                 return;

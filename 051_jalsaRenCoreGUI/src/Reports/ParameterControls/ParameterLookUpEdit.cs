@@ -132,7 +132,7 @@ namespace jalsaRen.Core.GUI.Reports.ParameterControls
                 InvokeEditValueChanged();
         }
 
-        private void lukParameter_EditValueChanged(object sender, EventArgs e)
+        private void lukParameter_EditValueChanged(object sender, System.EventArgs e)
         {
             // Suppresses events while browsing the list; lukParameter_Closed reports the final
             // choice.

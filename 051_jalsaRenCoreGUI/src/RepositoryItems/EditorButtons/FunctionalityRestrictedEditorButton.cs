@@ -29,12 +29,12 @@ namespace jalsaRen.Core.GUI.RepositoryItems.EditorButtons
 
         public event EventHandler RestrictedFunctionalityClick;
 
-        void OnClick(object sender, EventArgs e)
+        void OnClick(object sender, System.EventArgs e)
         {
             // A subscribed handler replaces the default upgrade dialog entirely.
             if (RestrictedFunctionalityClick != null)
             {
-                RestrictedFunctionalityClick?.Invoke(this, EventArgs.Empty);
+                RestrictedFunctionalityClick?.Invoke(this, System.EventArgs.Empty);
                 return;
             }
 

@@ -52,7 +52,7 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
         Initialize();
     }
 
-    public class CheckStateChangingArgs : EventArgs
+    public class CheckStateChangingArgs : System.EventArgs
     {
         public CheckStateChangingArgs(bool oldValue, bool newValue)
         {
@@ -149,7 +149,7 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
     /// isLoaded is set, Animate(bool) applies its end state at once and Animate(AnimationEffect)
     /// does nothing.
     /// </summary>
-    protected override void OnLoad(EventArgs e)
+    protected override void OnLoad(System.EventArgs e)
     {
         base.OnLoad(e);
         UpdateCheckBoxPosition();
@@ -415,7 +415,7 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
     /// Moving between child controls raises a leave/enter pair. Counting keeps the tile highlighted
     /// while the pointer is over any part of it.
     /// </summary>
-    private void OnMouseEnter(object sender, EventArgs e)
+    private void OnMouseEnter(object sender, System.EventArgs e)
     {
         //Do not check lblInfo.Visible!
         //Because of animation and refresh, reliability of such check is not sufficient.
@@ -428,7 +428,7 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
         Refresh();
     }
 
-    private void OnMouseLeave(object sender, EventArgs e)
+    private void OnMouseLeave(object sender, System.EventArgs e)
     {
         mouseEnterCounter--;
         if (checkBox.isAnimating) return;
@@ -436,7 +436,7 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
         Refresh();
     }
 
-    private void OnClick(object sender, EventArgs e)
+    private void OnClick(object sender, System.EventArgs e)
     {
         // Clicks during either animation are ignored, so a new timer never replaces a running one.
         if (animationTimer != null) return;
@@ -453,7 +453,7 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
         }
     }
 
-    private void OnInfoClick(object sender, EventArgs e)
+    private void OnInfoClick(object sender, System.EventArgs e)
     {
         if (animationTimer != null) return;
         

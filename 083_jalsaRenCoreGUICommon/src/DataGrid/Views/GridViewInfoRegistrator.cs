@@ -26,7 +26,7 @@ namespace jalsaRen.Core.GUI.Common.DataGrid.Views
         public override BaseViewHandler CreateHandler(BaseView view) => new GridHandler(view as GridView);
         public override BaseViewInfo CreateViewInfo(BaseView view)
         {
-            if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.RuleFormat))
+            if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.GridConditionalFormating))
             {
                 return new RestrictedFormatRulesGridViewInfo((GridView)view);
             }
@@ -47,7 +47,7 @@ namespace jalsaRen.Core.GUI.Common.DataGrid.Views
             {
                 // The licence is checked again on each calculation, so a licence loaded later also
                 // takes effect.
-                if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.RuleFormat))
+                if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.GridConditionalFormating))
                 {
                     return false;
                 }
@@ -109,9 +109,9 @@ namespace jalsaRen.Core.GUI.Common.DataGrid.Views
             {         
                 switch (ApplicationSettings.ApplicationVisualStyle)
                 {
-                    case ApplicationVisualStyle.DevExpress:
+                    case ApplicationVisualStyle.Classic:
                         return -1;
-                    case ApplicationVisualStyle.DotNet:
+                    case ApplicationVisualStyle.Modern:
                         return DevExpressGuiHelper.GetDpiScaledSize(32);
                     default:
                         // Any visual style other than the two handled here throws.

@@ -1,5 +1,4 @@
 using System.Drawing;
-using DevExpress.XtraEditors.Appearance;
 using DevExpress.XtraEditors;
 
 namespace jalsaRen.Core.GUI.Common.Styles.Office2010

@@ -173,15 +173,15 @@ namespace jalsaRen.Core.Office.Addins.CalendarAddin
             switch (tag)
             {
                 case MENU_CONVERT_TO_WORKREPORT:
-                    return ResourceManager.Instance.GetIconAsBitmap("ConvertToWorkReport", IconSizes.x16);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ConvertToWorkReport", jalsaRen.Resources.IconSizes.Size16);
 
                 case BUTTON_CONVERT_TO_WORKREPORT:
-                    return ResourceManager.Instance.GetIconAsBitmap("ConvertToWorkReport", IconSizes.x32);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ConvertToWorkReport", jalsaRen.Resources.IconSizes.Size32);
 
                 case MENU_CONVERT_TO_JOURNAL:
-                    return ResourceManager.Instance.GetIconAsBitmap("ConvertToJournal", IconSizes.x16);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ConvertToJournal", jalsaRen.Resources.IconSizes.Size16);
                 case BUTTON_CONVERT_TO_JOURNAL:
-                    return ResourceManager.Instance.GetIconAsBitmap("ConvertToJournal", IconSizes.x32);
+                    return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("ConvertToJournal", jalsaRen.Resources.IconSizes.Size32);
 
                 default:
                     return null;

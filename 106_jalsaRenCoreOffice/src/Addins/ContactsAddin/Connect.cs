@@ -9,7 +9,6 @@ using jalsaRen.Core.Office.Controllers.Base;
 using jalsaRen.Core.Office.ItemManagers;
 using jalsaRen.Core.Office.Import;
 using jalsaRen.Core.Office.Interop.Ribbon;
-using jalsaRen.Core.Office.LocalData.AddIn;
 using jalsaRen.Core.Office.Wrappers;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Extensions;
@@ -17,6 +16,8 @@ using jalsaRen.Core.OutlookStub;
 
 using MsOffice = Microsoft.Office.Core;
 using Outlook = Microsoft.Office.Interop.Outlook;
+using OutlookImportType = jalsaRen.Core.OutlookStub.OutlookImportType;
+using OutlookImportThread = jalsaRen.Core.Office.Import.OutlookImportThread;
 
 namespace jalsaRen.Core.Office.Addins.ContactsAddin
 {
@@ -35,7 +36,7 @@ namespace jalsaRen.Core.Office.Addins.ContactsAddin
 		{ get { return Outlook.OlItemType.olContactItem; } }
 
 		protected override OutlookImportType ImportType
-		{ get { return OutlookImportType.ContactsAll; } }
+		{ get { return OutlookImportType.FromFolderHandler; } }
 
 		protected override string FolderName
 		{ get { return "Contacts"; } }

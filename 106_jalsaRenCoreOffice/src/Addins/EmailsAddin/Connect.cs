@@ -15,12 +15,9 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI;
     using jalsaRen.Core.GUI.Common;
-    using jalsaRen.Core.GUI.Covers;
     using jalsaRen.Core.GUI.Dialogs;
     using jalsaRen.Core.GUI.Forms;
     using jalsaRen.Core.GUI.Helpers;
-    using jalsaRen.Core.GUI.Viewers.Collections;
-    using jalsaRen.Core.GUI.Viewers.Fields;
     using jalsaRen.Core.Helpers;
     using jalsaRen.Core.Interfaces;
     using jalsaRen.Core.Licence;
@@ -33,15 +30,14 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
     using jalsaRen.Core.OutlookStub.Helpers;
     using jalsaRen.Core.Resources;
     using jalsaRen.Core.Office.Base;
-    using jalsaRen.Core.Office.Forms;
     using jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base;
     using jalsaRen.Core.Office.Addins.EmailsAddin.Dialogs;
-    using jalsaRen.Core.Office.Addins.EmailsAddin.Forms;
     using jalsaRen.Core.Office.Import;
     using jalsaRen.Core.Office.ItemManagers;
     using jalsaRen.Core.Office.Wrappers;
 
     using jalsaRenResources = jalsaRen.Resources;
+    using OutlookImportThread = jalsaRen.Core.Office.Import.OutlookImportThread;
     using OutlookInterop = Microsoft.Office.Interop.Outlook;
     using jalsaRen.Core.Office.Controllers.Base;
 
@@ -190,6 +186,12 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             }
 
             base.OnNewInspector(inspector);
+        }
+
+        protected override ItemManagerBase CreateItemManager(jalsaRen.Core.OutlookAccess.Application outlookApplication, OutlookWindowsManager windowManager)
+        {
+            this.itemManager = new EmailItemManager(outlookApplication, windowManager);
+            return this.itemManager;
         }
 
         protected override WindowWrapperBase CreateWindow(Inspector inspector, ItemManagerBase itemManager, FormManager formManager, AttachControllerBase attachController)
@@ -416,7 +418,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
         {
             trackEmail = true;
             var itemStore = FormManager.Instance.ItemStore;
-            var recipients = mailItem.GetEmailAddressForTracking(itemStore, MailDirection.Sent);
+            var recipients = mailItem.GetEmailAddressForTracking(itemStore, OutlookAccess.MailDirection.Outgoing);
             var hasRelation = Utility.CheckEmailForRelationsCandidates(recipients, candidates, itemStore, out var item);
 
             if (!hasRelation)
@@ -587,7 +589,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             // null, meaning no custom UI.
             if (ribbonId == "Microsoft.Outlook.Mail.Read")
             {
-                string customUI = jalsaRenResources.jalsaRenResources.LoadStringFromResource(this.GetType(), "AddinEmailRibbon.xml");
+                string customUI = jalsaRen.Core.Office.jalsaRenResources.LoadStringFromResource(this.GetType(), "AddinEmailRibbon.xml");
                 AddinsHelper.AddGtdPanel(ref customUI, AddinsHelper.GtdSeparatorPosition.AtTheEnd);
                 return customUI;
             }
@@ -660,7 +662,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             switch (tag)
             {
                 case BUTTON_IMPORT_MAIL:
-                    return jalsaRenResources.jalsaRenResources.Translate(typeof(Core.GUI.ResourceManager), "Save2eWaySuperTip");
+                    return jalsaRen.Core.Office.jalsaRenResources.Translate(typeof(Core.GUI.ResourceManager), "Save2eWaySuperTip");
                 case BUTTON_SAVE_ATTACHMENTS:
                     return this.GetResourceString("SAVE_ATTACHMENTS_TIP");
                 case BUTTON_GDPR_RELEVANT:
@@ -940,35 +942,35 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             switch (tag)
             {
                 case BUTTON_IMPORT_MAIL: 
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRenResources.IconSizes.Size32x32);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRenResources.IconSizes.Size32);
                 case BUTTON_SAVE_ATTACHMENTS:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveAttachments", jalsaRenResources.IconSizes.Size32x32);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveAttachments", jalsaRenResources.IconSizes.Size32);
                 case BUTTON_GDPR_RELEVANT:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("Gdpr", jalsaRenResources.IconSizes.Size32x32);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("Gdpr", jalsaRenResources.IconSizes.Size32);
                 case BUTTON_CONVERT_TO_LEAD:
                 case MENU_CONVERT_TO_LEAD:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToLead", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToLead", jalsaRenResources.IconSizes.Size16);
                 case BUTTON_CONVERT_TO_PROJECT:
                 case MENU_CONVERT_TO_PROJECT:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToProject", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToProject", jalsaRenResources.IconSizes.Size16);
                 case BUTTON_CONVERT_TO_CONTACT:
                 case MENU_CONVERT_TO_CONTACT:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToContact", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToContact", jalsaRenResources.IconSizes.Size16);
                 case BUTTON_CONVERT_TO_JOURNAL:
                 case MENU_CONVERT_TO_JOURNAL:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToJournal", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToJournal", jalsaRenResources.IconSizes.Size16);
                 case BUTTON_CONVERT_TO_TASK:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToTask", jalsaRenResources.IconSizes.Size32x32);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToTask", jalsaRenResources.IconSizes.Size32);
                 case MENU_CONVERT_TO_TASK:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToTask", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("ConvertToTask", jalsaRenResources.IconSizes.Size16);
                 case MENU_IMPORT_MAIL:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRenResources.IconSizes.Size16);
                 case MENU_SAVE_ATTACHMENTS:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveAttachments", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveAttachments", jalsaRenResources.IconSizes.Size16);
                 case MENU_ATTACHMENT_SAVE:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("SaveToeWay", jalsaRenResources.IconSizes.Size16);
                 case MENU_GDPR_RELEVANT:
-                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("Gdpr", jalsaRenResources.IconSizes.Size16x16);
+                    return jalsaRenResources.ResourceManager.Instance.GetIconAsBitmap("Gdpr", jalsaRenResources.IconSizes.Size16);
             }
 
             return null;
@@ -1217,7 +1219,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
 
         private void OnConvertToOutlookItem(Selection selection, string folderName)
         {
-            Design.DisplayWaitCursor(
+            GUI.Common.Design.DisplayWaitCursor(
                 () =>
                 {
                     var items = selection.GetItems<MailItem>();

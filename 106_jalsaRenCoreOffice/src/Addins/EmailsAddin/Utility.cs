@@ -20,7 +20,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
         public static bool CheckPermissionForRemove(OutlookItem item)
         {
             if (item == null) return false;
-            if (!FormManager.Instance.PermissionsManager.RequestModulePermission(ModulePermission.Remove, item))
+            if (!FormManager.Instance.PermissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.mpDelete, item))
             {
                 XtraMessageBox.Show(StaticCachedResourceStringManager.GetResourceString(System.Reflection.Assembly.GetExecutingAssembly(), "ITEM_REMOVE_FORBIDDEN"),
                         ApplicationSettings.ApplicationName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);

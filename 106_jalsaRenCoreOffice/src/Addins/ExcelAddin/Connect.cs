@@ -20,7 +20,7 @@ using jalsaRen.Core.Office.Interop.Ribbon;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.OutlookAccess;
 
-using jalsaRenResources = jalsaRen.Core.Office.Addins.OutlookAddin.jalsaRenResources;
+using jalsaRenResources = jalsaRen.Core.Office.jalsaRenResources;
 
 using Image = System.Drawing.Image;
 using Timer = System.Windows.Forms.Timer;
@@ -224,6 +224,33 @@ namespace jalsaRen.Core.Office.Addins.ExcelAddin
 		}
 
 		#region IDTExtensibility2
+
+		public void OnConnection(object application, ext_ConnectMode connectMode, object addInInst, ref Array custom)
+		{
+			try
+			{
+				AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+				System.Windows.Forms.Application.ThreadException += Application_ThreadException;
+
+				this.application = (Microsoft.Office.Interop.Excel.Application)application;
+				this.application.WorkbookBeforeSave += Application_WorkbookBeforeSave;
+
+				// Office 2003 has no ribbon: the save button goes on the standard command bar.
+				if (OfficeUtils.GetOfficeVersionType(this.application.Version) == OfficeVersionType.Office2003)
+				{
+					saveButton = navigationControlsBuilder.CreateButton(this.application.CommandBars["Standard"], SAVE_BUTTON_TAG, "SaveToeWay");
+					saveButton.Caption = GetResourceString("EXCEL_SAVE_TO_JALSAREN");
+					saveButton.Enabled = false;
+					saveButton.Click += saveButton_Click;
+				}
+
+				StartButtonStateUpdater();
+			}
+			catch (Exception ex)
+			{
+				Logger.LogError("Unable to connect the Excel add-in", ex);
+			}
+		}
 
 		public void OnDisconnection(ext_DisconnectMode removeMode, ref Array custom)
 		{

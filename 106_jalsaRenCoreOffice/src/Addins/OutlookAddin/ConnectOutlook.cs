@@ -12,7 +12,6 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Core.Net;
 using jalsaRen.Core.Office.Base;
 using jalsaRen.Core.Office.Controllers;
-using jalsaRen.Core.Office.Fields;
 using jalsaRen.Core.Office.Import;
 using jalsaRen.Core.Office.Interfaces;
 using jalsaRen.Core.Office.Interop;
@@ -48,13 +47,14 @@ using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Helpers;
-using jalsaRen.Core.Office.Helpers;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.Resources.Base;
 using Microsoft.Win32;
 using System.IO;
 using Microsoft.VisualBasic;
 using System.Drawing;
+using OutlookImportThread = jalsaRen.Core.Office.Import.OutlookImportThread;
+using Thread = System.Threading.Thread;
 
 namespace jalsaRen.Core.Office.Addins.OutlookAddin
 {
@@ -293,7 +293,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 		{
 			try
 			{
-				if (outlookApplication.OutlookVersionType <= OfficeVersionType.Outlook2007)
+				if (outlookApplication.OutlookVersionType <= OfficeVersionType.Office2007)
 				{
 					SetMenuAndToolbarButtonsState();
 				}
@@ -446,7 +446,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 
 		private void UpdateAllButtons()
 		{
-			if (outlookApplication.OutlookVersionType >= OfficeVersionType.Outlook2010)
+			if (outlookApplication.OutlookVersionType >= OfficeVersionType.Office2010)
 			{
 				if (ribbonUI != null)
 				{		
@@ -464,7 +464,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 
 		private void CreateNavigationControls()
 		{
-			if (outlookApplication.OutlookVersionType <= OfficeVersionType.Outlook2007)
+			if (outlookApplication.OutlookVersionType <= OfficeVersionType.Office2007)
 			{
 				CreateMenu();
 				CreateToolbars();
@@ -1109,7 +1109,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 				case "Home.NewContent.SalePrices":
 				case "Home.NewContent.Carts":
 				case "Home.NewContent.Tasks":
-					return IconSizes.size16x16;
+					return IconSizes.Size16;
 				case "jalsaRen_Export_Import_Group":
 				case "jalsaRen_Preferences_QuickSteps_Group":
 				case "jalsaRen_CRM_Group":
@@ -1137,7 +1137,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 				case "jalsaRen_Folder_Views_WorkCommitment":
 				case "jalsaRen_Folder_Views_AvailableResources":
 				case "jalsaRen_Folder_Views_ResourcePlan":
-					return IconSizes.size32x32;
+					return IconSizes.Size32;
 			}
 
 			throw new InvalidOperationException("Image size for ribbon object with identifier '" + tag + "' is not specified");
@@ -1145,7 +1145,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 
 		private string GetRibbonTabName()
 		{
-			return outlookApplication.OutlookVersionType != OfficeVersionType.Outlook2013 ? MENU_BAR_CAPTION : "JALSAREN-CRM";
+			return outlookApplication.OutlookVersionType != OfficeVersionType.Office2013 ? MENU_BAR_CAPTION : "JALSAREN-CRM";
 		}
 
 		public bool GetExplorerPressed(jalsaRen.Core.Office.Interop.Ribbon.IRibbonControl control)
@@ -1466,13 +1466,13 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 						DoImport();
 						break;
 					case "GTD_Today":
-						SetFollowUpOnItems(control, TaskFollowUpType.FollowedUpToday);
+						SetFollowUpOnItems(control, TaskFollowUpType.Today);
 						break;
 					case "GTD_Tomorrow":
-						SetFollowUpOnItems(control, TaskFollowUpType.FollowedUpTomorrow);
+						SetFollowUpOnItems(control, TaskFollowUpType.Tomorrow);
 						break;
 					case "GTD_Custom":
-						SetFollowUpOnItems(control, TaskFollowUpType.FollowedUpCustom);
+						SetFollowUpOnItems(control, TaskFollowUpType.Custom);
 						break;
 					case "jalsaRen_Folder_Views_WorkCommitment":
 					case "jalsaRen_Folder_Views_AvailableResources":
@@ -1510,7 +1510,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 
 		public void NewItem_Click(jalsaRen.Core.Office.Interop.Ribbon.IRibbonControl control)
 		{
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				try
 				{
@@ -2313,13 +2313,13 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 				switch (ctrl.Tag)
 				{
 					case "QuickToolbar.GTD_Today":
-						SetFollowUpOnItems(selection.GetItems<ItemBase>(), TaskFollowUpType.FollowedUpToday);
+						SetFollowUpOnItems(selection.GetItems<ItemBase>(), TaskFollowUpType.Today);
 						break;
 					case "QuickToolbar.GTD_Tomorrow":
-						SetFollowUpOnItems(selection.GetItems<ItemBase>(), TaskFollowUpType.FollowedUpTomorrow);
+						SetFollowUpOnItems(selection.GetItems<ItemBase>(), TaskFollowUpType.Tomorrow);
 						break;
 					case "QuickToolbar.GTD_Custom":
-						SetFollowUpOnItems(selection.GetItems<ItemBase>(), TaskFollowUpType.FollowedUpCustom);
+						SetFollowUpOnItems(selection.GetItems<ItemBase>(), TaskFollowUpType.Custom);
 						break;
 					default:
 						throw new InvalidOperationException("'" + ctrl.Tag + "' is unrecognized control Tag.");
@@ -2365,11 +2365,11 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 			}
 			else if (folder == "Users")
 			{
-				if (type == FolderViewType.UserCommitment)
+				if (type == FolderViewType.WorkCommitment)
 				{
 					buttonToPress = userWorkCommitmentButton;
 				}
-				else if (type == FolderViewType.UserAvailableResources)
+				else if (type == FolderViewType.AvailableResources)
 				{
 					buttonToPress = userAvailableResourcesButton;
 				}
@@ -2391,13 +2391,13 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 						ribbonHelper.GoToClassicView();
 						break;
 					case "jalsaRen_Folder_Views_WorkCommitment":
-						ribbonHelper.GoToFolderView("Users", FolderViewType.UserCommitment);
+						ribbonHelper.GoToFolderView("Users", FolderViewType.WorkCommitment);
 						break;
 					case "jalsaRen_Folder_Views_AvailableResources":
-						ribbonHelper.GoToFolderView("Users", FolderViewType.UserAvailableResources);
+						ribbonHelper.GoToFolderView("Users", FolderViewType.AvailableResources);
 						break;
 					case "jalsaRen_Folder_Views_ResourcePlan":
-						ribbonHelper.GoToFolderView("Projects", FolderViewType.ProjectResourcePlan);
+						ribbonHelper.GoToFolderView("Projects", FolderViewType.ResourcePlan);
 						break;
 					default:
 						throw new NotImplementedException("Unknown button");
@@ -2552,7 +2552,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 
 		private void NewFile_Click(CommandBarButton ctrl, ref bool cancelDefault)
 		{
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				try
 				{
@@ -2698,7 +2698,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 					{
 						return null;
 					}
-					string resourceName = (int)outlookApplication.OutlookVersionType >= (int)OfficeVersionType.Outlook2016 ? "SuperiorItem_2016.ofs" : "SuperiorItem.ofs";
+					string resourceName = (int)outlookApplication.OutlookVersionType >= (int)OfficeVersionType.Office2016 ? "SuperiorItem_2016.ofs" : "SuperiorItem.ofs";
 					return byteResourceManager.LoadResource("jalsaRen.Core.Office.Regions", resourceName);
 				}
 				return null;
@@ -2852,7 +2852,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 
 			OutlookEmbededExplorerHelper.GoToUrl(url, () =>
 				{
-					if (outlookApplication.OutlookVersionType >= OfficeVersionType.Outlook2010)
+					if (outlookApplication.OutlookVersionType >= OfficeVersionType.Office2010)
 					{
 						UpdateRibbonsFolderViewsGroups();
 					}

@@ -29,7 +29,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 			// straight to the separate window.
 			if (ApplicationSettings.OpenActiveXOutsideOutlook || forceToOpenFolderInNewWindow)
 			{
-				ActiveXWrapperForm.OpenForm(OutlookApplicationManager.Instance, url);
+				ActiveXWrapperForm.OpenForm(OutlookApplicationManager.Instance, url, forceToOpenFolderInNewWindow);
 				return;
 			}
 
@@ -79,7 +79,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 				Logger.LogWarning(String.Format("Unable to open URL '{0}' inside Outlook", url), e);
 				// Any COM failure on the embedded path falls back to the separate window with the
 				// same URL.
-				ActiveXWrapperForm.OpenForm(OutlookApplicationManager.Instance, url);
+				ActiveXWrapperForm.OpenForm(OutlookApplicationManager.Instance, url, false);
 			}
 			finally
 			{

@@ -1,5 +1,4 @@
 using jalsaRen.Core.Office.Controls.Base;
-using jalsaRen.Core.Office.Ribbon;
 using Microsoft.Office.Interop.Outlook;
 using System;
 using System.Runtime.InteropServices;

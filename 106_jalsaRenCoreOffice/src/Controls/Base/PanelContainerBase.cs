@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using jalsaRen.Core.Logging;
 using jalsaRen.Core.Office.Win32;
 
 namespace jalsaRen.Core.Office.Controls.Base

@@ -2,7 +2,6 @@
 
 using System;
 using DevExpress.XtraBars;
-using jalsaRen.Core.GUI.Commands;
 using jalsaRen.Core.Office.Xml;
 
 #endregion

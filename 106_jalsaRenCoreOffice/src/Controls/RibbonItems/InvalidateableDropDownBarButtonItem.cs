@@ -144,7 +144,7 @@ namespace jalsaRen.Core.Office.Controls.RibbonItems
                 var resourceName = ribbonButton.GetImageResourceName(ribbonHelper);
                 if (!String.IsNullOrEmpty(resourceName))
                 {
-                    var icon = ResourceManager.Instance.GetIconAsBitmap(resourceName, IconSizes.Icon16x16);
+                    var icon = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(resourceName, jalsaRen.Resources.IconSizes.Size16);
                     // Each new link adds its icon to the manager's shared image collection.
                     barButtonItem.ImageIndex = ImageCollection.Images.Add(icon);
                 }

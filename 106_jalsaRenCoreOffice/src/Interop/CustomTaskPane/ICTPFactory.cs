@@ -17,6 +17,6 @@ namespace jalsaRen.Core.Office.Interop.CustomTaskPane
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(1)]
         [return: MarshalAs(UnmanagedType.Interface)]
-        CustomTaskPane CreateCTP([In][MarshalAs(UnmanagedType.BStr)] string CTPAxID, [In][MarshalAs(UnmanagedType.BStr)] string CTPTitle, [In][Optional][MarshalAs(UnmanagedType.Struct)] object CTPParentWindow);
+        _CustomTaskPane CreateCTP([In][MarshalAs(UnmanagedType.BStr)] string CTPAxID, [In][MarshalAs(UnmanagedType.BStr)] string CTPTitle, [In][Optional][MarshalAs(UnmanagedType.Struct)] object CTPParentWindow);
     }
 }

@@ -34,4 +34,13 @@ namespace DevExpress.Utils.Drawing
         public virtual Rectangle CalcBoundsByClientRectangle(ObjectInfoArgs e) { var r = e.Bounds; r.Inflate(1, 1); return r; }
         public static void DrawObject(GraphicsCache cache, ObjectPainter painter, ObjectInfoArgs e) { e.Cache = cache; painter?.DrawObject(e); }
     }
+
+    /// <summary>An inner element drawn with an object (e.g. a column header's sort arrow).</summary>
+    public class DrawElementInfo { public ObjectInfoArgs ElementInfo { get; set; } public bool Visible { get; set; } = true; }
+    public class DrawElementInfoCollection : System.Collections.Generic.List<DrawElementInfo>
+    {
+        public void DrawObjects(ObjectInfoArgs info, GraphicsCache cache, Point offset) { }
+    }
+    /// <summary>Info of a sort arrow shape.</summary>
+    public class SortedShapeObjectInfoArgs : ObjectInfoArgs { }
 }

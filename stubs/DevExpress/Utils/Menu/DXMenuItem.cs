@@ -118,6 +118,13 @@ namespace DevExpress.Utils.Menu
 
     public class OptionsMultiColumn { public int ColumnCount { get; set; } public DefaultBoolean ShowItemText { get; set; } public DefaultBoolean LargeImages { get; set; } public int ImageHorizontalAlignment { get; set; } }
 
+    /// <summary>A control a drop-down button opens below itself.</summary>
+    public interface IDXDropDownControl
+    {
+        void Show(IDXMenuManager manager, Control control, Point pos);
+        void Hide();
+    }
+
     public interface IDXMenuManager
     {
         void ShowPopupMenu(DXPopupMenu menu, Control control, Point pos);

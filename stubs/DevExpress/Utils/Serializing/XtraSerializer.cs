@@ -108,6 +108,7 @@ namespace DevExpress.Utils.Serializing
             using (var fs = File.OpenRead(path)) return DeserializeCore(fs, appName, objects);
         }
         protected override IXtraPropertyCollection Deserialize(Stream stream, string appName, IList objects) => DeserializeCore(stream, appName, objects);
+        protected virtual System.Xml.XmlReader CreateReader(Stream stream) => System.Xml.XmlReader.Create(stream, new System.Xml.XmlReaderSettings { IgnoreWhitespace = true });
         protected virtual IXtraPropertyCollection DeserializeCore(Stream stream, string appName, IList objects)
         {
             var doc = XDocument.Load(stream);

@@ -169,7 +169,7 @@ namespace DevExpress.Utils.Svg
         public static SvgBitmap FromStream(Stream stream) => new SvgBitmap(new SvgImage(stream));
         public static SvgBitmap FromFile(string path) => new SvgBitmap(SvgImage.FromFile(path));
         public Image Render(SvgPalette palette = null) => SvgImage.Render(palette);
-        public Image Render(Size size, SvgPalette palette, DefaultBoolean useCache = DefaultBoolean.Default, DefaultBoolean autoSize = DefaultBoolean.Default) => SvgImage.Render(size, palette, useCache, autoSize);
+        public Image Render(Size size, SvgPalette palette = null, DefaultBoolean useCache = DefaultBoolean.Default, DefaultBoolean autoSize = DefaultBoolean.Default) => SvgImage.Render(size, palette, useCache, autoSize);
         public Image Render(SvgPalette palette, double scale) => SvgImage.Render(new Size((int)(SvgImage.Width * scale), (int)(SvgImage.Height * scale)), palette);
     }
 }

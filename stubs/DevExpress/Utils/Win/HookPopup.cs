@@ -23,9 +23,11 @@ namespace DevExpress.Utils.Win
         public IPopupControl Popup { get; }
         public IPopupControlEx PopupEx => Popup as IPopupControlEx;
         public bool PreFilterMessage(ref Message m) => PreFilterMessageCore(m.Msg, m.HWnd, m.WParam);
+        /// <summary>Whether activating another window closes the popup.</summary>
+        protected virtual bool AllowClosePopupOnDeactivation => true;
         protected virtual bool PreFilterMessageCore(int Msg, IntPtr HWnd, IntPtr WParam)
         {
-            if (Msg == CoreMessages.WM_ACTIVATE && LoWord(WParam) != 0 && PopupEx != null) PopupEx.CheckClosePopup(GetControl(HWnd), HWnd);
+            if (Msg == CoreMessages.WM_ACTIVATE && LoWord(WParam) != 0 && PopupEx != null && AllowClosePopupOnDeactivation) PopupEx.CheckClosePopup(GetControl(HWnd), HWnd);
             return false;
         }
         protected Control GetControl(IntPtr hWnd) => Control.FromHandle(hWnd);

@@ -114,7 +114,7 @@ namespace DevExpress.XtraBars.Ribbon
         public bool AllowTextClipping { get; set; } = true;
         public bool AllowMinimize { get; set; } = true;
         public bool ShowCaptionButton { get; set; } = true;
-        public bool CaptionButtonVisible { get => ShowCaptionButton; set => ShowCaptionButton = value; }
+        public DefaultBoolean CaptionButtonVisible { get => ShowCaptionButton ? DefaultBoolean.True : DefaultBoolean.False; set => ShowCaptionButton = value != DefaultBoolean.False; }
         public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
         public string KeyTip { get; set; }
         public event EventHandler CaptionButtonClick;
@@ -365,6 +365,9 @@ namespace DevExpress.XtraBars.Ribbon
             base.Dispose(disposing);
         }
     }
+
+    /// <summary>Popup window showing a group of a minimized ribbon.</summary>
+    public class RibbonMinimizedGroupPopupForm : Form { }
 
     /// <summary>The status bar under a ribbon form.</summary>
     [ToolboxItem(false)]

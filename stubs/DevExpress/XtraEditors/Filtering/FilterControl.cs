@@ -57,6 +57,12 @@ namespace DevExpress.Data.Filtering.Helpers
 
 namespace DevExpress.XtraEditors.Filtering
 {
+    /// <summary>A control whose data a filter control can edit a filter for.</summary>
+    public interface IFilteredComponent
+    {
+        IBoundPropertyCollection CreateFilterColumnCollection();
+    }
+
     public interface IBoundPropertyCollection
     {
         IBoundProperty this[string fieldName] { get; }
@@ -197,7 +203,7 @@ namespace DevExpress.XtraEditors
         public bool ShowOperandTypeIcon { get; set; }
         public bool ShowGroupCommandsIcon { get; set; }
         public bool UseMenuForOperandsAndOperators { get; set; }
-        public bool AllowAggregateEditing { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowAggregateEditing { get; set; }
         public bool AllowCreateDefaultClause { get; set; } = true;
         public bool ShowDateTimeOperators { get; set; } = true;
         public Utils.Menu.IDXMenuManager MenuManager { get; set; }
@@ -210,7 +216,11 @@ namespace DevExpress.XtraEditors
         protected virtual void OnFilterChanged(FilterChangedAction action) => FilterChanged?.Invoke(this, new FilterChangedEventArgs(action));
 
         /// <summary>Takes the columns of a data table, a list or a data source.</summary>
-        public void SetFilterSourceControl(object source) { SourceControl = source; }
+        public void SetFilterSourceControl(object source)
+        {
+            SourceControl = source;
+            if (source is IFilteredComponent c && c.CreateFilterColumnCollection() is FilterColumnCollection columns) SetFilterColumnsCollection(columns);
+        }
         public void SetFilterColumnsCollection(FilterColumnCollection columns) { FilterColumns.Clear(); if (columns != null) FilterColumns.AddRange(columns); }
         public void SetDefaultColumn(FilterColumn column) { }
         public void ApplyFilter() => OnFilterChanged(FilterChangedAction.RebuildWholeTree);
@@ -224,12 +234,14 @@ namespace DevExpress.XtraEditors
         public FilterBuilder() { }
         public FilterBuilder(FilterColumnCollection columns, Utils.Menu.IDXMenuManager manager, LookAndFeel.UserLookAndFeel lookAndFeel, object view, FilterColumn fColumn)
         {
-            Columns = columns; DefaultColumn = fColumn; Text = "Filter"; Size = new Size(500, 300); StartPosition = FormStartPosition.CenterParent;
+            Columns = columns; DefaultColumn = fColumn; Client = view as XtraGrid.Views.Grid.GridView; Text = "Filter"; Size = new Size(500, 300); StartPosition = FormStartPosition.CenterParent;
             AcceptButton = ok; Controls.Add(ok);
             Load += (s, e) => EnsureControl();
         }
         public FilterColumnCollection Columns { get; }
         public FilterColumn DefaultColumn { get; }
+        /// <summary>The view whose filter is edited.</summary>
+        protected XtraGrid.Views.Grid.GridView Client { get; }
         public IFilterControl FilterControl => EnsureControl();
         public CriteriaOperator FilterCriteria { get => FilterControl.FilterCriteria; set => FilterControl.FilterCriteria = value; }
         protected virtual IFilterControl CreateFilterControlCore() => new FilterControl();

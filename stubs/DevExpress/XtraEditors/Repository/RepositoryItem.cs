@@ -23,13 +23,14 @@ namespace DevExpress.XtraEditors.Repository
     {
         BaseEdit ownerEdit;
         bool readOnly;
-        string nullText = "";
+        protected string fNullText = "";
         int lockUpdate;
 
         public RepositoryItem() { }
 
         public string Name { get; set; }
         public object Tag { get; set; }
+        public bool Enabled { get; set; } = true;
         public virtual string EditorTypeName => "BaseEdit";
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
@@ -37,12 +38,13 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public virtual bool ReadOnly { get => readOnly; set { if (readOnly == value) return; readOnly = value; ReadOnlyChanged?.Invoke(this, EventArgs.Empty); OnPropertiesChanged(); } }
-        public virtual string NullText { get => nullText; set { nullText = value ?? ""; OnPropertiesChanged(); } }
-        public virtual bool AllowMouseWheel { get; set; } = true;
+        public virtual string NullText { get => fNullText; set { fNullText = value ?? ""; OnPropertiesChanged(); } }
+        protected bool fAllowMouseWheel = true;
+        public virtual bool AllowMouseWheel { get => fAllowMouseWheel; set => fAllowMouseWheel = value; }
         public bool AllowFocused { get; set; } = true;
         public bool AutoHeight { get; set; } = true;
         public virtual BorderStyles BorderStyle { get; set; }
-        public bool AllowHtmlDraw { get; set; }
+        public DefaultBoolean AllowHtmlDraw { get; set; }
         public DefaultBoolean AllowInplaceAutoFilter { get; set; }
         public ExportMode ExportMode { get; set; }
         public string AccessibleName { get; set; }
@@ -74,7 +76,9 @@ namespace DevExpress.XtraEditors.Repository
 
         public void SetOwnerEdit(BaseEdit edit) => ownerEdit = edit;
 
-        public virtual void BeginInit() => IsLoading = true;
+        /// <summary>True until the first initialization starts.</summary>
+        protected bool IsFirstInit { get; private set; } = true;
+        public virtual void BeginInit() { IsLoading = true; IsFirstInit = false; }
         public virtual void EndInit() { IsLoading = false; OnPropertiesChanged(); }
         public void BeginUpdate() => lockUpdate++;
         public void EndUpdate() { if (--lockUpdate <= 0) { lockUpdate = 0; OnPropertiesChanged(); } }
@@ -100,7 +104,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             if (item == null) return;
             BeginUpdate();
-            Name = item.Name; Tag = item.Tag; readOnly = item.readOnly; nullText = item.nullText; AllowMouseWheel = item.AllowMouseWheel; AllowFocused = item.AllowFocused;
+            Name = item.Name; Tag = item.Tag; readOnly = item.readOnly; fNullText = item.fNullText; AllowMouseWheel = item.AllowMouseWheel; AllowFocused = item.AllowFocused;
             AutoHeight = item.AutoHeight; BorderStyle = item.BorderStyle; AllowHtmlDraw = item.AllowHtmlDraw;
             Appearance.Assign(item.Appearance); AppearanceReadOnly.Assign(item.AppearanceReadOnly); AppearanceDisabled.Assign(item.AppearanceDisabled); AppearanceFocused.Assign(item.AppearanceFocused);
             DisplayFormat.Assign(item.DisplayFormat); EditFormat.Assign(item.EditFormat);
@@ -154,6 +158,34 @@ namespace DevExpress.XtraEditors.Repository
 
         public virtual ViewInfo.BaseEditViewInfo CreateViewInfo() => new ViewInfo.BaseEditViewInfo(this);
         public virtual Drawing.BaseEditPainter CreatePainter() => new Drawing.BaseEditPainter();
+
+        /// <summary>The printed form of a cell: a bordered text brick with the display text.</summary>
+        public virtual XtraPrinting.IVisualBrick GetBrick(PrintCellHelperInfo info) => CreateTextBrick(info);
+        /// <summary>A view info laid out over the cell (bounds relative to the cell).</summary>
+        protected virtual ViewInfo.BaseEditViewInfo PreparePrintViewInfo(PrintCellHelperInfo info, bool allowDraw)
+        {
+            var vi = CreateViewInfo();
+            vi.EditValue = info.EditValue;
+            vi.Bounds = new Rectangle(Point.Empty, info.Rectangle.Size);
+            vi.CalcViewInfo(info.Graphics);
+            return vi;
+        }
+        protected virtual XtraPrinting.BrickStyle CreateBrickStyle(PrintCellHelperInfo info, string type)
+        {
+            var style = new XtraPrinting.BrickStyle { BackColor = info.Appearance.BackColor.IsEmpty ? Color.Transparent : info.Appearance.BackColor, BorderColor = info.LineColor, Sides = XtraPrinting.BorderSide.All };
+            if (type == "text") SetupTextBrickStyleProperties(info, style);
+            return style;
+        }
+        protected virtual void SetupTextBrickStyleProperties(PrintCellHelperInfo info, XtraPrinting.BrickStyle style)
+        {
+            style.Font = info.Appearance.GetFont();
+            style.ForeColor = info.Appearance.ForeColor.IsEmpty ? Color.Black : info.Appearance.ForeColor;
+            using (var f = info.Appearance.GetStringFormat()) style.StringFormat = new XtraPrinting.BrickStringFormat(f.Alignment, f.LineAlignment, (f.FormatFlags & StringFormatFlags.NoWrap) == 0);
+        }
+        protected virtual XtraPrinting.IPanelBrick CreatePanelBrick(PrintCellHelperInfo info, bool checkSides, XtraPrinting.BrickStyle style)
+            => new XtraPrinting.PanelBrick { Style = style, Rect = info.Rectangle };
+        protected virtual XtraPrinting.ITextBrick CreateTextBrick(PrintCellHelperInfo info)
+            => new XtraPrinting.TextBrick { Style = CreateBrickStyle(info, "text"), Text = GetDisplayText(info.EditValue), Value = info.EditValue, Rect = info.Rectangle };
     }
 
     public class BeforeShowMenuEventArgs : EventArgs
@@ -169,11 +201,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTextEdit : RepositoryItem
     {
-        int maxLength;
+        protected int fMaxLength;
         public RepositoryItemTextEdit() { MaskSettings = new MaskSettings(Mask); }
         public override string EditorTypeName => "TextEdit";
         public override ViewInfo.BaseEditViewInfo CreateViewInfo() => new ViewInfo.TextEditViewInfo(this);
-        public int MaxLength { get => maxLength; set { maxLength = value; OnPropertiesChanged(); } }
+        public int MaxLength { get => fMaxLength; set { fMaxLength = value; OnPropertiesChanged(); } }
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskSettings MaskSettings { get; }
         public char PasswordChar { get; set; }
@@ -208,7 +240,7 @@ namespace DevExpress.XtraEditors.Repository
             base.Assign(item);
             if (item is RepositoryItemTextEdit t)
             {
-                maxLength = t.maxLength; Mask.Assign(t.Mask); PasswordChar = t.PasswordChar; UseSystemPasswordChar = t.UseSystemPasswordChar; CharacterCasing = t.CharacterCasing;
+                fMaxLength = t.fMaxLength; Mask.Assign(t.Mask); PasswordChar = t.PasswordChar; UseSystemPasswordChar = t.UseSystemPasswordChar; CharacterCasing = t.CharacterCasing;
                 NullValuePrompt = t.NullValuePrompt; AllowNullInput = t.AllowNullInput; EditValueChangedFiringMode = t.EditValueChangedFiringMode; TextAlignment = t.TextAlignment;
             }
         }
@@ -310,7 +342,7 @@ namespace DevExpress.XtraEditors.Repository
         public Size PopupFormMinSize { get; set; }
         public bool PopupSizeable { get; set; } = true;
         public ResizeMode PopupResizeMode { get; set; }
-        public bool AllowDropDownWhenReadOnly { get; set; }
+        public DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public bool ImmediatePopup { get; set; }
         public PopupWidthMode PopupWidthMode { get; set; }
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
@@ -636,15 +668,15 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment PictureAlignment2 { get; set; }
         public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public bool ShowMenu { get; set; } = true;
-        public bool ShowZoomSubMenu { get; set; }
-        public bool ShowEditMenuItem { get; set; }
+        public DefaultBoolean ShowZoomSubMenu { get; set; }
+        public DefaultBoolean ShowEditMenuItem { get; set; }
         public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
-        public bool AllowZoom { get; set; }
-        public bool AllowZoomOnMouseWheel { get; set; }
-        public bool AllowScrollOnMouseWheel { get; set; }
+        public DefaultBoolean AllowZoom { get; set; }
+        public DefaultBoolean AllowZoomOnMouseWheel { get; set; }
+        public DefaultBoolean AllowScrollOnMouseWheel { get; set; }
         public bool AllowScrollViaMouseDrag { get; set; }
         public bool ShowScrollBars { get; set; }
-        public bool AllowAnimationOnValueChanged { get; set; }
+        public DefaultBoolean AllowAnimationOnValueChanged { get; set; }
         public int ZoomPercent { get; set; } = 100;
         public Image InitialImage { get; set; }
         public Image ErrorImage { get; set; }
@@ -750,4 +782,19 @@ namespace DevExpress.XtraEditors
     public enum PopupFilterMode { Default, StartsWith, Contains }
     public enum PopupWidthMode { Default, ContentWidth, UseEditorWidth }
     public enum RadioGroupItemsLayout { Default, Columns, Flow }
+}
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>What a repository item needs to print one cell.</summary>
+    public class PrintCellHelperInfo
+    {
+        public PrintCellHelperInfo(Color lineColor, object editValue, AppearanceObject appearance, Rectangle rectangle, Graphics graphics = null)
+        { LineColor = lineColor; EditValue = editValue; Appearance = appearance ?? new AppearanceObject(); Rectangle = rectangle; Graphics = graphics; }
+        public Color LineColor { get; }
+        public object EditValue { get; }
+        public AppearanceObject Appearance { get; }
+        public Rectangle Rectangle { get; }
+        public Graphics Graphics { get; }
+    }
 }

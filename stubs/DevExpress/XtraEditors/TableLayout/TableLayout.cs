@@ -28,6 +28,15 @@ namespace DevExpress.XtraEditors.TableLayout
         public Size ImageSize { get; set; }
     }
 
+    /// <summary>Appearances of an element in its states.</summary>
+    public class TileItemElementAppearances
+    {
+        public AppearanceObject Normal { get; } = new AppearanceObject();
+        public AppearanceObject Hovered { get; } = new AppearanceObject();
+        public AppearanceObject Selected { get; } = new AppearanceObject();
+        public AppearanceObject Pressed { get; } = new AppearanceObject();
+    }
+
     /// <summary>One text or image cell of a template, shown from a field.</summary>
     public class TemplatedItemElement
     {
@@ -40,7 +49,7 @@ namespace DevExpress.XtraEditors.TableLayout
         public TileItemContentAlignment TextAlignment { get; set; }
         public TileItemContentAlignment ImageAlignment { get; set; }
         public TemplatedItemElementImageOptions ImageOptions { get; } = new TemplatedItemElementImageOptions();
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public TileItemElementAppearances Appearance { get; } = new TileItemElementAppearances();
         public bool Visible { get; set; } = true;
         public string Name { get; set; }
     }

@@ -20,8 +20,7 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
-        public bool AllowGroup { get => allowGroup != DefaultBoolean.False; set => allowGroup = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean allowGroup = DefaultBoolean.Default;
+        public DefaultBoolean AllowGroup { get; set; }
         public bool AllowIncrementalSearch { get; set; } = true;
         public DefaultBoolean AllowMerge { get; set; }
         public bool AllowMove { get; set; } = true;
@@ -45,7 +44,7 @@ namespace DevExpress.XtraGrid.Columns
         public AutoFilterCondition AutoFilterCondition { get; set; }
         public FilterPopupMode FilterPopupMode { get; set; }
         public bool ImmediateUpdateAutoFilter { get; set; } = true;
-        public bool ShowBlanksFilterItems { get; set; }
+        public DefaultBoolean ShowBlanksFilterItems { get; set; }
         public DefaultBoolean AllowFilterModeChanging { get; set; }
     }
 
@@ -135,7 +134,7 @@ namespace DevExpress.XtraGrid.Columns
         public FormatInfo GroupFormat { get; } = new FormatInfo();
         public int ImageIndex { get; set; } = -1;
         public ColumnImageOptions ImageOptions { get; } = new ColumnImageOptions();
-        public HorzAlignment ImageAlignment { get; set; }
+        public StringAlignment ImageAlignment { get; set; }
         public object Tag { get; set; }
         public string ToolTip { get; set; } = "";
         public string Description { get; set; } = "";
@@ -197,7 +196,7 @@ namespace DevExpress.XtraGrid.Columns
         public object Images { get; set; }
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
         public Size SvgImageSize { get; set; }
-        public HorzAlignment Alignment { get; set; }
+        public StringAlignment Alignment { get; set; }
     }
 
     public class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>

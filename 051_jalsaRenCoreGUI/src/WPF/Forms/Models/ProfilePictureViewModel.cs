@@ -136,7 +136,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                     ApplyBrushChanges();
                 }
 
-                void OnStoryboardCompleted(object sender, EventArgs e)
+                void OnStoryboardCompleted(object sender, System.EventArgs e)
                 {
                     ApplyBrushChanges();
                 }
@@ -173,7 +173,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
 
         public ImageSource PictureButtonImageSource
         {
-            get => WpfSvgRenderer.CreateImageSource(Resources.ResourceManager.Instance.GetFluentUIScalableBitmap(PictureButtonImageResourceKey).SvgImage, new WindowSize(16, 16));
+            get => WpfSvgRenderer.CreateImageSource(jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap(PictureButtonImageResourceKey).SvgImage, new WindowSize(16, 16));
         }
 
         public ObservableCollection<ProfilePictureMenuItemDescriptor> ContextMenuItems
@@ -393,7 +393,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                         // The handler detaches itself on the first change and rebuilds the brush.
                         // Rebuilding calls this method again, which subscribes anew, so only one
                         // subscription exists at any time.
-                        void OnEditValueChanged(object sender, EventArgs e)
+                        void OnEditValueChanged(object sender, System.EventArgs e)
                         {
                             fieldControl.EditValueChanged -= OnEditValueChanged;
 
@@ -435,7 +435,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 }
             }
 
-            return Resources.ResourceManager.Instance.GetFluentUIScalableBitmap(iconByFolderName).SvgImage;
+            return jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap(iconByFolderName).SvgImage;
         }
 
         /// <summary>
@@ -521,7 +521,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 // single-field elements do nothing.
                 RefreshItemPicture += () => Refresh(sourceFieldControls);
 
-                void OnSourceFieldControlEditValueChanged(object sender, EventArgs e) => Refresh(sourceFieldControls);
+                void OnSourceFieldControlEditValueChanged(object sender, System.EventArgs e) => Refresh(sourceFieldControls);
             }
 
             private System.Drawing.Image GetFieldControlImage(ISimpleFieldControl fieldControl)
@@ -702,7 +702,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
 
             protected void OnEditationFinished()
             {
-                EditationFinished?.Invoke(this, EventArgs.Empty);
+                EditationFinished?.Invoke(this, System.EventArgs.Empty);
             }
         }
 

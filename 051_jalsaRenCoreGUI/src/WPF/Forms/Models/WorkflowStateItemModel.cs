@@ -196,7 +196,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                         RaisePropertyChagedEvent(nameof(PressedColor));
 
                         // Raised only after a real, uncancelled change.
-                        IsClickedChanged?.Invoke(this, EventArgs.Empty);
+                        IsClickedChanged?.Invoke(this, System.EventArgs.Empty);
                     }
                 }
                 finally

@@ -81,7 +81,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
 				// (which we cannot use because it would stop the animation
 				//  in PictureContainer as well - which we need to keep running)
 
-				void OnCompleted(object s, EventArgs args)
+				void OnCompleted(object s, System.EventArgs args)
 				{
 					PictureContainerAnimationHelper.Visibility = Visibility.Hidden;
 					opacityAnimation.Completed -= OnCompleted;
@@ -128,7 +128,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
 				// (which we cannot use because it would stop the animation
 				//  in PictureContainer as well - which we need to keep running)
 
-				void OnCompleted(object s, EventArgs args)
+				void OnCompleted(object s, System.EventArgs args)
 				{
 					PictureContainerAnimationHelper.Visibility = Visibility.Hidden;
 					opacityAnimation.Completed -= OnCompleted;

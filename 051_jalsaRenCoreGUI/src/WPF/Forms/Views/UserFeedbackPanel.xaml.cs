@@ -40,7 +40,7 @@ public partial class UserFeedbackPanel : INotifyPropertyChanged
 
 			// AnimationStarted fires before PropertyChanged, so listeners hear of it before the
 			// binding starts the storyboard.
-			AnimationStarted?.Invoke(this, EventArgs.Empty);
+			AnimationStarted?.Invoke(this, System.EventArgs.Empty);
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsShown)));
 		}
 	}
@@ -123,7 +123,7 @@ public partial class UserFeedbackPanel : INotifyPropertyChanged
 		IsShown = false;
 	}
 
-	private void OnStoryboardCompleted(object sender, EventArgs e)
+	private void OnStoryboardCompleted(object sender, System.EventArgs e)
 	{
 		// Raised for both the show and the hide storyboard; the sender tells them apart.
 		AnimationCompleted?.Invoke(sender, e);

@@ -39,7 +39,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
 		/// Raised by HideStoryboard once the 0.3 second fade to zero opacity ends, after every
 		/// button click.
 		/// </summary>
-		private void OnStoryboardCompleted(object sender, EventArgs e)
+		private void OnStoryboardCompleted(object sender, System.EventArgs e)
 		{
 			AnimationCompleted?.Invoke(sender, e);
 			// Raised only after the fade, so subscribers can remove the panel without cutting the

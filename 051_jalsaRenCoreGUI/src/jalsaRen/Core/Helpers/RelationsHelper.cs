@@ -36,7 +36,7 @@ namespace jalsaRen.Core.Helpers
 
             // This second check runs only once the container holds a general relation to the other
             // folder, so both directions must be defined for the relation to stay.
-            RelationsDefinition newRelatedItemRelationsDefinition =
+            RelationItems newRelatedItemRelationsDefinition =
                 dataItemContainer.FormManager.GetRelationItemsDefinition(newRelatedItemIdentificator.FolderName);
 
             // The check is symmetric: the related folder's definition must list the container's

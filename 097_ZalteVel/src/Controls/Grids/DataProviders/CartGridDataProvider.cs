@@ -35,14 +35,14 @@ namespace ZalteVel.Controls.Grids.DataProviders
                 // Direct relation to the Cart through the "Relations" table
                 $@" LEFT OUTER JOIN Relations AS ProjectsToCartsRelations ON {relatedTable}.ItemID = ProjectsToCartsRelations.ItemGUID2 
                     AND ProjectsToCartsRelations.ItemGUID1 = @ItemGUID 
-                    AND ProjectsToCartsRelations.ItemState <> {(int)ItemState.C_ITEM_DELETED} ");
+                    AND ProjectsToCartsRelations.ItemState <> {(int)ItemState.isRemoved} ");
             // Second path: carts reached through goods that belong to the project.
             sqlQueryStringBuilder.AppendFormat(
                 // Indirect relation to the Cart, all goods of the Project are in shared Carts specific for each Project
                 //              - Get GoodsInCart that have the relation with Cart
                 $@" LEFT OUTER JOIN Relations GoodsInCartToCartRelations ON GoodsInCartToCartRelations.ItemGUID2 = {relatedTable}.ItemID 
                     AND GoodsInCartToCartRelations.RelationTypeID = {(int)RelationType.GOOD_RELATED_TO_CART}
-                    AND GoodsInCartToCartRelations.ItemState <> {(int)ItemState.C_ITEM_DELETED} ");
+                    AND GoodsInCartToCartRelations.ItemState <> {(int)ItemState.isRemoved} ");
             // Keeps only goods-in-cart rows whose project relation points at @ItemGUID.
             sqlQueryStringBuilder.AppendFormat(
                 // Indirect relation to the Cart, all goods of the Project are in shared Carts specific for each Project
@@ -50,11 +50,11 @@ namespace ZalteVel.Controls.Grids.DataProviders
                 $@" LEFT OUTER JOIN Relations ProjectToGoodsInCartRelation ON ProjectToGoodsInCartRelation.ItemGUID2 = GoodsInCartToCartRelations.ItemGUID1 
 					AND ProjectToGoodsInCartRelation.ItemGUID1 = @ItemGUID
                     AND ProjectToGoodsInCartRelation.RelationTypeID = {(int)RelationType.GOOD_IN_CART_RELATED_TO_PROJECT}
-                    AND ProjectToGoodsInCartRelation.ItemState <> {(int)ItemState.C_ITEM_DELETED} ");
+                    AND ProjectToGoodsInCartRelation.ItemState <> {(int)ItemState.isRemoved} ");
             // A cart is kept if either the direct or the goods path matched; deleted carts are
             // excluded.
             sqlQueryStringBuilder.AppendFormat(
-                $@"WHERE {relatedTable}.ItemState <> {(int)ItemState.C_ITEM_DELETED} AND (ProjectsToCartsRelations.ItemID IS NOT NULL OR ProjectToGoodsInCartRelation.ItemID IS NOT NULL)");
+                $@"WHERE {relatedTable}.ItemState <> {(int)ItemState.isRemoved} AND (ProjectsToCartsRelations.ItemID IS NOT NULL OR ProjectToGoodsInCartRelation.ItemID IS NOT NULL)");
             // Replaces every occurrence of the alias in the builder, including text appended
             // before this call.
             sqlQueryStringBuilder.Replace("ProjectsToCartsRelations", "Relations");

@@ -145,16 +145,16 @@ namespace jalsaRen.Core.Office.Addins.CalendarAddin.Controls
         /// </summary>
         public void InitializeControl(ILinkableDataItemContainer parentDialog, IUserLicenseLocalItemStore localItemStore)
         {
-            Xml.TableDefinition.TableView tableView = this.InitializeTableView(localItemStore);
+            Core.Xml.TableDefinition.TableView tableView = this.InitializeTableView(localItemStore);
             multiObjectLookup.InitializeControl(parentDialog, localItemStore, "ItemID", "FileAs", tableView, "FileAs");
         }
 
-        private Xml.TableDefinition.TableView InitializeTableView(ILocalItemStore localItemStore)
+        private Core.Xml.TableDefinition.TableView InitializeTableView(ILocalItemStore localItemStore)
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
             Expressions.ExpressionValuesFormatterExtended expressionFormatter = new Expressions.ExpressionValuesFormatterExtended(localItemStore, assembly);
 
-            return Xml.TableDefinition.TableDefinition.LoadTableDefinitionFromAssembly(
+            return Core.Xml.TableDefinition.TableDefinition.LoadTableDefinitionFromAssembly(
                 "CalendarSuperiorItem.xml", "jalsaRen.Core.Office.Addins.CalendarAddin", assembly, expressionFormatter).DefaultView;
         }
 

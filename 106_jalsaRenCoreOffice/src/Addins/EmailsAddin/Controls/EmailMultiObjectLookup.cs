@@ -13,7 +13,6 @@ using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors;
 using jalsaRen.Core.GUI.Data.Permissions;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Lookups;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Resources;
@@ -95,7 +94,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
       }
 
       // Needs the e-mail to have a GUID; ItemGuid.Value throws when it is null.
-      if (Permissions.CanRemoveRelation(ItemStore, PermissionsManager.Create(ItemStore),
+      if (GUI.Data.Permissions.Permissions.CanRemoveRelation(ItemStore, PermissionsManager.Create(ItemStore),
         itemParentControl.ItemGuid.Value, ((ILinkableDataItemContainer)itemParentControl).FolderName,
         SelectedItemGuid.Value, SelectedItemFolderName))
       {
@@ -148,7 +147,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
           && TryGetFolderName(selectedValue.Value, out folderName))
       {
         // Rejecting here keeps the previous value in the editor.
-        e.AcceptValue = Permissions.CanRemoveRelation(ItemStore, FormManager.Instance.PermissionsManager,
+        e.AcceptValue = GUI.Data.Permissions.Permissions.CanRemoveRelation(ItemStore, FormManager.Instance.PermissionsManager,
           itemParentControl.ItemGuid.Value, "Emails", selectedValue.Value, folderName);
         if (!e.AcceptValue)
         {
@@ -220,7 +219,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
         FormManager.Instance.PermissionsManager.UserGuid, "OUTLOOKPROJECT");
       newUniqueRelation.SaveRelation(ItemStore);
       
-      var rm = new RelationsManager(ItemStore);
+      var rm = new Data.RelationsManager(ItemStore);
       // Passes the parent on to the task created from this e-mail, but only when that task has no
       // TASKPARENT yet. An existing task parent is never replaced.
       System.Guid? taskGuid = rm.GetSingleRelatedItemGuid(itemParentControl.ItemGuid.Value, "TASKORIGIN", "Tasks");
@@ -242,7 +241,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
     /// </summary>
     private jalsaRen.Core.Data.UniqueRelation SearchOutlookProjectRelation()
     {
-      return new RelationsManager(base.ItemStore).SearchUniqueRelation(
+      return new Data.RelationsManager(base.ItemStore).SearchUniqueRelation(
         itemParentControl.ItemGuid.Value, "OUTLOOKPROJECT",
         FormManager.Instance.PermissionsManager.UserGuid);
     }

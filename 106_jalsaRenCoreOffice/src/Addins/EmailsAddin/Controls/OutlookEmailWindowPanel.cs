@@ -153,7 +153,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
         return permissionsManager.CanCreateItemsInModule("Emails");
       }
 
-      return permissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.CanEdit, itemParentControl.DataItem)
+      return permissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.mpEdit, itemParentControl.DataItem)
         || new GlobalSettingsManager(ItemStore).AllowAddRelationsToNonEditableItems == Enums.AddRelationsToNonEditableItemsTypes.Enabled;
     }
 

@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.GUI.Common.Validators;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;

@@ -22,7 +22,6 @@ using jalsaRen.Core.Resources;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Core.GUI.Common.Editors;
-using jalsaRen.Core.Office.Helpers;
 
 namespace jalsaRen.Core.Office.Addins.TasksAddin.Controls
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using jalsaRen.Core.Office.Helpers;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using DevExpress.XtraEditors;
@@ -14,7 +13,6 @@ using jalsaRen.Core.GUI.Grid;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Xml.TableDefinition;
-using jalsaRen.Core.Office.Controls.LocalCache;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Office.Wrappers;
 using jalsaRen.Core.Office.Controls;
@@ -236,7 +234,7 @@ namespace jalsaRen.Core.Office.Addins.TasksAddin.Controls
                     string relationType = TasksHelper.GetSuperiorItemRelationType(newItemTableName);
                     // The window's ItemGuid must have a value here, or .Value throws.
                     UniqueRelation currentItemRelation = new UniqueRelation(itemParentControl.ItemGuid.Value, newItemGuid, this.itemParentControl.FolderName, newItemTableName, contactGenId, relationType);
-                    itemParentControl.OnLinkWithChange(task, new RelationChangedEventArgs(currentItemRelation, ItemChangeType.New, true));
+                    itemParentControl.OnLinkWithChange(task, new RelationChangedEventArgs(currentItemRelation, ItemChangeType.Created, true));
                 }
             }
         }

@@ -7,10 +7,10 @@ namespace jalsaRen.Core.OutlookStub
     using jalsaRen.Core.Enums;
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.Interfaces;
-    using jalsaRen.Core.Messaging;
     using jalsaRen.Core.OutlookAccess;
     using jalsaRen.Core.Remoting;
     using jalsaRen.Core.Resources;
+    using MailDirection = jalsaRen.Core.Enums.MailDirection;
 
     /// <summary>
     /// Runs after an import batch: offers categorisation for new contacts, then shows the

@@ -77,13 +77,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowMultiSelectInCheckedFilterPopup { get; set; } = true;
         public bool ShowAllTableValuesInFilterPopup { get; set; }
         public DevExpress.Utils.DefaultBoolean ShowCustomFunctions { get; set; }
-        public FilterEditorViewMode DefaultFilterEditorView { get; set; }
+        public DevExpress.XtraEditors.FilterEditorViewMode DefaultFilterEditorView { get; set; }
         public DefaultBoolean FilterEditorAggregateEditing { get; set; }
         public bool FilterEditorUseMenuForOperandsAndOperators { get; set; } = true;
     }
     public class ColumnViewOptionsFind { public string FindNullPrompt { get; set; } public FindMode FindMode { get; set; } public DevExpress.XtraGrid.Views.Grid.GridFindPanelLocation FindPanelLocation { get; set; } public bool ShowCloseButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; }
     public enum FindMode { Default, Always, FindClick }
-    public enum FilterEditorViewMode { Visual, Text, VisualAndText, TextAndVisual }
 
     /// <summary>Base of all views: the grid it belongs to, its name, updating and the plain control events.</summary>
     public abstract class BaseView : Component, ISupportInitialize
@@ -203,8 +202,11 @@ namespace DevExpress.XtraGrid.Views.Base
                 else if (path is string f) serializer.DeserializeObject(this, f, ViewName, options);
             }
             finally { EndUpdate(); }
+            OnEndDeserializing(null);
             OnLayoutRestored();
         }
+        /// <summary>Runs after a layout was read into the view.</summary>
+        protected virtual void OnEndDeserializing(string restoredVersion) { }
         protected virtual void OnLayoutRestored() { }
 
         protected override void Dispose(bool disposing) { IsDisposing = true; base.Dispose(disposing); }

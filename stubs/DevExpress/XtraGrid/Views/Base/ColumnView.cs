@@ -160,6 +160,8 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         public ViewFilter ActiveFilter => new ViewFilter(this);
         public string FilterString => GetFilterText();
+        /// <summary>Filters the rows again by the current filter.</summary>
+        public void ApplyColumnsFilter() => ApplyFilterAndSort();
         public void ClearColumnsFilter() { foreach (var c in Columns) c.FilterInfo = ColumnFilterInfo.Empty; ActiveFilterString = ""; }
         public void ClearSorting() { SortInfo.Clear(); foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; }
         public void ClearGrouping() { foreach (var c in Columns) c.GroupIndex = -1; SortInfo.GroupCount = 0; }

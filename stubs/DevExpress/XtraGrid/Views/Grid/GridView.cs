@@ -32,21 +32,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowColumnHeaders { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowFooter { get; set; }
-        public bool ShowHorizontalLines { get => showH != DefaultBoolean.False; set => showH = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean showH;
-        public bool ShowVerticalLines { get => showV != DefaultBoolean.False; set => showV = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean showV;
-        public bool ShowVertLines { get => ShowVerticalLines; set => ShowVerticalLines = value; }
+        public DefaultBoolean ShowHorizontalLines { get; set; }
+        public DefaultBoolean ShowVerticalLines { get; set; }
+        public bool ShowVertLines { get => ShowVerticalLines != DefaultBoolean.False; set => ShowVerticalLines = value ? DefaultBoolean.True : DefaultBoolean.False; }
         public bool ColumnAutoWidth { get; set; } = true;
-        public bool ColumnHeaderAutoHeight { get => colHeaderAutoHeight == DefaultBoolean.True; set => colHeaderAutoHeight = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean colHeaderAutoHeight;
+        public DefaultBoolean ColumnHeaderAutoHeight { get; set; }
         public bool RowAutoHeight { get; set; }
         public bool AllowCellMerge { get; set; }
         public bool ShowDetailButtons { get; set; } = true;
         public bool ShowGroupExpandCollapseButtons { get; set; } = true;
         public bool ShowPreview { get; set; }
-        public bool ShowPreviewRowLines { get => showPreviewLines != DefaultBoolean.False; set => showPreviewLines = value ? DefaultBoolean.True : DefaultBoolean.False; }
-        DefaultBoolean showPreviewLines;
+        public DefaultBoolean ShowPreviewRowLines { get; set; }
         public NewItemRowPosition NewItemRowPosition { get; set; }
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
         public GroupDrawMode GroupDrawMode { get; set; }
@@ -54,7 +50,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool UseDefaultDragAndDropRendering { get; set; } = true;
         public bool EnableAppearanceEvenRow { get; set; }
         public int AnimationType { get; set; }
-        public bool WaitAnimationOptions { get; set; }
+        public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
     }
     public class GridOptionsMenu
     {
@@ -304,8 +300,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             dgv.AllowUserToResizeColumns = OptionsCustomization.AllowColumnResizing;
             dgv.AllowUserToResizeRows = OptionsCustomization.AllowRowSizing;
             dgv.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
-            dgv.CellBorderStyle = OptionsView.ShowVerticalLines ? (OptionsView.ShowHorizontalLines ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.SingleVertical)
-                : (OptionsView.ShowHorizontalLines ? DataGridViewCellBorderStyle.SingleHorizontal : DataGridViewCellBorderStyle.None);
+            bool vert = OptionsView.ShowVerticalLines != DefaultBoolean.False, horz = OptionsView.ShowHorizontalLines != DefaultBoolean.False;
+            dgv.CellBorderStyle = vert ? (horz ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.SingleVertical)
+                : (horz ? DataGridViewCellBorderStyle.SingleHorizontal : DataGridViewCellBorderStyle.None);
             if (rowHeight > 0) dgv.RowTemplate.Height = rowHeight;
             if (Appearance.Row.Options.UseFont) dgv.DefaultCellStyle.Font = Appearance.Row.Font;
             if (Appearance.HeaderPanel.Options.UseFont) dgv.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;

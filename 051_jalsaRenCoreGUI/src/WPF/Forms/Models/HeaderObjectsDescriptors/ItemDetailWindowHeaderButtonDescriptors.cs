@@ -405,7 +405,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
         private string GetResourceString(string translateKey)
         {
             // Falls back to this assembly's resources when no assembly is given.
-            return Resources.StaticCachedResourceStringManager.GetResourceString(stringResourcesAssembly ?? typeof(HeaderButtonDescriptor).Assembly, translateKey);
+            return Core.Resources.StaticCachedResourceStringManager.GetResourceString(stringResourcesAssembly ?? typeof(HeaderButtonDescriptor).Assembly, translateKey);
         }
 
         protected void RaisePropertyChanged(string propertyName)

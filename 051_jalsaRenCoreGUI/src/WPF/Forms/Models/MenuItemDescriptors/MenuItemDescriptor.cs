@@ -242,7 +242,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.MenuItemDescriptors
             });
         }
 
-        protected virtual string GetResourceString(string translateKey) => Resources.StaticCachedResourceStringManager.GetResourceString(this.stringResourcesAssembly ?? typeof(MenuItemDescriptor).Assembly, translateKey);
+        protected virtual string GetResourceString(string translateKey) => Core.Resources.StaticCachedResourceStringManager.GetResourceString(this.stringResourcesAssembly ?? typeof(MenuItemDescriptor).Assembly, translateKey);
 
         protected void RaisePropertyChanged(string propertyName)
         {

@@ -70,7 +70,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
                 RaisePropertyChanged(nameof(RecordsCount));
                 RaisePropertyChanged(nameof(Header));
 
-                RecordsCountChanged?.Invoke(this, EventArgs.Empty);
+                RecordsCountChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
 

@@ -140,7 +140,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             }
         }
 
-        private void OnSelectionChanged(object? sender, EventArgs e)
+        private void OnSelectionChanged(object? sender, System.EventArgs e)
         {
             if (IsSelected)
             {
@@ -173,7 +173,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             }
         }
 
-        private void OnLoadItemHistoryFailed(object? sender, EventArgs e)
+        private void OnLoadItemHistoryFailed(object? sender, System.EventArgs e)
         {
             ContentRootPanelControl.SafeBeginInvoke(() =>
             {
@@ -189,7 +189,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             });
         }
 
-        private void OnHistoryGridDataSourceChanged(object? sender, EventArgs e)
+        private void OnHistoryGridDataSourceChanged(object? sender, System.EventArgs e)
         {
             ContentRootPanelControl.SafeBeginInvoke(() =>
             {
@@ -248,12 +248,12 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             historyGridView = null;
         }
 
-        private void OnContentRefresherTick(object? sender, EventArgs e)
+        private void OnContentRefresherTick(object? sender, System.EventArgs e)
         {
             RefreshContent(parentForm.CanShowItemHistory());
         }
 
-        private void OnExportButtonClick(object? sender, EventArgs e)
+        private void OnExportButtonClick(object? sender, System.EventArgs e)
         {
             historyDataGrid!.ExportToXlsx();
         }

@@ -78,7 +78,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             }
         }
 
-        private void OnTabSelectionChanged(object? sender, EventArgs e)
+        private void OnTabSelectionChanged(object? sender, System.EventArgs e)
         {
             if (IsSelected)
             {
@@ -89,7 +89,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             dataGrid!.AutoRefresh = IsSelected;
         }
 
-        private void OnDataGridDataUpdated(object? sender, EventArgs e)
+        private void OnDataGridDataUpdated(object? sender, System.EventArgs e)
         {
             // Each grid data update recounts the records so the header stays current.
             UpdateRecordsCountAsync();

@@ -249,7 +249,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             }
         }
 
-        private void OnTabSelectionChanged(object sender, EventArgs eventArgs)
+        private void OnTabSelectionChanged(object sender, System.EventArgs eventArgs)
         {
             if (this.IsSelected)
             {
@@ -261,7 +261,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
             this.dataGrid.AutoRefresh = this.IsSelected;
         }
 
-        private void OnDataGridDataUpdated(object sender, EventArgs args)
+        private void OnDataGridDataUpdated(object sender, System.EventArgs args)
         {
             switch (this.dataGrid.DataSource)
             {

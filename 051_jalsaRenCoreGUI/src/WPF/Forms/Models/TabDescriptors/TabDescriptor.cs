@@ -193,7 +193,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
                     this.EnsureContentIsInitialized();
                 }
 
-                this.SelectionChanged?.Invoke(this, EventArgs.Empty);
+                this.SelectionChanged?.Invoke(this, System.EventArgs.Empty);
             }
         }
 

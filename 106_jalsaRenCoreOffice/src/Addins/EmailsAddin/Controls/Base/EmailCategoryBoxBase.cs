@@ -100,14 +100,14 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base
 			{
 				// A category can be checked when adding relations to non-editable items is
 				// allowed, or when the user has Edit permission on it.
-				var isMailboxOwner = gsManager.AllowAddRelationsToNonEditableItems != AddRelationsToNonEditableItemsTypes.Disallow || permissionsManager.RequestModulePermission(ModulePermission.Edit, categoryPair.Value);
+				var isMailboxOwner = gsManager.AllowAddRelationsToNonEditableItems != AddRelationsToNonEditableItemsTypes.Disallow || permissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.mpEdit, categoryPair.Value);
 				Properties.Items.Add(categoryPair.Key, categoryPair.Value.CategoryName, CheckState.Unchecked, isMailboxOwner);
 			}
 		}
 
 		private Guid[] LoadSavedCategories(Guid mailGuid)
 		{
-			return new RelationsManager(this.itemStore).GetRelatedItemIdentifiers(mailGuid, "GROUP", null, null);
+			return new Data.RelationsManager(this.itemStore).GetRelatedItemIdentifiers(mailGuid, "GROUP", null, null);
 		}
 
 		public void SelectMailCategories(Guid? mailGuid, bool addDefaultCategories)
@@ -155,7 +155,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base
 
 		protected void SetCategoryEnabledState(Guid mailGuid, CheckedListBoxItem category)
 		{
-			category.Enabled = Permissions.CanRemoveRelation(this.itemStore, FormManager.Instance.PermissionsManager,
+			category.Enabled = GUI.Data.Permissions.Permissions.CanRemoveRelation(this.itemStore, FormManager.Instance.PermissionsManager,
 			                                                 mailGuid, "Emails",
 			                                                 (Guid)category.Value, "Groups");
 		}

@@ -86,7 +86,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base
 			// The message is fetched outside the wait-cursor block, but it is disposed inside that
 			// block's finally, so early returns still release it.
 			MailItem mailItem = GetMailItem(out var disposeMailItem);
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				try
 				{

@@ -150,7 +150,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column) => (RowsInfo.FindRow(rowHandle) as GridDataRowInfo)?.Cells.FirstOrDefault(c => c.Column == column);
         public GridCellInfo GetGridCellInfo(GridHitInfo hi) => GetGridCellInfo(hi.RowHandle, hi.Column);
         public GridRowInfo GetGridRowInfo(int rowHandle) => RowsInfo.FindRow(rowHandle);
-        public AppearanceObject PaintAppearance => View.Appearance.Row;
+        public GridViewAppearances PaintAppearance => View.Appearance;
         public int CalcRealViewHeight(Rectangle viewRect, bool all)
         {
             var dgv = View.GridControl?.Grid;
@@ -197,12 +197,6 @@ namespace DevExpress.XtraGrid.Views.Base.ViewInfo
 
 namespace DevExpress.XtraGrid.Drawing
 {
-    public class DrawElementInfo { public DevExpress.Utils.Drawing.ObjectInfoArgs ElementInfo { get; set; } public bool Visible { get; set; } = true; }
-    public class DrawElementInfoCollection : System.Collections.Generic.List<DrawElementInfo>
-    {
-        public void DrawObjects(DevExpress.Utils.Drawing.ObjectInfoArgs info, DevExpress.Utils.Drawing.GraphicsCache cache, Point offset) { }
-    }
-
     public class GridColumnInfoArgs : DevExpress.Utils.Drawing.ObjectInfoArgs
     {
         public GridColumnInfoArgs(DevExpress.Utils.Drawing.GraphicsCache cache) { Cache = cache; }
@@ -210,7 +204,7 @@ namespace DevExpress.XtraGrid.Drawing
         public string Caption { get; set; }
         public AppearanceObject Appearance { get; set; } = new AppearanceObject();
         public DevExpress.Utils.Drawing.GraphicsCache Cache { get; set; }
-        public DrawElementInfoCollection InnerElements { get; } = new DrawElementInfoCollection();
+        public DevExpress.Utils.Drawing.DrawElementInfoCollection InnerElements { get; } = new DevExpress.Utils.Drawing.DrawElementInfoCollection();
         public DevExpress.Data.ColumnSortOrder SortOrder => Column?.SortOrder ?? DevExpress.Data.ColumnSortOrder.None;
     }
 }

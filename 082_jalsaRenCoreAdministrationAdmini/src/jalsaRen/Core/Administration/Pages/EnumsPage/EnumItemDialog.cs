@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.GUI.Common.DX;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Common.Lang;
@@ -97,15 +96,15 @@ namespace jalsaRen.Core.Administration.Pages.EnumsPage
             bool allowEditEnum;
             switch (enumAdminEditMode)
             {
-                case Enums.EnumTypeAdminEditMode.None:
+                case Enums.EnumTypeAdminEditMode.Readonly:
                     throw new ArgumentException("This dialog at least always allows to edit rank, default and visibility. Enum '" + enumTypeItem.GetString("EnumName") + "' however denies it.", "enumTypeItem");
 
                 // Existing items may be changed but no new ones added.
-                case Enums.EnumTypeAdminEditMode.AllowChangeOnly:
+                case Enums.EnumTypeAdminEditMode.VisibleRankDefaultOnly:
                     allowEditEnum = false;
                     break;
 
-                case Enums.EnumTypeAdminEditMode.AllowAdd:
+                case Enums.EnumTypeAdminEditMode.Editable:
                     allowEditEnum = true;
                     break;
 

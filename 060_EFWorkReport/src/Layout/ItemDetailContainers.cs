@@ -1,0 +1,107 @@
+using System.Windows.Forms;
+using DevExpress.XtraLayout;
+using jalsaRen.Core.GUI;
+using jalsaRen.Core.GUI.Common.Lang;
+using jalsaRen.Core.GUI.Lang;
+using jalsaRen.Core.GUI.Layout;
+using jalsaRen.Core.GUI.WPF;
+
+namespace EFWorkReport.Layout
+{
+    /// <summary>
+    /// Classic layout of the work report detail: the editors of <see cref="ItemDetailContainerBase"/>
+    /// in a basic information group, the note beside them and the custom fields below.
+    /// </summary>
+    public class ClassicItemDetailContainer : ItemDetailContainerBase
+    {
+        private readonly jalsaRenOutlookFormLayoutControl layoutControl;
+
+        public ClassicItemDetailContainer()
+            : this(new jalsaRenOutlookFormLayoutControl())
+        {
+        }
+
+        /// <summary>
+        /// Lays the editors out in the given layout control, so the modern layout can use its own.
+        /// </summary>
+        protected ClassicItemDetailContainer(jalsaRenOutlookFormLayoutControl layoutControl)
+        {
+            this.layoutControl = layoutControl;
+            InitializeLayout();
+        }
+
+        public override jalsaRenOutlookFormLayoutControl LayoutControl => layoutControl;
+
+        private LangLayoutControlItem CreateItem(Control control, string translate)
+        {
+            layoutControl.Controls.Add(control);
+            var item = new LangLayoutControlItem { Control = control, Name = control.Name + "item" };
+            if (translate == null)
+            {
+                item.TextVisible = false;
+            }
+            else
+            {
+                item.Text = translate;
+                item.Translate = translate;
+            }
+            return item;
+        }
+
+        private void InitializeLayout()
+        {
+            SuspendLayout();
+            var txtNote = new jalsaRenRichEdit { Name = "txtNote", Field = "Note", MinimumSize = new System.Drawing.Size(60, 20) };
+
+            var groupBasicInfo = new PrintableLangLayoutControlGroup { Name = "groupBasicInfoitem", Text = "BasicInfo", Translate = "BasicInfo" };
+            groupBasicInfo.Items.AddRange(new BaseLayoutItem[]
+            {
+                CreateItem(srtWorkReportUser, "UserName"),
+                CreateItem(txtStubject, "Subject"),
+                CreateItem(ecbType, "Type"),
+                CreateItem(molSuperiorItem, "ProjectName"),
+                CreateItem(srtTask, "Task"),
+                CreateItem(dtpDate, "Date"),
+                CreateItem(edtFrom, "FromTime"),
+                CreateItem(edtTo, "ToTime"),
+                CreateItem(chbOvertime, null),
+            });
+            layoutControl.Controls.Add(picPicture);
+            groupBasicInfo.Items.Add(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
+
+            var groupNote = new PrintableLangLayoutControlGroup { Name = "groupNoteitem", Text = "Note", Translate = "Note" };
+            groupNote.Items.Add(CreateItem(txtNote, null));
+
+            layoutControl.Name = "layoutControl";
+            layoutControl.Dock = DockStyle.Fill;
+            layoutControl.AllowCustomization = false;
+            layoutControl.Root.Name = "Root";
+            layoutControl.Root.TextVisible = false;
+            layoutControl.Root.GroupBordersVisible = false;
+            layoutControl.Root.Items.AddRange(new BaseLayoutItem[]
+            {
+                groupBasicInfo,
+                groupNote,
+                new jalsaRenGeneralCustomFieldsLayoutItem { Name = "generalCustomFieldsitem" }
+            });
+
+            Controls.Add(layoutControl);
+            Name = GetType().Name;
+            ResumeLayout(false);
+        }
+    }
+
+    /// <summary>
+    /// Modern layout of the work report detail: the classic arrangement in a modern layout control,
+    /// initialized by the item window rather than on assignment to the form.
+    /// </summary>
+    public class ModernItemDetailContainer : ClassicItemDetailContainer
+    {
+        public ModernItemDetailContainer()
+            : base(new ModernLayoutControl())
+        {
+        }
+
+        protected override bool InitializeOnParentFormAssignment => false;
+    }
+}
