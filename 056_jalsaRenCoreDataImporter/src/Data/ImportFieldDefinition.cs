@@ -5,7 +5,6 @@ using System.Linq;
 using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.Data.Services;
 using jalsaRen.Core.DataImporter.Interfaces;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Interfaces;

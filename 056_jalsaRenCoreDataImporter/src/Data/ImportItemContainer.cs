@@ -13,6 +13,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Interfaces.DataImport.Interfaces;
 
 using JetBrains.Annotations;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.DataImporter.Data
 {
@@ -401,7 +402,7 @@ namespace jalsaRen.Core.DataImporter.Data
         {
             IImportBusinessObject item = importBusinessObjectFactory.GetBusinessObjectForImport(importItemContainer, folderName, existingItemGuid);
 
-            CheckPermissions(item, !existingItemGuid.HasValue ? ModulePermission.Create : ModulePermission.Modify);
+            CheckPermissions(item, !existingItemGuid.HasValue ? ModulePermission.mpCreate : ModulePermission.mpEdit);
 
             if (!existingItemGuid.HasValue)
             {
@@ -422,20 +423,20 @@ namespace jalsaRen.Core.DataImporter.Data
         {
             switch (modulePermission)
             {
-                case ModulePermission.Create:
+                case ModulePermission.mpCreate:
                     if (!permissionsManager.CanCreateItemsInModule(item.FolderName))
                     {
                         throw new InsufficientPermissionsException(
-                            item.FolderName, ModulePermission.Create);
+                            item.FolderName, ModulePermission.mpCreate);
                     }
 
                     break;
-                case ModulePermission.Modify:
+                case ModulePermission.mpEdit:
                     if (!permissionsManager.RequestModulePermission(
-                        ModulePermission.Modify, item))
+                        ModulePermission.mpEdit, item))
                     {
                         throw new InsufficientPermissionsException(
-                            item.FolderName, ModulePermission.Modify);
+                            item.FolderName, ModulePermission.mpEdit);
                     }
 
                     break;

@@ -1,7 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.DataImporter.Constants;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.Exceptions;
 using jalsaRen.Core.DataImporter.Helpers;
@@ -12,6 +11,7 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Interfaces.DataImport;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.DataImporter.ImportProcessors
 {
@@ -38,7 +38,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 				// rights on Companies fails this item instead of getting a half-built company.
 				if (!PermissionsManager.Create(itemStore).CanCreateItemsInModule("Companies"))
 				{
-					throw new InsufficientPermissionsException("Companies", ModulePermission.Create);
+					throw new InsufficientPermissionsException("Companies", ModulePermission.mpCreate);
 				}
 
 				var createCompanyItem = new OutlookItem("Companies") { OwnerGuid = itemStore.UserGuid };

@@ -1,4 +1,3 @@
-using jalsaRen.Core.DataImporter.Constants;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.ImportServices;
 using jalsaRen.Core.Interfaces;

@@ -4,6 +4,7 @@ using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.ImportItemResults;
 using jalsaRen.Core.DataImporter.Interfaces;
 using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Interfaces.DataImport;
 
 namespace jalsaRen.Core.DataImporter.ImportProcessors
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Interfaces.DataImport;
-using jalsaRen.Core.Sync;
 using jalsaRen.Core.DataImporter.ImportItemResults;
 using jalsaRen.Core.DataImporter.Interfaces;
 using jalsaRen.Core.Data;

@@ -1,6 +1,5 @@
 using System;
 
-using jalsaRen.Core.Common.DataImporter;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.ImportItemResults;

@@ -19,7 +19,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
     /// </summary>
     public class FillCurrencyProcessor : CopyEnumerationFieldsData
     {
-        private const Functionality restrictingFunctionality = Functionality.EnumerationsCurrencyCount;
+        private const Functionality restrictingFunctionality = Functionality.MultipleCurrencies;
 
         private readonly CurrencyExchangeRateHelper currencyExchangeRateHelper;
         private Guid? defaultCurrencyGuid;

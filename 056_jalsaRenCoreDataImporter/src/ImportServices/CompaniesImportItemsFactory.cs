@@ -3,6 +3,7 @@ namespace jalsaRen.Core.DataImporter.ImportServices
     using System;
     using System.Data;
     using Data;
+    using Core.Data;
     using Enums;
     using Extensions;
     using Core.Interfaces;

@@ -3,7 +3,7 @@ namespace jalsaRen.Core.DataImporter.ImportServices
     using System;
     using System.Data;
     using Data;
-    using Data.Helpers;
+    using Core.Data.Helpers;
     using Extensions;
     using Core.Interfaces;
     using Core.Interfaces.DataImport;

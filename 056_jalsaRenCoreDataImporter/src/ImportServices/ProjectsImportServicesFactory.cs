@@ -1,6 +1,7 @@
 using jalsaRen.Core.DataImporter.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Interfaces.DataImport;
+using jalsaRen.Core.Interfaces.DataImport.Interfaces;
 using System;
 using ImportProcessors = jalsaRen.Core.DataImporter.ImportProcessors;
 

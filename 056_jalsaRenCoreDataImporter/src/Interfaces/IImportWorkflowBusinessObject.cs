@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Services;
 
 using JetBrains.Annotations;
 
