@@ -1,5 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI;
@@ -136,7 +137,7 @@ namespace EFGoodsInSet
             // already deleted before it stay deleted and the exception stops the rest.
             foreach (var itm in forRemove)
             {
-                if (!permissionsManager.RequestModulePermission(ModulePermission.Delete, itm))
+                if (!permissionsManager.RequestModulePermission(ModulePermission.mpDelete, itm))
                     throw new RemoveRelatedItemsForbiddenException(itemGuid, folderName);
 
                 itemStore.DeleteItemWithRelations(itm.ItemGuid, "GoodsInSet");

@@ -4,6 +4,7 @@ using System.Data;
 using System.Text;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Data.Helpers;

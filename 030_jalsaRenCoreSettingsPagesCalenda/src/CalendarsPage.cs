@@ -11,7 +11,6 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Settings.UserSettingsPage;
-using jalsaRen.Shared;
 using Microsoft.Office.Interop.Outlook;
 
 
@@ -90,7 +89,7 @@ namespace jalsaRen.Core.Settings.Pages.CalendarsPage
             // value the editor holds at this point, not defaultCalendarFolderIdentificator.
             string defaultFolder = (string)lukDefaultFolder.EditValue;
 
-            var mailboxTrackingRestrictionApplies = UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.TrackOnlyOneCalendarFolder, out var restriction);
+            var mailboxTrackingRestrictionApplies = UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.CalendarSynchronizationWithOutlook, out var restriction);
             int checkedFolderCount = 0;
 
             foreach (var folder in calendarFolders.OrderBy(x => x.Key == defaultFolder ? 0 : 1)) // Put default first

@@ -58,7 +58,7 @@ namespace jalsaRen.Core.OutlookStub
             // never leaves relations to an unsaved item.
             if (ShouldAddDefaultCategories())
             {
-                new CategoriesManager((IItemStore) itemStore, permissionsManager).CreateCategoriesRelations(Item, ApplicationSettings.CategorizedSavedCalendarCategories);
+                new CategoriesManager((IItemStore) itemStore, permissionsManager).CreateCategoriesRelations(Item, ApplicationSettings.CategorizedSavedCalendarCategories, true, false);
             }
 
             return ImportResult.Success;

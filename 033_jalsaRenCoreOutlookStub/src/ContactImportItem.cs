@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
+using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Interfaces;
@@ -179,7 +180,7 @@ namespace jalsaRen.Core.OutlookStub
             // The name is escaped and quoted as a Unicode literal so quotes in it do not break the
             // filter.
             var sqlFilter = 
-                $"[CompanyName] = N'{Utility.EscapeStringForSQLQuery(companyName)}'";
+                $"[CompanyName] = N'{Core.Utility.EscapeStringForSQLQuery(companyName)}'";
 
             var versions = itemStore.SearchItemsIdentifiers(sqlFilter, "Companies");
 
@@ -199,7 +200,7 @@ namespace jalsaRen.Core.OutlookStub
 
         private void CreateOrRemoveCompanyRelation(Guid contactGuid, Guid? companyGuid, ILocalItemStore itemStore)
         {
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
 
             var currentCompanyGuid = relationsManager.GetSingleRelatedItemGuid(contactGuid, "COMPANY", null);
             // Nothing changes when the contact already points at the requested company, including

@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
+using MailDirection = jalsaRen.Core.Enums.MailDirection;
 
 namespace jalsaRen.Core.OutlookStub
 {
@@ -53,7 +54,7 @@ namespace jalsaRen.Core.OutlookStub
 
         private void CopyOutlookCategoriesRelationsFromParent(IUserLicenseLocalItemStore itemStore, Guid parentItemGuid)
         {
-            var relatedCategories = new RelationsManager(itemStore).GetRelatedItemIdentifiers(parentItemGuid, "GROUP", null, null);
+            var relatedCategories = new jalsaRen.Core.Data.RelationsManager(itemStore).GetRelatedItemIdentifiers(parentItemGuid, "GROUP", null, null);
             var categoriesManager = new CategoriesManager(itemStore, permissionsManager, false);
 
             categoriesManager.CreateCategoriesRelations(Item, relatedCategories, true, false);
@@ -67,7 +68,7 @@ namespace jalsaRen.Core.OutlookStub
 
             var mailItem = itemBase as IMailItem;
 
-            addresses = mailItem.GetEmailAddressForTracking(itemStore, mailDirection);
+            addresses = mailItem.GetEmailAddressForTracking(itemStore, (OutlookAccess.MailDirection)mailDirection);
             hash = mailItem.Hash;
 
             this.mailDirection = mailDirection;
@@ -86,7 +87,7 @@ namespace jalsaRen.Core.OutlookStub
             // An existing SentMailGuid user property is reused for a single direction, so the same
             // message keeps one identity across imports; for Both, or when the property is absent,
             // a new GUID is always generated.
-            Item["SentMailGUID"] = (mailDirection == MailDirection.Both ? null : mailItem.GetGuidUserProperty("SentMailGuid"))
+            Item["SentMailGUID"] = (mailDirection == MailDirection.Unknown ? null : mailItem.GetGuidUserProperty("SentMailGuid"))
                 ?? OutlookItem.CreateNewGuid();
 
             // The hash is the duplicate key checked inside the transaction, so an e-mail without
@@ -120,7 +121,7 @@ namespace jalsaRen.Core.OutlookStub
                     this.isGdprRelevant = mailItem.GetBooleanUserProperty("IsGdprRelevant");
             }
 
-            if (mailDirection != MailDirection.Both)
+            if (mailDirection != MailDirection.Unknown)
             {
                 try
                 {
@@ -202,7 +203,7 @@ namespace jalsaRen.Core.OutlookStub
                 return false;
 
             if ((mailDirection == MailDirection.Outgoing && followUpDate.HasValue)
-                || (mailDirection == MailDirection.Received && parentMailGuid.HasValue))
+                || (mailDirection == MailDirection.Incoming && parentMailGuid.HasValue))
                 return true;
 
             return ShouldAddDefaultCategories();
@@ -276,7 +277,7 @@ namespace jalsaRen.Core.OutlookStub
                 return ImportResult.Success_NoAction;
             }
 
-            if (mailDirection == MailDirection.Received
+            if (mailDirection == MailDirection.Incoming
                 && (!SavingIncomingMailsEnableAutoFromCompanies && !SavingIncomingMailsEnableAutoFromContacts && !SavingIncomingMailsEnableAutoFromUsers))
             {
                 Logger.LogDebug($"E-mail '{hash}' won't be imported because user does not allow to track incoming e-mails");
@@ -297,7 +298,7 @@ namespace jalsaRen.Core.OutlookStub
 
             // parentMailGuid is looked up only once. It stays set on the instance, so a repeated
             // call and RequiresPostImportChanges see the same value.
-            if (mailDirection != MailDirection.Both && !parentMailGuid.HasValue)
+            if (mailDirection != MailDirection.Unknown && !parentMailGuid.HasValue)
             {
                 parentMailGuid = GetParentMailItemGuid(emailsHelper);
             }
@@ -306,7 +307,7 @@ namespace jalsaRen.Core.OutlookStub
             // explicitly.
             if (!linkWithItemGuid.HasValue && parentMailGuid.HasValue && !saveItem.HasValue)
             {
-                emailsHelper.GetSuperiorItemInfoByMailItemId(parentMailGuid.Value, ref linkWithItemGuid, ref linkWithFolder);
+                emailsHelper.GetSuperiorItemInfoByMailItemId(parentMailGuid.Value, out linkWithItemGuid, out linkWithFolder);
             }
 
             var importResult = ImportResult.Failed;
@@ -356,8 +357,8 @@ namespace jalsaRen.Core.OutlookStub
                         var checkMatching = Utility.CheckEmailForRelationsCandidates(addresses, candidateFolders, itemStore, out folderWithMatches);
 
                         // Mail in a single direction that matches no candidate and has no link
-                        // target is skipped; MailDirection.Both is always stored.
-                        if (mailDirection != MailDirection.Both && !linkWithItemGuid.HasValue && !checkMatching)
+                        // target is skipped; MailDirection.Unknown is always stored.
+                        if (mailDirection != MailDirection.Unknown && !linkWithItemGuid.HasValue && !checkMatching)
                         {
                             Logger.LogDebug($"E-mail '{hash}' won't be imported because there would be no relations created");
                             importResult = ImportResult.Success_NoAction;
@@ -372,7 +373,7 @@ namespace jalsaRen.Core.OutlookStub
                         {
                             // When no matching folder was reported, the lookup falls back to
                             // Leads.
-                            linkWithItemGuid = emailsHelper.GetFirstActiveProjectOrLead(folderWithMatches ?? "Leads", addresses, ref linkWithFolder);
+                            linkWithItemGuid = emailsHelper.GetFirstActiveProjectOrLead(folderWithMatches ?? "Leads", addresses, out linkWithFolder);
                         }
 
                         //запис на информацията в OutlookItems
@@ -383,7 +384,7 @@ namespace jalsaRen.Core.OutlookStub
 
                             existingMail = SaveToDatabase(itemStore, fileSize).ItemGuid;
 
-                            AttachmentUtility.SetAttachmentOfflineState(itemStore, existingMail.Value, "Emails", OfflineDocumentsStates.Ready);
+                            AttachmentUtility.SetAttachmentOfflineState(itemStore, existingMail.Value, "Emails", OfflineDocumentsStates.OFFLINE);
                         }
 
                         if (linkWithItemGuid.HasValue)
@@ -399,7 +400,7 @@ namespace jalsaRen.Core.OutlookStub
 
                                 if (linkWithFolder == "Tasks")
                                 {
-                                    var project = new RelationsManager(itemStore).GetSingleRelatedItemIdentificator(linkWithItemGuid.Value, "TOPLEVELPROJECT", null, false);
+                                    var project = new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItemIdentificator(linkWithItemGuid.Value, "TOPLEVELPROJECT", null, false);
 
                                     if (project != null)
                                         emailsHelper.CreateSuperiorItemRelation(project.ItemGuid, project.FolderName, Item.ItemGuid);
@@ -478,14 +479,14 @@ namespace jalsaRen.Core.OutlookStub
 
             // A failed conversion is only logged and no task is created; the follow-up date is
             // used as both the start and the due date.
-            if (!new ConvertToHelper(itemStore, permissionsManager).TryConvertTo(mailItem, "Tasks", out Guid? newTaskGuid, loadItemData: false, values: values))
+            if (!new ConvertToHelper(itemStore, permissionsManager).TryConvertTo(mailItem, "Tasks", out Guid? newTaskGuid, showTaskItemDetailDialogOnSuccessfulConversion: false, parameters: values))
             {
                 Logger.LogError($"Email with hash '{mailItem.Hash}' could not be converted to task");
                 return;
             }
 
             var newTaskDescriptor = mailItem.GetDescriptor();
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
             // The new task is found through its TASKORIGIN relation from the mail's descriptor.
             var newTask = relationsManager.GetSingleRelatedItem(newTaskDescriptor.ItemGuid.Value, "Tasks", "TASKORIGIN");
 
@@ -498,7 +499,7 @@ namespace jalsaRen.Core.OutlookStub
                 }
             }
 
-            relationsManager = new RelationsManager(itemStore);
+            relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
 
             // The task receives a GENERAL relation for each GENERAL relation the mail has; it is
             // also made a child of the mail's project when one exists.
@@ -523,7 +524,7 @@ namespace jalsaRen.Core.OutlookStub
 
             var categoriesManager = new CategoriesManager(itemStore, permissionsManager, false);
 
-            categoriesManager.CreateCategoriesRelations(ItemDescriptor, ApplicationSettings.CategorizedSavedMailCategories, true, false);
+            categoriesManager.CreateCategoriesRelations(Item, ApplicationSettings.CategorizedSavedMailCategories, true, false);
         }
 
         private void CopyEmailToUploadTemp(ILocalItemStore itemStore, out long fileSize)
@@ -624,17 +625,17 @@ namespace jalsaRen.Core.OutlookStub
             switch (mailDirection)
             {
                 // Both has no settings to consult, so all three address folders are candidates.
-                case MailDirection.Both:
+                case MailDirection.Unknown:
                     return new List<CandidateFolderInfo>
                     {
                         new CandidateFolderInfo("Companies", null),
                         new CandidateFolderInfo("Contacts", null),
                         new CandidateFolderInfo("Users", null),
                     }.ToArray();
-                // Received mail considers only active leads or projects, while outgoing mail
-                // considers inactive ones as well.
-                case MailDirection.Received: return Utility.GetIncomingMailCandidates(itemStore, SavingIncomingMailsEnableAutoFromCompanies, SavingIncomingMailsEnableAutoFromContacts, SavingIncomingMailsEnableAutoFromUsers, onlyActiveLeadsOrProjects: true);
-                case MailDirection.Outgoing: return Utility.GetOutgoingMailCandidates(itemStore, SavingOutgoingMailsEnableToCompanies, SavingOutgoingMailsEnableToContacts, SavingOutgoingMailsEnableToUsers, onlyActiveLeadsOrProjects: false);
+                // Received mail applies the folders' incoming filter strings; outgoing mail adds no
+                // leads to the contacts.
+                case MailDirection.Incoming: return Utility.GetIncomingMailCandidates(itemStore, SavingIncomingMailsEnableAutoFromCompanies, SavingIncomingMailsEnableAutoFromContacts, SavingIncomingMailsEnableAutoFromUsers, true);
+                case MailDirection.Outgoing: return Utility.GetOutgoingMailCandidates(itemStore, SavingOutgoingMailsEnableToCompanies, SavingOutgoingMailsEnableToContacts, SavingOutgoingMailsEnableToUsers, false);
                 default: throw new NotImplementedException($"Unknown direction '{mailDirection}'");
             }
         }
@@ -648,7 +649,7 @@ namespace jalsaRen.Core.OutlookStub
         {
             // An existing relation of the same type for this user is left untouched, so repeated
             // links create no duplicates.
-            var emailRelation = new RelationsManager(itemStore).SearchUniqueRelation(Item.ItemGuid, realtedItemGuid, relationType, itemStore.UserGuid);
+            var emailRelation = new jalsaRen.Core.Data.RelationsManager(itemStore).SearchUniqueRelation(Item.ItemGuid, realtedItemGuid, relationType, itemStore.UserGuid);
 
             if (emailRelation != null)
                 return;
@@ -670,36 +671,36 @@ namespace jalsaRen.Core.OutlookStub
 
         private bool IsCompaniesEmailTrackingEnabled()
         {
-            if (mailDirection == MailDirection.Received && SavingIncomingMailsEnableAutoFromCompanies)
+            if (mailDirection == MailDirection.Incoming && SavingIncomingMailsEnableAutoFromCompanies)
                 return true;
 
             if (mailDirection == MailDirection.Outgoing && SavingOutgoingMailsEnableToCompanies)
                 return true;
 
             // For Both, every folder is tracked regardless of the settings.
-            return mailDirection == MailDirection.Both;
+            return mailDirection == MailDirection.Unknown;
         }
 
         private bool IsContactsEmailTrackingEnabled()
         {
-            if (mailDirection == MailDirection.Received && SavingIncomingMailsEnableAutoFromContacts)
+            if (mailDirection == MailDirection.Incoming && SavingIncomingMailsEnableAutoFromContacts)
                 return true;
 
             if (mailDirection == MailDirection.Outgoing && SavingOutgoingMailsEnableToContacts)
                 return true;
 
-            return mailDirection == MailDirection.Both;
+            return mailDirection == MailDirection.Unknown;
         }
 
         private bool IsUsersEmailTrackingEnabled()
         {
-            if (mailDirection == MailDirection.Received && SavingIncomingMailsEnableAutoFromUsers)
+            if (mailDirection == MailDirection.Incoming && SavingIncomingMailsEnableAutoFromUsers)
                 return true;
 
             if (mailDirection == MailDirection.Outgoing && SavingOutgoingMailsEnableToUsers)
                 return true;
 
-            return mailDirection == MailDirection.Both;
+            return mailDirection == MailDirection.Unknown;
         }
 
         #region IDisposable

@@ -1,6 +1,5 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.Helpers.Import;
 using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.OutlookStub

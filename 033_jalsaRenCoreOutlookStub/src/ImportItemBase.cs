@@ -6,6 +6,8 @@ using jalsaRen.Core.OutlookAccess.Interfaces;
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess;
+using jalsaRen.Core.Extensions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.OutlookStub
 {

@@ -1,5 +1,3 @@
-using jalsaRen.Core.CrmServiceClient;
-
 namespace jalsaRen.Core.OutlookStub
 {
     /// <summary>
@@ -12,6 +10,7 @@ namespace jalsaRen.Core.OutlookStub
         Failed,
         Failed_PermissionForbiden,
         Failed_DuplicityFound,
-        Failed_ItemAlreadyRemoved
+        Failed_ItemAlreadyRemoved,
+        Failed_PersonNotFound
     }
 }

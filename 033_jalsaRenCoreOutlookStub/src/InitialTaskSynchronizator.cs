@@ -100,7 +100,7 @@ namespace jalsaRen.Core.OutlookStub
         private OutlookItem[] GetTaskItemsForSynchronization(IOutlookItemStore itemStore)
         {
             string sqlQuery = "SELECT Tasks.* " + GetTasksQueryBase(itemStore);
-            return OutlookItem.LoadItemsFromDataSet(itemStore.SearchItemsIntoDataSet(sqlQuery), "ItemID", "Tasks");
+            return OutlookItem.LoadItemsFromDataSet(itemStore.SearchItemsIntoDataSet(sqlQuery), "ItemID", "Tasks", false);
         }
 
 

@@ -15,7 +15,7 @@ namespace jalsaRen.Core.OutlookStub
 	{
 		/// <exception cref="System.ArgumentNullException">Throws when <paramref name="itemStore"/> or <paramref name="itemDescriptor"/> or <paramref name="item"/> are NULL-references.</exception>
 		/// <exception cref="System.InvalidOperationException">Throws when importing of the item failed.</exception>
-		public static OutlookAccess.ImportResult SynchronizeSynchronously(Core.Interfaces.IUserLicenseLocalItemStore itemStore, OutlookAccess.OutlookItemDescriptor itemDescriptor, OutlookAccess.Interfaces.IItemBase item)
+		public static ImportResult SynchronizeSynchronously(Core.Interfaces.IUserLicenseLocalItemStore itemStore, OutlookAccess.OutlookItemDescriptor itemDescriptor, OutlookAccess.Interfaces.IItemBase item)
 		{
 			if (itemStore == null)
 			{
@@ -40,7 +40,7 @@ namespace jalsaRen.Core.OutlookStub
 				{
 					if (importItem == null)
 					{
-						return OutlookAccess.ImportResult.Failed;
+						return ImportResult.Failed;
 					}
 
 					// uložení změn v Outlooku
@@ -49,7 +49,7 @@ namespace jalsaRen.Core.OutlookStub
 						item.Save();
 					}
 
-					OutlookAccess.ImportResult result = importItem.Process(itemStore);
+					ImportResult result = importItem.Process(itemStore);
 
 					// Post-import changes run regardless of the result value; the import item
 					// alone decides whether they are needed.
@@ -106,22 +106,32 @@ namespace jalsaRen.Core.OutlookStub
 				return false;
 		}
 
-		public static void ShowImportFailedMessage(OutlookAccess.Interfaces.IItemBase item, OutlookAccess.ImportResult importResult)
+		/// <summary>
+		/// The message shown or logged when an item could not be imported: the reason, then the
+		/// item's name.
+		/// </summary>
+		public static string GetImportFailedResultMessage(OutlookAccess.Interfaces.IItemBase item, ImportResult importResult)
+		{
+			var resourceKey = importResult == ImportResult.Failed_PermissionForbiden ? "MESSAGE_ITEM_CREATION_FORBIDDEN" : "ImportFailed";
+			return CachedResourceManager.Instance.GetResourceString(resourceKey) + " " + item?.FileAs;
+		}
+
+		public static void ShowImportFailedMessage(OutlookAccess.Interfaces.IItemBase item, ImportResult importResult)
 		{
 			var message = GetImportFailedResultMessage(item, importResult);
 			// Only the person-not-found, duplicity and already-removed results are warnings; every
 			// other value, including the success values, shows as an error.
 			switch (importResult)
 			{
-				case OutlookAccess.ImportResult.Failed_PersonNotFound:
-				case OutlookAccess.ImportResult.Failed_DuplicityFound:
-				case OutlookAccess.ImportResult.Failed_ItemAlreadyRemoved:
+				case ImportResult.Failed_PersonNotFound:
+				case ImportResult.Failed_DuplicityFound:
+				case ImportResult.Failed_ItemAlreadyRemoved:
 					GUI.Common.MessageBoxHelper.Warn(message);
 					break;
-				case OutlookAccess.ImportResult.Failed_PermissionForbiden:
-				case OutlookAccess.ImportResult.Failed:
-				case OutlookAccess.ImportResult.Success:
-				case OutlookAccess.ImportResult.Success_NoAction:
+				case ImportResult.Failed_PermissionForbiden:
+				case ImportResult.Failed:
+				case ImportResult.Success:
+				case ImportResult.Success_NoAction:
 				default:
 					GUI.Common.MessageBoxHelper.Error(message);
 					break;
@@ -131,9 +141,9 @@ namespace jalsaRen.Core.OutlookStub
 		/// <summary>
 		/// Removes the item synchronously.
 		/// </summary>
-		/// <returns>Returns <see cref="jalsaRen.Core.OutlookAccess.ImportResult"/> value of the remove operation.</returns>
+		/// <returns>Returns <see cref="jalsaRen.Core.ImportResult"/> value of the remove operation.</returns>
 		/// <exception cref="System.ArgumentNullException">Throws when <paramref name="itemDescriptor"/> is NULL reference.</exception>
-		public static OutlookAccess.ImportResult RemoveItemSynchronously(Core.Interfaces.IUserLicenseLocalItemStore itemStore, OutlookAccess.OutlookItemDescriptor itemDescriptor)
+		public static ImportResult RemoveItemSynchronously(Core.Interfaces.IUserLicenseLocalItemStore itemStore, OutlookAccess.OutlookItemDescriptor itemDescriptor)
 		{
 			if (itemDescriptor == null)
 			{
@@ -146,7 +156,7 @@ namespace jalsaRen.Core.OutlookStub
 			
 			// No Outlook item is passed for removal, and the result of the factory is used without
 			// a null check.
-			using (var importItem = ImportItemsFactory.GetItem(itemStore, itemDescriptor, null))
+			using (var importItem = ImportItemsFactory.GetItem(itemStore, itemDescriptor, (OutlookAccess.Interfaces.IItemBase)null))
 			{
 				return importItem.Process(itemStore);
 			}

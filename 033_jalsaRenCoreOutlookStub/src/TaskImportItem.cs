@@ -50,7 +50,7 @@ namespace jalsaRen.Core.OutlookStub
 		/// The import result is ignored; post-import categorizing depends only on the application
 		/// setting.
 		/// </summary>
-		public override bool RequiresPostImportChanges(OutlookAccess.ImportResult importResult)
+		public override bool RequiresPostImportChanges(ImportResult importResult)
 		{
 			return this.ShouldAddDefaultCategories();
 		}
@@ -72,7 +72,7 @@ namespace jalsaRen.Core.OutlookStub
 			}
 		}
 
-		protected override OutlookAccess.ImportResult Import(Core.Interfaces.IUserLicenseLocalItemStore itemStore, Data.OutlookItem databaseItem)
+		protected override ImportResult Import(Core.Interfaces.IUserLicenseLocalItemStore itemStore, Data.OutlookItem databaseItem)
 		{
 			#region Process which relates to isNewDatabaseItem flag
 
@@ -84,7 +84,7 @@ namespace jalsaRen.Core.OutlookStub
 
 			// Globs
 			var globSettings = new Data.GlobalSettingsManager(itemStore, null);
-			var categoriesManager = new Data.CategoriesManager(itemStore, this.permissionsManager, processExceptions: false);
+			var categoriesManager = new Data.CategoriesManager(itemStore, this.permissionsManager);
 
 			// Remove Journals collection because it is not required to contain it.
 			OutlookAccess.Library.RemoveJournalsFromNote(itemToSave);
@@ -94,7 +94,7 @@ namespace jalsaRen.Core.OutlookStub
 			{
 				if (!itemStore.SaveItem(itemToSave))
 				{
-					return OutlookAccess.ImportResult.Failed;
+					return ImportResult.Failed;
 				}
 
 				var prevItemState = databaseItem?.GetGuid("StateEn");
@@ -109,17 +109,17 @@ namespace jalsaRen.Core.OutlookStub
 				// Category
 				if (isNewDatabaseItem && this.ShouldAddDefaultCategories())
 				{
-					categoriesManager.CreateCategoriesRelations(this.Item, Core.ApplicationSettings.CategorizedSavedTaskCategories, processCategoryColorsFromSettings: true, allowCategoryColorsModification: false);
+					categoriesManager.CreateCategoriesRelations(this.Item, Core.ApplicationSettings.CategorizedSavedTaskCategories, true, false);
 				}
 			}
 
 			// Categories sync
 			if (globSettings.SynchronizeTaskCategories && !isStoreImap)
 			{
-				categoriesManager.CreateCategoriesRelations(this.Item, this.categories?.ToArray() ?? new string[0], processCategoryColorsFromSettings: false, allowCategoryColorsModification: !isNewDatabaseItem);
+				categoriesManager.CreateCategoriesRelations(this.Item, this.categories?.ToArray() ?? new string[0], true, !isNewDatabaseItem);
 			}
 
-			return OutlookAccess.ImportResult.Success;
+			return ImportResult.Success;
 
 			#endregion
 		}
@@ -136,7 +136,7 @@ namespace jalsaRen.Core.OutlookStub
 			{
 				if (this.IsCompleteStatusChanged(item, newVersion) && !Data.Helpers.BasicTaskItemHelper.CanSetTaskCompletedRelatedFields(new Data.ControlPermissions(itemStore), item.OwnerGuid))
 				{
-					this.Logger.LogWarning($"Field '{fieldName}' on item '{this.ItemDescriptor.ItemGuid.Value}' from folder '{this.ItemDescriptor.FolderName}' won't be set due to user insufficient permissions");
+					Logger.LogWarning($"Field '{fieldName}' on item '{this.ItemDescriptor.ItemGuid.Value}' from folder '{this.ItemDescriptor.FolderName}' won't be set due to user insufficient permissions");
 
 					// Don't change the value
 					return;
@@ -158,7 +158,7 @@ namespace jalsaRen.Core.OutlookStub
 			return newVersion.GetBoolean("Complete", false).Value != item.GetBoolean("Complete", false).Value;
 		}
 
-		protected override OutlookAccess.ImportResult RemoveFromDatabase(Core.Interfaces.IUserLicenseLocalItemStore itemStore, Data.OutlookItem item)
+		protected override ImportResult RemoveFromDatabase(Core.Interfaces.IUserLicenseLocalItemStore itemStore, Data.OutlookItem item)
 		{
 			var settings = new Data.GlobalSettingsManager(itemStore, null);
 			// With extended task functionality, a task is removed from the database only when
@@ -168,12 +168,12 @@ namespace jalsaRen.Core.OutlookStub
 			{
 				if (!Core.ApplicationSettings.RemoveeWayTasks)
 				{
-					return OutlookAccess.ImportResult.Success_NoAction;
+					return ImportResult.Success_NoAction;
 				}
 
 				if (!itemStore.IsRelationPresent(itemStore.UserGuid, item.ItemGuid, "TASKSOLVER", false))
 				{
-					return OutlookAccess.ImportResult.Success_NoAction;
+					return ImportResult.Success_NoAction;
 				}
 			}
 

@@ -15,6 +15,14 @@ namespace jalsaRen.Core.OutlookStub
 
 	public static class Utility
 	{
+		/// <summary>
+		/// An item is private when its Outlook sensitivity is private.
+		/// </summary>
+		public static bool GetIsPrivateBySensitivity(this Data.OutlookItem item)
+		{
+			return item.GetInteger("Sensitivity") == (int)Microsoft.Office.Interop.Outlook.OlSensitivity.olPrivate;
+		}
+
 		public static bool CheckPermissions(Core.Interfaces.IUserLicenseLocalItemStore itemStore, Data.OutlookItem item, Data.Permissions.ModulePermission permission)
 		{
 			return Data.PermissionsManager.Create(itemStore).RequestModulePermission(permission, item);
@@ -115,7 +123,7 @@ namespace jalsaRen.Core.OutlookStub
 		{
 			var result = new List<CandidateFolderInfo>();
 
-			var isCompleteEmailsTrackingForced = Helpers.EmailsTrackingHelper.IsEmailTrackingForced(itemStore);
+			var isCompleteEmailsTrackingForced = Core.Helpers.EmailsTrackingHelper.IsEmailTrackingForced(itemStore);
 			if (saveCompanies || isCompleteEmailsTrackingForced)
 			{
 				// When email tracking is forced, every folder is included with no filter, whatever
@@ -140,7 +148,7 @@ namespace jalsaRen.Core.OutlookStub
 		{
 			var result = new List<CandidateFolderInfo>();
 
-			var isCompleteEmailsTrackingForced = Helpers.EmailsTrackingHelper.IsEmailTrackingForced(itemStore);
+			var isCompleteEmailsTrackingForced = Core.Helpers.EmailsTrackingHelper.IsEmailTrackingForced(itemStore);
 			if (saveCompanies || isCompleteEmailsTrackingForced)
 			{
 				result.Add(new CandidateFolderInfo("Companies", null));

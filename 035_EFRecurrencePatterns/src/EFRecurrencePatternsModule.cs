@@ -102,7 +102,7 @@ namespace EFRecurrencePatterns
             foreach (var item in items)
             {
                 if (!permissionManager.RequestModulePermission(
-                    Permissions.ModulePermission.Item_DeleteAny, item))
+                    Permissions.ModulePermission.mpDelete, item))
                 {
                     throw new RemoveRelatedItemsForbiddenException(itemGuid, folderName);
                 }

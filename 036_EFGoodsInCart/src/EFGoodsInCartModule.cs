@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
@@ -74,7 +75,7 @@ namespace EFGoodsInCart
             foreach (OutlookItem item in relatedItems) {
                 // A single entry without delete permission throws and ends the loop, so entries
                 // deleted earlier in this loop stay deleted and the rest remain.
-                if (!permissionsManager.RequestModulePermission(ModulePermission.DeletePermission, item)) {
+                if (!permissionsManager.RequestModulePermission(ModulePermission.mpDelete, item)) {
                     throw new RemoveRelatedItemsForbiddenException(superiorItemGuid, "GoodsInCart");
                 }
                 itemStore.DeleteItemWithRelations(item.ItemGuid, "GoodsInCart");

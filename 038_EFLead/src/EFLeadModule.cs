@@ -7,8 +7,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Data.Copying;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon;
@@ -194,7 +196,7 @@ namespace EFLead
 
             var permissionManager = PermissionsManager.Create(itemStore);
 
-            if (!permissionManager.RequestModulePermission(ModulePermission.AccessAllowed, project))
+            if (!permissionManager.RequestModulePermission(ModulePermission.mpView, project))
             {
                 return false;
             }
@@ -279,7 +281,7 @@ namespace EFLead
 
             var permissionManager = PermissionsManager.Create(localStore);
 
-            if (!permissionManager.RequestModulePermission(ModulePermission.ConvertItemAllowed, lead))
+            if (!permissionManager.RequestModulePermission(ModulePermission.mpCreate, lead))
             {
                 return false;
             }

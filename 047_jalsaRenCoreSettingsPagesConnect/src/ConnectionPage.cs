@@ -9,13 +9,12 @@ using jalsaRen.Core.Setup;
 using jalsaRen.Core.Settings.UserSettingsPage;
 using jalsaRen.Core.WebService;
 using jalsaRen.Core.WSDataInterface;
-using jalsaRen.Shared;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.GUI.Common.Controls;
 using jalsaRen.Core.GUI.Common.Dialogs;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Interfaces;
-using Security = jalsaRen.Core.Setup.Security;
+using Security = jalsaRen.Core.Security;
 
 namespace jalsaRen.Core.Settings.Pages.ConnectionPage
 {
@@ -167,7 +166,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
 
             if (!jalsaRenWSConnection.CheckWebService(txtWSAddress.Text))
             {
-                ShowWebServiceLoginResult(WebServiceLoginResult.WebServiceNotAvailable);
+                ShowWebServiceLoginResult(WebServiceLoginResult.ServiceNotAvailable);
                 return false;
             }
 
@@ -181,7 +180,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
             {
                 switch (loginToAzureRmResult.Value)
                 {
-                    case WebServiceLoginResult.LoginOk:
+                    case WebServiceLoginResult.Success:
                         // The connection string produced here is the one encrypted into the
                         // registry file on save.
                         databaseInitialized = DataStorage.CheckAndInitializeDatabase(
@@ -196,7 +195,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
                         MessageBoxHelper.Show(GetStringFromPageAssemblyResources("DatabaseNotAvailable"),
                             MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return false;
-                    case WebServiceLoginResult.PasswordExpired:
+                    case WebServiceLoginResult.ChangePasswordForced:
                         MessageBoxHelper.Warn(this, GetSharedResourceString("PasswordChangeRequired"));
 
                         using (var passwordDialog = new PasswordDialog(
@@ -229,8 +228,33 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
 
         private void ShowWebServiceLoginResult(WebServiceLoginResult logInResult)
         {
-            MessageBoxHelper.Show(logInResult.GetErrorMessageForLoginResultFromResources(),
+            MessageBoxHelper.Show(CredentialsHelper.GetErrorMessageForLoginResultFromResources(logInResult),
                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// Signs in to the web service in the address box through the sign-in dialog, as the shown
+        /// user or, when switching user, as whoever signs in (that user then becomes the page's
+        /// user). A successful login keeps the service information that SaveChanges writes. Null
+        /// when the sign-in is cancelled or fails.
+        /// </summary>
+        private WebServiceLoginResult? CheckWebServiceLogin(string passwordCrypted, bool switchUser = false)
+        {
+            if (!new AuthorizeDialogHelper().TryToAuthorize(out string accessToken, out _, txtWSAddress.Text,
+                switchUser ? null : UserName, !switchUser, switchUser, passwordCrypted, parent: this))
+            {
+                return null;
+            }
+
+            string userName = switchUser ? jalsaRen.Core.Helpers.AuthorizationHelper.IntrospectUserName(txtWSAddress.Text, accessToken) : UserName;
+            WebServiceLoginResult result = jalsaRenWSConnection.CheckWebServiceLogin(txtWSAddress.Text, userName, null, null, out ServiceInfo info, accessToken);
+            if (result == WebServiceLoginResult.Success)
+            {
+                serviceInfo = info;
+                UserName = userName;
+            }
+
+            return result;
         }
 
         private bool IsWebServiceChanged()
@@ -254,7 +278,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
             }
             else
             {
-                ShowWebServiceLoginResult(WebServiceLoginResult.WebServiceNotAvailable);
+                ShowWebServiceLoginResult(WebServiceLoginResult.ServiceNotAvailable);
             }
         }
 
@@ -272,7 +296,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
                     {
                         switch (loginToAzureRmResult.Value)
                         {
-                            case WebServiceLoginResult.LoginOk:
+                            case WebServiceLoginResult.Success:
                                 // A successful login shows no message.
                                 return;
                             default:
@@ -284,7 +308,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
             }
             else
             {
-                ShowWebServiceLoginResult(WebServiceLoginResult.WebServiceNotAvailable);
+                ShowWebServiceLoginResult(WebServiceLoginResult.ServiceNotAvailable);
             }
         }
 
@@ -302,7 +326,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
             {
                 switch (loginToAzureRmResult.Value)
                 {
-                    case WebServiceLoginResult.LoginOk:
+                    case WebServiceLoginResult.Success:
                         break;
                     default:
                         ShowWebServiceLoginResult(loginToAzureRmResult.Value);

@@ -7,7 +7,6 @@ using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.Xml.Actions;
 using jalsaRen.Resources;
-using jalsaRen.Shared;
 using Action = jalsaRen.Core.Xml.Actions.Action;
 
 namespace jalsaRen.Core.GUI

@@ -11,6 +11,7 @@ using DevExpress.XtraLayout;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.OutlookAccess;
+using jalsaRen.Core.GUI.Common.Lang;
 
 namespace jalsaRen.Core.GUI
 {
@@ -106,12 +107,12 @@ namespace jalsaRen.Core.GUI
 
 		private void InitializeComponent()
 		{
-            this.lbRegion = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lbCity = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lbCountry = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lbZIP = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lbStreet = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lbPOBox = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.lbRegion = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lbCity = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lbCountry = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lbZIP = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lbStreet = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lbPOBox = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             this.txtPOBox = new jalsaRenTextBox();
             this.txtStreet = new jalsaRenTextBox();
             this.txtCity = new jalsaRenTextBox();

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Shared;
 using jalsaRen.Core;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;

@@ -30,9 +30,8 @@ using jalsaRen.Core.Exceptions;
 
 using jalsaRen.Core.Extensions;
 
-using jalsaRen.Core.GUI.Commands.IssueCreation.Helper;
 
-using jalsaRen.Core.GUI.Common.Editors.DateEditBase;
+using static jalsaRen.Core.GUI.Common.Editors.DateEditBase;
 
 using jalsaRen.Core.GUI.Enums;
 
@@ -40,15 +39,11 @@ using jalsaRen.Core.GUI.Helpers;
 
 using jalsaRen.Core.GUI.Interfaces;
 
-using jalsaRen.Core.GUI.Validation.Enums;
 
-using jalsaRen.Core.GUI.Validation.Interfaces;
 
-using jalsaRen.Core.GUI.Validation.Validators;
 
 using jalsaRen.Core.Interfaces;
 
-using jalsaRen.Core.Validation;
 
 
 

@@ -17,7 +17,6 @@ using jalsaRen.Core.GUI.Common.Editors.ClearableControls;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Properties;
 using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.GUI

@@ -8,7 +8,6 @@ namespace jalsaRen.Core.GUI
     using jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors;
     using jalsaRen.Core.GUI.Interfaces;
     using jalsaRen.Core.Interfaces;
-    using jalsaRen.Core.Log;
     using System;
     using System.ComponentModel;
     using System.Data;

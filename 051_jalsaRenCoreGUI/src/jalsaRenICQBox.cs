@@ -15,6 +15,8 @@ using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.OutlookAccess;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils;
+using jalsaRen.Core.GUI.Common.Lang;
+using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 
 namespace jalsaRen.Core.GUI
 {
@@ -270,7 +272,7 @@ namespace jalsaRen.Core.GUI
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.lblICQ = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.lblICQ = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             this.toolTipController = new DevExpress.Utils.ToolTipController(this.components);
             this.txtICQ = new DevExpress.XtraEditors.TextEdit();
             this.lblStatus = new DevExpress.XtraEditors.LabelControl();

@@ -12,7 +12,6 @@ using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.GUI.Helpers;
-using jalsaRen.Core.Interfaces.Events;
 using DevExpress.XtraEditors.Mask;
 using System.Drawing;
 using jalsaRen.Core.Enums;

@@ -18,6 +18,9 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
 using System.Windows.Forms;
+using jalsaRen.Core.GUI.Common.Lang;
+using ILocalItemStore = jalsaRen.Core.Interfaces.ILocalItemStore;
+using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 
 namespace jalsaRen.Core.GUI
 {
@@ -337,7 +340,7 @@ namespace jalsaRen.Core.GUI
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(jalsaRenMSNBox));
             this.txtMSN = new DevExpress.XtraEditors.TextEdit();
-            this.lblMSN = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.lblMSN = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             this.toolTipController = new DevExpress.Utils.ToolTipController(this.components);
             this.lblStatus = new DevExpress.XtraEditors.LabelControl();
             this.btnMessage = new DevExpress.XtraEditors.SimpleButton();

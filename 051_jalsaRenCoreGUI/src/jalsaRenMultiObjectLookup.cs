@@ -1,7 +1,6 @@
 namespace jalsaRen.Core.GUI
 {
     using DevExpress.Utils;
-    using eRecepcia.Helpers;
     using jalsaRen.Core.Data;
     using jalsaRen.Core.Data.Permissions;
     using jalsaRen.Core.Extensions;
@@ -10,12 +9,10 @@ namespace jalsaRen.Core.GUI
     using jalsaRen.Core.GUI.Data.Permissions;
     using jalsaRen.Core.GUI.EventArgs;
     using jalsaRen.Core.GUI.Extensions;
-    using jalsaRen.Core.GUI.FormManagers;
-    using jalsaRen.Core.GUI.FormResources;
     using jalsaRen.Core.GUI.Forms;
     using jalsaRen.Core.GUI.Helpers;
     using jalsaRen.Core.GUI.Interfaces;
-    using jalsaRen.Core.GUI.Resources;
+    using static jalsaRen.Core.GUI.Resources;
     using jalsaRen.Core.Helpers;
     using jalsaRen.Core.Interfaces;
     using System;
@@ -25,6 +22,7 @@ namespace jalsaRen.Core.GUI
     using System.Linq;
     using System.Reflection;
     using System.Windows.Forms;
+    using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
 
     /// <summary>
     /// Обеспечивает объект управления для создания связи с одним объектом из данных указанного типа.

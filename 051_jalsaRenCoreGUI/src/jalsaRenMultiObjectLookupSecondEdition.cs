@@ -4,7 +4,6 @@ using System.ComponentModel;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
-using jalsaRen.Core.Data.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Controls;
 using jalsaRen.Core.Resources;
@@ -18,7 +17,6 @@ using System.ServiceModel;
 using DevExpress.XtraEditors;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
-using TagNameAttribute = jalsaRen.Core.GUI.Controls.TagNameAttribute;
 using jalsaRen.Core.Data.Permissions;
 
 namespace jalsaRen.Core.GUI

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Core.GUI.PIM;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Forms;
 using DevExpress.XtraLayout.Utils;
@@ -20,7 +19,7 @@ namespace jalsaRen.Core.GUI
 	{
 		private System.ComponentModel.Container components = null;
 		private DevExpress.XtraEditors.ButtonEdit txtItemName;
-		private jalsaRen.Core.GUI.Lang.LangLabel langLabel;
+		private jalsaRen.Core.GUI.Common.Lang.LangLabel langLabel;
 
 		#region Fields
 		private string SelectedItemID;
@@ -47,7 +46,7 @@ namespace jalsaRen.Core.GUI
         private void InitializeComponent()
 		{
 			this.txtItemName = new DevExpress.XtraEditors.ButtonEdit();
-			this.langLabel = new jalsaRen.Core.GUI.Lang.LangLabel();
+			this.langLabel = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
 			((System.ComponentModel.ISupportInitialize)(this.txtItemName.Properties)).BeginInit();
 			this.SuspendLayout();
 			// 

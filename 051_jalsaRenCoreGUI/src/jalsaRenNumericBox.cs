@@ -12,6 +12,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using jalsaRen.Core.GUI.Common;
 
 namespace jalsaRen.Core.GUI
 {

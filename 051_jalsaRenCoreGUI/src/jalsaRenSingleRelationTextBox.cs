@@ -33,6 +33,7 @@ namespace jalsaRen.Core.GUI
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Base;
+    using GridLookUpEditBase = jalsaRen.Core.GUI.Base.GridLookUpEditBase;
 
     /// <summary>
     ///     Universal text box for one-to-one relations.

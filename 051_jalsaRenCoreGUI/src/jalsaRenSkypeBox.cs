@@ -258,22 +258,22 @@ namespace jalsaRen.Core.GUI
       this.txtSkype.InitializeOutlookControl(itemStore, outlookItemContainer, resourcesProvider);
     }
 
-    public override void InitUserPermissions(Data.OutlookItem diItem, bool isNew)
+    public override void InitUserPermissions(Core.Data.OutlookItem diItem, bool isNew)
     {
       this.txtSkype.InitUserPermissions(diItem, isNew);
     }
 
-    public override void LoadItem(Data.OutlookItem diItem, bool isUpdating)
+    public override void LoadItem(Core.Data.OutlookItem diItem, bool isUpdating)
     {
       this.txtSkype.LoadItem(diItem, isUpdating);
     }
 
-    public override bool SaveIntoItem(Data.OutlookItem diItem)
+    public override bool SaveIntoItem(Core.Data.OutlookItem diItem)
     {
       return this.txtSkype.SaveIntoItem(diItem);
     }
 
-    public override bool SaveAdditionalData(Data.OutlookItem item)
+    public override bool SaveAdditionalData(Core.Data.OutlookItem item)
     {
       return this.txtSkype.SaveAdditionalData(item);
     }

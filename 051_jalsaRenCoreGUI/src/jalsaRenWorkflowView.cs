@@ -9,7 +9,6 @@ using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Helpers;
-using jalsaRen.Core.GUI.Constants;
 using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.EventArgs;

@@ -118,7 +118,7 @@ namespace jalsaRen.Core.Settings.Pages.TelephonyPage
             this.emptySpaceItem1});
             this.tapiSettingsGroup.Location = new System.Drawing.Point(0, 0);
             this.tapiSettingsGroup.Name = "tapiSettingsGroup";
-            this.tapiSettingsGroup.RestrictingFunctionality = jalsaRen.Core.Licence.Enumerations.Functionality.Telephony;
+            this.tapiSettingsGroup.RestrictingFunctionality = jalsaRen.Core.Licence.Enumerations.Functionality.TapiIntegration;
             this.tapiSettingsGroup.Size = new System.Drawing.Size(419, 360);
             this.tapiSettingsGroup.Text = "Telephony";
             this.tapiSettingsGroup.Translate = "Telephony";

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.Exceptions;
 using jalsaRen.Core.Extensions;
@@ -139,7 +140,7 @@ namespace jalsaRen.Core.DataImporter
 
             var parameters = new[]
                                  {
-                                     new DbQueryParameter("@Mandatory", (byte)ModeType.Unique), 
+                                     new DbQueryParameter("@Mandatory", (byte)ColumnMandatoryType.Unique), 
                                      new DbQueryParameter("@ObjectTypeID", objectTypeId)
                                  };
             // Only non-trashed columns that are marked unique for this folder's object type take

@@ -3,6 +3,7 @@ using System.Collections;
 
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon;
@@ -148,7 +149,7 @@ namespace EFWorkReport
             {
                 // A missing delete permission on any single report aborts the whole removal with
                 // an exception instead of returning false.
-                if (!manager.RequestModulePermission(ModulePermission.Delete, item))
+                if (!manager.RequestModulePermission(ModulePermission.mpDelete, item))
                     throw new RemoveRelatedItemsForbiddenException(superiorItemGuid, "WorkReports");
 
                 // Private reports also require the user to be allowed to edit private items. A

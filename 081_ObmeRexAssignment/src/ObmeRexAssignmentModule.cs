@@ -3,6 +3,7 @@ using System.Collections;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Forms;
@@ -145,7 +146,7 @@ public class ObmeRexAssignmentModule : FormModuleBase, IFormModule
             return;
         }
 
-        var hasProjectAssignmentPermissions = permissionsManager.RequestModulePermission(ModulePermission.Delete, item);
+        var hasProjectAssignmentPermissions = permissionsManager.RequestModulePermission(ModulePermission.mpDelete, item);
         if (!hasProjectAssignmentPermissions)
         {
             // Throwing stops the loop, so assignments handled earlier in the same call stay

@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
@@ -115,7 +116,7 @@ namespace SoldaTia
             var permissionsManager = PermissionsManager.Create(itemStore);
             foreach (var relatedItem in relatedItems)
             {
-                if (!permissionsManager.RequestModulePermission(ModulePermission.Delete, relatedItem))
+                if (!permissionsManager.RequestModulePermission(ModulePermission.mpDelete, relatedItem))
                 {
                     throw new RemoveRelatedItemsForbiddenException(itemGuid, folderName);
                 }

@@ -11,6 +11,7 @@ using VelreTra.Helpers;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.FormsCommon;
 using jalsaRen.Core.FormsCommon.Helpers;
@@ -373,7 +374,7 @@ namespace VelreTra
                                             // copy is dropped silently rather than raising an
                                             // error inside the respondent's save.
                                             if (!PermissionsManager.Create(itemStore)
-                                                                   .RequestModulePermission(ModulePermission.Editing,
+                                                                   .RequestModulePermission(ModulePermission.mpEdit,
                                                                                             relatedMarketingListItem))
                                             {
                                                 return;
@@ -415,7 +416,7 @@ namespace VelreTra
             }
 
             return PermissionsManager.Create(itemStore)
-                                 .RequestModulePermission(ModulePermission.Deleting, marketingListItem);
+                                 .RequestModulePermission(ModulePermission.mpDelete, marketingListItem);
         }
 
         private static void RemoveRelatedItems(Hashtable parameters)
@@ -443,7 +444,7 @@ namespace VelreTra
                     PermissionsManager permissionsManager = PermissionsManager.Create(itemStore);
                     foreach (OutlookItem marketingListItem in marketingListItems)
                     {
-                        if (!permissionsManager.RequestModulePermission(ModulePermission.Deleting, marketingListItem))
+                        if (!permissionsManager.RequestModulePermission(ModulePermission.mpDelete, marketingListItem))
                         {
                             throw new RemoveRelatedItemsForbiddenException(itemId, jalsaRen.Core.Constants.Tables.Marketing);
                         }

@@ -78,7 +78,7 @@ namespace EFRevisionsHistory
                     // Permission is checked for each entry on its own, just before its delete, not
                     // once for the whole set.
                     if (!permissions.RequestModulePermission(
-                        jalsaRen.Core.Data.Permissions.ModulePermission.Delete,
+                        jalsaRen.Core.Data.Permissions.ModulePermission.mpDelete,
                         item))
                     {
                         // Throwing on the first denied entry stops the loop, so entries deleted

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Synchronization;
 
@@ -25,7 +26,7 @@ namespace EFDocument
             {
                 if (!canDeleteRevisions.HasValue)
                 {
-                    canDeleteRevisions = permissionsManager.RequestModulePermission(ModulePermission.Delete, document);
+                    canDeleteRevisions = permissionsManager.RequestModulePermission(ModulePermission.mpDelete, document);
                 }
 
                 return canDeleteRevisions.Value;
@@ -39,7 +40,7 @@ namespace EFDocument
             {
                 if (!canActivateRevision.HasValue)
                 {
-                    canActivateRevision = permissionsManager.RequestModulePermission(ModulePermission.Write, document);
+                    canActivateRevision = permissionsManager.RequestModulePermission(ModulePermission.mpEdit, document);
                 }
 
                 return canActivateRevision.Value;

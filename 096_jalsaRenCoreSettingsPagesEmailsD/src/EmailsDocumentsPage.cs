@@ -723,7 +723,7 @@ namespace jalsaRen.Core.Settings.Pages.EmailsDocumentsPage
 			this.layoutControlItem6});
 			this.lcgOutgoingEmails.Location = new System.Drawing.Point(0, 210);
 			this.lcgOutgoingEmails.Name = "lcgOutgoingEmails";
-			this.lcgOutgoingEmails.RestrictingFunctionality = Functionality.EmailTracking;
+			this.lcgOutgoingEmails.RestrictingFunctionality = Functionality.EmailsAutomaticTracking;
 			this.lcgOutgoingEmails.Size = new System.Drawing.Size(409, 140);
 			this.lcgOutgoingEmails.Text = "EmailsOutgoing";
 			this.lcgOutgoingEmails.Translate = "EmailsOutgoing";
@@ -770,7 +770,7 @@ namespace jalsaRen.Core.Settings.Pages.EmailsDocumentsPage
 			this.layoutControlItem12});
 			this.lcgIncomingEmails.Location = new System.Drawing.Point(0, 93);
 			this.lcgIncomingEmails.Name = "lcgIncomingEmails";
-			this.lcgIncomingEmails.RestrictingFunctionality = Functionality.EmailTracking;
+			this.lcgIncomingEmails.RestrictingFunctionality = Functionality.EmailsAutomaticTracking;
 			this.lcgIncomingEmails.Size = new System.Drawing.Size(409, 117);
 			this.lcgIncomingEmails.Text = "EmailsIncoming";
 			this.lcgIncomingEmails.Translate = "EmailsIncoming";

@@ -11,6 +11,7 @@ using DevExpress.LookAndFeel;
 using ZalteVel.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Editors;
@@ -118,7 +119,7 @@ namespace ZalteVel
 			get
 			{
 				// check if we can modify the item shown at the panel
-				if (!permissionsManager.RequestModulePermission(ModulePermission.AllowModifyingOtherUsersItems, ParentItemDetailForm.DataItem) 
+				if (!permissionsManager.RequestModulePermission(ModulePermission.mpEdit, ParentItemDetailForm.DataItem) 
 					|| !permissionsManager.CanCreateItemsInModule("GoodsInCart"))
 				{
 					return false;
@@ -127,7 +128,7 @@ namespace ZalteVel
 				// A new cart item counts as editable even when its owner check would fail. Only
 				// items that already exist need the modify-others permission.
 				if ((item != null) && !IsGoodInCartNewItem(item)
-					&& !permissionsManager.RequestModulePermission(ModulePermission.AllowModifyingOtherUsersItems, item))
+					&& !permissionsManager.RequestModulePermission(ModulePermission.mpEdit, item))
 				{
 					return false;
 				}
@@ -150,7 +151,7 @@ namespace ZalteVel
 
 					var rowItem = OutlookItem.LoadItemFromDataRow(row, InMemoryItemStore.GetPrimaryKeyColumnName(), "GoodsInCart");
 					// One stored row that the user may not modify makes the whole panel read-only.
-					if (!IsGoodInCartNewItem(rowItem) && !permissionsManager.RequestModulePermission(ModulePermission.AllowModifyingOtherUsersItems, rowItem))
+					if (!IsGoodInCartNewItem(rowItem) && !permissionsManager.RequestModulePermission(ModulePermission.mpEdit, rowItem))
 					{
 						return false;
 					}

@@ -8,6 +8,7 @@ using ZalteVel.Controls;
 using ZalteVel.Utils;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
@@ -293,7 +294,7 @@ namespace ZalteVel
 				return false;
 			}
 
-			return this.permissionsManager.RequestModulePermission(ModulePermission.Delete, goodsInCartItem);
+			return this.permissionsManager.RequestModulePermission(ModulePermission.mpDelete, goodsInCartItem);
 		}
 
 		private bool IsFocusedGoodsInCartEditable()
@@ -314,7 +315,7 @@ namespace ZalteVel
 				return false;
 			}
 
-			return this.permissionsManager.RequestModulePermission(ModulePermission.Modify, goodsInCartItem);
+			return this.permissionsManager.RequestModulePermission(ModulePermission.mpEdit, goodsInCartItem);
 		}
 
 		/// <summary>
@@ -340,7 +341,7 @@ namespace ZalteVel
 					return false;
 				}
 
-				if (!this.permissionsManager.RequestModulePermission(ModulePermission.List, good))
+				if (!this.permissionsManager.RequestModulePermission(ModulePermission.mpView, good))
 				{
 					return false;
 				}

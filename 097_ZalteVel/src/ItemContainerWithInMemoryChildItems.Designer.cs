@@ -315,7 +315,7 @@ namespace ZalteVel
         //
         //molSuperiorItem
         //
-        this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.None;
+        this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.CartSuperiorItemDescriptor;
         this.molSuperiorItem.DataTables = new string[] {
         "Leads",
         "Projects"};

@@ -23,6 +23,12 @@ namespace jalsaRen.Core
         public const string OUTLOOK_PROCESS_NAME_SHORT = "OUTLOOK";
 
         /// <summary>
+        /// Range of the SQL smalldatetime type: 1.1.1900 to 6.6.2079 23:59.
+        /// </summary>
+        public static readonly DateTime SmallDateTimeMinValue = new DateTime(1900, 1, 1);
+        public static readonly DateTime SmallDateTimeMaxValue = new DateTime(2079, 6, 6, 23, 59, 0);
+
+        /// <summary>
         /// Friendly name of the application domain the Outlook add-in runs in.
         /// </summary>
         private const string ADDIN_APP_DOMAIN_NAME = "jalsaRen-CRM Outlook Addin";

@@ -1,5 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
@@ -100,7 +101,7 @@ namespace EFPrices
             PermissionsManager permissionsManager = PermissionsManager.Create(itemStore);
             foreach (var item in relatedSalePrices)
             {
-                if (!permissionsManager.RequestModulePermission(ModulePermission.Delete, item))
+                if (!permissionsManager.RequestModulePermission(ModulePermission.mpDelete, item))
                 {
                     // Deletion stops at the first price record the user may not delete, and
                     // records already removed earlier in this loop stay deleted.

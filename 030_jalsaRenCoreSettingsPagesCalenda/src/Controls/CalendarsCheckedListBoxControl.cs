@@ -20,7 +20,7 @@ namespace jalsaRen.Core.Settings.Pages.CalendarsPage.Controls
         private bool _supressCalendarFolderCheckBoxListItemsChecking;
 
         ///<inheritdoc/>
-        public override Functionality RestrictingFunctionality { get; set; } = Functionality.CalendarTracking;
+        public override Functionality RestrictingFunctionality { get; set; } = Functionality.CalendarSynchronizationWithOutlook;
 
         ///<inheritdoc/>
         protected override bool IsFunctionalityRestricted => base.IsFunctionalityRestricted && Items.Any(x => x.CheckState == CheckState.Indeterminate);
@@ -140,7 +140,7 @@ namespace jalsaRen.Core.Settings.Pages.CalendarsPage.Controls
                 return;
             }
 
-            if (!UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.CalendarTracking))
+            if (!UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.CalendarSynchronizationWithOutlook))
             {
                 return;
             }

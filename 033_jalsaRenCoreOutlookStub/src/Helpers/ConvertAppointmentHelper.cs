@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using jalsaRen.Core;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
@@ -124,7 +125,7 @@ namespace jalsaRen.Core.OutlookStub.Helpers
 			{
 				OutlookItem superiorItem = null;
 
-				OutlookItem[] relatedItems = new RelationsManager(this.itemStore as IItemStore).GetRelationItems(item.ItemGuid, RelationTypes.TaskParent);
+				OutlookItem[] relatedItems = new jalsaRen.Core.Data.RelationsManager(this.itemStore as IItemStore).GetRelationItems(item.ItemGuid, RelationTypes.TaskParent);
 
 				if (relatedItems.Length == 2)
 				{
@@ -227,7 +228,7 @@ namespace jalsaRen.Core.OutlookStub.Helpers
 					break;
 				case LocalItemFolderNames.Contacts:
 					contactGuid = superiorItemGuid;
-					companyGuid = new RelationsManager(this.itemStore as IItemStore).GetSingleRelatedItemGuid(superiorItemGuid, RelationTypes.Company, LocalItemFolderNames.Companies);
+					companyGuid = new jalsaRen.Core.Data.RelationsManager(this.itemStore as IItemStore).GetSingleRelatedItemGuid(superiorItemGuid, RelationTypes.Company, LocalItemFolderNames.Companies);
 					break;
 				case LocalItemFolderNames.Projects:
 					var projectsHelper = new ProjectsHelper(this.itemStore as IItemStore);

@@ -15,6 +15,7 @@ using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Interfaces;
 using jalsaRen.Core.OutlookAccess.Extensions;
 using jalsaRen.Core.Interfaces.Office;
+using MailDirection = jalsaRen.Core.Enums.MailDirection;
 
 namespace jalsaRen.Core.OutlookStub.Helpers
 {
@@ -161,7 +162,7 @@ namespace jalsaRen.Core.OutlookStub.Helpers
 
 			var arguments = new Hashtable()
 			{
-				{ Strings.MailDirection, MailDirection.Inbound },
+				{ Strings.MailDirection, MailDirection.Incoming },
 				{ Strings.GdprRelevant,  convertToHelper.IsGdprRelevant }
 			};
 

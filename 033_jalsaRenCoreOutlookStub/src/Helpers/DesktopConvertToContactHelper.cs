@@ -11,7 +11,6 @@ using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.OutlookAccess.Exchange;
 using jalsaRen.Core.Helpers.ConvertTo;
 using jalsaRen.Core.Interfaces.Office;
 

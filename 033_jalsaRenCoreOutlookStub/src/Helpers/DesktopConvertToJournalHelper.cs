@@ -8,7 +8,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Data.Helpers;
-using jalsaRen.Core.OutlookAccess.Exchange;
 using jalsaRen.Core.Helpers.ConvertTo;
 using jalsaRen.Core.Interfaces.Office;
 

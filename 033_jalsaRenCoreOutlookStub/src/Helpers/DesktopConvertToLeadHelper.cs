@@ -5,13 +5,13 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.OutlookAccess.Exchange;
 using jalsaRen.Core.Helpers.ConvertTo;
 using jalsaRen.Core.Interfaces.Office;
 

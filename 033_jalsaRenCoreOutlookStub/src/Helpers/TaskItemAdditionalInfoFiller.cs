@@ -32,7 +32,7 @@ namespace jalsaRen.Core.OutlookStub.Helpers
 
             Logger.LogDebug($"Filling additional information on task '{task.FileAs}' with ItemGUID = '{task.ItemGuid}'");
 
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
             
             // ItemGuid.Value throws if the task has no GUID, so the task must already be stored.
             var topLevelProject = relationsManager.GetSingleRelatedItem(task.ItemGuid.Value, "TOPLEVELPROJECT");

@@ -97,7 +97,7 @@ namespace EFEmail.Layout
             // 
             this.molSuperiorItem.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.MultiObj;
+            this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.EmailSuperiorItemDescriptor;
             this.molSuperiorItem.DataTables = new string[] {
         "Leads",
         "Projects",

@@ -51,7 +51,7 @@ using jalsaRen.Core.GUI.Common.DataGrid.Views;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Data;
-using jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors.XpoSessionHelper;
+using static jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors.XpoSessionHelper;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Grid;
@@ -70,6 +70,8 @@ using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
 using Traysoft.AddTapi;
 using FontStyle = System.Drawing.FontStyle;
+using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
+using RegistrySettings = jalsaRen.Core.GUI.SettingsProviders.RegistrySettings;
 
 namespace jalsaRen.Core.GUI.Base
 {

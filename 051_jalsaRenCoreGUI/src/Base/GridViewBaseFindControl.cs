@@ -36,6 +36,8 @@ using jalsaRen.Core.GUI.WPF.Helpers;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Modules;
 using jalsaRen.Resources;
+using BarManager = jalsaRen.Core.GUI.Bars.BarManager;
+using PopupMenu = jalsaRen.Core.GUI.Bars.PopupMenu;
 
 namespace jalsaRen.Core.GUI.Base
 {

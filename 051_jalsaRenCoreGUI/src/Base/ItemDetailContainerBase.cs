@@ -29,6 +29,7 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.HitInfo;
 using DevExpress.XtraLayout.Localization;
 using DevExpress.XtraLayout.Utils;
+using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
 
 namespace jalsaRen.Core.GUI.Base
 {

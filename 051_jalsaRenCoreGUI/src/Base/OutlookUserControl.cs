@@ -8,8 +8,8 @@ namespace jalsaRen.Core.GUI.Base
     using System.Drawing;
     using GUI.Common.Editors;
 
-    using Data;
-    using Data.Permissions;
+    using Core.Data;
+    using Core.Data.Permissions;
 
     /// <summary>
     /// Base for record editor controls. InitializeOutlookControl must run before the store,

@@ -13,7 +13,6 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.MultiObjects;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.TableDefinition;
 

@@ -10,6 +10,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using jalsaRen.Core.MSSQLDataInterface;
 
 #nullable enable
 namespace jalsaRen.Core.GUI.BasicVersionDataImporter

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using jalsaRen.Core.Diagnostics;
 using jalsaRen.Core.Enums;
 using System.AddIn.Contract;
 using System.AddIn.Pipeline;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.GUI.Base;
 
 namespace jalsaRen.Core.GUI.Common
 {

@@ -6,6 +6,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.GUI.Base;
 
 namespace jalsaRen.Core.GUI.Common
 {

@@ -2,7 +2,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess.Interfaces;
-using jalsaRen.Core.OutlookAccess.Wrappers;
 using jalsaRen.Core.OutlookStub.Helpers;
 using System;
 

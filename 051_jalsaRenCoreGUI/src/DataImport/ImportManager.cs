@@ -6,7 +6,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Internal;
 using DevExpress.LookAndFeel;
 
-using jalsaRen.Core.AddInManager.Managers.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataImporter.ImportServices;
 using jalsaRen.Core.Extensions;

@@ -9,7 +9,6 @@ using jalsaRen.Core.Enums;
 using jalsaRen.Core.jalsaRenWS;
 using jalsaRen.Core.GUI.Common.Forms;
 using jalsaRen.Core.GUI.Helpers;
-using jalsaRen.Core.Logging;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.WebService;
 using Microsoft.Web.WebView2.Core;

@@ -30,25 +30,25 @@ namespace jalsaRen.Core.GUI.Dialogs
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MSSqlConnectionPageForm));
-            this.btnOk = new jalsaRen.Core.GUI.Lang.LangButton();
-            this.btnCancel = new jalsaRen.Core.GUI.Lang.LangButton();
+            this.btnOk = new jalsaRen.Core.GUI.Common.Lang.LangButton();
+            this.btnCancel = new jalsaRen.Core.GUI.Common.Lang.LangButton();
             this.pnlBanner = new DevExpress.XtraEditors.PanelControl();
-            this.lblDescription = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lblTitle = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.lblDescription = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lblTitle = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             this.pbBannerImage = new System.Windows.Forms.PictureBox();
-            this.gbServer = new jalsaRen.Core.GUI.Lang.LangGroupBox();
+            this.gbServer = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
             this.lueServers = new DevExpress.XtraEditors.LookUpEdit();
-            this.lblSelectServer = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.btnRefreshServers = new jalsaRen.Core.GUI.Lang.LangButton();
-            this.gbCredentials = new jalsaRen.Core.GUI.Lang.LangGroupBox();
-            this.lblUserName = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.lblPassword = new jalsaRen.Core.GUI.Lang.LangLabel();
+            this.lblSelectServer = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.btnRefreshServers = new jalsaRen.Core.GUI.Common.Lang.LangButton();
+            this.gbCredentials = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
+            this.lblUserName = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.lblPassword = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
             this.tbUserPassword = new DevExpress.XtraEditors.TextEdit();
             this.tbUserName = new DevExpress.XtraEditors.TextEdit();
-            this.gbDatabase = new jalsaRen.Core.GUI.Lang.LangGroupBox();
+            this.gbDatabase = new jalsaRen.Core.GUI.Common.Lang.LangGroupBox();
             this.lueDatabases = new DevExpress.XtraEditors.LookUpEdit();
-            this.lblChooseDatabase = new jalsaRen.Core.GUI.Lang.LangLabel();
-            this.btnVerifyConnection = new jalsaRen.Core.GUI.Lang.LangButton();
+            this.lblChooseDatabase = new jalsaRen.Core.GUI.Common.Lang.LangLabel();
+            this.btnVerifyConnection = new jalsaRen.Core.GUI.Common.Lang.LangButton();
             this.imageCollection1 = new DevExpress.Utils.ImageCollection(this.components);
             this.panBlackLine = new System.Windows.Forms.Panel();
             ((System.ComponentModel.ISupportInitialize)(this.pnlBanner)).BeginInit();
@@ -338,25 +338,25 @@ namespace jalsaRen.Core.GUI.Dialogs
 
         #endregion
 
-        private jalsaRen.Core.GUI.Lang.LangButton btnOk;
-        private jalsaRen.Core.GUI.Lang.LangButton btnCancel;
+        private jalsaRen.Core.GUI.Common.Lang.LangButton btnOk;
+        private jalsaRen.Core.GUI.Common.Lang.LangButton btnCancel;
         private DevExpress.XtraEditors.PanelControl pnlBanner;
         private System.Windows.Forms.PictureBox pbBannerImage;
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbServer;
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbCredentials;
-        private jalsaRen.Core.GUI.Lang.LangGroupBox gbDatabase;
-        private jalsaRen.Core.GUI.Lang.LangButton btnRefreshServers;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbServer;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbCredentials;
+        private jalsaRen.Core.GUI.Common.Lang.LangGroupBox gbDatabase;
+        private jalsaRen.Core.GUI.Common.Lang.LangButton btnRefreshServers;
         private DevExpress.XtraEditors.TextEdit tbUserName;
-        private jalsaRen.Core.GUI.Lang.LangButton btnVerifyConnection;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblDescription;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblTitle;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblSelectServer;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblChooseDatabase;
+        private jalsaRen.Core.GUI.Common.Lang.LangButton btnVerifyConnection;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblDescription;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblTitle;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblSelectServer;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblChooseDatabase;
         private DevExpress.XtraEditors.TextEdit tbUserPassword;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblPassword;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblPassword;
         private DevExpress.Utils.ImageCollection imageCollection1;
         private System.Windows.Forms.Panel panBlackLine;
-        private jalsaRen.Core.GUI.Lang.LangLabel lblUserName;
+        private jalsaRen.Core.GUI.Common.Lang.LangLabel lblUserName;
         private DevExpress.XtraEditors.LookUpEdit lueServers;
         private DevExpress.XtraEditors.LookUpEdit lueDatabases;
     }

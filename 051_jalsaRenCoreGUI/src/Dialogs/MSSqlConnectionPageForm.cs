@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Lang;
-using jalsaRen.Shared;
 using DevExpress.XtraEditors.Controls;
 using System.Reflection;
 

@@ -29,7 +29,6 @@ using jalsaRen.Core.Resources;
 using Button = jalsaRen.Core.GUI.Lang.PrintableLangButton;
 using Label = jalsaRen.Core.GUI.Lang.PrintableLangLabel;
 using HyperLinkLabelControl = jalsaRen.Core.GUI.Common.Lang.LangHyperLinkLabelControl;
-using TextBox = jalsaRen.Core.GUI.Hints.DevExpress.TextBox;
 
 #endregion
 

@@ -3,7 +3,6 @@ using DevExpress.Skins;
 using DevExpress.Skins.XtraForm;
 using DevExpress.Xpo.Helpers;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.GlobalSettingsTypes;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;

@@ -11,7 +11,6 @@ using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Restrictions;
-using jalsaRen.Core.Logging;
 using jalsaRen.Core.Net;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Resources;

@@ -25,7 +25,6 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.WelcomeScreen;
 using jalsaRen.Core.GUI.WelcomeScreen.Controls;
-using jalsaRen.Core.GUI.WelcomeScreen.Interfaces;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Interfaces;
 using jalsaRen.Core.Remoting;

@@ -7,9 +7,8 @@ using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.SettingsProviders;
-using jalsaRen.Core.GUI.Utils;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Utility;
+using static jalsaRen.Core.Utility;
 
 namespace jalsaRen.Core.GUI.Dialogs
 {

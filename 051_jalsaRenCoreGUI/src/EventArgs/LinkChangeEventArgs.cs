@@ -6,8 +6,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraPrinting;
 
-using jalsaRen.Core.Config;
-using jalsaRen.Shared.Data;
 
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.WSDataInterface;

@@ -8,7 +8,6 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Restrictions;
-using jalsaRen.Core.Xml.Settings;
 using jalsaRen.Core.Xml.TableDefinition;
 
 

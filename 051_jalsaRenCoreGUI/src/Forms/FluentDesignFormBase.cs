@@ -11,7 +11,6 @@ using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.FluentDesignSystem;
 
-using jalsaRen.Core.GUI.Tools;
 using jalsaRen.Resources;
 
 namespace jalsaRen.Core.GUI.Forms

@@ -5,7 +5,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Settings;
 using System;
 namespace jalsaRen.Core.GUI.Forms
 {

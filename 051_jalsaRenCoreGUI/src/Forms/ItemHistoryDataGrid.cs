@@ -10,6 +10,7 @@ using jalsaRen.Core.Helpers;
 using jalsaRen.Core.WebService;
 using jalsaRen.Core.Xml.TableDefinition;
 using DevExpress.Utils.Menu;
+using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
 
 namespace jalsaRen.Core.GUI.Forms
 {
@@ -20,12 +21,12 @@ namespace jalsaRen.Core.GUI.Forms
   internal class ItemHistoryDataGrid : jalsaRenDataGrid
   {
     private readonly ItemIdentificator itemIdentificator;
-    private readonly TableDefinition.TableView tableView;
+    private readonly jalsaRen.Core.Xml.TableDefinition.TableView tableView;
     private readonly PermissionsManager permissionsManager;
 
     internal event EventHandler LoadItemHistoryFailed;
 
-    public ItemHistoryDataGrid(ItemIdentificator itemIdentificator, TableDefinition.TableView tableView, PermissionsManager permissionsManager, IDXMenuManager menuManager)
+    public ItemHistoryDataGrid(ItemIdentificator itemIdentificator, jalsaRen.Core.Xml.TableDefinition.TableView tableView, PermissionsManager permissionsManager, IDXMenuManager menuManager)
     {
       if (itemIdentificator == null)
         throw new ArgumentNullException("itemIdentificator");

@@ -13,13 +13,11 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Base.SearchCriteria;
 using jalsaRen.Core.GUI.Common.Interfaces;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.SmartControls;
-using jalsaRen.Core.GUI.Versioning;
 using jalsaRen.Core.Interfaces;
 using DevExpress.XtraGrid.Columns;
 using jalsaRen.Core.GUI.Common;
@@ -32,9 +30,7 @@ using System.Text;
 using System.ComponentModel;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.GUI.Dialogs;
-using jalsaRen.Core.GUI.Common.Design;
-using jalsaRen.Core.Data.Serialization;
-using jalsaRen.Core.Customization;
+using static jalsaRen.Core.GUI.Common.Design;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Licence;
@@ -42,6 +38,8 @@ using jalsaRen.Core.Modules;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using jalsaRen.Core.Resources;
+using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace jalsaRen.Core.GUI.Forms
 {

@@ -15,18 +15,11 @@ using jalsaRen.Core.GUI.Bars;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Editors;
 using jalsaRen.Core.GUI.Controls;
-using jalsaRen.Core.GUI.Csftmgr.Dialogs;
-using jalsaRen.Core.GUI.Csftmgr.Dialogs.Delegates;
 using jalsaRen.Core.GUI.Dialogs;
-using jalsaRen.Core.GUI.Dialogs.OutlookDialogForm;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Interfaces.History;
-using jalsaRen.Indigo.CloudFramework.GUI.Base.Dialogs.OutlookDetailItem;
-using jalsaRen.Indigo.CloudFramework.GUI.Controls;
-using jalsaRen.LicenceServer.Utils;
 using MsOutlook = Microsoft.Office.Interop.Outlook;
 
 namespace jalsaRen.Core.GUI.Forms

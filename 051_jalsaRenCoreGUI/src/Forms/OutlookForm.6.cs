@@ -9,14 +9,11 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraPrinting;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.GUI.Adapters;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Bars;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.Corners;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Properties;
 using jalsaRen.Core.GUI.SmartControls;
 using jalsaRen.Core.GUI.WPF.Forms;
 using jalsaRen.Core.GUI.WPF.Forms.Models;
@@ -27,11 +24,9 @@ using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.Resource;
 using jalsaRen.Resources;
-using jalsaRen.Core.DataLocalization;
-using jalsaRen.Core.GUI.Common.UserControls;
-using jalsaRen.Core.GUI.Common.Workflow.GraphModel;
+using jalsaRen.Core.GUI.Managers;
+using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 #endregion
 
 namespace jalsaRen.Core.GUI.Forms {

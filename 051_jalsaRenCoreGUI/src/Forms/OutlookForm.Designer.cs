@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
+using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 
 namespace jalsaRen.Core.GUI.Forms
 {

@@ -39,6 +39,8 @@ using PanelControl = jalsaRen.Core.GUI.Common.Editors.PanelControl;
 using PopupMenu = jalsaRen.Core.GUI.Bars.PopupMenu;
 using RibbonControl = jalsaRen.Core.GUI.Bars.Ribbon.RibbonControl;
 using TouchUIPanelControl = jalsaRen.Core.GUI.Common.Editors.TouchUIPanelControl;
+using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
+using RelationItems = jalsaRen.Core.Xml.Base.RelationItems;
 
 namespace jalsaRen.Core.GUI.Forms;
 
@@ -293,7 +295,7 @@ public partial class OutlookForm : RibbonFormBase, IDataItemDetailForm, IResourc
 
 	private FluentUIToggleSwitchRepositoryItem repositoryItemToggleSwitch;
 
-	protected readonly ResourceManager resourceManager = ResourceManager.Instance;
+	protected readonly jalsaRen.Resources.ResourceManager resourceManager = ResourceManager.Instance;
 
 	public IFormManager FormManager => formManager;
 

@@ -12,7 +12,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Common.Interfaces;
-using jalsaRen.Core.GUI.Common.MenuItems;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml;

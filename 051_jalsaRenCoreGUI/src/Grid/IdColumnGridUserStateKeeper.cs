@@ -1,6 +1,5 @@
 using DevExpress.Data;
 using DevExpress.Xpo;
-using jalsaRen.Core.Diagnostics;
 using jalsaRen.Core.GUI.Base;
 
 namespace jalsaRen.Core.GUI.Grid {

@@ -29,7 +29,6 @@ using jalsaRen.Core.Collections;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.Data.Reporting;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Events;
 using jalsaRen.Core.Exceptions;
@@ -52,7 +51,6 @@ using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Enumerations;
-using jalsaRen.Core.Licence.Enumerations.LicenseLocal;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Net;
 using jalsaRen.Core.OutlookAccess;
@@ -61,13 +59,13 @@ using jalsaRen.Core.OutlookAccess.Interfaces;
 using jalsaRen.Core.OutlookStub.Helpers;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Resources;
-using jalsaRen.Core.Settings;
 using jalsaRen.Core.Threading;
 using jalsaRen.Core.Transformations.Wml;
-using jalsaRen.Core.Utilities;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
+using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace jalsaRen.Core.GUI.Grid
 {

@@ -21,7 +21,6 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Grid.Helpers;
-using jalsaRen.Core.GUI.Grid.Search;
 using jalsaRen.Core.GUI.Grid.ViewPlan;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.OutlookAccess;

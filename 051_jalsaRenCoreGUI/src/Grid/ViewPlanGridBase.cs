@@ -28,7 +28,6 @@ using jalsaRen.Core.GUI.Bars;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common.Interfaces;
 using jalsaRen.Core.GUI.EventArgs;
-using jalsaRen.Core.GUI.GridToolTip;
 
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;

@@ -10,7 +10,6 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Expressions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Interfaces;
-using jalsaRen.Core.GUI.Common.MenuItems;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml;

@@ -11,7 +11,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.Xpo;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Diagnostics;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Bars.Menu;

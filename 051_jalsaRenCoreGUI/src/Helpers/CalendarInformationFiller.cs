@@ -4,7 +4,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess;
-using jalsaRen.Core.OutlookAccess.Lpi;
 using jalsaRen.Resources;
 using System;
 using System.Data;

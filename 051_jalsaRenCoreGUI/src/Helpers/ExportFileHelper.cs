@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using jalsaRen.Core.DevExpress;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
 

@@ -7,7 +7,6 @@ namespace jalsaRen.Core.GUI.Helpers
     using jalsaRen.Core.GUI.Data.BusinessObjects;
     using jalsaRen.Core.Interfaces;
     using jalsaRen.Core.Workflow;
-    using jalsaRen.Core.Workflow.Enums;
     using jalsaRen.Core.Xml.Base;
 
     using Enums;

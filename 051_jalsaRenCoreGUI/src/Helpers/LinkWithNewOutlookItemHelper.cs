@@ -16,7 +16,6 @@ namespace jalsaRen.Core.GUI.Helpers
     using jalsaRen.Core.Enums;
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI.Interfaces;
-    using jalsaRen.Core.Helpers.Licensing;
     using jalsaRen.Core.Interfaces;
     using jalsaRen.Core.Modules;
     using jalsaRen.Core.OutlookAccess;

@@ -4,7 +4,6 @@ namespace jalsaRen.Core.GUI.Helpers
     using System.Windows.Forms;
 
     using jalsaRen.Core.Data;
-    using jalsaRen.Core.Data.Localization;
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI.Common;
     using jalsaRen.Core.GUI.Dialogs;

@@ -11,11 +11,8 @@ using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.Loaders;
-using jalsaRen.Core.GUI.Si;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.ZIndexes;
 using ListView = System.Windows.Forms.ListView;
 
 namespace jalsaRen.Core.GUI.Helpers
@@ -267,7 +264,7 @@ namespace jalsaRen.Core.GUI.Helpers
         /// The first try uses a helper built with false. After a missing rate, if the answer is
         /// Yes, the action is retried with a helper built with true. No sets args.Cancel.
         /// </summary>
-        public void NotifyOnError(System.ComponentModel.CancelEventArgs args, Action<Data.Helpers.CurrencyExchangeRateHelper> action)
+        public void NotifyOnError(System.ComponentModel.CancelEventArgs args, Action<Core.Data.Helpers.CurrencyExchangeRateHelper> action)
         {
             var dialogResult = System.Windows.Forms.DialogResult.Yes;
             var doneSuccesfully = false;

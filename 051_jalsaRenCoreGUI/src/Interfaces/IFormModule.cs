@@ -2,7 +2,6 @@ using System.Collections;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
-using jalsaRen.Core.GUI.Data.LocalDataModels;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Forms;
@@ -14,10 +13,10 @@ using jalsaRen.Core.Modules.Interfaces;
 using jalsaRen.Core.Xml.Actions;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.ItemOperations;
-using jalsaRen.Core.Xml.ValueTypes;
 using System;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraLayout;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace jalsaRen.Core.GUI.Interfaces
 {

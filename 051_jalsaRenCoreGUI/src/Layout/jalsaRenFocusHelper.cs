@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.XtraLayout.Accessibility;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.Common.Grid;
 
 namespace jalsaRen.Core.GUI.Layout
 {

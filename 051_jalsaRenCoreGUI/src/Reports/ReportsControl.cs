@@ -25,6 +25,7 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.SettingsProviders;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Resources;
+using UserControl = jalsaRen.Core.GUI.Common.Editors.UserControl;
 
 namespace jalsaRen.Core.GUI.Reports
 {

@@ -24,6 +24,7 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Core.Remoting;
 using jalsaRen.Core;
+using GridLookUpEditBase = jalsaRen.Core.GUI.Base.GridLookUpEditBase;
 
 namespace jalsaRen.Core.GUI.RepositoryItems
 {

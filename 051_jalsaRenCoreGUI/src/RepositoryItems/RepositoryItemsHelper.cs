@@ -12,9 +12,6 @@ using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Xml.TableDefinition;
-using jalsaRen.Shared;
-using jalsaRen.Shared.Extensions;
-using jalsaRen.Shared.Helpers;
 
 namespace jalsaRen.Core.GUI.RepositoryItems
 {

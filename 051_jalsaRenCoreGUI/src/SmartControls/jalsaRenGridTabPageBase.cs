@@ -1,10 +1,8 @@
 using DevExpress.XtraTab;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Diagnostics;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
-using jalsaRen.Core.Licence.LicenseItems;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.Threading;
 using jalsaRen.Core.Xml.Base;
@@ -19,7 +17,6 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using DevExpress.XtraGrid.Columns;
-using jalsaRen.Core.Telemetry;
 
 namespace jalsaRen.Core.GUI.SmartControls
 {

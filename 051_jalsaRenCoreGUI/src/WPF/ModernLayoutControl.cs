@@ -25,7 +25,7 @@ namespace jalsaRen.Core.GUI.WPF
         {
         }
 
-        protected override Enums.ApplicationVisualStyle VisualStyle => Enums.ApplicationVisualStyle.Vista;
+        protected override Core.Enums.ApplicationVisualStyle VisualStyle => Core.Enums.ApplicationVisualStyle.Vista;
         
         public Color MajorColorTint => GetMajorColorTint();
 
@@ -106,7 +106,7 @@ namespace jalsaRen.Core.GUI.WPF
 
         private class ModernLayoutControlImplementor : OutlookFormLayoutControlImplementor
         {
-            public ModernLayoutControlImplementor(jalsaRenOutlookFormLayoutControl owner, Enums.ApplicationVisualStyle visualStyle)
+            public ModernLayoutControlImplementor(jalsaRenOutlookFormLayoutControl owner, Core.Enums.ApplicationVisualStyle visualStyle)
                 : base(owner, visualStyle)
             {
             }

@@ -3,7 +3,6 @@ using jalsaRen.Core.jalsaRenWS;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common.Lang;
 using jalsaRen.Core.GUI.Helpers;
-using jalsaRen.Core.GUI.Preferences;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.WebService;
 using jalsaRen.Core.Xml.ChangeLog;

@@ -10,6 +10,7 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Workflow;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.GUI.Workflow
 {

@@ -8,8 +8,6 @@ using CompletionLevel = jalsaRen.Core.Xml.Actions.CompletionLevel;
 
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
-using jalsaRen.Core.Data.Xml.FieldsConfig.Control;
-using jalsaRen.Core.Data.Xml.IcdConfig;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
@@ -21,7 +19,7 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Workflow;
-using jalsaRen.Core.Workflow.ExceptionHandling;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.GUI.Workflow
 {

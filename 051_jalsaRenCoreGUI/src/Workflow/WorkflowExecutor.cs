@@ -8,13 +8,11 @@ using jalsaRen.Core.Events;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
-using jalsaRen.Core.GUI.Controls.XtraPlacedDialog;
 using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Interfaces.Data.BusinessObjects;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.Modules;
@@ -27,6 +25,7 @@ using System.Text;
 using System.Windows.Forms;
 using Traysoft.AddTapi;
 using Action = jalsaRen.Core.Xml.Actions.Action;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 
 namespace jalsaRen.Core.GUI.Workflow

@@ -32,7 +32,7 @@ namespace jalsaRen.Core.DataImporter.Data
         /// </summary>
         public bool SaveRole(ILocalItemStore itemStore)
         {
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
 
             OutlookItem teamRelation =
                 relationsManager

@@ -23,7 +23,7 @@ namespace jalsaRen.Core.DataImporter.Helpers
                 return false;
             }
 
-            var getExistingRelationsManager = new RelationsManager(itemStore);
+            var getExistingRelationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
             return !getExistingRelationsManager.GetRelatedItemIdentifiers(itemGuid, relationType).IsEmpty();
         }
     }

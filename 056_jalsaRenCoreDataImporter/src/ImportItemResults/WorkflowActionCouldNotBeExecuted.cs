@@ -89,7 +89,7 @@ namespace jalsaRen.Core.DataImporter.ImportItemResults
 
                             // An expression column matches when any of its related table and
                             // relation type pairs equals the action's.
-                            if (tableColumn.Type == TableDefinition.ColumnType.MultivalueExpression)
+                            if (tableColumn.Type == Xml.TableDefinition.ColumnType.MultivalueExpression)
                             {
                                 var relatedTablesAndRelationTypesFromExpression =
                                     tableColumn.GetRelatedTablesAndRelationTypesFromExpression(out _);

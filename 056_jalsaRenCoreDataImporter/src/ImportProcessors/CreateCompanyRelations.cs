@@ -286,7 +286,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 			var result = new List<Guid>();
 
 			var existingRelatedItemVersions =
-					new RelationsManager(this.itemStore).GetRelatedItemVersions(
+					new jalsaRen.Core.Data.RelationsManager(this.itemStore).GetRelatedItemVersions(
 							itemContainer.Item.ItemGuid,
 							"Companies",
 							"GENERAL");

@@ -139,7 +139,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
         private List<Guid> GetExistingRelations(ImportItemContainer importItem)
         {
-            var relationManager = new RelationsManager(itemStore);
+            var relationManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
             var existingRelations = relationManager.GetRelatedItemIdentifiers(importItem.Item.ItemGuid, RelationType, RelatedFolderName);
             // A null result from the manager becomes an empty list, so the diff in TrySetValue
             // sees "no existing relations".

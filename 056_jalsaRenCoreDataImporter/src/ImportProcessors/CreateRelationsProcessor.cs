@@ -17,7 +17,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 	public class CreateRelationsProcessor : ImportProcessorBase<Guid?>
 	{
 		protected readonly IRelatedItemsProvider relatedItemsProvider;
-		protected readonly RelationsManager relationsManager;
+		protected readonly jalsaRen.Core.Data.RelationsManager relationsManager;
 
 		#region Constructors.
 
@@ -29,14 +29,14 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 			: base(itemStore, importFieldDefinitions)
 		{
 			this.relatedItemsProvider = CreateRelatedItemsProvider(itemStore);
-			this.relationsManager = new RelationsManager(itemStore);
+			this.relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
 		}
 
 		public CreateRelationsProcessor(IUserLicenseLocalItemStore itemStore, IImportFieldDefinition importFieldDefinition)
 			: base(itemStore, importFieldDefinition)
 		{
 			this.relatedItemsProvider = CreateRelatedItemsProvider(itemStore);
-			this.relationsManager = new RelationsManager(itemStore);
+			this.relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
 		}
 
 		#endregion

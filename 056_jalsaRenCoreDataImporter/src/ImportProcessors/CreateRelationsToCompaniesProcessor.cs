@@ -1,3 +1,5 @@
+using System.Linq;
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.Interfaces;
@@ -16,6 +18,15 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
         {
         }
 
+        /// <summary>
+        /// Takes the not yet reserved relation fields to companies, before the general relations
+        /// processor takes the rest.
+        /// </summary>
+        public CreateRelationsToCompaniesProcessor(IUserLicenseLocalItemStore itemStore, IImportFieldsProvider fieldsProvider)
+            : base(itemStore, GetUnreserved(fieldsProvider.GetRelationFields())?.Where(x => ((ImportFieldDefinition)x).RelatedTable == Tables.Companies).ToArray())
+        {
+        }
+
 
         protected override IRelatedItemsProvider CreateRelatedItemsProvider(ILocalItemStore itemStore)
         {
@@ -24,7 +35,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
         protected override string GetRelatedTable(ImportFieldDefinition fieldDefinition)
         {
-            return DataProvider.TableName.Companies;
+            return Tables.Companies;
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
         protected override IImportItemProcessorResult OnRelatedItemNotFound(ImportItemContainer itemContainer, ImportFieldDefinition relationField)
         {
             string value = itemContainer.GetOriginalDataValue(relationField);
-            itemContainer.Item.SetString(Fields.LeadFields.Customer, value);
+            itemContainer.Item.SetString("Customer", value);
             return new ImportItemSuccessfulResult(itemContainer);
         }
     }

@@ -68,7 +68,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
             {
                 priceConverted = currencyHelper.ConvertToDefaultCurrency(price, priceCurrency.Value, priceChanged);
             }
-            catch (Exceptions.ExchangeRateNotDefinedException)
+            catch (Core.Exceptions.ExchangeRateNotDefinedException)
             {
                 // With no exchange rate defined, the converted column is left unchanged and the
                 // row is not reported as failed.

@@ -110,8 +110,8 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
         private bool IsCurrencyActive(Guid newCurrencyGuid)
         {
-            var enumManager = new EnumerationsManager(itemStore, enumTypesAreTrustable: true);
-            return enumManager.GetEnumValueItem(newCurrencyGuid, DataProvider.TableName.Currency).Visible;
+            var enumManager = new EnumerationsManager(itemStore);
+            return enumManager.GetEnumValueItem(newCurrencyGuid, EnumTypes.Currency).Visible;
         }
 
         private bool CheckActiveCurrenciesLimit(out LicenseRestriction restriction, out int itemsCount)
@@ -129,17 +129,17 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
                 return true; // the restriction doesn't limit the current product or doesn't restrict the current product at all
             }
 
-            var enumManager = new EnumerationsManager(itemStore, enumTypesAreTrustable: true);
+            var enumManager = new EnumerationsManager(itemStore);
             // The count covers the currency enumeration loaded with the true flag. The check fails
             // only when that count exceeds CurrentLimit.
-            var enums = enumManager.LoadEnumeration(DataProvider.TableName.Currency, true, null);
+            var enums = enumManager.LoadEnumeration(EnumTypes.Currency, true, null);
             itemsCount = enums.Length;
             return itemsCount <= restriction.CurrentLimit;
         }
 
         protected override string GetEnumerationType(ImportFieldDefinition field)
         {
-            return DataProvider.TableName.Currency;
+            return EnumTypes.Currency;
         }
 
         private Guid GetDefaultCurrency()

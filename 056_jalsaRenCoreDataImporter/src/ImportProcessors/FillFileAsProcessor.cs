@@ -43,7 +43,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
                 return;
             }
 
-            itemContainer.Item.TrySetFieldValue(VirtualFields.FileAs, typeof(string), itemContainer.Item.GetString(companyNameDefinition.InternalName));
+            itemContainer.Item.TrySetFieldValue("FileAs", typeof(string), itemContainer.Item.GetString(companyNameDefinition.InternalName));
         }
     }
 }

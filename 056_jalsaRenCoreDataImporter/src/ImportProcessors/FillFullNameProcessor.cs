@@ -52,9 +52,9 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
             // suffix. The full name is then rebuilt from those parts so it follows the naming
             // standard.
             var parser = new FullNameParser(itemContainer.GetOriginalDataValue(fieldDefinition), globalSettingsManager, itemStore);
-            itemContainer.Item.SetString(Fields.ContactFields.FirstName, parser.FirstName);
-            itemContainer.Item.SetString(Fields.ContactFields.LastName, parser.LastName);
-            itemContainer.Item.SetString(Fields.ContactFields.MiddleName, parser.MiddleName);
+            itemContainer.Item.SetString(NameFields.FirstName, parser.FirstName);
+            itemContainer.Item.SetString(NameFields.LastName, parser.LastName);
+            itemContainer.Item.SetString(NameFields.MiddleName, parser.MiddleName);
             itemContainer.Item.SetGuid("PrefixEn", parser.PrefixIdentifier);
             itemContainer.Item.SetGuid("SuffixEn", parser.SuffixIdentifier);
             itemContainer.Item.SetString(fieldDefinition.InternalName, NamingStandards.ComposeFullName(itemStore, parser.FirstName, parser.MiddleName, parser.LastName, parser.PrefixIdentifier, parser.SuffixIdentifier));

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using System;
 using System.Linq;
 using jalsaRen.Core.Data;
@@ -16,7 +17,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
     /// </summary>
     internal class SuperiorItemFieldProcessor : CreateRelationsProcessor
     {
-        private readonly string[] relatedFolderNames = new[] { ItemStore.Projects, ItemStore.Leads };
+        private readonly string[] relatedFolderNames = new[] { Tables.Projects, Tables.Leads };
 
         public SuperiorItemFieldProcessor(IUserLicenseLocalItemStore itemStore, JournalFieldsProvider journalFieldsProvider)
             : base(itemStore, journalFieldsProvider.GetSuperiorItemField())

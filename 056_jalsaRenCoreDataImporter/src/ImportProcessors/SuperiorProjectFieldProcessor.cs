@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.DataImporter.ImportServices;
 using jalsaRen.Core.Interfaces;
 
@@ -15,7 +16,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
         protected override string GetRelatedTable(Data.ImportFieldDefinition fieldDefinition)
         {
-            return ItemStore.Projects;
+            return Tables.Projects;
         }
 
         protected override string GetRelationType(string folderName, Data.ImportFieldDefinition fieldDefinition)

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,12 +22,12 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
     /// </summary>
     internal class SupervisorFieldProcessor : ImportProcessorBase<Guid?>
     {
-        private readonly RelationsManager relationsManager;
+        private readonly jalsaRen.Core.Data.RelationsManager relationsManager;
         private readonly Guid projectManagerGroupGuid;
 
         public SupervisorFieldProcessor(IUserLicenseLocalItemStore itemStore, ProjectsFieldsProvider projectsFieldsProvider) : base(itemStore, projectsFieldsProvider.GetSupervisorField())
         {
-            relationsManager = new RelationsManager(itemStore);
+            relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
             // The project manager group is resolved once here and reused for every row.
             projectManagerGroupGuid = new GroupsHelper(this.itemStore).GetProjectManagerGroup().ItemGuid;
         }
@@ -37,13 +38,13 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
             // Checks run in order: licence restriction, then module enabled and accessible, then a
             // required value, then user lookup.
-            if(itemStore.UserLicenseHelper.IsModuleRestrictedByLoadedLicense(ModuleNames.TeamRoles, out LicenseRestriction appliedRestriction))
+            if(itemStore.UserLicenseHelper.IsModuleRestrictedByLoadedLicense(Tables.TeamRoles, out LicenseRestriction appliedRestriction))
             {
                 onProcessOperationFailed(new FunctionalityRestrictedResult(itemContainer, fieldDefinition, appliedRestriction, "Reasons_TeamRolesRestricted"));
                 return;
             }
 
-            if(!ModulesSettings.Instance.IsEnabled(ModuleNames.TeamRoles) || !PermissionsManager.Create(itemStore).IsModuleAccessible(ModuleNames.TeamRoles))
+            if(!ModulesSettings.Instance.IsEnabled(Tables.TeamRoles) || !PermissionsManager.Create(itemStore).IsModuleAccessible(Tables.TeamRoles))
             {
                 onProcessOperationFailed(CreateInsufficientPermissionsResult(itemContainer, fieldDefinition));
                 return;
@@ -62,7 +63,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
             if(!supervisorItemIdentificator.HasValue)
             {
-                onProcessOperationFailed(new ValueNotFoundInTheModuleResult(itemContainer, fieldDefinition, supervisorFullName, ItemStore.Users));
+                onProcessOperationFailed(new ValueNotFoundInTheModuleResult(itemContainer, fieldDefinition, supervisorFullName, Tables.Users));
                 return;
             }
 
@@ -127,12 +128,12 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
             // Checking pending relations prevents a duplicate when the team column on the same row
             // already added this user.
-            if (importItem.Relations.FirstOrDefault(x => x.ItemGuid1 == importItem.Item.ItemGuid && x.ItemGuid2 == supervisorGuid && x.RelationType == ItemRelationTypes.TeamRelationType) != null)
+            if (importItem.Relations.FirstOrDefault(x => x.ItemGuid1 == importItem.Item.ItemGuid && x.ItemGuid2 == supervisorGuid && x.RelationType == RelationTypes.TEAM) != null)
             {
                 return;
             }
 
-            var teamUniqueRelation = new UniqueRelation(importItem.Item.ItemGuid, supervisorGuid, importItem.Item.FolderName, ItemStore.Users, itemStore.UserGuid, ItemRelationTypes.TeamRelationType);
+            var teamUniqueRelation = new UniqueRelation(importItem.Item.ItemGuid, supervisorGuid, importItem.Item.FolderName, Tables.Users, itemStore.UserGuid, RelationTypes.TEAM);
             importItem.AddRelation(teamUniqueRelation);
         }
 
@@ -158,7 +159,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
                 relationItemsUniqueIdentifiersInclude = relationItemsUniqueIdentifiersInclude.Substring(0, relationItemsUniqueIdentifiersInclude.Length - 1) + ") AND GroupGUID = @ProjectManagerRole";
                 dbQueryParameters.Add(new DbQueryParameter("@ProjectManagerRole", projectManagerGroupGuid));
-                var existingRelatedTeamRole = itemStore.SearchItems(relationItemsUniqueIdentifiersInclude, ItemStore.TeamRoles, dbQueryParameters);
+                var existingRelatedTeamRole = itemStore.SearchItems(relationItemsUniqueIdentifiersInclude, Tables.TeamRoles, dbQueryParameters);
 
                 // More than one manager role among the team relations is treated as a broken state
                 // and stops the import.
@@ -187,7 +188,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
             // Reached when there are no team relations or the role must move; adds the role and a
             // SUPERVISOR relation.
             importItem.AddTeamRole(new TeamRole(importItem.Item.ItemGuid, supervisorGuid, projectManagerGroupGuid));
-            var relation = new UniqueRelation(importItem.Item.ItemGuid, supervisorGuid, importItem.Item.FolderName, ItemStore.Users, itemStore.UserGuid, "SUPERVISOR");
+            var relation = new UniqueRelation(importItem.Item.ItemGuid, supervisorGuid, importItem.Item.FolderName, Tables.Users, itemStore.UserGuid, "SUPERVISOR");
             importItem.AddRelation(relation);
         }
 
@@ -195,7 +196,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
         {
             const string queryFilter = "[FileAs] = @FileAs";
             var dbQueryParameters = new DbQueryParameter("@FileAs", userName);
-            var searched = itemStore.SearchItemsIdentifiers(queryFilter, ItemStore.Users, dbQueryParameters.ConvertToArray());
+            var searched = itemStore.SearchItemsIdentifiers(queryFilter, Tables.Users, dbQueryParameters.ConvertToArray());
 
             return searched.IsEmpty() ? (Guid?) null : searched.First().ItemGuid;
         }
@@ -209,7 +210,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
         private bool SetValue(ImportItemContainer itemContainer, Guid supervisorGuid, out IImportItemProcessorResult result)
         {
             // Only relations where this project is the first item count as its team members.
-            var teamRelations = relationsManager.GetRelationItems(itemContainer.Item.ItemGuid, ItemRelationTypes.TeamRelationType)
+            var teamRelations = relationsManager.GetRelationItems(itemContainer.Item.ItemGuid, RelationTypes.TEAM)
                                                 .Where(x => x.GetGuid("ItemGUID1") == itemContainer.Item.ItemGuid).ToArray();
 
             CreateTeamRelationIfNotExists(itemContainer, teamRelations, supervisorGuid);

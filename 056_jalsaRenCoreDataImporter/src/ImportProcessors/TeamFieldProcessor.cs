@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.DataImporter.ImportServices;
 using jalsaRen.Core.Interfaces;
 
@@ -14,8 +15,8 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
         {
         }
 
-        protected override string RelatedFolderName { get { return ItemStore.Users; } }
-        protected override string RelationType { get { return ItemRelationTypes.TeamRelationType; } }
+        protected override string RelatedFolderName { get { return Tables.Users; } }
+        protected override string RelationType { get { return RelationTypes.TEAM; } }
         public override char ValuesSeparator { get { return ';'; } }
     }
 }

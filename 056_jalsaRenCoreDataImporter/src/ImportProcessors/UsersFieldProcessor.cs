@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.ImportServices;
 using jalsaRen.Core.Interfaces;
@@ -10,8 +11,8 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
     /// </summary>
     internal class UsersFieldProcessor : CreateOneToManyRelationsProcessor
     {
-        protected override string RelatedFolderName { get { return ItemStore.Users; } }
-        protected override string RelationType { get { return ItemRelationTypes.GeneralRelationType; } }
+        protected override string RelatedFolderName { get { return Tables.Users; } }
+        protected override string RelationType { get { return RelationTypes.GENERAL; } }
         public override char ValuesSeparator { get { return ';'; } }
 
         public UsersFieldProcessor(IUserLicenseLocalItemStore itemStore, LeadFieldsProvider leadFieldsProvider) : base(itemStore, leadFieldsProvider.GetUsersField())

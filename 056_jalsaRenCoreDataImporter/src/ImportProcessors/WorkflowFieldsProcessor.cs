@@ -16,6 +16,7 @@ using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.Workflow;
 using jalsaRen.Core.Xml.Actions;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 // ReSharper disable PossibleInvalidOperationException
 
 namespace jalsaRen.Core.DataImporter.ImportProcessors
@@ -217,7 +218,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
                     if (fieldDefinition.InternalName == wfItem.WorkflowStateFieldName)
                     {
                         ImportProcessFailedResultBase[] wfFailedResults;
-                        if (!ValidateFlowActions(itemContainer, fieldDefinition, this.previousStateGuid, out wfFailedResults))
+                        if (!ValidateFlowActions(itemContainer, (ImportFieldDefinition)fieldDefinition, this.previousStateGuid, out wfFailedResults))
                         {
                             failedResultsTmp.AddRange(wfFailedResults);
                         }
@@ -442,9 +443,9 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
 
             if (actionGuid.HasValue)
             {
-                Xml.Actions.Action[] actions = ActionHandler.GetActions(this.itemStore, actionGuid.Value, ActionEventType.OnBoSave);
+                Xml.Actions.Action[] actions = ActionHandler.GetActions(this.itemStore, actionGuid.Value, ActionEventType.OnSaving, false);
                 List<Xml.Actions.Action> failedActions;
-                // Each unsatisfied OnBoSave action is reported separately, and the state is not
+                // Each unsatisfied OnSaving action is reported separately, and the state is not
                 // set.
                 if (!workflowBusinessObject.CanSatisfyActions(actions, out failedActions))
                 {

@@ -26,14 +26,14 @@ namespace jalsaRen.Core.DataImporter.ImportResults
             var stringBuilder = new StringBuilder();
 
             string errorMessageFormat;
-            // Only CanCreate and CanEdit have messages. Any other rule throws when the message is
+            // Only mpCreate and mpEdit have messages. Any other rule throws when the message is
             // built, not when the object is constructed.
             switch (permissionRule)
             {
-                case ModulePermission.CanCreate:
+                case ModulePermission.mpCreate:
                     errorMessageFormat = this.GetResourceString("Import_CreateModulePermissionsViolated");
                     break;
-                case ModulePermission.CanEdit:
+                case ModulePermission.mpEdit:
                     errorMessageFormat = this.GetResourceString("Import_EditModulePermissionsViolated");
                     break;
                 default:

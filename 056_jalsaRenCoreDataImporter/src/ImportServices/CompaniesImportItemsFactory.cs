@@ -6,6 +6,7 @@ namespace jalsaRen.Core.DataImporter.ImportServices
     using Core.Data;
     using Enums;
     using Extensions;
+    using Core.Extensions;
     using Core.Interfaces;
     using Core.Interfaces.DataImport;
     using Core.Interfaces.DataImport.Interfaces;
@@ -47,7 +48,7 @@ namespace jalsaRen.Core.DataImporter.ImportServices
 
             // The setting picks exactly one field: registration number or VAT number, never both.
             var duplicityCheckType = this.globalSettingsManager.CompanyDuplicityCheckType;
-            if (duplicityCheckType == CompanyDuplicityCheckType.None)
+            if (duplicityCheckType == CompanyDuplicityCheckType.NoCheck)
             {
                 return null;
             }
@@ -62,10 +63,10 @@ namespace jalsaRen.Core.DataImporter.ImportServices
             IImportFieldDefinition definition;
             switch (duplicityCheckType)
             {
-                case CompanyDuplicityCheckType.IdentificationNumber:
+                case CompanyDuplicityCheckType.CheckByIdentificationNumber:
                     definition = this.fieldsProvider.GetIdentificationNumberColumn();
                     break;
-                case CompanyDuplicityCheckType.VatNumber:
+                case CompanyDuplicityCheckType.CheckByVat:
                     definition = this.fieldsProvider.GetVatNumberColumn();
                     break;
                 // A new CompanyDuplicityCheckType value must get a case here, or every row that

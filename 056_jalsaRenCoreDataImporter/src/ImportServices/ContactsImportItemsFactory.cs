@@ -4,6 +4,8 @@ namespace jalsaRen.Core.DataImporter.ImportServices
     using System.Data;
     using Data;
     using Extensions;
+    using Core.Data;
+    using Core.Extensions;
     using Core.Interfaces;
     using Core.Interfaces.DataImport;
     using Core.Interfaces.DataImport.Interfaces;

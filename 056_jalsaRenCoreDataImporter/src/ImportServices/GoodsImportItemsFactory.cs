@@ -5,6 +5,8 @@ namespace jalsaRen.Core.DataImporter.ImportServices
     using Data;
     using Core.Data.Helpers;
     using Extensions;
+    using Core.Data;
+    using Core.Extensions;
     using Core.Interfaces;
     using Core.Interfaces.DataImport;
     using Core.Interfaces.DataImport.Interfaces;

@@ -462,7 +462,7 @@ namespace EFWorkReport.Layout
 			// molSuperiorItem
 			//
 			this.molSuperiorItem.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			this.molSuperiorItem.DatabaseObjectDescriptorType = ((jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType)(((jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.PrimaryField | jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.BusinessObject))));
+			this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.WorkReportSuperiorItemDescriptor;
 			this.molSuperiorItem.DataTables = new string[] {
 		        "Leads",
 		        "Projects"};

@@ -1,4 +1,5 @@
 using DevExpress.LookAndFeel;
+using DevExpress.Skins;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors;

@@ -31,7 +31,7 @@ namespace jalsaRen.Core.GUI.Common.Layout
 
 		    var textAlignMode = Owner.TextAlignManager.GetAllowedAlignType(this);
 		    // Modes that do not align keep the base size.
-		    if (textAlignMode == TextAlignMode.DoNotAlign || textAlignMode == TextAlignMode.UseMinSize)
+		    if (textAlignMode == DevExpress.XtraLayout.TextAlignMode.DoNotAlign || textAlignMode == DevExpress.XtraLayout.TextAlignMode.UseMinSize)
 		    {
 		        return result;
 		    }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using VelreTra.Models;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;
@@ -149,7 +150,7 @@ namespace VelreTra.Services
 			reporter.ReportProgress(reporterProgress, reporterDataRowsToProcessText);
 			foreach (var unusedItem in unusedItems)
 			{
-				if (!this.permissionsManager.RequestModulePermission(Permissions.ModulePermission.Delete, unusedItem))
+				if (!this.permissionsManager.RequestModulePermission(Permissions.ModulePermission.mpDelete, unusedItem))
 				{
 					MessageBoxHelper.Warn(this.GetResourceString("InsufficientPermissionsToDeleteMarketingListItems"));
 					return false;
@@ -231,7 +232,7 @@ namespace VelreTra.Services
 			//Compare both items to check if any differences should be saved to the database
 			if (!this.AreMarketingListItemsDifferent(existingMarketingListItem, markeingListItemWithChanges))
 				return true;
-			if (!this.permissionsManager.RequestModulePermission(Permissions.ModulePermission.Edit, existingMarketingListItem))
+			if (!this.permissionsManager.RequestModulePermission(Permissions.ModulePermission.mpEdit, existingMarketingListItem))
 				return false;
 
 			return this.itemStore.SaveItem(markeingListItemWithChanges);

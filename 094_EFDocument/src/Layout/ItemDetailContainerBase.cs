@@ -9,6 +9,7 @@ using DevExpress.XtraEditors.Controls;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Base;
@@ -376,7 +377,7 @@ namespace EFDocument.Layout
 				return true;
 			}
 
-			return this.PermissionsManager.RequestModulePermission(ModulePermission.Change, this.DataItem);
+			return this.PermissionsManager.RequestModulePermission(ModulePermission.mpEdit, this.DataItem);
 		}
 
 		private bool IsDocumentRevisionsEnabled()
@@ -546,7 +547,7 @@ namespace EFDocument.Layout
             | System.Windows.Forms.AnchorStyles.Right)));
 			this.molSuperiorItem.CompanyBox = this.srtCompany;
 			this.molSuperiorItem.ContactBox = this.srtContact;
-			this.molSuperiorItem.DatabaseObjectDescriptorType = DatabaseObjectDescriptorType.SuperOrganizerFileAs;
+			this.molSuperiorItem.DatabaseObjectDescriptorType = DatabaseObjectDescriptorType.EmailSuperiorItemDescriptor;
 			this.molSuperiorItem.DataTables = new string[] {
         "Leads",
         "Projects",

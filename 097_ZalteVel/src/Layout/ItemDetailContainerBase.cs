@@ -585,7 +585,7 @@ namespace ZalteVel.Layout
 			// 
 			this.molSuperiorItem.CompanyBox = this.srtCustomer;
 			this.molSuperiorItem.ContactBox = this.srtContact;
-			this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.Default;
+			this.molSuperiorItem.DatabaseObjectDescriptorType = jalsaRen.Core.GUI.Enums.DatabaseObjectDescriptorType.CartSuperiorItemDescriptor;
 			this.molSuperiorItem.DataTables = new string[] {
 				"Leads",
 				"Projects"};

@@ -1,5 +1,6 @@
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;

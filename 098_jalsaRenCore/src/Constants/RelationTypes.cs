@@ -176,6 +176,20 @@ namespace jalsaRen.Core.Constants
         /// </summary>
         public const string WORK_COMMITMENT = "WORK_COMMITMENT";
 
+        // The same relation types under the names that the GUI, import and form code use.
+        public const string General = GENERAL;
+        public const string Company = COMPANY;
+        public const string Contact = CONTACT;
+        public const string ContactPerson = CONTACTPERSON;
+        public const string Customer = CUSTOMER;
+        public const string TaskParent = TASKPARENT;
+        public const string SuperiorItem = SUPERIORITEM;
+        public const string OutlookProject = OUTLOOKPROJECT;
+        /// <summary>
+        /// Item - category (group) it is sorted into.
+        /// </summary>
+        public const string Categorized = GROUP;
+
         /// <summary>
         /// Filled once from the RelationType enum names, so every string constant here needs a
         /// matching enum member to get an id.

@@ -27,6 +27,7 @@ namespace jalsaRen.Core.Constants
         public const string Projects = "Projects";
         public const string Relations = "Relations";
         public const string Tasks = "Tasks";
+        public const string TeamRoles = "TeamRoles";
         public const string UnifiedRelations = "UnifiedRelations";
         public const string Users = "Users";
         public const string Vacation = "Vacation";

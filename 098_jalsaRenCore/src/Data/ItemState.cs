@@ -12,6 +12,18 @@ namespace jalsaRen.Core.Data
     isUpdated,
     isChanged,
     isRemoved,
-    isNew
+    isNew,
+    /// <summary>
+    /// Marked locally for deletion on the server without going to the trash first.
+    /// </summary>
+    ForceDelete,
+
+    // The same states under the names that the newer code uses ("ItemState <> 3" marks a
+    // removed item in the SQL of both).
+    Synchronized = isUpdated,
+    Updated = isChanged,
+    Deleted = isRemoved,
+    Trash = isRemoved,
+    New = isNew
   }
 }

@@ -15,6 +15,16 @@ namespace jalsaRen.Core.Enums
     PriceInDefaultCurrencyColumnName,
     CurrencyColumnName,
     PriceInParentCurrencyColumnName,
-    PriceChangedColumnName
+    PriceChangedColumnName,
+    /// <summary>
+    /// Every column derived from a price column: in default currency, in parent currency and its
+    /// change date.
+    /// </summary>
+    AllColumns,
+
+    // The same kinds under the names that the import and GUI code use.
+    CurrencyExchangeDefaultPriceFields = PriceInDefaultCurrencyColumnName,
+    CurrencyExchangeCurrencyFields = CurrencyColumnName,
+    DefaultColumn = PriceInDefaultCurrencyColumnName
   }
 }

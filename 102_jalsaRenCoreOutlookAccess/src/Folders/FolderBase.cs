@@ -200,6 +200,34 @@ namespace jalsaRen.Core.OutlookAccess.Folders
             }
         }
 
+        /// <summary>
+        /// Number of items in the folder.
+        /// </summary>
+        public int ItemsCount
+        {
+            get
+            {
+                Items items = null;
+                try
+                {
+                    items = this.folder.Items;
+                    return items.Count;
+                }
+                finally
+                {
+                    InteropUtils.ReleaseComObject(items);
+                }
+            }
+        }
+
+        /// <summary>
+        /// All items of type T in the folder; the collection keeps the folder's items.
+        /// </summary>
+        public ItemBaseCollection<T> GetItems<T>() where T : ItemBase
+        {
+            return new ItemBaseCollection<T>(this.OutlookApplication, this.folder.Items);
+        }
+
         public void EnableItemAddTracking(bool enable)
         {
             this.trackItemAdd = enable;

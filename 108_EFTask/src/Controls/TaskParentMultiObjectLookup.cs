@@ -43,7 +43,7 @@ namespace EFTask.Controls
             
             // The restricted case switches descriptor type as well as the table list; both must
             // change together.
-            this.DatabaseObjectDescriptorType = restrictedProjectModule ? DatabaseObjectDescriptorType.ContactsGroup : DatabaseObjectDescriptorType.DetailProductGroup;
+            this.DatabaseObjectDescriptorType = restrictedProjectModule ? DatabaseObjectDescriptorType.TaskSuperiorItemDescriptor : DatabaseObjectDescriptorType.TaskSuperiorItemDescriptor;
             this.DataTables = restrictedProjectModule
                               ? new[] { "Leads", "Projects", "Marketing" }
                               : new[] { "Leads", "Projects", "Marketing", "Tasks" };

@@ -7,6 +7,7 @@ using DevExpress.XtraLayout;
 using EFTask.Controls;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Dialogs;

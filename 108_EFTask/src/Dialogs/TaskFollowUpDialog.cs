@@ -4,6 +4,7 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
+using RelationsManager = jalsaRen.Core.Data.RelationsManager;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;

@@ -350,7 +350,7 @@ namespace EFJournal.Layout
 				| System.Windows.Forms.AnchorStyles.Right;
 			molSuperiorItem.CompanyBox = srtCompany;
 			molSuperiorItem.ContactBox = srtContact;
-			molSuperiorItem.DatabaseObjectDescriptorType = DatabaseObjectDescriptorType.DimmedTableColumnValue;
+			molSuperiorItem.DatabaseObjectDescriptorType = DatabaseObjectDescriptorType.EmailSuperiorItemDescriptor;
 			molSuperiorItem.DataTables = new[] {"Leads", "Projects"};
 			molSuperiorItem.DisplayMember = "FileAs";
 			molSuperiorItem.LayoutFolderName = "Journal";

@@ -36,6 +36,9 @@ namespace DevExpress.Skins.XtraForm
         protected virtual bool IsDrawCaption => true;
         protected virtual Icon GetIcon() => (Owner as System.Windows.Forms.Form)?.Icon;
         protected virtual void DrawFrameCore(GraphicsCache cache, SkinElementInfo info, FrameKind kind) { }
-        public void DrawFrame(GraphicsCache cache, Rectangle bounds) { foreach (FrameKind k in System.Enum.GetValues(typeof(FrameKind))) DrawFrameCore(cache, new SkinElementInfo(new SkinElement(null, "Form" + k), bounds), k); }
+        /// <summary>The caption bar: the top strip of the owner, one system caption high.</summary>
+        protected ObjectInfoArgs GetCaptionInfo() => new ObjectInfoArgs { Bounds = new Rectangle(0, 0, Owner?.Width ?? 0, System.Windows.Forms.SystemInformation.CaptionHeight) };
+        protected virtual void DrawBackground(GraphicsCache cache) { }
+        public void DrawFrame(GraphicsCache cache, Rectangle bounds) { DrawBackground(cache); foreach (FrameKind k in System.Enum.GetValues(typeof(FrameKind))) DrawFrameCore(cache, new SkinElementInfo(new SkinElement(null, "Form" + k), bounds), k); }
     }
 }

@@ -180,7 +180,7 @@ namespace DevExpress.XtraBars
         public BarButtonItem(BarManager manager, string caption, int imageIndex) : this(manager, caption) { ImageIndex = imageIndex; }
         public virtual BarButtonStyle ButtonStyle { get => buttonStyle; set { buttonStyle = value; Refresh(); } }
         public virtual bool CanDown => ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown;
-        public bool Down { get => down; set { down = value; Refresh(); } }
+        public virtual bool Down { get => down; set { down = value; Refresh(); } }
         public int GroupIndex { get; set; }
         public bool AllowAllUp { get; set; }
         public bool ActAsDropDown { get; set; }

@@ -54,8 +54,10 @@ namespace DevExpress.XtraEditors
     /// <summary>Base of the editors' controls: look-and-feel, tool tips and a style controller.</summary>
     public class BaseControl : Control, ISupportStyleController, Utils.Controls.IXtraResizableControl
     {
-        public virtual Size MinSize => MinimumSize.IsEmpty ? new Size(10, Math.Max(10, PreferredSize.Height)) : MinimumSize;
-        public virtual Size MaxSize => MaximumSize;
+        public virtual Size MinSize => CalcSizeableMinSize();
+        public virtual Size MaxSize => CalcSizeableMaxSize();
+        protected virtual Size CalcSizeableMinSize() => MinimumSize.IsEmpty ? new Size(10, Math.Max(10, PreferredSize.Height)) : MinimumSize;
+        protected virtual Size CalcSizeableMaxSize() => MaximumSize;
         public virtual bool IsCaptionVisible => false;
         public event EventHandler Changed;
         protected void RaiseSizeableChanged() => Changed?.Invoke(this, EventArgs.Empty);
@@ -235,6 +237,19 @@ namespace DevExpress.XtraEditors
         protected virtual Skins.XtraForm.FormPainter CreateFormBorderPainter() => null;
         internal Skins.XtraForm.FormPainter BorderPainter => CreateFormBorderPainter();
         public static void SuppressDeactivation() { }
+        FormWindowState lastWindowState;
+        /// <summary>The size a form takes when it is restored to a normal window.</summary>
+        protected virtual Size PatchFormSizeInRestoreWindowBoundsIfNecessary(int width, int height) => new Size(width, height);
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            if (lastWindowState != FormWindowState.Normal && WindowState == FormWindowState.Normal)
+            {
+                var size = PatchFormSizeInRestoreWindowBoundsIfNecessary(Width, Height);
+                if (size != Size) Size = size;
+            }
+            lastWindowState = WindowState;
+        }
     }
     public enum FormBorderEffect { Default, None, Shadow, Glow }
     public class FormIconOptions
@@ -254,6 +269,10 @@ namespace DevExpress.XtraEditors
         public event EventHandler Changed;
         protected void RaiseSizeableChanged() => Changed?.Invoke(this, EventArgs.Empty);
         public XtraUserControl() { }
+        bool firstLoadDone;
+        /// <summary>Runs once, when the control is loaded for the first time.</summary>
+        protected virtual void OnFirstLoad() { }
+        protected override void OnLoad(EventArgs e) { base.OnLoad(e); if (!firstLoadDone) { firstLoadDone = true; OnFirstLoad(); } }
         public DevExpress.LookAndFeel.Helpers.ContainerUserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.Helpers.ContainerUserLookAndFeel(null);
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public ToolTipController ToolTipController { get; set; }

@@ -950,7 +950,7 @@ namespace DevExpress.XtraEditors.Popup
             OwnerEdit = ownerEdit;
             FormBorderStyle = FormBorderStyle.SizableToolWindow;
             ControlBox = false; Text = ""; ShowInTaskbar = false; StartPosition = FormStartPosition.Manual; TopMost = true; KeyPreview = true;
-            Deactivate += (s, e) => { if (Visible && OwnerEdit?.GetPopupForm() == this && OwnerEdit.Properties.CloseOnLostFocus) OwnerEdit.ClosePopup(PopupCloseMode.Normal); };
+            Deactivate += (s, e) => { if (Visible && !FormContainsFocus && OwnerEdit?.GetPopupForm() == this && OwnerEdit.Properties.CloseOnLostFocus) OwnerEdit.ClosePopup(PopupCloseMode.Normal); };
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Escape) { OwnerEdit?.ClosePopup(PopupCloseMode.Cancel); e.Handled = true; }
@@ -958,6 +958,8 @@ namespace DevExpress.XtraEditors.Popup
             };
         }
         public PopupBaseEdit OwnerEdit { get; }
+        /// <summary>Whether the focus is inside this popup; a popup losing activation while it holds the focus stays open.</summary>
+        public virtual bool FormContainsFocus => ContainsFocus;
         public Control EmbeddedControl { get; protected set; }
         /// <summary>True from the moment the editor starts closing this popup.</summary>
         public bool IsPopupFormClosing { get; internal set; }

@@ -33,7 +33,8 @@ namespace DevExpress.XtraEditors.Repository
         public int PopupWidth { get; set; }
         public event ProcessNewValueEventHandler ProcessNewValue;
         public event ListChangedEventHandler ListChanged;
-        protected virtual void OnDataSourceChanged() { ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); OnPropertiesChanged(); }
+        protected virtual void OnDataSourceChanged() { ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); OnPropertiesChanged(); OnDataSourceChanged(this, EventArgs.Empty); }
+        protected virtual void OnDataSourceChanged(object sender, EventArgs e) { }
         internal bool RaiseProcessNewValue(object sender, ProcessNewValueEventArgs e) { ProcessNewValue?.Invoke(sender, e); return e.Handled; }
 
         internal string ValueField => string.IsNullOrEmpty(valueMember) ? displayMember : valueMember;
@@ -369,7 +370,16 @@ namespace DevExpress.XtraEditors
 
     public class ListBoxControl : BaseListBoxControl
     {
-        public ListBox.ObjectCollection Items => list.Items;
+        public ListBoxControl() { Items.CollectionChanged += (s, e) => SyncItems(); }
+        /// <summary>The items; changes raise ListChanged and are shown in the list (unless a data source is bound).</summary>
+        public Controls.ListBoxItemCollection Items { get; } = new Controls.ListBoxItemCollection();
+        void SyncItems()
+        {
+            if (list.DataSource != null) return;
+            var selected = list.SelectedItem;
+            list.BeginUpdate(); list.Items.Clear(); list.Items.AddRange(Items.ToArray()); list.EndUpdate();
+            if (selected != null && Items.Contains(selected)) list.SelectedItem = selected;
+        }
     }
 
     public class ImageListBoxControl : ListBoxControl { public object ImageList { get; set; } }

@@ -168,20 +168,23 @@ namespace DevExpress.XtraLayout
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(DevExpress.Utils.Menu.DXPopupMenu menu, BaseLayoutItemHitInfo hitInfo, Point point) { Menu = menu; HitInfo = hitInfo; Point = point; }
+        public PopupMenuShowingEventArgs(DevExpress.Utils.Menu.DXPopupMenu menu, HitInfo.BaseLayoutItemHitInfo hitInfo, Point point) { Menu = menu; HitInfo = hitInfo; Point = point; }
         public DevExpress.Utils.Menu.DXPopupMenu Menu { get; set; }
-        public BaseLayoutItemHitInfo HitInfo { get; }
+        public HitInfo.BaseLayoutItemHitInfo HitInfo { get; }
         public Point Point { get; }
         public bool Allow { get; set; } = true;
     }
-    public class BaseLayoutItemHitInfo
+    namespace HitInfo
     {
-        public BaseLayoutItem Item { get; set; }
-        public Point HitPoint { get; set; }
-        public bool IsGroup => Item is LayoutGroup;
-        public bool IsTabbedGroup => Item is TabbedGroup;
-        public bool IsLastRow { get; set; }
-        public int TabPageIndex { get; set; } = -1;
+        public class BaseLayoutItemHitInfo
+        {
+            public BaseLayoutItem Item { get; set; }
+            public Point HitPoint { get; set; }
+            public bool IsGroup => Item is LayoutGroup;
+            public bool IsTabbedGroup => Item is TabbedGroup;
+            public bool IsLastRow { get; set; }
+            public int TabPageIndex { get; set; } = -1;
+        }
     }
 
     /// <summary>The overridable parts of a layout control: root, group factories, serialisation, focus.</summary>
@@ -213,6 +216,10 @@ namespace DevExpress.XtraLayout
         public virtual OptionsFocus OptionsFocus => focusOptions ?? (focusOptions = new OptionsFocus(as_I));
         public virtual FocusHelperBase FocusHelper { get => focusHelper ?? (focusHelper = new FocusHelperBase(as_I)); set => focusHelper = value; }
         public bool IsDeserializing { get; protected set; }
+        /// <summary>True once the owner has finished its initialisation (EndInit or its handle was created).</summary>
+        public bool IsInitialized { get; internal set; }
+        /// <summary>Hides the controls of the hidden items.</summary>
+        public virtual void UpdateHiddenItems() { foreach (var lci in HiddenItems.OfType<LayoutControlItem>()) if (lci.Control != null) lci.Control.Visible = false; }
         public bool HasUndoManager => (owner as LayoutControl)?.UndoManager != null;
 
         protected virtual LayoutControlGroup CreateRoot() => new LayoutControlGroup((LayoutGroup)null);
@@ -403,7 +410,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem GetItemByControl(Control control) => Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control) ?? HiddenItems.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
         public Control GetControlByName(string name) => Controls.Find(name, true).FirstOrDefault();
         public BaseLayoutItem GetItemByControl(Control control, LayoutGroup group) => group.AllItems().OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
-        public BaseLayoutItemHitInfo CalcHitInfo(Point pt) => new BaseLayoutItemHitInfo { HitPoint = pt, Item = ItemAt(pt) };
+        public HitInfo.BaseLayoutItemHitInfo CalcHitInfo(Point pt) => new HitInfo.BaseLayoutItemHitInfo { HitPoint = pt, Item = ItemAt(pt) };
         public void SetClassicStyle() { }
         public void BestFit() => UpdateLayout();
         public void SetDefaultLayout() => Impl.SetDefaultLayout();
@@ -426,7 +433,8 @@ namespace DevExpress.XtraLayout
         public void BeginUpdate() => lockCount++;
         public void EndUpdate() { if (lockCount > 0 && --lockCount == 0) UpdateLayout(); }
         public void BeginInit() => lockCount++;
-        public void EndInit() { EndUpdate(); }
+        public void EndInit() { Impl.IsInitialized = true; EndUpdate(); }
+        protected override void OnHandleCreated(EventArgs e) { Impl.IsInitialized = true; base.OnHandleCreated(e); }
         public override void Refresh() { UpdateLayout(); base.Refresh(); }
         public string GetLayoutXml() { using (var m = new MemoryStream()) { SaveLayoutToStream(m); return System.Text.Encoding.UTF8.GetString(m.ToArray()); } }
         public ILayoutControlOwner OwnerControl { get; set; }
@@ -454,7 +462,7 @@ namespace DevExpress.XtraLayout
                 scaleX = root.Width > 0 ? Math.Max(1, (double)ClientSize.Width / root.Width) : 1;
                 rootBounds.Width = Math.Max(ClientSize.Width, root.Width);
                 Place(root, rootBounds, shown);
-                foreach (var lci in HiddenItems.OfType<LayoutControlItem>()) if (lci.Control != null && !shown.Contains(lci.Control)) lci.Control.Visible = false;
+                Impl.UpdateHiddenItems();
                 foreach (var lci in Items.OfType<LayoutControlItem>()) if (lci.Control != null && !shown.Contains(lci.Control)) lci.Control.Visible = false;
                 var extent = placed.Values.Select(r => new Point(r.Right - AutoScrollPosition.X, r.Bottom - AutoScrollPosition.Y)).DefaultIfEmpty(Point.Empty);
                 AutoScrollMinSize = new Size(extent.Max(p => p.X), extent.Max(p => p.Y));

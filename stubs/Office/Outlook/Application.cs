@@ -22,12 +22,25 @@ namespace Microsoft.Office.Interop.Outlook
             Inspectors = new Inspectors(this);
             // Outlook starts with its main window open on the inbox.
             Explorers.Add(Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox)).Activate();
+            // Once the host's message loop runs (the add-ins are connected by then), Outlook has started and
+            // the profile's logon is complete.
+            System.EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                System.Windows.Forms.Application.Idle -= idle;
+                OnStartup();
+                MapiLogonComplete?.Invoke();
+            };
+            System.Windows.Forms.Application.Idle += idle;
         }
+
+        private bool started;
 
         public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
         public event ApplicationEvents_11_NewMailEventHandler NewMail;
         public event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
         public event ApplicationEvents_11_StartupEventHandler Startup;
+        public event ApplicationEvents_11_MapiLogonCompleteEventHandler MapiLogonComplete;
 
         event ApplicationEvents_11_QuitEventHandler ApplicationEvents_11_Event.Quit
         {
@@ -60,8 +73,9 @@ namespace Microsoft.Office.Interop.Outlook
             return ItemCore.Create(itemType, folder);
         }
 
-        /// <summary>Raises Startup: the host calls this once the add-ins are connected.</summary>
-        public void OnStartup() => Startup?.Invoke();
+        /// <summary>Raises Startup once: the host may call this once the add-ins are connected, else it is raised
+        /// when the message loop first runs.</summary>
+        public void OnStartup() { if (started) return; started = true; Startup?.Invoke(); }
 
         /// <summary>Delivers a received message into the inbox and raises NewMail/NewMailEx.</summary>
         public void Deliver(MailItem mail)

@@ -7,6 +7,7 @@ namespace Microsoft.Office.Interop.Outlook
     public delegate void ApplicationEvents_11_NewMailExEventHandler(string EntryIDCollection);
     public delegate void ApplicationEvents_11_StartupEventHandler();
     public delegate void ApplicationEvents_11_QuitEventHandler();
+    public delegate void ApplicationEvents_11_MapiLogonCompleteEventHandler();
 
     public interface ApplicationEvents_11_Event
     {
@@ -15,6 +16,7 @@ namespace Microsoft.Office.Interop.Outlook
         event ApplicationEvents_11_NewMailExEventHandler NewMailEx;
         event ApplicationEvents_11_StartupEventHandler Startup;
         event ApplicationEvents_11_QuitEventHandler Quit;
+        event ApplicationEvents_11_MapiLogonCompleteEventHandler MapiLogonComplete;
     }
 
     public delegate void ExplorersEvents_NewExplorerEventHandler(Explorer Explorer);

@@ -1,5 +1,4 @@
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Header;
 using jalsaRen.Core.Interfaces;
 using System;
 using System.Collections.Generic;

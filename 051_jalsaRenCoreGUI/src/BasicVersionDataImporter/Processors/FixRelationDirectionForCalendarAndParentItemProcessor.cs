@@ -1,7 +1,5 @@
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Entity;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Header;
 using jalsaRen.Core.Interfaces;
 using System;
 using System.Collections.Generic;

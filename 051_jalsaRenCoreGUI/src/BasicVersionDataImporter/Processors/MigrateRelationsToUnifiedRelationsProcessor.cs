@@ -1,6 +1,5 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Header;
 using jalsaRen.Core.Interfaces;
 using System;
 using System.Collections.Generic;

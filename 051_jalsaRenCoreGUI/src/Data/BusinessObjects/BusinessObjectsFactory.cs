@@ -1,4 +1,3 @@
-using jalsaRen.Core.Data.DatabaseModel;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;

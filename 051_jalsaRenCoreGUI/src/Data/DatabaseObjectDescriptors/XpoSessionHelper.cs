@@ -8,7 +8,6 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Grid.Data;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.MSSQLDataInterface;
-using jalsaRen.Core.SqlExtensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -23,6 +23,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using LabelControl = jalsaRen.Core.GUI.Common.Editors.LabelControl;
+using PanelControl = jalsaRen.Core.GUI.Common.Editors.PanelControl;
 
 namespace jalsaRen.Core.GUI.DataImport.Pages
 {

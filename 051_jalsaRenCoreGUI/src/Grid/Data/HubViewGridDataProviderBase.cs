@@ -7,12 +7,9 @@ using System.Text;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Data;
-using jalsaRen.Core.GUI.Grid.ColumnFormatting;
 using jalsaRen.Core.GUI.Grid.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Interfaces;
-using jalsaRen.Core.Interfaces.Data;
-using jalsaRen.Core.Names;
 using jalsaRen.Core.Xml.Base;
 
 namespace jalsaRen.Core.GUI.Grid.Data

@@ -12,7 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using static jalsaRen.Core.Data.Permissions;
+using jalsaRen.Core.Data.Permissions;
 
 namespace jalsaRen.Core.GUI.Grid.Helpers
 {

@@ -12,7 +12,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Grid.Services;
 using jalsaRen.Core.Xml.TableDefinition;
 
 namespace jalsaRen.Core.GUI.Grid.Helpers

@@ -20,7 +20,7 @@ namespace jalsaRen.Core.GUI.Grid.ViewPlan
     /// The row must carry WeekNumber and Year as int. Assignment rows read AssignmentHours
     /// directly, while commitment rows default a missing WorkCommitment to zero.
     /// </summary>
-    public Workload(Enums.ProjectsResourcesPlanningType projectsResourcesPlanningType, DataRow data, string folderName)
+    public Workload(Core.Enums.ProjectsResourcesPlanningType projectsResourcesPlanningType, DataRow data, string folderName)
     {
       Week = new Week((int)data["WeekNumber"], (int)data["Year"]);
 
@@ -29,7 +29,7 @@ namespace jalsaRen.Core.GUI.Grid.ViewPlan
                 : data.GetDecimal("WorkCommitment",0).Value;
 
       // for project contingent (for project planning) it is not necessary to know more
-      if (projectsResourcesPlanningType == Enums.ProjectsResourcesPlanningType.Experimental && folderName == "ProjectAssignments")
+      if (projectsResourcesPlanningType == Core.Enums.ProjectsResourcesPlanningType.Experimental && folderName == "ProjectAssignments")
         return;
 
       ItemGuid = (Guid) data["ItemID"];

@@ -14,7 +14,7 @@ namespace jalsaRen.Core.GUI.Reports.ParameterControls
     {
         bool nullable;
         private System.ComponentModel.IContainer components = null;
-        private jalsaRen.Core.GUI.Base.NumericBoxBase nbxParameter;
+        private jalsaRen.Core.GUI.Common.NumericBoxBase nbxParameter;
 
         /// <summary>
         /// Инициализирует новый экземпляр класса ParameterNumericBox.
@@ -84,7 +84,7 @@ namespace jalsaRen.Core.GUI.Reports.ParameterControls
 
         private void InitializeComponent()
         {
-            this.nbxParameter = new jalsaRen.Core.GUI.Base.NumericBoxBase();
+            this.nbxParameter = new jalsaRen.Core.GUI.Common.NumericBoxBase();
             ((System.ComponentModel.ISupportInitialize)(this.nbxParameter.Properties)).BeginInit();
             this.SuspendLayout();
             // 

@@ -45,7 +45,8 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
 using RelationItems = jalsaRen.Core.Xml.Base.RelationItems;
-using jalsaRenOutlookFormLayoutControl = jalsaRen.Core.GUI.Base.jalsaRenOutlookFormLayoutControl;
+using jalsaRenOutlookFormLayoutControl = jalsaRen.Core.GUI.jalsaRenOutlookFormLayoutControl;
+using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 
 namespace jalsaRen.Core.GUI.WPF.Forms {
 	public partial class ItemDetailWindow : ThemedWindow, IDataItemDetailForm, ISkipChildControls, IDisposable, IProgressBarInterface, INotifyPropertyChanged {

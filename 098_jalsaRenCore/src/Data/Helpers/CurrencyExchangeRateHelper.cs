@@ -254,7 +254,7 @@ namespace jalsaRen.Core.Data.Helpers
         /// <summary>
         /// Gets an array of all defined price columns, e.g. Price, PriceDefaultCurrency, PriceChanged etc.
         /// </summary>
-        public string[] GetPriceColumnNames(string folderName, PriceColumnInformationType[] informationTypes)
+        public string[] GetPriceColumnNames(string folderName, params PriceColumnInformationType[] informationTypes)
         {
             // Unknown folders return null rather than an empty array; callers must check for null.
             if (!DefaultCurrencyColumns.ContainsKey(folderName))
@@ -282,6 +282,12 @@ namespace jalsaRen.Core.Data.Helpers
             if (!DefaultCurrencyColumns.ContainsKey(folderName))
             {
                 return null;
+            }
+
+            if (informationType == PriceColumnInformationType.AllColumns)
+            {
+                return GetPriceColumnNames(folderName, PriceColumnInformationType.PriceInDefaultCurrencyColumnName,
+                    PriceColumnInformationType.PriceInParentCurrencyColumnName, PriceColumnInformationType.PriceChangedColumnName);
             }
 
             return DefaultCurrencyColumns[folderName]

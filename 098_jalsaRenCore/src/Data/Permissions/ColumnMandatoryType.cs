@@ -11,6 +11,17 @@ namespace jalsaRen.Core.Data.Permissions
     None,
     Mandatory,
     Optional,
-    Unique
+    Unique,
+    /// <summary>
+    /// Mandatory only in some states of the item (e.g. workflow states).
+    /// </summary>
+    MandatoryBasedOnItemState,
+
+    // The same types under the names that the import code uses: mandatory in forms only, in forms
+    // and on the stored object, and unique as well.
+    No = None,
+    FormOnly = Optional,
+    FormAndObject = Mandatory,
+    UniqueFormAndObject = Unique
   }
 }

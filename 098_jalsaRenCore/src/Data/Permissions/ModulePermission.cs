@@ -28,6 +28,12 @@ namespace jalsaRen.Core.Data.Permissions
     /// <summary>
     /// History permission
     /// </summary>
-    mpHistory
+    mpHistory,
+
+    // The same permissions under the names that the import, GUI and cache code use.
+    View = mpView,
+    Create = mpCreate,
+    Edit = mpEdit,
+    Delete = mpDelete
   }
 }

@@ -69,6 +69,18 @@ namespace jalsaRen.Core.Licence.Enumerations
     ActiveDirectoryLogin,
     CallerIdentificationOnApple,
     LegacyAdministration,
-    ContactsIntegrationOnAndroid
+    ContactsIntegrationOnAndroid,
+    CompaniesListGeneralTab,
+    WorkflowStateRestriction,
+    WorkflowNotificationRestriction,
+
+    // The same functionalities under the names that the import and GUI code use.
+    StandardWorkflow = WorkflowBasicDefinitions,
+    AdvancedWorkflow = WorkflowAdvancedDefinitions,
+    AdvancedWorkflowDefinitions = WorkflowAdvancedDefinitions,
+    Private = PrivateItems,
+
+    // No functionality (a settings group that no licence restricts): it has no restriction entry.
+    None = -1
   }
 }

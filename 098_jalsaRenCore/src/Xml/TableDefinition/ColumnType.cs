@@ -26,6 +26,26 @@ namespace jalsaRen.Core.Xml.TableDefinition
     ctPhoneBox,
     ctRelation,
     ctImage,
-    ctFileSizeBox
+    ctFileSizeBox,
+    RichText,
+    Duration,
+    CompositeField,
+    Link,
+
+    // The same kinds under the data-type names that the GUI and import code use.
+    Text = ctEditbox,
+    LongText = ctMemoBox,
+    Boolean = ctCheckBox,
+    Date = ctDateEdit,
+    DateTime = ctDateTimeEdit,
+    Time = ctDateTimeShortEdit,
+    DateTimeOffset = ctDateTimeOffsetEdit,
+    Enumeration = ctComboBox,
+    MultiValue = ctMultiSelectComboBox,
+    ForeignKey = ctForeignKeyComboBox,
+    Numeric = ctNumericBox,
+    PhoneNumber = ctPhoneBox,
+    Relation = ctRelation,
+    MultivalueExpression = ctCachedRelation
   }
 }

@@ -30,7 +30,8 @@ namespace DevExpress.XtraEditors.Controls
     {
         None, TextEditMenuUndo, TextEditMenuCut, TextEditMenuCopy, TextEditMenuPaste, TextEditMenuDelete, TextEditMenuSelectAll,
         CalendarClear, CalendarTodayButton, FilterEditorCaption, FindControlFindButton, FindControlClearButton, FindNullPrompt,
-        PictureEditMenuCut, PictureEditMenuCopy, PictureEditMenuPaste, PictureEditMenuDelete, PictureEditMenuLoad, PictureEditMenuSave,
+        // The picture menu ids keep the numbers the callers use ((StringId)28 is the load item).
+        PictureEditMenuCut = 24, PictureEditMenuCopy, PictureEditMenuPaste, PictureEditMenuDelete, PictureEditMenuLoad, PictureEditMenuSave,
         CheckChecked, CheckUnchecked, CheckIndeterminate, OK, Cancel, XtraMessageBoxOkButtonText, XtraMessageBoxCancelButtonText, XtraMessageBoxYesButtonText, XtraMessageBoxNoButtonText,
         LookUpEditValueIsNull, InvalidValueText, FilterClauseEquals, FilterClauseBeginsWith, FilterClauseContains, PopupFilterAll, PopupFilterBlanks, PopupFilterNonBlanks, PopupFilterCustom,
         MenuFilterByShowAllPredValue, MenuColumnFilter, MenuColumnFilterEditor, MenuColumnFindFilterShow, MenuColumnSetTotalSummary, Error_ViewError

@@ -184,6 +184,8 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>Items of a combo box: plain objects shown by their text.</summary>
+    public class ListBoxItemCollection : ChangedCollection<object> { }
+
     public class ComboBoxItemCollection : ChangedCollection<object>
     {
         public ComboBoxItemCollection() { }

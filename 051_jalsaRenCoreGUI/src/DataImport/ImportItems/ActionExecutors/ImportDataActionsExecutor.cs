@@ -8,6 +8,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
 using Action = jalsaRen.Core.Xml.Actions.Action;
 using WorkflowBusinessObject = jalsaRen.Core.GUI.Data.BusinessObjects.WorkflowBusinessObject;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.GUI.DataImport.ImportItems.ActionExecutors
 {

@@ -1,5 +1,4 @@
 using jalsaRen.Core.GUI.Interfaces;
-using jalsaRen.Core.GUI.WPF.Forms.Models.ItemDetailWindowDescriptors;
 using jalsaRen.Core.Xml.Base;
 using System;
 

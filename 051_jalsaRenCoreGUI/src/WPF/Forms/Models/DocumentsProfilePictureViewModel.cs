@@ -1,8 +1,8 @@
 using System.Windows.Input;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.ItemDetail;
 using System.Collections;
 using jalsaRen.Core.Json.ItemDetailHeader.DataObjects;
+using Module = jalsaRen.Core.Json.ItemDetailHeader.DataObjects.Module;
 
 namespace jalsaRen.Core.GUI.WPF.Forms.Models
 {

@@ -1,6 +1,5 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Base;
-using jalsaRen.Core.GUI.Enumerations;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Forms;
@@ -17,7 +16,7 @@ using System.Windows.Controls;
 using System.Linq;
 using System.Collections.Generic;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.GUI.Forms.Enums;
+using jalsaRen.Core.GUI.Managers;
 
 namespace jalsaRen.Core.GUI.WPF.Forms.Models
 {

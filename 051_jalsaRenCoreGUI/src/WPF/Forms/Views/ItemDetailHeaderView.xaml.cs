@@ -13,7 +13,7 @@ using jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors;
 using jalsaRen.Core.Json.ItemDetailHeader;
 using jalsaRen.Core.Json.ItemDetailHeader.DataObjects;
 using jalsaRen.Core.Modules;
-using jalsaRen.Core.Modules.Builder;
+using Module = jalsaRen.Core.Json.ItemDetailHeader.DataObjects.Module;
 
 namespace jalsaRen.Core.GUI.WPF.Forms.Views
 {

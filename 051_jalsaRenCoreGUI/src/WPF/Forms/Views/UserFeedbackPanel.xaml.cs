@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using jalsaRen.Core.GUI.Dialogs;
-using jalsaRen.Core.GUI.WPF.Forms.Classes;
-using jalsaRen.Core.GUI.WPF.Forms.TopBarViews;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.OutlookAccess;

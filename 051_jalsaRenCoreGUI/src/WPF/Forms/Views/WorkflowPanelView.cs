@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using jalsaRen.Core.Common.Extensions;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Common;

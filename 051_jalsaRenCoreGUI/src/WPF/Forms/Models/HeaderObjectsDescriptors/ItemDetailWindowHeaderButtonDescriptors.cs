@@ -8,7 +8,6 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.WPF.Forms.Models.MenuItemDescriptors;
-using jalsaRen.Core.GUI.WPF.HeaderObjects;
 using jalsaRen.Core.GUI.WPF.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Licence.Enumerations;

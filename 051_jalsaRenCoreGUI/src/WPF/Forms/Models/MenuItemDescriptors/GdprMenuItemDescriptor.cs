@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.Extensions.Data;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Resources;

@@ -11,7 +11,6 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
     using Interfaces;
     using Licence.Enumerations;
 
-    using ViewModels;
 
     using Data = jalsaRen.Core.Data;
     using SD = System.Drawing;

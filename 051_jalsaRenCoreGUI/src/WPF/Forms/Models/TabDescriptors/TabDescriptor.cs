@@ -16,7 +16,6 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
     using jalsaRen.Core.GUI.WPF.Forms.Models.MenuItemDescriptors;
     using jalsaRen.Core.Licence;
     using jalsaRen.Core.Licence.Enumerations;
-    using jalsaRen.Core.Licence.Interfaces;
     using jalsaRen.Core.Licence.Restrictions;
 
     using Control = System.Windows.Forms.Control;
