@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using DevExpress.Utils.Controls;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Helpers;
-using DevExpress.XtraLayout.ViewInfo;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Editors;

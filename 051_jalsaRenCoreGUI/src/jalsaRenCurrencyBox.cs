@@ -477,11 +477,14 @@ public class jalsaRenCurrencyBox : OutlookUserControl, IFieldControl, ISimpleFie
         return EditValue.ToString();
     }
 
+    public override event EventHandler<bool> ItemLocked;
+
     public override void LockItem(bool performLockAction = true)
     {
         nbCurrencyValue.LockItem(performLockAction);
         cbCurrencyType.LockItem(performLockAction);
         ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
+        ItemLocked?.Invoke(this, performLockAction);
     }
 
     internal jalsaRenCurrencyEnum GetCurrencyControl()

@@ -666,6 +666,26 @@ namespace jalsaRen.Core.GUI
 
 
 
+        public event EventHandler MandatoryTypeChanged;
+
+        public event EventHandler<bool> ItemLocked;
+
+        /// <summary>
+
+        /// Sets the value the control shows; null clears it.
+
+        /// </summary>
+
+        public void SetControlValue(object value)
+
+        {
+
+            this.EditValue = value;
+
+        }
+
+        public void SetDefaultValue() => this.SetControlValue(null);
+
         /// <summary>
 
         /// Sets the control's mandatory state.
@@ -676,7 +696,13 @@ namespace jalsaRen.Core.GUI
 
         {
 
+            var previousMandatoryType = this.MandatoryType;
+
             this.MandatoryType = forcedMandatoryType ?? ControlValidationHelper.GetControlMandatoryState(this.ItemStore, OutlookItemContainer.FolderName, this.Field);
+
+            if (previousMandatoryType != this.MandatoryType)
+
+                MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
 
             ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, this.ItemStore);
 
@@ -819,6 +845,8 @@ namespace jalsaRen.Core.GUI
             ReadOnly = performLockAction;
 
             ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, ItemStore);
+
+            ItemLocked?.Invoke(this, performLockAction);
 
         }
 

@@ -25,7 +25,7 @@ namespace jalsaRen.Core.GUI;
 /// </summary>
 [ToolboxItem(true)]
 [ToolboxBitmap(typeof(jalsaRenLinkTextBox))]
-public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl
+public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl, IFieldControl
 {
     /// <summary>
     /// Button for file link selection.

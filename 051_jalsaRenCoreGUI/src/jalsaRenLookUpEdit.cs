@@ -21,7 +21,7 @@ namespace jalsaRen.Core.GUI
     /// </summary>
     [ToolboxItem(true)]
     [ToolboxBitmap(typeof(jalsaRenLookUpEdit))]
-    public class jalsaRenLookUpEdit: LookUpEdit, IOutlookControl
+    public class jalsaRenLookUpEdit: LookUpEdit
     {
         #region Member variables
 

@@ -18,7 +18,7 @@ namespace jalsaRen.Core.GUI
     /// </summary>
     [ToolboxItem(true)]
     [ToolboxBitmap(typeof(jalsaRenMemoEdit))]
-    public class jalsaRenMemoEdit : MemoEditBase, IOutlookControl
+    public class jalsaRenMemoEdit : MemoEditBase, IOutlookControl, IFieldControl
     {
         private ColumnMandatoryType mandatoryType;
 

@@ -275,6 +275,22 @@ namespace jalsaRen.Core.GUI
          // The default argument locks. Unlocking re-enables the button even if permissions had
          // disabled it.
          Enabled = !performLockAction;
+         ItemLocked?.Invoke(this, performLockAction);
+      }
+
+      public event EventHandler<bool> ItemLocked;
+
+      public event EventHandler MandatoryTypeChanged;
+
+      /// <summary>
+      /// Takes the forced type, else the field's mandatory rule for the item's folder.
+      /// </summary>
+      public void SetMandatoryState(ColumnMandatoryType? forcedMandatoryType = null)
+      {
+         var previousMandatoryType = mandatoryType;
+         mandatoryType = forcedMandatoryType ?? ControlValidationHelper.GetControlMandatoryState(ItemStore, OutlookItemContainer.FolderName, Field);
+         if (previousMandatoryType != mandatoryType)
+            MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
       }
       
       #region IIsChanged

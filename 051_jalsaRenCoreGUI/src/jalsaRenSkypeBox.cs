@@ -16,7 +16,7 @@ namespace jalsaRen.Core.GUI
   /// Composite field control: the text box holds the contact name and every field operation is
   /// forwarded to it, while the two buttons act on that name through the wrapper.
   /// </summary>
-  public class jalsaRenSkypeBox : OutlookUserControl, ISkipChildControls
+  public class jalsaRenSkypeBox : OutlookUserControl, ISkipChildControls, IOutlookControl
   {
     private bool calling;
     private ToolTipController toolTipController;

@@ -16,7 +16,7 @@ using System.Windows.Forms;
 namespace jalsaRen.Core.GUI
 {
     [ToolboxItem(true), ToolboxBitmap(typeof (jalsaRenTextBox))]
-    public class jalsaRenTextBox : TextEditBase, IOutlookControl, IIsChanged, IPrintableTextBox, IPrintableFieldControl, ISimpleFieldControl
+    public class jalsaRenTextBox : TextEditBase, IOutlookControl, IIsChanged, IPrintableTextBox, IPrintableFieldControl, ISimpleFieldControl, IFieldControl
     {
         protected bool isChanged;
         private ColumnMandatoryType mandatoryType;

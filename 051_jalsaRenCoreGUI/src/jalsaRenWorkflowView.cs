@@ -318,10 +318,21 @@ namespace jalsaRen.Core.GUI
         {
         }
 
+        public override event EventHandler<bool> ItemLocked;
+
         public override void LockItem(bool performLockAction = true)
         {
             Enabled = !performLockAction;
             Invalidate();
+            ItemLocked?.Invoke(this, performLockAction);
+        }
+
+        /// <summary>
+        /// The state's id as text, the form SetControlValueFromString reads.
+        /// </summary>
+        public override string GetStringValue()
+        {
+            return EditValue?.ToString();
         }
 
         private void OnEditValueChanged()

@@ -107,7 +107,8 @@ namespace jalsaRen.Core
             // gets a language it can expand, for example "cs" to cs-CZ.
             CurrentCultureString = GetTwoLetterCultureString(Culture);
             CurrentUICulture = CultureInfo.CreateSpecificCulture(CurrentCultureString);
-            _basePath = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            // The program's own folder (under Mono the process's main module is the runtime itself).
+            _basePath = Path.GetDirectoryName(Assembly.GetEntryAssembly()?.Location ?? Process.GetCurrentProcess().MainModule.FileName);
 
             // ApplicationUrl and the title below both depend on CurrentUICulture, so they must
             // come after it is set.

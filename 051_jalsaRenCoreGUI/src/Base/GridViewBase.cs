@@ -20,11 +20,9 @@ using DevExpress.Utils.Menu;
 using DevExpress.Utils.Serializing;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ColorPickControl;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.Repository.ColorPickControl;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Controls;
@@ -71,7 +69,6 @@ using jalsaRen.Resources;
 using Traysoft.AddTapi;
 using FontStyle = System.Drawing.FontStyle;
 using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
-using RegistrySettings = jalsaRen.Core.GUI.SettingsProviders.RegistrySettings;
 
 namespace jalsaRen.Core.GUI.Base
 {
@@ -128,7 +125,7 @@ namespace jalsaRen.Core.GUI.Base
 		private readonly Dictionary<string, string> customGroupingSortGroups = new Dictionary<string, string>();
 		private readonly Dictionary<object, string> imageItemsValueToResourceStringMapping = new Dictionary<object, string>();
 
-		protected readonly RegistrySettings registrySettingsProvider = new RegistrySettings();
+		protected readonly SettingsProviders.RegistrySettings registrySettingsProvider = new SettingsProviders.RegistrySettings();
 
 		/// <summary>
 		/// Checked filter popup that shows the current multi-select Contains filter as lines of
@@ -2070,7 +2067,7 @@ namespace jalsaRen.Core.GUI.Base
 			RestoreExpandedRows(ExpandedRows);
 		}
 
-		public bool RestoreLayoutWithActiveFilter(RegistrySettings settingsProvider)
+		public bool RestoreLayoutWithActiveFilter(SettingsProviders.RegistrySettings settingsProvider)
 		{
 			var path = GetLayoutPath(false);
 			if (String.IsNullOrEmpty(path))

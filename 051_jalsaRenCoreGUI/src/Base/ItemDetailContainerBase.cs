@@ -26,7 +26,6 @@ using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Xml.TableDefinition;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.HitInfo;
 using DevExpress.XtraLayout.Localization;
 using DevExpress.XtraLayout.Utils;
 using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;

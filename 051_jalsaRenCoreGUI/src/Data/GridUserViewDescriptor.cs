@@ -1,7 +1,6 @@
 using System;
 
 using DevExpress.Data;
-using DevExpress.XtraGrid.Views.Layout;
 
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;

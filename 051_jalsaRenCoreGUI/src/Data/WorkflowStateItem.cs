@@ -16,7 +16,7 @@ namespace jalsaRen.Core.GUI.Data
             this.FileAs = item.Name;
         }
 
-        public virtual WorkflowItemType WorkflowItemType { get; set; }
+        public virtual GUI.Enums.WorkflowItemType WorkflowItemType { get; set; }
 
         public bool IsMouseOver
         {

@@ -28,9 +28,14 @@ namespace jalsaRen.Core.GUI.Dialogs
 			if (savePosition)
 			{
 				PersistState = new PersistWindowState(this);
-				PersistState.RestoreWindowState(FormWindowState.Normal);
+				PersistState.RestoreWindowState(DefaultWindowState);
 			}
 		}
+
+		/// <summary>
+		/// The window state used when no stored state exists (only with savePosition).
+		/// </summary>
+		protected virtual FormWindowState DefaultWindowState => FormWindowState.Normal;
 
 		/// <summary>
 		/// Null unless the dialog was created with savePosition.

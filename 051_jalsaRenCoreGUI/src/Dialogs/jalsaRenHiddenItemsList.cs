@@ -5,8 +5,6 @@ using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Customization;
-using DevExpress.XtraLayout.Customization.Controls;
-using DevExpress.XtraLayout.Handlers;
 using System;
 using System.Drawing;
 using System.Drawing.Text;

@@ -159,6 +159,11 @@ public class HubViewGrid : OutlookFolderGridBase<HubViewGridDataProvider>
         return XpoSessionHelper.CreateInstantFeedbackSource(ItemStore, GridDataProvider, out disposableObjects, Filter);
     }
 
+    protected override int ProvideDataCountInternal()
+    {
+        return GridDataProvider.GetHubViewDataCount();
+    }
+
     private void DisposeDisposableObjects()
     {
         if (disposableObjects == null)

@@ -12,7 +12,6 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Export;
-using DevExpress.Internal;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
@@ -981,6 +980,15 @@ namespace jalsaRen.Core.GUI.Grid
 		/// </summary>
 		protected virtual void RowsCountChangedInternal()
 		{
+		}
+
+		/// <summary>
+		/// The delete command is offered for a module's items unless the user's rule for deleting
+		/// there is "none".
+		/// </summary>
+		protected virtual bool IsDeleteMenuItemEnabled(string folderName)
+		{
+			return this.PermissionsManager.RequestModulePermissionRule(ModulePermission.Delete, folderName) != ModulePermissionRule.mprNone;
 		}
 
 		/// <summary>

@@ -16,7 +16,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using jalsaRen.Core;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;

@@ -1,12 +1,8 @@
 using System;
 using DevExpress.Utils.Serializing.Helpers;
 using DevExpress.XtraLayout.Utils;
-using DevExpress.XtraLayout.Serialization.XmlXtraSerializer;
 using DevExpress.Utils.Serializing;
-using DevExpress.XtraLayout.Serializing;
 using DevExpress.XtraLayout.Helpers;
-using DevExpress.XtraLayout.Controls;
-using DevExpress.XtraLayout.Serialization;
 using jalsaRen.Core.GUI.Common.Layout;
 
 namespace jalsaRen.Core.GUI.Layout

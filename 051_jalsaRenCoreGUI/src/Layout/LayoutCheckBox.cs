@@ -1,6 +1,5 @@
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
-using DevExpress.Skins.Info;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;

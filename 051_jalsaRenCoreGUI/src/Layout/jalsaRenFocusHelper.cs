@@ -3,7 +3,6 @@ using DevExpress.XtraLayout;
 using System.ComponentModel;
 using jalsaRen.Core.GUI.Common.Layout;
 using System.Windows.Forms;
-using DevExpress.XtraLayout.Accessibility;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Common;
 

@@ -11,7 +11,6 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Menu;
 using DevExpress.XtraGrid.Views.BandedGrid;
-using DevExpress.XtraGrid.Views.BandedGrid.ViewInfo;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;

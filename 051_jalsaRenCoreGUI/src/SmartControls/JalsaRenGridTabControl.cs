@@ -161,6 +161,14 @@ namespace jalsaRen.Core.GUI.SmartControls
 			}
 		}
 
+		/// <summary>
+		/// The first page that is a relation grid tab page and whose relation matches.
+		/// </summary>
+		public IRelationGridTabPage GetRelationGridTabDescriptor(Predicate<RelationItem> predicate)
+		{
+			return this.TabPages.OfType<IRelationGridTabPage>().FirstOrDefault(x => predicate(x.Relation));
+		}
+
 		public void UpdateData(string folderName = null)
 		{
 			foreach (jalsaRenGridTabPageBase tabPage in this.TabPages)

@@ -1018,7 +1018,8 @@ namespace jalsaRen.Core.Data
 
                                 Dictionary<ModulePermission, ModulePermissionRule> permissions = new Dictionary<ModulePermission, ModulePermissionRule>();
 
-                                foreach (ModulePermission permission in Enum.GetValues(typeof(ModulePermission)))
+                                // Names that share a value (mpView and View) are taken once.
+                                foreach (ModulePermission permission in Enum.GetValues(typeof(ModulePermission)).Cast<ModulePermission>().Distinct())
                                 {
                                     // The start value is the default rule: mprAll for the
                                     // restrictive permissions and mprNone for the rest. Each row

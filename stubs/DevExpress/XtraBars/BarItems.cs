@@ -418,7 +418,6 @@ namespace DevExpress.XtraBars
     public class BarCheckItemLink : BarItemLink
     {
         public BarCheckItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject) { }
-        public new BarCheckItem Item => (BarCheckItem)base.Item;
     }
 
     public class BarLinkContainerItemLink : BarItemLink
@@ -567,6 +566,14 @@ namespace DevExpress.XtraBars
             return List.Add(info);
         }
         public void AddRange(LinkPersistInfo[] infos) { foreach (var info in infos) Add(info); }
+        /// <summary>Removes the entry and the link it made.</summary>
+        public void Remove(LinkPersistInfo info)
+        {
+            if (!List.Contains(info)) return;
+            List.Remove(info);
+            var link = links.OfType<BarItemLink>().FirstOrDefault(l => l.Item == info.Item);
+            if (link != null) links.Remove(link);
+        }
     }
 
     /// <summary>The items of a bar manager.</summary>

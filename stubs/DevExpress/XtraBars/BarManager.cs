@@ -325,6 +325,9 @@ namespace DevExpress.XtraBars
         public void AddItems(BarItem[] items) => ItemLinks.AddRange(items);
         public void ClearLinks() => ItemLinks.Clear();
         public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
+        /// <summary>The menu is built from its links each time it is shown, so there is nothing to defer between these calls.</summary>
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
 
         internal bool RaisePopup()
         {

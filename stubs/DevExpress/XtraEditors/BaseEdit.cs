@@ -60,8 +60,27 @@ namespace DevExpress.XtraEditors
                 OldEditValue = editValue;
                 editValue = e.NewValue;
                 UpdateDisplay();
-                if (lockEvents == 0) OnEditValueChanged();
+                if (lockEvents == 0) { if (Properties is RepositoryItemTextEdit t && t.EditValueChangedFiringMode == EditValueChangedFiringMode.Buffered) StartDelayedEditValueTimer(t); else OnEditValueChanged(); }
             }
+        }
+        Timer delayedEditValueTimer;
+        /// <summary>Buffered mode: EditValueChanged is raised once the value has rested for EditValueChangedDelay ms (or on leaving).</summary>
+        void StartDelayedEditValueTimer(RepositoryItemTextEdit p)
+        {
+            if (delayedEditValueTimer == null)
+            {
+                delayedEditValueTimer = new Timer();
+                delayedEditValueTimer.Tick += (s, e) => { if (!((Properties as RepositoryItemTextEdit)?.PostponeDelayedEditValueTimer ?? false)) FlushDelayedEditValueChanged(); };
+            }
+            delayedEditValueTimer.Stop();
+            delayedEditValueTimer.Interval = p.EditValueChangedDelay > 0 ? p.EditValueChangedDelay : 500;
+            delayedEditValueTimer.Start();
+        }
+        void FlushDelayedEditValueChanged()
+        {
+            if (delayedEditValueTimer == null || !delayedEditValueTimer.Enabled) return;
+            delayedEditValueTimer.Stop();
+            OnEditValueChanged();
         }
         public object OldEditValue { get; private set; }
         public bool IsModified { get; set; }
@@ -156,7 +175,7 @@ namespace DevExpress.XtraEditors
         protected override void OnClick(EventArgs e) { base.OnClick(e); Properties.RaiseClick(this); }
         protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); Properties.RaiseDoubleClick(this); }
         protected override void OnEnter(EventArgs e) { base.OnEnter(e); Properties.RaiseEnter(this); }
-        protected override void OnLeave(EventArgs e) { base.OnLeave(e); Properties.RaiseLeave(this); }
+        protected override void OnLeave(EventArgs e) { FlushDelayedEditValueChanged(); base.OnLeave(e); Properties.RaiseLeave(this); }
         protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Properties.RaiseMouseDown(this, e); }
         protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Properties.RaiseMouseUp(this, e); }
         protected override void OnMouseWheel(MouseEventArgs e) { if (Properties.AllowMouseWheel) { base.OnMouseWheel(e); Properties.RaiseMouseWheel(this, e); } }
@@ -200,11 +219,7 @@ namespace DevExpress.XtraEditors
 
         public TextEdit()
         {
-            maskBox = CreateMaskBoxInstance();
-            maskBox.Dock = DockStyle.Fill;
-            Controls.Add(maskBox);
-            maskBox.TextChanged += MaskBoxTextChanged;
-            ForwardInput(maskBox);
+            CreateMaskBox();
             Padding = new Padding(2);
             BackColor = SystemColors.Window;
             UpdateMaskBoxProperties(true);
@@ -235,6 +250,28 @@ namespace DevExpress.XtraEditors
         public TextBoxMaskBox MaskBox => maskBox;
         public new TextEditViewInfo ViewInfo => base.ViewInfo as TextEditViewInfo;
         protected virtual TextBoxMaskBox CreateMaskBoxInstance() => new TextBoxMaskBox(this);
+        /// <summary>Creates the text box and joins it to the editor.</summary>
+        protected virtual void CreateMaskBox()
+        {
+            maskBox = CreateMaskBoxInstance();
+            maskBox.Dock = DockStyle.Fill;
+            Controls.Add(maskBox);
+            maskBox.TextChanged += MaskBoxTextChanged;
+            ForwardInput(maskBox);
+        }
+        /// <summary>The mask manager of the current mask (null without a mask).</summary>
+        protected Data.Mask.MaskManager MaskManager { get; private set; }
+        /// <summary>A manager for the mask; a regular expression mask that does not parse throws ArgumentException.</summary>
+        protected virtual Data.Mask.MaskManager CreateMaskManager(MaskProperties mask)
+        {
+            switch (mask.MaskType)
+            {
+                case MaskType.RegEx: case MaskType.Regular: return new Data.Mask.RegExpMaskManager(mask.EditMask);
+                case MaskType.Numeric: return new Data.Mask.NumericMaskManager();
+                case MaskType.DateTime: case MaskType.DateTimeAdvancingCaret: return new Data.Mask.DateTimeMaskManager();
+                default: return null;
+            }
+        }
 
         public override string Text { get => maskBox.Text; set { maskBox.Text = value; } }
         public int SelectionStart { get => maskBox.SelectionStart; set => maskBox.SelectionStart = value; }
@@ -259,6 +296,7 @@ namespace DevExpress.XtraEditors
         {
             var p = Properties;
             if (p == null || maskBox == null) return;
+            MaskManager = CreateMaskManager(p.Mask);
             maskBox.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
             maskBox.ReadOnly = p.ReadOnly;
             maskBox.CharacterCasing = p.CharacterCasing;
@@ -681,7 +719,9 @@ namespace DevExpress.XtraEditors
     /// <summary>A text editor showing its value as a link.</summary>
     public class HyperLinkEdit : ButtonEdit
     {
-        public HyperLinkEdit() { MaskBox.ForeColor = Color.Blue; MaskBox.Font = new Font(MaskBox.Font, FontStyle.Underline); MaskBox.Cursor = Cursors.Hand; MaskBox.Click += (s, e) => { if (Properties.SingleClick) ShowBrowser(); }; MaskBox.DoubleClick += (s, e) => ShowBrowser(); }
+        public HyperLinkEdit() { MaskBox.ForeColor = Color.Blue; MaskBox.Font = new Font(MaskBox.Font, FontStyle.Underline); MaskBox.Cursor = Cursors.Hand; MaskBox.Click += (s, e) => { if (Properties.SingleClick) ShowBrowser(); }; MaskBox.DoubleClick += (s, e) => ShowBrowser(); MaskBox.MouseMove += (s, e) => CheckMouseCursorShape(PointToClient(MaskBox.PointToScreen(e.Location))); }
+        /// <summary>Sets the cursor for the point (editor coordinates): a hand over the link text.</summary>
+        protected virtual void CheckMouseCursorShape(Point pt) { MaskBox.Cursor = ViewInfo.TextRectangle.Contains(pt) ? Cursors.Hand : Cursors.Default; }
         public override string EditorTypeName => "HyperLinkEdit";
         public new RepositoryItemHyperLinkEdit Properties => base.Properties as RepositoryItemHyperLinkEdit;
         public event OpenLinkEventHandler OpenLink { add => Properties.OpenLink += value; remove => Properties.OpenLink -= value; }

@@ -5,7 +5,6 @@ using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Filtering;
-using DevExpress.XtraEditors.Filtering.Internal;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Internal;

@@ -4,7 +4,6 @@ using System.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 

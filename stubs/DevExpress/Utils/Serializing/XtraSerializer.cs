@@ -231,7 +231,7 @@ namespace DevExpress.Utils.Serializing.Helpers
         public SerializeHelperBase() { }
         public SerializeHelperBase(object rootObject) { RootObject = rootObject; }
         public object RootObject { get; }
-        public SerializationContext Context => context ?? (context = CreateSerializationContext());
+        public SerializationContext Context { get => context ?? (context = CreateSerializationContext()); protected set => context = value; }
         protected virtual SerializationContext CreateSerializationContext() => new SerializationContext();
         protected static XtraSerializableProperty Attr(PropertyDescriptor p) => p.Attributes[typeof(XtraSerializableProperty)] as XtraSerializableProperty;
     }

@@ -48,5 +48,10 @@ namespace DevExpress.Data.Mask
     public abstract class MaskManager { }
     public class NumericMaskManager : MaskManager { }
     public class DateTimeMaskManager : MaskManager { }
-    public class RegExpMaskManager : MaskManager { }
+    /// <summary>A regular expression mask; the expression is parsed when the manager is made.</summary>
+    public class RegExpMaskManager : MaskManager
+    {
+        public RegExpMaskManager(string expression) { Expression = new System.Text.RegularExpressions.Regex(expression ?? ""); }
+        public System.Text.RegularExpressions.Regex Expression { get; }
+    }
 }

@@ -220,6 +220,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool UseReadOnlyAppearance { get; set; } = true;
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
         public int EditValueChangedDelay { get; set; }
+        /// <summary>While true, a buffered EditValueChanged keeps waiting.</summary>
+        protected internal virtual bool PostponeDelayedEditValueTimer => false;
         public HorzAlignment TextAlignment { get; set; }
         public Padding MaskBoxPadding { get; set; }
         public ContextMenuStrip ContextMenuStrip { get; set; }

@@ -606,6 +606,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void Clear() => view.ClearColumnsFilter();
         public void Add(GridColumn column, ColumnFilterInfo info) => column.FilterInfo = info;
         public void Remove(GridColumn column) => column.FilterInfo = ColumnFilterInfo.Empty;
+        /// <summary>The filter criteria of one column (null when it has none).</summary>
+        public DevExpress.Data.Filtering.CriteriaOperator GetCriteria(GridColumn column) => column?.FilterInfo.FilterCriteria;
         public IEnumerator<ColumnFilterInfo> GetEnumerator() => view.Columns.Where(c => !c.FilterInfo.IsEmpty).Select(c => c.FilterInfo).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
