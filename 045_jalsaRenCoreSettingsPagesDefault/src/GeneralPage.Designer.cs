@@ -335,10 +335,10 @@ namespace jalsaRen.Core.Settings.Pages.DefaultsPage
         private LangLayoutControlItem layoutControlItem1;
         private LangLayoutControlGroup layoutControlGroup4;
         private LangLayoutControlItem layoutControlItem8;
-        private LangCheckBox chkRememberLastParameters;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkRememberLastParameters;
         private LangLayoutControlGroup lcgReports;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem3;
-        private LangCheckBox chbOpenModuleInNewWindow;
+        private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chbOpenModuleInNewWindow;
         private LangLayoutControlGroup lcgModules;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem4;
         private DevExpress.XtraEditors.LookUpEdit lukDefaultCurrency;

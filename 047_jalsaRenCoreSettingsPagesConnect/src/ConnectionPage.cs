@@ -288,7 +288,7 @@ namespace jalsaRen.Core.Settings.Pages.ConnectionPage
             {
                 // The login check can take a while, so the wait cursor is shown for its whole
                 // duration.
-                Design.DisplayWaitCursor(() =>
+                GUI.Common.Design.DisplayWaitCursor(() =>
                 {
                     var loginToAzureRmResult = CheckWebServiceLogin(null, true);
 

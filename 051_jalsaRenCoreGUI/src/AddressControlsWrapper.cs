@@ -57,7 +57,7 @@ namespace jalsaRen.Core.GUI
             // setter below.
             set
             {
-                if (this.txtStreet.Permission == ControlPermissionType.Uneditable)
+                if (this.txtStreet.Permission == ControlPermissionType.ReadOnly)
                     return;
                 this.txtStreet.SetControlValue((object)value);
             }
@@ -69,7 +69,7 @@ namespace jalsaRen.Core.GUI
             get => this.txtCity.Text;
             set
             {
-                if (this.txtCity.Permission == ControlPermissionType.Uneditable)
+                if (this.txtCity.Permission == ControlPermissionType.ReadOnly)
                     return;
                 this.txtCity.SetControlValue((object)value);
             }
@@ -81,7 +81,7 @@ namespace jalsaRen.Core.GUI
             get => this.txtState.Text;
             set
             {
-                if (this.txtState.Permission == ControlPermissionType.Uneditable)
+                if (this.txtState.Permission == ControlPermissionType.ReadOnly)
                     return;
                 this.txtState.SetControlValue((object)value);
             }
@@ -93,7 +93,7 @@ namespace jalsaRen.Core.GUI
             get => this.txtPostalCode.Text;
             set
             {
-                if (this.txtPostalCode.Permission == ControlPermissionType.Uneditable)
+                if (this.txtPostalCode.Permission == ControlPermissionType.ReadOnly)
                     return;
                 this.txtPostalCode.SetControlValue((object)value);
             }
@@ -107,7 +107,7 @@ namespace jalsaRen.Core.GUI
             get => (Guid?)this.cboCountry.EditValue;
             set
             {
-                if (this.cboCountry.Permission == ControlPermissionType.Uneditable)
+                if (this.cboCountry.Permission == ControlPermissionType.ReadOnly)
                     return;
                 this.cboCountry.SetControlValue((object)value);
             }
@@ -119,7 +119,7 @@ namespace jalsaRen.Core.GUI
             get => this.txtPoBox.Text;
             set
             {
-                if (this.txtPoBox.Permission == ControlPermissionType.Uneditable)
+                if (this.txtPoBox.Permission == ControlPermissionType.ReadOnly)
                     return;
                 this.txtPoBox.SetControlValue((object)value);
             }

@@ -312,7 +312,7 @@ namespace jalsaRen.Core.GUI
                 // Unlike the private Mandatory property, this is safe to read before the mandatory
                 // state has been computed. A missing entry is reported as NotMandatory.
                 if (mandatory.ContainsKey(SelectedOption)) { return mandatory[SelectedOption]; }
-                return ColumnMandatoryType.NotMandatory;
+                return ColumnMandatoryType.None;
             }
         }
 
@@ -590,14 +590,14 @@ namespace jalsaRen.Core.GUI
                     // Enabled alone governs its look.
                     ReadOnly = false;
                     Enabled = false;
-                    SetMandatoryState(ColumnMandatoryType.NotMandatory);
+                    SetMandatoryState(ColumnMandatoryType.None);
                     break;
-                case ControlPermissionType.Readonly:
+                case ControlPermissionType.ReadOnly:
                     ReadOnly = true;
                     Enabled = true;
-                    SetMandatoryState(ColumnMandatoryType.NotMandatory);
+                    SetMandatoryState(ColumnMandatoryType.None);
                     break;
-                case ControlPermissionType.Editable:
+                case ControlPermissionType.Enabled:
                     ReadOnly = false;
                     Enabled = true;
                     // Passing null means the configured mandatory rule applies, and only the
@@ -792,7 +792,7 @@ namespace jalsaRen.Core.GUI
         {
             // Values are never written for disabled or read-only options. The Permission
             // placeholder text must never reach the item.
-            if (Permission == ControlPermissionType.Disabled || Permission == ControlPermissionType.Readonly
+            if (Permission == ControlPermissionType.Disabled || Permission == ControlPermissionType.ReadOnly
                 || item == null || string.IsNullOrEmpty(SelectedOption)) {
                 return;
             }

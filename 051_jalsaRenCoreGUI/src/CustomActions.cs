@@ -60,10 +60,10 @@ namespace jalsaRen.Core.GUI
 				{
 					switch (actionRelevant.CompletionLevel)
 					{
-						case CompletionLevel.Unable:
+						case CompletionLevel.CannotIgnore:
 							cannotIgnoreRoleGroups.Add(actionRelevant.RoleGroup);
 							break;
-						case CompletionLevel.Able:
+						case CompletionLevel.CanIgnore:
 							canIgnoreRoleGroups.Add(actionRelevant.RoleGroup);
 							break;
 						case CompletionLevel.DoNothing:
@@ -79,7 +79,7 @@ namespace jalsaRen.Core.GUI
 
 				/*
 				 * Finding out whether the system is satisfied with a negative action from the user or not
-				 * CompletionLevel.Unable  is the option we are asking for if the user ignores the action
+				 * CompletionLevel.CannotIgnore  is the option we are asking for if the user ignores the action
 				 * notification, then the system runs correctly but is informed about this hazardous step 
 				 * CompletionLevel.DoNothing==only the information is given, user can go forward regardless the warning
 				 * 
@@ -159,7 +159,7 @@ namespace jalsaRen.Core.GUI
 							string checkPresMsg = null;
 							switch (completionLevel)
 							{
-								case CompletionLevel.Able:
+								case CompletionLevel.CanIgnore:
 									checkPresMsg = tempCheckPresMessage + " " + form.GetSystemResourceString("ItemEmptyConfirmMessage_Part2");
 
 									// Yes keeps checking the next rule; No stops the save.
@@ -168,7 +168,7 @@ namespace jalsaRen.Core.GUI
 									else
 										return false;	
 
-								case CompletionLevel.Unable:
+								case CompletionLevel.CannotIgnore:
 
 									checkPresMsg = tempCheckPresMessage;
 
@@ -199,7 +199,7 @@ namespace jalsaRen.Core.GUI
 								string message;
 								switch (completionLevel)
 								{
-									case CompletionLevel.Able:
+									case CompletionLevel.CanIgnore:
 
 										message = string.Format(form.GetSystemResourceString("ItemEmptyConfirmMessage"), fieldControlName);
 
@@ -207,7 +207,7 @@ namespace jalsaRen.Core.GUI
 											return false;
 										break;
 
-									case CompletionLevel.Unable:
+									case CompletionLevel.CannotIgnore:
 
 										message = string.Format(form.GetSystemResourceString("ItemEmptyMessage"), fieldControlName);
 
@@ -239,13 +239,13 @@ namespace jalsaRen.Core.GUI
 
 								string message;
 								switch (completionLevel) {
-									case CompletionLevel.Able:
+									case CompletionLevel.CanIgnore:
 										message = string.Format(form.GetSystemResourceString("CONFIRM_MESSAGE"), temp);
 										if (ShowConfirmMessageBox(form,message)==false)
 											return false;
 										break;
 
-									case CompletionLevel.Unable:
+									case CompletionLevel.CannotIgnore:
 										message = temp;
 										ShowMessageBox(form, message);
 										return false;
@@ -309,10 +309,10 @@ namespace jalsaRen.Core.GUI
 				{
 					switch (actionRelevant.CompletionLevel)
 					{
-						case CompletionLevel.Unable:
+						case CompletionLevel.CannotIgnore:
 							cannotIgnoreRoleGroups.Add(actionRelevant.RoleGroup);
 							break;
-						case CompletionLevel.Able:
+						case CompletionLevel.CanIgnore:
 							canIgnoreRoleGroups.Add(actionRelevant.RoleGroup);
 							break;
 						case CompletionLevel.DoNothing:
@@ -328,7 +328,7 @@ namespace jalsaRen.Core.GUI
 
 				/*
 				 * Finding out whether the system is satisfied with a negative action from the user or not
-				 * CompletionLevel.Unable  is the option we are asking for if the user ignores the action
+				 * CompletionLevel.CannotIgnore  is the option we are asking for if the user ignores the action
 				 * notification, then the system runs correctly but is informed about this hazardous step 
 				 * CompletionLevel.DoNothing==only the information is given, user can go forward regardless the warning
 				 * 
@@ -434,12 +434,12 @@ namespace jalsaRen.Core.GUI
 			// mozes to obist
 			if (IsUserInGroup(canIgnore))
 			{
-				return CompletionLevel.Able;
+				return CompletionLevel.CanIgnore;
 			}
 			// NEmozes to obist
 			if (IsUserInGroup(cannotIgnore))
 			{
-				return CompletionLevel.Unable;
+				return CompletionLevel.CannotIgnore;
 			}
 
 			// Je tam *? vsetci tak dopadnu ako je v skupine hore napisane
@@ -450,15 +450,15 @@ namespace jalsaRen.Core.GUI
 
 			if (IsStarInArray(canIgnore))
 			{
-				return CompletionLevel.Able;
+				return CompletionLevel.CanIgnore;
 			}
 
 			if (IsStarInArray(cannotIgnore))
 			{
-				return CompletionLevel.Unable;
+				return CompletionLevel.CannotIgnore;
 			}
 
-			return CompletionLevel.Unable;
+			return CompletionLevel.CannotIgnore;
 		}
 
 		private static bool IsStarInArray(Array array)

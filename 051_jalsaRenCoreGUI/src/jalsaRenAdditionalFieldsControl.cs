@@ -131,7 +131,7 @@ namespace jalsaRen.Core.GUI
             {
                 // CreateControls receives null when no fields exist; it returns early on empty
                 // input, and the control still counts as created.
-                Design.DisplayWaitCursor(() => CreateControls(GetFields()?.ToArray()));
+                GUI.Common.Design.DisplayWaitCursor(() => CreateControls(GetFields()?.ToArray()));
 			}
 			finally
 			{

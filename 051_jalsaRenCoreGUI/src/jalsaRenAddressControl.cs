@@ -374,7 +374,7 @@ namespace jalsaRen.Core.GUI
                 jalsaRen.Core.Logger.LogEntry(string.Format("Cannot copy address from Company {0} to Contact {1}, {2}", 
                     sourceItem["FileAs"].ToString(), 
                     targetItem["FileAs"].ToString(),
-                    e.Message), LogEntryType.Error);
+                    e.Message), LogEntryType.leError);
             }
 
         }
@@ -433,7 +433,7 @@ namespace jalsaRen.Core.GUI
             }
             catch (Exception ex)
             {
-                jalsaRen.Core.Logger.LogEntry("TranslateAddressPage" + ex.Message + "\n", LogEntryType.Error);
+                jalsaRen.Core.Logger.LogEntry("TranslateAddressPage" + ex.Message + "\n", LogEntryType.leError);
             }
         }
         /// <summary>
@@ -472,7 +472,7 @@ namespace jalsaRen.Core.GUI
             }
             catch (Exception ex)
             {
-                jalsaRen.Core.Logger.LogEntry("\n" + ex.Message + "\n", LogEntryType.Error);
+                jalsaRen.Core.Logger.LogEntry("\n" + ex.Message + "\n", LogEntryType.leError);
             }
 
         }

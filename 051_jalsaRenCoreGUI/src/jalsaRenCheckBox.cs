@@ -19,7 +19,7 @@ namespace jalsaRen.Core.GUI
   [ToolboxBitmap(typeof (jalsaRenCheckBox))]
   public class jalsaRenCheckBox : LangCheckBox, IOutlookControl, IIsChanged, IFieldControl, ISimpleFieldControl, IPermissionEnabledControl, IPermissionEnabledControlBase, IPrintableFieldControl, IPrintableTextBox, IPrintableControl
   {
-    protected ControlPermissionType permission = ControlPermissionType.Editable;
+    protected ControlPermissionType permission = ControlPermissionType.Enabled;
     private ColumnMandatoryType mandatoryType;
     private bool isForeColorChanged;
 
@@ -107,7 +107,7 @@ namespace jalsaRen.Core.GUI
       // Permission is only computed when both a key and an item exist; otherwise it stays
       // Editable.
       this.permission = new ControlPermissions(this.ItemStore).GetControlPermissionType((IPermissionItem) diItem, this.PermissionKey, isNew);
-      if (this.permission == ControlPermissionType.Uneditable || this.permission == ControlPermissionType.Hidden)
+      if (this.permission == ControlPermissionType.ReadOnly || this.permission == ControlPermissionType.Disabled)
       {
         // Uneditable and Hidden controls only get disabled, and they skip the mandatory state
         // update.
@@ -124,7 +124,7 @@ namespace jalsaRen.Core.GUI
     {
       // Hidden controls keep their current value and IsChanged flag, because loading is skipped
       // entirely.
-      if (this.permission == ControlPermissionType.Hidden)
+      if (this.permission == ControlPermissionType.Disabled)
         return;
       this.OnLoadItem(diItem);
       // Cleared after loading, since setting the value raises OnEditValueChanged, which marks the
@@ -136,7 +136,7 @@ namespace jalsaRen.Core.GUI
     {
       // Returns true without writing, so the item keeps its stored value and the overall save
       // still succeeds.
-      if (this.permission == ControlPermissionType.Hidden || this.permission == ControlPermissionType.Uneditable)
+      if (this.permission == ControlPermissionType.Disabled || this.permission == ControlPermissionType.ReadOnly)
         return true;
       this.OnSaveItem(item);
       this.IsChanged = false;
@@ -258,7 +258,7 @@ namespace jalsaRen.Core.GUI
     protected override void OnEditValueChanged()
     {
       // Changes on hidden controls are not tracked, which matches the save skipping them.
-      if (this.Permission != ControlPermissionType.Hidden)
+      if (this.Permission != ControlPermissionType.Disabled)
         this.IsChanged = true;
       base.OnEditValueChanged();
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);

@@ -47,7 +47,7 @@ namespace jalsaRen.Core.GUI
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-    public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.enabled;
+    public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -165,13 +165,13 @@ namespace jalsaRen.Core.GUI
       this.Permission = new ControlPermissions(this.ItemStore).GetControlPermissionType((IPermissionItem) diItem, this.PermissionKey, isNew);
       switch (this.Permission)
       {
-        case ControlPermissionType.readOnly:
+        case ControlPermissionType.ReadOnly:
           this.Properties.ReadOnly = true;
           break;
-        case ControlPermissionType.disabled:
+        case ControlPermissionType.Disabled:
           this.Enabled = false;
           break;
-        case ControlPermissionType.enabled:
+        case ControlPermissionType.Enabled:
           this.SetMandatoryState();
           break;
       }
@@ -218,7 +218,7 @@ namespace jalsaRen.Core.GUI
     {
       // Nothing is written when the user could not edit, or when an existing record was left
       // untouched.
-      if (this.Permission == ControlPermissionType.disabled || this.Permission == ControlPermissionType.readOnly || this.OutlookItemContainer.DataItemCreated && !this.isChanged)
+      if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly || this.OutlookItemContainer.DataItemCreated && !this.isChanged)
         return true;
       // Items are needed to read the check states, so they are loaded here if the popup was never
       // opened and a value is present.
@@ -242,7 +242,7 @@ namespace jalsaRen.Core.GUI
 
     public virtual bool SaveIntoItem(OutlookItem diItem)
     {
-      if (this.Permission == ControlPermissionType.disabled || this.Permission == ControlPermissionType.readOnly)
+      if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
         return true;
       if (diItem != null)
         diItem[this.Field] = (object) this.Text;
@@ -253,7 +253,7 @@ namespace jalsaRen.Core.GUI
 
     public void SetControlValue(object value)
     {
-      if (this.Permission == ControlPermissionType.disabled)
+      if (this.Permission == ControlPermissionType.Disabled)
       {
         this.Text = ControlPermissions.DISABLED_CONTROL_TEXT;
       }
@@ -375,7 +375,7 @@ namespace jalsaRen.Core.GUI
 
     protected override void OnEditValueChanged()
     {
-      if (this.Permission != ControlPermissionType.disabled && !this.suppresIsChangedValueChanging)
+      if (this.Permission != ControlPermissionType.Disabled && !this.suppresIsChangedValueChanging)
         this.isChanged = true;
       base.OnEditValueChanged();
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule((ISimpleFieldControl) this, this.ItemStore);

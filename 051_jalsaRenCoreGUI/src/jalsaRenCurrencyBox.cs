@@ -265,7 +265,7 @@ public class jalsaRenCurrencyBox : OutlookUserControl, IFieldControl, ISimpleFie
         // callers cannot assume a decimal here.
         get
         {
-            if (nbCurrencyValue.Permission == ControlPermissionType.None)
+            if (nbCurrencyValue.Permission == ControlPermissionType.Disabled)
             {
                 return ControlPermissions.DISABLED_CONTROL_TEXT;
             }
@@ -273,7 +273,7 @@ public class jalsaRenCurrencyBox : OutlookUserControl, IFieldControl, ISimpleFie
         }
         set
         {
-            if (nbCurrencyValue.Permission != ControlPermissionType.None)
+            if (nbCurrencyValue.Permission != ControlPermissionType.Disabled)
             {
                 // Null becomes 0 so the numeric box never holds null; with no permission the
                 // assignment is ignored.

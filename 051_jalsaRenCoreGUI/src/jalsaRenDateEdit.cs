@@ -328,7 +328,7 @@ namespace jalsaRen.Core.GUI
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 
-        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.RW;
+        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
         #endregion
 
@@ -555,19 +555,19 @@ namespace jalsaRen.Core.GUI
 
             {
 
-                case ControlPermissionType.Visible:
+                case ControlPermissionType.ReadOnly:
 
                     Properties.ReadOnly = true;
 
                     break;
 
-                case ControlPermissionType.Hidden:
+                case ControlPermissionType.Disabled:
 
                     Enabled = false;
 
                     break;
 
-                case ControlPermissionType.RW:
+                case ControlPermissionType.Enabled:
 
                     SetMandatoryState();
 
@@ -605,7 +605,7 @@ namespace jalsaRen.Core.GUI
 
                 // A hidden field never shows its stored date; the placeholder text is displayed
                 // through NullText and the value is cleared.
-                if (Permission == ControlPermissionType.Hidden)
+                if (Permission == ControlPermissionType.Disabled)
 
                 {
 
@@ -833,7 +833,7 @@ namespace jalsaRen.Core.GUI
 
             // Read-only and hidden fields are never written back, so a value shown to the user
             // cannot overwrite the stored one; the call still reports success.
-            if (this.Permission == ControlPermissionType.Hidden || this.Permission == ControlPermissionType.Visible)
+            if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
 
             {
 

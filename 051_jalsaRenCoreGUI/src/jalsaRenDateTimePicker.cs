@@ -630,14 +630,14 @@ namespace jalsaRen.Core.GUI
 					timeEdit.Properties.ReadOnly = true;
 					break;
 
-				case ControlPermissionType.Hidden:
+				case ControlPermissionType.Disabled:
 					// Hidden fields stay visible but disabled. LoadItem then shows the disabled
 					// text in place of the value.
 					dateEdit.Enabled = false;
 					timeEdit.Enabled = false;
 					break;
 
-				case ControlPermissionType.Edit:
+				case ControlPermissionType.Enabled:
 					this.SetMandatoryState();
 					break;
 			}
@@ -645,7 +645,7 @@ namespace jalsaRen.Core.GUI
 
 		public override void LoadItem(OutlookItem diItem, bool isUpdating)
 		{
-			if (Permission == ControlPermissionType.Hidden)
+			if (Permission == ControlPermissionType.Disabled)
 			{
 				dateEdit.Properties.NullText = ControlPermissions.DISABLED_CONTROL_TEXT;
 				dateEdit.EditValue = null;
@@ -724,7 +724,7 @@ namespace jalsaRen.Core.GUI
 
 			// Hidden and read-only fields report success without writing, so the stored value is
 			// left unchanged.
-			if (Permission == ControlPermissionType.Hidden || Permission == ControlPermissionType.ReadOnly)
+			if (Permission == ControlPermissionType.Disabled || Permission == ControlPermissionType.ReadOnly)
 			{
 				return true;
 			}

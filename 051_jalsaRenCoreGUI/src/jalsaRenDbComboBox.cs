@@ -223,7 +223,7 @@ namespace jalsaRen.Core.GUI
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 
-        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.RW;
+        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
 
 
@@ -494,19 +494,19 @@ namespace jalsaRen.Core.GUI
 
             {
 
-                case ControlPermissionType.Visible:
+                case ControlPermissionType.ReadOnly:
 
                     this.Properties.ReadOnly = true;
 
                     break;
 
-                case ControlPermissionType.Hidden:
+                case ControlPermissionType.Disabled:
 
                     this.Enabled = false;
 
                     break;
 
-                case ControlPermissionType.RW:
+                case ControlPermissionType.Enabled:
 
                     this.SetMandatoryState();
 
@@ -532,7 +532,7 @@ namespace jalsaRen.Core.GUI
 
         {
 
-            if (this.Permission == ControlPermissionType.Hidden)
+            if (this.Permission == ControlPermissionType.Disabled)
 
             {
 
@@ -580,7 +580,7 @@ namespace jalsaRen.Core.GUI
 
         {
 
-            if (this.Permission == ControlPermissionType.Hidden || this.Permission == ControlPermissionType.Visible)
+            if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
 
             {
 
@@ -796,7 +796,7 @@ namespace jalsaRen.Core.GUI
         {
 
             // Changes while hidden, such as clearing the value on load, are not counted as edits.
-            if (Permission == ControlPermissionType.Hidden)
+            if (Permission == ControlPermissionType.Disabled)
 
             {
 

@@ -121,7 +121,7 @@ namespace jalsaRen.Core.GUI
             foreach (var sourceTable in DataTables)
             {
                 // load relation in this table
-                var relationInfo = new RelationsManager(ItemStore).GetSingleRelatedItemIdentificator(item.ItemGuid, RelationType, sourceTable);
+                var relationInfo = new jalsaRen.Core.Data.RelationsManager(ItemStore).GetSingleRelatedItemIdentificator(item.ItemGuid, RelationType, sourceTable);
 
                 // if relations exists, we are also sure, that there is 1:1 relation in source table
                 if (relationInfo != null)

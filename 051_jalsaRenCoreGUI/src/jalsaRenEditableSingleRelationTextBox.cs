@@ -232,7 +232,7 @@ namespace jalsaRen.Core.GUI
         public override bool SaveAdditionalData(OutlookItem diItem)
         {
             // ReadWrite and ReadOnly both return here before any relation is touched.
-            if (Permission == ControlPermissionType.ReadWrite || Permission == ControlPermissionType.ReadOnly)
+            if (Permission == ControlPermissionType.Enabled || Permission == ControlPermissionType.ReadOnly)
             {
                 return true;
             }

@@ -104,7 +104,7 @@ namespace jalsaRen.Core.GUI
         {
 
             // A hidden field shows only the placeholder text and is never decrypted.
-            if (Permission == ControlPermissionType.Hidden)
+            if (Permission == ControlPermissionType.Disabled)
 
             {
 
@@ -146,7 +146,7 @@ namespace jalsaRen.Core.GUI
 
         {
 
-            if (this.Permission == ControlPermissionType.Hidden || this.Permission == ControlPermissionType.Visible)
+            if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
 
             {
 

@@ -35,7 +35,7 @@ namespace jalsaRen.Core.GUI
         {
             get;
             protected set;
-        } = ControlPermissionType.Editable;
+        } = ControlPermissionType.Enabled;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -207,7 +207,7 @@ namespace jalsaRen.Core.GUI
                 // highlighting.
                 default:
                     return;
-                case ControlPermissionType.Readonly:
+                case ControlPermissionType.ReadOnly:
                     Properties.ReadOnly = true;
                     break;
                 case ControlPermissionType.Disabled:
@@ -216,7 +216,7 @@ namespace jalsaRen.Core.GUI
                     // shown in place of a null value.
                     Properties.NullText = ControlPermissions.DISABLED_CONTROL_TEXT;
                     break;
-                case ControlPermissionType.Editable:
+                case ControlPermissionType.Enabled:
                     SetMandatoryState();
                     break;
             }
@@ -297,7 +297,7 @@ namespace jalsaRen.Core.GUI
         {
             // Read-only or disabled fields report success without writing, so their stored value
             // is left untouched.
-            if (Permission != ControlPermissionType.Editable)
+            if (Permission != ControlPermissionType.Enabled)
             {
                 return true;
             }

@@ -43,7 +43,7 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl, IFieldCon
     /// </summary>
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-    public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.EnableEdit;
+    public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
     /// <inheritdoc />
 	[Browsable(false)]
@@ -216,13 +216,13 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl, IFieldCon
         Permission = permissionType;
         switch (permissionType)
         {
-            case ControlPermissionType.EnableViewOnly:
+            case ControlPermissionType.ReadOnly:
                 Properties.ReadOnly = true;
                 break;
-            case ControlPermissionType.Hidden:
+            case ControlPermissionType.Disabled:
                 Enabled = false;
                 break;
-            case ControlPermissionType.EnableEdit:
+            case ControlPermissionType.Enabled:
                 // Mandatory marking is only looked up for editable controls; read-only and hidden
                 // controls keep their previous MandatoryType.
                 SetMandatoryState();
@@ -246,8 +246,8 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl, IFieldCon
         // Read-only and hidden controls write nothing back, so the placeholder text shown for
         // hidden fields never reaches the item. Still reports success so the save of other
         // controls continues.
-        if (Permission == ControlPermissionType.Hidden ||
-            Permission == ControlPermissionType.EnableViewOnly)
+        if (Permission == ControlPermissionType.Disabled ||
+            Permission == ControlPermissionType.ReadOnly)
             return true;
 
         if (!string.IsNullOrEmpty(Field) && diItem != null)
@@ -276,7 +276,7 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl, IFieldCon
     /// <inheritdoc />
     public void SetControlValue(object? value)
     {
-        if (Permission == ControlPermissionType.Hidden)
+        if (Permission == ControlPermissionType.Disabled)
         {
             // Hidden fields show the placeholder instead of the real value and are not marked
             // changed.
@@ -480,7 +480,7 @@ public class jalsaRenLinkTextBox : LangHyperLinkEdit, IOutlookControl, IFieldCon
     protected override void OnEditValueChanged()
     {
         // The placeholder text written for hidden fields must not mark the control as changed.
-        if (Permission != ControlPermissionType.Hidden)
+        if (Permission != ControlPermissionType.Disabled)
         {
             IsChanged = true;
         }

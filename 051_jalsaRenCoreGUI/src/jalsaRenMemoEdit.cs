@@ -23,7 +23,7 @@ namespace jalsaRen.Core.GUI
         private ColumnMandatoryType mandatoryType;
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.EnableEdit;
+        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
 
 		/// <inheritdoc />
@@ -121,13 +121,13 @@ namespace jalsaRen.Core.GUI
             Permission = permissionType;
             switch (permissionType)
             {
-                case ControlPermissionType.EnableViewOnly:
+                case ControlPermissionType.ReadOnly:
                     Properties.ReadOnly = true;
                     break;
-                case ControlPermissionType.Hidden:
+                case ControlPermissionType.Disabled:
                     Enabled = false;
                     break;
-                case ControlPermissionType.EnableEdit:
+                case ControlPermissionType.Enabled:
                     // Mandatory marking is only looked up for editable controls.
                     SetMandatoryState();
                     break;
@@ -151,8 +151,8 @@ namespace jalsaRen.Core.GUI
         {
             // Read-only and hidden notes are not written back, so the hidden placeholder never
             // reaches the item.
-            if (Permission == ControlPermissionType.Hidden || 
-                Permission == ControlPermissionType.EnableViewOnly) 
+            if (Permission == ControlPermissionType.Disabled || 
+                Permission == ControlPermissionType.ReadOnly) 
                 return true;
 
             if (!string.IsNullOrEmpty(Field) && diItem != null)
@@ -180,7 +180,7 @@ namespace jalsaRen.Core.GUI
 		public void SetControlValue(object? value)
         {
             // Hidden fields show the placeholder text instead of the stored value.
-            if (Permission == ControlPermissionType.Hidden)
+            if (Permission == ControlPermissionType.Disabled)
             {
                 Text = ControlPermissions.DISABLED_CONTROL_TEXT;
             }
@@ -227,7 +227,7 @@ namespace jalsaRen.Core.GUI
         protected override void OnEditValueChanged()
         {
             // Placeholder text for hidden fields does not count as a user change.
-            if (Permission != ControlPermissionType.Hidden)
+            if (Permission != ControlPermissionType.Disabled)
             {
                 IsChanged = true;
             }

@@ -23,7 +23,7 @@ namespace jalsaRen.Core.GUI
       /// <summary>
       /// Permission
       /// </summary> 
-      protected ControlPermissionType permission = ControlPermissionType.ReadWrite;
+      protected ControlPermissionType permission = ControlPermissionType.Enabled;
       #endregion
 
       #region -- Properties --
@@ -108,7 +108,7 @@ namespace jalsaRen.Core.GUI
          // its real value instead of the disabled text.
          permission = new ControlPermissions(ItemStore).GetControlPermissionType(diItem, Field, isNew);
          // Any permission other than ReadWrite disables the button and skips the mandatory state.
-         if (Permission != ControlPermissionType.ReadWrite)
+         if (Permission != ControlPermissionType.Enabled)
          {
             Enabled = false;
             return;
@@ -137,7 +137,7 @@ namespace jalsaRen.Core.GUI
       {
          // Denied and ReadOnly controls never write back, and still report success so a save of
          // the whole form is not stopped.
-         if (permission == ControlPermissionType.Denied || permission == ControlPermissionType.ReadOnly)
+         if (permission == ControlPermissionType.Disabled || permission == ControlPermissionType.ReadOnly)
             return true;
             
          // The flag is cleared even when nothing was written because Field or the item is missing.
@@ -162,7 +162,7 @@ namespace jalsaRen.Core.GUI
       {
          // A denied field shows the fixed disabled text whatever value is passed, and IsChanged is
          // left as it was.
-         if (permission == ControlPermissionType.Denied)
+         if (permission == ControlPermissionType.Disabled)
          {
             Text = ControlPermissions.DISABLED_CONTROL_TEXT;
             return;

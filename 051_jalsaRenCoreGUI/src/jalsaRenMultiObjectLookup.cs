@@ -113,7 +113,7 @@ namespace jalsaRen.Core.GUI
             this.assembly = assembly;
         }
 
-        protected ControlPermissionType permission = ControlPermissionType.Edit;
+        protected ControlPermissionType permission = ControlPermissionType.Enabled;
         /// <summary>
         /// Gets or sets accessibility to edit area.
         /// </summary>
@@ -137,10 +137,10 @@ namespace jalsaRen.Core.GUI
                 case ControlPermissionType.ReadOnly:
                     ReadOnly = true;
                     break;
-                case ControlPermissionType.View:
+                case ControlPermissionType.Disabled:
                     Enabled = false;
                     break;
-                case ControlPermissionType.Edit:
+                case ControlPermissionType.Enabled:
                     SetMandatoryState(null);
                     break;
             }
@@ -157,7 +157,7 @@ namespace jalsaRen.Core.GUI
         {
             // Without view rights the related item is not read at all; the control only shows the
             // not-available state.
-            if (permission == ControlPermissionType.View)
+            if (permission == ControlPermissionType.Disabled)
             {
                 SetItemNotAvailableState();
                 return;
@@ -191,7 +191,7 @@ namespace jalsaRen.Core.GUI
         protected virtual ItemIdentificator LoadRelatedItemIdentificator(OutlookItem diItem)
         {
             ItemIdentificator iWithGuid = null;
-            var relationsManager = new RelationsManager(ItemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(ItemStore);
             // Folders are searched in DataTables order and the first match wins, so when several
             // folders hold a link the earlier folder takes precedence.
             foreach (string folderName in DataTables)
@@ -234,7 +234,7 @@ namespace jalsaRen.Core.GUI
         {
             // View and ReadOnly users never write relations; an already created item whose value
             // did not change is also left untouched.
-            if (permission == ControlPermissionType.View || permission == ControlPermissionType.ReadOnly ||
+            if (permission == ControlPermissionType.Disabled || permission == ControlPermissionType.ReadOnly ||
                 (OutlookItemContainer.DataItemCreated && !IsChanged))
             {
                 return true;
@@ -273,7 +273,7 @@ namespace jalsaRen.Core.GUI
         public virtual void RemoveAllRelations(OutlookItem item, out Relation relationsToBeCreatedInOrderToKeepOriginalRelation)
         {
             relationsToBeCreatedInOrderToKeepOriginalRelation = null;
-            var relationsManager = new RelationsManager(ItemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(ItemStore);
             // The replacement GENERAL relation is only considered when a new item is selected, and
             // only if the global setting asks for it.
             bool createGeneralRelationWhenDirectionalRelationIsRemoved = SelectedItemGuid.HasValue &&

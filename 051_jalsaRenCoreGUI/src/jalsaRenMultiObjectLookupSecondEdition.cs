@@ -60,7 +60,7 @@ namespace jalsaRen.Core.GUI
                 return permission;
             }
         }
-        protected ControlPermissionType permission = ControlPermissionType.FullAccess;
+        protected ControlPermissionType permission = ControlPermissionType.Enabled;
         public override void InitUserPermissions(OutlookItem diItem, bool isNew)
         {
             // With no key, the permission keeps its current value, which starts as FullAccess.
@@ -73,14 +73,14 @@ namespace jalsaRen.Core.GUI
 
             switch (permission)
             {
-                case ControlPermissionType.NoAccess:
+                case ControlPermissionType.Disabled:
                     Enabled = false;
                     break;
-                case ControlPermissionType.CachedData:
+                case ControlPermissionType.ReadOnly:
                     AllowCreateNewItems = false;
                     ReadOnly = true;
                     break;
-                case ControlPermissionType.FullAccess:
+                case ControlPermissionType.Enabled:
                     // Only full access re-applies the mandatory rule. The other states disable the
                     // control or make it read-only.
                     SetMandatoryState(null);
@@ -122,8 +122,8 @@ namespace jalsaRen.Core.GUI
             if (OutlookItemContainer.DataItemCreated)
             {
                 if (
-                permission == ControlPermissionType.NoAccess ||
-                permission == ControlPermissionType.CachedData
+                permission == ControlPermissionType.Disabled ||
+                permission == ControlPermissionType.ReadOnly
                    )
                 {
                     return true;
@@ -356,8 +356,8 @@ namespace jalsaRen.Core.GUI
         {
             // Unlike SaveIntoItem, this permission check also covers new items, so restricted
             // users never create a relation.
-            if (permission == ControlPermissionType.NoAccess ||
-                permission == ControlPermissionType.CachedData)
+            if (permission == ControlPermissionType.Disabled ||
+                permission == ControlPermissionType.ReadOnly)
             {
                 return true;
             }

@@ -190,7 +190,7 @@ namespace jalsaRen.Core.GUI
             // If FileAs is not mandatory, the strictest rule among the five name parts applies, so
             // a mandatory last name makes the full name mandatory. The loop stops once Mandatory
             // is reached, since nothing is stricter.
-            if (this.MandatoryType == ColumnMandatoryType.NotMandatory) {
+            if (this.MandatoryType == ColumnMandatoryType.None) {
                 foreach (string fieldName in this.NameBoxInternalFields) {
                     this.MandatoryType = ColumnPermissions.GetStricterMandatoryType(this.MandatoryType, ControlValidationHelper.GetControlMandatoryState(this.ItemStore, OutlookItemContainer.FolderName, fieldName));
                     if (this.MandatoryType == ColumnMandatoryType.Mandatory) {

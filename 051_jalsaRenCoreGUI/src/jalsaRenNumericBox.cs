@@ -38,7 +38,7 @@ namespace jalsaRen.Core.GUI
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.EditEnabled;
+		public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
 		#endregion
 
@@ -77,7 +77,7 @@ namespace jalsaRen.Core.GUI
 			{
 				// Checked before reading EditValue, because a hidden control's EditValue is the
 				// placeholder text and converting it to decimal would fail.
-				if (Permission == ControlPermissionType.Hidden)
+				if (Permission == ControlPermissionType.Disabled)
 				{
 					return decimal.Zero;
 				}
@@ -99,7 +99,7 @@ namespace jalsaRen.Core.GUI
 		{
 			get
 			{
-				if (Permission == ControlPermissionType.Hidden)
+				if (Permission == ControlPermissionType.Disabled)
 				{
 					// While hidden, reads return the placeholder text instead of the stored
 					// number, so nothing downstream sees the real value.
@@ -113,7 +113,7 @@ namespace jalsaRen.Core.GUI
 			{
 				// Writes are dropped while hidden, so a hidden control keeps whatever value it had
 				// before the permission was applied.
-				if (Permission == ControlPermissionType.Hidden)
+				if (Permission == ControlPermissionType.Disabled)
 				{
 					return;
 				}
@@ -216,18 +216,18 @@ namespace jalsaRen.Core.GUI
 
 			switch (this.Permission)
 			{
-				case ControlPermissionType.Locked:
+				case ControlPermissionType.ReadOnly:
 					this.Properties.ReadOnly = true;
 					break;
 
-				case ControlPermissionType.Hidden:
+				case ControlPermissionType.Disabled:
 					// The mask is not used for display, so the placeholder text returned by
 					// EditValue can be shown as it is.
 					this.Properties.Mask.UseMaskAsDisplayFormat = false;
 					this.Enabled = false;
 					break;
 
-				case ControlPermissionType.EditEnabled:
+				case ControlPermissionType.Enabled:
 					// Only editable controls get the mandatory state and colour. This needs
 					// OutlookItemContainer, so InitializeOutlookControl must run first.
 					this.SetMandatoryState();
@@ -248,7 +248,7 @@ namespace jalsaRen.Core.GUI
 		{
 			// A hidden control skips the validator, the value load and the SetInitialState event,
 			// and its IsChanged flag is not reset.
-			if (Permission == ControlPermissionType.Hidden)
+			if (Permission == ControlPermissionType.Disabled)
 			{
 				return;
 			}
@@ -326,7 +326,7 @@ namespace jalsaRen.Core.GUI
 
 			// Only editable controls write the field value; locked and hidden ones leave the
 			// stored value as it is and still report success.
-			if (Permission != ControlPermissionType.EditEnabled)
+			if (Permission != ControlPermissionType.Enabled)
 			{
 				return true;
 			}
@@ -479,7 +479,7 @@ namespace jalsaRen.Core.GUI
 		{
 			// Only edits possible in an editable state count as changes. Values set while the
 			// control is locked, disabled or unbound are ignored.
-			if (this.Permission != ControlPermissionType.Hidden && Field != null && this.Properties.ReadOnly == false && this.Enabled)
+			if (this.Permission != ControlPermissionType.Disabled && Field != null && this.Properties.ReadOnly == false && this.Enabled)
 				IsChanged = true;
 			base.OnEditValueChanged();
 			// Runs after the base handler, so the colour reflects the new value.

@@ -140,7 +140,7 @@ namespace jalsaRen.Core.GUI
     {
       this.InitializeComponent();
 
-      this.btnCall.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("Call", jalsaRen.Resources.IconSizes.px16);
+      this.btnCall.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("Call", jalsaRen.Resources.IconSizes.Size16);
       // The menu is built only if the line is open and supports dialing when the control is
       // constructed. A line opened later adds no menu to this instance.
       if (LineManager.IsLineOpen && LineManager.IsCallFeatureSupported(TapiCallFeatures.Dial))
@@ -235,7 +235,7 @@ namespace jalsaRen.Core.GUI
         return true;
       }
 
-      if (this.Permission == ControlPermissionType.ReadWrite || this.Permission == ControlPermissionType.ReadWriteAlways)
+      if (this.Permission == ControlPermissionType.Enabled || this.Permission == ControlPermissionType.Enabled)
       {
         return true;
       }

@@ -44,7 +44,7 @@ namespace jalsaRen.Core.GUI
 		public string PermissionKey => Field;
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.EnableEdit;
+		public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public bool IsEditAreaVisible { get; set; } = true;
@@ -116,13 +116,13 @@ namespace jalsaRen.Core.GUI
 			Permission = new ControlPermissions(ItemStore).GetControlPermissionType(diItem, PermissionKey, isNew);
 			switch (Permission)
 			{
-				case ControlPermissionType.EnableViewOnly:
+				case ControlPermissionType.ReadOnly:
 					Properties.ReadOnly = true;
 					break;
-				case ControlPermissionType.Hidden:
+				case ControlPermissionType.Disabled:
 					Enabled = false;
 					break;
-				case ControlPermissionType.EnableEdit:
+				case ControlPermissionType.Enabled:
 					SetMandatoryState();
 					break;
 			}
@@ -137,7 +137,7 @@ namespace jalsaRen.Core.GUI
 		public virtual bool SaveIntoItem(OutlookItem diItem)
 		{
 			// Hidden and read-only pictures are never written back.
-			if (Permission == ControlPermissionType.Hidden || Permission == ControlPermissionType.EnableViewOnly)
+			if (Permission == ControlPermissionType.Disabled || Permission == ControlPermissionType.ReadOnly)
 			{
 				return true;
 			}
@@ -160,7 +160,7 @@ namespace jalsaRen.Core.GUI
 		public void SetControlValue(object value)
 		{
 			// A hidden picture is not shown.
-			EditValue = Permission == ControlPermissionType.Hidden ? null : (value is DBNull ? null : value);
+			EditValue = Permission == ControlPermissionType.Disabled ? null : (value is DBNull ? null : value);
 		}
 
 		public void SetControlValueFromString(string value)
@@ -191,7 +191,7 @@ namespace jalsaRen.Core.GUI
 
 		protected override void OnEditValueChanged()
 		{
-			if (Permission != ControlPermissionType.Hidden)
+			if (Permission != ControlPermissionType.Disabled)
 			{
 				IsChanged = true;
 			}

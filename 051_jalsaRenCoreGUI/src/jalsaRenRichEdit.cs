@@ -58,7 +58,7 @@ namespace jalsaRen.Core.GUI
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-    public jalsaRen.Core.Data.Permissions.ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Editable;
+    public jalsaRen.Core.Data.Permissions.ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -511,7 +511,7 @@ namespace jalsaRen.Core.GUI
         case ControlPermissionType.Disabled:
           this.Enabled = false;
           break;
-        case ControlPermissionType.Editable:
+        case ControlPermissionType.Enabled:
           this.SetMandatoryState();
           break;
         case ControlPermissionType.ReadOnly:

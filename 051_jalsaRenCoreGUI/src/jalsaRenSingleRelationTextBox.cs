@@ -215,7 +215,7 @@ namespace jalsaRen.Core.GUI
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public virtual ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Editable;
+        public virtual ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
         /// <summary>
         ///     Gets or sets control label text.
@@ -709,7 +709,7 @@ namespace jalsaRen.Core.GUI
                 return;
             }
 
-            Design.DisplayWaitCursor(
+            GUI.Common.Design.DisplayWaitCursor(
                 () =>
                     {
                         var form = OutlookItemContainer.FormManager.OpenRecord(SelectedItemGuid.Value, TableName, true);
@@ -1049,18 +1049,18 @@ namespace jalsaRen.Core.GUI
 
             switch (this.Permission)
             {
-                case ControlPermissionType.Readonly:
+                case ControlPermissionType.ReadOnly:
                     ReadOnly = true;
 
                     break;
-                case ControlPermissionType.None:
+                case ControlPermissionType.Disabled:
                     Enabled = false;
                     // A control without permission is disabled and shows the placeholder text
                     // instead of the value.
                     Properties.NullText = ControlPermissions.DISABLED_CONTROL_TEXT;
 
                     break;
-                case ControlPermissionType.Editable:
+                case ControlPermissionType.Enabled:
                     // The mandatory state applies only to editable controls, because read-only or
                     // hidden ones cannot be filled by the user.
                     SetMandatoryState();
@@ -1111,7 +1111,7 @@ namespace jalsaRen.Core.GUI
             var relatedItemGuid = PrepareRelatedItem(diItem);
             // A related item is not shown when permission is None, so a hidden control does not
             // reveal the linked record.
-            if (relatedItemGuid.HasValue && this.Permission != ControlPermissionType.None)
+            if (relatedItemGuid.HasValue && this.Permission != ControlPermissionType.Disabled)
             {
                 // The return value is ignored. A missing related item still becomes the EditValue,
                 // but the control is made read-only and shows the unavailable text.
@@ -1267,7 +1267,7 @@ namespace jalsaRen.Core.GUI
                 return null;
             }
 
-            var relationsManager = new RelationsManager(ItemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(ItemStore);
             return relationsManager.GetSingleRelatedItemGuid(itemGuid, this.RelationType, TableName);
         }
 
@@ -1307,7 +1307,7 @@ namespace jalsaRen.Core.GUI
         {
             // Controls that are hidden or read-only by permission never write relations, so saving
             // cannot alter a relation the user could not see or edit.
-            if (this.Permission == ControlPermissionType.None || this.Permission == ControlPermissionType.Readonly)
+            if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
             {
                 return true;
             }

@@ -32,8 +32,8 @@ namespace jalsaRen.Core.GUI
     public jalsaRenSkypeBox()
     {
       this.InitializeComponent();
-      this.btnCall.Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("Call", IconSizes.Size16x16);
-      this.btnMessage.Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("Message", IconSizes.Size16x16);
+      this.btnCall.Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("Call", IconSizes.Size16);
+      this.btnMessage.Image = (System.Drawing.Image) ResourceManager.Instance.GetIconAsBitmap("Message", IconSizes.Size16);
     }
 
     /// <summary>

@@ -50,11 +50,11 @@ namespace jalsaRen.Core.GUI
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-    public ColumnMandatoryType MandatoryType { get { return ColumnMandatoryType.NotMandatory; } }
+    public ColumnMandatoryType MandatoryType { get { return ColumnMandatoryType.None; } }
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-    public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Editable;
+    public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
     [Browsable(false)]
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -80,7 +80,7 @@ namespace jalsaRen.Core.GUI
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public bool IsEditable
     {
-      get { return this.Permission == ControlPermissionType.Editable; }
+      get { return this.Permission == ControlPermissionType.Enabled; }
     }
 
     [Browsable(false)]
@@ -123,13 +123,13 @@ namespace jalsaRen.Core.GUI
         this.Permission = new ControlPermissions(this.ItemStore).GetControlPermissionType(diItem, this.PermissionKey, isNew);
 
       // A hidden field also disables the label, in addition to the masked text LoadItem shows.
-      if (this.Permission == ControlPermissionType.NotVisible) this.Enabled = false;
+      if (this.Permission == ControlPermissionType.Disabled) this.Enabled = false;
     }
 
     public virtual void LoadItem(OutlookItem diItem, bool isUpdating)
     {
       // Hidden fields show the masking text instead of the value, and the item is never read.
-      if (this.Permission == ControlPermissionType.NotVisible)
+      if (this.Permission == ControlPermissionType.Disabled)
       {
         this.Text = ControlPermissions.DISABLED_CONTROL_TEXT;
         return;
@@ -190,7 +190,7 @@ namespace jalsaRen.Core.GUI
 
     protected virtual void SetText(object value)
     {
-      if (this.Permission == ControlPermissionType.NotVisible)
+      if (this.Permission == ControlPermissionType.Disabled)
         return;
 
       //BUG25242: Pokud je hodnota v textbox prázdná, neměla by se prázdná hodnota nastavit. Místo EMPTY varoval je NULL_TEXT

@@ -27,7 +27,7 @@ namespace jalsaRen.Core.GUI
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Edit;
+        public ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Enabled;
 
         public jalsaRenTextBox()
         {
@@ -140,11 +140,11 @@ namespace jalsaRen.Core.GUI
                 case ControlPermissionType.ReadOnly:
                     Properties.ReadOnly = true;
                     break;
-                case ControlPermissionType.Hidden:
+                case ControlPermissionType.Disabled:
                     // Hidden fields are disabled so the placeholder text cannot be edited.
                     Enabled = false;
                     break;
-                case ControlPermissionType.Edit:
+                case ControlPermissionType.Enabled:
                     // Only editable fields get a mandatory state; read-only and hidden ones keep
                     // theirs.
                     SetMandatoryState();
@@ -167,7 +167,7 @@ namespace jalsaRen.Core.GUI
         {
             // Hidden and read-only fields skip writing, which keeps a hidden field's placeholder
             // text from overwriting the stored value; success is still reported.
-            if (Permission == ControlPermissionType.Hidden || Permission == ControlPermissionType.ReadOnly)
+            if (Permission == ControlPermissionType.Disabled || Permission == ControlPermissionType.ReadOnly)
                 return true;
             if (!string.IsNullOrEmpty(Field) && diItem != null)
                 diItem[Field] = Text?.Trim();
@@ -190,7 +190,7 @@ namespace jalsaRen.Core.GUI
 
         public virtual void SetControlValue(object value)
         {
-            if (Permission == ControlPermissionType.Hidden)
+            if (Permission == ControlPermissionType.Disabled)
             {
                 // A hidden field shows a placeholder instead of its value and is not marked as
                 // changed, so the placeholder is never reported as an edit.
@@ -227,7 +227,7 @@ namespace jalsaRen.Core.GUI
         protected override void OnEditValueChanged()
         {
             // Edits to a hidden field are not recorded as changes.
-            if (Permission != ControlPermissionType.Hidden)
+            if (Permission != ControlPermissionType.Disabled)
                 isChanged = true;
             base.OnEditValueChanged();
         }

@@ -300,7 +300,7 @@ namespace jalsaRen.Core.GUI
 			}
 			else
 			{
-				Logger.LogEntry(string.Format("Action item for flow {0} was not found.", currentFlowItem.ItemID), LogEntryType.Warning);
+				Logger.LogEntry(string.Format("Action item for flow {0} was not found.", currentFlowItem.ItemID), LogEntryType.leWarning);
 			}
 			return true;
 		}

@@ -260,7 +260,7 @@ namespace jalsaRen.Core.GUI
                 Permission = ControlPermissions.GetControlPermissionType(diItem, Field, isNew);
             }
             // Only disables the control here; a writable permission never re-enables it.
-            if (Permission == ControlPermissionType.OnlyRead || Permission == ControlPermissionType.Nothing)
+            if (Permission == ControlPermissionType.ReadOnly || Permission == ControlPermissionType.Disabled)
             {
                 Enabled = false;
             }
@@ -673,7 +673,7 @@ namespace jalsaRen.Core.GUI
                 int num = DevExpressGuiHelper.GetDpiScaledSize(4);
                 if (!string.IsNullOrEmpty(text))
                 {
-                    System.Drawing.Bitmap bitmap = ResourceManager.Instance.GetIconAsBitmap(text, IconSizes.Size16x16);
+                    System.Drawing.Bitmap bitmap = ResourceManager.Instance.GetIconAsBitmap(text, IconSizes.Size16);
                     int num2 = DevExpressGuiHelper.GetDpiScaledSize(3);
                     // The +1 rounds the centring. For example, a 20-pixel height with a 16-pixel
                     // icon gives an offset of (21-16)/2 = 2.

@@ -26,7 +26,7 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
     private string defaultTaskFolderIdentificator;
     private System.ComponentModel.IContainer components;
     private CheckedListBoxControl cblTaskBoxes;
-    private LangCheckBox chkCategorizeSavedTasks;
+    private jalsaRen.Core.GUI.Common.Lang.LangCheckBox chkCategorizeSavedTasks;
     private CheckedComboBoxEdit cbCategoryBox;
     private LookUpEdit lukDefaultFolder;
     private LayoutControl TasksPageLayoutControl;
@@ -301,7 +301,7 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
     {
       this.lukDefaultFolder = new LookUpEdit();
       this.TasksPageLayoutControl = new LayoutControl();
-      this.chkCategorizeSavedTasks = new LangCheckBox();
+      this.chkCategorizeSavedTasks = new jalsaRen.Core.GUI.Common.Lang.LangCheckBox();
       this.cbCategoryBox = new CheckedComboBoxEdit();
       this.cblTaskBoxes = new CheckedListBoxControl();
       this.chkFullAutomaticSynchronization = new PrintableLangCheckBox();

@@ -26,7 +26,6 @@ namespace jalsaRen.Core.WSDataInterface
     using WebServiceException = Exceptions.jalsaRenWebServiceException;
     using DatabaseColumn = jalsaRen.Core.Data.DatabaseColumn;
     using ClientTypes = jalsaRen.Core.Enums.ClientTypes;
-    using static Core.WebService.IWebServiceClientBuilder;
 
     /// <summary>
     /// Remote item store that forwards each operation to the web service over the connection's

@@ -185,7 +185,7 @@ namespace jalsaRenServer
                 r.GeneratedDateUtc = DateTime.UtcNow;
                 r.Products = new LicenseKeyProductsV2();
                 r.Bundles = new FeaturesLicenseBundle[0];
-                r.CurrentUserLicenseInfo = new CurrentUserInfo { Features = new FeatureWithEdition[0] };
+                r.CurrentUserLicenseInfo = new CurrentUserInfo { UserGuid = sessions[sid].UserId, Features = new FeatureWithEdition[0] };
             });
         }
 

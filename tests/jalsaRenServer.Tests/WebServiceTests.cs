@@ -78,6 +78,26 @@ namespace jalsaRenServer.Tests
             }
         }
 
+        [Fact(Skip = "jalsaRen.Core.Security's DES key is all zeros, a weak key that DES refuses: saving the session id and the licence fails until it is mended.")]
+        public void SynchronizationStoreSavesAndSearches()
+        {
+            // The add-in's synchronization reaches the server through jalsaRenItemStore; the licence it downloads is
+            // kept in the application data folders that the add-in creates at its start.
+            jalsaRen.Core.ApplicationSettings.CreateApplicationDataFolders();
+            using (var store = new jalsaRen.Core.WSDataInterface.jalsaRenItemStore(server.Url, null, "admin", "admin", null, false))
+            {
+                var item = new OutlookItem(Guid.NewGuid(), "Contacts");
+                item["FileAs"] = "Novak, Eva";
+                item["LastName"] = "Novak";
+                item["ItemVersion"] = 1;
+                Assert.True(store.SaveItems(new[] { item }, null));
+
+                var found = store.SearchItems("LastName = 'Novak'", "Contacts");
+                Assert.Equal(item.ItemGuid, Assert.Single(found).ItemGuid);
+                Assert.Equal("Novak, Eva", found[0]["FileAs"]);
+            }
+        }
+
         [Fact]
         public void AdministrationStartPathIsAnswered()
         {

@@ -131,7 +131,7 @@ namespace jalsaRen.Core.Settings.Pages.CalendarsPage.Controls
         }
 
         ///<inheritdoc/>
-        protected override void RaiseItemCheck(ItemCheckEventArgs e)
+        protected override void RaiseItemCheck(DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
         {
             base.RaiseItemCheck(e);
 

@@ -124,7 +124,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
 
         private Guid[] GetRelatedContacts()
         {
-            return new RelationsManager(ItemStore).GetAnyRelatedItemIdentifiers(this.parentRelationTextBox.SelectedItemGuid.Value, "Contacts");
+            return new jalsaRen.Core.Data.RelationsManager(ItemStore).GetAnyRelatedItemIdentifiers(this.parentRelationTextBox.SelectedItemGuid.Value, "Contacts");
         }
     }
 }

@@ -177,7 +177,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
 
         private Guid? GetRelatedCompany(Guid contactGuid)
         {
-            return new RelationsManager(ItemStore).GetSingleRelatedItemGuid(
+            return new jalsaRen.Core.Data.RelationsManager(ItemStore).GetSingleRelatedItemGuid(
                 contactGuid,
                 "COMPANY",
                 "Companies");
@@ -185,7 +185,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
 
         private Guid[] GetRelatedCompanies(Guid contactGuid)
         {
-            return new RelationsManager(ItemStore).GetAnyRelatedItemIdentifiers(
+            return new jalsaRen.Core.Data.RelationsManager(ItemStore).GetAnyRelatedItemIdentifiers(
                 contactGuid,
                 "Companies",
                 null);

@@ -245,7 +245,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
 
         private Guid? GetRelatedItemGuidOnSuperiorItem(string folderName, string relationType)
         {
-            return new RelationsManager(ItemStore).GetSingleRelatedItemGuid(
+            return new jalsaRen.Core.Data.RelationsManager(ItemStore).GetSingleRelatedItemGuid(
                 SelectedItemGuid.Value,
                 relationType,
                 folderName);

@@ -312,7 +312,7 @@ namespace jalsaRen.Core.FormsCommon.Helpers
 
         private void AddAllCompaniesRelatedToContactRelations(ILocalItemStore itemStore, OutlookItem respondentContact, List<CopyItemRelationInfo> copy)
         {
-            var relationsManager = new RelationsManager(itemStore);
+            var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
             var ls_related = relationsManager.GetRelatedItemVersions(respondentContact.ItemGuid, Companies.FolderName, RelationTypes.General);
             // GetRelatedItemVersions may return none; each result is added as a General relation
             // in the folder it reports.

@@ -345,7 +345,7 @@ namespace jalsaRen.Core.GUI.Base
             if (!SelectedItemGuid.HasValue)
                 return;
 
-            Design.DisplayWaitCursor(() => {                
+            GUI.Common.Design.DisplayWaitCursor(() => {                
                 Hashtable parameters = new Hashtable(2) {
                    { "ItemId", SelectedItemGuid },
                    { "FolderName", SelectedItemFolderName }

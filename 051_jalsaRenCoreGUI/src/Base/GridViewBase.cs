@@ -205,7 +205,7 @@ namespace jalsaRen.Core.GUI.Base
 
 		public GridViewBase(jalsaRen.Core.GUI.Common.DataGrid.GridControl grid = null) : base(grid)
 		{
-			var bitmap = ResourceManager.Instance.GetIconAsBitmap("New", IconSizes.IconSize12);
+			var bitmap = ResourceManager.Instance.GetIconAsBitmap("New", IconSizes.Size12);
 
 			ImageCollection imageCollection = new ImageCollection { ImageSize = new Size(bitmap.Width, bitmap.Height) };
 			imageCollection.AddImage(bitmap);
@@ -1147,7 +1147,7 @@ namespace jalsaRen.Core.GUI.Base
 				{
 					if (imageItemsValueToResourceStringMapping.TryGetValue(iconColumnValue, out var iconResourceString))
 					{
-						icon = ResourceManager.Instance.GetIconAsBitmap(iconResourceString, IconSizes.IconSize16);
+						icon = ResourceManager.Instance.GetIconAsBitmap(iconResourceString, IconSizes.Size16);
 						icons.Add(iconColumnValue, icon);
 					}
 					else
@@ -1653,7 +1653,7 @@ namespace jalsaRen.Core.GUI.Base
 			if (FocusedRowHandle < 0)
 			{
 				// Creating new Item - 'blank line'
-				e.Cancel = ControlPermissionType.FullAccess != ControlPermissions.GetNewItemControlPermissionType(ViewDefinition.TableName, FocusedColumn.FieldName);
+				e.Cancel = ControlPermissionType.Enabled != ControlPermissions.GetNewItemControlPermissionType(ViewDefinition.TableName, FocusedColumn.FieldName);
 
 				return;
 			}
@@ -2901,7 +2901,7 @@ namespace jalsaRen.Core.GUI.Base
 
 			if (column.Image != null)
 			{
-				iconColumnImage = ResourceManager.Instance.GetIconAsBitmap(column.Image, IconSizes.IconSize16);
+				iconColumnImage = ResourceManager.Instance.GetIconAsBitmap(column.Image, IconSizes.Size16);
 			}
 
 			if (column.Image == null && column.ImageItems == null)

@@ -500,7 +500,7 @@ namespace jalsaRen.Core.GUI.Base
     {
       if (!this.IsItemSelected())
         return;
-      Design.DisplayWaitCursor((Action) (() => WindowManager.OpenWindow(this.SelectedItemFolderName, this.SelectedItemGuid.Value, (Hashtable) null)));
+      GUI.Common.Design.DisplayWaitCursor((Action) (() => WindowManager.OpenWindow(this.SelectedItemFolderName, this.SelectedItemGuid.Value, (Hashtable) null)));
     }
 
     protected virtual void OnShowGridMenu(object sender, PopupMenuShowingEventArgs e)

@@ -111,7 +111,7 @@ namespace jalsaRen.Core.GUI.Base
         /// </summary>
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public virtual ControlPermissionType Permission { get; protected set; } = ControlPermissionType.Read;
+        public virtual ControlPermissionType Permission { get; protected set; } = ControlPermissionType.ReadOnly;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

@@ -259,7 +259,7 @@ namespace jalsaRen.Core.GUI.Base
 
         protected override void OpenItem()
         {
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 if (!SelectedItemGuid.HasValue)
                 {

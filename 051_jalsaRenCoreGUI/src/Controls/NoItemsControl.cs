@@ -38,7 +38,7 @@ namespace jalsaRen.Core.GUI.Controls
             this.ForeColor = LookAndFeel.GetFontColor();
 
             // A 32-pixel icon, matching the 32x32 picture box.
-            this.pbxNewItem.Image = (Image)jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("EmptyGridNewRecord", jalsaRen.Resources.IconSizes.X32);
+            this.pbxNewItem.Image = (Image)jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap("EmptyGridNewRecord", jalsaRen.Resources.IconSizes.Size32);
         }
 
         #endregion

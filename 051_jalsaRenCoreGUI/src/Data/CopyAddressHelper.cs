@@ -11,6 +11,7 @@ using jalsaRen.Core.Modules;
 using DialogResult = System.Windows.Forms.DialogResult;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using MessageBoxDefaultButton = System.Windows.Forms.MessageBoxDefaultButton;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Data
 {

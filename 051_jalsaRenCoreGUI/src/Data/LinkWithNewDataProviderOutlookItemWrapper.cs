@@ -42,7 +42,7 @@ namespace jalsaRen.Core.GUI.Data
                 string relationType;
                 if (IsRelationField(fieldNameOrPermissionKey, out relationType))
                 {
-                    var relationsManager = new RelationsManager(itemStore);
+                    var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
                     var related = relationsManager.GetSingleRelatedItemIdentificator(ItemGuid, relationType);
                     // An unsaved item has no relation yet but may still hold the value as a plain
                     // field, which is returned as a string instead.

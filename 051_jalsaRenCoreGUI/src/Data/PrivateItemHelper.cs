@@ -16,7 +16,7 @@ namespace jalsaRen.Core.GUI.Data
             if (privateItem.GetGuid("OwnerGUID", null).Value == user)
                 return true;
 
-            string relationTypeName = RelationsManager.GetUsersRelationRelationType(privateItem.FolderName);
+            string relationTypeName = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(privateItem.FolderName);
             // The last argument is passed as false; what it changes depends on IsRelationPresent.
             if (itemStore.IsRelationPresent(privateItem.ItemGuid, user, relationTypeName, false))
                 return true;

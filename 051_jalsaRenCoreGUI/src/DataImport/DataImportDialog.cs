@@ -139,7 +139,7 @@ namespace jalsaRen.Core.GUI.DataImport
                 this.currentDialogState = value;
                 try
                 {
-                    Design.DisplayWaitCursor(() =>
+                    GUI.Common.Design.DisplayWaitCursor(() =>
                 {
                     this.UpdateDialog(value);
                 });

@@ -170,7 +170,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			base.OnLoad(e);
 
-			pcbTask.Image = ResourceManager.Instance.GetIconAsBitmap("Tasks", IconSizes.Icon32);
+			pcbTask.Image = ResourceManager.Instance.GetIconAsBitmap("Tasks", IconSizes.Size32);
 			
 			// Set Default value for snooze combo box
 			// It is done here because parent business unit is not available on dialog contructor
@@ -330,7 +330,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
 		private void OnRemindersListDoubleClick(object sender, System.EventArgs e)
 		{
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				if (this.lstRemindersList.SelectedItem == null)
 					return;
@@ -357,7 +357,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			bool successful = true;
 
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				// The enum item name carries a prefix before a TimeSpan text; with the prefix
 				// stripped, a name ending in "00:15:00" snoozes 15 minutes. A name that does not
@@ -391,7 +391,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		public void PerformDismiss()
 		{
 			bool successful = true;
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				foreach (var taskIdentifier in GetSelectedTasksIdentifiers())
 				{
@@ -418,7 +418,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		private void OnDismissAllReminders(object sender, System.EventArgs e)
 		{
 			bool successful = true;
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				// The identifiers are copied first because RemoveRemindersFromList edits
 				// taskReminders while the loop runs.
@@ -715,7 +715,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			/// <summary>
 			/// One shared bitmap serves every list item.
 			/// </summary>
-			private static readonly Bitmap _icon = ResourceManager.Instance.GetIconAsBitmap("Tasks", IconSizes.Icon16);
+			private static readonly Bitmap _icon = ResourceManager.Instance.GetIconAsBitmap("Tasks", IconSizes.Size16);
 			private readonly TimeSpan loggedUserWorkdayEnd;
 
 			public Image Icon { get; } = _icon;

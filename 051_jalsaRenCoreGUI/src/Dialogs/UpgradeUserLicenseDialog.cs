@@ -67,7 +67,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
             // messages, including non-string ones, go to the base handler.
             if (args.TryGetWebMessageAsString() is var response && response == "CheckoutCompleted") {
                 Logger.LogDebug($"Checkout completed, invoking refresh of license.");
-                Design.DisplayWaitCursor(() => {
+                GUI.Common.Design.DisplayWaitCursor(() => {
                     RemoteObjectCaller.ExecuteCommand(RemoteCommands.UpdateFeaturesAndLicenses, null);
                 });
             } else {

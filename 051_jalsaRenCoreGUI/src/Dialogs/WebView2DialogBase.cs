@@ -203,7 +203,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
             // Any level other than log, debug, info or warning, including null, is logged as
             // Error.
-            var logEntryType = LogEntryType.Error;
+            var logEntryType = LogEntryType.leError;
             switch (messageLevel)
             {
                 case "log":
@@ -212,10 +212,10 @@ namespace jalsaRen.Core.GUI.Dialogs
                     logEntryType = LogEntryType.Information;
                     break;
                 case "warning":
-                    logEntryType = LogEntryType.Warning;
+                    logEntryType = LogEntryType.leWarning;
                     break;
                 default:
-                    logEntryType = LogEntryType.Error;
+                    logEntryType = LogEntryType.leError;
                     break;
             }
 

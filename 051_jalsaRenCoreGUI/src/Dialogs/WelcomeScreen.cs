@@ -48,7 +48,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		/// </summary>
 		private static readonly int _resizeHandleSize = Convert.ToInt32(DpiProvider.Default.DpiScaleFactor * 12f);
 		private StaBackgroudWorker backgroundWorker;
-		private WelcomeScreenPages currentPage = WelcomeScreenPages.Welcome;
+		private WelcomeScreenPages currentPage = WelcomeScreenPages.WelcomePage;
 		private bool languageChanged;
 		private HostingService.NewTrialHostingCreatedResponse newHostingResponse;
 		private HostingService.HostingInfoResponse getInfoResponse;
@@ -110,25 +110,25 @@ namespace jalsaRen.Core.GUI.Dialogs
 		/// </summary>
 		private void AddPages()
 		{
-			this.pages.Add(WelcomeScreenPages.Welcome, new WelcomePage(this) { Visible = true });
-			this.pages.Add(WelcomeScreenPages.SignIn, new SignInPage(this));
-			this.pages.Add(WelcomeScreenPages.ForcePasswordChange, new ForcePasswordChangePage(this));
-			this.pages.Add(WelcomeScreenPages.SignUp, new SignUpSelectPage(this));
-			this.pages.Add(WelcomeScreenPages.SignUpInfo, new SignUpInfoPage(this));
-			this.pages.Add(WelcomeScreenPages.SampleDataSelection, new DatabaseSelectionPage(this));
-			this.pages.Add(WelcomeScreenPages.BusinessType, new BusinessTypePage(this));
-			this.pages.Add(WelcomeScreenPages.Features, new FeaturesPage());
-			this.pages.Add(WelcomeScreenPages.CustomizeSettings, new CustomizeSettingsPage());
-			this.pages.Add(WelcomeScreenPages.Finalization, new FinalizationPage(this));
-			this.pages.Add(WelcomeScreenPages.FinalizationSignUpSuccessful, new FinalizationSignUpSuccessfulPage());
-			this.pages.Add(WelcomeScreenPages.FinalizationSignInSuccessful, new FinalizationSignInSuccessfulPage());
-			this.pages.Add(WelcomeScreenPages.FinalizationFailed, new FinalizationFailedPage());
-			this.pages.Add(WelcomeScreenPages.CloudStorageFull, new CloudStorageFullPage(this));
-			this.pages.Add(WelcomeScreenPages.CloudStorageIsAlmostFull, new CloudStorageIsAlmostFullPage());
-			this.pages.Add(WelcomeScreenPages.FreeVersionNotificationPage, new FreeVersionNotificationPage(this));
-			this.pages.Add(WelcomeScreenPages.UpdateRequiredNotificationPage, new UpdateRequiredNotificationPage());
-			this.pages.Add(WelcomeScreenPages.OfflineNotificationPage, new OfflineNotificationPage());
-			this.pages.Add(WelcomeScreenPages.WhatIsNewNotificationPage, new WhatIsNewNotificationPage());
+			this.pages.Add(WelcomeScreenPages.WelcomePage, new WelcomePage(this) { Visible = true });
+			this.pages.Add(WelcomeScreenPages.SignInPage, new SignInPage(this));
+			this.pages.Add(WelcomeScreenPages.ForcePasswordChangePage, new ForcePasswordChangePage(this));
+			this.pages.Add(WelcomeScreenPages.SignUpSelectPage, new SignUpSelectPage(this));
+			this.pages.Add(WelcomeScreenPages.SignUpInfoPage, new SignUpInfoPage(this));
+			this.pages.Add(WelcomeScreenPages.DatabaseSelectionPage, new DatabaseSelectionPage(this));
+			this.pages.Add(WelcomeScreenPages.BusinessTypePage, new BusinessTypePage(this));
+			this.pages.Add(WelcomeScreenPages.FeaturesPage, new FeaturesPage());
+			this.pages.Add(WelcomeScreenPages.CustomizeSettingsPage, new CustomizeSettingsPage());
+			this.pages.Add(WelcomeScreenPages.FinalizationPage, new FinalizationPage(this));
+			this.pages.Add(WelcomeScreenPages.FinalizationSignUpSuccessfulPage, new FinalizationSignUpSuccessfulPage());
+			this.pages.Add(WelcomeScreenPages.FinalizationSignInSuccessfulPage, new FinalizationSignInSuccessfulPage());
+			this.pages.Add(WelcomeScreenPages.FinalizationFailedPage, new FinalizationFailedPage());
+			this.pages.Add(WelcomeScreenPages.CloudStorageFullPage, new CloudStorageFullPage(this));
+			this.pages.Add(WelcomeScreenPages.CloudStorageIsAlmostFullPage, new CloudStorageIsAlmostFullPage());
+			this.pages.Add(WelcomeScreenPages.FreeVersionNotification, new FreeVersionNotificationPage(this));
+			this.pages.Add(WelcomeScreenPages.UpdateRequiredNotification, new UpdateRequiredNotificationPage());
+			this.pages.Add(WelcomeScreenPages.OfflineNotification, new OfflineNotificationPage());
+			this.pages.Add(WelcomeScreenPages.WhatIsNewNotification, new WhatIsNewNotificationPage());
 
 			SuspendLayout();
 			try
@@ -162,7 +162,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
 			// Welcome is shown without going through SwitchToPage, so its visibility callback is
 			// raised here instead.
-			if (this.currentPage == WelcomeScreenPages.Welcome)
+			if (this.currentPage == WelcomeScreenPages.WelcomePage)
 			{
 				this.pages[this.currentPage].OnPageVisibleChanged(true, true);
 			}
@@ -179,11 +179,11 @@ namespace jalsaRen.Core.GUI.Dialogs
 		/// </summary>
 		public void GoToSignUpInfoPage()
 		{
-			SignUpSelectPage signUpSelectPage = this.GetPage<SignUpSelectPage>(WelcomeScreenPages.SignUp);
-			SignUpInfoPage signUpInfoPage = this.GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfo);
+			SignUpSelectPage signUpSelectPage = this.GetPage<SignUpSelectPage>(WelcomeScreenPages.SignUpSelectPage);
+			SignUpInfoPage signUpInfoPage = this.GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfoPage);
 			signUpInfoPage.IsFreeVersion = signUpSelectPage.IsFree;
 
-			SwitchToPage(WelcomeScreenPages.SignUpInfo);
+			SwitchToPage(WelcomeScreenPages.SignUpInfoPage);
 		}
 		public Color HeaderColor
 		{
@@ -214,11 +214,11 @@ namespace jalsaRen.Core.GUI.Dialogs
 		}
 		private bool IsSignUp()
 		{
-			return this.pagesStack.Contains(WelcomeScreenPages.SignUpInfo);
+			return this.pagesStack.Contains(WelcomeScreenPages.SignUpInfoPage);
 		}
 		private bool IsCustomizeSettings()
 		{
-			return this.pagesStack.Contains(WelcomeScreenPages.CustomizeSettings);
+			return this.pagesStack.Contains(WelcomeScreenPages.CustomizeSettingsPage);
 		}
 		private void btnNext_Click(object sender, System.EventArgs e)
 		{
@@ -229,15 +229,15 @@ namespace jalsaRen.Core.GUI.Dialogs
 
 			switch (this.currentPage)
 			{
-				case WelcomeScreenPages.SignIn:
+				case WelcomeScreenPages.SignInPage:
 					this.ContinueSignIn();
 					break;
 				// After a successful password change, sign-in is checked again. If it still fails
 				// or still demands a new password, the wizard returns to the sign-in page.
-				case WelcomeScreenPages.ForcePasswordChange:
+				case WelcomeScreenPages.ForcePasswordChangePage:
 
-					var signInPage1 = this.GetPage<SignInPage>(WelcomeScreenPages.SignIn);
-					var forcePasswordChangePage = this.GetPage<ForcePasswordChangePage>(WelcomeScreenPages.ForcePasswordChange);
+					var signInPage1 = this.GetPage<SignInPage>(WelcomeScreenPages.SignInPage);
+					var forcePasswordChangePage = this.GetPage<ForcePasswordChangePage>(WelcomeScreenPages.ForcePasswordChangePage);
 					if (!signInPage1.ChangeUserAccountPassword(forcePasswordChangePage.Password, out var erroMessage))
 					{
 						if (!string.IsNullOrEmpty(erroMessage))
@@ -256,39 +256,39 @@ namespace jalsaRen.Core.GUI.Dialogs
 
 					this.ContinueSignIn();
 					break;
-				case WelcomeScreenPages.SignUpInfo:
-					this.SwitchToPage(WelcomeScreenPages.SampleDataSelection);
+				case WelcomeScreenPages.SignUpInfoPage:
+					this.SwitchToPage(WelcomeScreenPages.DatabaseSelectionPage);
 					break;
-				case WelcomeScreenPages.SampleDataSelection:
+				case WelcomeScreenPages.DatabaseSelectionPage:
 					if (!IsSignUp())
 					{
 						this.NextPageSelection();
 					}
 					else
 					{
-						this.SwitchToPage(WelcomeScreenPages.Features);
+						this.SwitchToPage(WelcomeScreenPages.FeaturesPage);
 					}
 
 					break;
-				case WelcomeScreenPages.Features:
-					this.SwitchToPage(WelcomeScreenPages.CustomizeSettings);
+				case WelcomeScreenPages.FeaturesPage:
+					this.SwitchToPage(WelcomeScreenPages.CustomizeSettingsPage);
 					break;
-				case WelcomeScreenPages.CustomizeSettings:
+				case WelcomeScreenPages.CustomizeSettingsPage:
 					this.NextPageSelection();
 					break;
-				case WelcomeScreenPages.SignUp:
-				case WelcomeScreenPages.BusinessType:
+				case WelcomeScreenPages.SignUpSelectPage:
+				case WelcomeScreenPages.BusinessTypePage:
 
 					break;
 			}
 		}
 		private void ContinueSignIn()
 		{
-			var signInPage = this.GetPage<SignInPage>(WelcomeScreenPages.SignIn);
+			var signInPage = this.GetPage<SignInPage>(WelcomeScreenPages.SignInPage);
 
 			if (signInPage.IsPasswordChangeForced)
 			{
-				SwitchToPage(WelcomeScreenPages.ForcePasswordChange);
+				SwitchToPage(WelcomeScreenPages.ForcePasswordChangePage);
 				return;
 			}
 
@@ -297,7 +297,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			if (ApplicationSettings.AllowImportDuringWelcomeScreenSignIn)
 			{
 				// check if import is possible and switch page accordingly
-				this.SwitchToPage(WelcomeScreenPages.SampleDataSelection);
+				this.SwitchToPage(WelcomeScreenPages.DatabaseSelectionPage);
 			}
 			else
 			{
@@ -337,7 +337,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			if (this.DatabaseSelectionOption == 1)
 			{
 				DatabaseTransferOption = SAMPLE_DATA;
-				if (this.SwitchToPage(WelcomeScreenPages.Finalization))
+				if (this.SwitchToPage(WelcomeScreenPages.FinalizationPage))
 				{
 					this.StartFinalization(true, false);
 				}
@@ -351,7 +351,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			DatabaseTransferOption = NO_DATA;
 
-			if (SwitchToPage(WelcomeScreenPages.Finalization))
+			if (SwitchToPage(WelcomeScreenPages.FinalizationPage))
 			{
 				btnNext.Visible = false;
 				pnlProgress.Visible = true;
@@ -384,26 +384,26 @@ namespace jalsaRen.Core.GUI.Dialogs
 				if (args.Error != null)
 				{
 					Logger.LogError("Unable to finish initialization", args.Error);
-					SwitchToPage(WelcomeScreenPages.FinalizationFailed);
+					SwitchToPage(WelcomeScreenPages.FinalizationFailedPage);
 
 				}
 				else
 				{
 					if (this.IsSignUp())
 					{
-						var signUpInfoPage = GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfo);
-						var finalizationPage = GetPage<FinalizationSignUpSuccessfulPage>(WelcomeScreenPages.FinalizationSignUpSuccessful);
+						var signUpInfoPage = GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfoPage);
+						var finalizationPage = GetPage<FinalizationSignUpSuccessfulPage>(WelcomeScreenPages.FinalizationSignUpSuccessfulPage);
 
 						finalizationPage.IsFree = signUpInfoPage.IsFreeVersion;
 						finalizationPage.NewHostingResponse = this.newHostingResponse;
 						finalizationPage.HostingInfoResponse = this.getInfoResponse;
 						
-						SwitchToPage(WelcomeScreenPages.FinalizationSignUpSuccessful);
+						SwitchToPage(WelcomeScreenPages.FinalizationSignUpSuccessfulPage);
 						btnCopyToClipboard.Visible = true;
 					}
 					else
 					{
-						SwitchToPage(WelcomeScreenPages.FinalizationSignInSuccessful);
+						SwitchToPage(WelcomeScreenPages.FinalizationSignInSuccessfulPage);
 					}
 
 					btnStart.Visible = true;
@@ -428,16 +428,16 @@ namespace jalsaRen.Core.GUI.Dialogs
 		/// </summary>
 		private void ProcessPagesData(bool importSampleData, bool importBasicData)
 		{
-			var customizeSettingsPage = this.GetPage<CustomizeSettingsPage>(WelcomeScreenPages.CustomizeSettings);
+			var customizeSettingsPage = this.GetPage<CustomizeSettingsPage>(WelcomeScreenPages.CustomizeSettingsPage);
 			if (!this.IsSignUp())
 			{
-				var signInPage = GetPage<SignInPage>(WelcomeScreenPages.SignIn);
+				var signInPage = GetPage<SignInPage>(WelcomeScreenPages.SignInPage);
 				SignUpHelper.CreateLocalDatabase(this.backgroundWorker, signInPage.WebServiceInfo, signInPage.WebService, signInPage.UserName, signInPage.Password, signInPage.RememberPassword);
 			}
 			else
 			{
-				var signUpInfoPage = GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfo);
-				var featuresPage = GetPage<FeaturesPage>(WelcomeScreenPages.Features);
+				var signUpInfoPage = GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfoPage);
+				var featuresPage = GetPage<FeaturesPage>(WelcomeScreenPages.FeaturesPage);
 				this.CreateHosting(signUpInfoPage, customizeSettingsPage, featuresPage, out this.newHostingResponse, out this.getInfoResponse);
 				// The first account login of the new hosting becomes the local user, and its
 				// password is kept for the remembered sign-in.
@@ -493,9 +493,9 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			this.backgroundWorker.ReportProgress(ResourceManager.GetResourceString("WelcomeScreenCustomizingSettings"));
 
-			CustomizeSettingsPage customizeSettingsPage = this.GetPage<CustomizeSettingsPage>(WelcomeScreenPages.CustomizeSettings);
-			SignUpInfoPage signUpInfoPage = this.GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfo);
-			DatabaseSelectionPage databaseSelectionPage = this.GetPage<DatabaseSelectionPage>(WelcomeScreenPages.SampleDataSelection);
+			CustomizeSettingsPage customizeSettingsPage = this.GetPage<CustomizeSettingsPage>(WelcomeScreenPages.CustomizeSettingsPage);
+			SignUpInfoPage signUpInfoPage = this.GetPage<SignUpInfoPage>(WelcomeScreenPages.SignUpInfoPage);
+			DatabaseSelectionPage databaseSelectionPage = this.GetPage<DatabaseSelectionPage>(WelcomeScreenPages.DatabaseSelectionPage);
 
 			GlobalSettingsManager globalSettingsManager = new GlobalSettingsManager(itemStore, null);
 
@@ -969,7 +969,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         }
         private void btnCopyToClipboard_Click(object sender, System.EventArgs e)
 		{
-			FinalizationSignUpSuccessfulPage finalizationPage = GetPage<FinalizationSignUpSuccessfulPage>(WelcomeScreenPages.FinalizationSignUpSuccessful);
+			FinalizationSignUpSuccessfulPage finalizationPage = GetPage<FinalizationSignUpSuccessfulPage>(WelcomeScreenPages.FinalizationSignUpSuccessfulPage);
 			finalizationPage.CopyInfoToClipboard();
 		}
 		protected override bool GetAllowSkin()

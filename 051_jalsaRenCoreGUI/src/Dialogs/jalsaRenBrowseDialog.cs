@@ -327,7 +327,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
 		private void OpenSelectedItem()
 		{
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				// Only the first selected record is opened, even when several are selected.
 				WindowManager.OpenWindow(dataGrid.GetSelectedItemIdentificators()[0], null);

@@ -17,6 +17,7 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Extensions;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 
 namespace jalsaRen.Core.GUI.Dialogs

@@ -68,7 +68,7 @@ namespace jalsaRen.Core.GUI.Dialogs
       {
         // A NotUsed field returns null, never the selected key, so callers can tell a hidden field
         // from an empty one.
-        if (cboePrefixEn.Permission == ControlPermissionType.NotUsed)
+        if (cboePrefixEn.Permission == ControlPermissionType.Disabled)
           return null;
         return cboePrefixEn.SelectedKey;
       }
@@ -78,7 +78,7 @@ namespace jalsaRen.Core.GUI.Dialogs
     {
       get
       {
-        if (cboeSuffixEn.Permission == ControlPermissionType.NotUsed)
+        if (cboeSuffixEn.Permission == ControlPermissionType.Disabled)
           return null;
         return cboeSuffixEn.SelectedKey;
       }
@@ -306,7 +306,7 @@ namespace jalsaRen.Core.GUI.Dialogs
     {
       // NotUsed gives null rather than the control's text. Other permissions return the text even
       // when the control is read-only.
-      if (control.Permission == ControlPermissionType.NotUsed)
+      if (control.Permission == ControlPermissionType.Disabled)
         return null;
 
       return control.GetStringValue();

@@ -17,6 +17,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Enums;
 using jalsaRen.Core.GUI.Lang;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Dialogs
 {

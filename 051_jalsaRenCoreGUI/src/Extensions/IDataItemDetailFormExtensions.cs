@@ -42,6 +42,8 @@ using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 using RelationItems = jalsaRen.Core.Xml.Base.RelationItems;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Extensions
 {
@@ -506,7 +508,7 @@ namespace jalsaRen.Core.GUI.Extensions
 
 				try
 				{
-					Design.DisplayWaitCursor(() =>
+					GUI.Common.Design.DisplayWaitCursor(() =>
 					{
 						instance.FormManager.RunBackgroundActionWithProgressDialog(instance, GetResourceString("REMOVING_ITEM_TEXT"), (reporter) =>
 						{
@@ -546,7 +548,7 @@ namespace jalsaRen.Core.GUI.Extensions
 		}
 		public static void PrintForm([NotNull] this IDataItemDetailForm instance)
 		{
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				OutlookFormPrintManager.PrintForm(instance, instance);
 			});
@@ -782,7 +784,7 @@ namespace jalsaRen.Core.GUI.Extensions
 
 			string fileName = null;
 
-			Design.DisplayWaitCursor(() =>
+			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				// Item changes confirmed by user - save item
 				if (isChanged && !instance.SaveItem(false, false, true))

@@ -6,6 +6,7 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Resources;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Common.Dialogs;
+using Application = System.Windows.Forms.Application;
 
 
 namespace jalsaRen.Core.GUI.Forms {

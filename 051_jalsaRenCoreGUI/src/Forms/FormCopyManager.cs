@@ -114,7 +114,7 @@ namespace jalsaRen.Core.GUI.Forms
 			{
 				return null;
 			}
-			RelationsManager relationsManager = new RelationsManager(itemStore);
+			jalsaRen.Core.Data.RelationsManager relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
 			ItemIdentificator singleRelatedItemIdentificator = relationsManager.GetSingleRelatedItemIdentificator(sourceItemGuid, relationType, relatedTable);
 			if (singleRelatedItemIdentificator == null)
 			{

@@ -74,7 +74,7 @@ namespace jalsaRen.Core.GUI.Forms
         return false;
       }
 
-      Design.DisplayWaitCursor(delegate
+      GUI.Common.Design.DisplayWaitCursor(delegate
       {
         // Cleared before the load, so everything that reads IsNewItem during the reload treats the
         // record as existing.
@@ -782,7 +782,7 @@ namespace jalsaRen.Core.GUI.Forms
               ((AssemblyBase<IFormModule>)FormManager.GetAssembly(relatedModuleName)).Module.GetSupportForFunctionality("RemoveRelatedItems", hashParametersForFunctionality);
             }
           }
-          RelationsManager relationsManager = new RelationsManager(itemStore);
+          jalsaRen.Core.Data.RelationsManager relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
           relationsManager.RemoveRelations(relationsManager.GetRelationItems(ItemGuid, true));
         }
 

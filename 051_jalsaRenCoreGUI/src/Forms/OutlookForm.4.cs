@@ -31,6 +31,7 @@ using System.Linq;
 using System.Windows.Forms;
 using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 using PopupMenu = jalsaRen.Core.GUI.Bars.PopupMenu;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Forms
 {
@@ -343,7 +344,7 @@ namespace jalsaRen.Core.GUI.Forms
 
         protected void AddImageToRibbonButton(BarButtonItem ribbonButton, string bitmapResourceName, bool addGreyScale = false)
         {
-            var smallImage = resourceManager.GetIconAsBitmap(bitmapResourceName, jalsaRen.Resources.IconSizes.Size16x16);
+            var smallImage = resourceManager.GetIconAsBitmap(bitmapResourceName, jalsaRen.Resources.IconSizes.Size16);
             // The button stores the image's index returned by Add, so the image collection has to
             // stay in step with the buttons that use it.
             ribbonButton.ImageIndex = ImageCollection.Images.Add(smallImage);
@@ -360,7 +361,7 @@ namespace jalsaRen.Core.GUI.Forms
                 return;
             }
 
-            var largeImage = resourceManager.GetIconAsBitmap(bitmapResourceName, jalsaRen.Resources.IconSizes.Size32x32);
+            var largeImage = resourceManager.GetIconAsBitmap(bitmapResourceName, jalsaRen.Resources.IconSizes.Size32);
             ribbonButton.LargeImageIndex = LargeImageCollection.Images.Add(largeImage);
 
             if (addGreyScale)

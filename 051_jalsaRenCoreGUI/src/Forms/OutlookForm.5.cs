@@ -82,7 +82,7 @@ namespace jalsaRen.Core.GUI.Forms
 			var layoutToRestoreItemGuid = ItemDetailContainer.GetLayoutItemGuid();
 			if ( layoutToRestoreItemGuid != ItemDetailContainer.CurrentLayoutGuid )
 			{
-				Design.DisplayWaitCursor( () =>
+				GUI.Common.Design.DisplayWaitCursor( () =>
 				{
 					ItemDetailContainer.RestoreFormLayout( layoutToRestoreItemGuid );
 				} );
@@ -110,7 +110,7 @@ namespace jalsaRen.Core.GUI.Forms
 				return;
 			}
 
-			Design.DisplayWaitCursor( () =>
+			GUI.Common.Design.DisplayWaitCursor( () =>
 			{
 				ItemDetailContainer.RestoreFormLayout( newLayoutGuid );
 				CustomizeLayout();
@@ -128,7 +128,7 @@ namespace jalsaRen.Core.GUI.Forms
 		{
 			// A null result means the record has no categories, so every check item ends up
 			// unchecked.
-			Guid[] itemCategoryGuids = new RelationsManager( itemStore ).GetRelatedItemIdentifiers( ItemGuid, "GROUP", "Groups" ) ?? new Guid[0];
+			Guid[] itemCategoryGuids = new jalsaRen.Core.Data.RelationsManager( itemStore ).GetRelatedItemIdentifiers( ItemGuid, "GROUP", "Groups" ) ?? new Guid[0];
 			var cm = new CategoriesManager( itemStore, PermissionsManager );
 			var categoriesList = cm.GetCategoriesList();
 

@@ -27,6 +27,8 @@ using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Resources;
 using jalsaRen.Core.GUI.Managers;
 using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
+using BarManager = jalsaRen.Core.GUI.Bars.BarManager;
+using DragDropEffects = System.Windows.Forms.DragDropEffects;
 #endregion
 
 namespace jalsaRen.Core.GUI.Forms {

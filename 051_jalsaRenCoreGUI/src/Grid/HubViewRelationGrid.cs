@@ -477,13 +477,13 @@ namespace jalsaRen.Core.GUI.Grid
         {
             linkWithNewSubMenuItem = new DXSubMenuItem(ResourceManager.GetResourceString("MI_AddNewLink"))
             {
-                Image = ResourceManager.Instance.GetIconAsBitmap("AddNewRelation", IconSizes.Size16x16),
+                Image = ResourceManager.Instance.GetIconAsBitmap("AddNewRelation", IconSizes.Size16),
                 Tag = "MENU_ITEM_ADD_NEW_LINK",
             };
 
             linkWithExistingSubMenuItem = new DXSubMenuItem(ResourceManager.GetResourceString("MI_AddExistLink"))
             {
-                Image = ResourceManager.Instance.GetIconAsBitmap("AddExistingRelation", IconSizes.Size16x16),
+                Image = ResourceManager.Instance.GetIconAsBitmap("AddExistingRelation", IconSizes.Size16),
                 Tag = "MENU_ITEM_ADD_EXISTING_LINK"
             };
 

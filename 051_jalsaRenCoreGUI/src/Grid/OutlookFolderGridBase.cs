@@ -65,6 +65,9 @@ using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
 using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
+using DragDropEffects = System.Windows.Forms.DragDropEffects;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
+using RelationItems = jalsaRen.Core.Xml.Base.RelationItems;
 
 namespace jalsaRen.Core.GUI.Grid
 {
@@ -1469,7 +1472,7 @@ namespace jalsaRen.Core.GUI.Grid
 						selectedDataRows = this.GetSelectedDataRowHandles().Select(x => this.gridView.GetDataRow(x)).ToArray();
 					}
 
-					Design.DisplayWaitCursor(() =>
+					GUI.Common.Design.DisplayWaitCursor(() =>
 					{
 						// save
 						if (!this.SaveItem(item))
@@ -1550,7 +1553,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			// Fields that must be unique cannot take one value across several rows, so the
 			// question is not asked.
-			if (this.GetFocusedOutlookItem().GetFieldMandatoryType(this.gridView.FocusedColumn.FieldName) == ColumnMandatoryType.MandatoryUnique)
+			if (this.GetFocusedOutlookItem().GetFieldMandatoryType(this.gridView.FocusedColumn.FieldName) == ColumnMandatoryType.Unique)
 			{
 				return false;
 			}
@@ -2014,7 +2017,7 @@ namespace jalsaRen.Core.GUI.Grid
 
 			XsltTransformationItem[] transformationItems = xsltTransformationsManager.GetTransformations();
 
-			Bitmap menuItemIcon = ResourceManager.Instance.GetIconAsBitmap(menuItemIconResourceKey, IconSizes.Size16x16);
+			Bitmap menuItemIcon = ResourceManager.Instance.GetIconAsBitmap(menuItemIconResourceKey, IconSizes.Size16);
 
 			// A single transformation gives a plain item. Several give a sub menu with one entry
 			// each.
@@ -2079,7 +2082,7 @@ namespace jalsaRen.Core.GUI.Grid
             return new DXMenuItem
             {
                 Caption = this.GetCaption("MENU_ITEM_PRINT"),
-                Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16)
             };
         }
 
@@ -2103,7 +2106,7 @@ namespace jalsaRen.Core.GUI.Grid
 				linkWithNew = new DXSubMenuItem
 				{
 					Caption = ResourceManager.GetResourceString("MI_AddNewLink"),
-					Image = ResourceManager.Instance.GetIconAsBitmap("AddNewRelation", IconSizes.Size16x16)
+					Image = ResourceManager.Instance.GetIconAsBitmap("AddNewRelation", IconSizes.Size16)
 				};
 
 				this.CreateLinkWithSubMenuItems(linkWithNew, this.TableName, true);
@@ -2114,7 +2117,7 @@ namespace jalsaRen.Core.GUI.Grid
 				linkWithExisting = new DXSubMenuItem
 				{
 					Caption = ResourceManager.GetResourceString("MI_AddExistLink"),
-					Image = ResourceManager.Instance.GetIconAsBitmap("AddExistingRelation", IconSizes.Size16x16)
+					Image = ResourceManager.Instance.GetIconAsBitmap("AddExistingRelation", IconSizes.Size16)
 				};
 
 				this.CreateLinkWithSubMenuItems(linkWithExisting, this.TableName, false);
@@ -2144,7 +2147,7 @@ namespace jalsaRen.Core.GUI.Grid
             return new DXMenuItem
             {
                 Caption = ResourceManager.GetResourceString("MENU_ITEM_SENDBYMAIL"),
-                Image = ResourceManager.Instance.GetIconAsBitmap("SendMail", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("SendMail", IconSizes.Size16)
             };
 		}
 
@@ -2162,7 +2165,7 @@ namespace jalsaRen.Core.GUI.Grid
 			return new DXMenuItem
 			{
 				Caption = ResourceManager.GetResourceString("MENU_ITEM_EMAIL_REPLY"),
-				Image = ResourceManager.Instance.GetIconAsBitmap("EmailReply", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("EmailReply", IconSizes.Size16)
 			};
 		}
 
@@ -2180,7 +2183,7 @@ namespace jalsaRen.Core.GUI.Grid
 			return new DXMenuItem
 			{
 				Caption = ResourceManager.GetResourceString("MENU_ITEM_EMAIL_REPLY_TO_ALL"),
-				Image = ResourceManager.Instance.GetIconAsBitmap("EmailReplyAll", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("EmailReplyAll", IconSizes.Size16)
 			};
 		}
 
@@ -2198,7 +2201,7 @@ namespace jalsaRen.Core.GUI.Grid
 			return new DXMenuItem
 			{
 				Caption = ResourceManager.GetResourceString("MENU_ITEM_EMAIL_FORWARD"),
-				Image = ResourceManager.Instance.GetIconAsBitmap("EmailForward", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("EmailForward", IconSizes.Size16)
 			};
 		}
 
@@ -2215,7 +2218,7 @@ namespace jalsaRen.Core.GUI.Grid
 
 			return new FunctionalityRestrictingMenuItem(Functionality.EmailCampaignStatistics, ModuleManager.GetModuleResourceString("Marketing", "CheckMarketingResults"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("MarketingStatistics", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("MarketingStatistics", IconSizes.Size16)
 			};
 		}
 
@@ -2227,7 +2230,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			return new DXMenuItem(this.GetCaption("MENU_ITEM_BULKPRINT"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("BulkPrint", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("BulkPrint", IconSizes.Size16)
 			};
 		}
 
@@ -2244,7 +2247,7 @@ namespace jalsaRen.Core.GUI.Grid
 
 			DXSubMenuItem followUpMenuItem = new DXSubMenuItem(this.GetCaption("MENU_ITEM_FOLLOW_UP"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("FlagToday", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("FlagToday", IconSizes.Size16)
 			};
 
 			// The reminder entry is null and skipped when the Reminder field is hidden. The
@@ -2268,7 +2271,7 @@ namespace jalsaRen.Core.GUI.Grid
 					DXMenuItem item = data.IsCheckItem ? new DXMenuCheckItem() : new DXMenuItem();
 					item.Caption = this.GetCaption(data.CaptionTranslateKey);
 					item.Tag = data.CaptionTranslateKey;
-					item.Image = ResourceManager.Instance.GetIconAsBitmap(data.ImageResourceKey, IconSizes.Size16x16);
+					item.Image = ResourceManager.Instance.GetIconAsBitmap(data.ImageResourceKey, IconSizes.Size16);
 					item.BeginGroup = data.BeginGroup;
 					followUpMenuItem.Items.Add(item);
 				}
@@ -2287,12 +2290,12 @@ namespace jalsaRen.Core.GUI.Grid
 
 			DXMenuItem exportToXml = new DXMenuItem(this.GetCaption("MENU_ITEM_EXPORT_XML"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("ExportXml", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("ExportXml", IconSizes.Size16)
 			};
 
 			DXMenuItem exportToXls = new DXMenuItem(this.GetCaption("MENU_ITEM_EXPORT_XLS"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("ExportXls", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("ExportXls", IconSizes.Size16)
 			};
 
 			exportMenuItem.Items.Add(exportToXml);
@@ -2338,7 +2341,7 @@ namespace jalsaRen.Core.GUI.Grid
 			return new DXMenuCheckItem()
 			{
 				Caption = this.GetCaption("MENU_ITEM_GDPR"),
-				Image = ResourceManager.Instance.GetIconAsBitmap("Gdpr", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("Gdpr", IconSizes.Size16)
 			};
 		}
 
@@ -2356,7 +2359,7 @@ namespace jalsaRen.Core.GUI.Grid
 			return new DXMenuItem
 			{
 				Caption = this.GetCaption("MENU_ITEM_MARK_TASK_AS_COMPLETED"),
-				Image = ResourceManager.Instance.GetIconAsBitmap("TaskCompleted", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("TaskCompleted", IconSizes.Size16)
 			};
 		}
 
@@ -2386,7 +2389,7 @@ namespace jalsaRen.Core.GUI.Grid
 
 			this.categoriesMenuItem = new DXSubMenuItem(this.GetCaption("MENU_ITEM_CATEGORIES"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("Groups", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("Groups", IconSizes.Size16)
 			};
 
 			if (!curRelatedCategoriesList.IsEmpty())
@@ -2408,7 +2411,7 @@ namespace jalsaRen.Core.GUI.Grid
 			DXMenuItem newCategoryItem = new DXMenuItem(this.GetResourceString("NewCategory"))
 			{
 				Tag = "MENU_ITEM_ADD_NEW_CATEGORY",
-				Image = ResourceManager.Instance.GetIconAsBitmap("Groups", IconSizes.Size16x16),
+				Image = ResourceManager.Instance.GetIconAsBitmap("Groups", IconSizes.Size16),
 				BeginGroup = true
 			};
 			this.categoriesMenuItem.Items.Add(newCategoryItem);
@@ -2416,7 +2419,7 @@ namespace jalsaRen.Core.GUI.Grid
 			DXMenuItem manageCategoriesItem = new DXMenuItem(this.GetResourceString("MENU_ITEM_MANAGE_CATEGORIES"))
 			{
 				Tag = "MENU_ITEM_MANAGE_CATEGORIES",
-				Image = ResourceManager.Instance.GetIconAsBitmap("Groups", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("Groups", IconSizes.Size16)
 			};
 			this.categoriesMenuItem.Items.Add(manageCategoriesItem);
 
@@ -3423,7 +3426,7 @@ namespace jalsaRen.Core.GUI.Grid
 			}
 
 			// Typing into unique fields is cancelled while more than one row is selected.
-			if (this.GetFocusedOutlookItem().GetFieldMandatoryType(this.gridView.FocusedColumn.FieldName) == ColumnMandatoryType.MandatoryUnique)
+			if (this.GetFocusedOutlookItem().GetFieldMandatoryType(this.gridView.FocusedColumn.FieldName) == ColumnMandatoryType.Unique)
 			{
 				e.Cancel = true;
 			}
@@ -3461,7 +3464,7 @@ namespace jalsaRen.Core.GUI.Grid
 
 						return true;
 					case ColumnMandatoryType.Mandatory:
-					case ColumnMandatoryType.MandatoryUnique:
+					case ColumnMandatoryType.Unique:
 						errorText = this.GetResourceString("MandatoryFieldIsEmpty");
 						return false;
 					default:
@@ -3470,7 +3473,7 @@ namespace jalsaRen.Core.GUI.Grid
 			}
 
 			// Uniqueness is checked against the store only for non-empty values.
-			if (mandatoryType == ColumnMandatoryType.MandatoryUnique && !MandatoryRuleValidationHelper.CheckIfValueIsUnique(this.ItemStore, item, fieldName, value))
+			if (mandatoryType == ColumnMandatoryType.Unique && !MandatoryRuleValidationHelper.CheckIfValueIsUnique(this.ItemStore, item, fieldName, value))
 			{
 				errorText = this.GetResourceString("MandatoryUniqueFieldValueIsNotUnique");
 				return false;
@@ -3646,7 +3649,7 @@ namespace jalsaRen.Core.GUI.Grid
 			// left open.
 			if (this.keepSelectionOnEditHelper.SelectedRowsCount > 1)
 			{
-				e.Cancel = curSavedItem.GetFieldMandatoryType(curFieldName) == ColumnMandatoryType.MandatoryUnique;
+				e.Cancel = curSavedItem.GetFieldMandatoryType(curFieldName) == ColumnMandatoryType.Unique;
 				return;
 			}
 		}
@@ -5137,7 +5140,7 @@ namespace jalsaRen.Core.GUI.Grid
 			}
 
 			ItemIdentificator rowItemIdentificator = this.gridView.GetRowItemIdentificator(e.RowHandle);
-			Guid? linkedCompanyGuid = new RelationsManager(this.ItemStore).GetSingleRelatedItemGuid(rowItemIdentificator.ItemGuid, relationType, "Companies");
+			Guid? linkedCompanyGuid = new jalsaRen.Core.Data.RelationsManager(this.ItemStore).GetSingleRelatedItemGuid(rowItemIdentificator.ItemGuid, relationType, "Companies");
 
 			if (!linkedCompanyGuid.HasValue)
 			{
@@ -5360,7 +5363,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			Guid itemGuid = args.ItemGuid.Value;
 			TableColumn columnDefinition = args.ColumnDefinition;
-			RelationsManager relationsManager = new RelationsManager(this.ItemStore);
+			jalsaRen.Core.Data.RelationsManager relationsManager = new jalsaRen.Core.Data.RelationsManager(this.ItemStore);
 
 			if (!string.IsNullOrEmpty(columnDefinition.RelationType))
 			{

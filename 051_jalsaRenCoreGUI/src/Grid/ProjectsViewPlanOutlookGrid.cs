@@ -418,7 +418,7 @@ namespace jalsaRen.Core.GUI.Grid
 		#region  contextMenu.AllocateWorkloadDurationOfProject
 		void AllocateWorkloadDurationOfProject_Click(object sender, System.EventArgs e)
 		{
-			Design.DisplayWaitCursor(AllocateWorkloadDurationOfProject);
+			GUI.Common.Design.DisplayWaitCursor(AllocateWorkloadDurationOfProject);
 		}
 
 		void AllocateWorkloadDurationOfProject()

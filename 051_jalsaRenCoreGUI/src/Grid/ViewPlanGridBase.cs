@@ -35,6 +35,7 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Xml.TableDefinition;
 using Action = System.Action;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Grid
 {

@@ -536,7 +536,7 @@ namespace jalsaRen.Core.GUI.Grid
             // view from settings.
             if (userViewContextMenuBase == null)
             {
-                Design.DisplayWaitCursor(() =>
+                GUI.Common.Design.DisplayWaitCursor(() =>
                 {
                     CreateViewsContextMenuBase();
                     RecreateViewsContextMenuItems();
@@ -671,7 +671,7 @@ namespace jalsaRen.Core.GUI.Grid
                 return;
             }
 
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 //Uncheck previous user view
                 if (currentUserViewButton != null)
@@ -913,7 +913,7 @@ namespace jalsaRen.Core.GUI.Grid
                 isShared = nameDialog.ShareWithEveryone;
             }
 
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 GridViewType viewType = isShared ? GridViewType.SharedUserViews : GridViewType.UserViews;
                 // After saving, the menu is rebuilt without picking the current item, and

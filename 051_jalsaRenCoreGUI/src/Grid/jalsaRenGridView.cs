@@ -66,6 +66,10 @@ using System.Windows.Forms;
 using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 using TaskFollowUpType = jalsaRen.Core.Enums.TaskFollowUpType;
 using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
+using Application = System.Windows.Forms.Application;
+using CopyItemInfo = jalsaRen.Core.Data.CopyItemInfo;
+using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 #endregion
 
@@ -322,11 +326,11 @@ namespace jalsaRen.Core.GUI.Grid {
       OutlookItem item = itemStore.LoadItem(guidValue, Folder);
       // Hide and ReadOnly cancel the edit with a message. Any other permission type throws.
       switch (ControlPermissions.GetControlPermissionType(item, fieldName, isNewItem)) {
-        case ControlPermissionType.Hide:
+        case ControlPermissionType.Disabled:
         case ControlPermissionType.ReadOnly:
           MessageBoxHelper.Inform(ResourceManager.GetResourceString("INSUFFICIENT_PERMISSIONS_FOR_ACTION"), MessageBoxButtons.OK);
           return false;
-        case ControlPermissionType.Edit:
+        case ControlPermissionType.Enabled:
           return true;
         default:
           throw new NotImplementedException();
@@ -1219,7 +1223,7 @@ namespace jalsaRen.Core.GUI.Grid {
         return;
       }
       Guid[] categoriesGuidsByItemIdentificators = null;
-      var manager2 = new RelationsManager(ItemStore);
+      var manager2 = new jalsaRen.Core.Data.RelationsManager(ItemStore);
       foreach (Guid itemIdentificator in itemIdentificators) {
         Guid[] groupsRelationGuids = manager2.GetRelatedItemIdentifiers(itemIdentificator,
                                                                         "GROUP", "Groups", (string)null);

@@ -29,6 +29,7 @@ using jalsaRen.Core.Remoting;
 using jalsaRen.Core.Workflow;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
+using Application = System.Windows.Forms.Application;
 
 namespace jalsaRen.Core.GUI.Grid {
     /// <summary>
@@ -277,7 +278,7 @@ namespace jalsaRen.Core.GUI.Grid {
                 return null;
             }
             return new DXMenuItem(GetCaption("MENU_ITEM_OPEN_PROJECT")) {
-                Image = ResourceManager.Instance.GetIconAsBitmap("Projects", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("Projects", IconSizes.Size16)
             };
         }
 
@@ -362,7 +363,7 @@ namespace jalsaRen.Core.GUI.Grid {
                 : "Delete";
 
             return new DXMenuItem(GetCaption("MENU_ITEM_DELETE")) {
-                Image = ResourceManager.Instance.GetIconAsBitmap(iconName, IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap(iconName, IconSizes.Size16)
             };
         }
 
@@ -385,14 +386,14 @@ namespace jalsaRen.Core.GUI.Grid {
                 // the plain print-items entry.
                 var printLabelsMenuItem = new FunctionalityRestrictingMenuItem(Functionality.Other_StandardReportOutputFormats, GetCaption("MENU_ITEM_PRINT_LABELS"));
                 var printEnvelopeMenuItem = new FunctionalityRestrictingMenuItem(Functionality.Other_EnvelopePrinting, GetCaption("MENU_ITEM_PRINT_ENVELOPES"));
-                printItemsMenuItem.Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16x16);
+                printItemsMenuItem.Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16);
                 printMenuItem.Items.Add(printItemsMenuItem);
                 printMenuItem.Items.Add(printLabelsMenuItem);
                 printMenuItem.Items.Add(printEnvelopeMenuItem);
                 menuItem = printMenuItem;
             } else {
                 menuItem = new DXMenuItem(GetCaption("MENU_ITEM_PRINT")) {
-                    Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16x16)
+                    Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16)
                 };
             }
             return menuItem;
@@ -405,11 +406,11 @@ namespace jalsaRen.Core.GUI.Grid {
         public override DXSubMenuItem CreateImportMenuItem() {
             var importMenuItem = new DXSubMenuItem(GetCaption("MENU_ITEM_IMPORT"));
             var importExcelMenuItem = new DXMenuItem(GetCaption("MENU_ITEM_IMPORT_FROM_EXCEL")) {
-                Image = ResourceManager.Instance.GetIconAsBitmap("ImportXls", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("ImportXls", IconSizes.Size16)
             };
             var exportTemplate = new DXMenuItem(GetCaption("MENU_ITEM_EXPORT_IMPORT_TEMPLATE")) {
                 BeginGroup = true,
-                Image = ResourceManager.Instance.GetIconAsBitmap("SaveXlsTemplate", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("SaveXlsTemplate", IconSizes.Size16)
             };
 
             importMenuItem.Items.Add(importExcelMenuItem);
@@ -490,7 +491,7 @@ namespace jalsaRen.Core.GUI.Grid {
         public override DXMenuItem CreateRefreshMenuItem() {
             return new DXMenuItem() {
                 Caption = GetCaption("MENU_REFRESH"),
-                Image = ResourceManager.Instance.GetIconAsBitmap("Refresh", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("Refresh", IconSizes.Size16)
             };
         }
 
@@ -503,7 +504,7 @@ namespace jalsaRen.Core.GUI.Grid {
                 return null;
             }
             DXSubMenuItem reportMenuItem = new DXSubMenuItem(GetCaption("MENU_ITEM_REPORTS")) {
-                Image = ResourceManager.Instance.GetIconAsBitmap("Reports", IconSizes.Size16x16)
+                Image = ResourceManager.Instance.GetIconAsBitmap("Reports", IconSizes.Size16)
             };
             // Reports are listed only for exactly one selected row; otherwise the submenu is
             // returned empty.
@@ -885,7 +886,7 @@ namespace jalsaRen.Core.GUI.Grid {
                 return;
             }
             if (IsNewItemAllowed) {
-                Bitmap newRecordIcon = ResourceManager.Instance.GetIconAsBitmap("NewRecord", IconSizes.Size16x16);
+                Bitmap newRecordIcon = ResourceManager.Instance.GetIconAsBitmap("NewRecord", IconSizes.Size16);
                 // Centres the icon in the cell, e.g. a 16 px icon in a 40 px cell starts 12 px
                 // from the left edge.
                 e.Graphics.DrawImage(newRecordIcon,

@@ -154,7 +154,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			return new DXMenuItem(GetCaption("MENU_ITEM_DELETE"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("Delete", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("Delete", IconSizes.Size16)
 			};
 		}
 
@@ -185,7 +185,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			return new DXMenuItem(GetCaption("MENU_REFRESH"))
 			{
-				Image = ResourceManager.Instance.GetIconAsBitmap("Refresh", IconSizes.Size16x16)
+				Image = ResourceManager.Instance.GetIconAsBitmap("Refresh", IconSizes.Size16)
 			};
 		}
 

@@ -205,7 +205,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
       // Every company related to the contact, in any relation type, contributes one block of
       // lines.
-      var companiesDataSet = new RelationsManager(itemStore).GetAnyRelationTypeRelatedItems(superiorItem.ItemGuid, "Companies", new[] { "ItemID", "CompanyName", "Address1Street", "Address1City" });
+      var companiesDataSet = new jalsaRen.Core.Data.RelationsManager(itemStore).GetAnyRelationTypeRelatedItems(superiorItem.ItemGuid, "Companies", new[] { "ItemID", "CompanyName", "Address1Street", "Address1City" });
 
       var contactStringBuilder = new StringBuilder();
       if (companiesDataSet.DataSetHasData())
@@ -303,7 +303,7 @@ namespace jalsaRen.Core.GUI.Helpers
       {
         // Only a company linked with the "CUSTOMER" relation is used; without one the location
         // stays null.
-        var company = new RelationsManager(itemStore).GetSingleRelatedItem(superiorItem.ItemGuid, "Companies", "CUSTOMER");
+        var company = new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItem(superiorItem.ItemGuid, "Companies", "CUSTOMER");
         if (company != null)
         {
           location = GetFormatedLocation("Address1Street", "Address1City", company);
@@ -424,7 +424,7 @@ namespace jalsaRen.Core.GUI.Helpers
       string[] infoFields = { "Title", "Email1Address", "TelephoneNumber1", "TelephoneNumber3" };
       // ItemID and FileAs are fetched as well, but only the info fields are printed as "caption:
       // value" lines; FileAs becomes the heading line of each contact.
-      var contactsDataSet = new RelationsManager(itemStore).GetAnyRelationTypeRelatedItems(superiorItem.ItemGuid, "Contacts", infoFields.Union(new[] { "ItemID", "FileAs" }).ToArray());
+      var contactsDataSet = new jalsaRen.Core.Data.RelationsManager(itemStore).GetAnyRelationTypeRelatedItems(superiorItem.ItemGuid, "Contacts", infoFields.Union(new[] { "ItemID", "FileAs" }).ToArray());
 
       if (!contactsDataSet.DataSetHasData())
       {
@@ -468,7 +468,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
     private string GetRelatedCompanyName(Guid contactItemGuid, string relationType = "GENERAL")
     {
-      var companies = new RelationsManager(itemStore).GetRelatedItemsAsOutlookItems(contactItemGuid, "Companies", relationType);
+      var companies = new jalsaRen.Core.Data.RelationsManager(itemStore).GetRelatedItemsAsOutlookItems(contactItemGuid, "Companies", relationType);
 
       if (companies == null)
       {

@@ -5,6 +5,7 @@ using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.GUI.Common;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Helpers
 {
@@ -69,7 +70,7 @@ namespace jalsaRen.Core.GUI.Helpers
                 }
                 else
                 {
-                    var manager = new RelationsManager(itemStore);
+                    var manager = new jalsaRen.Core.Data.RelationsManager(itemStore);
                     var relationDataGuid = manager.GetRelationDataGuid(itemIdentificator.ItemGuid, categoryGuid, "GROUP");
 
                     // Removing a relation that does not exist is silently ignored.

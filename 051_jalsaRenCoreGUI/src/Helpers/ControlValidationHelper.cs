@@ -13,6 +13,7 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
 using Control=System.Windows.Forms.Control;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Helpers
 {
@@ -76,13 +77,13 @@ namespace jalsaRen.Core.GUI.Helpers
 
             // Non-editable controls are skipped unless they are MandatoryUnique. A unique value
             // must still be checked when it cannot be edited.
-            if ((control.MandatoryType != ColumnMandatoryType.None && control.IsEditable) || control.MandatoryType == ColumnMandatoryType.MandatoryUnique)
+            if ((control.MandatoryType != ColumnMandatoryType.None && control.IsEditable) || control.MandatoryType == ColumnMandatoryType.Unique)
             {
                 if (control.IsFilled)
                 {
                     // A filled control is only marked when it is MandatoryUnique and its value is
                     // already used elsewhere.
-                    if (control.MandatoryType == ColumnMandatoryType.MandatoryUnique && !CheckValue(control, itemStore))
+                    if (control.MandatoryType == ColumnMandatoryType.Unique && !CheckValue(control, itemStore))
                     {
                         control.SetControlBackColor(MandatoryColor);
                     }
@@ -95,11 +96,11 @@ namespace jalsaRen.Core.GUI.Helpers
                 {
                     switch (control.MandatoryType)
                     {
-                        case ColumnMandatoryType.OptionalSuggestAsMandatory:
+                        case ColumnMandatoryType.Optional:
                             control.SetControlBackColor(OptionalMandatoryColor);
                             break;
                         case ColumnMandatoryType.Mandatory:
-                        case ColumnMandatoryType.MandatoryUnique:
+                        case ColumnMandatoryType.Unique:
                             control.SetControlBackColor(MandatoryColor);
                             break;
                         default:
@@ -124,7 +125,7 @@ namespace jalsaRen.Core.GUI.Helpers
             if (control is IPermissionEnabledControl permissionEnabledControl)
             {
                 // Returns Success without resetting the colour, unlike OnValidationPassed.
-                if (!permissionEnabledControl.IsEditAreaVisible) return ValidationResult.Success;
+                if (!permissionEnabledControl.IsEditAreaVisible) return ValidationResult.Pass;
             }
 
             if (control.MandatoryType == ColumnMandatoryType.None)
@@ -134,7 +135,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
             // A hidden, non-editable control still goes on to be checked. Only visible read-only
             // controls are let through.
-            if (control.Visible && !control.IsEditable && control.MandatoryType != ColumnMandatoryType.MandatoryUnique)
+            if (control.Visible && !control.IsEditable && control.MandatoryType != ColumnMandatoryType.Unique)
             {
                 return OnValidationPassed(control);
             }
@@ -143,19 +144,19 @@ namespace jalsaRen.Core.GUI.Helpers
             {
                 switch (control.MandatoryType)
                 {
-                    case ColumnMandatoryType.OptionalSuggestAsMandatory:
-                        return ValidationResult.OptionalSuggestAsMandatoryFieldIsEmpty;
+                    case ColumnMandatoryType.Optional:
+                        return ValidationResult.OptionalFieldIsEmpty;
                     case ColumnMandatoryType.Mandatory:
-                    case ColumnMandatoryType.MandatoryUnique:
+                    case ColumnMandatoryType.Unique:
                         return ValidationResult.MandatoryFieldIsEmpty;
                     default:
                         throw new InvalidOperationException(string.Format("{0} is unknown mandatory type", control.MandatoryType));
                 }
             }
 
-            if (control.MandatoryType == ColumnMandatoryType.MandatoryUnique && !CheckValue(control, itemStore))
+            if (control.MandatoryType == ColumnMandatoryType.Unique && !CheckValue(control, itemStore))
             {
-                return ValidationResult.MandatoryUniqueFieldValueViolation;
+                return ValidationResult.UniqueValueViolation;
             }
 
             return OnValidationPassed(control);
@@ -247,10 +248,10 @@ namespace jalsaRen.Core.GUI.Helpers
             var validationResult = ValidateControl(control, itemStore, ref validationFailedControls);
             if (!displayMessages)
             {
-                return validationResult == ValidationResult.Success || validationResult == ValidationResult.OptionalSuggestAsMandatoryFieldIsEmpty;
+                return validationResult == ValidationResult.Pass || validationResult == ValidationResult.OptionalFieldIsEmpty;
             }
-            if (validationResult == ValidationResult.Success) return true;
-            if (!displayOptionalMessages && validationResult == ValidationResult.OptionalSuggestAsMandatoryFieldIsEmpty) return true;
+            if (validationResult == ValidationResult.Pass) return true;
+            if (!displayOptionalMessages && validationResult == ValidationResult.OptionalFieldIsEmpty) return true;
 
             return ShowNotification(control, validationFailedControls, validationResult);
         }
@@ -311,19 +312,19 @@ namespace jalsaRen.Core.GUI.Helpers
                     var validationResult = ValidateControl(outlookControl, itemStore);
                     switch (validationResult)
                     {
-                        case ValidationResult.Success:
+                        case ValidationResult.Pass:
                             outlookControl.ResetBackColor();
                             break;
-                        case ValidationResult.OptionalSuggestAsMandatoryFieldIsEmpty:
+                        case ValidationResult.OptionalFieldIsEmpty:
                             outlookControl.SetControlBackColor(OptionalMandatoryColor);
                             break;
                         case ValidationResult.MandatoryFieldIsEmpty:
-                        case ValidationResult.MandatoryUniqueFieldValueViolation:
+                        case ValidationResult.UniqueValueViolation:
                             outlookControl.SetControlBackColor(MandatoryColor);
                             break;
                     }
 
-                    if (validationResult != ValidationResult.Success)
+                    if (validationResult != ValidationResult.Pass)
                     {
                         // Add throws if the same control is reached twice. The tree walk visits
                         // each child once.
@@ -348,7 +349,7 @@ namespace jalsaRen.Core.GUI.Helpers
         /// </summary>
         public static ValidationResult GetValidationResult(IEnumerable<ValidationResult> validationResults)
         {
-            var priority = new[] { ValidationResult.MandatoryUniqueFieldValueViolation, ValidationResult.MandatoryFieldIsEmpty, ValidationResult.OptionalSuggestAsMandatoryFieldIsEmpty };
+            var priority = new[] { ValidationResult.UniqueValueViolation, ValidationResult.MandatoryFieldIsEmpty, ValidationResult.OptionalFieldIsEmpty };
 
             foreach (var validationResult in priority)
             {
@@ -358,7 +359,7 @@ namespace jalsaRen.Core.GUI.Helpers
                 }
             }
 
-            return ValidationResult.Success;
+            return ValidationResult.Pass;
         }
 
         public static ColumnMandatoryType GetControlMandatoryState(IUserLicenseLocalItemStore itemStore, string folderName, string field)
@@ -377,9 +378,9 @@ namespace jalsaRen.Core.GUI.Helpers
                 case ColumnMandatoryType.None:
                     return true;
                 case ColumnMandatoryType.Mandatory:
-                case ColumnMandatoryType.OptionalSuggestAsMandatory:
+                case ColumnMandatoryType.Optional:
                     return control.IsFilled;
-                case ColumnMandatoryType.MandatoryUnique:
+                case ColumnMandatoryType.Unique:
                     return CheckIfValueIsUnique(itemStore, control.OutlookItemContainer, ((IFieldControl)control).Field, control.GetStringValue());
                 default:
                     throw new InvalidOperationException(string.Format("{0} is unknown mandatory type", control.MandatoryType));
@@ -389,7 +390,7 @@ namespace jalsaRen.Core.GUI.Helpers
         private static ValidationResult OnValidationPassed(IOutlookControl control)
         {
             control.ResetBackColor();
-            return ValidationResult.Success;
+            return ValidationResult.Pass;
         }
 
         /// <summary>
@@ -409,13 +410,13 @@ namespace jalsaRen.Core.GUI.Helpers
 
             switch (validationResult)
             {
-                case ValidationResult.MandatoryUniqueFieldValueViolation:
+                case ValidationResult.UniqueValueViolation:
                     MessageBoxHelper.Warn(string.Format(ResourceManager.GetResourceString(controls.Length == 1 ? "WarningMandatoryUniqueFieldValueViolation" : "WarningMandatoryUniqueFieldsValueViolation"), controlsString));
                     return false;
                 case ValidationResult.MandatoryFieldIsEmpty:
                     MessageBoxHelper.Warn(string.Format(ResourceManager.GetResourceString(controls.Length == 1 ? "WarningMandatoryFieldIsEmpty" : "WarningMandatoryFieldsAreEmpty"), controlsString));
                     return false;
-                case ValidationResult.OptionalSuggestAsMandatoryFieldIsEmpty:
+                case ValidationResult.OptionalFieldIsEmpty:
                     // Yes means the user accepts the empty optional fields and saving goes on.
                     return MessageBoxHelper.Ask(
                         string.Format(ResourceManager.GetResourceString(controls.Length == 1 ? "QuestionOptionalMandatoryFieldIsEmpty" : "QuestionOptionalMandatoryFieldsAreEmpty"), controlsString),

@@ -71,7 +71,7 @@ namespace jalsaRen.Core.GUI.Helpers
 						}
 						else if(parentItemIdentificator.FolderName == "Tasks")
 						{
-							var relatedProjectIdentificator = new RelationsManager(itemStore)
+							var relatedProjectIdentificator = new jalsaRen.Core.Data.RelationsManager(itemStore)
 								.GetSingleRelatedItemIdentificator(parentItemIdentificator.ItemGuid, "TOPLEVELPROJECT");
 
 							if(relatedProjectIdentificator != null)

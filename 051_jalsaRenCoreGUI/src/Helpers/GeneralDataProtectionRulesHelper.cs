@@ -7,6 +7,7 @@ using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.OutlookAccess;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Helpers
 {

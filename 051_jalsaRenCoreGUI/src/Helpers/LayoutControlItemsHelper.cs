@@ -126,7 +126,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
             // A mandatory type already set on the control wins over the cached group rules and
             // flags the result as notified by the GUI.
-            if (ctrl.MandatoryType != ColumnMandatoryType.NotMandatory)
+            if (ctrl.MandatoryType != ColumnMandatoryType.None)
             {
                notifiedByGui = true;
                return true;
@@ -181,7 +181,7 @@ namespace jalsaRen.Core.GUI.Helpers
             {
                ColumnMandatoryType mandatory = (ColumnMandatoryType) dr.GetByte("Mandatory", default(byte)); ;
 
-               if (mandatory != ColumnMandatoryType.NotMandatory)
+               if (mandatory != ColumnMandatoryType.None)
                {
                   string columnName = dr.GetString("ColumnName");
 

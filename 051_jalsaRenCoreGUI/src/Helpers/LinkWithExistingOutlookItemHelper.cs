@@ -13,6 +13,7 @@ using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Helpers
 {

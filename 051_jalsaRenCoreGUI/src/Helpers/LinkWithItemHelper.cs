@@ -10,6 +10,8 @@ namespace jalsaRen.Core.GUI.Helpers
     using jalsaRen.Core.Xml.Base;
 
     using Enums;
+    using jalsaRen.Core.Constants;
+    using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
     /// <summary>
     /// Helps with linking of jalsaRen items. Contains logic to determine if 
@@ -168,13 +170,13 @@ namespace jalsaRen.Core.GUI.Helpers
             switch (this.parentItem.FolderName)
             {
                 // 2. Lead converted to project - cannot add relation to cart
-                case TableNameConstants.LEADS_FOLDER_NAME:
+                case Tables.Leads:
                     if (!CanAddRelations())
                     {
                         return false;
                     }
 
-                    if (folderName == TableNameConstants.CARTS_FOLDE_NAME)
+                    if (folderName == Tables.Carts)
                     {
                         if (IsLeadConverted(this.parentItem))
                         {
@@ -185,13 +187,13 @@ namespace jalsaRen.Core.GUI.Helpers
                     }
 
                     break;
-                case TableNameConstants.Projects:
+                case Tables.Projects:
                     if (!CanAddRelations())
                     {
                         return false;
                     }
 
-                    if (folderName == TableNameConstants.WORK_REPORTS_FOLDER_NAME)
+                    if (folderName == Tables.WorkReports)
                     {
                         // A work report can not be added to an unsaved project. 
                         if (this.isParentItemExistingInDatabase)
@@ -209,9 +211,9 @@ namespace jalsaRen.Core.GUI.Helpers
 
                 // Admins may link work reports to a user without the base checks. For any other
                 // target, or for non-admins, the base checks decide.
-                case TableNameConstants.USERS_FOLDER_NAME:
+                case Tables.Users:
                     {
-                        if (folderName == TableNameConstants.WORK_REPORTS_FOLDER_NAME)
+                        if (folderName == Tables.WorkReports)
                         {
                             if (PermissionsManager.Create(itemStore).IsInAdminGroup)
                             {
@@ -242,7 +244,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
             if (this.itemStore.CountItems(
                     string.Format("[HID] = {0}", (int)parentItem["HID"]),
-                    TableNameConstants.Projects) > 0)
+                    Tables.Projects) > 0)
             {
                 return true;
             }

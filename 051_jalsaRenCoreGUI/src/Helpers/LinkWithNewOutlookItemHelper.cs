@@ -26,6 +26,8 @@ namespace jalsaRen.Core.GUI.Helpers
     using Forms;
 
     using Microsoft.Office.Interop.Outlook;
+    using jalsaRen.Core.Constants;
+    using CopyItemInfo = jalsaRen.Core.Data.CopyItemInfo;
 
     /// <summary>
     /// Opens a new item to be linked to a parent, either as a mail-client window or as a CRM form.
@@ -138,8 +140,8 @@ namespace jalsaRen.Core.GUI.Helpers
                             var copyManager =
                                 new CopyManager<IIndexableDataItem, IUserLicenseItemStore>(
                                     itemStore, PermissionsManager.Create(itemStore), parentItem);
-                            var relationTypeCrosszResources = RelationsManager.GetUsersRelationRelationType(parentItem.FolderName);
-                            var relationTypeCtmResources = RelationsManager.GetUsersRelationRelationType(linkEventArguments.ChildTableName);
+                            var relationTypeCrosszResources = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(parentItem.FolderName);
+                            var relationTypeCtmResources = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(linkEventArguments.ChildTableName);
                             var relations =
                                 copyManager.
                                     GetUsersRelationsToCopy(relationTypeCrosszResources, relationTypeCtmResources);
@@ -187,8 +189,8 @@ namespace jalsaRen.Core.GUI.Helpers
         {
             switch (parentItem.FolderName)
             {
-                case TableNameConstants.Companies:
-                    if (linkEventArguments.ChildTableName == TableNameConstants.Contacts)
+                case Tables.Companies:
+                    if (linkEventArguments.ChildTableName == Tables.Contacts)
                     {
                         return new ICopyItemInfo[]
 						{
@@ -205,8 +207,8 @@ namespace jalsaRen.Core.GUI.Helpers
 
                     return null;
 
-                case TableNameConstants.Contacts:
-                    if (linkEventArguments.ChildTableName == TableNameConstants.Companies)
+                case Tables.Contacts:
+                    if (linkEventArguments.ChildTableName == Tables.Companies)
                     {
                         return new ICopyItemInfo[]
 						{
@@ -225,8 +227,8 @@ namespace jalsaRen.Core.GUI.Helpers
 
                     return null;
 
-                case TableNameConstants.Projects:
-                    if (linkEventArguments.ChildTableName == TableNameConstants.Leads)
+                case Tables.Projects:
+                    if (linkEventArguments.ChildTableName == Tables.Leads)
                     {
                         return new ICopyItemInfo[]
 					    {
@@ -237,9 +239,9 @@ namespace jalsaRen.Core.GUI.Helpers
 
                     return null;
 
-                case TableNameConstants.Leads:
+                case Tables.Leads:
 
-                    if (linkEventArguments.ChildTableName == TableNameConstants.Projects)
+                    if (linkEventArguments.ChildTableName == Tables.Projects)
                     {
                         // The lead's FileAs fills both FileAs and ProjectName. A null price
                         // becomes 0.00 and a null price-changed date becomes now. The project

@@ -7,6 +7,8 @@ using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
+using CopyItemInfo = jalsaRen.Core.Data.CopyItemInfo;
+using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
 
 #pragma warning disable 1591
 
@@ -51,7 +53,7 @@ namespace jalsaRen.Core.GUI.Helpers
             , SaveItemEventHandler onAfterSaved)
         {
             jalsaRen.Core.GUI.Interfaces.IDataItemDetailForm newForm = null;
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 CopyItemInfo[] copyItems;
                 CopyItemRelationInfo[] copyRelations;
@@ -93,7 +95,7 @@ namespace jalsaRen.Core.GUI.Helpers
             }
 
             jalsaRen.Core.GUI.Interfaces.IDataItemDetailForm newForm = null;
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 newForm = CreateNewRelatedItemForm(folderName, parameters, onAfterSaved, parentDialog, relationType);
                 if (newForm == null)

@@ -51,7 +51,7 @@ namespace jalsaRen.Core.GUI.Helpers
                 if (fieldControl.IsChanged == false)
                     return true;
 
-                if (fieldControl.Permission == ControlPermissionType.None)
+                if (fieldControl.Permission == ControlPermissionType.Disabled)
                     return true;
 
                 // Relation controls and cached additional-field columns are written as display

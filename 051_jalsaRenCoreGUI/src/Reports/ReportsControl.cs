@@ -89,7 +89,7 @@ namespace jalsaRen.Core.GUI.Reports
 
             lblVerticalReport.BackColor = LookAndFeel.GetPanelBackColor();
 
-            imlReports.Images.Add("Report_16", ResourceManager.Instance.GetIconAsBitmap("Reports", IconSizes.Size16x16));
+            imlReports.Images.Add("Report_16", ResourceManager.Instance.GetIconAsBitmap("Reports", IconSizes.Size16));
 
             LoadReportList(itemStore);
             InitializeReportComponents(itemStore);
@@ -351,7 +351,7 @@ namespace jalsaRen.Core.GUI.Reports
         {
             try
             {
-                Design.DisplayWaitCursor(() =>
+                GUI.Common.Design.DisplayWaitCursor(() =>
                 {
                     var report = GetFocusedReport();
                     if (report == null)

@@ -161,7 +161,7 @@ namespace jalsaRen.Core.GUI.Reports
 				// An error caused by aborting the worker is logged as a command and dropped. Any
 				// other load error is rethrown on the UI thread.
 				bool isAborted = (sender as PlainBackgroundWorker).IsAborted;
-				Logger.LogEntry("Unable to load report", e.Error, isAborted ? LogEntryType.Command : LogEntryType.Error);
+				Logger.LogEntry("Unable to load report", e.Error, isAborted ? LogEntryType.Command : LogEntryType.leError);
 				if (isAborted)
 				{
 					return;
@@ -1003,7 +1003,7 @@ namespace jalsaRen.Core.GUI.Reports
 
 		private void rvReports_ReportRefresh(object sender, CancelEventArgs e)
 		{
-			Design.DisplayWaitCursor(() => TryToFillDataSets());
+			GUI.Common.Design.DisplayWaitCursor(() => TryToFillDataSets());
 		}
 
 		private void rvReports_Hyperlink(object sender, HyperlinkEventArgs e)

@@ -213,7 +213,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                     return;
                 }
 
-                Design.DisplayWaitCursor(() =>
+                GUI.Common.Design.DisplayWaitCursor(() =>
                                          {
                                              if (PermissionsManager.Create(itemStore).CanCreateItemsInModule(folderName))
                                              {
@@ -258,7 +258,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                                 {"OnAfterSavedAction", new Action<FormEventArgs>(OnAfterRelatedItemSaved)}
                             };
 
-                            Design.DisplayWaitCursor(() => RemoteObjectCaller.ExecuteCommand(RemoteCommands.Edit, parameters));
+                            GUI.Common.Design.DisplayWaitCursor(() => RemoteObjectCaller.ExecuteCommand(RemoteCommands.Edit, parameters));
                         })
                 );
             }

@@ -43,6 +43,7 @@ using jalsaRen.Core.Licence.Restrictions;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Grid;
+using GridLookUpEditBase = jalsaRen.Core.GUI.Base.GridLookUpEditBase;
 
 namespace jalsaRen.Core.GUI.RepositoryItems
 {

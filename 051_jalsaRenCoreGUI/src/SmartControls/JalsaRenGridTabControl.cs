@@ -566,7 +566,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 
 			// Saved indexes are deleted rather than rewritten, so the next initialization falls
 			// back to the default positions.
-			Design.DisplayWaitCursor(() => { this.userSettingsProvider.DeleteSavedTabPageIndexes(ModuleName); });
+			GUI.Common.Design.DisplayWaitCursor(() => { this.userSettingsProvider.DeleteSavedTabPageIndexes(ModuleName); });
 		}
 
 		private void DragNDropTimerTick(object sender, System.EventArgs e)
@@ -729,7 +729,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 					disactivatedPage.HideCustomizationForm();
 				}
 				// Load data about selected relation
-				Design.DisplayWaitCursor(() =>
+				GUI.Common.Design.DisplayWaitCursor(() =>
 				{
 					jalsaRenPage.DisplayData(force: true);
 					jalsaRenPage.AutoRefresh = true;

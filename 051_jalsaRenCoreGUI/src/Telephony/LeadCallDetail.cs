@@ -70,7 +70,7 @@ namespace jalsaRen.Core.GUI.Telephony
         /// </summary>
         private OutlookItem GetCompanyItem(OutlookItem leadItem)
         {
-            RelationsManager relationsManager = new RelationsManager(this.itemStore);
+            jalsaRen.Core.Data.RelationsManager relationsManager = new jalsaRen.Core.Data.RelationsManager(this.itemStore);
 
             var relatedCustomer = relationsManager.GetSingleRelatedItem(leadItem.ItemGuid, "CUSTOMER");
 

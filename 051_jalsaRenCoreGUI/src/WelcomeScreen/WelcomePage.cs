@@ -60,12 +60,12 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
         }
         private void lblSignUp_Click(object sender, System.EventArgs e)
         {
-            welcomeScreen.SwitchToPage(WelcomeScreenPages.SignUp);
+            welcomeScreen.SwitchToPage(WelcomeScreenPages.SignUpSelectPage);
         }
 
         private void lblSignIn_Click(object sender, System.EventArgs e)
         {
-            welcomeScreen.SwitchToPage(WelcomeScreenPages.SignIn);
+            welcomeScreen.SwitchToPage(WelcomeScreenPages.SignInPage);
         }
 
         public override bool ValidatePage()

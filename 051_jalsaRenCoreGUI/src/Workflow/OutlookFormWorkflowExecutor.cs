@@ -62,7 +62,7 @@ namespace jalsaRen.Core.GUI.Workflow
 
             // Requirements of actions already applied to the item are reapplied, so they stay in
             // force under any new choice.
-            this.InvokePreviousBeforeSaveActions(ActionEventType.BeforeUpdateTable);
+            this.InvokePreviousBeforeSaveActions(ActionEventType.OnSaving);
 
             if (this.SelectedStatusGuid == null)
             {
@@ -225,7 +225,7 @@ namespace jalsaRen.Core.GUI.Workflow
 
             foreach (var actionsGuid in previousActionsGuids)
             {
-                var workflowActions = ActionHandler.GetRequirements(this.itemStore, actionsGuid, ActionEventType.BeforeUpdateTable, true);
+                var workflowActions = ActionHandler.GetRequirements(this.itemStore, actionsGuid, ActionEventType.OnSaving, true);
                 if (!workflowActions.IsEmpty())
                 {
                     this.InvokeWorkflowActions(workflowActions);
@@ -261,12 +261,12 @@ namespace jalsaRen.Core.GUI.Workflow
             // Requirements come before actions, so mandatory marks are set before values are
             // preset.
             var beforeSaveWorkflowActions = new List<Action>();
-            var beforeUpdateTableRequirements = ActionHandler.GetRequirements(this.itemStore, currentActionGuid.Value, ActionEventType.BeforeUpdateTable, false);
+            var beforeUpdateTableRequirements = ActionHandler.GetRequirements(this.itemStore, currentActionGuid.Value, ActionEventType.OnSaving, false);
             if (!beforeUpdateTableRequirements.IsEmpty())
             {
                 beforeSaveWorkflowActions.AddRange(beforeUpdateTableRequirements);
             }
-            var beforeUpdateTableActions = ActionHandler.GetActions(this.itemStore, currentActionGuid.Value, ActionEventType.BeforeUpdateTable, false);
+            var beforeUpdateTableActions = ActionHandler.GetActions(this.itemStore, currentActionGuid.Value, ActionEventType.OnSaving, false);
             if (!beforeUpdateTableActions.IsEmpty())
             {
                 beforeSaveWorkflowActions.AddRange(beforeUpdateTableActions);
@@ -277,9 +277,9 @@ namespace jalsaRen.Core.GUI.Workflow
         private void InitializeOutlookControlMandatoryState(IOutlookControl control, CompletionLevel completionLevel)
         {
             SetFieldMandatoryState(control,
-                completionLevel == CompletionLevel.Mandatory
+                completionLevel == CompletionLevel.CannotIgnore
                     ? ColumnMandatoryType.Mandatory 
-                    : ColumnMandatoryType.NotMandatory);
+                    : ColumnMandatoryType.None);
 
             if (!mandatoryFieldsOutlookControlCache.Contains(control))
             {
@@ -293,7 +293,7 @@ namespace jalsaRen.Core.GUI.Workflow
             {
                 var completionLevel = this.actionsExecutor.GetUserCompletionLevelForAction(workflowAction);
                 // Rules the current user does not use are skipped entirely.
-                if (completionLevel == CompletionLevel.NotUsed)
+                if (completionLevel == CompletionLevel.DoNothing)
                 {
                     continue;
                 }

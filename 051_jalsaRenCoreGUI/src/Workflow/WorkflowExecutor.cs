@@ -238,7 +238,7 @@ namespace jalsaRen.Core.GUI.Workflow
             InvokeWorkflowActions(WorkflowBusinessObject, parentStatusGuid, childStatusGuid, ActionEventType.OnLoad);
             // The recurrent AfterSave actions of earlier flows run again on every load and
             // refresh, after the OnLoad actions of the current status.
-            InvokePreviousActions(ActionEventType.AfterSave);
+            InvokePreviousActions(ActionEventType.OnSaved);
         }
 
         public void OnAfterRefresh()
@@ -276,12 +276,12 @@ namespace jalsaRen.Core.GUI.Workflow
                 actionGuid = BasicWorkflowManager.GetStatusAction(itemStore, SelectedStatusGuid.Value);
             }
             if (actionGuid == null) return;
-            var actions = ActionHandler.GetActions(itemStore, actionGuid.Value, ActionEventType.OnChange, false);
+            var actions = ActionHandler.GetActions(itemStore, actionGuid.Value, ActionEventType.OnValueChanged, false);
             if (actions.IsEmpty())
             {
                 return;
             }
-            if (!actionsExecutor.InvokeActions(actions, ActionEventType.OnChange))
+            if (!actionsExecutor.InvokeActions(actions, ActionEventType.OnValueChanged))
             {
                 // Statuses whose actions cannot be met are shown inactive, so failing here means
                 // the list of available statuses was out of step with the action results.
@@ -314,7 +314,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 foreach (var failedAction in failedActions)
                 {
                     var completionLevel = actionsExecutor.GetUserCompletionLevelForAction(failedAction);
-                    if (completionLevel == CompletionLevel.Optional)
+                    if (completionLevel == CompletionLevel.CanIgnore)
                     {
                         return false;
                     }
@@ -382,7 +382,7 @@ namespace jalsaRen.Core.GUI.Workflow
             var parentGuid = GetParentStatusGuid();
             var childGuid = GetChildStatusGuid();
 
-            InvokeWorkflowActions(this.WorkflowBusinessObject, parentGuid, childGuid, ActionEventType.AfterSave);
+            InvokeWorkflowActions(this.WorkflowBusinessObject, parentGuid, childGuid, ActionEventType.OnSaved);
 
             // childGuid.Value assumes a status is set after saving; clearing the status makes
             // IsStatusChanged true, so a null status here would throw.
@@ -468,7 +468,7 @@ namespace jalsaRen.Core.GUI.Workflow
 
         public bool OnWorkflowParentTypeChanging()
         {
-            var relationManager = new RelationsManager(this.itemStore);
+            var relationManager = new jalsaRen.Core.Data.RelationsManager(this.itemStore);
             // An existing workflow history can only be dropped after the user confirms; refusing
             // stops the workflow type change.
             var workflowHistoryIdentifiers = relationManager.GetRelatedItemIdentifiers(WorkflowBusinessObject.ItemGuid, "GENERAL", "WorkflowHistory", null);
@@ -821,12 +821,12 @@ namespace jalsaRen.Core.GUI.Workflow
 			}
 			
             var completionLevel = this.actionsExecutor.GetUserCompletionLevelForAction(action);
-            if (completionLevel == CompletionLevel.None)
+            if (completionLevel == CompletionLevel.DoNothing)
             {
                 return ColumnMandatoryType.None;
             }
             // Any completion level other than None or Optional makes the field mandatory.
-            return completionLevel == CompletionLevel.Optional ? ColumnMandatoryType.Optional : ColumnMandatoryType.Mandatory;
+            return completionLevel == CompletionLevel.CanIgnore ? ColumnMandatoryType.Optional : ColumnMandatoryType.Mandatory;
         }
 
         private bool HasPermissionToExecuteFlowActions(Guid? parentStatusGuid, Guid? childStatusGuid)
@@ -858,7 +858,7 @@ namespace jalsaRen.Core.GUI.Workflow
             // A status counts as allowed only if every OnChange and AfterSave action of the flow
             // or status could be satisfied now. The check may ask the user about optional
             // requirements.
-            var actionsToComplete = ActionHandler.GetActions(itemStore, actionGuid.Value, ActionEventType.OnChange | ActionEventType.AfterSave, false);
+            var actionsToComplete = ActionHandler.GetActions(itemStore, actionGuid.Value, ActionEventType.OnValueChanged | ActionEventType.OnSaved, false);
             return CanSatisfyActions(actionsToComplete);
         }
 
@@ -876,7 +876,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 bool canceledByUser;
                 // Actions with completion level None are skipped entirely; the user is not bound
                 // by them.
-                if (completionLevel != CompletionLevel.None && !CanSatisfyAction(action, completionLevel, out canceledByUser))
+                if (completionLevel != CompletionLevel.DoNothing && !CanSatisfyAction(action, completionLevel, out canceledByUser))
                 {
                     failedActions.Add(action);
                     // Cancelling one optional check stops the loop, so the user is not asked about
@@ -934,7 +934,7 @@ namespace jalsaRen.Core.GUI.Workflow
             var actionGuid = BasicWorkflowManager.GetFlowAction(this.itemStore, flowItemGuid);
             if (actionGuid != null)
             {
-                return ActionHandler.GetRequirements(this.itemStore, actionGuid.Value, ActionEventType.OnChange, false);
+                return ActionHandler.GetRequirements(this.itemStore, actionGuid.Value, ActionEventType.OnValueChanged, false);
             }
 
             // A flow with no action item is logged and treated as having no requirements, so the
@@ -955,7 +955,7 @@ namespace jalsaRen.Core.GUI.Workflow
             {
                 return new Action[0];
             }
-            return ActionHandler.GetRequirements(this.itemStore, actionGuid.Value, ActionEventType.OnChange, false);
+            return ActionHandler.GetRequirements(this.itemStore, actionGuid.Value, ActionEventType.OnValueChanged, false);
         }
 
         internal Action[] GetRecurrentActions()
@@ -967,7 +967,7 @@ namespace jalsaRen.Core.GUI.Workflow
             {
 				 // Recurrent AfterSave actions of all earlier flows or statuses are merged; none
 				 // gives an empty array, never null.
-				 result = prevActions.SelectMany(actionGuid => GetRecurrentActions(actionGuid, ActionEventType.AfterSave)).ToArray();
+				 result = prevActions.SelectMany(actionGuid => GetRecurrentActions(actionGuid, ActionEventType.OnSaved)).ToArray();
             }
 
             if (result == null)
@@ -1158,7 +1158,7 @@ namespace jalsaRen.Core.GUI.Workflow
         protected virtual bool ExistsRelation(string folderName, KeyValuePair<string, string>[] fieldsConditions, string relationType = null)
         {
             var queryFilter = this.BuildRelatedTableFieldsConditionsFilter(folderName, fieldsConditions);
-            var relationManager = new RelationsManager(this.itemStore);
+            var relationManager = new jalsaRen.Core.Data.RelationsManager(this.itemStore);
 
             var identifiers = string.IsNullOrEmpty(relationType) ?
                     relationManager.GetAnyRelatedItemVersions(this.WorkflowBusinessObject.ItemGuid, folderName, queryFilter) :
@@ -1215,7 +1215,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 return true;
             }
 
-            if (completionLevel == CompletionLevel.Mandatory)
+            if (completionLevel == CompletionLevel.CannotIgnore)
             {
                 return false;
             }
@@ -1266,7 +1266,7 @@ namespace jalsaRen.Core.GUI.Workflow
             }
             // A mandatory field that is empty fails without asking; an optional one lets the user
             // confirm and carry on.
-            if (completionLevel == CompletionLevel.Mandatory)
+            if (completionLevel == CompletionLevel.CannotIgnore)
             {
                 return false;
             }
@@ -1301,7 +1301,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 return true;
             }
 
-            if (completionLevel == CompletionLevel.Mandatory)
+            if (completionLevel == CompletionLevel.CannotIgnore)
             {
                 return false;
             }

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Action = jalsaRen.Core.Xml.Actions.Action;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.GUI.Workflow
 {
@@ -136,7 +137,7 @@ namespace jalsaRen.Core.GUI.Workflow
 					var childStatusGuid = workflowExecutor.WorkflowItems.FirstOrDefault(x => x.WorkflowItemType == Enums.WorkflowItemType.Current)?.StateGuid;
 					var filter = childStatusGuid == null ? null : $"ChildStatusGUID <> '{childStatusGuid.Value}'";
 					var columnNames = new[] { "ChildStatusGUID" };
-					var relatedItemsRowSet = new RelationsManager(workflowExecutor.itemStore)
+					var relatedItemsRowSet = new jalsaRen.Core.Data.RelationsManager(workflowExecutor.itemStore)
 						.GetRelatedItems(itemGuid, "WorkflowHistory", columnNames, "GENERAL", filter);
 
 					if (relatedItemsRowSet.DataSetHasData())

@@ -73,7 +73,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 
 			Boolean isNewSolver = false;
 
-			var relations = new RelationsManager(itemStore);
+			var relations = new jalsaRen.Core.Data.RelationsManager(itemStore);
 
 			if (isNewDelegate)
 			{

@@ -54,7 +54,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
           return;
         case "Journal":
           // A journal entry may be related to several items in the target folder; each is updated.
-          journalItems = new RelationsManager(itemStore).GetAnyRelatedItemIdentifiers(item.ItemGuid, this.FolderName, (string) null);
+          journalItems = new jalsaRen.Core.Data.RelationsManager(itemStore).GetAnyRelatedItemIdentifiers(item.ItemGuid, this.FolderName, (string) null);
           if (journalItems.IsEmpty<Guid>())
           {
             return;

@@ -54,7 +54,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 		{
 			// Company contacts are found through the COMPANY relation, so a company with no
 			// related contacts does nothing.
-			var values = new RelationsManager(itemStore).GetRelatedItemsAsOutlookItems(itemGuid, "Contacts", "COMPANY", null, null);
+			var values = new jalsaRen.Core.Data.RelationsManager(itemStore).GetRelatedItemsAsOutlookItems(itemGuid, "Contacts", "COMPANY", null, null);
 			if (values.IsEmpty())
 				return;
 

@@ -37,7 +37,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
           break;
         case "WorkReports":
           // A work report counts toward at most one task; a report without one changes nothing.
-          var relatedTask = new RelationsManager(itemStore).GetSingleRelatedItem(item.ItemGuid, "TASK");
+          var relatedTask = new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItem(item.ItemGuid, "TASK");
           if (relatedTask == null)
           {
             return;

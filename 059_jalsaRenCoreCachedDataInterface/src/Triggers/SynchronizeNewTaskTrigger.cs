@@ -68,7 +68,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
       var solverOrDelegatorItemGuid = (Guid)item["ItemGUID1"];
       var taskItemGuid = (Guid)item["ItemGUID2"];
       var relationType = (string)item["RelationType"];
-      var relationsManager = new RelationsManager(itemStore);
+      var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
       var isTaskSolverRelation = relationType.Equals("TASKSOLVER");
       var isTaskDelegatorRelation = false;
 

@@ -162,7 +162,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 			if (!removing)
 				return itemGuid2;
 			
-			var relatedGuid = new RelationsManager(itemStore).GetSingleRelatedItemGuid(itemGuid1, relationType, folderName2);
+			var relatedGuid = new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItemGuid(itemGuid1, relationType, folderName2);
 			// The store may still hold the relation being removed, so getting itemGuid2 back
 			// counts as no partner.
 			return relatedGuid != null && relatedGuid != itemGuid2 ? relatedGuid : null;

@@ -42,7 +42,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
         var relationType = item.GetString("RelationType", null);
         // The relation may have been removed, so relatedItem can be null here; the setters receive
         // it as it is.
-        var relatedItem = new RelationsManager(itemStore).GetSingleRelatedItem(taskItemGuid, relationType);
+        var relatedItem = new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItem(taskItemGuid, relationType);
 
         switch (relationType)
         {

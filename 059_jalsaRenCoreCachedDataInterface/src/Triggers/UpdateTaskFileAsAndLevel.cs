@@ -45,7 +45,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
                 case "Leads":
                 case "Marketing":
                 case "Projects":
-                    Guid[] affectedTaskGuids = new RelationsManager(itemStore).GetRelatedItemIdentifiers(diItem.ItemGuid, "TASKPARENT", "Tasks");
+                    Guid[] affectedTaskGuids = new jalsaRen.Core.Data.RelationsManager(itemStore).GetRelatedItemIdentifiers(diItem.ItemGuid, "TASKPARENT", "Tasks");
 
                     if (!affectedTaskGuids.IsEmpty())
                     {

@@ -25,7 +25,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
                     OutlookItem[] unifiedRelationDuplicateUsers = localStore.SearchItems(string.Format("RelationDataGUID = '{0}'", localItem["RelationDataGUID"]), "UnifiedRelations");
 
                     //removing duplicate relations
-                    RelationsManager relationsManager = new RelationsManager(localStore);
+                    jalsaRen.Core.Data.RelationsManager relationsManager = new jalsaRen.Core.Data.RelationsManager(localStore);
                     relationsManager.RemoveRelations(unifiedRelationDuplicateUsers);
 
                     return true;

@@ -18,7 +18,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
         public override bool Resolve()
         {
             Guid remoteGuid = (Guid)localItem["RelationDataGUID"];
-            RelationsManager relationsManager = new RelationsManager(localStore);
+            jalsaRen.Core.Data.RelationsManager relationsManager = new jalsaRen.Core.Data.RelationsManager(localStore);
             OutlookItem[] relationItems = relationsManager.GetRelationItemsByRelationDataGuid(remoteGuid);
 
             //if relation is created on scheduler our may not create items on server

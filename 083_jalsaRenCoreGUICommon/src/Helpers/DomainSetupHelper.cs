@@ -57,7 +57,7 @@ namespace jalsaRen.Core.GUI.Common.Helpers
             if (Utility.IsWindows11())
             {
                 WindowsFormsSettings.AllowRoundedWindowCorners = DevExpress.Utils.DefaultBoolean.True;
-                DevExpress.Xpf.Core.ThemedWindow.RoundCorners = true;
+                SetThemedWindowRoundCorners();
             }
 
             WindowsFormsSettings.FormThickBorder = false;
@@ -67,6 +67,13 @@ namespace jalsaRen.Core.GUI.Common.Helpers
             XtraLocalizer<StringId>.Active = new EWEditResLocalizer();
 
             BarManagerHook.FilterMouseEvents();
+        }
+
+        // Kept apart so that the WPF window type is loaded only where Windows 11 is found (WPF does not exist under Mono).
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void SetThemedWindowRoundCorners()
+        {
+            DevExpress.Xpf.Core.ThemedWindow.RoundCorners = true;
         }
 
         public void SubscribeEvents()

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 
 namespace jalsaRen.Core.GUI.Common.Helpers
@@ -10,7 +11,7 @@ namespace jalsaRen.Core.GUI.Common.Helpers
     {
         public void SetUp(bool setupStyle = true)
         {
-            Logger.LogDebug(Logger.AppendStackTraceToMessage($"SetUp of a thread with ID = '{APIWrapper.GetCurrentThreadId()}', ManagedId: '{Thread.CurrentThread.ManagedThreadId}'"));
+            Logger.LogDebug(Logger.AppendStackTraceToMessage($"SetUp of a thread with ID = '{(Environment.OSVersion.Platform == PlatformID.Unix ? 0 : APIWrapper.GetCurrentThreadId())}', ManagedId: '{Thread.CurrentThread.ManagedThreadId}'"));
             // Culture is set before the style so style code on this thread sees the application
             // culture.
             ApplicationSettings.SetCurrentUICulture();

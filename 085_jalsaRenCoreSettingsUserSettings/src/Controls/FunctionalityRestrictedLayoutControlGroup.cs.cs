@@ -213,7 +213,7 @@ namespace jalsaRen.Core.Settings.UserSettingsPage.Controls
 		{
 			ButtonImageOptions options = new ButtonImageOptions
 			{
-				SvgImage = ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage,
+				SvgImage = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage,
 				SvgImageSize = new Size(16, 16)
 			};
 			GroupBoxButton item = new GroupBoxButton("Upgrade", false, options)

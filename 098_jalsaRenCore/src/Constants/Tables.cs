@@ -7,12 +7,14 @@ namespace jalsaRen.Core.Constants
     {
         public const string Actions = "Actions";
         public const string Bonuses = "Bonuses";
+        public const string Calendar = "Calendar";
         public const string Carts = "Carts";
         public const string ColumnPermissions = "ColumnPermissions";
         public const string Companies = "Companies";
         public const string Contacts = "Contacts";
         public const string Documents = "Documents";
         public const string Emails = "Emails";
+        public const string EnumValues = "EnumValues";
         public const string EnumValuesRelations = "EnumValuesRelations";
         public const string Flows = "Flows";
         public const string Goods = "Goods";
@@ -32,5 +34,6 @@ namespace jalsaRen.Core.Constants
         public const string Users = "Users";
         public const string Vacation = "Vacation";
         public const string WorkflowHistory = "WorkflowHistory";
+        public const string WorkReports = "WorkReports";
     }
 }

@@ -138,6 +138,22 @@ namespace jalsaRen.Core.WebService
 		}
 
 		/// <summary>
+		/// As above; with <paramref name="throwException"/> a return code other than rcSuccess is
+		/// thrown as <see cref="jalsaRenWebServiceException"/>.
+		/// </summary>
+		protected TResult CallWebServiceMethod<TResult>(WebServiceMethodDelegate<TResult> method, bool supressAfterReLoginEventHandler = false, bool throwException = false) where TResult : jalsaRenWS.GeneralResponse
+		{
+			var response = CallWebServiceMethod(method, supressAfterReLoginEventHandler);
+
+			if (throwException && response.ReturnCode != jalsaRenWS.enReturnCode.rcSuccess)
+			{
+				throw new jalsaRenWebServiceException(response.Description, response);
+			}
+
+			return response;
+		}
+
+		/// <summary>
 		/// Method handling the OnAfterReLogin event
 		/// </summary>
 		protected virtual void OnAfterReLogin()

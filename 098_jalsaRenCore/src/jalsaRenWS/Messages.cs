@@ -80,6 +80,7 @@ namespace jalsaRen.Core.jalsaRenWS {
         LastPasswordWarning,
         recordNotFound,
         databaseOrWebserviceIsNotOnItsNewLocation,
+        ATTACHMENT_INTRGRITY_ERROR,
     }
 
     /// <remarks/>
@@ -513,6 +514,7 @@ namespace jalsaRen.Core.jalsaRenWS {
     [Serializable]
     [XmlType(Namespace="http://tempuri.org/")]
     public partial class CurrentUserInfo {
+        public Guid UserGuid { get; set; }
         public FeatureWithEdition[] Features { get; set; }
         public bool ReceivesAdminLicenseNotifications { get; set; }
         public bool ReceivesBillingLicenseNotifications { get; set; }

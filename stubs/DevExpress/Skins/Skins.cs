@@ -59,7 +59,7 @@ namespace DevExpress.Skins
         public SkinElement Element { get; set; }
         public int ImageIndex { get; set; }
         public int GlyphIndex { get; set; }
-        public Image Image => Element?.Image.Image;
+        public SkinImage Image => Element?.Image;
     }
 
     public class SkinColors : Dictionary<object, Color>

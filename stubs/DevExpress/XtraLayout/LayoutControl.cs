@@ -168,23 +168,20 @@ namespace DevExpress.XtraLayout
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(DevExpress.Utils.Menu.DXPopupMenu menu, HitInfo.BaseLayoutItemHitInfo hitInfo, Point point) { Menu = menu; HitInfo = hitInfo; Point = point; }
+        public PopupMenuShowingEventArgs(DevExpress.Utils.Menu.DXPopupMenu menu, BaseLayoutItemHitInfo hitInfo, Point point) { Menu = menu; HitInfo = hitInfo; Point = point; }
         public DevExpress.Utils.Menu.DXPopupMenu Menu { get; set; }
-        public HitInfo.BaseLayoutItemHitInfo HitInfo { get; }
+        public BaseLayoutItemHitInfo HitInfo { get; }
         public Point Point { get; }
         public bool Allow { get; set; } = true;
     }
-    namespace HitInfo
+    public class BaseLayoutItemHitInfo
     {
-        public class BaseLayoutItemHitInfo
-        {
-            public BaseLayoutItem Item { get; set; }
-            public Point HitPoint { get; set; }
-            public bool IsGroup => Item is LayoutGroup;
-            public bool IsTabbedGroup => Item is TabbedGroup;
-            public bool IsLastRow { get; set; }
-            public int TabPageIndex { get; set; } = -1;
-        }
+        public BaseLayoutItem Item { get; set; }
+        public Point HitPoint { get; set; }
+        public bool IsGroup => Item is LayoutGroup;
+        public bool IsTabbedGroup => Item is TabbedGroup;
+        public bool IsLastRow { get; set; }
+        public int TabPageIndex { get; set; } = -1;
     }
 
     /// <summary>The overridable parts of a layout control: root, group factories, serialisation, focus.</summary>
@@ -410,7 +407,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem GetItemByControl(Control control) => Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control) ?? HiddenItems.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
         public Control GetControlByName(string name) => Controls.Find(name, true).FirstOrDefault();
         public BaseLayoutItem GetItemByControl(Control control, LayoutGroup group) => group.AllItems().OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
-        public HitInfo.BaseLayoutItemHitInfo CalcHitInfo(Point pt) => new HitInfo.BaseLayoutItemHitInfo { HitPoint = pt, Item = ItemAt(pt) };
+        public BaseLayoutItemHitInfo CalcHitInfo(Point pt) => new BaseLayoutItemHitInfo { HitPoint = pt, Item = ItemAt(pt) };
         public void SetClassicStyle() { }
         public void BestFit() => UpdateLayout();
         public void SetDefaultLayout() => Impl.SetDefaultLayout();

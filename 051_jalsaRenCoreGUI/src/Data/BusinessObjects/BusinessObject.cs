@@ -8,6 +8,7 @@ using jalsaRen.Core.GUI.Workflow;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
 using jalsaRen.Core.Extensions;
+using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -355,7 +356,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
             ControlPermissionType type = controlPermissions.GetControlPermissionType(this, fieldName, isNewItem);
 
             // Hidden fields are treated as read-only too, so they cannot be edited.
-            if (type == ControlPermissionType.Hidden || type == ControlPermissionType.ReadOnly) {
+            if (type == ControlPermissionType.Disabled || type == ControlPermissionType.ReadOnly) {
                 return true;
             }
 

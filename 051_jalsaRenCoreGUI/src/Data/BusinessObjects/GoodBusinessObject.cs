@@ -2,6 +2,7 @@ using System;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -16,7 +17,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Good.</param>
         /// <param name="itemStore">The Item Storage</param>
         public GoodBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.Goods, itemStore) {
+            : base(itemGuid, Tables.Goods, itemStore) {
         }
 
         /// <summary>
@@ -26,7 +27,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Good.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public GoodBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.Goods, outlookItemContainer) {
+            : base(itemGuid, Tables.Goods, outlookItemContainer) {
         }
 
         /// <summary>

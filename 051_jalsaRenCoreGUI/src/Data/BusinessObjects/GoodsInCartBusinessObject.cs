@@ -2,6 +2,7 @@ using System;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -16,7 +17,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the GoodsInCart.</param>
         /// <param name="itemStore">The Item Storage</param>
         public GoodsInCartBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.GoodsInCart, itemStore) {
+            : base(itemGuid, Tables.GoodsInCart, itemStore) {
         }
 
         /// <summary>
@@ -26,7 +27,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the GoodsInCart.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public GoodsInCartBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.GoodsInCart, outlookItemContainer) {
+            : base(itemGuid, Tables.GoodsInCart, outlookItemContainer) {
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -25,7 +26,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Journal.</param>
         /// <param name="itemStore">The Item Storage</param>
         public JournalBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.Journal, itemStore) {
+            : base(itemGuid, Tables.Journal, itemStore) {
         }
 
         /// <summary>
@@ -35,7 +36,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Journal.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public JournalBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.Journal, outlookItemContainer) {
+            : base(itemGuid, Tables.Journal, outlookItemContainer) {
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Workflow;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -32,7 +33,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Lead.</param>
         /// <param name="itemStore">The Item Storage</param>
         public LeadBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.Leads, itemStore) {
+            : base(itemGuid, Tables.Leads, itemStore) {
         }
 
         /// <summary>
@@ -42,7 +43,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Lead.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public LeadBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.Leads, outlookItemContainer) {
+            : base(itemGuid, Tables.Leads, outlookItemContainer) {
         }
 
         /// <summary>
@@ -122,7 +123,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
                     // All enum values whose FileAs equals the leads completed-state name count, so
                     // several GUIDs may match.
                     var dbParameters = new DbQueryParameter("@ConvertedToProjectFileAs", globalSettings.LeadsCompletedState).ConvertToArray();
-                    convertedToProjectStatusesIdentificators = itemStore.SearchItemsIdentifiers("FileAs = @ConvertedToProjectFileAs", OutlookModuleFolder.EnumValues, dbParameters).Select(x => x.ItemGuid).ToArray();
+                    convertedToProjectStatusesIdentificators = itemStore.SearchItemsIdentifiers("FileAs = @ConvertedToProjectFileAs", Tables.EnumValues, dbParameters).Select(x => x.ItemGuid).ToArray();
                 }
 
                 return convertedToProjectStatusesIdentificators;

@@ -3,6 +3,7 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -23,7 +24,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Marketing.</param>
         /// <param name="itemStore">The Item Storage</param>
         public MarketingBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.Marketing, itemStore) {
+            : base(itemGuid, Tables.Marketing, itemStore) {
         }
 
         /// <summary>
@@ -33,7 +34,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Marketing.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public MarketingBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.Marketing, outlookItemContainer) {
+            : base(itemGuid, Tables.Marketing, outlookItemContainer) {
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Workflow;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -26,7 +27,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Task.</param>
         /// <param name="itemStore">The Item Storage</param>
         public TaskBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.Tasks, itemStore) {
+            : base(itemGuid, Tables.Tasks, itemStore) {
         }
 
         /// <summary>
@@ -36,7 +37,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Task.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public TaskBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.Tasks, outlookItemContainer) {
+            : base(itemGuid, Tables.Tasks, outlookItemContainer) {
         }
 
         /// <summary>

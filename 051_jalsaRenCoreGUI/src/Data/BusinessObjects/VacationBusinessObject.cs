@@ -1,6 +1,7 @@
 using System;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects {
     /// <summary>
@@ -21,7 +22,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Absence.</param>
         /// <param name="itemStore">The Item Storage</param>
         public VacationBusinessObject(Guid itemGuid, IUserLicenseLocalItemStore itemStore)
-            : base(itemGuid, OutlookModuleFolder.Vacation, itemStore) {
+            : base(itemGuid, Tables.Vacation, itemStore) {
         }
 
         /// <summary>
@@ -31,7 +32,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
         /// <param name="itemGuid">The GUID of the Absence.</param>
         /// <param name="outlookItemContainer">The Outlook container, contains the item storage to be used.</param>
         public VacationBusinessObject(Guid itemGuid, IOutlookItemContainer outlookItemContainer)
-            : base(itemGuid, OutlookModuleFolder.Vacation, outlookItemContainer) {
+            : base(itemGuid, Tables.Vacation, outlookItemContainer) {
         }
 
         /// <summary>

@@ -404,7 +404,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
                 return eventArgs.Output;
             }
 
-            return new RelationsManager(itemStore).GetSingleRelatedItemIdentificator(this.ItemGuid, relationType);
+            return new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItemIdentificator(this.ItemGuid, relationType);
         }
     }
 }

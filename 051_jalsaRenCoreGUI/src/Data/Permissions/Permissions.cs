@@ -9,6 +9,7 @@ using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Data.Permissions
 {

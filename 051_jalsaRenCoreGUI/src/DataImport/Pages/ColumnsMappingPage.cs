@@ -196,7 +196,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 
 		internal bool IsContactsCompanyFieldMapped()
 		{
-			if (this.importFieldsProvider.FolderName != SharedFolders.Contacts.ToString())
+			if (this.importFieldsProvider.FolderName != Tables.Contacts.ToString())
 			{
 				return false;
 			}
@@ -371,7 +371,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 				}
 			}
 
-			if (this.importFieldsProvider.FolderName == SharedFolders.Contacts.ToString())
+			if (this.importFieldsProvider.FolderName == Tables.Contacts.ToString())
 			{
 				this.EnsureEitherFullNameOrNamePartsFieldsAreMapped();
 			}
@@ -839,7 +839,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			}
 
 			// NOTE: Full name and name parts fields processig logic is valid only for Contacts and only when FileAs (jalsaRen - FullName) and some name parts fields have been mapped.
-			if (this.importFieldsProvider.FolderName != SharedFolders.Contacts.ToString())
+			if (this.importFieldsProvider.FolderName != Tables.Contacts.ToString())
 			{
 				return;
 			}
@@ -874,12 +874,12 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			{
 				if (mappedFieldName == CONTACTS_FULL_NAME_FIELD_NAME)
 				{
-					return ModuleManager.GetModuleResourceString(SharedFolders.Contacts.ToString(), "FullName");
+					return ModuleManager.GetModuleResourceString(Tables.Contacts.ToString(), "FullName");
 				}
 
 				// Name-part field names end in 'E' or 'n' letters that are not part of the
 				// resource key; TrimEnd removes every trailing 'E' and 'n'.
-				return ModuleManager.GetModuleResourceString(SharedFolders.Contacts.ToString(), mappedFieldName.TrimEnd('E', 'n'));
+				return ModuleManager.GetModuleResourceString(Tables.Contacts.ToString(), mappedFieldName.TrimEnd('E', 'n'));
 			}
 
 			if (MessageBoxHelper.Ask(string.Format(this.GetResourceString("FullNameAndNameFieldsBeingMapped"), string.Join(", ", mappedFields.Where(x => NameFields.Collection.Contains(x) || x == CONTACTS_FULL_NAME_FIELD_NAME).Select(x => getFieldDisplayName(x))), getFieldDisplayName(mappedFieldName)),

@@ -11,6 +11,7 @@ using jalsaRen.Core.GUI.Grid.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Base;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Grid.Data
 {
@@ -122,14 +123,14 @@ namespace jalsaRen.Core.GUI.Grid.Data
 				switch (folderName)
 				{
 					// Carts only count for the relation types listed here.
-					case Folders.Carts:
-						queryBuilder.AppendLine("ObjectTypeID2 = " + GetObjectTypeIdParameterName(Folders.Carts) +
+					case Tables.Carts:
+						queryBuilder.AppendLine("ObjectTypeID2 = " + GetObjectTypeIdParameterName(Tables.Carts) +
 							" " + "AND (RelationTypeID IN (9, 1, 12, 10))");
 						break;
 					// Relation type 38 is counted only in direction 2; all other task relation
 					// types count in either direction.
-					case Folders.Tasks:
-						queryBuilder.AppendLine("ObjectTypeID2 = " + GetObjectTypeIdParameterName(Folders.Tasks) +
+					case Tables.Tasks:
+						queryBuilder.AppendLine("ObjectTypeID2 = " + GetObjectTypeIdParameterName(Tables.Tasks) +
 							" " + "AND (RelationTypeID <> 38 OR RelationTypeID = 38 AND Direction = 2)");
 						break;
 					default:
@@ -143,7 +144,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
 
 			// Also brings in carts reached through GoodsInCart rows, using relation types 15 and
 			// 22, and UNION removes duplicates against the direct cart rows.
-			if (relatedFolderNames.Contains(Folders.Carts))
+			if (relatedFolderNames.Contains(Tables.Carts))
 			{
 				queryBuilder.AppendLine("UNION");
 				queryBuilder.AppendLine($@"
@@ -169,14 +170,14 @@ namespace jalsaRen.Core.GUI.Grid.Data
 				queryBuilder.AppendLine($"LEFT OUTER JOIN {folderName} ON {folderName}.ItemID = Relations.ItemGUID AND ObjectTypeId = " + GetObjectTypeIdParameterName(folderName));
 			}
 
-			if (relatedFolderNames.Contains(Folders.Tasks))
+			if (relatedFolderNames.Contains(Tables.Tasks))
 			{
 				// The ItemStatus alias exists only when Tasks is joined, since it reads
 				// Tasks.StateEn.
 				queryBuilder.AppendLine("LEFT OUTER JOIN EnumValues ItemStatus ON Tasks.StateEn = ItemStatus.ItemID");
 			}
 
-			string[] enumValuesRequiringFolderNames = { Folders.Journal, Folders.Documents, Folders.WorkReports, Folders.Carts };
+			string[] enumValuesRequiringFolderNames = { Tables.Journal, Tables.Documents, Tables.WorkReports, Tables.Carts };
 			if (enumValuesRequiringFolderNames.Any(x => relatedFolderNames.Contains(x)))
 			{
 				// Picks the type enum column per object type: Documents and WorkReports use their
@@ -189,10 +190,10 @@ namespace jalsaRen.Core.GUI.Grid.Data
 
 					switch (folderName)
 					{
-						case Folders.Documents:
+						case Tables.Documents:
 							queryBuilder.AppendLine($"Documents.DocTypeEn");
 							break;
-						case Folders.WorkReports:
+						case Tables.WorkReports:
 							queryBuilder.AppendLine($"WorkReports.WorkReportEn");
 							break;
 						default:
@@ -203,7 +204,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
 				queryBuilder.AppendLine($"END = ItemType.ItemID");
 			}
 
-			string[] itemOwnerRequiringFolderNames = { Folders.Calendar, Folders.Journal, Folders.Documents, Folders.Carts };
+			string[] itemOwnerRequiringFolderNames = { Tables.Calendar, Tables.Journal, Tables.Documents, Tables.Carts };
 			if (itemOwnerRequiringFolderNames.Any(x => relatedFolderNames.Contains(x)))
 			{
 				queryBuilder.AppendLine("LEFT OUTER JOIN Users ItemOwner ON CASE ObjectTypeID");
@@ -215,7 +216,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
 				queryBuilder.AppendLine("END = ItemOwner.ItemID");
 			}
 
-			string[] itemCreatorRequiringFolderNames = { Folders.Journal, Folders.Documents, Folders.WorkReports, Folders.Carts };
+			string[] itemCreatorRequiringFolderNames = { Tables.Journal, Tables.Documents, Tables.WorkReports, Tables.Carts };
 			if (itemCreatorRequiringFolderNames.Any(x => relatedFolderNames.Contains(x)))
 			{
 				queryBuilder.AppendLine("LEFT OUTER JOIN Users ItemCreator ON CASE ObjectTypeID");

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Grid.Helpers
 {
@@ -57,28 +58,28 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 
             switch (folderName)
             {
-                case KnownFolderNames.Contacts:
+                case Tables.Contacts:
                     return new ContactsHelper(itemStore).GetContactEmail(itemIdentifier);
-                case KnownFolderNames.Companies:
+                case Tables.Companies:
                     return new CompaniesHelper(itemStore).GetCompanyEmail(itemIdentifier);
-                case KnownFolderNames.Carts:
+                case Tables.Carts:
                     helper = new CartsHelper(itemStore);
                     break;
-                case KnownFolderNames.Journal:
+                case Tables.Journal:
                     helper = new JournalHelper(itemStore);
                     break;
                 // A lead's own address wins; only when it is null or empty does the lead fall
                 // through to its superior record.
-                case KnownFolderNames.Leads:
+                case Tables.Leads:
                     helper = new LeadsHelper(itemStore);
                     string leadsEmailAddress = ((LeadsHelper)helper).GetLeadEmail(itemIdentifier);
                     if (!string.IsNullOrEmpty(leadsEmailAddress))
                         return leadsEmailAddress;
                     break;
-                case KnownFolderNames.Projects:
+                case Tables.Projects:
                     helper = new ProjectsHelper(itemStore);
                     break;
-                case KnownFolderNames.Tasks:
+                case Tables.Tasks:
                     helper = new TasksHelper(itemStore);
                     break;
                 default:
@@ -92,16 +93,16 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
             {
                 switch (superior.FolderName)
                 {
-                    case KnownFolderNames.Companies:
+                    case Tables.Companies:
                         emailAddress = new CompaniesHelper(itemStore).GetCompanyEmail(superior.ItemGuid);
                         break;
-                    case KnownFolderNames.Contacts:
+                    case Tables.Contacts:
                         emailAddress = new ContactsHelper(itemStore).GetContactEmail(superior.ItemGuid);
                         break;
-                    case KnownFolderNames.Leads:
+                    case Tables.Leads:
                         emailAddress = new LeadsHelper(itemStore).GetLeadEmail(superior.ItemGuid);
                         break;
-                    case KnownFolderNames.Projects:
+                    case Tables.Projects:
                         // For a Projects superior the address comes from the project's contact,
                         // not from a field of the project itself.
                         emailAddress = new ProjectsHelper(itemStore).GetContactEmail(superior.ItemGuid);
@@ -166,12 +167,12 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
         /// </summary>
         internal static bool IsGetEmailAddressSupportedFolderName(string folderName)
         {
-            return (folderName == KnownFolderNames.Contacts ||
-                folderName == KnownFolderNames.Companies ||
-                folderName == KnownFolderNames.Carts ||
-                folderName == KnownFolderNames.Leads ||
-                folderName == KnownFolderNames.Projects ||
-                folderName == KnownFolderNames.Tasks);
+            return (folderName == Tables.Contacts ||
+                folderName == Tables.Companies ||
+                folderName == Tables.Carts ||
+                folderName == Tables.Leads ||
+                folderName == Tables.Projects ||
+                folderName == Tables.Tasks);
         }
     }
 }

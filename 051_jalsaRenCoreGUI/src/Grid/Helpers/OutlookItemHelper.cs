@@ -18,6 +18,7 @@ using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.OutlookAccess.Interfaces;
+using jalsaRen.Core.Constants;
 
 namespace jalsaRen.Core.GUI.Grid.Helpers
 {
@@ -133,7 +134,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                 { "ItemGuids", itemIdentifiers },
                 { "DeleteLocalItems", false} };
 
-            bool result = ModuleManager.ExecuteFunctionality(KnownFolderNames.Documents, "ToggleItemsOfflineState", args);
+            bool result = ModuleManager.ExecuteFunctionality(Tables.Documents, "ToggleItemsOfflineState", args);
 
             return result;
         }
@@ -246,7 +247,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
             List<string> documentsPaths = new List<string>(itemIdentifiers.Length);
             // Items that fail to load come back as null and are skipped, so the result can be
             // shorter than itemIdentifiers.
-            foreach (OutlookItem item in itemStore.LoadItems(itemIdentifiers, KnownFolderNames.Documents))
+            foreach (OutlookItem item in itemStore.LoadItems(itemIdentifiers, Tables.Documents))
             {
                 if (item != null)
                 {

@@ -15,6 +15,7 @@ using jalsaRen.Core.GUI.Data;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.Workflow;
 using jalsaRen.Resources;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.Grid.Helpers
 {

@@ -12,6 +12,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Xml.Actions;
 using Action = jalsaRen.Core.Xml.Actions.Action;
 using WorkflowBusinessObject = jalsaRen.Core.GUI.Data.BusinessObjects.WorkflowBusinessObject;
+using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 
 namespace jalsaRen.Core.GUI.DataImport.ImportItems.ActionExecutors
 {
@@ -87,7 +88,7 @@ namespace jalsaRen.Core.GUI.DataImport.ImportItems.ActionExecutors
                 if (fieldValue == null)
                 {
                     var relationType = RelationTypeToPermissionKeyMappings.GetRelationType(this.WorkflowBusinessObject.FolderName, action.DatabaseFieldToUpdate);
-                    var relationsManager = new RelationsManager(this.itemStore);
+                    var relationsManager = new jalsaRen.Core.Data.RelationsManager(this.itemStore);
                     var relatedItem = relationsManager.GetSingleRelatedItemIdentificator(this.WorkflowBusinessObject.ItemGuid, relationType);
                     // There is no relation to remove, so the action passes.
                     if (relatedItem == null)

@@ -161,11 +161,11 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
         /// The load button shows only for read-write image controls. With no image control the
         /// permission counts as None and the button is hidden. An unknown permission throws.
         /// </summary>
-        public Visibility ProfilePictureButtonVisibility => (itemPictureBindingValueChangedNotificator.ImageControl?.Permission ?? ControlPermissionType.None) switch
+        public Visibility ProfilePictureButtonVisibility => (itemPictureBindingValueChangedNotificator.ImageControl?.Permission ?? ControlPermissionType.Disabled) switch
         {
-            ControlPermissionType.ReadWrite => Visibility.Visible,
+            ControlPermissionType.Enabled => Visibility.Visible,
             ControlPermissionType.ReadOnly => Visibility.Collapsed,
-            ControlPermissionType.None => Visibility.Collapsed,
+            ControlPermissionType.Disabled => Visibility.Collapsed,
             _ => throw new NotImplementedException()
         };
 
@@ -187,9 +187,9 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
         /// </summary>
         public Visibility Visibility => (itemPictureBindingValueChangedNotificator.ImageControl?.Permission ?? ControlPermissionType.ReadOnly) switch
         {
-            ControlPermissionType.ReadWrite => itemPictureBindingValueChangedNotificator.ImageControl.IsEditAreaVisible ? Visibility.Visible : Visibility.Collapsed,
+            ControlPermissionType.Enabled => itemPictureBindingValueChangedNotificator.ImageControl.IsEditAreaVisible ? Visibility.Visible : Visibility.Collapsed,
             ControlPermissionType.ReadOnly => Visibility.Visible,
-            ControlPermissionType.None => Visibility.Collapsed,
+            ControlPermissionType.Disabled => Visibility.Collapsed,
             _ => throw new NotImplementedException()
         };
 
@@ -620,7 +620,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
             {
                 get
                 {
-                    ItemIdentificator itemIdentificator = relationControl != null ? relationControl.GetSelectedItemIdentificator() : new RelationsManager(itemStore).GetSingleRelatedItemIdentificator(itemGuid, relationType);
+                    ItemIdentificator itemIdentificator = relationControl != null ? relationControl.GetSelectedItemIdentificator() : new jalsaRen.Core.Data.RelationsManager(itemStore).GetSingleRelatedItemIdentificator(itemGuid, relationType);
                     if (itemIdentificator == null)
                         return null;
 

@@ -135,7 +135,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
 
                 System.Guid myGuid = this.dataItemDetailForm.PermissionsManager.UserItem.ItemGuid;
 
-                string relationType = Data.RelationsManager.GetUsersRelationRelationType(this.dataItemDetailForm.DataItem.FolderName);
+                string relationType = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(this.dataItemDetailForm.DataItem.FolderName);
 
                 return this.dataItemDetailForm.ItemStore.IsRelationPresent(this.dataItemDetailForm.ItemGuid, myGuid, relationType);
             }

@@ -144,7 +144,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
         {
             if (IsSelected)
             {
-                Design.DisplayWaitCursor(() =>
+                GUI.Common.Design.DisplayWaitCursor(() =>
                 {
                     RefreshContent(parentForm.CanShowItemHistory()); // refresh content before actual drawing
                 });
