@@ -239,7 +239,7 @@ namespace jalsaRen.Core.Synchronization
                 // Only these two return codes count as an expired session; every other server
                 // error is rethrown.
                 bool isLogInRequired = webServEx.Response.ReturnCode == enReturnCode.USER_NEED_TO_BE_LOGGED_IN
-                                       || webServEx.Response.ReturnCode == enReturnCode.ACCESS_TOKEN_EXPIRED;
+                                       || webServEx.Response.ReturnCode == enReturnCode.AccessTokenExpired;
 
                 if (!isLogInRequired)
                 {

@@ -12,6 +12,7 @@ using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.GUI.Common.Lang;
+using jalsaRen.Core.Enums;
 
 namespace jalsaRen.Core.GUI
 {

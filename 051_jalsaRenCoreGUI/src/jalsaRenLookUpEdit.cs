@@ -11,6 +11,7 @@ using jalsaRen.Core.DataInterface;
 using jalsaRen.Core.OutlookAccess;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors;
+using jalsaRen.Core.Enums;
 using OutlookItem = jalsaRen.Core.Data.OutlookItem;
 
 namespace jalsaRen.Core.GUI

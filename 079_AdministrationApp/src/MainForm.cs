@@ -27,6 +27,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.WebService;
 using jalsaRen.Resources;
+using ResourceManager = jalsaRen.Resources.ResourceManager;
 
 namespace AdministrationApp
 {

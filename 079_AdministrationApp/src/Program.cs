@@ -14,6 +14,7 @@ using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Helpers;
 using ErrorDialog = jalsaRen.Core.Administration.AdministrationPage.ErrorDialog;
+using Design = jalsaRen.Core.GUI.Common.Design;
 
 using Microsoft.Win32;
 

@@ -83,7 +83,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
                 // The icon is added to the image list once per page, so a module with 3 pages adds
                 // 3 copies.
-                Bitmap icon = ResourceManager.Instance.GetIconAsBitmap(this.ModuleIconName, IconSizes.Size16);
+                Bitmap icon = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(this.ModuleIconName, IconSizes.Size16);
                 int iconIndex = adminInterface.Images.Images.Add(icon);
                 page.Node.ImageIndex = page.Node.SelectedImageIndex = iconIndex;
 
@@ -154,7 +154,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
         /// <returns>Icon for current style.</returns>
         public System.Drawing.Icon GetIconByCurrentStyle()
         {
-            return ResourceManager.Instance.GetIcon(this.ModuleIconName);
+            return jalsaRen.Resources.ResourceManager.Instance.GetIcon(this.ModuleIconName);
         }
 
         /// <summary>

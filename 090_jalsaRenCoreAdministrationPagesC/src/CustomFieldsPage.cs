@@ -333,7 +333,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
             // is updated before the fields are reloaded.
             colGeneralSection.Visible = CustomFieldsModule.IsGeneralSectionAbleModule(AdministrationInterface.ItemStore, GetObjectTypeID());
 
-            Design.DisplayWaitCursor(() => { LoadItems(); });
+            GUI.Common.Design.DisplayWaitCursor(() => { LoadItems(); });
         }
 
         private void splitMain_SplitterMoved(object sender, EventArgs e)

@@ -29,6 +29,22 @@ namespace jalsaRen.Core
         public static readonly DateTime SmallDateTimeMaxValue = new DateTime(2079, 6, 6, 23, 59, 0);
 
         /// <summary>
+        /// Earliest value a date column of the given SQL type holds (datetime starts 1.1.1753).
+        /// </summary>
+        public static DateTime GetMinimumDateTimeValue(Enums.DateTimeDataType dataType)
+        {
+            return dataType == Enums.DateTimeDataType.SmallDateTime ? SmallDateTimeMinValue : System.Data.SqlTypes.SqlDateTime.MinValue.Value;
+        }
+
+        /// <summary>
+        /// Latest value a date column of the given SQL type holds.
+        /// </summary>
+        public static DateTime GetMaximumDateTimeValue(Enums.DateTimeDataType dataType)
+        {
+            return dataType == Enums.DateTimeDataType.SmallDateTime ? SmallDateTimeMaxValue : System.Data.SqlTypes.SqlDateTime.MaxValue.Value;
+        }
+
+        /// <summary>
         /// Friendly name of the application domain the Outlook add-in runs in.
         /// </summary>
         private const string ADDIN_APP_DOMAIN_NAME = "jalsaRen-CRM Outlook Addin";

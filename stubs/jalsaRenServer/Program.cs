@@ -113,8 +113,25 @@ namespace jalsaRenServer
             {
                 if (context.Request.HttpMethod != "POST")
                 {
-                    // Answers a plain GET (the client checks that the site exists by fetching default.aspx).
-                    Write(response, 200, "text/plain", Encoding.UTF8.GetBytes("jalsaRenWS stand-in"));
+                    var path = context.Request.Url.AbsolutePath;
+                    if (path.EndsWith("/GetBinaryAttachment", StringComparison.OrdinalIgnoreCase))
+                    {
+                        // The data API's attachment download: the session comes as the cookie "sessionId".
+                        var query = context.Request.QueryString;
+                        Guid.TryParse(context.Request.Cookies["sessionId"]?.Value, out var sid);
+                        Guid.TryParse(query["itemGuid"], out var itemGuid);
+                        var data = Service.GetBinaryAttachment(sid, itemGuid, int.TryParse(query["revision"], out var revision) ? revision : (int?)null);
+                        if (data == null)
+                            Write(response, 404, "text/plain", Encoding.UTF8.GetBytes("No such attachment."));
+                        else
+                            Write(response, 200, "application/octet-stream", data);
+                        return;
+                    }
+
+                    // Answers a plain GET of the site (the client checks that it exists by fetching default.aspx); other
+                    // files (update packages, ...) this server does not have.
+                    var known = path == "/" || path.EndsWith("/default.aspx", StringComparison.OrdinalIgnoreCase);
+                    Write(response, known ? 200 : 404, "text/plain", Encoding.UTF8.GetBytes(known ? "jalsaRenWS stand-in" : "Not found."));
                     return;
                 }
 

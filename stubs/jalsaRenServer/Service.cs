@@ -513,6 +513,17 @@ namespace jalsaRenServer
             });
         }
 
+        /// <summary>The stored bytes of an attachment revision (the latest when none is given); null for an unknown session or attachment.</summary>
+        public byte[] GetBinaryAttachment(Guid sid, Guid itemGuid, int? revision)
+        {
+            lock (sync)
+            {
+                if (!sessions.ContainsKey(sid))
+                    return null;
+                return Attachments(itemGuid, revision).OrderByDescending(a => (int)a["Revision"]).FirstOrDefault()?["Data"] as byte[];
+            }
+        }
+
         private IEnumerable<DataRow> Attachments(Guid parentGuid, int? revision)
         {
             return store.Table("Attachments").Rows.Cast<DataRow>().Where(a => DataStore.AsGuid(a["ParentGUID"]) == parentGuid && (revision == null || (int)a["Revision"] == revision));

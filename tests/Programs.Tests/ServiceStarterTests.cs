@@ -10,18 +10,23 @@ namespace Programs.Tests
         [Fact]
         public void WrongArgumentCountEndsWithMinusOne()
         {
-            // Main ends the process itself (Environment.Exit), so the program runs in its own process.
-            var exe = Path.Combine(Path.GetDirectoryName(typeof(ServiceStarterTests).Assembly.Location), "ServiceStarter.exe");
+            // Main ends the process itself (Environment.Exit), so the program runs in its own process,
+            // started from the build folder (CodeBase, not the test runner's shadow copy).
+            var folder = Path.GetDirectoryName(new Uri(typeof(ServiceStarterTests).Assembly.CodeBase).LocalPath);
+            var exe = Path.Combine(folder, "ServiceStarter.exe");
             var unix = Environment.OSVersion.Platform == PlatformID.Unix;
-            var start = new ProcessStartInfo(unix ? "mono" : exe, (unix ? "\"" + exe + "\" " : "") + "first second") { UseShellExecute = false, RedirectStandardError = true };
+            var start = new ProcessStartInfo(unix ? "mono" : exe, (unix ? "\"" + exe + "\" " : "") + "first second")
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+            };
 
             using (var process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEnd();
                 Assert.True(process.WaitForExit(60000), error);
-                Assert.True(process.ExitCode != 2, error);
                 // -1 is seen as 255 where exit codes are one byte.
-                Assert.Contains(process.ExitCode, new[] { -1, 255 });
+                Assert.True(process.ExitCode == -1 || process.ExitCode == 255, process.ExitCode + " " + error);
             }
         }
     }

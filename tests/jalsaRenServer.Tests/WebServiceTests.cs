@@ -192,6 +192,12 @@ namespace jalsaRenServer.Tests
                 Assert.Equal(5UL, ws.GetItemAttachmentUploadedSize(connection.SID, task.ItemGuid, revision).UploadedSize);
                 Assert.True(ws.IsAttachmentPresent(connection.SID, task.ItemGuid, null).Result);
                 Assert.Equal(revision, Convert.ToInt32(store.ExecuteScalar("jalsaRenSP_GetLatestRevision", new object[] { task.ItemGuid })));
+                using (var web = new WebClient())
+                {
+                    // The binary download that jalsaRenItemStore.LoadAttachment makes through the data API.
+                    web.Headers[HttpRequestHeader.Cookie] = "sessionId=" + connection.SID;
+                    Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, web.DownloadData(store.ApiUrl + "/GetBinaryAttachment?itemGuid=" + task.ItemGuid + "&revision=" + revision));
+                }
 
                 var saved = new DataStore(server.DataFile);
                 Assert.Equal(Connection.GetInfo(server.Url).UniqueID, saved.Data.ExtendedProperties["UniqueID"]);

@@ -472,7 +472,7 @@ namespace jalsaRen.Core.GUI.Base
 			}
 
 			// Uses a new provider instance that hides the shared field of the same name.
-			var registrySettingsProvider = new RegistrySettings();
+			var registrySettingsProvider = new SettingsProviders.RegistrySettings();
 			return registrySettingsProvider.SettingsPathExists(GetLayoutPath(false))
 				   || registrySettingsProvider.SettingsPathExists(GetLayoutPath(true));
 		}
@@ -1881,7 +1881,7 @@ namespace jalsaRen.Core.GUI.Base
 		{
 			if (!RestoreLayoutWithActiveFilter(registrySettingsProvider))
 			{
-				var settings = new RegistrySettings();
+				var settings = new SettingsProviders.RegistrySettings();
 				if (!settings.SettingsPathExists(GetLayoutPath(true)))
 				{
 					return false;
@@ -2182,7 +2182,7 @@ namespace jalsaRen.Core.GUI.Base
 			else
 			{
 				var isShared = (RegistrySettings.GetDWordUserSetting("IsLatestViewShared", 0, latestViewSettingsPath) == 1);
-				viewType = isShared ? GridViewType.SharedViews : GridViewType.UserViews;
+				viewType = isShared ? GridViewType.SharedUserViews : GridViewType.UserViews;
 			}
 
 			return !String.IsNullOrEmpty(viewName);
@@ -2403,7 +2403,7 @@ namespace jalsaRen.Core.GUI.Base
 				userSettingsProvider.RemovePath(GetLayoutPath(false, viewName, GridViewType.UserViews));
 			}
 
-			string userSettingsLayoutPath = GetLayoutPath(true, viewName, isShared ? GridViewType.SharedViews : GridViewType.UserViews);
+			string userSettingsLayoutPath = GetLayoutPath(true, viewName, isShared ? GridViewType.SharedUserViews : GridViewType.UserViews);
 			SaveLayoutCore(new UserSettingsXmlSerializer(this, userSettingsProvider, isShared), userSettingsLayoutPath, OptionsLayout);
 			userSettingsProvider.SaveUserViewNameRecord(CurrentSettingsBasePath, viewName, isShared);
 		}

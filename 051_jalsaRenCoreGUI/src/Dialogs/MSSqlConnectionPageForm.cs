@@ -131,7 +131,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 // created-structure flag is not used here.
                 DataStorage.CheckDatabaseConnection(DataStorage.ParseServerName(lueServers.Text), "master", tbUserName.Text, tbUserPassword.Text, false, false, out b, out basicCheck);
 
-                if (basicCheck == DbConnectionCheckResult.ConnectionSucceed)
+                if (basicCheck == DbConnectionCheckResult.OperationSucceed)
                 {
                     this.BindServerDatabases();
                     lueDatabases.ShowPopup();
@@ -141,7 +141,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                     string message = GetMessageFromConnectionCheckResult(basicCheck);
                     // The icon test always selects Error, because this branch only runs when the
                     // check did not succeed.
-                    MessageBox.ShowUnlocalized(null, message, MessageBoxButtons.OK, basicCheck == DbConnectionCheckResult.ConnectionSucceed ? MessageBoxIcon.Information : MessageBoxIcon.Error);
+                    MessageBox.ShowUnlocalized(null, message, MessageBoxButtons.OK, basicCheck == DbConnectionCheckResult.OperationSucceed ? MessageBoxIcon.Information : MessageBoxIcon.Error);
                 }
                 // The cursor is reset on both paths because the catch block returns the cursor
                 // separately; any exception shows the generic ConnectionFailed message.
@@ -281,16 +281,16 @@ namespace jalsaRen.Core.GUI.Dialogs
                 // Synchronization is forced after every completed check, including a failed one.
                 DataStorage.ForceDbSynchronization();
 
-                MessageBoxIcon icon = checkResult == DbConnectionCheckResult.ConnectionSucceed ? System.Windows.Forms.MessageBoxIcon.Information : System.Windows.Forms.MessageBoxIcon.Error;
+                MessageBoxIcon icon = checkResult == DbConnectionCheckResult.OperationSucceed ? System.Windows.Forms.MessageBoxIcon.Information : System.Windows.Forms.MessageBoxIcon.Error;
 
                 // Failures are always shown; a success message only appears when the caller asks
                 // for it, so OK closes silently on success.
-                if ((checkResult != DbConnectionCheckResult.ConnectionSucceed) || showSucceedMessage)
+                if ((checkResult != DbConnectionCheckResult.OperationSucceed) || showSucceedMessage)
                 {
                     MessageBox.ShowUnlocalized(null, message, System.Windows.Forms.MessageBoxButtons.OK, icon);
                 }
 
-                if (checkResult != DbConnectionCheckResult.ConnectionSucceed)
+                if (checkResult != DbConnectionCheckResult.OperationSucceed)
                 {
                     return null;
                 }

@@ -488,6 +488,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			this.lstRemindersList = new jalsaRen.Core.GUI.Common.Controls.jalsaRenListBoxControl();
 			this.btnDismiss = new jalsaRen.Core.GUI.Common.Lang.LangButton();
 			this.notificationTimer = new System.Windows.Forms.Timer(this.components);
+			this.styleController = new DevExpress.XtraEditors.StyleController(this.components);
 			((System.ComponentModel.ISupportInitialize)(this.styleController)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.cmbSnooze.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.pnlControlsPanel)).BeginInit();
@@ -698,6 +699,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		#endregion
 
 		private IContainer components;
+		private DevExpress.XtraEditors.StyleController styleController;
 		private DevExpress.XtraEditors.LabelControl lblTaskSubject;
 		private DevExpress.XtraEditors.LabelControl lblDueDate;
 		private DevExpress.XtraEditors.ComboBoxEdit cmbSnooze;

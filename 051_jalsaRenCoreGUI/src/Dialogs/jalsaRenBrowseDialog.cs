@@ -20,6 +20,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 	{
 		#region Private
 		private System.ComponentModel.IContainer components = null;
+		private DevExpress.XtraEditors.StyleController styleController;
 		private LinkWithExistingGrid dataGrid;
 		private PrintableLangButton btnOK;
 		private PrintableLangButton btnCancel;
@@ -65,6 +66,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			this.emptySpaceItem1 = new EmptySpaceItem();
 			this.emptySpaceItem2 = new EmptySpaceItem();
 			this.emptySpaceItem4 = new EmptySpaceItem();
+			this.styleController = new DevExpress.XtraEditors.StyleController(this.components);
 			((ISupportInitialize)(this.styleController)).BeginInit();
 			((ISupportInitialize)(this.LayoutControl)).BeginInit();
 			this.LayoutControl.SuspendLayout();

@@ -43,6 +43,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         private readonly List<DeletedView> deletedViewNames = new List<DeletedView>();
         private List<GridUserViewDescriptor> dataSource;
         private IContainer components;
+        private DevExpress.XtraEditors.StyleController styleController;
         private DevExpress.XtraGrid.GridControl gcMain;
         private DevExpress.XtraGrid.Views.Grid.GridView gvMain;
         private PrintableLangButton btnOK;
@@ -371,7 +372,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             var currentItemGuid = (Guid)gvMain.GetRowCellValue(focusedRowHandle, gcItemGuid);
             OutlookItem currentItem = itemStore.LoadItem(currentItemGuid, "UserSettings");
 
-            bool isUserWriteCurrentItem = permissionsManager.RequestModulePermission(ModulePermission.Write,
+            bool isUserWriteCurrentItem = permissionsManager.RequestModulePermission(ModulePermission.mpEdit,
                     currentItem);
 
             bool isUserDeleteCurrentItem = permissionsManager.RequestModulePermission(
@@ -396,7 +397,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                     var upperItemGuid = (Guid)gvMain.GetRowCellValue(focusedRowHandle - 1, gcItemGuid);
                     OutlookItem upperItem = itemStore.LoadItem(upperItemGuid, "UserSettings");
                     isUpperItemAvailableToUserToWrite = permissionsManager.RequestModulePermission(
-                        ModulePermission.Write, upperItem);
+                        ModulePermission.mpEdit, upperItem);
                 }
 
                 // Non-short-circuit & with bools gives the same result as &&, since both operands
@@ -414,7 +415,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                     var lowerItemGuid = (Guid)gvMain.GetRowCellValue(focusedRowHandle + 1, gcItemGuid);
                     OutlookItem lowerItem = itemStore.LoadItem(lowerItemGuid, "UserSettings");
                     isLowerItemAvailableToUserToWrite = permissionsManager.RequestModulePermission(
-                        ModulePermission.Write, lowerItem);
+                        ModulePermission.mpEdit, lowerItem);
                 }
 
                 btnDown.Enabled = isUserWriteCurrentItem && isLowerItemAvailableToUserToWrite;
@@ -457,6 +458,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             this.btnDelete = new PrintableLangButton();
             this.btnDown = new PrintableLangButton();
             this.btnUp = new PrintableLangButton();
+            this.styleController = new DevExpress.XtraEditors.StyleController(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.styleController)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gcMain)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gvMain)).BeginInit();

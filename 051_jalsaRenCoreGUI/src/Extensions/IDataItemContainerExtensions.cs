@@ -27,7 +27,7 @@ namespace jalsaRen.Core.GUI.Extensions
                 return itemsPermissions.CanCreateItemsInModule(instance.FolderName);
             }
             // if item exists is editable by status
-            return itemsPermissions.RequestModulePermission(ModulePermission.Update, instance.DataItem);
+            return itemsPermissions.RequestModulePermission(ModulePermission.mpEdit, instance.DataItem);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace jalsaRen.Core.GUI.Extensions
 				dataItem = CreateOutlookItem(itemGuid.Value);
 				dataItem.LoadFromDatabase();
 
-				if (!instance.PermissionsManager.RequestModulePermission(ModulePermission.Read, dataItem))
+				if (!instance.PermissionsManager.RequestModulePermission(ModulePermission.mpView, dataItem))
 					throw new InvalidOperationException(string.Format("User has insufficient permission to open item with ItemGUID = '{0}' in '{1}' folder.", itemGuid, instance.FolderName));
 			}
 			else
@@ -475,7 +475,7 @@ namespace jalsaRen.Core.GUI.Extensions
 			// for the module, the GDPR history permission is also required.
 			bool HasRightToRemoveOperation()
 			{
-				if (!instance.PermissionsManager.RequestModulePermission(ModulePermission.Remove, dataItem))
+				if (!instance.PermissionsManager.RequestModulePermission(ModulePermission.mpDelete, dataItem))
 				{
 					return false;
 				}
@@ -732,7 +732,7 @@ namespace jalsaRen.Core.GUI.Extensions
 			if (instance.TableDefinition.ModuleOptions.DeletionForbidden == true)
 				return false;
 
-			return instance.PermissionsManager.RequestModulePermission(ModulePermission.Remove, instance.DataItem);
+			return instance.PermissionsManager.RequestModulePermission(ModulePermission.mpDelete, instance.DataItem);
 		}
 		public static bool CanShowItemHistory([NotNull] this IDataItemDetailForm instance)
 		{

@@ -11,6 +11,7 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Helpers;
 using jalsaRen.Core.Workflow;
+using jalsaRen.Core.GUI.Managers;
 
 namespace jalsaRen.Core.GUI.Forms
 {

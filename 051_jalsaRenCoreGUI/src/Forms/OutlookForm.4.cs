@@ -29,6 +29,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using jalsaRen.Core.GUI.Managers;
 using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 using PopupMenu = jalsaRen.Core.GUI.Bars.PopupMenu;
 using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
@@ -637,10 +638,10 @@ namespace jalsaRen.Core.GUI.Forms
                 return;
             }
 
-            var permissionRule = PermissionsManager.RequestModulePermissionRule(ModulePermission.TrackHistory, FolderName);
+            var permissionRule = PermissionsManager.RequestModulePermissionRule(ModulePermission.mpHistory, FolderName);
             switch (permissionRule)
             {
-                case ModulePermissionRule.None:
+                case ModulePermissionRule.mprNone:
                     {
                         return;
                     }

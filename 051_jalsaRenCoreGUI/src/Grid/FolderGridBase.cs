@@ -21,6 +21,10 @@ namespace jalsaRen.Core.GUI.Grid
 
 		public PermissionsManager PermissionsManager { get; private set; }
 
+		public ControlPermissions ControlPermissions { get; private set; }
+
+		public GlobalSettingsManager GlobalSettingsManager { get; private set; }
+
 		/// <summary>
 		/// New items may be created when the user may create items in the grid's module.
 		/// </summary>
@@ -47,6 +51,8 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			this.itemStore = itemStore ?? throw new System.ArgumentNullException(nameof(itemStore));
 			PermissionsManager = PermissionsManager.Create(itemStore);
+			ControlPermissions = new ControlPermissions(itemStore);
+			GlobalSettingsManager = new GlobalSettingsManager(itemStore, PermissionsManager);
 		}
 
 		/// <summary>

@@ -63,6 +63,7 @@ using jalsaRen.Core.Transformations.Wml;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
+using jalsaRen.Core.GUI.Managers;
 using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 using DragDropEffects = System.Windows.Forms.DragDropEffects;
@@ -5351,7 +5352,7 @@ namespace jalsaRen.Core.GUI.Grid
 			ModulePermissionRule cartsRule = this.PermissionsManager.RequestModulePermissionRule(ModulePermission.Create, "Carts");
 			ModulePermissionRule goodsInCartRule = this.PermissionsManager.RequestModulePermissionRule(ModulePermission.Create, "GoodsInCart");
 
-			return cartsRule != ModulePermissionRule.None && goodsInCartRule != ModulePermissionRule.None;
+			return cartsRule != ModulePermissionRule.mprNone && goodsInCartRule != ModulePermissionRule.mprNone;
 		}
 
 		/// <summary>

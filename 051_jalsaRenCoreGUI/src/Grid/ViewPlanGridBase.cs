@@ -720,7 +720,7 @@ namespace jalsaRen.Core.GUI.Grid
             // the value cannot be set to 0; otherwise the minimum stays 0. This changes the
             // focused column's shared editor, so it affects every cell in that column.
             if (workload != null &&
-                !this.PermissionsManager.RequestModulePermission(ModulePermission.ModifyItem, workload))
+                !this.PermissionsManager.RequestModulePermission(ModulePermission.mpEdit, workload))
             {
                 hours = 1;
             }
@@ -730,7 +730,7 @@ namespace jalsaRen.Core.GUI.Grid
             // existing one is checked with a CreateItem request on the workload itself.
             return workload == null
                 ? this.PermissionsManager.CanCreateItemsInModule(folder)
-                : this.PermissionsManager.RequestModulePermission(ModulePermission.CreateItem, workload);
+                : this.PermissionsManager.RequestModulePermission(ModulePermission.mpCreate, workload);
         }
 
         protected string CreateToolTipAbsences(IEnumerable<ViewPlan.Absence> absences)

@@ -1103,7 +1103,7 @@ namespace jalsaRen.Core.GUI.Grid
             try
             {
                 //Remove all user settings
-                RegistrySettings registrySettings = new RegistrySettings();
+                SettingsProviders.RegistrySettings registrySettings = new SettingsProviders.RegistrySettings();
                 // Both layout keys, with and without the registry layout, are removed so no user
                 // setting survives the reset.
                 registrySettings.RemovePath(view.GetLayoutPath(false));

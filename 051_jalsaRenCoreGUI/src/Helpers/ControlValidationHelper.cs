@@ -216,7 +216,7 @@ namespace jalsaRen.Core.GUI.Helpers
             var item = itemStore.LoadItem(itemGuid, folderName);
             if (item != null)
             {
-                var hasPermissionToWriteAddress = permissionManager.RequestModulePermission(ModulePermission.WritePermission, item);
+                var hasPermissionToWriteAddress = permissionManager.RequestModulePermission(ModulePermission.mpEdit, item);
                 if (!hasPermissionToWriteAddress)
                 {
                     // The cast requires relationControl to also be an IWin32Window, so it must be

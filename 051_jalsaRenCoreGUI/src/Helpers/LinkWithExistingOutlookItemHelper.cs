@@ -94,7 +94,7 @@ namespace jalsaRen.Core.GUI.Helpers
                {
                   OutlookItem selectedItem = itemStore.LoadItem(selectedItemGuid, args.ChildTableName);
 
-                  if (!permissionsManager.RequestModulePermission(ModulePermission.WriteAccess, selectedItem))
+                  if (!permissionsManager.RequestModulePermission(ModulePermission.mpEdit, selectedItem))
                   {
                      MessageBoxHelper.Warn(browseDialog, string.Format(ResourceManager.GetResourceString("EditPermissionsOnItemDenied"), selectedItem.FileAs));
                      e.Cancel = true;

@@ -897,7 +897,7 @@ namespace jalsaRen.Core.GUI.Reports
 
 		private void LoadParameterFromRegistry()
 		{
-			var registrySettings = new RegistrySettings();
+			var registrySettings = new SettingsProviders.RegistrySettings();
 			string path = LayoutPathProvider.BuildReportSettingsPath(ReportItem.Name);
 
 			foreach (jalsaRenReportParameter parameter in parameters.Values)
@@ -935,7 +935,7 @@ namespace jalsaRen.Core.GUI.Reports
 		private void SaveParametersToRegistry()
 		{
 			string userKeyPath = LayoutPathProvider.BuildReportSettingsPath(ReportItem.Name);
-			var registrySettings = new RegistrySettings();
+			var registrySettings = new SettingsProviders.RegistrySettings();
 
 			if (!rememberLastParameters)
 			{

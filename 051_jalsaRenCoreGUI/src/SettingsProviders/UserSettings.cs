@@ -198,7 +198,7 @@ namespace jalsaRen.Core.GUI.SettingsProviders
                 throw new ArgumentNullException(nameof(viewName));
 
             string viewNamesPath = LayoutPathProvider.GetUserViewNamesPath(settingsBasePath,
-                isShared ? GridViewType.Public : GridViewType.User);
+                isShared ? GridViewType.SharedUserViews : GridViewType.UserViews);
 
             if (GetSetting(viewName, viewNamesPath, null) != null) return; //view name record already exists
 
@@ -212,7 +212,7 @@ namespace jalsaRen.Core.GUI.SettingsProviders
             if (string.IsNullOrEmpty(settingsBasePath))
                 throw new ArgumentNullException(nameof(settingsBasePath));
 
-            return GetMaxUserViewRankUsingFullPath(LayoutPathProvider.GetUserViewNamesPath(settingsBasePath, isShared ? GridViewType.Public : GridViewType.User));
+            return GetMaxUserViewRankUsingFullPath(LayoutPathProvider.GetUserViewNamesPath(settingsBasePath, isShared ? GridViewType.SharedUserViews : GridViewType.UserViews));
         }
         private int GetMaxUserViewRankUsingFullPath(string fullPath)
         {
@@ -379,7 +379,7 @@ namespace jalsaRen.Core.GUI.SettingsProviders
         }
         public void DeleteUserView(string viewName, string layoutBasePath, bool isShared)
         {
-            GridViewType gridViewType = isShared ? GridViewType.Public : GridViewType.User;
+            GridViewType gridViewType = isShared ? GridViewType.SharedUserViews : GridViewType.UserViews;
             // Removes both the regular and datalet layouts before the name record itself.
             RemovePath(LayoutPathProvider.GetLayoutPath(false, layoutBasePath, viewName, gridViewType)); //user layout
             RemovePath(LayoutPathProvider.GetLayoutPath(true, layoutBasePath, viewName, gridViewType)); //datalet layout
@@ -387,7 +387,7 @@ namespace jalsaRen.Core.GUI.SettingsProviders
         }
         private void RemoveSetting(string viewName, string layoutBasePath, bool isShared)
         {
-            string viewNamesPath = LayoutPathProvider.GetUserViewNamesPath(layoutBasePath, isShared ? GridViewType.Public : GridViewType.User);
+            string viewNamesPath = LayoutPathProvider.GetUserViewNamesPath(layoutBasePath, isShared ? GridViewType.SharedUserViews : GridViewType.UserViews);
 
             string searchQuery =
                 string.Concat($@"SELECT [ItemID], [Path] FROM {UserSettingDescriptor.TableName} ",

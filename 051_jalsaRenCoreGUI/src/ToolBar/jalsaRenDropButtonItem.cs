@@ -1,6 +1,7 @@
 using System;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.ViewInfo;
+using jalsaRen.Core.Enums;
 
 namespace jalsaRen.Core.GUI.ToolBar
 {

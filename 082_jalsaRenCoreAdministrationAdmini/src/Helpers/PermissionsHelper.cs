@@ -70,7 +70,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage.Helpers
       }
 
       bool copyResult = false;
-      Design.DisplayWaitCursor(() =>
+      GUI.Common.Design.DisplayWaitCursor(() =>
       {
         copyResult = CopyPermissions(sourceGroupGuid, targetGroupGuid);
       });

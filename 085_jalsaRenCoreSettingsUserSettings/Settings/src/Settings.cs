@@ -26,7 +26,7 @@ namespace jalsaRen.Core.Settings
 		public void ShowDialog()
 		{
 			Dispose();
-			itemStore = DataStorage.CreateCachedItemStore();
+			itemStore = CreateItemStore();
 			dialog = new SettingsDialog(itemStore, LoadPages());
 			dialog.ShowDialog();
 		}
@@ -37,6 +37,22 @@ namespace jalsaRen.Core.Settings
 			dialog = null;
 			itemStore?.Dispose();
 			itemStore = null;
+		}
+
+		/// <summary>
+		/// Null when the local database cannot be opened: the pages that need it are then shown greyed out.
+		/// </summary>
+		private static IUserLicenseLocalItemStore CreateItemStore()
+		{
+			try
+			{
+				return DataStorage.CreateCachedItemStore();
+			}
+			catch (Exception ex)
+			{
+				Logger.LogError("Unable to open the local database for the settings", ex);
+				return null;
+			}
 		}
 
 		/// <summary>

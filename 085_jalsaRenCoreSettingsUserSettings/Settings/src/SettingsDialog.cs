@@ -13,8 +13,8 @@ namespace jalsaRen.Core.Settings
 {
 	/// <summary>
 	/// The settings window: the page names on the left, the chosen page on the right. Enabled pages
-	/// are initialized with the item store; a page that is not enabled is shown greyed out and is
-	/// neither initialized nor saved. OK validates every initialized page, then saves them all.
+	/// are initialized with the item store; a page that is not enabled, or that fails to initialize,
+	/// is shown greyed out and is not saved. OK validates every initialized page, then saves them all.
 	/// </summary>
 	public class SettingsDialog : jalsaRenDialog
 	{
@@ -74,20 +74,25 @@ namespace jalsaRen.Core.Settings
 		private void AddPage(IUserSettingsPage page)
 		{
 			var control = (Control)page;
-			if (page.IsEnabled())
+			try
 			{
-				if (!page.IsVisible(itemStore))
+				if (page.IsEnabled())
 				{
-					control.Dispose();
-					return;
+					if (!page.IsVisible(itemStore))
+					{
+						control.Dispose();
+						return;
+					}
+					page.Initialize(itemStore, true);
+					initializedPages.Add(page);
 				}
-				page.Initialize(itemStore, true);
-				initializedPages.Add(page);
 			}
-			else
+			catch (Exception ex)
 			{
-				control.Enabled = false;
+				// A page whose data cannot be read is shown greyed out; the other pages stay usable.
+				Logger.LogError("Unable to initialize settings page '" + control.GetType().FullName + "'", ex);
 			}
+			control.Enabled = initializedPages.Contains(page);
 			control.Dock = DockStyle.Fill;
 			control.Visible = false;
 			pnlPage.Controls.Add(control);

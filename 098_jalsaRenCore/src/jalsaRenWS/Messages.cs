@@ -81,6 +81,10 @@ namespace jalsaRen.Core.jalsaRenWS {
         recordNotFound,
         databaseOrWebserviceIsNotOnItsNewLocation,
         ATTACHMENT_INTRGRITY_ERROR,
+        USER_NEED_TO_BE_LOGGED_IN,
+        PermissionDenied,
+        RevisionConflict,
+        ItemVersionConflict,
     }
 
     /// <remarks/>

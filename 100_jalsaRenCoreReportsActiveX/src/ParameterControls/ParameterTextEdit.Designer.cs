@@ -122,12 +122,9 @@ namespace jalsaRen.Core.ReportsActiveX.ParameterControls
             // 
             this.txtParameter.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
             this.txtParameter.Field = null;
-            this.txtParameter.ItemStore = null;
-            this.txtParameter.LabelResourceKey = null;
             this.txtParameter.Location = new System.Drawing.Point(110, 1);
             this.txtParameter.MinimumSize = new System.Drawing.Size(50, 20);
             this.txtParameter.Name = "txtParameter";
-            this.txtParameter.ParentOutlookForm = null;
             this.txtParameter.Properties.MaxLength = 256;
             this.txtParameter.Size = new System.Drawing.Size(150, 20);
             this.txtParameter.TabIndex = 3;

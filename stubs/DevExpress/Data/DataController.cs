@@ -231,6 +231,8 @@ namespace DevExpress.Data
         public virtual bool IsServerMode => false;
         public virtual bool IsReady => true;
         public virtual void PrefetchAllData() { }
+        /// <summary>Loads all rows; false when the callback asks to stop first.</summary>
+        public bool PrefetchAllData(Func<bool> cancelRequested) { if (cancelRequested?.Invoke() == true) return false; PrefetchAllData(); return true; }
         public DataColumnInfoCollection Columns { get { var c = new DataColumnInfoCollection(); foreach (PropertyDescriptor p in Properties) c.Add(new DataColumnInfo(p)); return c; } }
         object savedRow;
         public void SaveRowState() => savedRow = GetRow(CurrentControllerRow);

@@ -25,5 +25,4 @@ namespace DevExpress.Data
 
 namespace DevExpress.Utils
 {
-    [System.Flags] public enum DragDropEffects { None = 0, Copy = 1, Move = 2, Link = 4, Scroll = int.MinValue, All = Copy | Move | Scroll }
 }

@@ -48,6 +48,10 @@ namespace DevExpress.Data
         public string LastErrorText { get; set; }
         public object DataClient { get; set; }
         public object VisualClient { get; set; }
+        public bool KeepFocusedRowOnUpdate { get; set; } = true;
+        readonly List<object> threadClients = new List<object>();
+        /// <summary>Clients told of the controller's background work; this controller loads in the caller's thread.</summary>
+        public void AddThreadClient(object client) { if (client != null && !threadClients.Contains(client)) threadClients.Add(client); }
         protected override IList GetListSource()
         {
             var list = base.GetListSource();
@@ -144,6 +148,8 @@ namespace DevExpress.Data.Async
         CommandGetRowIndexByKey GetRowIndexByKey(object key, params object[] parameters);
         bool WaitFor(Command command);
         void Cancel(Command command);
+        /// <summary>Cancels the pending commands of one kind.</summary>
+        void Cancel<T>() where T : Command;
     }
 }
 

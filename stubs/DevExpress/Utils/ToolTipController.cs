@@ -113,7 +113,7 @@ namespace DevExpress.Utils
     {
         public string Link { get; set; }
         public string Text { get; set; }
-        public EventArgs MouseArgs { get; set; }
+        public MouseEventArgs MouseArgs { get; set; }
     }
     public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
 
@@ -173,11 +173,15 @@ namespace DevExpress.Utils
             BeforeShow?.Invoke(this, EventArgs.Empty);
             tip.ToolTipTitle = title ?? "";
             hintControl = owner;
+            (ToolWindow ?? (ToolWindow = new ToolTipControllerWindow())).Visible = true;
             var p = owner.PointToClient(screenLocation);
             tip.Show(text, owner, p.X + 12, p.Y + 18, AutoPopDelay > 0 ? AutoPopDelay : 5000);
         }
 
-        public void HideHint() { if (hintControl != null) tip.Hide(hintControl); hintControl = null; }
+        public void HideHint() { if (hintControl != null) tip.Hide(hintControl); hintControl = null; if (ToolWindow != null) ToolWindow.Visible = false; }
+        /// <summary>The window of the last hint (null before the first one).</summary>
+        protected ToolTipControllerWindow ToolWindow { get; private set; }
+        public class ToolTipControllerWindow { public bool Visible { get; internal set; } }
 
         protected ToolTipControlInfo RaiseGetActiveObjectInfo(Control control, Point p)
         {

@@ -119,6 +119,15 @@ namespace DevExpress.Xpf.Core
             lastItem = SelectedItem;
             SelectionChanged?.Invoke(this, changed);
         }
+
+        /// <summary>Selects the tab of an item (a data item or a tab item); false when it is not among the items.</summary>
+        public bool SelectTabItem(object item)
+        {
+            int index = item is DXTabItem tab && !Items.Contains(item) ? ItemContainerGenerator.IndexFromContainer(tab) : Items.IndexOf(item);
+            if (index < 0) return false;
+            SelectedIndex = index;
+            return SelectedIndex == index;
+        }
     }
 
     public class DXTabItem : TabItem

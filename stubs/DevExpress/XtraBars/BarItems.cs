@@ -188,9 +188,11 @@ namespace DevExpress.XtraBars
         public bool DropDownEnabled { get; set; } = true;
         public event EventHandler DownChanged;
 
+        /// <summary>Switches Down and raises DownChanged.</summary>
+        protected virtual void Toggle(BarItemLink link) { Down = !Down; DownChanged?.Invoke(this, EventArgs.Empty); }
         protected override void OnClick(BarItemLink link)
         {
-            if (Enabled && CanDown) { Down = !Down; DownChanged?.Invoke(this, EventArgs.Empty); }
+            if (Enabled && CanDown) Toggle(link);
             if (ActAsDropDown && DropDownControl is PopupMenuBase menu) { menu.ShowPopup(Cursor.Position); return; }
             base.OnClick(link);
         }

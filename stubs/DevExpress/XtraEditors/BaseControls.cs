@@ -59,6 +59,9 @@ namespace DevExpress.XtraEditors
         protected virtual Size CalcSizeableMinSize() => MinimumSize.IsEmpty ? new Size(10, Math.Max(10, PreferredSize.Height)) : MinimumSize;
         protected virtual Size CalcSizeableMaxSize() => MaximumSize;
         public virtual bool IsCaptionVisible => false;
+        /// <summary>True from the start of Dispose.</summary>
+        public bool IsDisposing { get; private set; }
+        protected override void Dispose(bool disposing) { IsDisposing = true; base.Dispose(disposing); }
         public event EventHandler Changed;
         protected void RaiseSizeableChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
@@ -129,6 +132,8 @@ namespace DevExpress.XtraEditors
     /// <summary>A text label painted with its appearance; sizes itself by AutoSizeMode.</summary>
     public class LabelControl : BaseStyleControl
     {
+        /// <summary>Images that html text may name.</summary>
+        public object HtmlImages { get; set; }
         LabelAutoSizeMode autoSizeMode;
         public LabelControl()
         {
@@ -204,7 +209,7 @@ namespace DevExpress.XtraEditors
             if (AllowHtmlString && HyperlinkClick != null)
             {
                 var m = System.Text.RegularExpressions.Regex.Match(Text ?? "", "<href\\s*=?\\s*\"?([^\">]*)\"?>([^<]*)</href>", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                if (m.Success) HyperlinkClick(this, new HyperlinkClickEventArgs { Link = m.Groups[1].Value, Text = m.Groups[2].Value, MouseArgs = e });
+                if (m.Success) HyperlinkClick(this, new HyperlinkClickEventArgs { Link = m.Groups[1].Value, Text = m.Groups[2].Value, MouseArgs = e as MouseEventArgs ?? new MouseEventArgs(Control.MouseButtons, 1, 0, 0, 0) });
             }
         }
     }

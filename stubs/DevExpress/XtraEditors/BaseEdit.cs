@@ -22,7 +22,7 @@ namespace DevExpress.XtraEditors
     {
         static readonly ErrorProvider errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
         protected RepositoryItem fProperties;
-        object editValue;
+        protected object fEditValue, fOldEditValue;
         string errorText;
         int lockEvents;
 
@@ -50,15 +50,15 @@ namespace DevExpress.XtraEditors
 
         public virtual object EditValue
         {
-            get => editValue;
+            get => fEditValue;
             set
             {
-                if (Equals(editValue, value) && (editValue == null || editValue.GetType() == value?.GetType())) { UpdateDisplay(); return; }
-                var e = new ChangingEventArgs(editValue, value);
+                if (Equals(fEditValue, value) && (fEditValue == null || fEditValue.GetType() == value?.GetType())) { UpdateDisplay(); return; }
+                var e = new ChangingEventArgs(fEditValue, value);
                 if (lockEvents == 0) OnEditValueChanging(e);
                 if (e.Cancel) { UpdateDisplay(); return; }
-                OldEditValue = editValue;
-                editValue = e.NewValue;
+                fOldEditValue = fEditValue;
+                fEditValue = e.NewValue;
                 UpdateDisplay();
                 if (lockEvents == 0) { if (Properties is RepositoryItemTextEdit t && t.EditValueChangedFiringMode == EditValueChangedFiringMode.Buffered) StartDelayedEditValueTimer(t); else OnEditValueChanged(); }
             }
@@ -82,7 +82,11 @@ namespace DevExpress.XtraEditors
             delayedEditValueTimer.Stop();
             OnEditValueChanged();
         }
-        public object OldEditValue { get; private set; }
+        public object OldEditValue => fOldEditValue;
+        /// <summary>Empties the editor's value.</summary>
+        protected virtual void SetEmptyEditValue() => EditValue = null;
+        /// <summary>The smallest height that shows the editor's text.</summary>
+        public virtual int CalcMinHeight() { using (var g = CreateGraphics()) return ViewInfo.CalcMinHeight(g); }
         public bool IsModified { get; set; }
         public virtual bool IsEditorActive => Focused || ContainsFocus;
         public virtual bool IsPopupOpen => false;
@@ -257,8 +261,11 @@ namespace DevExpress.XtraEditors
             maskBox.Dock = DockStyle.Fill;
             Controls.Add(maskBox);
             maskBox.TextChanged += MaskBoxTextChanged;
+            maskBox.DoubleClick += OnMaskBox_DoubleClick;
             ForwardInput(maskBox);
         }
+        /// <summary>A double click in the text box (the editor's DoubleClick is raised as well).</summary>
+        protected virtual void OnMaskBox_DoubleClick(object sender, EventArgs e) { }
         /// <summary>The mask manager of the current mask (null without a mask).</summary>
         protected Data.Mask.MaskManager MaskManager { get; private set; }
         /// <summary>A manager for the mask; a regular expression mask that does not parse throws ArgumentException.</summary>
@@ -719,7 +726,8 @@ namespace DevExpress.XtraEditors
     /// <summary>A text editor showing its value as a link.</summary>
     public class HyperLinkEdit : ButtonEdit
     {
-        public HyperLinkEdit() { MaskBox.ForeColor = Color.Blue; MaskBox.Font = new Font(MaskBox.Font, FontStyle.Underline); MaskBox.Cursor = Cursors.Hand; MaskBox.Click += (s, e) => { if (Properties.SingleClick) ShowBrowser(); }; MaskBox.DoubleClick += (s, e) => ShowBrowser(); MaskBox.MouseMove += (s, e) => CheckMouseCursorShape(PointToClient(MaskBox.PointToScreen(e.Location))); }
+        public HyperLinkEdit() { MaskBox.ForeColor = Color.Blue; MaskBox.Font = new Font(MaskBox.Font, FontStyle.Underline); MaskBox.Cursor = Cursors.Hand; MaskBox.Click += (s, e) => { if (Properties.SingleClick) ShowBrowser(); }; MaskBox.MouseMove += (s, e) => CheckMouseCursorShape(PointToClient(MaskBox.PointToScreen(e.Location))); }
+        protected override void OnMaskBox_DoubleClick(object sender, EventArgs e) { base.OnMaskBox_DoubleClick(sender, e); ShowBrowser(); }
         /// <summary>Sets the cursor for the point (editor coordinates): a hand over the link text.</summary>
         protected virtual void CheckMouseCursorShape(Point pt) { MaskBox.Cursor = ViewInfo.TextRectangle.Contains(pt) ? Cursors.Hand : Cursors.Default; }
         public override string EditorTypeName => "HyperLinkEdit";
@@ -988,6 +996,7 @@ namespace DevExpress.XtraEditors.Popup
         public PopupBaseForm(PopupBaseEdit ownerEdit)
         {
             OwnerEdit = ownerEdit;
+            OldEditValue = ownerEdit?.EditValue;
             FormBorderStyle = FormBorderStyle.SizableToolWindow;
             ControlBox = false; Text = ""; ShowInTaskbar = false; StartPosition = FormStartPosition.Manual; TopMost = true; KeyPreview = true;
             Deactivate += (s, e) => { if (Visible && !FormContainsFocus && OwnerEdit?.GetPopupForm() == this && OwnerEdit.Properties.CloseOnLostFocus) OwnerEdit.ClosePopup(PopupCloseMode.Normal); };
@@ -998,6 +1007,10 @@ namespace DevExpress.XtraEditors.Popup
             };
         }
         public PopupBaseEdit OwnerEdit { get; }
+        /// <summary>The editor's value when the popup was made.</summary>
+        public object OldEditValue { get; }
+        public virtual void ClosePopup() => OwnerEdit?.ClosePopup(PopupCloseMode.Normal);
+        public virtual void CancelPopup() => OwnerEdit?.ClosePopup(PopupCloseMode.Cancel);
         /// <summary>Whether the focus is inside this popup; a popup losing activation while it holds the focus stays open.</summary>
         public virtual bool FormContainsFocus => ContainsFocus;
         public Control EmbeddedControl { get; protected set; }

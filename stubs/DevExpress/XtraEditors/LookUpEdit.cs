@@ -215,7 +215,7 @@ namespace DevExpress.XtraEditors
             return new List<(string, string)> { (f, f) };
         }
         protected override PopupBaseForm CreatePopupForm() => new PopupLookUpGridForm(this);
-        protected override Size CalcPopupFormSize() => new Size(Math.Max(Width, Properties.PopupWidth), Math.Max(Properties.PopupFormSize.Height, 180));
+        protected override Size CalcPopupFormSize() => new Size(Math.Max(Width, Math.Max(Properties.PopupWidth, Properties.PopupFormSize.Width)), Math.Max(Properties.PopupFormSize.Height, 180));
     }
 
     public class LookUpEdit : LookUpEditBase
@@ -233,6 +233,8 @@ namespace DevExpress.XtraEditors
     {
         public new RepositoryItemGridLookUpEditBase Properties => base.Properties as RepositoryItemGridLookUpEditBase;
         protected override PopupBaseForm CreatePopupForm() => new PopupGridLookUpEditForm(this);
+        /// <summary>The key (value member) of a data source row.</summary>
+        protected object GetKeyValueByControllerRow(int controllerRow) => string.IsNullOrEmpty(Properties.ValueField) ? Properties.DataController.GetListSourceRow(controllerRow) : Properties.DataController.GetListSourceRowValue(controllerRow, Properties.ValueField);
         internal override List<(string Field, string Caption)> PopupColumns()
         {
             var cols = new List<(string, string)>();
@@ -337,6 +339,16 @@ namespace DevExpress.XtraEditors
             list.MouseMove += (s, e) => OnMouseMove(e);
             list.KeyDown += (s, e) => OnKeyDown(e);
             list.MouseLeave += (s, e) => OnMouseLeave(e);
+            list.FormattingEnabled = true;
+            list.Format += (s, e) => { if (Templates.Count > 0 && string.IsNullOrEmpty(DisplayMember)) e.Value = GetTemplateText(e.ListItem); };
+        }
+        /// <summary>Item templates: without a display member, an item shows the text fields of the first template.</summary>
+        public TableLayout.ItemTemplateBaseCollection Templates { get; } = new TableLayout.ItemTemplateBaseCollection();
+        string GetTemplateText(object item)
+        {
+            var props = item == null ? null : TypeDescriptor.GetProperties(item);
+            return string.Join("  ", Templates[0].Elements.Where(el => el.Visible && !string.IsNullOrEmpty(el.FieldName))
+                .Select(el => props?[el.FieldName]?.GetValue(item)).Where(v => v != null && !(v is Image)).Select(v => v.ToString()));
         }
         protected virtual ListBox CreateListBox() => new ListBox();
         public object DataSource { get => list.DataSource; set => list.DataSource = value; }
@@ -514,6 +526,7 @@ namespace DevExpress.XtraEditors.Popup
         protected PopupGridLookUpEditForm(GridLookUpEditBase ownerEdit, bool showFind) : base(ownerEdit, showFind) { }
         /// <summary>The popup's grid view (the repository item's PopupView).</summary>
         public XtraGrid.Views.Grid.GridView View => (OwnerEdit as GridLookUpEditBase)?.Properties is RepositoryItemGridLookUpEditBase p ? p.View : null;
+        public XtraGrid.Views.Grid.GridView GridView => View;
         protected virtual bool ShouldStoreGridLayout => true;
     }
 

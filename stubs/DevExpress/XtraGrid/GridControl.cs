@@ -47,6 +47,8 @@ namespace DevExpress.XtraGrid
 
     public class GridControl : DevExpress.XtraEditors.Container.EditorContainer, DevExpress.XtraEditors.Filtering.IFilteredComponent
     {
+        /// <summary>Raised first for every key pressed in the grid.</summary>
+        public event KeyEventHandler ProcessGridKey;
         DevExpress.XtraEditors.Filtering.IBoundPropertyCollection DevExpress.XtraEditors.Filtering.IFilteredComponent.CreateFilterColumnCollection()
             => new DevExpress.XtraGrid.FilterEditor.ViewFilterColumnCollection(MainView as ColumnView);
         public const int InvalidRowHandle = -2147483648;
@@ -85,7 +87,7 @@ namespace DevExpress.XtraGrid
             Grid.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
             Grid.MouseClick += (s, e) => OnMouseClick(e);
             Grid.Click += (s, e) => { mainView?.RaiseClick(e); OnClick(e); };
-            Grid.KeyDown += (s, e) => { mainView?.RaiseKeyDown(e); if (!e.Handled) OnKeyDown(e); };
+            Grid.KeyDown += (s, e) => { ProcessGridKey?.Invoke(this, e); if (e.Handled) return; mainView?.RaiseKeyDown(e); if (!e.Handled) OnKeyDown(e); };
             Grid.KeyUp += (s, e) => { mainView?.RaiseKeyUp(e); if (!e.Handled) OnKeyUp(e); };
             Grid.KeyPress += (s, e) => { mainView?.RaiseKeyPress(e); if (!e.Handled) OnKeyPress(e); };
             Grid.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);

@@ -187,10 +187,10 @@ namespace DevExpress.XtraGrid.Editors
     /// <summary>The content of a search look-up drop-down: find box, grid and action buttons laid out by a layout control.</summary>
     public class SearchEditLookUpPopup : XtraUserControl
     {
-        protected internal DevExpress.XtraLayout.LayoutControl lc = new DevExpress.XtraLayout.LayoutControl { Dock = DockStyle.Fill };
-        protected internal DevExpress.XtraLayout.LayoutControlItem lciGrid = new DevExpress.XtraLayout.LayoutControlItem();
-        protected internal DevExpress.XtraLayout.LayoutControlItem lciLabelFind = new DevExpress.XtraLayout.LayoutControlItem();
-        protected internal DevExpress.XtraLayout.LayoutControlGroup lcgAction = new DevExpress.XtraLayout.LayoutControlGroup();
+        public DevExpress.XtraLayout.LayoutControl lc = new DevExpress.XtraLayout.LayoutControl { Dock = DockStyle.Fill };
+        public DevExpress.XtraLayout.LayoutControlItem lciGrid = new DevExpress.XtraLayout.LayoutControlItem();
+        public DevExpress.XtraLayout.LayoutControlItem lciLabelFind = new DevExpress.XtraLayout.LayoutControlItem();
+        public DevExpress.XtraLayout.LayoutControlGroup lcgAction = new DevExpress.XtraLayout.LayoutControlGroup();
         public SearchEditLookUpPopup() { Controls.Add(lc); lc.Root.Items.Add(lciLabelFind); lc.Root.Items.Add(lciGrid); lc.Root.Items.Add(lcgAction); }
         public SearchEditLookUpPopup(DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm ownerForm) : this() { OwnerForm = ownerForm; }
         public DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm OwnerForm { get; protected set; }
@@ -283,5 +283,23 @@ namespace DevExpress.XtraGrid.Dragging
 namespace DevExpress.XtraGrid.Views.Grid.Customization
 {
     /// <summary>The column chooser window of a grid view.</summary>
-    public class CustomizationForm : Form { }
+    public class CustomizationForm : Form
+    {
+        readonly ListBox list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        GridView view;
+        public CustomizationForm()
+        {
+            Text = "Customization"; FormBorderStyle = FormBorderStyle.SizableToolWindow; ShowInTaskbar = false; Size = new System.Drawing.Size(200, 300);
+            Controls.Add(list);
+            // A double click shows the chosen hidden column again.
+            list.DoubleClick += (s, e) => { if (list.SelectedItem is Columns.GridColumn c) { c.Visible = true; Fill(); } };
+        }
+        internal void Init(GridView view) { this.view = view; Fill(); }
+        /// <summary>Lists the hidden columns that may be shown.</summary>
+        void Fill()
+        {
+            list.Items.Clear();
+            if (view != null) foreach (Columns.GridColumn c in view.Columns) if (!c.Visible && c.OptionsColumn.ShowInCustomizationForm) list.Items.Add(c);
+        }
+    }
 }

@@ -392,7 +392,19 @@ namespace DevExpress.XtraLayout
         public virtual SplitterItem CreateSplitterItem(LayoutGroup parent) => Impl.CreateSplitterItem(parent);
         public virtual LayoutControlItem CreateLayoutItem(LayoutGroup parent) { var i = new LayoutControlItem(); parent?.Items.Add(i); return i; }
         public virtual EmptySpaceItem CreateEmptySpaceItem(LayoutGroup parent) { var i = new EmptySpaceItem(); parent?.Items.Add(i); return i; }
-        public virtual UserCustomizationForm CreateCustomizationForm() => new UserCustomizationForm(this);
+        Type customizationFormType;
+        /// <summary>The form type CreateCustomizationForm makes (a UserCustomizationForm with a parameterless constructor).</summary>
+        public void RegisterUserCustomizationForm(Type formType) => customizationFormType = formType;
+        public virtual UserCustomizationForm CreateCustomizationForm()
+        {
+            if (customizationFormType == null) return new UserCustomizationForm(this);
+            var form = (UserCustomizationForm)Activator.CreateInstance(customizationFormType);
+            form.Register(this);
+            return form;
+        }
+        /// <summary>Hides the selected items into the customization list.</summary>
+        public void HideSelectedItems() { foreach (var item in Items.Where(i => i.Selected && i != Root).ToList()) item.HideToCustomization(); }
+        public event EventHandler BeforeLoadLayout;
         protected virtual RightButtonMenuManager CreateRightButtonMenuManager() => new RightButtonMenuManager(this);
         public void RegisterFixedItemType(Type t) => Impl.RegisterFixedItemType(t);
         public void UnRegisterFixedItemType(Type t) => Impl.UnRegisterFixedItemType(t);
@@ -413,7 +425,7 @@ namespace DevExpress.XtraLayout
         public void SetDefaultLayout() => Impl.SetDefaultLayout();
         public void RestoreDefaultLayout() => Impl.RestoreDefaultLayout();
         public virtual void SaveLayoutToStream(Stream stream) => Impl.SaveLayoutToStream(stream);
-        public virtual void RestoreLayoutFromStream(Stream stream) { Impl.RestoreLayoutFromStream(stream); UpdateLayout(); }
+        public virtual void RestoreLayoutFromStream(Stream stream) { BeforeLoadLayout?.Invoke(this, EventArgs.Empty); Impl.RestoreLayoutFromStream(stream); UpdateLayout(); }
         public void SaveLayoutToXml(string path) { using (var f = File.Create(path)) SaveLayoutToStream(f); }
         public void RestoreLayoutFromXml(string path) { using (var f = File.OpenRead(path)) RestoreLayoutFromStream(f); }
         public void SaveLayoutToRegistry(string path) { }

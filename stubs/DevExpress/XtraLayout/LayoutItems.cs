@@ -65,7 +65,9 @@ namespace DevExpress.XtraLayout
         public virtual SizeConstraintsType SizeConstraintsType { get; set; }
         public Padding Padding { get; set; } = new Padding(5);
         public Padding Spacing { get; set; }
-        [XtraSerializableProperty] public LayoutVisibility Visibility { get => visibility; set { visibility = value; Changed(); } }
+        [XtraSerializableProperty] public LayoutVisibility Visibility { get => visibility; set { bool was = Visible; visibility = value; Changed(); RaiseShownHidden(was); } }
+        public event EventHandler Shown, Hidden;
+        void RaiseShownHidden(bool wasVisible) { if (wasVisible != Visible) (Visible ? Shown : Hidden)?.Invoke(this, EventArgs.Empty); }
         public bool Visible => visibility != LayoutVisibility.Never && visibility != LayoutVisibility.OnlyInCustomization && !IsHidden;
         [XtraSerializableProperty] public bool IsHidden { get; internal set; }
         public bool IsGroup => this is LayoutGroup;
@@ -100,8 +102,10 @@ namespace DevExpress.XtraLayout
         public virtual void HideToCustomization()
         {
             var o = Owner;
+            bool was = Visible;
             Parent?.Items.Remove(this);
             IsHidden = true;
+            RaiseShownHidden(was);
             if (o != null && !o.HiddenItems.Contains(this)) { owner = o; o.HiddenItems.Add(this); }
             Changed();
             (o as LayoutControl)?.UpdateLayout();
@@ -111,7 +115,9 @@ namespace DevExpress.XtraLayout
         {
             var o = Owner;
             o?.HiddenItems.Remove(this);
+            bool was = Visible;
             IsHidden = false;
+            RaiseShownHidden(was);
             group?.Items.Add(this);
             OnItemRestored();
             (o as LayoutControl)?.UpdateLayout();

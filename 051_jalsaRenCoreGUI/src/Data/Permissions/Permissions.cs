@@ -55,7 +55,7 @@ namespace jalsaRen.Core.GUI.Data.Permissions
                 // An item that does not load is skipped, and the other item is still checked.
                 if (item1 != null)
                 {
-                    if (permissionManager.RequestModulePermission(ModulePermission.DeleteItemsInRelations, item1) || permissionManager.RequestModulePermission(ModulePermission.AccessItem, item1))
+                    if (permissionManager.RequestModulePermission(ModulePermission.DeleteItemsInRelations, item1) || permissionManager.RequestModulePermission(ModulePermission.mpView, item1))
                         return true;
                 }
 
@@ -63,7 +63,7 @@ namespace jalsaRen.Core.GUI.Data.Permissions
                 OutlookItem item2 = itemStore.LoadItem(itemGuid2, folderName2);
                 if (item2 != null)
                 {
-                    if (permissionManager.RequestModulePermission(ModulePermission.DeleteItemsInRelations, item2) || permissionManager.RequestModulePermission(ModulePermission.AccessItem, item2))
+                    if (permissionManager.RequestModulePermission(ModulePermission.DeleteItemsInRelations, item2) || permissionManager.RequestModulePermission(ModulePermission.mpView, item2))
                         return true;
                 }
             }
@@ -78,7 +78,7 @@ namespace jalsaRen.Core.GUI.Data.Permissions
         public static bool CanDeleteRelationWithUser(IUserLicenseLocalItemStore itemStore, Guid userGuid, string relatedFolderName)
         {
             PermissionsManager permissionManager = PermissionsManager.Create(itemStore);
-            if (permissionManager.RequestModulePermissionRule(ModulePermission.DeleteMyData, relatedFolderName) == ModulePermissionRule.Prohibit || permissionManager.RequestModulePermissionRule(ModulePermission.AccessItem, relatedFolderName) == ModulePermissionRule.Prohibit)
+            if (permissionManager.RequestModulePermissionRule(ModulePermission.DeleteMyData, relatedFolderName) == ModulePermissionRule.mprNone || permissionManager.RequestModulePermissionRule(ModulePermission.mpView, relatedFolderName) == ModulePermissionRule.mprNone)
             {
                 return userGuid != permissionManager.UserGuid;
             }

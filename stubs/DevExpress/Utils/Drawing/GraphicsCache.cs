@@ -19,10 +19,12 @@ namespace DevExpress.Utils.Drawing
         public void FillRectangle(Color color, Rectangle r) { using (var b = new SolidBrush(color)) Graphics.FillRectangle(b, r); }
         public void DrawRectangle(Pen pen, Rectangle r) => Graphics.DrawRectangle(pen, r);
         public void DrawString(string s, Font font, Brush brush, Rectangle r, StringFormat f) => Graphics.DrawString(s, font, brush, r, f);
+        public void DrawString(string s, Font font, Brush brush, Rectangle r) => Graphics.DrawString(s, font, brush, r);
         public void DrawString(string s, Font font, Brush brush, Rectangle r, StringFormatInfo f) => Graphics.DrawString(s, font, brush, r, f?.Value);
         public void DrawString(string s, Font font, Brush brush, RectangleF r, StringFormatInfo f) => Graphics.DrawString(s, font, brush, r, f?.Value);
         public void DrawString(string s, Font font, Brush brush, RectangleF r, StringFormat f) => Graphics.DrawString(s, font, brush, r, f);
         public void DrawImage(Image image, Rectangle r) => Graphics.DrawImage(image, r);
+        public void DrawImage(Image image, RectangleF r) => Graphics.DrawImage(image, r);
         public Brush GetSolidBrush(Color c) => new SolidBrush(c);
         public System.Drawing.Drawing2D.SmoothingMode SmoothingMode { get => Graphics.SmoothingMode; set => Graphics.SmoothingMode = value; }
         public void FillEllipse(Brush brush, Rectangle r) => Graphics.FillEllipse(brush, r);

@@ -242,6 +242,9 @@ namespace DevExpress.XtraBars.FluentDesignSystem
     {
         private FluentDesignFormControl control;
         public FluentDesignForm() { }
+        public bool EnableAcrylicAccent { get; set; } = true;
+        /// <summary>Whether the caption text is drawn in the title bar.</summary>
+        public bool ShowText { get; set; } = true;
         public FluentDesignFormControl FluentDesignFormControl
         {
             get => control;

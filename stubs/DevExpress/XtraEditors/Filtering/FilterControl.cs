@@ -57,6 +57,13 @@ namespace DevExpress.Data.Filtering.Helpers
 
 namespace DevExpress.XtraEditors.Filtering
 {
+    public class CreateValueEditorEventArgs : EventArgs
+    {
+        public CreateValueEditorEventArgs(RepositoryItem repositoryItem) { RepositoryItem = repositoryItem; }
+        public RepositoryItem RepositoryItem { get; set; }
+    }
+    public delegate void CreateValueEditorEventHandler(object sender, CreateValueEditorEventArgs e);
+
     /// <summary>A control whose data a filter control can edit a filter for.</summary>
     public interface IFilteredComponent
     {
@@ -210,7 +217,8 @@ namespace DevExpress.XtraEditors
         public WinFilterTreeNodeModel Model => model ?? (model = CreateModel());
         public event FilterChangedEventHandler FilterChanged;
         public event Filtering.PopupMenuShowingEventHandler PopupMenuShowing;
-        public event EventHandler BeforeCreateValueEditor;
+        /// <summary>Raised before a value editor is made for a column; this plain text filter editor makes none.</summary>
+        public event CreateValueEditorEventHandler BeforeCreateValueEditor;
 
         protected virtual WinFilterTreeNodeModel CreateModel() => new WinFilterTreeNodeModel(this);
         protected virtual void OnFilterChanged(FilterChangedAction action) => FilterChanged?.Invoke(this, new FilterChangedEventArgs(action));

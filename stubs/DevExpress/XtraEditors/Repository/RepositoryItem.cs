@@ -341,6 +341,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowPopupShadow { get; set; } = true;
         public PopupBorderStyles PopupBorderStyle { get; set; }
         public Size PopupFormSize { get; set; }
+        public int PopupFormWidth { get => PopupFormSize.Width; set => PopupFormSize = new Size(value, PopupFormSize.Height); }
         public Size PopupFormMinSize { get; set; }
         public bool PopupSizeable { get; set; } = true;
         public ResizeMode PopupResizeMode { get; set; }
@@ -729,7 +730,7 @@ namespace DevExpress.XtraEditors.Repository
         public override string EditorTypeName => "ZoomTrackBarControl";
         public bool ScrollThumbOutsideOfTrack { get; set; }
         public int Middle { get; set; }
-        public bool SnapToMiddle { get; set; }
+        public int SnapToMiddle { get; set; }
         public bool AllowUseMiddleValue { get; set; }
     }
 

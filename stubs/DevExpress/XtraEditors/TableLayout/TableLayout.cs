@@ -54,6 +54,8 @@ namespace DevExpress.XtraEditors.TableLayout
         public string Name { get; set; }
     }
 
+    public class ItemTemplateBaseCollection : List<ItemTemplateBase> { }
+
     public class ItemTemplateBase
     {
         public string Name { get; set; }

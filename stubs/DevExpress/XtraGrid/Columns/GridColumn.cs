@@ -80,6 +80,7 @@ namespace DevExpress.XtraGrid.Columns
 
     public class GridColumn : Component, IComponent
     {
+        public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
         string caption = "", fieldName = "", name = "";
         bool visible = true;
         int visibleIndex = -1, width = 75;

@@ -27,6 +27,8 @@ namespace DevExpress.XtraLayout.Customization
             Controls.Add(list);
         }
         protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); list?.Fill(); }
+        /// <summary>The layout's undo stack changed: the hidden items list is filled again.</summary>
+        public virtual void OnUndoStackChanged(ILayoutControl owner) => list?.Fill();
     }
 
     /// <summary>The list of hidden layout items, drawn by the list itself.</summary>

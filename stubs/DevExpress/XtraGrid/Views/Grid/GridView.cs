@@ -164,6 +164,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public RowHeightEventArgs(int rowHandle, int rowHeight) { RowHandle = rowHandle; RowHeight = rowHeight; }
         public int RowHandle { get; }
         public int RowHeight { get; set; }
+        public int DetailHeight { get; set; } = 350;
     }
 
     public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
@@ -415,8 +416,22 @@ namespace DevExpress.XtraGrid.Views.Grid
             using (var f = CreateFilterBuilderDialog(cols, Enumerable.FirstOrDefault<DevExpress.XtraEditors.Filtering.FilterColumn>(cols, c => (c as DevExpress.XtraGrid.FilterEditor.GridFilterColumn)?.Column == column)))
                 f.ShowDialog(GridControl?.FindForm());
         }
-        public void ShowCustomization() => ShowCustomizationForm?.Invoke(this, EventArgs.Empty);
-        public void HideCustomization() => HideCustomizationForm?.Invoke(this, EventArgs.Empty);
+        /// <summary>The open column chooser (null when none is shown).</summary>
+        public DevExpress.XtraGrid.Views.Grid.Customization.CustomizationForm CustomizationForm { get; private set; }
+        public void ShowCustomization()
+        {
+            if (CustomizationForm == null || CustomizationForm.IsDisposed)
+            {
+                CustomizationForm = CreateCustomizationForm();
+                CustomizationForm.Init(this);
+                CustomizationForm.FormClosed += (s, e) => { CustomizationForm = null; HideCustomizationForm?.Invoke(this, EventArgs.Empty); };
+            }
+            CustomizationForm.Show(GridControl?.FindForm());
+            ShowCustomizationForm?.Invoke(this, EventArgs.Empty);
+        }
+        public void HideCustomization() { CustomizationForm?.Close(); }
+        /// <summary>The width the column's header needs for its caption.</summary>
+        public int GetColumnHeaderBestWidth(GridColumn column) => TextRenderer.MeasureText(column.GetCaption() ?? "", Appearance.HeaderPanel.GetFont()).Width + 20;
         public void InvalidateGroupPanel() => Invalidate();
         public void InvalidateColumnHeader(GridColumn column) => Invalidate();
         public void InvalidateFooter() => Invalidate();
