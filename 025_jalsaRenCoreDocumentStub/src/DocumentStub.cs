@@ -76,7 +76,7 @@ namespace jalsaRen.Core.DocumentStub
         /// </summary>
         private void ReplaceDocument(ItemWrapper itemWrapper, OutlookItem item)
         {
-            if (!FileSystem.CanCopyFileToUploadingTempFolder(item.ItemGuid))
+            if (AttachmentUtility.IsAttachmentUploading(item.ItemGuid))
             {
                 MessageBoxHelper.Inform(
                     StaticCachedResourceStringManager.GetResourceString(Assembly.GetAssembly(typeof(DocumentStub)),
@@ -142,7 +142,7 @@ namespace jalsaRen.Core.DocumentStub
                     itemStore.SaveItem(item);
                     // The offline state and the relation both refer to the item by its Guid, so
                     // they are set only after SaveItem has stored it.
-                    AttachmentUtility.SetAttachmentOfflineState(itemStore, item.ItemGuid, item.FolderName, OfflineDocumentsStates.BookedOut);
+                    AttachmentUtility.SetAttachmentOfflineState(itemStore, item.ItemGuid, item.FolderName, OfflineDocumentsStates.OFFLINE);
                     new RelationWithCurrentUserCreator(itemStore).Create(item);
                     WindowManager.OpenWindow(item.FolderName, item.ItemGuid);
                 });
@@ -260,7 +260,7 @@ namespace jalsaRen.Core.DocumentStub
         private bool CanEditDocument(OutlookItem document)
         {
             if (!permissionsManager.RequestModulePermission(
-                ModulePermission.EditForeignItem, document))
+                ModulePermission.mpEdit, document))
             {
                 return false;
             }

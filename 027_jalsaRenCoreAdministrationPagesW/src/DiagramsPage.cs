@@ -402,7 +402,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
         private bool CreateWorkflow()
         {
             var created = false;
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 using (var wizard = new NewWorkflow(base.AdministrationInterface))
                 {
@@ -460,7 +460,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 return false;
             }
 
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 GeneralResponse response = AdministrationInterface.ItemStore.RemoveWorkflowModel(
                     diagram.ModelItemGuid);
@@ -558,7 +558,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
         private void grvWorkflowDiagrams_FocusedRowChanged(object sender, FocusedRowChangedEventArgs e)
         {
-            Design.DisplayWaitCursor(LoadStates);
+            GUI.Common.Design.DisplayWaitCursor(LoadStates);
             RefreshButtons();
         }
 
@@ -790,7 +790,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 return;
             }
 
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 // The conversion is done by a stored procedure keyed by the model guid, and the
                 // list is reloaded afterwards so the new kind shows.

@@ -253,7 +253,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
 				throw new InvalidOperationException("There are no changes to save, all changes are saved immediately");
 			}
 
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
 				while (unsavedChanges.Count > 0)
 				{

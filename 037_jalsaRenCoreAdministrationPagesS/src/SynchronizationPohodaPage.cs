@@ -1,5 +1,6 @@
 namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
 {
+    using MessageBoxHelper = jalsaRen.Core.Administration.AdministrationPage.MessageBoxHelper;
     using DevExpress.Utils;
     using DevExpress.Utils.Drawing;
     using DevExpress.XtraBars;
@@ -395,7 +396,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
 
             if (!syncLicensed)
             {
-                this.btnActivateSynchronization.ImageOptions.SvgImage = ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage;
+                this.btnActivateSynchronization.ImageOptions.SvgImage = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage;
                 this.btnActivateSynchronization.ImageOptions.SvgImageSize = DevExpressGuiHelper.GetEditorButtonImageSize();
                 this.btnActivateSynchronization.ImageOptions.ImageToTextAlignment = ImageAlignToText.RightCenter;
             } else
@@ -444,7 +445,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage
                 return;
 
             EditorButton button = new(ButtonPredefines.Glyph);
-            button.ImageOptions.SvgImage = ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage;
+            button.ImageOptions.SvgImage = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock").SvgImage;
             button.ImageOptions.SvgImageSize = DevExpressGuiHelper.GetEditorButtonImageSize();
             button.Click += (sender, e) => itemStore.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.PohodaSynchronizationIntervalCustomization);
             numInterval.Properties.Buttons.Add(button);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 
+using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Modules;
 using jalsaRen.Core.Interfaces;

@@ -13,6 +13,17 @@ namespace jalsaRen.Core.GUI
 		Currency, 
 		Int, 
 		Percent,
-		FileSize
+		FileSize,
+		Int64,
+		Scientific,
+
+		// The same kinds under the names that the numeric boxes use.
+		Float = Double,
+		Integer = Int,
+		Integer32 = Int,
+		Integer64 = Int64,
+		Number = Int,
+		Percentage = Percent,
+		Percentual = Percent
 	}
 }

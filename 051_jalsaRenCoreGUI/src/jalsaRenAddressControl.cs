@@ -211,11 +211,8 @@ namespace jalsaRen.Core.GUI
             this.txtPOBox.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtPOBox.EditValue = "";
             this.txtPOBox.Field = "BusinessAddressPOBox";
-            this.txtPOBox.ItemStore = null;
-            this.txtPOBox.LabelResourceKey = null;
             this.txtPOBox.Location = new System.Drawing.Point(82, 120);
             this.txtPOBox.Name = "txtPOBox";
-            this.txtPOBox.ParentOutlookForm = null;
             this.txtPOBox.Properties.MaxLength = 256;
             this.txtPOBox.Size = new System.Drawing.Size(158, 20);
             this.txtPOBox.TabIndex = 11;
@@ -225,11 +222,8 @@ namespace jalsaRen.Core.GUI
             this.txtStreet.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtStreet.EditValue = "";
             this.txtStreet.Field = "BusinessAddressStreet";
-            this.txtStreet.ItemStore = null;
-            this.txtStreet.LabelResourceKey = null;
             this.txtStreet.Location = new System.Drawing.Point(82, 0);
             this.txtStreet.Name = "txtStreet";
-            this.txtStreet.ParentOutlookForm = null;
             this.txtStreet.Properties.MaxLength = 256;
             this.txtStreet.Size = new System.Drawing.Size(158, 20);
             this.txtStreet.TabIndex = 1;
@@ -239,11 +233,8 @@ namespace jalsaRen.Core.GUI
             this.txtCity.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtCity.EditValue = "";
             this.txtCity.Field = "BusinessAddressCity";
-            this.txtCity.ItemStore = null;
-            this.txtCity.LabelResourceKey = null;
             this.txtCity.Location = new System.Drawing.Point(82, 48);
             this.txtCity.Name = "txtCity";
-            this.txtCity.ParentOutlookForm = null;
             this.txtCity.Properties.MaxLength = 256;
             this.txtCity.Size = new System.Drawing.Size(158, 20);
             this.txtCity.TabIndex = 5;
@@ -253,11 +244,8 @@ namespace jalsaRen.Core.GUI
             this.txtRegion.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtRegion.EditValue = "";
             this.txtRegion.Field = "BusinessAddressRegion";
-            this.txtRegion.ItemStore = null;
-            this.txtRegion.LabelResourceKey = null;
             this.txtRegion.Location = new System.Drawing.Point(82, 72);
             this.txtRegion.Name = "txtRegion";
-            this.txtRegion.ParentOutlookForm = null;
             this.txtRegion.Properties.MaxLength = 256;
             this.txtRegion.Size = new System.Drawing.Size(158, 20);
             this.txtRegion.TabIndex = 7;
@@ -267,11 +255,8 @@ namespace jalsaRen.Core.GUI
             this.txtCountry.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtCountry.EditValue = "";
             this.txtCountry.Field = "BusinessAddressCountry";
-            this.txtCountry.ItemStore = null;
-            this.txtCountry.LabelResourceKey = null;
             this.txtCountry.Location = new System.Drawing.Point(82, 96);
             this.txtCountry.Name = "txtCountry";
-            this.txtCountry.ParentOutlookForm = null;
             this.txtCountry.Properties.MaxLength = 256;
             this.txtCountry.Size = new System.Drawing.Size(158, 20);
             this.txtCountry.TabIndex = 9;
@@ -280,11 +265,8 @@ namespace jalsaRen.Core.GUI
             // 
             this.txtZIP.EditValue = "";
             this.txtZIP.Field = "BusinessAddressPostalCode";
-            this.txtZIP.ItemStore = null;
-            this.txtZIP.LabelResourceKey = null;
             this.txtZIP.Location = new System.Drawing.Point(82, 24);
             this.txtZIP.Name = "txtZIP";
-            this.txtZIP.ParentOutlookForm = null;
             this.txtZIP.Properties.MaxLength = 256;
             this.txtZIP.Size = new System.Drawing.Size(77, 20);
             this.txtZIP.TabIndex = 3;

@@ -308,7 +308,7 @@ namespace jalsaRen.Core.GUI
         public override void SetControlValueFromString(string value)
         {
             // value can be guid, then it is relation target item guid, else it is custom text
-            if (Utility.IsGuid(value))
+            if (jalsaRen.Core.Utility.IsGuid(value))
             {
                 base.SetControlValueFromString(value);
             }

@@ -183,7 +183,7 @@ namespace jalsaRen.Core.GUI
             }
             catch (Exception e)
             {
-                Logger.LogEntry("ComboBox selection failed:\n " + Field + "\n" + e.ToString() + "\n", LogEntryType.ErrorUser);
+                Logger.LogEntry("ComboBox selection failed:\n " + Field + "\n" + e.ToString() + "\n", LogEntryType.leError);
                 _IsChanged = false;
             }
         }

@@ -79,7 +79,7 @@ namespace jalsaRen.Core.GUI
 
         #region properties
 
-        protected virtual ApplicationVisualStyle VisualStyle => ApplicationVisualStyle.Default;
+        protected virtual ApplicationVisualStyle VisualStyle => ApplicationVisualStyle.Classic;
 
         internal bool IsFormLayoutInitialized { get; set; }
 
@@ -488,7 +488,7 @@ namespace jalsaRen.Core.GUI
                 this.OptionsItemText.TextAlignMode = TextAlignMode.AlignInLayoutControl;
                 // Only layouts that are not of the default style get wider text spacing and group
                 // captions placed on top.
-                if (this.LayoutDefinitionOrigin == ApplicationVisualStyle.Default)
+                if (this.LayoutDefinitionOrigin == ApplicationVisualStyle.Classic)
                     return;
 
                 this.OptionsItemText.TextToControlDistance = 10;

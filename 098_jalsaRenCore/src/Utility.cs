@@ -373,5 +373,136 @@ namespace jalsaRen.Core
 
             return server.TrimEnd('/') + "/" + (page ?? string.Empty).TrimStart('/') + "?" + string.Join("&", query);
         }
+
+        /// <summary>
+        /// True for null and for a database null.
+        /// </summary>
+        public static bool IsNullOrDbNull(object value)
+        {
+            return value == null || value is DBNull;
+        }
+
+        /// <summary>
+        /// Handle of the main window of the current process (Outlook, the agent or the program).
+        /// </summary>
+        public static IntPtr GetMainWindowHandle()
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return process.MainWindowHandle;
+            }
+        }
+
+        /// <summary>
+        /// True on Windows 10 version 1607 (build 14393) or newer.
+        /// </summary>
+        public static bool IsWindows10V1607OrNewer()
+        {
+            var version = Environment.OSVersion;
+            return version.Platform == PlatformID.Win32NT && version.Version.Major >= 10 && version.Version.Build >= 14393;
+        }
+
+        /// <summary>
+        /// True inside the administration program.
+        /// </summary>
+        public static bool IsInsideAdminApp()
+        {
+            return IsInsideProcess("AdministrationApp");
+        }
+
+        /// <summary>
+        /// True inside Word (the Word add-in).
+        /// </summary>
+        public static bool IsInsideWordApp()
+        {
+            return IsInsideProcess("WINWORD");
+        }
+
+        /// <summary>
+        /// True inside Excel (the Excel add-in).
+        /// </summary>
+        public static bool IsInsideExcelApp()
+        {
+            return IsInsideProcess("EXCEL");
+        }
+
+        private static bool IsInsideProcess(string processName)
+        {
+            using (var process = Process.GetCurrentProcess())
+            {
+                return string.Equals(process.ProcessName, processName, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>
+        /// The colour mode of Windows apps, read from the user's personalization settings (light when unset).
+        /// </summary>
+        public static Enums.WindowsColorMode GetCurrentWindowsColorMode()
+        {
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize"))
+            {
+                return key?.GetValue("AppsUseLightTheme") is int useLightTheme && useLightTheme == 0
+                    ? Enums.WindowsColorMode.DarkMode
+                    : Enums.WindowsColorMode.LightMode;
+            }
+        }
+
+        /// <summary>
+        /// Splits "DOMAIN\user" or "user@domain" into the user name (returned) and the domain (empty when none).
+        /// </summary>
+        public static string GetUserNameAndDomain(string userNameWithDomain, out string domain)
+        {
+            domain = string.Empty;
+            if (string.IsNullOrEmpty(userNameWithDomain))
+                return userNameWithDomain;
+
+            int backslash = userNameWithDomain.IndexOf('\\');
+            if (backslash >= 0)
+            {
+                domain = userNameWithDomain.Substring(0, backslash);
+                return userNameWithDomain.Substring(backslash + 1);
+            }
+
+            int at = userNameWithDomain.IndexOf('@');
+            if (at >= 0)
+            {
+                domain = userNameWithDomain.Substring(at + 1);
+                return userNameWithDomain.Substring(0, at);
+            }
+
+            return userNameWithDomain;
+        }
+
+        private static readonly string[] FullNameColorCodes =
+        {
+            "#D13438", "#CA5010", "#986F0B", "#498205", "#038387", "#0078D4", "#8764B8", "#C239B3", "#7A7574", "#004E8C"
+        };
+
+        /// <summary>
+        /// HTML colour code of the avatar background for a name: the same name always gives the same colour.
+        /// </summary>
+        public static string GetColorCodeByFullName(string fullName)
+        {
+            int hash = 0;
+            foreach (char c in fullName ?? string.Empty)
+                hash = unchecked(hash * 31 + char.ToUpperInvariant(c));
+
+            return FullNameColorCodes[(hash & int.MaxValue) % FullNameColorCodes.Length];
+        }
+
+        /// <summary>
+        /// Converts the text value of a table definition entry to the given type (the text itself when no type is given).
+        /// </summary>
+        public static object GetObject(string value, Type type)
+        {
+            if (type == null || type == typeof(string))
+                return value;
+            if (type == typeof(Guid))
+                return new Guid(value);
+            if (type.IsEnum)
+                return Enum.Parse(type, value);
+
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -283,6 +283,11 @@ namespace jalsaRen.Core.OutlookAccess
             this.SetTypedUserProperty(propertyName, OlUserPropertyType.olText, value?.ToString(), addToFolderFields);
         }
 
+        public void SetDateTimeUserProperty(string propertyName, DateTime? value, bool addToFolderFields = false)
+        {
+            this.SetTypedUserProperty(propertyName, OlUserPropertyType.olDateTime, value, addToFolderFields);
+        }
+
         private void SetTypedUserProperty(string propertyName, OlUserPropertyType propertyType, object value, bool addToFolderFields)
         {
             if (value == null)

@@ -1111,6 +1111,20 @@ namespace jalsaRen.Core.OutlookAccess
       SetStringUserProperty("LinkWithNew-Folder", folderName, false);
     }
 
+    /// <summary>
+    /// The item that the mail is linked to by a general relation when it is imported (read by the e-mail import).
+    /// </summary>
+    public void SetGeneralLinkWithNewItem(Guid itemGuid, string folderName)
+    {
+      if (string.IsNullOrEmpty(folderName))
+      {
+        throw new ArgumentNullException("folderName");
+      }
+
+      SetGuidUserProperty("GeneralLinkWithNew-ItemId", itemGuid, false);
+      SetStringUserProperty("GeneralLinkWithNew-Folder", folderName, false);
+    }
+
     private static string ComputeHash(string subject, string sender, string recipients, DateTime sentOn, bool allowNoRecipients)
     {
       // "&&" binds tighter than "||". A missing sender always blocks the hash. Missing recipients

@@ -338,14 +338,14 @@ namespace jalsaRen.Core.Office
 
                 ApplicationSettings.ResetStaticCache(); // Refetch settings after login
                 ApplicationSettings.ShowWelcomeScreenDialog = false;
-                OutlookApplicationManager.Instance.UpdateMainRibbonButtonsAndMenus();
+                jalsaRen.Core.OutlookAccess.Library.UpdateMainRibbonButtonsAndMenus(OutlookApplicationManager.Instance);
             }
             else if (ApplicationSettings.WhatIsNewNotificationDisplayedForVersion != ApplicationSettings.Version &&
                      ChangeLogHelper.IsChangeLogAvailable(
                          ApplicationSettings.WhatIsNewNotificationDisplayedForVersion,
                          ApplicationSettings.Version))
             {
-                ShowAfterStartNotificationDialog(WelcomeScreenPages.WhatIsNew);
+                ShowAfterStartNotificationDialog(WelcomeScreenPages.WhatIsNewNotification);
             }
 
             // This must run before the database and synchronization start, so that they read the
@@ -771,7 +771,7 @@ namespace jalsaRen.Core.Office
                 token = null;
 
                 if (!string.IsNullOrEmpty(ApplicationSettings.AccessToken) ||
-                    new AuthorizeDialogHelper(_mainForm).TryToAuthorize(ref token, out alreadyEncrypted,
+                    new AuthorizeDialogHelper(_mainForm).TryToAuthorize(out token, out alreadyEncrypted,
                                                                         ApplicationSettings.Server,
                                                                         ApplicationSettings.UserName, true, false,
                                                                         ApplicationSettings.Password, true))
@@ -844,7 +844,7 @@ namespace jalsaRen.Core.Office
         /// </summary>
         private static void InitializeSynchronization()
         {
-            OutlookApplication.ForceLoad();
+            new OutlookApplication(OutlookApplication.GetRunningApplication()).ForceLoad();
 
             eStopSynchronization = new ManualResetEvent(false);
             _threadSynchronization = new Thread(InitializeSynchronizationThread, ApartmentState.STA)
@@ -897,7 +897,7 @@ namespace jalsaRen.Core.Office
                     Thread.RunInNewThread(ItemDetailHeaderElementsService.LoadItemDetailHeaderElements);
 
                     //If Wpf item detail is disabled this part is not necessary
-                    if (ApplicationSettings.SuppressComponentsPreInitializationAfterStart != ApplicationSettings.ComponentType.WpfItemDetail)
+                    if (ApplicationSettings.SuppressComponentsPreInitializationAfterStart != ApplicationSettings.ComponentType.WPF)
                     {
                         ItemDetailWindow.PreInitializeAsync();
                     }

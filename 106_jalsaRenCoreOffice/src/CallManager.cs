@@ -50,7 +50,7 @@ namespace jalsaRen.Core.Office
         {
             // check usage of telephone conntecting plugins
             if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(
-                Functionality.TelephoneConnecting))
+                Functionality.TapiIntegration))
             {
                 return;
             }
@@ -106,7 +106,7 @@ namespace jalsaRen.Core.Office
         {
             // check usage of telephone conntecting plugins
             if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(
-                Functionality.TelephoneConnecting))
+                Functionality.TapiIntegration))
             {
                 return;
             }

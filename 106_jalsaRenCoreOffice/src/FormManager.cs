@@ -229,7 +229,7 @@ namespace jalsaRen.Core.Office
 					// Private and GDPR are copied from the data item rather than from a control,
 					// so their values survive the switch even when they were not changed in a
 					// control.
-					foreach (string specialField in new[] { nameof(OutlookItem.Private), "GDPR" })
+					foreach (string specialField in new[] { "Private", "GDPR" })
 					{
 						if (openedItemDetail.DataItem.ContainsField(specialField))
 						{
@@ -256,7 +256,7 @@ namespace jalsaRen.Core.Office
 					KillForm(window);
 				}
 
-				Design.SetCurrentStyle(false);
+				GUI.Common.Design.SetCurrentStyle(false);
 
 				var parentToDisplay = new List<IDataItemDetailForm>();
 				foreach (var windowDescription in changedValues)
@@ -689,7 +689,7 @@ namespace jalsaRen.Core.Office
 								(string)parameters["InfoMessage"],
 								parameters.ContainsKey("WindowNotificationType")
 									? (GUI.WPF.Forms.Enums.NotificationType)parameters["WindowNotificationType"]
-									: GUI.WPF.Forms.Enums.NotificationType.Information);
+									: GUI.WPF.Forms.Enums.NotificationType.Info);
 						}
 						break;
 					}
@@ -940,7 +940,7 @@ namespace jalsaRen.Core.Office
 				permissionItem["OwnerGUID"] = PermissionsManager.UserGuid;
 				if (!PermissionsManager.RequestModulePermission(ModulePermission.mpView, permissionItem))
 				{
-					MessageBoxHelper.Warn(ResourceManager.GetResourceString("ITEM_DISPLAY_FORBIDDEN"));
+					MessageBoxHelper.Warn(GUI.ResourceManager.GetResourceString("ITEM_DISPLAY_FORBIDDEN"));
 					return null;
 				}
 
@@ -1138,7 +1138,7 @@ namespace jalsaRen.Core.Office
 			// We can merge only carts, which have same Currency.
 			if (!AreAllCartsHavingTheSameCurrency(itemsToMerge))
 			{
-				MessageBoxHelper.Warn(ResourceManager.GetResourceString("CARTS_TO_MERGE_HAS_DIFFERENT_CURRENCY"));
+				MessageBoxHelper.Warn(GUI.ResourceManager.GetResourceString("CARTS_TO_MERGE_HAS_DIFFERENT_CURRENCY"));
 				return;
 			}
 
@@ -1464,7 +1464,7 @@ namespace jalsaRen.Core.Office
 		{
 			if (!ApplicationSettings.IsDatabaseReady)
 			{
-				MessageBoxHelper.Inform(ResourceManager.GetResourceString("WAIT_FOR_1ST_SYNC_TO_FINISH"),
+				MessageBoxHelper.Inform(GUI.ResourceManager.GetResourceString("WAIT_FOR_1ST_SYNC_TO_FINISH"),
 					MessageBoxButtons.OK);
 				return false;
 			}
@@ -1482,7 +1482,7 @@ namespace jalsaRen.Core.Office
 				}
 				else
 				{
-					ShowWarning(ResourceManager.GetResourceString("ITEM_CREATION_FORBIDDEN"));
+					ShowWarning(GUI.ResourceManager.GetResourceString("ITEM_CREATION_FORBIDDEN"));
 					return false;
 				}
 			}
@@ -1495,7 +1495,7 @@ namespace jalsaRen.Core.Office
 			}
 			else
 			{
-				ShowWarning(ResourceManager.GetResourceString("ITEM_DISPLAY_FORBIDDEN"));
+				ShowWarning(GUI.ResourceManager.GetResourceString("ITEM_DISPLAY_FORBIDDEN"));
 				WindowManager.SynchronizeAllData($"Item '{itemGuid}' cannot be displayed because the user does no longer have access to it.");
 				return false;
 			}

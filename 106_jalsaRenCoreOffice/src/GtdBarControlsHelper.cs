@@ -468,7 +468,7 @@ namespace jalsaRen.Core.Office
 							// A task not yet in the store is imported and, when that succeeds, the
 							// whole method returns, so neither this task nor any later one gets
 							// the follow-up.
-							if( !taskDescriptor.ItemGuid.HasValue || !itemStore.ItemExists( taskDescriptor ) )
+							if( !taskDescriptor.ItemGuid.HasValue || !itemStore.ItemExists( taskDescriptor.ItemGuid.Value, taskDescriptor.FolderName ) )
 							{
                                 var importResult = ImportResult.ItemNotFound;
 

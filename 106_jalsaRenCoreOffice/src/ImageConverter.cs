@@ -79,7 +79,7 @@ namespace jalsaRen.Core.Office
 		public static void SetPictureAsButtonFace(Microsoft.Office.Core.CommandBarButton commandBarButton, string pictureName)
 		{
 			// Always the 16 px icon, the size used for command bar faces.
-			Bitmap storedPicture = ResourceManager.Instance.GetIconAsBitmap(pictureName, IconSizes.Size16);
+			Bitmap storedPicture = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(pictureName, IconSizes.Size16);
 			SetPictureAsButtonFace(commandBarButton, storedPicture);
 		}
 	}

@@ -19,6 +19,7 @@ using ButtonPredefines = DevExpress.XtraEditors.Controls.ButtonPredefines;
 using ChangingEventArgs = DevExpress.XtraEditors.Controls.ChangingEventArgs;
 using OpenLinkEventArgs = DevExpress.XtraEditors.Controls.OpenLinkEventArgs;
 
+using MessageBoxHelper = jalsaRen.Core.Administration.AdministrationPage.MessageBoxHelper;
 namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 {
     internal partial class AccountingUnitListBox : XtraUserControl, ICheckConfigurationControl
@@ -314,7 +315,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 
         private void UpdateCheckStatus()
         {
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 // Loading is skipped while the parent check has failed, and the combo is filled
                 // only after OnLoad has set isLoaded.

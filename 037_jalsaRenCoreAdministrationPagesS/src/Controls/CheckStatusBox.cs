@@ -76,7 +76,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
                 // actions off the UI thread.
                 this.SafeInvoke(new MethodInvoker(() =>
                 {
-                    SvgImage image = ResourceManager.Instance.GetFluentUIScalableBitmap(imageResourceName).SvgImage.GetColorizedImage(colorHtmlCode);
+                    SvgImage image = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap(imageResourceName).SvgImage.GetColorizedImage(colorHtmlCode);
 
                     // The icon is rendered at 16 by 16 scaled for the current DPI and centred in
                     // the box.

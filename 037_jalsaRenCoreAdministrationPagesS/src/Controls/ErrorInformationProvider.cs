@@ -24,8 +24,8 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
         {
             InitializeComponent();
 
-            showErrorDetailText = ResourceManager.Instance.GetString("ERRFORM_SHOWERRORDETAIL");
-            hideErrorDetailText = ResourceManager.Instance.GetString("ERRFORM_HIDEERRORDETAIL");
+            showErrorDetailText = jalsaRen.Core.GUI.Common.ResourceManager.Instance.GetString("ERRFORM_SHOWERRORDETAIL");
+            hideErrorDetailText = jalsaRen.Core.GUI.Common.ResourceManager.Instance.GetString("ERRFORM_HIDEERRORDETAIL");
 
             hlShowErrorDetails.Text = showErrorDetailText;
         }

@@ -33,7 +33,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
                 largeImageCollection.ImageSize = new System.Drawing.Size(targetSize, targetSize);
             }
 
-            ResourceManager resourceManager = ResourceManager.Instance;
+            jalsaRen.Resources.ResourceManager resourceManager = jalsaRen.Resources.ResourceManager.Instance;
 
             // Order matters: index 0 is the current-module reset and index 1 the all-modules
             // reset, matching the buttons' LargeImageIndex.

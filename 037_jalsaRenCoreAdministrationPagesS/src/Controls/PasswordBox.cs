@@ -98,7 +98,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
         /// </summary>
         private void UpdateCheckStatus()
         {
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 if (this.parentControl.CheckStatus != CheckStatusBox.CheckStatusType.Failed && this.CheckPohodaAccess())
                 {

@@ -86,7 +86,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
         /// </summary>
         internal void UpdateCheckStatus(bool resetConfigurationCheck = false)
         {
-            Design.DisplayWaitCursor(() =>
+            GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 if (!resetConfigurationCheck && !this.executablePathChanged)
                 {

@@ -391,7 +391,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             this.tabPage.PageEnabled = true;
             // The error icon replaces the status icon and the tab stays enabled, so the error
             // details and retry remain reachable.
-            var svgImage = ResourceManager.Instance.GetFluentUIScalableBitmap("Error").SvgImage.GetColorizedImage("#a80000");
+            var svgImage = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("Error").SvgImage.GetColorizedImage("#a80000");
             this.tabPage.ImageOptions.Image = svgImage.Render(DevExpressGuiHelper.GetDpiScaledSize(16, 16));
         }
 
@@ -404,7 +404,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             {
                 this.licMappingGrid.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 
-                this.repositoryItemButtonDelete.Buttons[0].ImageOptions.SvgImage = ResourceManager.Instance.GetFluentUIScalableBitmap("Delete").SvgImage;
+                this.repositoryItemButtonDelete.Buttons[0].ImageOptions.SvgImage = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("Delete").SvgImage;
                 this.repositoryItemButtonDelete.Buttons[0].ImageOptions.SvgImageSize = new Size(16, 16);
 
                 const string captionFieldName = "FieldName";
@@ -771,7 +771,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             if (DevExpressGuiHelper.IsHigherDpiScaledUsed())
             {
                 var size = DevExpressGuiHelper.GetDpiScaledSize(16);
-                image = ResourceManager.Instance.ResizeImage(image, size, size);
+                image = jalsaRen.Resources.ResourceManager.Instance.ResizeImage(image, size, size);
             }
 
             this.tabPage.ImageOptions.Image = image;
@@ -978,7 +978,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             this.mappingRestrictionPanel.Visible = true;
             this.UpdateMappingRestrictionPosition();
 
-            var iconBitmap = ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock");
+            var iconBitmap = jalsaRen.Resources.ResourceManager.Instance.GetFluentUIScalableBitmap("FeatureLock");
             this.mappingRestrictionIconBox.Image = iconBitmap.Render(DevExpressGuiHelper.GetDpiScaledSize(32, 32));
             this.mappingRestrictionTextBox.Text = this.GetResourceString("MappingRestrictionTip").Format(restriction.GetRequiredEditionLocalizedString());
 

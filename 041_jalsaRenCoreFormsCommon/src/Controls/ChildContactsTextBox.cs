@@ -9,7 +9,6 @@ using jalsaRen.Core.FormsCommon.Helpers;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Filtering;
-using jalsaRen.Core.Objects.Interfaces;
 
 namespace jalsaRen.Core.FormsCommon.Controls
 {

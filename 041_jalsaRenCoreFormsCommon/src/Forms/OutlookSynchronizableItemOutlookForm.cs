@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Enumerations;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.GUI.Data.BusinessObjects;
 using jalsaRen.Core.GUI.EventArgs;

@@ -561,7 +561,7 @@ namespace jalsaRen.Core.GUI.Base
                 // active form keeps the popup open, unless the handle is the main window.
                 if (hWnd != wpfWindowHandle) {
                     Form activeForm = activeControl as Form;
-                    if ((null == activeForm || activeForm == this || activeForm.Owner == this) && !(Utility.GetMainWindowHandle() == hWnd))
+                    if ((null == activeForm || activeForm == this || activeForm.Owner == this) && !(jalsaRen.Core.Utility.GetMainWindowHandle() == hWnd))
                         return;
                 }
 

@@ -296,7 +296,7 @@ namespace jalsaRen.Core.GUI.Base
 
 		public bool IsLayoutStoreInitialized => !string.IsNullOrEmpty(CurrentSettingsBasePath);
 
-		public virtual bool CanShowFooterPanel => !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.GridFooterPanel);
+		public virtual bool CanShowFooterPanel => !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.GridRowSummary);
 
 		protected internal Guid? GetRowItemGuid(int rowHandle)
 		{
@@ -1266,7 +1266,7 @@ namespace jalsaRen.Core.GUI.Base
 					{
 						string fullName = string.Concat(firstName, lastName).Replace(default(char).ToString(), null);
 
-						e.Cache.FillEllipse(ColorTranslator.FromHtml(Utility.GetColorCodeByFullName(fullName)), iconBounds);
+						e.Cache.FillEllipse(ColorTranslator.FromHtml(jalsaRen.Core.Utility.GetColorCodeByFullName(fullName)), iconBounds);
 
 						e.Cache.DrawString(fullName, new Font("Segoe UI Semibold", 12), new SolidBrush(Color.White), iconBounds,
 							new StringFormatInfo(new StringFormat()
@@ -2714,9 +2714,9 @@ namespace jalsaRen.Core.GUI.Base
 		{
 			var readPermission = PermissionsManager.RequestColumnPermission(folderName, columnName);
 
-			return readPermission != ColumnPermissionType.ReadAccess
-				   && readPermission != ColumnPermissionType.NoAccess
-				   && readPermission != ColumnPermissionType.SoftLock;
+			return readPermission != ColumnPermissionType.Readonly
+				   && readPermission != ColumnPermissionType.None
+				   && readPermission != ColumnPermissionType.Invisible;
 		}
 
 		/// <summary>
@@ -2872,7 +2872,7 @@ namespace jalsaRen.Core.GUI.Base
 					var imageFieldColumnDefinition = ViewDefinition.GetColumn(iconColumnMappingField);
 					foreach (var imageItemDefinition in column.ImageItems)
 					{
-						var imageItemValue = Utility.GetObject(imageItemDefinition.Value, imageItemDefinition.Type);
+						var imageItemValue = jalsaRen.Core.Utility.GetObject(imageItemDefinition.Value, imageItemDefinition.Type);
 
 						if (imageFieldColumnDefinition != null && imageItemDefinition.Type == typeof(string) && !string.IsNullOrEmpty(imageFieldColumnDefinition.EnumType))
 						{

@@ -447,7 +447,7 @@ namespace jalsaRen.Core.GUI.Base
             this.groupBoxVisibilityToggleBarButtonItem.ItemClick += this.OnGroupBoxVisibilityToggleBarButtonItemItemClick;
             this.editViewBarButtonItem.LinksPersistInfo.Add(new LinkPersistInfo(this.groupBoxVisibilityToggleBarButtonItem));
 
-            FunctionalityRestrictingBarButtonItem conditionalFormatingBarButtonItem = new FunctionalityRestrictingBarButtonItem(Functionality.CanUseXGConditionalFormatting);
+            FunctionalityRestrictingBarButtonItem conditionalFormatingBarButtonItem = new FunctionalityRestrictingBarButtonItem(Functionality.GridConditionalFormating);
             conditionalFormatingBarButtonItem.Name = "conditionalFormatingBarButtonItem";
             conditionalFormatingBarButtonItem.Caption = GridLocalizer.Active.GetLocalizedString(GridStringId.FormatConditionCaption);
             conditionalFormatingBarButtonItem.ItemClick += this.OnConditionalFormatingBarButtonItemItemClick;
@@ -539,10 +539,10 @@ namespace jalsaRen.Core.GUI.Base
                             functionalityRestriction = null;
                             break;
                         case GridViewType.UserViews:
-                            functionalityRestriction = Functionality.CanUseSetOfPublicSavedGridViews;
+                            functionalityRestriction = Functionality.UserViews;
                             break;
                         case GridViewType.SharedUserViews:
-                            functionalityRestriction = Functionality.CanUseSharedUserSavedGridViews;
+                            functionalityRestriction = Functionality.SharedUserViews;
                             break;
                         default:
                             throw new NotImplementedException();

@@ -171,7 +171,7 @@ namespace jalsaRen.Core.GUI.Data
                 return false;
 
             // Copy prevented if user has no permissions to modify target item.
-            if (!this.permissionsManager.RequestModulePermission(ModulePermission.AddEditContacts, this.copyToItem))
+            if (!this.permissionsManager.RequestModulePermission(ModulePermission.Edit, this.copyToItem))
                 return false;
 
             // Copy prevented if compare returns true, which means that copy operation will not change target address,

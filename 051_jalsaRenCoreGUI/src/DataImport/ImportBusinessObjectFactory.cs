@@ -1,4 +1,5 @@
 using System;
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.DataImporter.Data.ImportItems;
@@ -53,16 +54,16 @@ namespace jalsaRen.Core.GUI.DataImport
             // campaign responses included unless they pass Journal, throws.
             switch (folderName)
             {
-                case ItemStore.ItemFolderNames.Companies:
-                case ItemStore.ItemFolderNames.Contacts:
+                case Tables.Companies:
+                case Tables.Contacts:
                     return new GeneralImportBusinessObject(itemGuid.Value, itemStore, importItemContainer);
-                case ItemStore.ItemFolderNames.Goods:
+                case Tables.Goods:
                     return new ImportGoodBusinessObject(itemGuid.Value, itemStore, importItemContainer);
-                case ItemStore.ItemFolderNames.Leads:
+                case Tables.Leads:
                     return new ImportLeadBusinessObject(itemGuid.Value, itemStore, importItemContainer);
-                case ItemStore.ItemFolderNames.Projects:
+                case Tables.Projects:
                     return new ImportProjectBusinessObject(itemGuid.Value, itemStore, importItemContainer);
-                case ItemStore.ItemFolderNames.Journal:
+                case Tables.Journal:
                     return new ImportJournalBusinessObject(itemGuid.Value, itemStore, importItemContainer);
                 default:
                     throw new InvalidOperationException($"'{folderName}' is unsupported FolderName");

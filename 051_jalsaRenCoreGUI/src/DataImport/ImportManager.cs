@@ -6,6 +6,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Internal;
 using DevExpress.LookAndFeel;
 
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.DataImporter.ImportServices;
 using jalsaRen.Core.Extensions;
@@ -45,17 +46,17 @@ namespace jalsaRen.Core.GUI.DataImport
 
             switch (folderName)
             {
-                case ItemStore.ItemFolderNames.Companies:
+                case Tables.Companies:
                     return new CompaniesImportServicesFactory();
-                case ItemStore.ItemFolderNames.Contacts:
+                case Tables.Contacts:
                     return new ContactsImportServicesFactory();
-                case ItemStore.ItemFolderNames.Goods:
+                case Tables.Goods:
                     return new GoodsImportServicesFactory();
-                case ItemStore.ItemFolderNames.Journal:
+                case Tables.Journal:
                     return new JournalImportServicesFactory();
-                case ItemStore.ItemFolderNames.Leads:
+                case Tables.Leads:
                     return new LeadsImportServicesFactory();
-                case ItemStore.ItemFolderNames.Projects:
+                case Tables.Projects:
                     return new ProjectsImportServicesFactory();
                 default:
                     throw new NotSupportedException($"'{folderName}' folder is not supported for import data from Excel");
@@ -77,7 +78,7 @@ namespace jalsaRen.Core.GUI.DataImport
 	    {
 		    // Campaign responses go into the Journal folder, but with a factory bound to the
 		    // marketing item instead of the default Journal factory.
-		    StartImport(ItemStore.ItemFolderNames.Journal, new JournalImportServicesFactory(marketingItem), parent, excelFile, onCancelImportPrompt);
+		    StartImport(Tables.Journal, new JournalImportServicesFactory(marketingItem), parent, excelFile, onCancelImportPrompt);
 		}
 
         /// <summary>

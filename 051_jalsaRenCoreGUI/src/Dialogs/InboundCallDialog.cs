@@ -44,7 +44,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
 
       // The tone plays only when the call is still ringing at the first activation. A call
       // answered or closed before the window first shows stays silent.
-      if (phoneCall.CallState == CallState.Ringing) {
+      if (phoneCall.CallState == CallState.Offering) {
         soundPlayer.PlayRingoutTone();
       }
     }
@@ -54,14 +54,14 @@ namespace jalsaRen.Core.GUI.Dialogs {
     /// click does not answer twice.
     /// </summary>
     protected override void OnAnswerCallRequest() {
-      if (phoneCall.CallState == CallState.Ringing) {
+      if (phoneCall.CallState == CallState.Offering) {
         ((IncomingCall)phoneCall).Answer();
       }
     }
 
     protected override void CheckCallStatus() {
       // Any state other than Closed keeps the window open.
-      if (phoneCall.CallState != CallState.Closed) return;
+      if (phoneCall.CallState != CallState.Disconnected) return;
       Close();
     }
 

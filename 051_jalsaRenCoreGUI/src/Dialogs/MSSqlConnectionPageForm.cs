@@ -123,7 +123,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 
             try
             {
-                DbConnectionCheckResult basicCheck = DbConnectionCheckResult.ConnectionFailed;
+                DbConnectionCheckResult basicCheck = DbConnectionCheckResult.UnknownError;
                 bool b;
 
                 // The server login is checked against "master" rather than the chosen database, so
@@ -150,7 +150,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             catch
             {
                 this.Cursor = Cursors.Default;
-                string message = GetMessageFromConnectionCheckResult(DbConnectionCheckResult.ConnectionFailed);
+                string message = GetMessageFromConnectionCheckResult(DbConnectionCheckResult.UnknownError);
                 MessageBox.ShowUnlocalized(null, message, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -246,7 +246,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             string resultConnectionString = null;
             this.Cursor = Cursors.WaitCursor;
 
-            DbConnectionCheckResult checkResult = DbConnectionCheckResult.ConnectionFailed;
+            DbConnectionCheckResult checkResult = DbConnectionCheckResult.UnknownError;
             bool databaseStructureCreated = false;
 
             try
@@ -313,7 +313,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         private string GetMessageFromConnectionCheckResult(DbConnectionCheckResult result)
         {
             // The resource key is the enum type name, an underscore and the member name, for
-            // example "DbConnectionCheckResult_ConnectionFailed".
+            // example "DbConnectionCheckResult_UnknownError".
             return global::jalsaRen.Core.ResourceManager.GetResourceString(Assembly.GetAssembly(this.GetType()), typeof(DbConnectionCheckResult).Name + "_" + result.ToString());
         }
     }

@@ -68,7 +68,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             boundObject = new BoundObject(this);
 
             LookAndFeel.UseDefaultLookAndFeel = false;
-            LookAndFeel.SetSkinStyle(Office2016.GetOfficeSkinName(Office2016Schemes.GrayMedium));
+            LookAndFeel.SetSkinStyle(Office2016.GetOfficeSkinName(Office2016Schemes.MediumGrey));
 
             LoadUrl();
         }

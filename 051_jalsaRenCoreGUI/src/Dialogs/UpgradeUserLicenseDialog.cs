@@ -101,9 +101,9 @@ namespace jalsaRen.Core.GUI.Dialogs {
                 formWidth = TWO_EDITIONS_TO_COMPARE_WIDTH;
             } else if (UserLicenseLocalHelper.Instance.CurrentFeaturesAndEditions.TryGetValue(restriction.AvailableInFeature, out Edition availableEdition) && availableEdition != Edition.EditionNone) {
                 formWidth = TWO_EDITIONS_TO_COMPARE_WIDTH;
-            } else if (restriction.AvailableInEdition == Edition.Corporate || restriction.AvailableInEdition == Edition.Professional) {
+            } else if (restriction.AvailableInEdition == Edition.Enterprise || restriction.AvailableInEdition == Edition.Professional) {
                 formWidth = THREE_EDITIONS_TO_COMPARE_WIDTH;
-            } else if (restriction.AvailableInEdition == Edition.Essential) {
+            } else if (restriction.AvailableInEdition == Edition.Basic) {
                 formWidth = TWO_EDITIONS_TO_COMPARE_WIDTH;
             } else {
                 formWidth = ONE_EDITION_WIDTH;

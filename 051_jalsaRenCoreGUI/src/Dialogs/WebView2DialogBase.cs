@@ -209,7 +209,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 case "log":
                 case "debug":
                 case "info":
-                    logEntryType = LogEntryType.Information;
+                    logEntryType = LogEntryType.leDebug;
                     break;
                 case "warning":
                     logEntryType = LogEntryType.leWarning;

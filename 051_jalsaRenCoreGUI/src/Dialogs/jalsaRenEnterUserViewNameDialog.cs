@@ -148,7 +148,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         {
             // When sharing is restricted, the checkbox is either hidden or kept visible as
             // restricted, depending on the application setting.
-            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.ShareUserViewsFolders, out _))
+            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.SharedUserViews, out _))
             {
                 if (!ApplicationSettings.ShowFeaturesRestrictedByCurrentLicence)
                 {
@@ -159,7 +159,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 }
                 else
                 {
-                    this.chkShareWithEveryone.RestrictedByFunctionality = Licence.Enumerations.Functionality.ShareUserViewsFolders;
+                    this.chkShareWithEveryone.RestrictedByFunctionality = Licence.Enumerations.Functionality.SharedUserViews;
                 }
             }
         }

@@ -155,7 +155,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 return false;
 
             EditableCategoryItem item = (EditableCategoryItem)this.gridView.GetRow(this.gridView.FocusedRowHandle);
-            return this.permissionsManager.RequestModulePermission(ModulePermission.EditCategory, item);
+            return this.permissionsManager.RequestModulePermission(ModulePermission.Edit, item);
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 return false;
 
             EditableCategoryItem category = (EditableCategoryItem)this.gridView.GetRow(rowHandle.GetValueOrDefault(this.gridView.FocusedRowHandle));
-            return this.permissionsManager.RequestModulePermission(ModulePermission.DeleteCategory, category);
+            return this.permissionsManager.RequestModulePermission(ModulePermission.Delete, category);
         }
 
         void OnLoad(object sender, System.EventArgs e)

@@ -55,15 +55,12 @@ namespace jalsaRen.Core.GUI.Forms
 				string columnName2 = associatedAdditionalField.ColumnName;
 				switch (associatedAdditionalField.Type)
 				{
-				case AdditionalFieldType.Icq:
-				case AdditionalFieldType.Skype:
-				case AdditionalFieldType.Boolean:
+				case AdditionalFieldType.LinkTextBox:
 				case AdditionalFieldType.CheckBox:
-				case AdditionalFieldType.RadioButton:
-				case AdditionalFieldType.Text:
+				case AdditionalFieldType.TextBox:
 					targetForm.SetControlValue(columnName2, sourceItem[columnName]);
 					continue;
-				case AdditionalFieldType.Link:
+				case AdditionalFieldType.Relation:
 				{
 					// Link fields copy the single related item rather than the raw cell value; the
 					// upper-cased source column name serves as the relation type.
@@ -79,7 +76,7 @@ namespace jalsaRen.Core.GUI.Forms
 					targetForm.SetControlValue(columnName2, copyOfAdditionalFieldComboBox);
 					continue;
 				}
-				case AdditionalFieldType.GroupBox:
+				case AdditionalFieldType.MultiSelectComboBox:
 				{
 					Guid[] relatedEnumValueItemsIdentifiers = EnumValuesRelationsHelper.GetRelatedEnumValueItemsIdentifiers(itemStore, sourceItem, columnName);
 					// An empty selection leaves the target control unchanged rather than clearing

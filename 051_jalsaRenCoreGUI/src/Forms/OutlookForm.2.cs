@@ -396,7 +396,7 @@ namespace jalsaRen.Core.GUI.Forms
 
 			// Relation and categorize buttons need a created item. They also need either edit
 			// rights or a global setting that allows relations on non-editable items.
-			Boolean isNotEditableRelationsButtonsEnabled = DataItemCreated && (isItemEditable || globalSettingsManager.AllowAddRelationsToNonEditableItems == jalsaRen.Core.Enums.AddRelationsToNonEditableItemsTypes.Enabled);
+			Boolean isNotEditableRelationsButtonsEnabled = DataItemCreated && (isItemEditable || globalSettingsManager.AllowAddRelationsToNonEditableItems == jalsaRen.Core.Enums.AddRelationsToNonEditableItemsTypes.Allow);
 
 			// A relation button with an empty popup menu would open nothing, so it is also
 			// disabled.

@@ -646,7 +646,7 @@ namespace jalsaRen.Core.GUI.Forms
                         return;
                     }
 
-                case ModulePermissionRule.Records:
+                case ModulePermissionRule.mprAll:
                     {
                         barButtonHistory.Visibility = BarItemVisibility.Always;
                         // For a record that has not been created yet, the button is shown but

@@ -337,9 +337,9 @@ namespace jalsaRen.Core.GUI.Forms
 
 		private void OnApplicationVisualStyleToggleCheckedChanged( object sender, System.EventArgs e )
 		{
-			// Only an explicit false selects Standard; any other edit value, including null,
-			// selects Extended.
-			this.ChangeApplicationVisualStyle( Equals( barToggleSwitchApplicationVisualStyle.EditValue, false ) ? ApplicationVisualStyle.Standard : ApplicationVisualStyle.Extended );
+			// Only an explicit false selects Classic; any other edit value, including null,
+			// selects Modern.
+			this.ChangeApplicationVisualStyle( Equals( barToggleSwitchApplicationVisualStyle.EditValue, false ) ? ApplicationVisualStyle.Classic : ApplicationVisualStyle.Modern );
 		}
 
 		/// <summary>

@@ -282,7 +282,7 @@ namespace jalsaRen.Core.GUI.Forms
  			this.barButtonPrivateItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
  			this.barButtonPrivateItem.Id = 9;
  			this.barButtonPrivateItem.Name = "barButtonPrivateItem";
- 			this.barButtonPrivateItem.RestrictedByFunctionality = jalsaRen.Core.Licence.Enumerations.Functionality.Crm_PrivateItems;
+ 			this.barButtonPrivateItem.RestrictedByFunctionality = jalsaRen.Core.Licence.Enumerations.Functionality.PrivateItems;
  			this.barButtonPrivateItem.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.SmallWithText;
  			this.barButtonPrivateItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.OnPrivateItemButtonClick);
  			// 
@@ -441,7 +441,7 @@ namespace jalsaRen.Core.GUI.Forms
  			this.barButtonHistory.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
  			this.barButtonHistory.Id = 31;
  			this.barButtonHistory.Name = "barButtonHistory";
- 			this.barButtonHistory.RestrictedByFunctionality = jalsaRen.Core.Licence.Enumerations.Functionality.Crm_History;
+ 			this.barButtonHistory.RestrictedByFunctionality = jalsaRen.Core.Licence.Enumerations.Functionality.HistoryTracking;
  			this.barButtonHistory.RibbonStyle = ((DevExpress.XtraBars.Ribbon.RibbonItemStyles)((DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large | DevExpress.XtraBars.Ribbon.RibbonItemStyles.SmallWithText)));
  			this.barButtonHistory.Tag = OutlookForm.ViewType.History;
  			this.barButtonHistory.Translate = "MI_History";

@@ -570,7 +570,7 @@ public partial class OutlookForm : RibbonFormBase, IDataItemDetailForm, IResourc
 		// A style queued to take effect after restart wins over the current one, so the switch
 		// shows the style the next start will use. The handler is attached afterwards so that this
 		// initial assignment does not trigger a style change.
-		barToggleSwitchApplicationVisualStyle.EditValue = (ApplicationSettings.ApplicationVisualStyleAfterRestart ?? ApplicationSettings.ApplicationVisualStyle) == ApplicationVisualStyle.FluentUI;
+		barToggleSwitchApplicationVisualStyle.EditValue = (ApplicationSettings.ApplicationVisualStyleAfterRestart ?? ApplicationSettings.ApplicationVisualStyle) == ApplicationVisualStyle.Modern;
 		barToggleSwitchApplicationVisualStyle.EditValueChanged += OnApplicationVisualStyleToggleCheckedChanged;
 		InitializeRelationsMenu();
 		InitializeExportToWordMenu();

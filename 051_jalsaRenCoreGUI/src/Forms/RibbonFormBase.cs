@@ -46,7 +46,7 @@ namespace jalsaRen.Core.GUI.Forms
 				PersistState = new PersistWindowState(this);
 				PersistState.RestoreWindowState(FormWindowState.Normal);
 			}
-			if (OfficeUtils.CurrentOfficeSkinVersion == OfficeSkinVersion.Office2016Colorful)
+			if (OfficeUtils.CurrentOfficeSkinVersion == OfficeSkinVersion.Office2016)
 			{
 				base.AllowFormGlass = DevExpress.Utils.DefaultBoolean.False;
 			}

@@ -133,13 +133,13 @@ namespace jalsaRen.Core.GUI.Grid
             object from = row[CurrencyExchangeRatesGrid.FROM_COLUMN];
             object to = row[CurrencyExchangeRatesGrid.TO_COLUMN];
 
-            if (Utility.IsNullOrDbNull(from))
+            if (jalsaRen.Core.Utility.IsNullOrDbNull(from))
             {
                 errorText = this.GetResourceString("FieldFromIsEmpty");
                 return false;
             }
 
-            if (Utility.IsNullOrDbNull(to))
+            if (jalsaRen.Core.Utility.IsNullOrDbNull(to))
             {
                 errorText = this.GetResourceString("FieldToIsEmpty");
                 return false;
@@ -160,13 +160,13 @@ namespace jalsaRen.Core.GUI.Grid
             object inputCurrency = row[CurrencyExchangeRatesGrid.INPUT_CURRENCY_COLUMN];
             object outputCurrency = row[CurrencyExchangeRatesGrid.OUTPUT_CURRENCY_COLUMN];
 
-            if (Utility.IsNullOrDbNull(inputCurrency))
+            if (jalsaRen.Core.Utility.IsNullOrDbNull(inputCurrency))
             {
                 errorText = this.GetResourceString("FieldInputCurrencyIsEmpty");
                 return false;
             }
 
-            if (Utility.IsNullOrDbNull(outputCurrency))
+            if (jalsaRen.Core.Utility.IsNullOrDbNull(outputCurrency))
             {
                 errorText = this.GetResourceString("FieldOutputCurrencyIsEmpty");
                 return false;

@@ -262,10 +262,10 @@ namespace jalsaRen.Core.GUI.Grid
                     // must be added here.
                     switch (ApplicationSettings.ApplicationVisualStyle)
                     {
-                        case ApplicationVisualStyle.TwoLevelMenu:
+                        case ApplicationVisualStyle.Classic:
                             checkIfParentItemExistsOnAddRelationWithCheck = true;
                             break;
-                        case ApplicationVisualStyle.RibbonMenu:
+                        case ApplicationVisualStyle.Modern:
                             checkIfParentItemExistsOnAddRelationWithCheck = false;
                             break;
                         default:
@@ -417,7 +417,7 @@ namespace jalsaRen.Core.GUI.Grid
             {
                 // The global setting can allow links on read-only items. Otherwise the parent must
                 // be editable.
-                if (GlobalSettingsManager.AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.createLinkEvenIfItemIsReadOnly || relationGridParent.IsEditable())
+                if (GlobalSettingsManager.AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.Allow || relationGridParent.IsEditable())
                 {
                     if (subMenuItem.Items.Count > 0)
                     {

@@ -1777,7 +1777,7 @@ namespace jalsaRen.Core.GUI.Grid
 		protected virtual void ImportDocuments(string[] fileNames)
 		{
 			using (DocumentImporterWithProgress importer = new DocumentImporterWithProgress(
-				new WindowWrapper(Utility.GetMainWindowHandle()),
+				new WindowWrapper(jalsaRen.Core.Utility.GetMainWindowHandle()),
 				this.ItemStore,
 				fileNames,
 				null))
@@ -1793,7 +1793,7 @@ namespace jalsaRen.Core.GUI.Grid
 		protected virtual void ImportEmails(MailItem[] mailItems)
 		{
 			EmailImporterWithProgressDialog.ImportEmailItems(
-				new WindowWrapper(Utility.GetMainWindowHandle()),
+				new WindowWrapper(jalsaRen.Core.Utility.GetMainWindowHandle()),
 				this.ItemStore,
 				mailItems,
 				this.PermissionsManager,
@@ -1834,7 +1834,7 @@ namespace jalsaRen.Core.GUI.Grid
 		private bool IsShowEmailCampaignStatisticsMenuItemEnabled()
 		{
 			// When the license restricts campaign statistics, the item is always enabled.
-			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.EmailCampaignStatistics))
+			if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ProfessionalEmailCampaignsAdvancedStatistics))
 			{
 				return true;
 			}
@@ -2217,7 +2217,7 @@ namespace jalsaRen.Core.GUI.Grid
 				return null;
 			}
 
-			return new FunctionalityRestrictingMenuItem(Functionality.EmailCampaignStatistics, ModuleManager.GetModuleResourceString("Marketing", "CheckMarketingResults"))
+			return new FunctionalityRestrictingMenuItem(Functionality.ProfessionalEmailCampaignsAdvancedStatistics, ModuleManager.GetModuleResourceString("Marketing", "CheckMarketingResults"))
 			{
 				Image = ResourceManager.Instance.GetIconAsBitmap("MarketingStatistics", IconSizes.Size16)
 			};
@@ -2624,7 +2624,7 @@ namespace jalsaRen.Core.GUI.Grid
 			}
 
 			// Don't display these context menu items if Outlook minimum version is not installed
-			if (OutlookApplicationManager.Instance.OutlookVersionType == OfficeVersionType.Outlook2003OrEarlier)
+			if (OutlookApplicationManager.Instance.OutlookVersionType == OfficeVersionType.Office2003)
 			{
 				return false;
 			}
@@ -2653,7 +2653,7 @@ namespace jalsaRen.Core.GUI.Grid
 			}
 
 			// Don't display these context menu items if Outlook minimum version is not installed
-			if (OutlookApplicationManager.Instance.OutlookVersionType == OfficeVersionType.Outlook2003OrEarlier)
+			if (OutlookApplicationManager.Instance.OutlookVersionType == OfficeVersionType.Office2003)
 			{
 				return false;
 			}
@@ -3457,7 +3457,7 @@ namespace jalsaRen.Core.GUI.Grid
 			{
 				switch (mandatoryType)
 				{
-					case ColumnMandatoryType.MandatoryOptional:
+					case ColumnMandatoryType.Optional:
 						if (MessageBoxHelper.Ask(this.GetResourceString("QuestionOptionalMandatoryFieldIsEmpty"), MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
 						{
 							return false;
@@ -3827,7 +3827,7 @@ namespace jalsaRen.Core.GUI.Grid
 					HyperlinkHelper.Open(e.ColumnDefinition.LinkType, clickToCallSchemeString + e.Link.RemoveWhiteSpaces());
 					e.Handled = true;
 					break;
-				case LinkTypes.ModuleSpecific:
+				case LinkTypes.Custom:
 					throw new NotImplementedException("Only relation grids supports custom processing of hyper links");
 				default:
 					HyperlinkHelper.Open(e.ColumnDefinition.LinkType, e.Link);

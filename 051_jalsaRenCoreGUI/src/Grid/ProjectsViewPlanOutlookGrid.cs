@@ -132,7 +132,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			// In the OutlookCalendar planning type, rows are not merged by project; elsewhere
 			// consecutive rows of the same project merge.
-			if (projectsResourcesPlanningType == ProjectsResourcesPlanningType.OutlookCalendar)
+			if (projectsResourcesPlanningType == ProjectsResourcesPlanningType.UsingCalendar)
 				return;	// No merging, with OutlookCalendar type of calculation
 
 			var view = (ColumnView)dataGrid.GridView;
@@ -273,7 +273,7 @@ namespace jalsaRen.Core.GUI.Grid
 		{
 			// Hours cannot be edited in the OutlookCalendar planning type; otherwise editing is
 			// allowed only with permission on the focused assignment.
-			if (projectsResourcesPlanningType == ProjectsResourcesPlanningType.OutlookCalendar)
+			if (projectsResourcesPlanningType == ProjectsResourcesPlanningType.UsingCalendar)
 			{
 				e.Cancel = true;
 				return;
@@ -347,10 +347,10 @@ namespace jalsaRen.Core.GUI.Grid
 			DXMenuItem menuItem;
 			switch (projectsResourcesPlanningType)
 			{
-				case ProjectsResourcesPlanningType.Manual:
+				case ProjectsResourcesPlanningType.ManuallyEntered:
 					menuItem = new DXMenuItem(GetCaption("AllocateWorkloadRestDurationOfProject"), AllocateWorkloadDurationOfProject_Click);
 					break;
-				case ProjectsResourcesPlanningType.OutlookCalendar:
+				case ProjectsResourcesPlanningType.UsingCalendar:
 					// Without calendar access no menu item is added, so the menu stays empty;
 					// contextMenu_BeforePopup indexes Items[0] and relies on an item being
 					// present.
@@ -474,8 +474,8 @@ namespace jalsaRen.Core.GUI.Grid
 
 			var parameters = new[]
 			                 	{
-			                 		new DbQueryParameter("@ProjectAssignmentProjectRelationTypeID", (int) RelationType.ProjectAssignmentProject),
-			                 		new DbQueryParameter("@ProjectAssignmentUserRelationTypeID", (int) RelationType.ProjectAssignmentUser),
+			                 		new DbQueryParameter("@ProjectAssignmentProjectRelationTypeID", (int) RelationType.PROJECT_ASSIGNMENT_PROJECT),
+			                 		new DbQueryParameter("@ProjectAssignmentUserRelationTypeID", (int) RelationType.PROJECT_ASSIGNMENT_USER),
 			                 		new DbQueryParameter("@ProjectItemGUID", pu.Project.ItemGuid),
 			                 		new DbQueryParameter("@UserItemGUID", pu.User.ItemGuid),
 									new DbQueryParameter("@WeekYearStartYear", weekYearStart.Year),
@@ -497,7 +497,7 @@ namespace jalsaRen.Core.GUI.Grid
 		#region contextMenu.BeforePopup
 		private void contextMenu_BeforePopup(object sender, System.EventArgs e)
 		{
-			contextMenu.Items[0].Enabled = projectsResourcesPlanningType == ProjectsResourcesPlanningType.OutlookCalendar ? PermissionsManager.CanCreateItemsInModule("Calendar") : GetAllocateWorkloadRestDurationOfProjectMenuItemState();
+			contextMenu.Items[0].Enabled = projectsResourcesPlanningType == ProjectsResourcesPlanningType.UsingCalendar ? PermissionsManager.CanCreateItemsInModule("Calendar") : GetAllocateWorkloadRestDurationOfProjectMenuItemState();
 		}
 
 		private bool GetAllocateWorkloadRestDurationOfProjectMenuItemState()

@@ -41,7 +41,7 @@ namespace jalsaRen.Core.GUI.Grid
         {
             switch (projectsResourcesPlanningType)
             {
-                case ProjectsResourcesPlanningType.week:
+                case ProjectsResourcesPlanningType.ManuallyEntered:
                     {
                         // Each assignment is linked to its user and its project through two
                         // separate Relations rows. Both joins and all three rows must be
@@ -75,7 +75,7 @@ namespace jalsaRen.Core.GUI.Grid
                         // must not be added to this query or Format will throw.
                         return this.itemStore.SearchItemsIntoDataSet(String.Format(query, mainFilter, (int)ItemState.Deleted), queryParameters).GetDataTable();
                     }
-                case ProjectsResourcesPlanningType.day:
+                case ProjectsResourcesPlanningType.UsingCalendar:
                     {
                         // Periods are encoded as year*100 + week. For example, week 7 of 2024
                         // becomes 202407, so numeric order matches calendar order.

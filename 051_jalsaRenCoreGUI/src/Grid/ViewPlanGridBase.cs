@@ -510,7 +510,7 @@ namespace jalsaRen.Core.GUI.Grid
         {
             var version = OutlookApplicationManager.Instance.OutlookVersionType;
             // When the Outlook version is Outlook2003, headers are drawn by the default painter.
-            if (version == OfficeVersionType.Outlook2003)
+            if (version == OfficeVersionType.Office2003)
             {
                 return;
             }

@@ -132,7 +132,7 @@ namespace jalsaRen.Core.GUI.Grid
                 SetUsersViewButtonVisibility();
                 GridView.VisualStyleChanged += (sender, e) => { SetUsersViewButtonVisibility(); }; 
 
-                void SetUsersViewButtonVisibility() => usersViewButton.Visible = ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.GenesisLike; 
+                void SetUsersViewButtonVisibility() => usersViewButton.Visible = ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Modern; 
             }
             else
             {
@@ -626,8 +626,8 @@ namespace jalsaRen.Core.GUI.Grid
                 switch (viewType)
                 {
                     case GridViewType.SystemViews: viewsCount_featurenessId = null; break;
-                    case GridViewType.UserViews: viewsCount_featurenessId = Functionality.ACV_GridViews_UserViews; break;
-                    case GridViewType.SharedUserViews: viewsCount_featurenessId = Functionality.ACV_GridViews_SharedUserViews; break;
+                    case GridViewType.UserViews: viewsCount_featurenessId = Functionality.UserViews; break;
+                    case GridViewType.SharedUserViews: viewsCount_featurenessId = Functionality.SharedUserViews; break;
                     // Any view type added to the enum must be mapped here, or building the menu
                     // throws.
                     default: throw new NotSupportedException();
@@ -880,7 +880,7 @@ namespace jalsaRen.Core.GUI.Grid
                         return;
                     }
                     
-                    Functionality  gridViewFunctionalityId = e.IsUserViewSharedWithEveryone ? Functionality.ACV_GridViews_SharedUserViews : Functionality.ACV_GridViews_UserViews;
+                    Functionality  gridViewFunctionalityId = e.IsUserViewSharedWithEveryone ? Functionality.SharedUserViews : Functionality.UserViews;
                     if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(gridViewFunctionalityId, out LicenseRestriction restriction))
                     {
                         // A new view is refused when the licence restriction is not a limit at all
@@ -1114,10 +1114,10 @@ namespace jalsaRen.Core.GUI.Grid
 
                 switch (ApplicationSettings.ApplicationVisualStyle)
                 {
-                    case ApplicationVisualStyle.GenesisLike:
+                    case ApplicationVisualStyle.Modern:
                         view.OptionsView.ShowAutoFilterRow = true;
                         break;
-                    case ApplicationVisualStyle.WindowsLike:
+                    case ApplicationVisualStyle.Classic:
                         view.OptionsView.ShowAutoFilterRow = false;
                         break;
                     default:

@@ -890,9 +890,9 @@ namespace jalsaRen.Core.GUI.Grid {
           DateTime? startDate = task.GetDateTime("StartDate");
           DateTime? dueDate = task.GetDateTime("DueDate");
           // Exactly one follow-up item ends up checked: the one whose tag matches the type derived
-          // from the start and due dates. TaskFollowUpType.None leaves all of them unchecked.
+          // from the start and due dates. TaskFollowUpType.NoDate leaves all of them unchecked.
           switch (TaskItemHelper.GetTaskFollowUpType(startDate, dueDate)) {
-            case TaskFollowUpType.None:
+            case TaskFollowUpType.NoDate:
               break;
             case TaskFollowUpType.NoDate:
               checkItem.Checked = (string)menuItem.Tag == "MENU_ITEM_FOLLOW_UP_NO_DATE";
@@ -1820,7 +1820,7 @@ namespace jalsaRen.Core.GUI.Grid {
     }
 
     private void OnShowEmailCampaignStatistics() {
-      bool emailCampaignStatisticsIsRestricted = ItemStore.UserLicenseHelper.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.OpenEmailCampaignStatistics);
+      bool emailCampaignStatisticsIsRestricted = ItemStore.UserLicenseHelper.ShowUpgradeLicenceWhenFunctionalityIsRestricted(Functionality.ProfessionalEmailCampaignsAdvancedStatistics);
       if (emailCampaignStatisticsIsRestricted) {
         return;
       }
@@ -2128,7 +2128,7 @@ namespace jalsaRen.Core.GUI.Grid {
       IWin32Window ownerForm = GridControl.FindForm();
       // Without a containing form, the preview is owned by the main application window, so the
       // modal dialog still has a parent.
-      IWin32Window ownerOfform = ownerForm ?? new WindowWrapper(Utility.GetMainWindowHandle());
+      IWin32Window ownerOfform = ownerForm ?? new WindowWrapper(jalsaRen.Core.Utility.GetMainWindowHandle());
       preparedPrintingLink.PrintingSystem.PreviewFormEx.ShowDialog(ownerOfform);
     }
 
@@ -2228,8 +2228,8 @@ namespace jalsaRen.Core.GUI.Grid {
     protected override void UpdateVisualStyle() {
       base.UpdateVisualStyle();
 
-      // The auto filter row is shown only in the Opened visual style.
-      OptionsView.ShowAutoFilterRow = this.ControlVisualStyle == ApplicationVisualStyle.Opened;
+      // The auto filter row is shown only in the Modern visual style.
+      OptionsView.ShowAutoFilterRow = this.ControlVisualStyle == ApplicationVisualStyle.Modern;
     }
 
     protected override void OnGridControlChanged(DevExpress.XtraGrid.GridControl gridControl) {

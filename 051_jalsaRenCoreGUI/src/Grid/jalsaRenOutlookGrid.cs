@@ -384,8 +384,8 @@ namespace jalsaRen.Core.GUI.Grid {
                 var printItemsMenuItem = new DXMenuItem(GetCaption("MENU_ITEM_PRINT_ITEMS"));
                 // The labels and envelope entries are restricted by licence functionality, unlike
                 // the plain print-items entry.
-                var printLabelsMenuItem = new FunctionalityRestrictingMenuItem(Functionality.Other_StandardReportOutputFormats, GetCaption("MENU_ITEM_PRINT_LABELS"));
-                var printEnvelopeMenuItem = new FunctionalityRestrictingMenuItem(Functionality.Other_EnvelopePrinting, GetCaption("MENU_ITEM_PRINT_ENVELOPES"));
+                var printLabelsMenuItem = new FunctionalityRestrictingMenuItem(Functionality.PrintLabels, GetCaption("MENU_ITEM_PRINT_LABELS"));
+                var printEnvelopeMenuItem = new FunctionalityRestrictingMenuItem(Functionality.PrintEnvelopes, GetCaption("MENU_ITEM_PRINT_ENVELOPES"));
                 printItemsMenuItem.Image = ResourceManager.Instance.GetIconAsBitmap("Print", IconSizes.Size16);
                 printMenuItem.Items.Add(printItemsMenuItem);
                 printMenuItem.Items.Add(printLabelsMenuItem);

@@ -110,7 +110,7 @@ namespace jalsaRen.Core.GUI.Helpers
 						fieldControl = CreateNumericBoxControl(item, forceTextAllignToLeft);
 						break;
 					}
-				case AdditionalFieldType.RelationBox:
+				case AdditionalFieldType.Relation:
 					{
 						fieldControl = CreateRelationControl(item, outlookItemContainer);
 						break;
@@ -120,12 +120,12 @@ namespace jalsaRen.Core.GUI.Helpers
 						fieldControl = CreateCheckBoxControl(item, isControlGeneratedForLayoutCustomization);
 						break;
 					}
-				case AdditionalFieldType.LinkBox:
+				case AdditionalFieldType.LinkTextBox:
 					{
 						fieldControl = CreateLinkTextBoxControl(item);
 						break;
 					}
-				case AdditionalFieldType.Date:
+				case AdditionalFieldType.DateEdit:
 					{
 						fieldControl = CreateDateControl(item, forceTextAllignToLeft);
 						break;
@@ -135,7 +135,7 @@ namespace jalsaRen.Core.GUI.Helpers
 						fieldControl = CreateMemoBoxControl(item);
 						break;
 					}
-				case AdditionalFieldType.MultivalueComboBox:
+				case AdditionalFieldType.MultiSelectComboBox:
 					{
 						fieldControl = CreateMultiValueComboBoxControl(item);
 						break;

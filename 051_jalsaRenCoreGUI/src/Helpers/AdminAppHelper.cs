@@ -26,7 +26,7 @@ namespace jalsaRen.Core.GUI.Helpers
                 return;
             }
 
-            Utility.OpenHyperlink(url);
+            jalsaRen.Core.Utility.DisplayWebPage(url);
         }
 
         public static string GetAdministrationPortalUrl(string initialPage = null, string urlParams = null, IWin32Window parent = null)

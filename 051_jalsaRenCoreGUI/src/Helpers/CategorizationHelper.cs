@@ -98,7 +98,7 @@ namespace jalsaRen.Core.GUI.Helpers
         private bool CanChangeRelationBetweenItems(ItemIdentificator itemA, ItemIdentificator itemB)
         {
             // check global setting first (from the user settings) if we need to perform the checks etc.
-            if (new GlobalSettingsManager(this.itemStore).AllowAddRelationsToNonEditableItems != AddRelationsToNonEditableItemsTypes.NotAllowed)
+            if (new GlobalSettingsManager(this.itemStore).AllowAddRelationsToNonEditableItems != AddRelationsToNonEditableItemsTypes.Disallow)
             {
                 // if we allow adding relations to non editable items => no checks needed
                 return true;

@@ -32,7 +32,7 @@ namespace jalsaRen.Core.GUI.Helpers
         static ControlValidationHelper()
         {
             var currentOffice2016Scheme = LookAndFeel.CurrentOffice2016Scheme;
-            _isBlackSkinInUse = currentOffice2016Scheme == Office2016Schemes.BlackWhite;
+            _isBlackSkinInUse = currentOffice2016Scheme == Office2016Schemes.Black;
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
             var settingsManager = new GlobalSettingsManager(itemStore, null);
 
-            if (settingsManager.AllowAddRelationsToNonEditableItems != AddRelationsToNonEditableItemsTypes.OnlyToEditableItems)
+            if (settingsManager.AllowAddRelationsToNonEditableItems != AddRelationsToNonEditableItemsTypes.Disallow)
             {
                 return true;
             }

@@ -20,28 +20,28 @@ namespace jalsaRen.Core.GUI.Helpers
             {
                 case WebServiceLoginResult.Success:
                     throw new ArgumentException("There is no error message for login result WebServiceLoginResult.Success. It does not make any sense.", "loginResult");
-                case WebServiceLoginResult.CredentialsNotActivated:
+                case WebServiceLoginResult.NotActivated:
                     resourceKey = "NotActivatedCredentials";
                     break;
-                case WebServiceLoginResult.PasswordBlocked:
+                case WebServiceLoginResult.AccountLocked:
                     resourceKey = "UserAccountIsLocked";
                     break;
-                case WebServiceLoginResult.VersionsDoesNotFit:
+                case WebServiceLoginResult.VersionNotUpToDate:
                     resourceKey = "MESSAGE_CREDENTIALS_VERSION_NOT_UP_TO_DATE";
                     break;
                 case WebServiceLoginResult.WrongClientVersion:
                     resourceKey = "MESSAGE_CREDENTIALS_WRONG_CLIENT_VERSION";
                     break;
-                case WebServiceLoginResult.LicenceNotValid:
+                case WebServiceLoginResult.LicenceError:
                     resourceKey = "MESSAGE_CREDENTIALS_LICENCE_ERROR";
                     break;
-                case WebServiceLoginResult.LicenceOrDemoVersionExpired:
+                case WebServiceLoginResult.LicenceExpired:
                     resourceKey = "MESSAGE_CREDENTIALS_LICENCE_EXPIRED";
                     break;
-                case WebServiceLoginResult.HostNotFound:
+                case WebServiceLoginResult.ServiceNotAvailable:
                     resourceKey = "MESSAGE_SERVICE_UNAVAILABLE";
                     break;
-                case WebServiceLoginResult.LicenceNotAssigned:
+                case WebServiceLoginResult.LicenceOrPermissionNotAssigned:
                     resourceKey = "LicenceNotAssigned";
                     break;
                 default:

@@ -35,7 +35,7 @@ namespace jalsaRen.Core.GUI.Helpers
 			{
 				var email = itemStore.LoadItem(emailGuid.Value, "Emails");
 
-				if(!permissionsManager.RequestModulePermission(ModulePermission.Emails, email))
+				if(!permissionsManager.RequestModulePermission(ModulePermission.Edit, email))
 				{
 					return false;
 				}

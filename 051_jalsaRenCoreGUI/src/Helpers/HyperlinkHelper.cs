@@ -26,7 +26,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
          try
          {
-            Utility.OpenHyperlink(hyperlink);
+            jalsaRen.Core.Utility.DisplayWebPage(hyperlink);
          }
          catch (Exception ex)
          {
@@ -45,10 +45,10 @@ namespace jalsaRen.Core.GUI.Helpers
          switch (linkType)
          {
             case LinkTypes.Http:
-               Utility.OpenHyperlink((!hyperlink.Contains("://") ? HTTP_SCHEME : string.Empty) + hyperlink);
+               jalsaRen.Core.Utility.DisplayWebPage((!hyperlink.Contains("://") ? HTTP_SCHEME : string.Empty) + hyperlink);
                break;
 
-            case LinkTypes.NetworkedFileRelativePath:
+            case LinkTypes.File:
                FileCommander.OpenFile(hyperlink, true);
                break;
 

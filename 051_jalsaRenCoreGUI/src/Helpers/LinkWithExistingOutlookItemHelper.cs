@@ -119,7 +119,7 @@ namespace jalsaRen.Core.GUI.Helpers
          // that is not deleted, and it also excludes itemGuid itself. The GUIDs are written in
          // braces and the table name is inserted as is.
          string filter = string.Format("{0}.ItemID NOT IN (SELECT {0}.ItemID FROM {0} INNER JOIN Relations ON Relations.ItemGUID2 = {0}.ItemID WHERE ItemGUID1='{{{1}}}' AND Relations.ItemState <> {2}) AND {0}.ItemID <> '{{{3}}}'",
-               args.ChildTableName, args.ParentItemGuid, (int)OutlookItemState.Deleted, itemGuid);
+               args.ChildTableName, args.ParentItemGuid, (int)ItemState.Deleted, itemGuid);
 
          if (string.IsNullOrEmpty(args.RelationFilter))
          {

@@ -3,6 +3,7 @@ namespace jalsaRen.Core.GUI.Helpers
     using System;
     using System.Windows.Forms;
 
+    using jalsaRen.Core.Constants;
     using jalsaRen.Core.Data;
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI.Common;
@@ -39,18 +40,18 @@ namespace jalsaRen.Core.GUI.Helpers
                 return false;
             }
 
-            if (Equals(item[BusinessObjects.jalsaRenDataItem.ItemVersion], itemInStore[BusinessObjects.jalsaRenDataItem.ItemVersion])
+            if (Equals(item[CommonSystemFields.ItemVersion], itemInStore[CommonSystemFields.ItemVersion])
                )
             {
                 return true;
             }
 
             // As we are inside conflict item state is always required to be ItemStateSynchronized
-            if (itemInStore.GetInteger(BusinessObjects.jalsaRenDataItem.ItemState) != (int)ItemState.Synchronized)
+            if (itemInStore.GetInteger(CommonSystemFields.ItemState) != (int)ItemState.Synchronized)
             {
                 string message = string.Format(
                     "ItemState should not be '{0}' when local conflict occurs",
-                    (ItemState)itemInStore.GetInteger(BusinessObjects.jalsaRenDataItem.ItemState));
+                    (ItemState)itemInStore.GetInteger(CommonSystemFields.ItemState));
 
                 throw new InvalidOperationException(message);
             }
@@ -71,7 +72,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
             // Taking the stored version marks the conflict as resolved, so the next check sees
             // matching versions.
-            item[BusinessObjects.jalsaRenDataItem.ItemVersion] = itemInStore[BusinessObjects.jalsaRenDataItem.ItemVersion];
+            item[CommonSystemFields.ItemVersion] = itemInStore[CommonSystemFields.ItemVersion];
 
             return true;
         }

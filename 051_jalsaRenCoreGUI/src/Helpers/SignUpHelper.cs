@@ -61,7 +61,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
 			if (jalsaRenWSConnection.CheckWebServiceLogin(
 				webServiceUrl, userName, Security.Encrypt(password), null, out serviceInfo,
-				accessToken: accessToken) != WebServiceLoginResult.Succeeded)
+				accessToken: accessToken) != WebServiceLoginResult.Success)
 			{
 				throw new InvalidOperationException("Unable to get web service info '" + webServiceUrl + "'");
 			}
@@ -181,15 +181,15 @@ namespace jalsaRen.Core.GUI.Helpers
 			string domain;
 			// The trimmed input is split into user name and domain, and the caller's userName is
 			// replaced with the part without the domain.
-			userName = Utility.GetUserNameAndDomain(userName?.Trim(), out domain);
+			userName = jalsaRen.Core.Utility.GetUserNameAndDomain(userName?.Trim(), out domain);
 			var returnValue = jalsaRenWSConnection.CheckWebServiceLogin(
 				url, userName, Security.Encrypt(password) ?? string.Empty, domain, out serviceInfo);
 
 			switch (returnValue)
 			{
-				case WebServiceLoginResult.Succeeded:
+				case WebServiceLoginResult.Success:
 					return true;
-				case WebServiceLoginResult.PasswordChangeRequired:
+				case WebServiceLoginResult.ChangePasswordForced:
 					isPasswordChangeForced = true;
 					return true;
 				default:
@@ -330,7 +330,7 @@ namespace jalsaRen.Core.GUI.Helpers
 				bool dataStructureCreated;
 				connectionString = DataStorage.CheckDatabaseConnection(serverName, databaseName, databaseServerUserName, databaseServerPassword, true, false, out dataStructureCreated, out dbConnectionCheckResult);
 
-				if (dbConnectionCheckResult != DbConnectionCheckResult.Succeeded)
+				if (dbConnectionCheckResult != DbConnectionCheckResult.OperationSucceed)
 				{
 					Logger.LogError("CheckDatabaseConnection failed with '" + dbConnectionCheckResult + "' result");
 					return false;

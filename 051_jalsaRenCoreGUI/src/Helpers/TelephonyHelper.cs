@@ -54,7 +54,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
 		public static bool IsFunctionalityRestrictedByLicense()
 		{
-			return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.Def_Telephony);
+			return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TapiIntegration);
 		}
 	}
 }

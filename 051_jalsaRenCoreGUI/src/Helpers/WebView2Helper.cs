@@ -22,7 +22,7 @@ namespace jalsaRen.Core.GUI.Helpers
             }
 
 
-            if (!Utility.IsWindows10V1607OrNewer())
+            if (!jalsaRen.Core.Utility.IsWindows10V1607OrNewer())
             {
                 return;
             }
@@ -45,7 +45,7 @@ namespace jalsaRen.Core.GUI.Helpers
                 //if a thread has another dpi awareness context than an ActiveX where WebView2 is hosted,
                 //create a separate folder for it
                 //more info at https://docs.microsoft.com/en-us/microsoft-edge/webview2/reference/win32/icorewebview2environmentoptions.get_language?view=webview2-1.0.2151.40#remarks and https://github.com/MicrosoftEdge/WebView2Feedback/issues/3220
-                if (Utility.IsWindows10V1607OrNewer())
+                if (jalsaRen.Core.Utility.IsWindows10V1607OrNewer())
                 {
                     var currentDpiContext = APIWrapper.GetThreadDpiAwarenessContext();
                     // A thread that shares the ActiveX DPI context gets a subfolder, so WebView2
@@ -56,17 +56,17 @@ namespace jalsaRen.Core.GUI.Helpers
                     }
                 }
             }
-            else if (Utility.IsInsideAdminApp())
+            else if (jalsaRen.Core.Utility.IsInsideAdminApp())
             {
                 //The same as an outlook one, but has a separate folder
                 userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, "AdministrationApp");
             }
-            else if (Utility.IsInsideWordApp())
+            else if (jalsaRen.Core.Utility.IsInsideWordApp())
             {
                 //The same as an outlook one, but has a separate folder
                 userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, nameof(Core.Word));
             }
-            else if (Utility.IsInsideExcelApp())
+            else if (jalsaRen.Core.Utility.IsInsideExcelApp())
             {
                 //The same as an outlook one, but has a separate folder
                 userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, nameof(Core.Excel));

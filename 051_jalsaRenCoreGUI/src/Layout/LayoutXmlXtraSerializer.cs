@@ -138,7 +138,7 @@ namespace jalsaRen.Core.GUI.Layout
             {
                 case "CartsOutlookFormLayoutControl":
                 case "jalsaRenOutlookFormLayoutControl":
-                    return ApplicationVisualStyle.Graphite;
+                    return ApplicationVisualStyle.Classic;
                 case "ModernLayoutControl":
                     return ApplicationVisualStyle.Modern;
                 default:

@@ -65,9 +65,9 @@ namespace jalsaRen.Core.GUI.Reports
                 ErrorForm.DumpException("Unable to initialize Reports", exp);
             }
 
-            // The Classic2019 style needs a taller check box, so the title bar and both arrow
+            // The Classic style needs a taller check box, so the title bar and both arrow
             // buttons are sized to match it, with the check box's top margin kept above and below.
-            if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Classic2019)
+            if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Classic)
             {
                 chkAutoHide.Height = chkAutoHide.CalcMinHeight();
                 btnCollapseList.Height = btnExpandList.Height = panTitle.Height = chkAutoHide.Height + chkAutoHide.Top * 2;
@@ -213,7 +213,7 @@ namespace jalsaRen.Core.GUI.Reports
         }
         private void AddUserViewsIntoMenu(string basePath, string latestViewName, bool isShared)
         {
-            var userViewNamesPath = LayoutPathProvider.GetUserViewNamesPath(basePath, isShared ? GridViewType.Shared : GridViewType.Personal);
+            var userViewNamesPath = LayoutPathProvider.GetUserViewNamesPath(basePath, isShared ? GridViewType.SharedUserViews : GridViewType.UserViews);
             var userViews = userSettingsProvider.GetUserViews(userViewNamesPath);
 
             if (userViews.IsEmpty())

@@ -161,7 +161,7 @@ namespace jalsaRen.Core.GUI.Reports
 				// An error caused by aborting the worker is logged as a command and dropped. Any
 				// other load error is rethrown on the UI thread.
 				bool isAborted = (sender as PlainBackgroundWorker).IsAborted;
-				Logger.LogEntry("Unable to load report", e.Error, isAborted ? LogEntryType.Command : LogEntryType.leError);
+				Logger.LogEntry("Unable to load report", e.Error, isAborted ? LogEntryType.leWarning : LogEntryType.leError);
 				if (isAborted)
 				{
 					return;

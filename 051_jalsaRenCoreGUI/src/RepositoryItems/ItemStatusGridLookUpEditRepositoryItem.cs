@@ -58,7 +58,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
             
             // Assigning functionality in each condition leaves it naming the last restriction
             // checked, which is the one reported on return.
-            if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(functionality = Functionality.DynamicItemTypes, out restriction) 
+            if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(functionality = Functionality.ItemTypes, out restriction) 
                 && restriction.IsLimiting)
             {
                 itemsCount = enumerationsManager
@@ -130,16 +130,16 @@ namespace jalsaRen.Core.GUI.RepositoryItems
         {
             var itemTypeFieldName = CommonSystemFields.GetItemTypeFieldName(itemIdentificator.FolderName);
 
-            var resultSet = itemStore.SearchItemsIntoDataSet($"{CommonSystemFields.ITEM_ID} = @ItemID", itemIdentificator.FolderName, new[]
+            var resultSet = itemStore.SearchItemsIntoDataSet($"{CommonSystemFields.ItemGuid} = @ItemID", itemIdentificator.FolderName, new[]
             {
-                new DbQueryParameter($"@{CommonSystemFields.ITEM_ID}", itemIdentificator.ItemGuid), 
+                new DbQueryParameter($"@{CommonSystemFields.ItemGuid}", itemIdentificator.ItemGuid), 
             }, selectedColumns: itemTypeFieldName);
 
             if (!resultSet.DataSetHasData())
             {
                 // A missing item is logged and treated as having no type, so the inactive-type
                 // check is skipped.
-                Logger.LogError($"Could not load item with {CommonSystemFields.ITEM_ID} = '{itemIdentificator.ItemGuid}' in folder = '{itemIdentificator.FolderName}'");
+                Logger.LogError($"Could not load item with {CommonSystemFields.ItemGuid} = '{itemIdentificator.ItemGuid}' in folder = '{itemIdentificator.FolderName}'");
                 return null;
             }
             

@@ -271,7 +271,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                 // Currency lookups and item-type enumerations are limited to the CurrencySettings
                 // or ItemTypes functionality. Any other enum uses the plain auto-save lookup.
                 var functionality = column.EnumType == "Currency"
-                    ? Functionality.CurrencySettings
+                    ? Functionality.MultipleCurrencies
                     : Constants.EnumTypes.GetItemTypesCollection().Contains(column.EnumType) ? Functionality.ItemTypes : (Functionality?)null;
                 editor = functionality != null ? new FunctionalityRestrictedGridLookUpEdit(functionality.Value) : new AutoSaveRepositoryItemGridLookUpEdit();
             }

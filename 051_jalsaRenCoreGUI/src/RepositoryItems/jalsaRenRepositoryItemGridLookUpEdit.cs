@@ -361,7 +361,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                 GridColumn gridColumn = base.CreateGridColumnByType(columnsBuilder, column, visibleIndex);
                 // Linked columns and memo columns are shown with a plain text editor in the popup
                 // grid, in place of the editor the base builder chose.
-                if (column.LinkType != LinkTypes.Unlinked || column.Type == ColumnType.Memo || column.Type == ColumnType.SEMemo)
+                if (column.LinkType != LinkTypes.None || column.Type == ColumnType.Memo || column.Type == ColumnType.SEMemo)
                 {
                     gridColumn.ColumnEdit = RepositoryItemBuilder.CreateRepositoryItemTextEditBase(GridControl);
                 }

@@ -44,7 +44,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 
         protected override void InitializeTabIcons()
         {
-            this.originalImage = ResourceManager.Instance.GetIconAsBitmap("Hub", IconSizes.ExtraSmall);
+            this.originalImage = ResourceManager.Instance.GetIconAsBitmap("Hub", IconSizes.Size12);
             this.grayScaleImage = Common.Design.MakeGrayscale(this.originalImage);
         }
 

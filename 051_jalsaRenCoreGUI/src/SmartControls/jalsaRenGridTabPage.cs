@@ -121,7 +121,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 
             if (this.originalImage == null)
             {
-                this.originalImage = ResourceManager.Instance.GetIconAsBitmap(this.Relation.TableName, IconSizes.ExtraSmall);
+                this.originalImage = ResourceManager.Instance.GetIconAsBitmap(this.Relation.TableName, IconSizes.Size12);
             }
 
             // Both the colour and the gray image are prepared so SetTabIcon can switch between

@@ -45,7 +45,7 @@ namespace jalsaRen.Core.GUI.ToolBar
             {
                 // Any exception is logged as an error and not rethrown, so callers never see a
                 // failure.
-                Logger.LogEntry(string.Concat("", exc.Message, "\n"), LogEntryType.ERROR);
+                Logger.LogEntry(string.Concat("", exc.Message, "\n"), LogEntryType.leError);
             }
         }
     }

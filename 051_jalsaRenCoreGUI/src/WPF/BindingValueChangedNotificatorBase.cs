@@ -42,10 +42,10 @@ namespace jalsaRen.Core.GUI.WPF
 			// here.
 			switch (element.ElementType)
 			{
-				case ElementType.Column:
+				case ElementType.Field:
 					AssignFieldControlValue(element);
 					break;
-				case ElementType.FirstSource:
+				case ElementType.FirstNotNull:
 					AssignFirstNotNullValue(element);
 					break;
 				case ElementType.DateTimePeriod:

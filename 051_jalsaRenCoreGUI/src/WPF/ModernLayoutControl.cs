@@ -25,7 +25,7 @@ namespace jalsaRen.Core.GUI.WPF
         {
         }
 
-        protected override Core.Enums.ApplicationVisualStyle VisualStyle => Core.Enums.ApplicationVisualStyle.Vista;
+        protected override Core.Enums.ApplicationVisualStyle VisualStyle => Core.Enums.ApplicationVisualStyle.Modern;
         
         public Color MajorColorTint => GetMajorColorTint();
 

@@ -81,7 +81,7 @@ namespace jalsaRen.Core.GUI.Workflow
         {
             // Preset values reach the controls only on the BeforeLoad event; any other event
             // leaves them untouched.
-            if (eventType != ActionEventType.BeforeLoad)
+            if (eventType != ActionEventType.OnLoading)
             {
                 return;
             }

@@ -668,7 +668,7 @@ namespace jalsaRen.Core.GUI.Workflow
             var manager = new EnumerationsManager(itemStore);
             // The assignment inside the call records which functionality was checked, so the
             // caller receives it through the out parameter whichever check returns.
-            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(functionality = jalsaRen.Core.Licence.Enumerations.Functionality.WorkflowState, out restriction) && restriction.IsLimiting)
+            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(functionality = jalsaRen.Core.Licence.Enumerations.Functionality.WorkflowStateRestriction, out restriction) && restriction.IsLimiting)
             {
                 // System statuses are not counted against the licence limit; only user-defined
                 // values of this folder's enumeration are compared with CurrentLimit.
@@ -698,7 +698,7 @@ namespace jalsaRen.Core.GUI.Workflow
             int topCount;
             BasicWorkflowManager.GetCustomWorkflowDefinitionsCount(folderName, this.itemStore, out workflowCount, out topCount);
 
-            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(functionality = Functionality.Workflow, out restriction))
+            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(functionality = Functionality.WorkflowBasicDefinitions, out restriction))
             {
                 // A restriction that does not limit a count forbids custom workflows outright, so
                 // any count above zero is restricted; a limiting one only blocks counts over the
@@ -711,7 +711,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 }
             }
 
-            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(functionality = Functionality.TopWorkflow, out restriction))
+            if (this.itemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(functionality = Functionality.WorkflowAdvancedDefinitions, out restriction))
             {
                 if ((!restriction.IsLimiting && topCount > 0) || topCount > restriction.CurrentLimit)
                 {

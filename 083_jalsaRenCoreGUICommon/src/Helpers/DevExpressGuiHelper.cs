@@ -24,7 +24,7 @@ namespace jalsaRen.Core.GUI.Common.Helpers
         /// <summary>
         /// Provides the <see cref="DpiProvider.Default"/> scale factor to the given size (to final rounded 32 bit integer).
         /// </summary>
-        public static int GetDpiScaledSize(int size)
+        public static int GetDpiScaledSize(this int size)
         {
             // Convert.ToInt32 rounds half to even: at a 1.25 factor, size 10 becomes 12.5, which
             // rounds to 12, and size 14 becomes 17.5, which rounds to 18.

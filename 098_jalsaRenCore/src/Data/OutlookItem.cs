@@ -1094,9 +1094,16 @@ namespace jalsaRen.Core.Data
         public static Guid CreateNewGuid()
         {
             Guid result;
-            // A sequential UUID is used where available. On a nonzero status it falls back to a
-            // random GUID, so a value is always returned.
-            if (UuidCreateSequential(out result) != 0)
+            // A sequential UUID is used where available. On a nonzero status, or where the
+            // platform has no rpcrt4 (Mono), it falls back to a random GUID, so a value is always returned.
+            try
+            {
+                if (UuidCreateSequential(out result) != 0)
+                {
+                    return Guid.NewGuid();
+                }
+            }
+            catch (DllNotFoundException)
             {
                 return Guid.NewGuid();
             }

@@ -811,11 +811,11 @@ namespace jalsaRen.Core.Office.Base
             // never restricted.
             if (typeof(T) == typeof(ContactItem))
             {
-                return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.OutlookSyncContact, out restriction);
+                return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ContactsAutomaticSynchronizationWithOutlook, out restriction);
             }
             if (typeof(T) == typeof(TaskItem))
             {
-                return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.OutlookSyncJob, out restriction);
+                return UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TasksAutomaticSynchronizationWithOutlook, out restriction);
             }
 
             restriction = null;

@@ -497,7 +497,7 @@ namespace jalsaRen.Core.Office.Controls
 			{
 				barItem.SuperTip = original.GetSuperTip(ribbonHelper);
 				// Only normal size becomes a small item; any other size becomes a large item.
-				barItem.RibbonStyle = original.Size == XmlRibbonSize.normal
+				barItem.RibbonStyle = original.Size == Xml.Enumerations.RibbonControlSize.Small
 					? RibbonItemStyles.SmallWithText : RibbonItemStyles.Large;
 				SetImage(original, barItem);
 			}
@@ -575,7 +575,7 @@ namespace jalsaRen.Core.Office.Controls
 			var valueEncoded = query.Split('=')[1];
 			// The raw string is unescaped before SQL escaping, so "%27" becomes a quote and is
 			// then escaped.
-			return Utility.EscapeStringForSQLQuery(Uri.UnescapeDataString(valueEncoded ?? string.Empty));
+			return jalsaRen.Core.Utility.EscapeStringForSQLQuery(Uri.UnescapeDataString(valueEncoded ?? string.Empty));
 		}
 
 		/// <summary>

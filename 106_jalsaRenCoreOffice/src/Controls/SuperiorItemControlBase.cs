@@ -158,7 +158,7 @@ namespace jalsaRen.Core.Office.Controls
 
             switch (permission)
             {
-                case ControlPermissionType.None:
+                case ControlPermissionType.Disabled:
                     Enabled = false;
                     break;
 

@@ -191,7 +191,7 @@ namespace jalsaRen.Core.Office.ItemManagers
         string message = OutlookImportManager.GetImportFailedResultMessage(baseItem, importResult);
 
         if (OutlookApplication.IsInspector(baseItem.EntryID))
-          RemoteObjectCaller.ShowNotification(message);
+          RemoteObjectCaller.ShowNotification(message, jalsaRen.Core.Interfaces.NotifyInfoFlags.Warning);
         Logger.LogWarning(string.Format("Unable to import updated item with Guid '{0}' from folder '{1}' with result '{2}'", itemDescriptor.ItemGuid, itemDescriptor.FolderName, importResult));
 
         return false;

@@ -57,7 +57,7 @@ namespace jalsaRen.Core.Office.Services
             using (Stream stream =
                 typeof(jalsaRen.Resources.ResourceManager).Assembly.GetManifestResourceStream(resourceName))
             {
-                return Utility.ConvertStreamToArray(stream);
+                return jalsaRen.Core.Extensions.FileStreamExtensions.ReadAllBytes(stream);
             }
         }
         #endregion

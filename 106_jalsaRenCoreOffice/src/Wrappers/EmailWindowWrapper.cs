@@ -238,7 +238,7 @@ namespace jalsaRen.Core.Office.Wrappers
                     // The stored record is looked up by the message hash. The permission check
                     // decides whether anything is removed at all.
                     var relation = Addins.EmailsAddin.Utility.GetMailItemByHash(mailItem);
-                    if (Utility.CheckPermissionForRemove(relation))
+                    if (Addins.EmailsAddin.Utility.CheckPermissionForRemove(relation))
                     {
                         GUI.Common.Design.DisplayWaitCursor(() =>
                         {

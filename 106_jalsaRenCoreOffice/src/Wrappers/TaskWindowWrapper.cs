@@ -524,7 +524,7 @@ namespace jalsaRen.Core.Office.Wrappers
           // this item has no guid.
           if (args.ChildTableName == "Tasks")
           {
-            itemManager.Application.CreateItemLinked(formManager.ItemStore, OlItemType.olTaskItem, ItemGuid.Value, FolderName, args.RelationType);
+            itemManager.Application.CreateItemLinked(formManager.ItemStore, OlItemType.olTaskItem, ItemGuid.Value, FolderName, args.RelationType, true, false);
             InvokeAfterLinkWithNew(args);
             return;
           }

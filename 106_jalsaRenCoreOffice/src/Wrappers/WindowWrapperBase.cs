@@ -281,7 +281,7 @@ namespace jalsaRen.Core.Office.Wrappers
                 var item = formManager.ItemStore.LoadItem(ItemGuid.Value, FolderName);
                 if (item == null)
                     return formManager.PermissionsManager.CanCreateItemsInModule(FolderName);
-                return formManager.PermissionsManager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.CanEditForeignItems,
+                return formManager.PermissionsManager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.mpEdit,
                     item);
             }
         }
@@ -1166,9 +1166,9 @@ namespace jalsaRen.Core.Office.Wrappers
         #endregion
         #region IResourcesProvider implementation
 
-        object jalsaRen.Core.GUI.Interfaces.IResourcesProvider.GetSystemResource(string resourceName)
+        public object GetSystemResource(string resourceName)
         {
-            return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(resourceName);
+            return jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(resourceName, jalsaRen.Resources.IconSizes.Size16);
         }
 
         #endregion

@@ -149,6 +149,15 @@ namespace DevExpress.Xpf.Core
     }
 
     /// <summary>Theme names of windows (the plain WPF look is used).</summary>
+    /// <summary>Names of the application themes.</summary>
+    public static class Theme
+    {
+        public const string Office2019WhiteName = "Office2019White";
+        public const string Office2019ColorfulName = "Office2019Colorful";
+        public const string Office2019DarkGrayName = "Office2019DarkGray";
+        public const string Office2019BlackName = "Office2019Black";
+    }
+
     public static class ThemeManager
     {
         public static readonly DependencyProperty ThemeNameProperty = DependencyProperty.RegisterAttached("ThemeName", typeof(string), typeof(ThemeManager), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));

@@ -41,7 +41,7 @@ namespace DevExpress.Xpo
     }
 
     /// <summary>A unit of work: objects are found by class and key among those loaded into it.</summary>
-    public class Session : Component
+    public class Session : Component, Helpers.ICommandChannel
     {
         readonly Dictionary<(XPClassInfo, object), object> identityMap = new Dictionary<(XPClassInfo, object), object>();
         public Session() : this((IDataLayer)null) { }
@@ -71,6 +71,13 @@ namespace DevExpress.Xpo
             using (var command = connection.CreateCommand()) { command.CommandText = sql; return command.ExecuteNonQuery(); }
         }
         public void Save(object obj) { if (obj is XPBaseObject b) Register(b); }
+        /// <summary>Passes a command to the data layer or its data store, whichever takes commands.</summary>
+        object Helpers.ICommandChannel.Do(string command, object args)
+        {
+            var channel = DataLayer as Helpers.ICommandChannel ?? DataLayer?.ConnectionProvider as Helpers.ICommandChannel;
+            if (channel == null) throw new NotSupportedException("The data layer does not take the command '" + command + "'.");
+            return channel.Do(command, args);
+        }
         public void Delete(object obj) { if (obj is XPBaseObject b) { var key = b.ClassInfo.KeyProperty?.GetValue(b); if (key != null) identityMap.Remove((b.ClassInfo, key)); } }
     }
     public class UnitOfWork : Session { public UnitOfWork() { } public UnitOfWork(IDataLayer dataLayer) : base(dataLayer) { } public void CommitChanges() { } }

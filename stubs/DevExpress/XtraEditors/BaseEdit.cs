@@ -655,6 +655,8 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "DateEdit";
         public new RepositoryItemDateEdit Properties => base.Properties as RepositoryItemDateEdit;
         public DateTime DateTime { get => EditValue is DateTime d ? d : Properties.NullDate; set => EditValue = value; }
+        public event EventHandler DateTimeChanged;
+        protected override void OnEditValueChanged() { base.OnEditValueChanged(); DateTimeChanged?.Invoke(this, EventArgs.Empty); }
         public DateTime DateTimeOffset2 => DateTime;
         protected override object ParseText(string text)
         {

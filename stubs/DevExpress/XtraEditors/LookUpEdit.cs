@@ -52,6 +52,8 @@ namespace DevExpress.XtraEditors.Repository
             }
             return -1;
         }
+        /// <summary>The key (value member) of a data source row.</summary>
+        public object GetKeyValueByControllerRow(int controllerRow) => string.IsNullOrEmpty(ValueField) ? DataController.GetListSourceRow(controllerRow) : DataController.GetListSourceRowValue(controllerRow, ValueField);
         public object GetDataSourceRowByKeyValue(object keyValue) { int i = GetDataSourceRowIndexByKeyValue(keyValue); return i < 0 ? null : DataController.GetListSourceRow(i); }
         public object GetDataSourceRowByDisplayValue(object displayValue) { var k = GetKeyValueByDisplayValue(displayValue); return GetDataSourceRowByKeyValue(k); }
         public object GetDataSourceValue(string fieldName, int rowIndex) => DataController.GetListSourceRowValue(rowIndex, fieldName);
@@ -234,7 +236,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemGridLookUpEditBase Properties => base.Properties as RepositoryItemGridLookUpEditBase;
         protected override PopupBaseForm CreatePopupForm() => new PopupGridLookUpEditForm(this);
         /// <summary>The key (value member) of a data source row.</summary>
-        protected object GetKeyValueByControllerRow(int controllerRow) => string.IsNullOrEmpty(Properties.ValueField) ? Properties.DataController.GetListSourceRow(controllerRow) : Properties.DataController.GetListSourceRowValue(controllerRow, Properties.ValueField);
+        protected object GetKeyValueByControllerRow(int controllerRow) => Properties.GetKeyValueByControllerRow(controllerRow);
         internal override List<(string Field, string Caption)> PopupColumns()
         {
             var cols = new List<(string, string)>();
@@ -402,15 +404,16 @@ namespace DevExpress.XtraEditors
         bool syncing;
         public CheckedListBoxControl()
         {
+            list.Format += (s, e) => { int i = e.ListItem is CheckedListBoxItem item ? Items.IndexOf(item) : -1; if (i >= 0) e.Value = GetDrawItemText(i); };
             Items.CollectionChanged += (s, e) => Sync();
             Box.ItemCheck += (s, e) =>
             {
                 if (syncing || e.Index >= Items.Count) return;
                 var args = new ItemCheckingEventArgs(e.Index, e.NewValue, e.CurrentValue);
-                ItemChecking?.Invoke(this, args);
+                RaiseItemChecking(args);
                 if (args.Cancel || !Items[e.Index].Enabled) { e.NewValue = e.CurrentValue; return; }
                 Items[e.Index].CheckState = e.NewValue;
-                BeginInvokeSafe(() => ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(e.Index, e.NewValue)));
+                BeginInvokeSafe(() => RaiseItemCheck(new Controls.ItemCheckEventArgs(e.Index, e.NewValue)));
             };
         }
         CheckedListBox Box => (CheckedListBox)list;
@@ -443,16 +446,29 @@ namespace DevExpress.XtraEditors
         public CheckState GetItemCheckState(int index) => Items[index].CheckState;
         public bool GetItemChecked(int index) => Items[index].CheckState == CheckState.Checked;
         public void SetItemChecked(int index, bool value) => SetItemCheckState(index, value ? CheckState.Checked : CheckState.Unchecked);
-        public void SetItemCheckState(int index, CheckState state) { Items[index].CheckState = state; Sync(); ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(index, state)); }
+        public void SetItemCheckState(int index, CheckState state) { Items[index].CheckState = state; Sync(); RaiseItemCheck(new Controls.ItemCheckEventArgs(index, state)); }
         public void CheckAll() { foreach (var i in Items) i.CheckState = CheckState.Checked; Sync(); }
         public void UnCheckAll() { foreach (var i in Items) i.CheckState = CheckState.Unchecked; Sync(); }
         public void UnCheckSelectedItems() { foreach (int i in SelectedIndices) Items[i].CheckState = CheckState.Unchecked; Sync(); }
         void BeginInvokeSafe(Action a) { if (IsHandleCreated) BeginInvoke(a); else a(); }
 
         /// <summary>Shows the items with their check states in the plain list.</summary>
+        protected virtual void RaiseItemChecking(ItemCheckingEventArgs e) => ItemChecking?.Invoke(this, e);
+        protected virtual void RaiseItemCheck(Controls.ItemCheckEventArgs e) => ItemCheck?.Invoke(this, e);
+        /// <summary>The text shown for an item.</summary>
+        protected virtual string GetDrawItemText(int index) => Items[index].ToString();
+        SortOrder sortOrder;
+        /// <summary>Keeps the items sorted by their text.</summary>
+        public SortOrder SortOrder { get => sortOrder; set { sortOrder = value; Sync(); } }
         void Sync()
         {
+            if (syncing) return;
             syncing = true;
+            if (sortOrder != SortOrder.None && Items.Count > 1)
+            {
+                var sorted = (sortOrder == SortOrder.Ascending ? Items.OrderBy(i => i.ToString(), StringComparer.CurrentCulture) : Items.OrderByDescending(i => i.ToString(), StringComparer.CurrentCulture)).ToList();
+                if (!sorted.SequenceEqual(Items)) { Items.BeginUpdate(); Items.Clear(); foreach (var i in sorted) Items.Add(i); Items.EndUpdate(); }
+            }
             list.BeginUpdate();
             list.Items.Clear();
             for (int i = 0; i < Items.Count; i++) Box.Items.Add(Items[i], Items[i].CheckState);

@@ -271,6 +271,12 @@ namespace DevExpress.XtraLayout
     {
         public LayoutGroup() { Items = new LayoutGroupItemCollection(this); OptionsItemText = new OptionsItemTextGroup(this); Padding = new Padding(5); }
         public LayoutGroup(LayoutGroup parent) : this() { parent?.Items.Add(this); }
+        /// <summary>Buttons of the group's caption (kept with the group; the plain caption does not draw them).</summary>
+        public DevExpress.Utils.GroupElementLocation HeaderButtonsLocation { get; set; }
+        DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection customHeaderButtons;
+        public virtual DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection CustomHeaderButtons => customHeaderButtons ?? (customHeaderButtons = new DevExpress.XtraEditors.ButtonPanel.BaseButtonCollection());
+        public event DevExpress.XtraEditors.ButtonPanel.BaseButtonEventHandler CustomButtonClick;
+        protected void RaiseCustomButtonClick(DevExpress.XtraEditors.ButtonPanel.BaseButtonEventArgs e) => CustomButtonClick?.Invoke(this, e);
         public LayoutGroupItemCollection Items { get; }
         OptionsItemTextGroup optionsItemTextCore;
         public OptionsItemTextGroup OptionsItemText { get => optionsItemTextCore; protected set => optionsItemTextCore = value; }

@@ -89,6 +89,7 @@ namespace DevExpress.XtraTab
         public XtraTabPageImageOptions ImageOptions { get; } = new XtraTabPageImageOptions();
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
         public PageAppearance Appearance { get; } = new PageAppearance();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public string Tooltip { get => ToolTipText; set => ToolTipText = value; }
         public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
         public DefaultBoolean ShowCloseButton { get; set; }

@@ -46,7 +46,7 @@ namespace jalsaRen.Core.GUI.Bars.Ribbon
 
 		private void AutoSetRibbonStyle()
 		{
-			ApplicationIcon = ResourceManager.Instance.GetIconAsBitmap("RibbonApplicationIcon", IconSizes.Small32x24);
+			ApplicationIcon = ResourceManager.Instance.GetIconAsBitmap("RibbonApplicationIcon", IconSizes.Size32);
 
 			// Office 2013 and 2016 Colorful share one ribbon style. An unmapped skin version
 			// throws instead of falling back to a default.
@@ -62,10 +62,10 @@ namespace jalsaRen.Core.GUI.Bars.Ribbon
 					RibbonStyle = RibbonControlStyle.Office2010;
 					break;
 				case OfficeSkinVersion.Office2013:
-				case OfficeSkinVersion.Office2016Colorful:
+				case OfficeSkinVersion.Office2016:
 					RibbonStyle = RibbonControlStyle.Office2013;
 					break;
-				case OfficeSkinVersion.Office2019Colorful:
+				case OfficeSkinVersion.Office2019:
 					RibbonStyle = RibbonControlStyle.Office2019;
 					break;
 				default:

@@ -310,11 +310,11 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
             // Any mandatory type not listed here throws, so a new enum member must be added to
             // this switch.
             switch (mandatory) {
-                case ColumnMandatoryType.Completed:
-                case ColumnMandatoryType.SystemOptional:
+                case ColumnMandatoryType.None:
+                case ColumnMandatoryType.Optional:
                     return false;
-                case ColumnMandatoryType.Unlocked:
-                case ColumnMandatoryType.SystemMandatory:
+                case ColumnMandatoryType.Unique:
+                case ColumnMandatoryType.Mandatory:
                     return true;
                 default:
                     throw new NotImplementedException();

@@ -2,6 +2,7 @@ using System;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Constants;
 
@@ -70,7 +71,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
             // type set.
             var emailEnumValueGuid = (Guid) this.GetGuid(Marketing.Fields.TypeEn);
             // The type is identified by the enum value's name, not its GUID.
-            return enumManager.GetEnumValueItem(emailEnumValueGuid).Name == MarketingTypesItemStateName.Emailkampanecz;
+            return enumManager.GetEnumValueItem(emailEnumValueGuid).Name == MarketingHelper.EMAIL_KAMPANE_CZ_ENUM_VALUE_NAME;
         }
     }
 }

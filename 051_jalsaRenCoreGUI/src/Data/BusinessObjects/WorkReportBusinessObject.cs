@@ -234,6 +234,11 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
             return IsFieldReadOnly("Date") || dateTime >= MinimumStartDateValue;
         }
 
+        // The work report's own date fields, read and written through the item's field extensions.
+        private DateTime? GetDateTime(string fieldName = "Date", DateTime? defaultValue = null) => IIndexableDataItemExtensions.GetDateTime(this, fieldName, defaultValue);
+
+        private void SetDateTime(string fieldName, DateTime? value) => IDataItemExtension.SetDateTime(this, fieldName, value);
+
         private DateTime GetMinimumStartDate()
         {
             // If the base class already locks the date, no minimum applies, and DateTime.MinValue
@@ -289,7 +294,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
                         WorkReports.ItemState <> {0} AND
 	                    Relations.ItemGUID2 = @UserGUID AND 
 	                    DATEADD(dd, 0, DATEDIFF(dd, 0, WorkReports.Date))  <= @Date AND
-	                    DATEADD(dd, 1, DATEDIFF(dd, 0, WorkReports.Date)) > @Date",(int)OutlookItemState.Deleted);
+	                    DATEADD(dd, 1, DATEDIFF(dd, 0, WorkReports.Date)) > @Date",(int)ItemState.Deleted);
 
             var searchResult = itemStore.SearchItemsIntoDataSet(query, parameters);
             if (searchResult != null && searchResult.Tables != null && searchResult.Tables[0].Rows.Count > 0)

@@ -46,16 +46,16 @@ namespace jalsaRen.Core.GUI.Data.Permissions
                 throw new ArgumentNullException("folderName2");
 
             // The rule is checked first, so the admin path never loads either item.
-            ModulePermissionRule rule = permissionManager.RequestModulePermissionRule(ModulePermission.DeleteItemsInRelations, "UnifiedRelations");
-            if (rule == ModulePermissionRule.IgnoreAsAdmin)
+            ModulePermissionRule rule = permissionManager.RequestModulePermissionRule(ModulePermission.Edit, "UnifiedRelations");
+            if (rule == ModulePermissionRule.mprAll)
                 return true;
-            else if (rule == ModulePermissionRule.CheckPermissions) 
+            else if (rule != ModulePermissionRule.mprNone)
             {
                 OutlookItem item1 = itemStore.LoadItem(itemGuid1, folderName1);
                 // An item that does not load is skipped, and the other item is still checked.
                 if (item1 != null)
                 {
-                    if (permissionManager.RequestModulePermission(ModulePermission.DeleteItemsInRelations, item1) || permissionManager.RequestModulePermission(ModulePermission.mpView, item1))
+                    if (permissionManager.RequestModulePermission(ModulePermission.Edit, item1) || permissionManager.RequestModulePermission(ModulePermission.mpView, item1))
                         return true;
                 }
 
@@ -63,7 +63,7 @@ namespace jalsaRen.Core.GUI.Data.Permissions
                 OutlookItem item2 = itemStore.LoadItem(itemGuid2, folderName2);
                 if (item2 != null)
                 {
-                    if (permissionManager.RequestModulePermission(ModulePermission.DeleteItemsInRelations, item2) || permissionManager.RequestModulePermission(ModulePermission.mpView, item2))
+                    if (permissionManager.RequestModulePermission(ModulePermission.Edit, item2) || permissionManager.RequestModulePermission(ModulePermission.mpView, item2))
                         return true;
                 }
             }
@@ -78,7 +78,7 @@ namespace jalsaRen.Core.GUI.Data.Permissions
         public static bool CanDeleteRelationWithUser(IUserLicenseLocalItemStore itemStore, Guid userGuid, string relatedFolderName)
         {
             PermissionsManager permissionManager = PermissionsManager.Create(itemStore);
-            if (permissionManager.RequestModulePermissionRule(ModulePermission.DeleteMyData, relatedFolderName) == ModulePermissionRule.mprNone || permissionManager.RequestModulePermissionRule(ModulePermission.mpView, relatedFolderName) == ModulePermissionRule.mprNone)
+            if (permissionManager.RequestModulePermissionRule(ModulePermission.Delete, relatedFolderName) == ModulePermissionRule.mprNone || permissionManager.RequestModulePermissionRule(ModulePermission.mpView, relatedFolderName) == ModulePermissionRule.mprNone)
             {
                 return userGuid != permissionManager.UserGuid;
             }

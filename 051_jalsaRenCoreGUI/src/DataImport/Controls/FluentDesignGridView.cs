@@ -38,7 +38,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             // restyle grids that already exist.
             switch (ApplicationSettings.ApplicationVisualStyle)
             {
-                case ApplicationVisualStyle.Standard:
+                case ApplicationVisualStyle.Classic:
                     this.RowHeight = 28;
                     this.ColumnPanelRowHeight = 28;
                     // Header and row fonts are set only for the Standard style; the Fluent style
@@ -46,7 +46,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
                     this.Appearance.HeaderPanel.Font = new Font("Segoe UI Semibold", 9, FontStyle.Bold, GraphicsUnit.Point, 0);
                     this.Appearance.Row.Font = new Font("Segoe UI", 9, FontStyle.Regular, GraphicsUnit.Point, 0);
                     break;
-                case ApplicationVisualStyle.Fluent:
+                case ApplicationVisualStyle.Modern:
                     this.RowHeight = 48;
                     this.Appearance.HeaderPanel.Font = new Font("Segoe UI", 9);
                     break;

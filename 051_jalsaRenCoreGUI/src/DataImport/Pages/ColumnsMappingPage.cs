@@ -70,7 +70,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 						this.SheetsComboBox.Properties.Appearance.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 						break;
 
-					case ApplicationVisualStyle.FluentDesign:
+					case ApplicationVisualStyle.Modern:
 						excelFieldGridColumn.AppearanceHeader.Font = new Font("Segoe UI Semibold", grdvMappings.Appearance.HeaderPanel.Font.Size);
 						this.excelFieldGridColumn.AppearanceCell.Font = new Font("Segoe UI Semibold", this.excelFieldGridColumn.AppearanceCell.Font.Size);
 						break;
@@ -321,12 +321,12 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			switch (requiredPermission)
 			{
 				case ColumnPermissionType.None:
-				case ColumnPermissionType.CreateOnly:
-				case ColumnPermissionType.ReadOnly:
+				case ColumnPermissionType.Invisible:
+				case ColumnPermissionType.Readonly:
 					return false;
 
-				case ColumnPermissionType.ReadAndWrite:
-				case ColumnPermissionType.WriteOnly:
+				case ColumnPermissionType.All:
+				case ColumnPermissionType.Own:
 					return true;
 
 				default:

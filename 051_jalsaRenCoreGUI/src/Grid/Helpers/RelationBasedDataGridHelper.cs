@@ -222,13 +222,13 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                             var mKeyType = permissionsManager.RequestColumnMandatoryType(relatedItem.FolderName, permissonKey);
                             // Mandatory relations can never be removed from the grid.
                             // OptionalMandatory is only reported to the caller.
-                            if (mKeyType == ColumnMandatoryType.Mandatory || mKeyType == ColumnMandatoryType.MandatoryMinQuantity)
+                            if (mKeyType == ColumnMandatoryType.Mandatory || mKeyType == ColumnMandatoryType.Unique)
                             {
                                 return false;
                             }
                             // This is overwritten on each directional relation that gets this far,
                             // so it reflects the last one checked, not any of them.
-                            optionalMandatoryRelationOccured = mKeyType == ColumnMandatoryType.OptionalMandatory;
+                            optionalMandatoryRelationOccured = mKeyType == ColumnMandatoryType.Optional;
                         }
                     }
                 }

@@ -135,7 +135,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                 if (dueDate.Value.GetWeekNumber() == DateTime.Now.GetWeekNumber() + 1)
                     return TaskFollowUpType.NextWeek;
             }
-            return TaskFollowUpType.CustomDate;
+            return TaskFollowUpType.Custom;
         }
 
         /// <summary>

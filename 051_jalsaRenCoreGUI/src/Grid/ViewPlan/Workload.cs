@@ -29,7 +29,7 @@ namespace jalsaRen.Core.GUI.Grid.ViewPlan
                 : data.GetDecimal("WorkCommitment",0).Value;
 
       // for project contingent (for project planning) it is not necessary to know more
-      if (projectsResourcesPlanningType == Core.Enums.ProjectsResourcesPlanningType.Experimental && folderName == "ProjectAssignments")
+      if (projectsResourcesPlanningType == Core.Enums.ProjectsResourcesPlanningType.ManuallyEntered && folderName == "ProjectAssignments")
         return;
 
       ItemGuid = (Guid) data["ItemID"];

@@ -1930,12 +1930,12 @@ namespace jalsaRen.Core.GUI.WPF.Forms {
 			Color lightTransparentColor;
 			// The icon tint is lighter in dark Windows mode. Any mode other than dark or light
 			// throws.
-			switch (Utility.GetCurrentWindowsColorMode()) {
-				case WindowsColorMode.Dark:
+			switch (jalsaRen.Core.Utility.GetCurrentWindowsColorMode()) {
+				case WindowsColorMode.DarkMode:
 					lightTransparentColor = ModernStyleColorsHelper.GetColorTint(FolderName, true, lightness: 0.8);
 					break;
 
-				case WindowsColorMode.Light:
+				case WindowsColorMode.LightMode:
 					lightTransparentColor = ModernStyleColorsHelper.GetColorTint(FolderName, true);
 					break;
 

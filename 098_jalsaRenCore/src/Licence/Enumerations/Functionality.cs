@@ -73,6 +73,25 @@ namespace jalsaRen.Core.Licence.Enumerations
     CompaniesListGeneralTab,
     WorkflowStateRestriction,
     WorkflowNotificationRestriction,
+    // Functionalities that the GUI checks under their own names (custom field kinds, item type and
+    // enumeration counts, filters, sharing, synchronization menu).
+    AccessPermissionsThroughWebService,
+    AllowCreatingUpdatingDeletingPrivateNotHistoryHistory,
+    AllowCreationOfAdditionalActiveNotSystemEnumerationValues,
+    ViewAllSystemActiveInactiveEnumerationValue,
+    CustomFieldDate,
+    CustomFieldDropDown,
+    CustomFieldNumber,
+    CustomFieldText,
+    CustomFieldYesNo,
+    CustomWorkflowDefinitionsLimit,
+    Gdpr,
+    ItemTypeCount,
+    ItemTypeWfAndPermmissionsCount,
+    ItemTypeWorkflowState,
+    Unlimited,
+    ShowWherePredicate,
+    Import_SyncWithOutlookSupport,
 
     // The same functionalities under the names that the import and GUI code use.
     StandardWorkflow = WorkflowBasicDefinitions,

@@ -46,6 +46,44 @@ namespace jalsaRen.Core.Xml.TableDefinition
     Numeric = ctNumericBox,
     PhoneNumber = ctPhoneBox,
     Relation = ctRelation,
-    MultivalueExpression = ctCachedRelation
+    MultivalueExpression = ctCachedRelation,
+
+    // The same kinds under the control names that the grid and import editors use.
+    Checkbox = ctCheckBox,
+    ComboBox = ctComboBox,
+    MultiValuesComboBox = ctMultiSelectComboBox,
+    Memo = ctMemoBox,
+    MemoBox = ctMemoBox,
+    SEMemo = ctMemoBox,
+    Hyperlink = ctHyperlink,
+    HyperLinkBox = ctHyperlink,
+    CalculatedHyperlink = Link,
+    Phone = ctPhoneBox,
+    Image = ctImage,
+    TimeSpan = Duration,
+    PrimaryColumn = ctIcon,
+    Name = ctIcon,
+    Double = ctNumericBox,
+    RelationChoice = ctRelation,
+    RelationProperty = ctCachedRelation,
+
+    // Kinds that the grid and import editors tell apart from the ones above.
+    Undefined = Link + 1,
+    String,
+    Password,
+    DateTimePrecise,
+    DateTimeOffsetSimple,
+    DisplayDate,
+    DateWithoutBoundaries,
+    ElectronicAddress,
+    Int,
+    CodedFlags,
+    LocalizationResource,
+    ItemType,
+    RowVersion,
+    Enum,
+    ParentChildRelationship,
+    PhoneWithoutResolution,
+    CustomAdditionalField
   }
 }

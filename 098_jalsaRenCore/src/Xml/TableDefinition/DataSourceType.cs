@@ -10,6 +10,15 @@ namespace jalsaRen.Core.Xml.TableDefinition
   {
     Generated,
     Static,
-    Own
+    Own,
+
+    // Sources of a table view's data that the grids tell apart: rows from a module, from a stored
+    // procedure, or made up by the grid itself; a view read by a database query is Generated.
+    Module,
+    StoredProcedure,
+    Synthetic,
+    Database = Generated,
+    Standard = Generated,
+    FromModule = Module
   }
 }

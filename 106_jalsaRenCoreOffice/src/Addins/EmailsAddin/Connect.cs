@@ -273,7 +273,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                     if (!MessageBatch.PushDeliveryTimeMessage(mailItem))
                     {
                         if (!FormManager.Instance.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(
-                            Functionality.SendEmailMessageTracking))
+                            Functionality.EmailsAutomaticTracking))
                         {
                             this.TrackSentMail(mailItem);
                         }
@@ -302,7 +302,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
         private void TrackSentMail(MailItem mailItem)
         {
             var trackingCandidates =
-                    Utility.GetOutgoingMailCandidates(
+                    OutlookStub.Utility.GetOutgoingMailCandidates(
                         FormManager.Instance.ItemStore,
                         ApplicationSettings.SavingOutgoingMailsEnableToCompanies,
                         ApplicationSettings.SavingOutgoingMailsEnableToContacts,
@@ -400,7 +400,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
         {
             // The originator is excluded, so only real recipients are compared with the current
             // user's SMTP address.
-            var emailAddresses = mail.GetRecipientsEmailAddresses(~RecipientType.olOriginator);
+            var emailAddresses = mail.GetRecipientsEmailAddresses(~RecipientType.Originator);
             if (emailAddresses.IsEmpty())
             {
                 return false;
@@ -419,7 +419,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             trackEmail = true;
             var itemStore = FormManager.Instance.ItemStore;
             var recipients = mailItem.GetEmailAddressForTracking(itemStore, OutlookAccess.MailDirection.Outgoing);
-            var hasRelation = Utility.CheckEmailForRelationsCandidates(recipients, candidates, itemStore, out var item);
+            var hasRelation = OutlookStub.Utility.CheckEmailForRelationsCandidates(recipients, candidates, itemStore, out var item);
 
             if (!hasRelation)
             {
@@ -463,7 +463,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                 !string.IsNullOrEmpty(item) &&
                 FormManager.Instance.GlobalSettingsManager.PredefineActiveLeadOrProjectWhenSendingEmail)
             {
-                superiorItemID = emailsHelper.GetFirstActiveProjectOrLead(item, recipients, ref superiorItemFolder);
+                superiorItemID = emailsHelper.GetFirstActiveProjectOrLead(item, recipients, out superiorItemFolder);
             }
 
             using (var inspector = mailItem.GetInspector())
@@ -887,7 +887,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
 
                         if (MessageBoxHelper.Ask(GetOutlookStubResourceString("EmailsImportSuccessReport_Co1"), MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                         {
-                            jalsaRen.Core.GUI.Facade.WindowManager.OpenWindow("Emails", superiorItemId.Value);
+                            jalsaRen.Core.WindowManager.OpenWindow("Emails", superiorItemId.Value);
                         }
                     }
                     else
@@ -1027,26 +1027,26 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                 return licenseManager != null && licenseManager.IsFunctionalityRestrictedByLicense(functionality);
             }
 
-            if (AddinsHelper.IsModuleAccessible("Tasks", false) && !DependentOnFunctionality(Functionality.ConvertToTask))
+            if (AddinsHelper.IsModuleAccessible("Tasks", false) && !DependentOnFunctionality(Functionality.ConvertEmailToTask))
             {
                 buttons.Add("buttonTask", this.CreateContextMenuButton(commandBar, "CONVERT_TO_TASK", "ConvertToTask", "ConvertToTask", navigationButtonRecharge.Index));
                 // The &= keeps any disabled state the button already had when it was created.
                 buttons["buttonTask"].Enabled &= importMail && CanCreateNewItemInModule("Tasks");
             }
 
-            if (AddinsHelper.IsModuleAccessible("Leads", false) && !DependentOnFunctionality(Functionality.ConvertToLead))
+            if (AddinsHelper.IsModuleAccessible("Leads", false) && !DependentOnFunctionality(Functionality.ConvertEmailToDeal))
             {
                 buttons.Add("buttonLead", this.CreateContextMenuButton(commandBar, "CONVERT_TO_LEAD", "ConvertToLead", "ConvertToLead", navigationButtonRecharge.Index));
                 buttons["buttonLead"].Enabled &= importMail && CanCreateNewItemInModule("Leads");
             }
 
-            if (AddinsHelper.IsModuleAccessible("Projects", false) && !DependentOnFunctionality(Functionality.ConvertToProject))
+            if (AddinsHelper.IsModuleAccessible("Projects", false) && !DependentOnFunctionality(Functionality.ConvertEmailToProject))
             {
                 buttons.Add("buttonProject", this.CreateContextMenuButton(commandBar, "CONVERT_TO_PROJECT", "ConvertToProject", "ConvertToProject", navigationButtonRecharge.Index));
                 buttons["buttonProject"].Enabled &= importMail && CanCreateNewItemInModule("Projects");
             }
 
-            if (AddinsHelper.IsModuleAccessible("Contacts", false) && !DependentOnFunctionality(Functionality.ConvertToContact))
+            if (AddinsHelper.IsModuleAccessible("Contacts", false) && !DependentOnFunctionality(Functionality.ConvertEmailToContact))
             {
                 buttons.Add("buttonContact", this.CreateContextMenuButton(commandBar, "CONVERT_TO_CONTACT", "ConvertToContact", "ConvertToContact", navigationButtonRecharge.Index));
                 buttons["buttonContact"].Enabled &= importMail && CanCreateNewItemInModule("Contacts");
@@ -1359,19 +1359,19 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                     return AddinsHelper.IsModuleAccessible("Documents", false);
                 case MENU_CONVERT_TO_LEAD:
                 case BUTTON_CONVERT_TO_LEAD:
-                    return AddinsHelper.IsModuleAccessible("Leads", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertToLead) && AddinsHelper.IsModuleAccessible("Emails", false);
+                    return AddinsHelper.IsModuleAccessible("Leads", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertEmailToDeal) && AddinsHelper.IsModuleAccessible("Emails", false);
                 case MENU_CONVERT_TO_PROJECT:
                 case BUTTON_CONVERT_TO_PROJECT:
-                    return AddinsHelper.IsModuleAccessible("Projects", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertToProject) && AddinsHelper.IsModuleAccessible("Emails", false);
+                    return AddinsHelper.IsModuleAccessible("Projects", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertEmailToProject) && AddinsHelper.IsModuleAccessible("Emails", false);
                 case MENU_CONVERT_TO_CONTACT:
                 case BUTTON_CONVERT_TO_CONTACT:
-                    return AddinsHelper.IsModuleAccessible("Contacts", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertToContact) && AddinsHelper.IsModuleAccessible("Emails", false);
+                    return AddinsHelper.IsModuleAccessible("Contacts", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertEmailToContact) && AddinsHelper.IsModuleAccessible("Emails", false);
                 case MENU_CONVERT_TO_JOURNAL:
                 case BUTTON_CONVERT_TO_JOURNAL:
                     return AddinsHelper.IsModuleAccessible("Journal", false) && AddinsHelper.IsModuleAccessible("Emails", false);
                 case MENU_CONVERT_TO_TASK:
                 case BUTTON_CONVERT_TO_TASK:
-                    return AddinsHelper.IsModuleAccessible("Tasks", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertToTask) && AddinsHelper.IsModuleAccessible("Emails", false);
+                    return AddinsHelper.IsModuleAccessible("Tasks", false) && !UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.ConvertEmailToTask) && AddinsHelper.IsModuleAccessible("Emails", false);
                 case MENU_GDPR_RELEVANT:
                 case BUTTON_GDPR_RELEVANT:
                     // GDPR items show only after synchronization and only when the global GDPR
@@ -1417,7 +1417,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
 
             if (MessageBoxHelper.Ask(GetOutlookStubResourceString("EmailsImportSuccessReport_Co1"), MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {
-                jalsaRen.Core.GUI.Facade.WindowManager.OpenWindow("Emails", superiorItemId.Value);
+                jalsaRen.Core.WindowManager.OpenWindow("Emails", superiorItemId.Value);
             }
         }
 

@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using jalsaRen.Core.GUI.Bars;
+using BarManager = DevExpress.XtraBars.BarManager;
 using jalsaRen.Core.Office.Xml;
 using jalsaRen.Core.Office.Xml.Extensions;
 using jalsaRen.Resources;

@@ -104,7 +104,7 @@ namespace jalsaRen.Core.GUI.DataImport.ImportItems.ActionExecutors
                         return false;
                     }
                     ColumnMandatoryType mandatoryType = this.WorkflowBusinessObject.GetFieldMandatoryType(action.DatabaseFieldToUpdate);
-                    if (mandatoryType == ColumnMandatoryType.Mandatory || mandatoryType == ColumnMandatoryType.MandatoryIfNotEmpty)
+                    if (mandatoryType == ColumnMandatoryType.Mandatory || mandatoryType == ColumnMandatoryType.Unique)
                     {
                         return false;
                     }
@@ -121,7 +121,7 @@ namespace jalsaRen.Core.GUI.DataImport.ImportItems.ActionExecutors
                     // Adding a relation needs the global setting to allow it, an unlocked item and
                     // edit permission.
                     var globalSettingsManager = new GlobalSettingsManager(this.itemStore);
-                    if (globalSettingsManager.AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.Forbidden)
+                    if (globalSettingsManager.AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.Disallow)
                     {
                         return false;
                     }

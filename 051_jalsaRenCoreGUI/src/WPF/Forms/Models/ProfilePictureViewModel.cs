@@ -431,7 +431,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                     }
 
                     // When no image item matches the value, the default icon key stays.
-                    iconByFolderName = primaryColumn.ImageItems.FirstOrDefault(x => value.Equals(Utility.GetObject(x.Value, x.Type)))?.Name ?? iconByFolderName;
+                    iconByFolderName = primaryColumn.ImageItems.FirstOrDefault(x => value.Equals(jalsaRen.Core.Utility.GetObject(x.Value, x.Type)))?.Name ?? iconByFolderName;
                 }
             }
 
@@ -445,7 +445,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
         /// </summary>
         private Brush CreateSolidColorByFullNameBrush(bool updateBackgroundColor = true)
         {
-            var colorCode = Utility.GetColorCodeByFullName(updateBackgroundColor ? label : string.Empty);
+            var colorCode = jalsaRen.Core.Utility.GetColorCodeByFullName(updateBackgroundColor ? label : string.Empty);
             return new SolidColorBrush((Color)ColorConverter.ConvertFromString(colorCode));
         }
 
@@ -470,10 +470,10 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 // element types throw.
                 switch (element.ElementType)
                 {
-                    case ElementType.FieldControlValue:
+                    case ElementType.Field:
                         AssignFieldControlValue(element);
                         break;
-                    case ElementType.FirstNotNullValue:
+                    case ElementType.FirstNotNull:
                         AssignFirstNotNullValue(element);
                         break;
                     default:

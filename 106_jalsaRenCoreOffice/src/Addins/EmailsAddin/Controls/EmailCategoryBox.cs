@@ -159,7 +159,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
                         return;
                     // Runs before relations are written, which need the parent control's item
                     // GUID.
-                    itemParentControl.OnLinkWithNew(mailItem);
+                    itemParentControl.OnLinkWithNew(mailItem, null);
 
                     foreach (var category in categories)
                         SetRelationAndMailCategory(mailItem, category, userGuid);

@@ -73,7 +73,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
         return;
       }
 
-      if (permission == ControlPermissionType.NoPermission)
+      if (permission == ControlPermissionType.Disabled)
       {
         SetItemNotAvailableState();
         return;

@@ -154,7 +154,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
       }
 
       return permissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.mpEdit, itemParentControl.DataItem)
-        || new GlobalSettingsManager(ItemStore).AllowAddRelationsToNonEditableItems == Enums.AddRelationsToNonEditableItemsTypes.Enabled;
+        || new GlobalSettingsManager(ItemStore).AllowAddRelationsToNonEditableItems == Enums.AddRelationsToNonEditableItemsTypes.Allow;
     }
 
     #region Designer generated code

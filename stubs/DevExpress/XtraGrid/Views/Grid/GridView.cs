@@ -164,7 +164,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public RowHeightEventArgs(int rowHandle, int rowHeight) { RowHandle = rowHandle; RowHeight = rowHeight; }
         public int RowHandle { get; }
         public int RowHeight { get; set; }
-        public int DetailHeight { get; set; } = 350;
     }
 
     public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
@@ -243,6 +242,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         protected override ColumnViewOptionsBehavior Behavior { get; } = new GridOptionsBehavior();
         public GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
         public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+        public int DetailHeight { get; set; } = 350;
         public GridOptionsEditForm OptionsEditForm { get; } = new GridOptionsEditForm();
         public GridOptionsClipboard OptionsClipboard { get; } = new GridOptionsClipboard();
         public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();

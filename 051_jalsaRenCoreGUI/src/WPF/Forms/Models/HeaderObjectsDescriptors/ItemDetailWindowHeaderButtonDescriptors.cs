@@ -88,7 +88,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
             }
             yield return new MenuItemDescriptor(onClickAction: OnCreateNewCategoryMenuItemClick, captionResourceString: "MI_Categorize_CREATE_NEW_GROUP_TO")
             {
-                Enabled = parentForm.IsEditable() || new GlobalSettingsManager(parentForm.ItemStore).AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.AllowAddRelationsToNonEditableItems,
+                Enabled = parentForm.IsEditable() || new GlobalSettingsManager(parentForm.ItemStore).AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.Allow,
             };
             yield return new MenuItemDescriptor(onClickAction: OnManageCategoriesList, captionResourceString: "MESS_MANAGE_CATEGORIES");
         }
@@ -97,7 +97,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
         {
             // The button stays usable on non-editable items only when the global setting
             // explicitly allows adding relations to them.
-            Enabled = parentForm.IsEditable() || new GlobalSettingsManager(parentForm.ItemStore).AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.AllowAddRelationsToNonEditableItems;
+            Enabled = parentForm.IsEditable() || new GlobalSettingsManager(parentForm.ItemStore).AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.Allow;
         }
 
         private void OnCategoryMenuItemClick(Guid categoryGuid, bool remove)

@@ -21,7 +21,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.MenuItemDescriptors
         private ImageSource uncheckedMenuImageSource;
 
         internal PrivateMenuItemDescriptor(ItemDetailWindow parentForm, ItemDetailContainerBase itemDetailContainer) :
-            base("MI_Private", null, null, null, Functionality.PrivateFlag)
+            base("MI_Private", null, null, null, Functionality.PrivateItems)
         {
             this.parentForm = parentForm;
             this.itemDetailContainer = itemDetailContainer;

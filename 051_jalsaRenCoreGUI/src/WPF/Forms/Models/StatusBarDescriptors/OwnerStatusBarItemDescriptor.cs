@@ -98,13 +98,13 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
                 }
 
                 Data.Permissions.ModulePermissionRule addPermission =
-                    this.dataItemDetailForm.PermissionsManager.RequestModulePermissionRule(Data.Permissions.ModulePermission.Add, this.dataItemDetailForm.FolderName);
+                    this.dataItemDetailForm.PermissionsManager.RequestModulePermissionRule(Data.Permissions.ModulePermission.Create, this.dataItemDetailForm.FolderName);
 
                 Data.Permissions.ModulePermissionRule updatePermission =
-                    this.dataItemDetailForm.PermissionsManager.RequestModulePermissionRule(Data.Permissions.ModulePermission.Update, this.dataItemDetailForm.FolderName);
+                    this.dataItemDetailForm.PermissionsManager.RequestModulePermissionRule(Data.Permissions.ModulePermission.Edit, this.dataItemDetailForm.FolderName);
 
-                if (addPermission == Data.Permissions.ModulePermissionRule.DoNotAllow ||
-                    updatePermission == Data.Permissions.ModulePermissionRule.DoNotAllow
+                if (addPermission == Data.Permissions.ModulePermissionRule.mprNone ||
+                    updatePermission == Data.Permissions.ModulePermissionRule.mprNone
                    )
                 {
                     return false;
@@ -112,7 +112,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
 
                 // With Add allowed only without browse, the owner can change only on a record that
                 // has not been created yet.
-                if (addPermission == Data.Permissions.ModulePermissionRule.AllowOnlyWithoutBrowse && !this.dataItemDetailForm.DataItemCreated)
+                if (addPermission == Data.Permissions.ModulePermissionRule.mprOwn && !this.dataItemDetailForm.DataItemCreated)
                 {
                     return false;
                 }
@@ -120,7 +120,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
                 Data.Permissions.ColumnPermissionType column =
                     this.dataItemDetailForm.PermissionsManager.RequestColumnPermission(this.dataItemDetailForm.DataItem.FolderName, "OwnerGUID");
 
-                if (column == Data.Permissions.ColumnPermissionType.Denied)
+                if (column == Data.Permissions.ColumnPermissionType.None)
                 {
                     return false;
                 }
@@ -158,7 +158,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
             {
                 // The Add permission is requested again on click, because state may have changed
                 // since the menu was enabled.
-                if (!this.dataItemDetailForm.PermissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.Add, this.dataItemDetailForm.DataItem))
+                if (!this.dataItemDetailForm.PermissionsManager.RequestModulePermission(Data.Permissions.ModulePermission.Create, this.dataItemDetailForm.DataItem))
                 {
                     return;
                 }

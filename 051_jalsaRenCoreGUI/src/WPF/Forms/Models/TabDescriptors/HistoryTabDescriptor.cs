@@ -23,7 +23,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
         private PrintableLangButton? btnExport;
         private Timer? contentRefresher;
 
-        public HistoryTabDescriptor(ItemDetailWindow itemDetailWindow) : base(itemDetailWindow, Functionality.ItemHistory)
+        public HistoryTabDescriptor(ItemDetailWindow itemDetailWindow) : base(itemDetailWindow, Functionality.HistoryTracking)
         {
             SelectionChanged += OnSelectionChanged;
         }

@@ -21,6 +21,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 
 using CandidateFolderInfos = jalsaRen.Core.OutlookStub.CandidateFolderInfo[];
+using MailDirection = jalsaRen.Core.OutlookAccess.MailDirection;
 using ActiveProjectsAndLeads = System.Collections.Generic.Dictionary<System.Guid, string>;
 using jalsaRen.Core.Extensions;
 
@@ -99,12 +100,12 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base
 					if (mailItem.IsCurrentUserEmailSender())
 					{
 						emailDirection = MailDirection.Outgoing;
-						filterFoldersInfo = Utility.GetOutgoingMailCandidates(ItemStore, true, true, true, true);
+						filterFoldersInfo = OutlookStub.Utility.GetOutgoingMailCandidates(ItemStore, true, true, true, true);
 					}
 					else
 					{
-						emailDirection = MailDirection.Incomming;
-						filterFoldersInfo = Utility.GetIncomingMailCandidates(ItemStore, true, true, true, false);
+						emailDirection = MailDirection.Incoming;
+						filterFoldersInfo = OutlookStub.Utility.GetIncomingMailCandidates(ItemStore, true, true, true, false);
 					}
 
 					string emailForTracking = mailItem.GetEmailAddressForTracking(ItemStore, emailDirection).FirstOrDefault();
@@ -119,7 +120,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base
 					// Confirm candidate folders of the email address
 
 					string allowedEmailFolders;
-					if (!Utility.CheckEmailForRelationsCandidates(emailAddresses, filterFoldersInfo, ItemStore, out allowedEmailFolders))
+					if (!OutlookStub.Utility.CheckEmailForRelationsCandidates(emailAddresses, filterFoldersInfo, ItemStore, out allowedEmailFolders))
 					{
 						return;
 					}

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using jalsaRen.Core;
+using jalsaRen.Core.Administration.AdministrationPage;
+using jalsaRen.Core.Administration.Pages.GlobalSettings;
+using jalsaRen.Core.Enums;
+using jalsaRen.Core.Extensions;
+using jalsaRen.Core.WebService;
+using jalsaRenServer;
+using Xunit;
+
+namespace AdministrationApp.Tests
+{
+    /// <summary>
+    /// The global settings page's rows (GlobalSetting, grouped by a GlobalSettingsCategory enum value) are made from the
+    /// server's settings, and a setting saved the way the setting dialog saves it is read back changed.
+    /// </summary>
+    public class GlobalSettingsTests : IDisposable
+    {
+        private readonly SoapServer server;
+        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
+
+        public GlobalSettingsTests()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            server = new SoapServer(port, dataFile);
+            server.Start();
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            File.Delete(dataFile);
+        }
+
+        [Fact]
+        public void GlobalSettingIsListedAndChanged()
+        {
+            var store = new jalsaRenWSManagementStore(new Connection(server.Url, null, "admin", "admin", Service.Version));
+            Assert.Equal(PageTypes.GlobalSettings, new GlobalSettingsModule().PageType);
+
+            var categoryType = store.SearchItems("EnumName = 'GlobalSettingsCategory'", "EnumTypes").First().ItemGuid;
+            var categories = store.SearchItems($"EnumType = '{categoryType}'", "EnumValues");
+            var rows = store.GetGlobalSettings().Select(x => new GlobalSetting(x, "en")).ToList();
+            var row = Assert.Single(rows, x => x.Name == "MinimumPasswordLength");
+            Assert.Equal(GlobalSettingsType.Integer, row.Type);
+            Assert.Contains(categories, x => x.ItemGuid == row.Category);
+
+            var item = store.LoadItem(row.ItemID, "GlobalSettings");
+            item["Value"] = "8";
+            Assert.True(store.SaveItem(item));
+            Assert.Equal("8", store.GetGlobalSettingsItem("MinimumPasswordLength").GetString("Value"));
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using jalsaRen.Core;
+using jalsaRen.Core.Administration.AdministrationPage;
+using jalsaRen.Core.Extensions;
+using jalsaRen.Core.jalsaRenWS;
+using jalsaRen.Core.WebService;
+using jalsaRenServer;
+using Xunit;
+
+namespace AdministrationApp.Tests
+{
+    /// <summary>
+    /// The app's start with all sign-in arguments, without its windows: a session made by LogIn is taken over by a
+    /// connection for the user (GetLoginData), the server passes the version check (the app's assemblies share one version), and the management store is made
+    /// and reads the licence key and the user, as Program.Start and LoginHelper.TryInitializeItemStore do.
+    /// </summary>
+    public class StartPathTests : IDisposable
+    {
+        private readonly SoapServer server;
+        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
+
+        public StartPathTests()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            server = new SoapServer(port, dataFile);
+            server.Start();
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            File.Delete(dataFile);
+        }
+
+        [Fact]
+        public void SessionIsTakenOverAndItemStoreInitialized()
+        {
+            var first = new Connection(server.Url, null, "admin", "admin", Service.Version);
+            var login = first.LogIn();
+            Assert.Equal(enReturnCode.rcSuccess, login.ReturnCode);
+
+            var connection = new Connection(server.Url, login.UserId, "admin", null, ApplicationSettings.AdminAppInternalVersion,
+                null, false, null, login.SessionId);
+            Assert.NotNull(connection.LogIn());
+
+            InfoResponse info = Connection.GetInfo(connection.Url);
+            Assert.Equal(enReturnCode.rcSuccess, info.ReturnCode);
+            Assert.True(new Version(info.jalsaRenVersion).EqualsBuild(typeof(jalsaRenWSManagementStore).Assembly.GetName().Version));
+
+            var store = new jalsaRenWSManagementStore(connection);
+            store.GetLicenseKey();
+            Assert.NotNull(store.LicenseKeyManager);
+            Assert.Equal("admin", store.UserName);
+        }
+    }
+}
