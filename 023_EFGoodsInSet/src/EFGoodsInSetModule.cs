@@ -19,6 +19,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DataItem = jalsaRen.Core.Data.OutlookItem;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace EFGoodsInSet
 {

@@ -9,6 +9,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
 using EFCompany.Layout;
+using ItemManager = jalsaRen.Core.FormsCommon.ItemManager;
 
 // ReSharper disable SuggestBaseTypeForParameter
 

@@ -17,6 +17,7 @@ namespace EFTeam
     using System;
     using System.Collections;
     using System.Linq;
+    using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
     /// <summary>
     /// Represents Core module for teams.

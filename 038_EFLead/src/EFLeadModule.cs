@@ -27,6 +27,7 @@ using jalsaRen.Core.Resources;
 using jalsaRen.Core.Workflow;
 using EFLead.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
+using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
 
 namespace EFLead
 {

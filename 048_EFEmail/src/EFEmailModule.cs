@@ -28,6 +28,7 @@ namespace EFEmail
     using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
     using jalsaRen.Core.Interfaces;
     using ProgressBar = jalsaRen.Core.GUI.Dialogs.ProgressBar;
+    using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 
     /// <summary>
     /// Provides a module for emails.

@@ -107,7 +107,7 @@ namespace jalsaRen.Core.GUI
 								{
 									DataSet ds = RelationsManager.GetRelatedItems(
 										form.ItemStore, 
-										form.ItemID,
+										form.ItemGuid,
 										action.RelatedTable,
 										action.RelationType,
 										String.Format("{0}.{1} = '{2}'",
@@ -134,8 +134,8 @@ namespace jalsaRen.Core.GUI
 							{
 								isFieldValueSet = RelationsManager.IsRelationPresent(
 									form.ItemStore,
-									form.ItemID,
-									form.ParentID,
+									form.ItemGuid,
+									form.FolderName,
 									action.RelatedTable,
 									action.RelationType,
 									null);
@@ -359,7 +359,7 @@ namespace jalsaRen.Core.GUI
 
 							localParameters.Add("Message", form.GetFormResourceString(action.Message));
 
-							result = form.FormManager.GetAssembly(form.ParentID).FormModule.ExecuteFunctionality(action.Type,
+							result = form.FormManager.GetAssembly(form.FolderName).FormModule.ExecuteFunctionality(action.Type,
 						                                                                                     localParameters);
 
 							break;
@@ -380,7 +380,7 @@ namespace jalsaRen.Core.GUI
 
 							// The result is ignored, so a journal failure never stops the
 							// remaining actions.
-							form.FormManager.GetAssembly(form.ParentID).FormModule.ExecuteFunctionality(action.Type,
+							form.FormManager.GetAssembly(form.FolderName).FormModule.ExecuteFunctionality(action.Type,
 					                                                                                     localParameters);
 
 							break;
@@ -597,7 +597,7 @@ namespace jalsaRen.Core.GUI
 			OutlookItem userInformationsItem = PluginManager.PermissionManagerInterface.UserItem;
 			// Loads the current item and its owner on every call so the variables reflect saved
 			// data.
-			OutlookItem currentItem = form.ItemStore.LoadItem(form.ItemID, form.ParentID);
+			OutlookItem currentItem = form.ItemStore.LoadItem(form.ItemGuid, form.FolderName);
 			OutlookItem currentItemOwner = form.ItemStore.LoadItem(currentItem["OwnerGUID"].ToString(),
 			                                                                 userInformationsItem.ParentID);
 			Hashtable ht = new Hashtable(3);

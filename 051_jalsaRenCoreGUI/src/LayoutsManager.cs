@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.GUI

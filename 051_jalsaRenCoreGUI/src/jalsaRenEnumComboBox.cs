@@ -234,7 +234,7 @@ namespace jalsaRen.Core.GUI
             // inactive stored value is already an item when EditValue is assigned.
             FillItem((Guid?)diItem[Field]);
 
-            if (new Data.GlobalSettingsManager(ItemStore).ResetEditValueOnComboBoxWhenDefaultValueIsNull)
+            if (new Core.Data.GlobalSettingsManager(ItemStore).ResetEditValueOnComboBoxWhenDefaultValueIsNull)
             {
                 bool forceToOverwriteWithNullValue = OutlookItemContainer.ForceToUseInitialOrDefaultFieldValueOnLoadWhenEmpty;
 

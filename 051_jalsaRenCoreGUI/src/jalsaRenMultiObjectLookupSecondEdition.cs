@@ -16,6 +16,7 @@ using jalsaRen.Core.Xml;
 using System.ServiceModel;
 using DevExpress.XtraEditors;
 using jalsaRen.Core.GUI.Interfaces;
+using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Data.Permissions;
 

@@ -36,6 +36,7 @@ using jalsaRen.Core.Extensions;
 using EFMarketing.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using EFMarketing.Helpers;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace EFMarketing
 {

@@ -10,6 +10,7 @@ using jalsaRen.Core.Modules.Interfaces;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using EFCurrencyExchangeRate.Controls;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace EFCurrencyExchangeRate
 {

@@ -24,6 +24,7 @@ using jalsaRen.Core.Extensions;
 using ResMan = jalsaRen.Resources.ResourceManager;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.GUI.Grid;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace SoldaTia
 {

@@ -17,6 +17,7 @@ namespace VelreTra
     using jalsaRen.Core.GUI.EventArgs;
     using jalsaRen.Core.GUI.Interfaces;
     using jalsaRen.Core.GUI.Lang;
+    using LangCheckBox = jalsaRen.Core.GUI.Common.Lang.LangCheckBox;
 
     public partial class VelreTraForm
     {

@@ -32,6 +32,7 @@ using jalsaRen.Core.Resources;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace VelreTra
 {

@@ -21,6 +21,7 @@ using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.Synchronization;
 using jalsaRen.Core.Licence.Restrictions;
 using ProgressBar = jalsaRen.Core.GUI.Dialogs.ProgressBar;
+using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 
 namespace EFDocument
 {

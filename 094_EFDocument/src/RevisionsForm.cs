@@ -24,6 +24,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
 
 namespace EFDocument
 {

@@ -40,6 +40,7 @@ using ClassicItemDetailContainer = ZalteVel.Layout.ClassicItemDetailContainer;
 using ModernItemDetailContainer = ZalteVel.Layout.ModernItemDetailContainer;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using File = System.IO.File;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace ZalteVel
 {

@@ -17,6 +17,7 @@ using jalsaRen.Core.GUI.EventArgs;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI.Lang;
 using jalsaRen.Core.Data.Helpers;
+using Utility = jalsaRen.Core.Utility;
 
 
 

@@ -36,6 +36,8 @@ namespace jalsaRen.Core.OutlookAccess
             this.application = application ?? throw new ArgumentNullException(nameof(application));
             this.session = application.Session;
             ((ApplicationEvents_11_Event)application).Quit += this.Application_Quit;
+            application.MapiLogonComplete += this.Application_MapiLogonComplete;
+            application.Inspectors.NewInspector += this.Inspectors_NewInspector;
             if (_runningApplication == null)
             {
                 _runningApplication = application;
@@ -65,6 +67,37 @@ namespace jalsaRen.Core.OutlookAccess
         }
 
         public bool IsClosing { get; private set; }
+
+        /// <summary>Outlook's events passed on to the add-in; each only while its *EventEnabled flag is set.</summary>
+        public event EventHandler<jalsaRen.Core.Events.GenericEventArgs<Inspector>> NewInspector;
+        public event System.Action Quit;
+        public event System.Action MapiLogonComplete;
+
+        public bool NewInspectorEventEnabled { get; set; }
+        public bool QuitEventEnabled { get; set; }
+        public bool MapiLogonCompleteEventEnabled { get; set; }
+        public bool ItemSendEventEnabled { get; set; }
+
+        public OlExchangeConnectionMode ExchangeConnectionMode => this.session.ExchangeConnectionMode;
+
+        public bool IsDefaultStoreInExchangeCachedMode()
+        {
+            return this.MailboxHelper.IsDefaultStoreInExchangeCachedMode();
+        }
+
+        public bool IsExchangeOfflineOrDisconnected()
+        {
+            switch (this.ExchangeConnectionMode)
+            {
+                case OlExchangeConnectionMode.olOffline:
+                case OlExchangeConnectionMode.olCachedOffline:
+                case OlExchangeConnectionMode.olDisconnected:
+                case OlExchangeConnectionMode.olCachedDisconnected:
+                    return true;
+                default:
+                    return false;
+            }
+        }
 
         private RDOSession RdoSession
         {
@@ -732,12 +765,35 @@ namespace jalsaRen.Core.OutlookAccess
         private void Application_Quit()
         {
             this.IsClosing = true;
+            if (this.QuitEventEnabled)
+            {
+                this.Quit?.Invoke();
+            }
+        }
+
+        private void Application_MapiLogonComplete()
+        {
+            if (this.MapiLogonCompleteEventEnabled)
+            {
+                this.MapiLogonComplete?.Invoke();
+            }
+        }
+
+        private void Inspectors_NewInspector(Microsoft.Office.Interop.Outlook.Inspector inspector)
+        {
+            if (this.NewInspectorEventEnabled)
+            {
+                this.NewInspector?.Invoke(this, new jalsaRen.Core.Events.GenericEventArgs<Inspector>(new Inspector(this, inspector)));
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
             if (!this.Disposed && disposing)
             {
+                ((ApplicationEvents_11_Event)this.application).Quit -= this.Application_Quit;
+                this.application.MapiLogonComplete -= this.Application_MapiLogonComplete;
+                this.application.Inspectors.NewInspector -= this.Inspectors_NewInspector;
                 this.mailboxHelper?.Dispose();
                 InteropUtils.ReleaseComObject(this.rdoSession);
                 InteropUtils.ReleaseComObject(this.session);

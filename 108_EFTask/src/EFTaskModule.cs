@@ -24,6 +24,7 @@ using EFTask.Controls;
 using EFTask.Dialogs;
 using EFTask.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace EFTask
 {

@@ -12,6 +12,7 @@ using jalsaRen.Core.Xml.TableDefinition;
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
 
 namespace EFGoodsInSet.TabPageGrid
 {

@@ -28,6 +28,7 @@ using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Api.Ares;
 using EFCompany.Controls;
 using BackgroundWorker = jalsaRen.Core.Threading.BackgroundWorker;
+using Design = jalsaRen.Core.GUI.Common.Design;
 
 namespace EFCompany.Layout
 {

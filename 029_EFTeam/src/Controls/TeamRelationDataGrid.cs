@@ -18,6 +18,7 @@ using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
 using jalsaRen.Core.Modules;
 using jalsaRen.Resources;
+using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
 
 namespace EFTeam.Controls
 {

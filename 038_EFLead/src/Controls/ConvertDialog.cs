@@ -17,6 +17,7 @@ using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.Licence.Restrictions;
 using jalsaRen.Core.Resources;
 using EFLead.Layout;
+using PictureEdit = DevExpress.XtraEditors.PictureEdit;
 
 namespace EFLead.Controls
 {

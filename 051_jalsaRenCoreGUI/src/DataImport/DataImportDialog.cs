@@ -165,8 +165,8 @@ namespace jalsaRen.Core.GUI.DataImport
             // get values from settings as skin name is loaded asynchronously. To view changed skin you have to restart app.
             string skinName = ApplicationSettings.ApplicationVisualStyle switch
             {
-                Enums.ApplicationVisualStyle.Classic => Office2019.GetOfficeSkinName(Common.Enums.Office2016Schemes.DarkGrey),
-                Enums.ApplicationVisualStyle.UltraModern => "jalsaRen-CRM Office Modern White",
+                Core.Enums.ApplicationVisualStyle.Classic => Office2019.GetOfficeSkinName(Common.Enums.Office2016Schemes.DarkGrey),
+                Core.Enums.ApplicationVisualStyle.Modern => "jalsaRen-CRM Office Modern White",
                 _ => throw new NotImplementedException(),
             };
 

@@ -21,7 +21,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		private readonly Action<RunWorkerCompletedEventArgs> workCompleted;
 
 		private readonly Label lblProgressText;
-		private readonly ProgressBar progressBar;
+		private readonly System.Windows.Forms.ProgressBar progressBar;
 		private readonly Button btnCancel;
 
 		private RunWorkerCompletedEventArgs completedEventArgs;
@@ -35,7 +35,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			this.workCompleted = workCompleted;
 
 			lblProgressText = new Label { Dock = DockStyle.Top, Height = 36, TextAlign = ContentAlignment.MiddleLeft };
-			progressBar = new ProgressBar { Dock = DockStyle.Top, Height = 20, Minimum = 0, Maximum = 100 };
+			progressBar = new System.Windows.Forms.ProgressBar { Dock = DockStyle.Top, Height = 20, Minimum = 0, Maximum = 100 };
 			btnCancel = new Button { Dock = DockStyle.Bottom, Height = 26, Visible = false };
 			btnCancel.Click += (sender, e) => Cancel();
 

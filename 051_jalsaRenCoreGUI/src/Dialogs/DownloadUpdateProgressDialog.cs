@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using Thread = System.Threading.Thread;
 using jalsaRen.Core.GUI.Common;
 using jalsaRen.Core.Setup;
 using jalsaRen.Core.Threading;

@@ -382,7 +382,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             this.ResumeLayout(false);
         }
 
-        private ProgressBar progressAnimation;
+        private System.Windows.Forms.ProgressBar progressAnimation;
 
         #endregion Component Designer generated code
     }

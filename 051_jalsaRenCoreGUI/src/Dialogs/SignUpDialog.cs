@@ -948,7 +948,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                     { "Callback", new Action(UpdateRibbonsFolderViewsGroupsCallback) }
                 };
 
-                Remoting.RemoteObjectCaller.ExecuteCommand(Enums.RemoteCommands.ShowMainWindowAndSelectFolderByName, folderParameters);
+                Remoting.RemoteObjectCaller.ExecuteCommand(Core.Enums.RemoteCommands.ShowMainWindowAndSelectFolderByName, folderParameters);
             }
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.ServiceModel;
 using System.Threading;
+using Thread = System.Threading.Thread;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;

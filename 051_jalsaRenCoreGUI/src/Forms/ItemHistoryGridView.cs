@@ -83,7 +83,7 @@ namespace jalsaRen.Core.GUI.Forms
         {
           // Read once per view and never below the normal row height, so image rows never shrink
           // under text rows.
-          this.previewMaxHeight = new Data.GlobalSettingsManager(this.ItemStore).ItemPreviewMaxHeight;
+          this.previewMaxHeight = new Core.Data.GlobalSettingsManager(this.ItemStore).ItemPreviewMaxHeight;
           if (this.previewMaxHeight < this.RowHeight)
             this.previewMaxHeight = this.RowHeight;
         }
@@ -98,7 +98,7 @@ namespace jalsaRen.Core.GUI.Forms
       if (this.IsFilterRow(e.RowHandle)) return;
       if (e.Column.FieldName != "PrevValue" && e.Column.FieldName != "NewValue") return;
 
-      var historyEntry = (Data.HistoryEntry)this.GetRow(e.RowHandle);
+      var historyEntry = (Core.Data.HistoryEntry)this.GetRow(e.RowHandle);
       if (historyEntry.IsImage == false) return;
 
       // Set before the emptiness check, so an empty image cell draws nothing rather than the
@@ -136,7 +136,7 @@ namespace jalsaRen.Core.GUI.Forms
     private void OnCalcRowHeight(object sender, RowHeightEventArgs e)
     {
       if (this.IsFilterRow(e.RowHandle)) return;
-      if (((Data.HistoryEntry)this.GetRow(e.RowHandle)).IsImage == false) return;
+      if (((Core.Data.HistoryEntry)this.GetRow(e.RowHandle)).IsImage == false) return;
 
       object prevValue = this.GetRowCellValue(e.RowHandle, "PrevValue");
       object newValue = this.GetRowCellValue(e.RowHandle, "NewValue");

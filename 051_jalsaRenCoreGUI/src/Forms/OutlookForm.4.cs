@@ -709,7 +709,7 @@ namespace jalsaRen.Core.GUI.Forms
                 OutlookItemContainerHelper.FillParametersFromInfoItems(infoItems, relationInfoItems, parameters);
 
                 // A remote command opens a prefilled copy of the item before this form closes.
-                RemoteObjectCaller.ExecuteCommand(Enums.RemoteCommands.PrepareNewItemCopy, parameters);
+                RemoteObjectCaller.ExecuteCommand(Core.Enums.RemoteCommands.PrepareNewItemCopy, parameters);
                 Close();
             });
         }

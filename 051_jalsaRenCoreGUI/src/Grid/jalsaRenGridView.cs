@@ -890,10 +890,8 @@ namespace jalsaRen.Core.GUI.Grid {
           DateTime? startDate = task.GetDateTime("StartDate");
           DateTime? dueDate = task.GetDateTime("DueDate");
           // Exactly one follow-up item ends up checked: the one whose tag matches the type derived
-          // from the start and due dates. TaskFollowUpType.NoDate leaves all of them unchecked.
+          // from the start and due dates.
           switch (TaskItemHelper.GetTaskFollowUpType(startDate, dueDate)) {
-            case TaskFollowUpType.NoDate:
-              break;
             case TaskFollowUpType.NoDate:
               checkItem.Checked = (string)menuItem.Tag == "MENU_ITEM_FOLLOW_UP_NO_DATE";
               break;

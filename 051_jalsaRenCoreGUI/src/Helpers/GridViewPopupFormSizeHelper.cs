@@ -1,3 +1,5 @@
+using jalsaRen.Core.Enums;
+
 namespace jalsaRen.Core.GUI.Helpers
 {
     using System;
@@ -46,7 +48,7 @@ namespace jalsaRen.Core.GUI.Helpers
                 case ApplicationVisualStyle.Classic:
                     return GridViewPopupFormSizeHelper.CLASSIC_STYLE_POPUP_FORM_WIDTH;
 
-                case ApplicationVisualStyle.ModernMetro:
+                case ApplicationVisualStyle.Modern:
                     return GridViewPopupFormSizeHelper.MODERN_STYLE_POPUP_FORM_WIDTH;
 
                 default:

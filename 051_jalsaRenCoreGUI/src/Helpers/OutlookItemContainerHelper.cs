@@ -268,7 +268,7 @@ namespace jalsaRen.Core.GUI.Helpers
         {
             var dialogResult = System.Windows.Forms.DialogResult.Yes;
             var doneSuccesfully = false;
-            var exchangeRateHelper = new Data.Helpers.CurrencyExchangeRateHelper(itemStore, false);
+            var exchangeRateHelper = new Core.Data.Helpers.CurrencyExchangeRateHelper(itemStore, false);
             while (!doneSuccesfully && dialogResult == System.Windows.Forms.DialogResult.Yes)
             {
                 try
@@ -297,7 +297,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
                     if (dialogResult == System.Windows.Forms.DialogResult.Yes)
                     {
-                        exchangeRateHelper = new Data.Helpers.CurrencyExchangeRateHelper(itemStore, true);
+                        exchangeRateHelper = new Core.Data.Helpers.CurrencyExchangeRateHelper(itemStore, true);
                     }
                     else
                     {

@@ -81,7 +81,7 @@ namespace jalsaRen.Core.GUI.Telephony
 						{ "ItemId", linkItemIdentificator.ItemGuid },
 						{ "FolderName", linkItemIdentificator.FolderName },
 					};
-					RemoteObjectCaller.ExecuteCommand(Enums.RemoteCommands.ViewItem, data);
+					RemoteObjectCaller.ExecuteCommand(Core.Enums.RemoteCommands.ViewItem, data);
 				};
 			}
 

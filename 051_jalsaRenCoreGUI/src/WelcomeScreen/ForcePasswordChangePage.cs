@@ -45,7 +45,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             {
                 // Mirrors the checkbox onto the sign-in page, so the remember-password choice made
                 // here is the one the sign-in page keeps.
-                this.welcomeScreen.GetPage<SignInPage>(Enums.WelcomeScreenPages.SignInPage).RememberPassword = this.chkRememberPassword.Checked;
+                this.welcomeScreen.GetPage<SignInPage>(Core.Enums.WelcomeScreenPages.SignInPage).RememberPassword = this.chkRememberPassword.Checked;
             };
         }
 
@@ -123,7 +123,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             }
 
             // The new password is checked against the old one entered on the sign-in page.
-            string oldPassword = this.welcomeScreen.GetPage<SignInPage>(Enums.WelcomeScreenPages.SignInPage).Password;
+            string oldPassword = this.welcomeScreen.GetPage<SignInPage>(Core.Enums.WelcomeScreenPages.SignInPage).Password;
             string error;
             if (!this.txtNewPassword.Validate(oldPassword, out error))
             {

@@ -18,6 +18,7 @@ using System.Reflection;
 using DevExpress.Utils.Menu;
 using System.Windows.Forms;
 using jalsaRen.Core.Resources;
+using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
 
 namespace SoldaTia.Controls
 {

@@ -120,6 +120,14 @@ namespace jalsaRen.Core.Data
         }
 
         /// <summary>
+        /// The same for an item that is already stored (the grids and relation helpers ask about stored items).
+        /// </summary>
+        public bool IsFieldEditable(IPermissionItem item, string columnName)
+        {
+            return IsFieldEditable(item, columnName, false);
+        }
+
+        /// <summary>
         /// Throws <see cref="ArgumentNullException"/> when either <paramref name="folderName"/>, <paramref name="columnName"/> is null.
         /// </summary>
         public bool IsFieldEditable(string folderName, string columnName, Guid ownerGuid)

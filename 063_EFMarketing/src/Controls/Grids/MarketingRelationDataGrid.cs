@@ -1,6 +1,7 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Grid;
+using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
 
 namespace EFMarketing.Controls.Grids
 {
