@@ -102,7 +102,7 @@ namespace EFGoodsInSet
                 // Получаем трублицу представлений таблицы Goods
                 var goodsTableDefinition = ModuleManager.GetTableDefinition(itemStore, permissionsManager, userLicenseHelper, "Goods", null);
                 // Добавляем в нашу таблицу представлений поля из таблицы Goods,
-                tableViewClone.UnionWithColumnsFromAnotherTableDefinition(goodsTableDefinition, true, null, "SalePrice", "StateEn");
+                tableViewClone.UnionWithColumnsFromAnotherTableDefinition(goodsTableDefinition, true, null, new[] { "SalePrice", "StateEn" });
             }
             // Only the cloned view is returned, so the base definition's default view is left
             // without the Goods columns and any other views it had are dropped.

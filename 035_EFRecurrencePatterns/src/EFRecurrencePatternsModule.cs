@@ -11,6 +11,7 @@ using jalsaRen.Core.GUI.Modules;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
+using Permissions = jalsaRen.Core.Data.Permissions;
 
 namespace EFRecurrencePatterns
 {

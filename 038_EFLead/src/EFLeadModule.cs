@@ -28,6 +28,7 @@ using jalsaRen.Core.Workflow;
 using EFLead.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
+using ItemManager = jalsaRen.Core.ItemManager;
 
 namespace EFLead
 {

@@ -23,6 +23,14 @@ namespace jalsaRen.Core
       return sourceFileInfo;
     }
 
+    /// <summary>
+    /// Copies the file like <see cref="File.Copy(string, string)"/>: an existing destination is not overwritten.
+    /// </summary>
+    public static void CopyFile(string source, string destination)
+    {
+      CopyFile(source, destination, false);
+    }
+
     public static void CopyFile(string source, string destination, bool overwrite)
     {
       Logger.LogEntry("CopyWithFileAtributies: " + source + " -> " + destination, LogEntryType.leDebug);

@@ -324,6 +324,14 @@ namespace jalsaRen.Core
         }
 
         /// <summary>
+        /// Shortens the text to at most maxLength characters, without trimming white space or adding "...".
+        /// </summary>
+        public static string Trim(string text, int maxLength)
+        {
+            return Trim(text, maxLength, false, false);
+        }
+
+        /// <summary>
         /// Shortens the text to at most maxLength characters; optionally trims white space first
         /// and ends a shortened text with "...".
         /// </summary>

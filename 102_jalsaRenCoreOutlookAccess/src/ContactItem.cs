@@ -379,7 +379,7 @@ namespace jalsaRen.Core.OutlookAccess
                 return false;
             }
 
-            return ItemBaseHelper.IsNewItemSynchronizationWithOutlookEnabled(this.OutlookApplication, itemStore, this);
+            return ItemBaseHelper.IsNewItemSynchronizationWithOutlookEnabled(this.OutlookApplication, itemStore, (Interfaces.IItemBase)this);
         }
 
         public bool IsSynchronizedWithOutlook(jalsaRen.Core.Interfaces.IUserLicenseLocalItemStore itemStore)

@@ -21,7 +21,7 @@ namespace jalsaRen.Core.OutlookAccess
     /// (secured fields through Redemption, plain ones on the Outlook object, anything else as a user
     /// property); the CRM link is the item GUID kept in BillingInformation.
     /// </summary>
-    public abstract class ItemBase : DisposableObject, IItemBase
+    public abstract class ItemBase : DisposableObject, IItemBase, jalsaRen.Core.Interfaces.IIndexableDataItem
     {
         /// <summary>
         /// Outlook returns this date for an unset date field.
@@ -113,6 +113,11 @@ namespace jalsaRen.Core.OutlookAccess
                 this.BillingInformation = value?.ToString();
             }
         }
+
+        /// <summary>
+        /// As a data item the Outlook item is identified by its CRM GUID (empty while it has none).
+        /// </summary>
+        Guid jalsaRen.Core.Interfaces.IItemIdentificator.ItemGuid => this.ItemGuid.GetValueOrDefault();
 
         public virtual bool IsSynchronized
         {

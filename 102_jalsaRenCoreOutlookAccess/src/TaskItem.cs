@@ -746,7 +746,7 @@ namespace jalsaRen.Core.OutlookAccess
             if (!ItemBaseHelper.IsExportOrSynchronizationAllowed(itemStore, this.FolderName))
                 return false;
 
-            if (!ItemBaseHelper.IsNewItemSynchronizationWithOutlookEnabled(this.OutlookApplication, itemStore, this))
+            if (!ItemBaseHelper.IsNewItemSynchronizationWithOutlookEnabled(this.OutlookApplication, itemStore, (IItemBase)this))
                 return false;
 
             // An item not yet linked to the CRM can always be synchronized; linked items only when

@@ -60,6 +60,15 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
         }
     }
 
+    /// <summary>
+    /// Names of the workflows of the item kinds whose folder is named otherwise.
+    /// </summary>
+    internal static class OutlookItemName
+    {
+        public const string Absence = nameof(Absence);
+        public const string Bonus = nameof(Bonus);
+    }
+
     internal static class GoodInCart
     {
         public static class Fields

@@ -125,14 +125,14 @@ namespace jalsaRen.Core.GUI.Dialogs
             {
                 Tag = EDIT_CONTEXT_MENU_ITEM_TAG
             };
-            editMenuItem.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(EDIT_CONTEXT_MENU_ITEM_TAG);
+            editMenuItem.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(EDIT_CONTEXT_MENU_ITEM_TAG, jalsaRen.Resources.IconSizes.Size16);
             menu.Items.Add(editMenuItem);
 
             DevExpress.Utils.Menu.DXMenuItem deleteMenuItem = new DevExpress.Utils.Menu.DXMenuItem(this.GetResourceString("DeleteCategory"), OnContextMenuItemClick)
             {
                 Tag = DELETE_CONTEXT_MENU_ITEM_TAG
             };
-            deleteMenuItem.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(DELETE_CONTEXT_MENU_ITEM_TAG);
+            deleteMenuItem.Image = jalsaRen.Resources.ResourceManager.Instance.GetIconAsBitmap(DELETE_CONTEXT_MENU_ITEM_TAG, jalsaRen.Resources.IconSizes.Size16);
             menu.Items.Add(deleteMenuItem);
 
             return menu;

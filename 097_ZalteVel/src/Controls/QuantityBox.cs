@@ -26,6 +26,11 @@ namespace ZalteVel.Controls
         public event EventHandler EditValueChanged;
 
         /// <summary>
+        /// Raised when the item gets locked or unlocked for editing.
+        /// </summary>
+        public override event EventHandler<bool> ItemLocked;
+
+        /// <summary>
         /// Gets or sets the numeric value of field.
         /// </summary>
         /// <value> The numeric value.</value>

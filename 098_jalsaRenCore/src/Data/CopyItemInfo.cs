@@ -68,6 +68,16 @@ namespace jalsaRen.Core.Data
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="CopyItemInfo"/> class for a date that may be empty.
+        /// </summary>
+        /// <param name="itemName">Item parameter name</param>
+        /// <param name="itemValue">Item value</param>
+        public CopyItemInfo(string itemName, DateTime? itemValue)
+            : this(itemName, itemValue, typeof(DateTime))
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="CopyItemInfo"/> class.
         /// </summary>
         /// <param name="itemName">Item parameter name</param>
