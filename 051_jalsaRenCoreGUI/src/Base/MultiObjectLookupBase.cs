@@ -149,7 +149,7 @@ namespace jalsaRen.Core.GUI.Base
       set
       {
         // Ignored in the designer so serialized values never hit the data source check.
-        if (((Component) this).DesignMode)
+        if (this.DesignMode)
           return;
         if (value != null)
         {
@@ -168,7 +168,7 @@ namespace jalsaRen.Core.GUI.Base
       set
       {
         ((Control) this).Enabled = value;
-        if (((Component) this).DesignMode)
+        if (this.DesignMode)
           return;
         ((Repository.RepositoryItemButtonEdit) this.Properties).Buttons[2].Enabled = value;
         // Disabling the control also turns off item creation and button 2.

@@ -9,6 +9,14 @@ namespace jalsaRen.Core.GUI
         public const string ItemID = nameof(ItemID);
         public const string Private = nameof(Private);
     }
+
+    /// <summary>
+    /// Names of the fields of the memo items that the grids treat apart.
+    /// </summary>
+    internal static class Memo
+    {
+        public const string Categories = nameof(Categories);
+    }
 }
 
 namespace jalsaRen.Core.GUI.Data.BusinessObjects
