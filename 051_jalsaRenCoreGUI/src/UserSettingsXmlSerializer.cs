@@ -3,6 +3,7 @@ using DevExpress.Utils.Serializing;
 using DevExpress.Utils.Serializing.Helpers;
 using DevExpress.XtraBars;
 using jalsaRen.Core.GUI.Base;
+using jalsaRen.Core.GUI.Grid.Helpers;
 using jalsaRen.Core.GUI.SettingsProviders;
 using jalsaRen.Core.Interfaces;
 using System;
@@ -69,7 +70,7 @@ namespace jalsaRen.Core.GUI
         /// <returns>
         /// Helper instance
         /// </returns>
-        protected override SerializeHelper CreateSerializeHelper(object rootObj, bool useRootObj)
+        protected override DevExpress.Utils.Serializing.Helpers.SerializeHelper CreateSerializeHelper(object rootObj, bool useRootObj)
         {
             if (!useRootObj)
             {
@@ -112,7 +113,7 @@ namespace jalsaRen.Core.GUI
         {
             // The layout is read from the per-user settings under the LayoutDefinition key, not
             // from a file, and the path is used as the setting name.
-            string serializedLayout = this.userSettingsProvider.GetSetting("LayoutDefinition", path);
+            string serializedLayout = this.userSettingsProvider.GetSetting("LayoutDefinition", path, null);
 
             if (string.IsNullOrEmpty(serializedLayout))
             {

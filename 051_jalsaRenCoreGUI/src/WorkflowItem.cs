@@ -1,6 +1,7 @@
 namespace jalsaRen.Core.GUI
 {
 	using System;
+	using jalsaRen.Core.GUI.Enums;
 
 	/// <summary>
 	/// Represents a workflow item inside design-time ListView.

@@ -211,7 +211,7 @@ namespace jalsaRen.Core.GUI
       EventHandler<bool> itemLocked = this.ItemLocked;
       if (itemLocked != null)
         itemLocked((object) this, performLockAction);
-      ControlValidationHelper.UpdateControlBackColorByMandatoryRule((ISimpleFieldControl) this, this.ItemStore);
+      ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);
     }
 
     public bool SaveAdditionalData(OutlookItem item)
@@ -352,7 +352,7 @@ namespace jalsaRen.Core.GUI
     {
       ColumnMandatoryType? nullable = forcedMandatoryType;
       this.MandatoryType = nullable ?? ControlValidationHelper.GetControlMandatoryState(this.ItemStore, this.OutlookItemContainer.FolderName, this.PermissionKey);
-      ControlValidationHelper.UpdateControlBackColorByMandatoryRule((ISimpleFieldControl) this, this.ItemStore);
+      ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);
     }
 
     public string PrintText => this.Text;
@@ -378,12 +378,12 @@ namespace jalsaRen.Core.GUI
       if (this.Permission != ControlPermissionType.Disabled && !this.suppresIsChangedValueChanging)
         this.isChanged = true;
       base.OnEditValueChanged();
-      ControlValidationHelper.UpdateControlBackColorByMandatoryRule((ISimpleFieldControl) this, this.ItemStore);
+      ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);
     }
 
     protected override void OnKeyDown(KeyEventArgs e)
     {
-      if (new FieldHintHelper((IOutlookItemContainer) this.OutlookItemContainer, (ISimpleFieldControl) this).ShowHint(e))
+      if (new FieldHintHelper((IOutlookItemContainer) this.OutlookItemContainer, (IFieldControl) this).ShowHint(e))
       {
         e.Handled = true;
       }

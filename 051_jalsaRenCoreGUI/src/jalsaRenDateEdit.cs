@@ -1404,7 +1404,7 @@ namespace jalsaRen.Core.GUI
 
                     default:
 
-                        CompleteChanges();
+                        OwnerEdit?.CompleteChanges();
 
                         break;
 

@@ -770,7 +770,7 @@ namespace jalsaRen.Core.GUI
 
             jalsaRenBindingDataLoader dataLoader = new jalsaRenBindingDataLoader(ItemStore, this.Folder, this.ValueMember, this.DisplayMember, this.FolderFilter, this.FolderSortOrder);
 
-            this.Properties.DataSource = dataLoader.LoadItems(ref valueMemberType);
+            this.Properties.DataSource = dataLoader.LoadItems(out valueMemberType);
 
             // Forces the lookup to build from the new source now, so the EditValue assigned right
             // after it resolves to its display text.

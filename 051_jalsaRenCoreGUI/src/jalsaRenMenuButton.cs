@@ -288,7 +288,7 @@ namespace jalsaRen.Core.GUI
       public void SetMandatoryState(ColumnMandatoryType? forcedMandatoryType = null)
       {
          var previousMandatoryType = mandatoryType;
-         mandatoryType = forcedMandatoryType ?? ControlValidationHelper.GetControlMandatoryState(ItemStore, OutlookItemContainer.FolderName, Field);
+         mandatoryType = forcedMandatoryType ?? Helpers.ControlValidationHelper.GetControlMandatoryState(ItemStore, OutlookItemContainer.FolderName, Field);
          if (previousMandatoryType != mandatoryType)
             MandatoryTypeChanged?.Invoke(this, System.EventArgs.Empty);
       }

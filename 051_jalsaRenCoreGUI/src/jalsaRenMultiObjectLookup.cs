@@ -23,6 +23,7 @@ namespace jalsaRen.Core.GUI
     using System.Reflection;
     using System.Windows.Forms;
     using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
+    using Permissions = jalsaRen.Core.GUI.Data.Permissions.Permissions;
 
     /// <summary>
     /// Обеспечивает объект управления для создания связи с одним объектом из данных указанного типа.

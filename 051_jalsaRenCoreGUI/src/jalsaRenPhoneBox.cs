@@ -363,9 +363,9 @@ namespace jalsaRen.Core.GUI
       }
     }
 
-    protected override void OnScaleControl()
+    protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
     {
-      base.OnScaleControl();
+      base.ScaleControl(factor, specified);
       if (!DevExpressGuiHelper.IsHigherDpiScaledUsed())
         return;
 

@@ -20,6 +20,25 @@ namespace jalsaRen.Core
 		}
 
 		/// <summary>
+		/// Downloads the file. A missing file (404) gives null when the downloader was made to
+		/// suppress that error; any other failure is thrown.
+		/// </summary>
+		public byte[] DownloadData()
+		{
+			try
+			{
+				using (var client = new WebClient())
+				{
+					return client.DownloadData(Url);
+				}
+			}
+			catch (WebException ex) when (suppressError404 && (ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
 		/// Any failure, including 404 and network errors, is logged and returns false; any status
 		/// other than 200 also gives false.
 		/// </summary>

@@ -33,7 +33,7 @@ namespace jalsaRen.Core
         /// </summary>
         public static DateTime GetMinimumDateTimeValue(Enums.DateTimeDataType dataType)
         {
-            return dataType == Enums.DateTimeDataType.SmallDateTime ? SmallDateTimeMinValue : System.Data.SqlTypes.SqlDateTime.MinValue.Value;
+            return dataType == Enums.DateTimeDataType.Date ? DateTime.MinValue : dataType == Enums.DateTimeDataType.SmallDateTime ? SmallDateTimeMinValue : System.Data.SqlTypes.SqlDateTime.MinValue.Value;
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace jalsaRen.Core
         /// </summary>
         public static DateTime GetMaximumDateTimeValue(Enums.DateTimeDataType dataType)
         {
-            return dataType == Enums.DateTimeDataType.SmallDateTime ? SmallDateTimeMaxValue : System.Data.SqlTypes.SqlDateTime.MaxValue.Value;
+            return dataType == Enums.DateTimeDataType.Date ? DateTime.MaxValue.Date : dataType == Enums.DateTimeDataType.SmallDateTime ? SmallDateTimeMaxValue : System.Data.SqlTypes.SqlDateTime.MaxValue.Value;
         }
 
         /// <summary>
@@ -364,6 +364,11 @@ namespace jalsaRen.Core
 
             Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
         }
+
+        /// <summary>
+        /// Address of a knowledge base article: the short code after the knowledge base address.
+        /// </summary>
+        public static string GetKbUrl(string shortCode) => ApplicationSettings.KNOWLEDGE_BASE_URL + shortCode;
 
         /// <summary>
         /// Address of a page of the web administration beside the web service: the page path, the

@@ -84,7 +84,7 @@ namespace jalsaRen.Core.GUI.Bars
             }
         }
 
-        public LicenseRestriction.MoreInfoTypeHint MoreInfoTypeHint { get; set; } = LicenseRestriction.MoreInfoTypeHint.GoToLicence;
+        public LicenseRestriction.MoreInfoTypeHint MoreInfoTypeHint { get; set; } = LicenseRestriction.MoreInfoTypeHint.ClickOnLockIcon;
 
         public override bool Enabled
         {

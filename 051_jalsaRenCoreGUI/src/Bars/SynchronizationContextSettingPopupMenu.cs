@@ -18,7 +18,7 @@ namespace jalsaRen.Core.GUI.Bars
 	/// </summary>
 	public class SynchronizationContextSettingPopupMenu : DXPopupXtraMenu
 	{
-		public SynchronizationContextSettingPopupMenu(BarManager manager, DXPopupMenu menu)
+		public SynchronizationContextSettingPopupMenu(DevExpress.XtraBars.BarManager manager, DXPopupMenu menu)
 			: base(manager, menu) {}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace jalsaRen.Core.GUI.Bars
 			base.OnBarMenuClick(sender, e);
 		}
 
-		protected override PopupMenuBase CreatePopupMenuCore(BarManager manager)
+		protected override PopupMenuBase CreatePopupMenuCore(DevExpress.XtraBars.BarManager manager)
 		{
 			// Menus without restricted elements keep the stock popup, so the lock drawing is used
 			// only where it is needed.

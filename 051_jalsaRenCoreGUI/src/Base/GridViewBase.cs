@@ -1381,10 +1381,10 @@ namespace jalsaRen.Core.GUI.Base
 
 			if (!string.IsNullOrEmpty(tableColumn?.EnumType))
 			{
-				return new SortedEnumerationValuesFilterPopup(this, column, ownerControl, creator, EnumerationsManager, tableColumn.EnumType);
+				return new Common.SortedEnumerationValuesFilterPopup(this, column, ownerControl, creator, EnumerationsManager, tableColumn.EnumType);
 			}
 
-			return new CustomFilterPopup(this, column, ownerControl, creator);
+			return new Common.CustomFilterPopup(this, column, ownerControl, creator);
 		}
 
 		protected override FilterColumnCollection CreateFilterColumnCollection()
@@ -1676,7 +1676,7 @@ namespace jalsaRen.Core.GUI.Base
 		protected virtual Guid GetItemOwnerGuid(Guid itemGuid, string folderName)
 		{
 			var ownerGuidQueryResult = ItemStore.SearchItemsIntoDataSet("ItemID = @ItemID",
-				folderName, new[] { new DbQueryParameter("@ItemID", itemGuid) }, columns: new[] { "OwnerGUID" });
+				folderName, new[] { new DbQueryParameter("@ItemID", itemGuid) }, fields: new[] { "OwnerGUID" });
 
 			DataRow row = ownerGuidQueryResult?.GetFirstRow();
 

@@ -37,6 +37,7 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Resources;
 using BarManager = jalsaRen.Core.GUI.Bars.BarManager;
 using PopupMenu = jalsaRen.Core.GUI.Bars.PopupMenu;
+using Padding = System.Windows.Forms.Padding;
 
 namespace jalsaRen.Core.GUI.Base
 {

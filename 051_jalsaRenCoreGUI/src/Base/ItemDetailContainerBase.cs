@@ -408,7 +408,7 @@ namespace jalsaRen.Core.GUI.Base
     internal Guid GetLayoutItemGuid()
     {
       Guid? type = jalsaRen.Core.Constants.EnumTypes.IsTypesSupportedByFolder(FolderName)
-                     ? ItemTypeControl?.SelectedKey
+                     ? ItemTypeControl?.SelectedKey as Guid?
                      : null;
 
       return layoutsManager.GetActiveLayoutGuid(type);
@@ -971,7 +971,7 @@ namespace jalsaRen.Core.GUI.Base
         foreach (Control control in controls)
         {
           if (control is IOutlookControl outlookControl)
-            outlookControl.LoadControl(ItemStore, DataItem, parentForm.IsNewItem);
+            outlookControl.LoadControl(ItemStore, DataItem, parentForm.IsNewItem, false);
 
           if (control is ISkipChildControls skipChildControls && skipChildControls.SkipChildControls)
             continue;
@@ -1198,11 +1198,11 @@ namespace jalsaRen.Core.GUI.Base
         throw new ArgumentException($"The control for field '{fieldNameOrPermissionKey}' does not exist", nameof(fieldNameOrPermissionKey));
       }
 
-      // Controls with PermissionField.None are left out, since they carry no readable value.
+      // Controls with ControlPermissionType.Disabled are left out, since they carry no readable value.
       // Duplicated controls for one field must agree. Two distinct values throw, and zero
       // remaining values yield null.
       var valuesByFields = fieldControls
-        .Where(x => x.Permission != PermissionField.None)
+        .Where(x => x.Permission != jalsaRen.Core.Data.Permissions.ControlPermissionType.Disabled)
         .Select(x => OutlookItemContainerHelper.GetControlValue(x))
         .Distinct();
 

@@ -474,7 +474,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 					Logger.LogDebug("Skipping table '" + folderForImport.FolderName + "' which was not found in the source database");
 					continue;
 				}
-				if (!permissionsManager.IsModuleAccessible(folderForImport.FolderName, ref result, isWebAccess: false))
+				if (!permissionsManager.IsModuleAccessible(folderForImport.FolderName, out result))
 				{
 					Logger.LogDebug("Skipping table '" + folderForImport.FolderName + "': " + result);
 					continue;

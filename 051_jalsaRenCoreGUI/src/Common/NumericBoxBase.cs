@@ -94,7 +94,7 @@ namespace jalsaRen.Core.GUI.Common
                     {
                         // Only integer types get the unit suffix. For example, with unit "kg" the
                         // format mask is followed by " kg".
-                        SetEditMask(AddMaskForUnit(NumericValidator.GetFormatMask(ValidatorType, decimalPlaces)));
+                        SetEditMask(AddMaskForUnit(NumericValidator.GetFormatMask(ValidatorType.ToCore(), decimalPlaces)));
                     }
 
                     break;
@@ -103,7 +103,7 @@ namespace jalsaRen.Core.GUI.Common
                 case ValidatorTypes.Percentage:
                 case ValidatorTypes.Currency:
                     {
-                        SetEditMask(NumericValidator.GetFormatMask(ValidatorType, decimalPlaces));
+                        SetEditMask(NumericValidator.GetFormatMask(ValidatorType.ToCore(), decimalPlaces));
                     }
 
                     break;

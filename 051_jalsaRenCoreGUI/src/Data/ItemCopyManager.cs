@@ -158,7 +158,7 @@ namespace jalsaRen.Core.GUI.Data
                             {
                                 new CopyItemHelper(ItemStore)
                                     .GetEmailsNewItemCopyInfo(oli, newFormFolderName,
-                                        ref copyItemInfo, ref copyItemRelationInfo, senderControlValue);
+                                        out copyItemInfo, out copyItemRelationInfo, senderControlValue);
                             }
                         }
                     }
@@ -168,8 +168,8 @@ namespace jalsaRen.Core.GUI.Data
                         if (mi != null) //outer MailItem has to be an OutlookItem or uninitialized
                         {
                             new CopyItemHelper(ItemStore)
-                                .GetEmailsNewItemCopyInfo(mi, newFormFolderName, ref copyItemInfo,
-                                    ref copyItemRelationInfo, senderControlValue);
+                                .GetEmailsNewItemCopyInfo(mi, newFormFolderName, out copyItemInfo,
+                                    out copyItemRelationInfo, senderControlValue);
                         }
                     }
                     break;

@@ -19,7 +19,7 @@ namespace jalsaRen.Core.GUI.Data
 
         public static Guid UnboundItemIdentifier
         {
-            get { return Core.Data.ApplicationSettings.UNBOUND_ITEM_GUID; }
+            get { return Core.ApplicationSettings.UNBOUND_ITEM_GUID; }
         }
 
         public bool Visible

@@ -30,6 +30,7 @@ namespace jalsaRen.Core.GUI.DataImport
     using System.Linq;
     using System.Threading;
     using System.Windows.Forms;
+    using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
     using jalsaRen.Resources;
 
     public class DataImportDialog : FluentDesignFormBase

@@ -237,7 +237,7 @@ namespace jalsaRen.Core.GUI.DataImport
                 case ColumnType.LocalizationResource:
                     var repositoryItemGridLookUpEdit = RepositoryItemBuilder.CreateCachedRelationFieldGridLookupEditRepositoryItem(column, itemStore, importProcessorResult.ProcessedItem.FolderName);
                     // The detail button is disabled in this editor.
-                    repositoryItemGridLookUpEdit.UpdateDetailButtonState(detailButtonEnabledParent: false);
+                    repositoryItemGridLookUpEdit.UpdateDetailButtonState(false);
                     return repositoryItemGridLookUpEdit;
                 case ColumnType.ItemType:
                     return null;

@@ -135,8 +135,8 @@ namespace jalsaRen.Core.GUI.DataImport
                         {
                             switch (importDataDialog.CurrentDialogState)
                             {
-                                case DataImportDialog.DialogState.ShowImportResult:
-                                case DataImportDialog.DialogState.Imported:
+                                case DataImportDialog.DialogState.ErrorOccured:
+                                case DataImportDialog.DialogState.Finished:
                                     return;
                             }
 

@@ -250,7 +250,7 @@ document.forms[0].submit();
 		{
 			// The notice is shown only when sign-in succeeds after a visit to the reset page.
 			if (result && wasOnPasswordResetPage)
-				RemoteObjectCaller.ShowNotification(ResourceManager.GetResourceString("PasswordSuccessfullyChanged"), NotifyInfoFlags.Normal, false);
+				RemoteObjectCaller.ShowNotification(ResourceManager.GetResourceString("PasswordSuccessfullyChanged"), NotifyInfoFlags.Info, false);
 
 			AfterLogin?.Invoke(this, new GenericEventArgs<AuthorizeResult>(new AuthorizeResult(result, userCancelled, AccessToken)));
 		}

@@ -116,7 +116,7 @@ namespace jalsaRen.Core.GUI.Dialogs {
     }
 
     private void OnCampaignSent() {
-      RemoteObjectCaller.ShowNotification(ResourceManager.GetResourceString("ProcessingEmailCampaignBalloonMessage"), NotifyInfoFlags.Information);
+      RemoteObjectCaller.ShowNotification(ResourceManager.GetResourceString("ProcessingEmailCampaignBalloonMessage"), NotifyInfoFlags.Info);
 
       GlobalSettingsManager settings = new GlobalSettingsManager(itemStore);
       EmailCampaignConnector connector = new EmailCampaignConnector(settings.EmailCampaignAccount, settings.ApiEmailCampaignHash);

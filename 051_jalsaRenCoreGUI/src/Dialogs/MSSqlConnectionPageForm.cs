@@ -80,7 +80,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 _connectionSucceed = true;
                 // The connection string is saved only after a successful check, and only then is
                 // the dialog closed with OK.
-                ApplicationSettings.SaveUserSetting("DatabaseConnectionString", connectionString, true);
+                ApplicationSettings.DatabaseConnectionString = connectionString;
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }
@@ -98,7 +98,7 @@ namespace jalsaRen.Core.GUI.Dialogs
             // dialog open.
             if (!_connectionSucceed)
             {
-                string message = ResourceManager.GetResourceString(Assembly.GetAssembly(this.GetType()), "DATABASE_INFO_NOTAVAILABLE");
+                string message = jalsaRen.Core.Resources.StaticCachedResourceStringManager.GetResourceString(Assembly.GetAssembly(this.GetType()), "DATABASE_INFO_NOTAVAILABLE");
                 MessageBox.ShowUnlocalized(null, message, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
@@ -213,7 +213,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         {
             Cursor = Cursors.WaitCursor;
 
-            IList<string> servers = DataStorage.SearchServers();
+            IList<string> servers = jalsaRen.Core.WmiWrapper.SqlManager.SearchServers();
 
             Cursor = Cursors.Default;
 
@@ -275,7 +275,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 {
                     // The setting is saved only when structure was actually created during this
                     // check.
-                    ApplicationSettings.SaveUserSetting("DatabaseStructureCreated", 0, false);
+                    ApplicationSettings.DatabaseStructureCreated = false;
                 }
 
                 // Synchronization is forced after every completed check, including a failed one.

@@ -386,7 +386,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                             var dbParameters = new[] {new DbQueryParameter("@ObjectTypeID", folderTypeId),
                                   new DbQueryParameter("@ItemTypeGUID", fieldTypeGuid)};
 
-                            var existingLayoutModel = itemStore.SearchItemsIntoDataSet($"ObjectTypeID = @ObjectTypeID AND ItemTypeGUID = @ItemTypeGUID AND ItemState <> {(int)OutlookState.oesDeleted}",
+                            var existingLayoutModel = itemStore.SearchItemsIntoDataSet($"ObjectTypeID = @ObjectTypeID AND ItemTypeGUID = @ItemTypeGUID AND ItemState <> {(int)jalsaRen.Core.Data.ItemState.isRemoved}",
                                                                                    "LayoutsModels", dbParameters, null, new[] { "ItemID", "LayoutGUID" })
                                                                 .GetSingleRowOrDefault();
 

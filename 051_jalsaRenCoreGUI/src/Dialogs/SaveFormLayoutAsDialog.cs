@@ -294,7 +294,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			// The window state is stored before the dialog result is checked, so sizes persist
 			// even on Cancel. In simple mode only a size advanced mode already had is kept.
 			if (this.editMode == EditMode.Advanced)
-				this.persistState.StoreWindowState();
+				this.persistState.StoreWindowState(this.Size);
 			else if (this.advancedEditDialogSize != Size.Empty) // we should store advanced edit dialog size based on current dialog mode and stored advancedEditDialogSize
 				this.persistState.StoreWindowState(this.advancedEditDialogSize);
 

@@ -588,8 +588,8 @@ namespace jalsaRen.Core.GUI.Dialogs
                             {
                                 switch (importDataDialog.CurrentDialogState)
                                 {
-                                    case DataImport.DataImportDialog.DialogState.ImportFinished:
-                                    case DataImport.DataImportDialog.DialogState.ImportFailed:
+                                    case DataImport.DataImportDialog.DialogState.Finished:
+                                    case DataImport.DataImportDialog.DialogState.ErrorOccured:
                                         ShowContactsFolder();
                                         break;
                                     default:

@@ -516,7 +516,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			EnumerationsManager enumerationsManager = new EnumerationsManager(itemStore, false);
 			// The chosen currency must be shown in lists. If it is stored hidden, the enum value
 			// item is reloaded and saved with Visible set.
-			EnumValueItem currencyEnumValue = enumerationsManager.GetEnumValueItemByValue(customizeSettingsPage.CurrencyCode, "Currency", selectDeleted: false);
+			EnumValueItem currencyEnumValue = enumerationsManager.GetEnumValueItemByValue(customizeSettingsPage.CurrencyCode, "Currency");
 			if (!currencyEnumValue.Visible)
 			{
 				OutlookItem item = itemStore.LoadItem(currencyEnumValue.ItemGuid, "EnumValues");

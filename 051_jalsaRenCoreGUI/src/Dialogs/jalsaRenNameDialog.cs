@@ -70,7 +70,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         // from an empty one.
         if (cboePrefixEn.Permission == ControlPermissionType.Disabled)
           return null;
-        return cboePrefixEn.SelectedKey;
+        return cboePrefixEn.SelectedKey as Guid?;
       }
     }
 
@@ -80,7 +80,7 @@ namespace jalsaRen.Core.GUI.Dialogs
       {
         if (cboeSuffixEn.Permission == ControlPermissionType.Disabled)
           return null;
-        return cboeSuffixEn.SelectedKey;
+        return cboeSuffixEn.SelectedKey as Guid?;
       }
     }
 

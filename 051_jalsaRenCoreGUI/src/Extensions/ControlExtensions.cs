@@ -65,6 +65,20 @@ namespace jalsaRen.Core.GUI.Extensions
             return null;
         }
 
+        /// <summary>
+        /// Returns the nearest parent of the given type, or null when there is none.
+        /// </summary>
+        public static T GetFirstParentOfType<T>(this Control control) where T : class
+        {
+            for (var parent = control?.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent is T found)
+                    return found;
+            }
+
+            return null;
+        }
+
         #region Invoke Methods
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace jalsaRen.Core.GUI.Extensions
 		{
 			var objectTypeItem = ObjectTypeItem.ObjectTypeId(instance.ItemStore, instance.FolderName);
 
-			var actions = ActionHandler.GetActions(instance.ItemStore, objectTypeItem, ActionEventType.OnValueChanged);
+			var actions = ActionHandler.GetActions(instance.ItemStore, objectTypeItem, ActionEventType.OnValueChanged, false);
 
 			if (actions == null)
 				return;
@@ -902,7 +902,7 @@ namespace jalsaRen.Core.GUI.Extensions
 			// Validation starts at the form itself for a WinForms OutlookForm, and at the detail
 			// container otherwise.
 			Control rootControl = dataItemDetailForm is OutlookForm outlookForm ? (Control)outlookForm : dataItemDetailForm.ItemDetailContainer;
-			bool controlsValidationResult = ControlValidationHelper.ValidateControls(rootControl, dataItemDetailForm.ItemStore, out var failedControls, showMessages: true, displayOptionalMessages: displayOptionalMessages);
+			bool controlsValidationResult = ControlValidationHelper.ValidateControls(rootControl, dataItemDetailForm.ItemStore, out var failedControls, displayMessages: true, displayOptionalMessages: displayOptionalMessages);
 
 			ControlsValidationEventArgs args = null;
 			if (validateControls != null)

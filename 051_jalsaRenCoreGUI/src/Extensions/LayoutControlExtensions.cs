@@ -189,7 +189,7 @@ namespace jalsaRen.Core.GUI.Extensions
 
         private static bool IsControlReadable(Control control)
         {
-            return !(control is IOutlookControl outlookControl) || outlookControl.Permission != ControlPermissionsEnum.CPE_NO_ACCESS;
+            return !(control is IOutlookControl outlookControl) || outlookControl.Permission != jalsaRen.Core.Data.Permissions.ControlPermissionType.Disabled;
         }
     }
 }

@@ -58,7 +58,7 @@ namespace jalsaRen.Core.GUI.Filtering
             {
                 base.ClauseNodeFirstOperandChanged(newProp, elementIndex);
 
-                Operation = ((Common.Interfaces.IDefaultFilterControl)((WinFilterTreeNodeModel)Model).Control).GetDefaultOperationCore(FilterProperties.GetProperty(newProp), Operation);
+                Operation = ((Common.Interfaces.IDefaultFilterControl)((WinFilterTreeNodeModel)Model).Control).GetDefaultOperationCore(Model.FilterProperties.GetProperty(newProp), Operation);
             }         
         }
     }

@@ -55,7 +55,7 @@ namespace jalsaRen.Core.GUI.Forms
     public void CreateColumns(jalsaRen.Core.Interfaces.IUserLicenseLocalItemStore itemStore)
     {
       var currentAssembly = typeof(OutlookForm).Assembly;
-      TableDefinition.TableDefinition tableDefinition = TableDefinition.TableDefinition.LoadTableDefinitionFromAssembly("ItemHistory.xml", "jalsaRen.Core.GUI.TableDefinitions", currentAssembly, new jalsaRen.Core.Expressions.ExpressionValuesFormatterExtended(itemStore, currentAssembly));
+      jalsaRen.Core.Xml.TableDefinition.TableDefinition tableDefinition = jalsaRen.Core.Xml.TableDefinition.TableDefinition.LoadTableDefinitionFromAssembly("ItemHistory.xml", "jalsaRen.Core.GUI.TableDefinitions", currentAssembly, new jalsaRen.Core.Expressions.ExpressionValuesFormatterExtended(itemStore, currentAssembly));
 
       CreateColumns(tableDefinition.DefaultView, itemStore, 0, null);
 

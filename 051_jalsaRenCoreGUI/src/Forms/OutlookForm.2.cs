@@ -181,8 +181,8 @@ namespace jalsaRen.Core.GUI.Forms
 			AddImageToRibbonButton(undoItem1, "LayoutUndo", true);
 			AddImageToRibbonButton(redoItem1, "LayoutRedo", true);
 
-			// These icons are replaced only for Office skin version 5 and later.
-			if (OfficeUtils.CurrentOfficeSkinVersion >= DevExpress.OfficeSkins.OfficeSkinVersion.Version_5)
+			// These icons are replaced only for Office skin version 5 (Office 2016) and later.
+			if (OfficeUtils.CurrentOfficeSkinVersion >= jalsaRen.Core.Enums.OfficeSkinVersion.Office2016)
 			{
 				AddImageToRibbonButton(printPreviewItem1, "Preview", false);
 				AddImageToRibbonButton(zoomInItem1, "ZoomIn", false);
@@ -281,14 +281,14 @@ namespace jalsaRen.Core.GUI.Forms
 			{
 				if (relationItem.AddExistRelation)
 				{
-					RelationItemButtonTag tag = new RelationItemButtonTag(relationItem);
-					popupMenuAddExistRelation.ItemLinks.Add(CreateRelationMenuItem(tag, OnAddExistingRelationMenuItemClick));
+					RelationItemButtonTag tag = new RelationItemButtonTag(relationItem, false);
+					popupMenuAddExistRelation.ItemLinks.Add(CreateRelationButton(tag, OnAddExistingRelationMenuItemClick));
 				}
 
 				if (relationItem.AddNewRelation)
 				{
 					RelationItemButtonTag tag = new RelationItemButtonTag(relationItem, true);
-					popupMenuAddNewRelation.ItemLinks.Add(CreateRelationMenuItem(tag, OnAddNewRelationMenuItemClick));
+					popupMenuAddNewRelation.ItemLinks.Add(CreateRelationButton(tag, OnAddNewRelationMenuItemClick));
 				}
 			});
 

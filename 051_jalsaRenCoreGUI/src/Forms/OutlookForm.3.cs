@@ -470,12 +470,12 @@ namespace jalsaRen.Core.GUI.Forms
       LinkWithItemHelper linkHelper = new LinkWithItemHelper((OutlookItem)DataItem, ItemStore, !IsNewItem, IsFormLocked);
       foreach (BarButtonItemLink link in popupMenuAddNewRelation.ItemLinks)
       {
-        link.Item.Enabled = HandleItemLink(linkHelper, link.Item);
+        link.Item.Enabled = IsAddNewRelationButtonEnabled(linkHelper, link.Item);
       }
 
       foreach (BarButtonItemLink link in popupMenuAddExistRelation.ItemLinks)
       {
-        link.Item.Enabled = HandleItemLink(linkHelper, link.Item);
+        link.Item.Enabled = IsAddNewRelationButtonEnabled(linkHelper, link.Item);
       }
     }
 
@@ -494,7 +494,7 @@ namespace jalsaRen.Core.GUI.Forms
 
       foreach (var item in columnsFilters)
       {
-        GridTabControl.SetTabGridFilter(folderName, item.Key, item.Value);
+        GridTabControl.SetTabGridFilter(folderName, item.Key, item.Value, false);
       }
     }
 

@@ -269,7 +269,7 @@ namespace jalsaRen.Core.GUI.Forms
                 Translate = buttonCaptionResourceKey,
                 RibbonStyle = ribbonItemStyles,
                 RestrictedByFunctionality = restrictedByFunctionality,
-                MoreInfoTypeHint = Licence.Restrictions.LicenseRestriction.MoreInfoTypeHint.Any
+                MoreInfoTypeHint = Licence.Restrictions.LicenseRestriction.MoreInfoTypeHint.ClickOnLockIcon
             };
 
             if (clickHandler is object)
@@ -697,8 +697,8 @@ namespace jalsaRen.Core.GUI.Forms
 
             Common.Design.DisplayWaitCursor(() =>
             {
-                CopyItemInfo[] infoItems;
-                CopyItemRelationInfo[] relationInfoItems;
+                jalsaRen.Core.Data.CopyItemInfo[] infoItems;
+                jalsaRen.Core.Data.CopyItemRelationInfo[] relationInfoItems;
                 var itemCopyManager = new ItemCopyManager(this, ItemStore);
                 itemCopyManager.GetNewItemCopyInfo(FolderName, out infoItems, out relationInfoItems, null, null);
                 var parameters = new Hashtable()

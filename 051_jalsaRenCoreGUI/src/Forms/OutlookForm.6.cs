@@ -224,7 +224,7 @@ namespace jalsaRen.Core.GUI.Forms {
 			// grows that collection by one image per call.
 			Bitmap relImage = ResourceManager.GetModuleRelationImage(buttonTag.TableName, buttonTag.IsAddNewRelationType);
 			string buttonText = ModuleManager.GetModuleResourceString(buttonTag.TableName, "ITEM_OUTLOOK_CAPTION");
-			BarButtonItem relationButton = new BarButtonItem((BarManager)this.Ribbon.Manager, buttonText)
+			BarButtonItem relationButton = new BarButtonItem((DevExpress.XtraBars.BarManager)this.Ribbon.Manager, buttonText)
 			{
 				ImageIndex = this.ImageCollection.Images.Add((Image)relImage),
 				Tag = (object)buttonTag,

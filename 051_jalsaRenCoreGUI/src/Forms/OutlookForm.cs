@@ -41,6 +41,7 @@ using RibbonControl = jalsaRen.Core.GUI.Bars.Ribbon.RibbonControl;
 using TouchUIPanelControl = jalsaRen.Core.GUI.Common.Editors.TouchUIPanelControl;
 using IProgressBarInterface = jalsaRen.Core.GUI.Interfaces.IProgressBarInterface;
 using RelationItems = jalsaRen.Core.Xml.Base.RelationItems;
+using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
 
 namespace jalsaRen.Core.GUI.Forms;
 
@@ -590,8 +591,8 @@ public partial class OutlookForm : RibbonFormBase, IDataItemDetailForm, IResourc
 		RelationItem relationItem = RelationsControl.CurrentRelationInfo;
 		// Each caption falls back to the generic text when no relation is selected or that kind of
 		// link is not allowed. Otherwise it names the target table.
-		barButtonItemAddNewRelation.Caption = ((relationItem == null || !CanAddRelationsWith(relationItem, isNewItem: true, isActiveRelation: true)) ? ResourceManager.GetResourceString("MI_AddNewLink") : ResourceManager.GetAddNewRelationText(relationItem.TableName));
-		barButtonItemAddExistRelation.Caption = ((relationItem == null || !CanAddRelationsWith(relationItem, isNewItem: false, isActiveRelation: true)) ? ResourceManager.GetResourceString("MI_AddExistLink") : ResourceManager.GetAddExistingRelationText(relationItem.TableName));
+		barButtonItemAddNewRelation.Caption = ((relationItem == null || !CanAddRelationsWith(relationItem, targetIsNewItem: true, checkParentItemIsSaved: true)) ? ResourceManager.GetResourceString("MI_AddNewLink") : ResourceManager.GetAddNewRelationText(relationItem.TableName));
+		barButtonItemAddExistRelation.Caption = ((relationItem == null || !CanAddRelationsWith(relationItem, targetIsNewItem: false, checkParentItemIsSaved: true)) ? ResourceManager.GetResourceString("MI_AddExistLink") : ResourceManager.GetAddExistingRelationText(relationItem.TableName));
 	}
 
 	private void InitializeFormDesignerPage()
@@ -606,14 +607,14 @@ public partial class OutlookForm : RibbonFormBase, IDataItemDetailForm, IResourc
 		barButtonLayoutSetAsActive.Visibility = (jalsaRen.Core.Constants.EnumTypes.IsTypesSupportedByFolder(FolderName) ? BarItemVisibility.Never : BarItemVisibility.Always);
 		ItemDetailContainer.LayoutChanged += delegate
 		{
-			UpdateDesignFormPageItems();
+			OnUndoRedoUpdated(this, System.EventArgs.Empty);
 		};
 		ItemDetailContainer.PropertyChanged += delegate(object sender, PropertyChangedEventArgs e)
 		{
 			string propertyName = e.PropertyName;
 			if (propertyName == "IsResetLayoutToDefaultEnabled" || propertyName == "IsUndoLayoutChangeEnabled" || propertyName == "IsRedoLayoutChangeEnabled")
 			{
-				UpdateDesignFormPageItems();
+				OnUndoRedoUpdated(this, System.EventArgs.Empty);
 			}
 		};
 		base.Ribbon.SelectedPageChanged += delegate

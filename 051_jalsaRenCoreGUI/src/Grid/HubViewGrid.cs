@@ -434,7 +434,7 @@ public class HubViewGrid : OutlookFolderGridBase<HubViewGridDataProvider>
             }
             else
             {
-                if (!CanCreateNewItem(uniqueFolderName))
+                if (!PermissionsManager.CanCreateItemsInModule(uniqueFolderName))
                 {
                     return false;
                 }

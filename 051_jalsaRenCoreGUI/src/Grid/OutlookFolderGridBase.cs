@@ -1859,8 +1859,8 @@ namespace jalsaRen.Core.GUI.Grid
 
 			// Every selected record must be an e-mail campaign in the sent state.
 			return !resultRows.GetDataTable().Rows.AsEnumerable().Any(
-				row => !row.GetGuid("TypeEn").IsEmailkampaneczCampaign(this.ItemStore) ||
-				!row.GetGuid("StateEn").IsEmailkampaneczCampaignSent(this.ItemStore));
+				row => !jalsaRen.Core.Data.Helpers.MarketingHelper.IsEmailkampaneczCampaign(row.GetGuid("TypeEn"), this.ItemStore) ||
+				!jalsaRen.Core.Data.Helpers.MarketingHelper.IsEmailkampaneczCampaignSent(row.GetGuid("StateEn"), this.ItemStore));
 		}
 
 		/// <summary>
@@ -2977,7 +2977,7 @@ namespace jalsaRen.Core.GUI.Grid
 				EventHandler<GridRowDoubleClickEventArgs> gridRowDoubleClickHandler = this.GridRowDoubleClick;
 				if (gridRowDoubleClickHandler != null)
 				{
-					GridRowDoubleClickEventArgs gridRowDoubleClickEventArgs = new GridRowDoubleClickEventArgs(handled: false, itemIdentificator: rowItemIdentificator);
+					GridRowDoubleClickEventArgs gridRowDoubleClickEventArgs = new GridRowDoubleClickEventArgs(false, rowItemIdentificator);
 					gridRowDoubleClickHandler(this, gridRowDoubleClickEventArgs);
 					// A handler that sets Handled replaces the default open.
 					if (gridRowDoubleClickEventArgs.Handled)
@@ -5267,7 +5267,7 @@ namespace jalsaRen.Core.GUI.Grid
 			// Columns with an expression are computed by the view and are not overwritten.
 			foreach (string columnName in row.GetColumnNames())
 			{
-				if (item.TryGetField(columnName, ref field))
+				if (item.TryGetField(columnName, out field))
 				{
 					if (string.IsNullOrEmpty(this.TableView.GetColumn(columnName)?.Expression))
 					{

@@ -50,7 +50,7 @@ namespace jalsaRen.Core.GUI.Grid
 
 		public override FolderViewType FolderViewType
 		{
-			get { return FolderViewType.ProjectViewPlan; }
+			get { return FolderViewType.WorkCommitment; }
 		}
 
 		#endregion

@@ -31,7 +31,7 @@ namespace jalsaRen.Core.GUI.Grid
 
         public override FolderViewType FolderViewType
         {
-            get { return FolderViewType.AvailableProjectsResourcePlanning; }
+            get { return FolderViewType.AvailableResources; }
         }
 
         private readonly Color RED_COLOR = Color.FromArgb(0xD9, 0x88, 0x89);

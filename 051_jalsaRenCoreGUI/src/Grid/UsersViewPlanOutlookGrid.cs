@@ -31,7 +31,7 @@ namespace jalsaRen.Core.GUI.Grid
     protected UserVirtualList DataSource => this.dataGrid.DataSource as UserVirtualList;
 
     /// <summary>Specifies view type.</summary>
-    public override FolderViewType FolderViewType => FolderViewType.UsersViewPlan;
+    public override FolderViewType FolderViewType => FolderViewType.ResourcePlan;
 
     /// <summary>ViewPlanGridPanel constructor</summary>
     public UsersViewPlanOutlookGrid() => this.InitializeComponent();

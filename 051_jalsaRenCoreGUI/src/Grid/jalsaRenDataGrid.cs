@@ -167,7 +167,7 @@ namespace jalsaRen.Core.GUI.Grid
         {
             // The old values read here are not used further; the three settings are then
             // overwritten under the layout's registry key.
-            string registryRelativePath = RegistrySettings.GetFullRegistryKey(GridView.GetLayoutPath(includeRegistryLayout: true));
+            string registryRelativePath = RegistrySettings.GetFullRegistryKey(GridView.GetLayoutPath(true));
             string oldViewName = RegistrySettings.GetStringUserSetting("LatestView", null, registryRelativePath);
             int oldViewType = RegistrySettings.GetDWordUserSetting("LatestViewType", 0, registryRelativePath);
             RegistrySettings.SaveUserSetting("LatestView", viewName, registryRelativePath);
@@ -324,7 +324,7 @@ namespace jalsaRen.Core.GUI.Grid
         /// <summary>
         /// Fills the grid.
         /// </summary>
-        public void FillGrid(bool isSchemaChanged, bool async)
+        public void FillGrid(bool isSchemaChanged = false, bool async = false)
         {
             if (async)
                 FillGridAsync();
@@ -1237,7 +1237,7 @@ namespace jalsaRen.Core.GUI.Grid
                 {
                     // Columns without a caption, the ItemID column and columns with no field name
                     // are left out of the printout.
-                    if (!column.OptionsColumn.ShowCaption || column.FieldName == nameof(IItemBase.ItemID) || string.IsNullOrEmpty(column.FieldName))
+                    if (!column.OptionsColumn.ShowCaption || column.FieldName == "ItemID" || string.IsNullOrEmpty(column.FieldName))
                         continue;
 
                     // A column is printed only if at least one data row holds a non-null value in

@@ -236,7 +236,7 @@ namespace jalsaRen.Core.GUI.Grid
                 searchString = searchString.Replace("'", "''");
                 // One SELECT per synchronized folder that has full-text search enabled, joined
                 // with UNION ALL. If no folder qualifies the inner query is empty.
-                foreach (SynchronizationSettings.SynchronizationItem item in settings.Items)
+                foreach (var item in settings.Items)
                 {
                     string tableName = item.Folder;
 
@@ -286,7 +286,7 @@ namespace jalsaRen.Core.GUI.Grid
                 SynchronizationSettings settings = XmlManager.SynchronizationSettings;
                 StringBuilder sb = new StringBuilder();
 
-                foreach (SynchronizationSettings.SynchronizationItem item in settings.Items)
+                foreach (var item in settings.Items)
                 {
                     string tableName = item.Folder;
 

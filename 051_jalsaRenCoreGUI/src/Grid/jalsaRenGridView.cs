@@ -70,6 +70,7 @@ using Application = System.Windows.Forms.Application;
 using CopyItemInfo = jalsaRen.Core.Data.CopyItemInfo;
 using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
 using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
+using CategorizationHelper = jalsaRen.Core.GUI.Helpers.CategorizationHelper;
 
 #endregion
 
@@ -1297,12 +1298,12 @@ namespace jalsaRen.Core.GUI.Grid {
       AddInCellMenuItem(grid.CreateOpenIneWayMenuItem(), "MENU_ITEM_OPEN_IN_JALSAREN", MenuItem_Click, visible: false);
       DXMenuItem extendedNewMenuItem = AddInCellMenuItem(grid.CreateExtendedNewMenuItem(), "MENU_ITEM_EXTENDED_NEW", MenuItem_Click, visible: true);
       if (extendedNewMenuItem != null) {
-        foreach (DXMenuItem menuItem in ((DXSubMenuItem)extendedNewMenuItem).Items) {
-          menuItem.Click += MenuItem_Click;
+        foreach (DXMenuItem subItem in ((DXSubMenuItem)extendedNewMenuItem).Items) {
+          subItem.Click += MenuItem_Click;
           // Sub-item tags become MENU_ITEM_EXTENDED_NEW_ plus the upper-case module tag. For
           // example, "Leads" becomes MENU_ITEM_EXTENDED_NEW_LEADS, which is one of the cases
           // MenuItem_Click handles.
-          menuItem.Tag = "MENU_ITEM_EXTENDED_NEW_" + ((string)menuItem.Tag).ToUpperInvariant();
+          subItem.Tag = "MENU_ITEM_EXTENDED_NEW_" + ((string)subItem.Tag).ToUpperInvariant();
         }
       }
       AddInCellMenuItem(grid.CreateCopyRecordMenuItem(), "MENU_ITEM_DUPLICATE_RECORD", MenuItem_Click, visible: true);

@@ -747,7 +747,7 @@ namespace jalsaRen.Core.GUI.Grid {
         /// Opens the new item window.
         /// </remarks>
         protected override void NewMenuItemClick(object sender, System.EventArgs e) {
-            OpenNewItemWindow();
+            OnNewItemClicked();
         }
 
         /// <summary>
@@ -778,7 +778,7 @@ namespace jalsaRen.Core.GUI.Grid {
         /// Dispatches the MouseDown event from the grid new item area.
         /// </summary>
         protected override void OnGridViewNewItemRowMouseDown() {
-            OpenNewItemWindow();
+            OnNewItemClicked();
         }
 
         /// <summary>
@@ -806,7 +806,7 @@ namespace jalsaRen.Core.GUI.Grid {
                     // The caption key depends on each item's folder, so a mixed selection uses a
                     // different progress text per item.
                     string captionName = ("PROGRESS_IMPORT_" + item.FolderName);
-                    RemoteObjectCaller.ShowNotification(string.Format(GetCaption(captionName), progressItemsCount, items.Length), NotifyInfoFlags.UseClientTodoBar);
+                    RemoteObjectCaller.ShowNotification(string.Format(GetCaption(captionName), progressItemsCount, items.Length), NotifyInfoFlags.Info);
                     progressItemsCount++;
                 }
 
@@ -831,7 +831,7 @@ namespace jalsaRen.Core.GUI.Grid {
             IOutlookItemStore outlookItemStore = ItemStore as IOutlookItemStore;
             foreach (var item in items) {
                 string captionName = ("PROGRESS_IMPORT_" + item.FolderName);
-                RemoteObjectCaller.ShowNotification(string.Format(GetCaption(captionName), progressItemsCount, items.Length), NotifyInfoFlags.UseClientTodoBar);
+                RemoteObjectCaller.ShowNotification(string.Format(GetCaption(captionName), progressItemsCount, items.Length), NotifyInfoFlags.Info);
 
                 progressItemsCount++;
                 Library.ImportItemIntoOutlook(item, OutlookApplicationManager.Instance, outlookItemStore, null);
@@ -877,12 +877,12 @@ namespace jalsaRen.Core.GUI.Grid {
         /// It will cause a new outlook item to be created.
         /// </remarks>
         protected override void OnGridViewFilterRowDoubleClick() {
-            OpenNewItemWindow();
+            OnNewItemClicked();
         }
 
         protected override void GridViewCustomDrawCell(object sender, RowCellCustomDrawEventArgs e) {
             // If we execute custom draw for the indicator column and row handle of the new item pane, then draw new icon
-            if (e.RowHandle != GridControl.NewItemRowHandle || e.Column.AbsoluteIndex != 0) {
+            if (e.RowHandle != DevExpress.XtraGrid.GridControl.NewItemRowHandle || e.Column.AbsoluteIndex != 0) {
                 return;
             }
             if (IsNewItemAllowed) {

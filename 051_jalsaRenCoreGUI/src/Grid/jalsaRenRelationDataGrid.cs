@@ -134,7 +134,7 @@ namespace jalsaRen.Core.GUI.Grid
 		/// </summary>
 		protected virtual bool IsDeleteMenuItemEnabled()
 		{
-			return RelationGridParent.DataItemCreated && RelationGridParent.IsEditable() && Relation.RemoveRelation;
+			return RelationGridParent.DataItemCreated && jalsaRen.Core.GUI.Extensions.IDataItemContainerExtensions.IsEditable(RelationGridParent) && Relation.RemoveRelation;
 		}
 
 		protected override bool IsDeleteMenuItemEnabled(string folderName)

@@ -206,7 +206,7 @@ namespace jalsaRen.Core.GUI.Helpers
 			{
 				Field = item.ColumnName,
 				ToolTip = item.Comment,
-				ValidatorType = item.GetDecimalFieldValidatorType()
+				ValidatorType = item.GetDecimalFieldValidatorType().ToGui()
 			};
 
 			result.Properties.Appearance.TextOptions.HAlignment = forceTextAllignToLeft ? HorzAlignment.Default : HorzAlignment.Far;
@@ -402,7 +402,7 @@ namespace jalsaRen.Core.GUI.Helpers
 			switch(this.ValidatorType)
 			{
 				case ValidatorTypes.Int64:
-					SetEditMask(NumericValidator.GetFormatMask(ValidatorTypes.Number, 0));
+					SetEditMask(NumericValidator.GetFormatMask(ValidatorTypes.Number.ToCore(), 0));
 					break;
 
 				case ValidatorTypes.Percentual:

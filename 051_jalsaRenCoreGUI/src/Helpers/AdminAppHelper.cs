@@ -43,7 +43,7 @@ namespace jalsaRen.Core.GUI.Helpers
             return Utility.GetAdministrationPortalUrl(
                 ApplicationSettings.Server,
                 ApplicationSettings.UserName,
-                ApplicationSettings.UserGuid,
+                ApplicationSettings.UserGuid.GetValueOrDefault(),
                 initialPage,
                 urlParams,
                 sessionResult);

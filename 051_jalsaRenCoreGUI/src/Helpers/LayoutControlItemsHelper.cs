@@ -173,7 +173,7 @@ namespace jalsaRen.Core.GUI.Helpers
          string[] queryFields = { "ObjectTypeID", "ColumnName", "GroupGUID", "Mandatory" };
          DbQueryParameter param = new DbQueryParameter("@ObjectTypeID", ObjectTypeItem.ObjectTypeId(itemStore, folderName));
 
-         DataSet ds = itemStore.SearchItemsIntoDataSet("ObjectTypeID = @ObjectTypeID", "ColumnPermissions", param, "ColumnName ASC", queryFields);
+         DataSet ds = itemStore.SearchItemsIntoDataSet("ObjectTypeID = @ObjectTypeID", "ColumnPermissions", new[] { param }, "ColumnName ASC", queryFields);
 
          if (ds.DataSetHasData())
          {

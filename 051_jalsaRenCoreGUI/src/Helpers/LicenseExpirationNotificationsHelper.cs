@@ -168,7 +168,7 @@ namespace jalsaRen.Core.GUI.Helpers
                     // was true.
                     switch (this.licensesManager.ExpirationReason)
                     {
-                        case ExpirationReason.InvoiceTooOld:
+                        case ExpirationReason.StandardSubscriptionPeriod:
                             string message = isExpired
                                     ? this.GetResourceString("LicenseKeyExpiredNotificationText")
                                     : string.Format(this.GetResourceString("LicenseKeyExpiringNotificationText"), GetRemainingDaysString(daysToSystemLock.Value));
@@ -185,7 +185,7 @@ namespace jalsaRen.Core.GUI.Helpers
                                         OutlookItemHelper.CreateOutlookEmail("mailto: info@vendor.example; subject=" + this.GetResourceString("MyLicenseKeyExpiredMailSubject") + ";", null, true);
                                     }));
                             break;
-                        case ExpirationReason.CreditCardExpired:
+                        case ExpirationReason.UncollectableSubscriptionPaymentWithExpiredCard:
                             message = isExpired
                                     ? this.GetResourceString("LicenseKeyExpiredCardExpiredNotificationText")
                                     : string.Format(this.GetResourceString("LicenseKeyExpiringCardExpiredNotificationText"), GetRemainingDaysString(daysToSystemLock.Value));
@@ -198,7 +198,7 @@ namespace jalsaRen.Core.GUI.Helpers
                                     this.GetResourceString("AddNewCardLink"),
                                     this.OnAddNewCardClick));
                             break;
-                        case ExpirationReason.CreditCardExpiring:
+                        case ExpirationReason.UncollectableSubscriptionPayment:
                             message = isExpired
                                 ? this.GetResourceString("LicenseKeyExpiredUncollectableSubscriptionPaymentNotificationText")
                                 : string.Format(this.GetResourceString("LicenseKeyExpiringUncollectableSubscriptionPaymentNotificationText"), GetRemainingDaysString(daysToSystemLock.Value));
@@ -215,7 +215,7 @@ namespace jalsaRen.Core.GUI.Helpers
                                         this.GetResourceString("CheckPaymentMethodLink"),
                                         this.OnCheckPaymentMethodClick));
                             break;
-                        case ExpirationReason.ImportantInvoiceUnpaid:
+                        case ExpirationReason.UnpaidImportantInvoices:
                             message = isExpired
                                 ? this.GetResourceString("LicenseKeyExpiredUnpaidImportantInvoicesNotificationText")
                                 : string.Format(this.GetResourceString("LicenseKeyExpiringUnpaidImportantInvoicesNotificationText"), GetRemainingDaysString(daysToSystemLock.Value));

@@ -146,7 +146,7 @@ namespace jalsaRen.Core.GUI.Helpers
                     return false;
                 }
 
-                if (globalSettingsManager.AllowAddRelationsToNonEditableItems == AddRelationsToNonEditableItemsTypes.CanEdit)
+                if (globalSettingsManager.AllowAddRelationsToNonEditableItems == jalsaRen.Core.Enums.AddRelationsToNonEditableItemsTypes.Allow)
                 {
                     return true;
                 }
@@ -200,7 +200,7 @@ namespace jalsaRen.Core.GUI.Helpers
                         {
                             // Adding a work report also requires the project to have a row in the
                             // project lead view. A zero count blocks the link.
-                            if (this.itemStore.CountItems($"ItemID = '{parentItem.ItemGuid}'", _View.vw_ProjectLead) == 0)
+                            if (this.itemStore.CountItems($"ItemID = '{parentItem.ItemGuid}'", "vw_ProjectLead") == 0)
                             {
                                 return false;
                             }
@@ -260,7 +260,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
             // Single quotes are doubled so the values stay inside the quoted filter literals.
             var query = "[ItemId] = '" + leadStateEn.Replace("'", "''") + "' AND [FileAs] = '" + completedState.Replace("'", "''") + "'";
-            var sequrityLevelisConvertedStatusCount = itemStore.CountItems(query, Sql.TableNameView.EnumValues);
+            var sequrityLevelisConvertedStatusCount = itemStore.CountItems(query, Tables.EnumValues);
 
             return sequrityLevelisConvertedStatusCount > 0;
         }

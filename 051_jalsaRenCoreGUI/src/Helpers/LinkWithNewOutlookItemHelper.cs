@@ -124,7 +124,7 @@ namespace jalsaRen.Core.GUI.Helpers
                     // copied for them.
                     if (!copyItemsInfo.IsEmpty())
                     {
-                        Utility.AddCopyItemInfoToParametersHashtable(hashtable, copyItemsInfo);
+                        foreach (var info in copyItemsInfo) info.AddToParameters(hashtable);
                     }
 
                     if (ObjectTypeItem.IsPrivateItemsEnabled(itemStore, linkEventArguments.ChildTableName))
@@ -146,7 +146,7 @@ namespace jalsaRen.Core.GUI.Helpers
                                 copyManager.
                                     GetUsersRelationsToCopy(relationTypeCrosszResources, relationTypeCtmResources);
 
-                            Utility.AddCopyItemInfoToParametersHashtable(hashtable, relations.ToArray());
+                            foreach (var relation in relations) relation.AddToParameters(hashtable);
                         }
                     }
 

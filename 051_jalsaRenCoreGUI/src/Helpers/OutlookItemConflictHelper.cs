@@ -35,7 +35,7 @@ namespace jalsaRen.Core.GUI.Helpers
             if (itemInStore == null)
             {
                 Core.GUI.Common.MessageBoxHelper.Error(
-                    StaticCachedResourceStringManager.GetResourceString(typeof(OutlookForm).Assembly, nameof(LocaleKey.CONFLICT_MESSAGE_ITEM_REMOVED)));
+                    StaticCachedResourceStringManager.GetResourceString(typeof(OutlookForm).Assembly, "CONFLICT_MESSAGE_ITEM_REMOVED"));
 
                 return false;
             }

@@ -259,7 +259,7 @@ namespace jalsaRen.Core.GUI.Helpers
 			ApplicationSettings.DatabaseConnectionString = databaseConnectionString;
 
 			ApplicationSettings.OpenActiveXOutsideOutlook = true;
-			ApplicationSettings.DefaultCurrencyType = DefaultCurrencyType.Alphabetic;
+			ApplicationSettings.DefaultCurrencyType = DefaultCurrencyType.SetByEW;
 
 			// A default saved-mail category and auto-categorizing are set only when no categories
 			// are configured yet.

@@ -52,7 +52,7 @@ namespace jalsaRen.Core.GUI.Helpers
                     // environments with different DPI contexts never share one user data folder.
                     if (_activeXDpiContext != IntPtr.Zero && _activeXDpiContext == currentDpiContext)
                     {
-                        userDataFolder = Path.Combine(userDataFolder, nameof(Core.Outlook));
+                        userDataFolder = Path.Combine(userDataFolder, "Outlook");
                     }
                 }
             }
@@ -64,12 +64,12 @@ namespace jalsaRen.Core.GUI.Helpers
             else if (jalsaRen.Core.Utility.IsInsideWordApp())
             {
                 //The same as an outlook one, but has a separate folder
-                userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, nameof(Core.Word));
+                userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, "Word");
             }
             else if (jalsaRen.Core.Utility.IsInsideExcelApp())
             {
                 //The same as an outlook one, but has a separate folder
-                userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, nameof(Core.Excel));
+                userDataFolder = Path.Combine(ApplicationSettings.ApplicationDataPath, "Excel");
             }
             else
             {

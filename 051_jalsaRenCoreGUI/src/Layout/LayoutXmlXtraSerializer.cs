@@ -116,7 +116,7 @@ namespace jalsaRen.Core.GUI.Layout
             }
         }
 
-        protected override SerializeHelper CreateSerializeHelper(object rootObj, bool useRootObj)
+        protected override DevExpress.Utils.Serializing.Helpers.SerializeHelper CreateSerializeHelper(object rootObj, bool useRootObj)
         {
             if (useRootObj)
             {
@@ -180,7 +180,7 @@ namespace jalsaRen.Core.GUI.Layout
 
             return result;
         }
-		class LayoutSerializeHelper : SerializeHelper
+		class LayoutSerializeHelper : DevExpress.Utils.Serializing.Helpers.SerializeHelper
 		{
 			const string TEXT_PROPERTY_NAME = "Text";
 

@@ -994,6 +994,15 @@ namespace jalsaRen.Core.GUI.Reports
 			reloadBackgroundWorker.RunWorkerAsync(changedParameterName);
 		}
 
+		/// <summary>
+		/// Height of the parameters bar showing only the group header: the control's borders, the
+		/// outer indents of the group and one header line.
+		/// </summary>
+		private int GetNavBarGroupHeight()
+		{
+			return nbcParameters.Height - nbcParameters.ClientSize.Height + 2 * nbcParameters.ExplorerBarGroupOuterIndent + nbcParameters.Font.Height + 10;
+		}
+
 		private void nbgParameters_ItemChanged(object sender, System.EventArgs e)
 		{
 			nbcParameters.Height = nbgParameters.Expanded

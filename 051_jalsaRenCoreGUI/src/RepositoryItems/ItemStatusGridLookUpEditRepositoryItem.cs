@@ -133,7 +133,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
             var resultSet = itemStore.SearchItemsIntoDataSet($"{CommonSystemFields.ItemGuid} = @ItemID", itemIdentificator.FolderName, new[]
             {
                 new DbQueryParameter($"@{CommonSystemFields.ItemGuid}", itemIdentificator.ItemGuid), 
-            }, selectedColumns: itemTypeFieldName);
+            }, fields: itemTypeFieldName);
 
             if (!resultSet.DataSetHasData())
             {

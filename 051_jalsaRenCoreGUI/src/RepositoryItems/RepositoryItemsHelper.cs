@@ -65,7 +65,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
             keyField = tableColumn.KeyField ?? "ItemID";
             // The same provider backs both branches below. Only the text-allowed branch attaches
             // an unbound item, so unboundItem stays null otherwise.
-            var importantDataProvider = new GridDataProvider(itemStore, tableView, isImportantDataEnabled: true);
+            var importantDataProvider = new GridDataProvider(itemStore, tableView, isServerMode: true);
             if (!isTextValueAllowed)
             {
                 return XpoSessionHelper.CreateInstantFeedbackSource(itemStore, importantDataProvider, 

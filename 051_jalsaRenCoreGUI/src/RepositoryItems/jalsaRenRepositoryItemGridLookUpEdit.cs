@@ -159,7 +159,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                 this.ownerEdit = ownerEdit;
                 // The base popup keeps its own private owner reference; it is replaced here so
                 // that base code works against this editor rather than the default owner.
-                this.SetPrivateMemberOfClass(typeof(SearchEditLookUpPopup), "owner", ownerEdit);
+                ReflectionHelper.SetPrivateMemberOfClass(this, typeof(SearchEditLookUpPopup), "owner", ownerEdit);
 				SetButtonText("lciButtonFind", GridLocalizer.Active.GetLocalizedString(GridStringId.FindControlFindButton));
                 SetButtonText("lciClear", GridLocalizer.Active.GetLocalizedString(GridStringId.FindControlClearButton));
                 AddNewButtonLayoutControlItem.Control.Text = StaticCachedResourceStringManager.GetSharedResourceString("CreateItem");
@@ -280,7 +280,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
 				{
 					// Typed text longer than the editor's MaxLength (256 by default) is refused
 					// with a warning, and the add-as-text action is not run.
-					if (View.FindFilterText.Length > ownerEdit.MaxLength)
+					if (ownerEdit.PopupView.FindFilterText.Length > ownerEdit.MaxLength)
 					{
 						MessageBoxHelper.Warn(ResourceManager.GetResourceString("EnteredValueIsTooLong"));
 						return;
@@ -328,7 +328,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                 // The base ColumnView may already hold a cloned data controller in a private
                 // field; it is reused when present so the clone and its data are kept, and a new
                 // controller is created only when it is null.
-                if (!(this.GetNonPublicFieldValue(typeof(ColumnView), "useClonedDataController", out useClonedDataController)))
+                if (!(ReflectionHelper.GetNonPublicFieldValue(this, typeof(ColumnView), "useClonedDataController", out useClonedDataController)))
                     throw new InvalidOperationException("Could not obtain useClonedDataController");
 
                 if (useClonedDataController != null)
@@ -674,7 +674,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
             // An explicit tip takes precedence; if none is given, the restriction's short
             // user-friendly message is used.
             var tip = !string.IsNullOrEmpty(restrictionTip) ?
-                      restrictionTip : restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.ShortMessagesOnly);
+                      restrictionTip : restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.None);
             editor.SuperTip = LicenseRestrictionsHelper.CreateRestrictedFunctionalitySuperToolTip(tip);
             ToolTipControllerShowEventArgs toolTipControllerShowEventArgs = new ToolTipControllerShowEventArgs();
             toolTipControllerShowEventArgs.ToolTipType = ToolTipType.SuperTip;

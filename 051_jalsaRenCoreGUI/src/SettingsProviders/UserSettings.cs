@@ -365,7 +365,7 @@ namespace jalsaRen.Core.GUI.SettingsProviders
             // Sharing means a group relation to the system group. Removing that relation makes the
             // setting private again.
             Relation relation = new Relation(item.ItemGuid, PermissionsManager.SYSTEM_GROUP_GUID,
-                UserSettingDescriptor.TableName, RelationsManager.DO_TABLE_GROUPS_TABLE, itemStore.UserGuid, RelationsManager.REL_TYPE_GROUP);
+                UserSettingDescriptor.TableName, Constants.Tables.Groups, itemStore.UserGuid, Constants.RelationTypes.GROUP);
 
             if (share)
                 relation.SaveRelation(itemStore, null, null);

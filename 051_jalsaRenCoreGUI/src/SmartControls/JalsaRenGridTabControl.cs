@@ -253,7 +253,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 			var permissionsManager = PermissionsManager.Create(ItemStore);
 			// If the definition is missing, or no listed module is accessible, the whole relations
 			// container is hidden and no tabs are created.
-			if (relationItems is null || !relationItems.Items.Any(x => permissionsManager.IsModuleAccessible(x.TableName, suppressWarning: false)))
+			if (relationItems is null || !relationItems.Items.Any(x => permissionsManager.IsModuleAccessible(x.TableName, suppressLicenseRestrictionsCheck: false)))
 			{
 				RelationGridParent.HideRelationsControlContainer();
 			}
@@ -318,7 +318,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 			foreach (var nextRelationItem in relationItems.Items)
 			{
 				if (nextRelationItem.CheckModulePermissionsByTableName
-					&& (!ModulesSettings.Instance.IsEnabled(nextRelationItem.TableName) || !permissionsManager.IsModuleAccessible(nextRelationItem.TableName, suppressWarning: false)))
+					&& (!ModulesSettings.Instance.IsEnabled(nextRelationItem.TableName) || !permissionsManager.IsModuleAccessible(nextRelationItem.TableName, suppressLicenseRestrictionsCheck: false)))
 				{
 					continue;
 				}
@@ -374,7 +374,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 			// The hub only shifts saved folder indexes when it has no saved index of its own and a
 			// folder already holds slot 0. Every saved index then moves up by one so slot 0 is
 			// free for the hub, and the shifted order must be written back to the settings.
-			if (userSettingsProvider.LoadTabPageIndex(ModuleName, hubPage) == -1 && tabsWithIndexes.ContainsKey(0))
+			if (userSettingsProvider.LoadTabPageIndex(ModuleName, hubPage, -1) == -1 && tabsWithIndexes.ContainsKey(0))
 			{
 				var updatedTabsWithIndexes = new SortedDictionary<int, jalsaRenGridTabPageBase>();
 				foreach (var keyValue in tabsWithIndexes)
@@ -460,7 +460,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 				// The first page is loaded eagerly because selecting it triggers no
 				// SelectedPageChanging. This assumes at least one page was created.
 				var startPage = (jalsaRenGridTabPageBase)this.TabPages[0];
-				startPage.DisplayData(force: true);
+				startPage.DisplayData(async: true);
 				startPage.AutoRefresh = true;
 			}
 		}
@@ -731,7 +731,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 				// Load data about selected relation
 				GUI.Common.Design.DisplayWaitCursor(() =>
 				{
-					jalsaRenPage.DisplayData(force: true);
+					jalsaRenPage.DisplayData(async: true);
 					jalsaRenPage.AutoRefresh = true;
 				});
 			}
@@ -742,7 +742,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 			foreach (jalsaRenGridTabPageBase tabPage in this.TabPages)
 			{
 				if (!tabPage.IsGridCreated || !tabPage.IsGridDataLoaded)
-					tabPage.DisplayData(force: false);
+					tabPage.DisplayData(async: false);
 			}
 		}
 

@@ -167,7 +167,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 
         protected override int GetRelatedRecordsCount()
         {
-            return this.Relation.GetRelatedRecordsCount(this.TableView, this.RelationGridParent);
+            return RelationsHelper.GetRelatedRecordsCount(this.Relation, this.TableView, this.RelationGridParent);
         }
 
         public override void InitializePage()

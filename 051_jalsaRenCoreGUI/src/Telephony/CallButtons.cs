@@ -154,9 +154,9 @@ namespace jalsaRen.Core.GUI.Telephony
 			if (isAnswerSupported) {
 				layoutPanel.Controls.Add(btnAnswer, 1, 0);
 				btnAnswer.Visible = true;
-				btnNewJournal.Translate = nameof(Common.Lang.WordGlobal.AnswerWithNewJournal);
+				btnNewJournal.Translate = "AnswerWithNewJournal";
 			} else {
-				btnNewJournal.Translate = nameof(Common.Lang.WordGlobal.NewJournal);
+				btnNewJournal.Translate = "NewJournal";
 			}
 			// The hang-up button is added only when the line supports drop, but it stays hidden in
 			// this layout.
@@ -173,7 +173,7 @@ namespace jalsaRen.Core.GUI.Telephony
 
 			layoutPanel.Controls.Add(btnNewJournal, 0, 0);
 			layoutPanel.Controls.Add(btnEndCall, 1, 0);
-			btnNewJournal.Translate = nameof(Common.Lang.WordGlobal.NewJournal);
+			btnNewJournal.Translate = "NewJournal";
 			// The end-call button keeps its column even without drop support and is just hidden,
 			// leaving that column empty.
 			if (isDropSupported) {
@@ -189,7 +189,7 @@ namespace jalsaRen.Core.GUI.Telephony
 
 			layoutPanel.Controls.Add(btnNewJournal, 0, 0);
 			layoutPanel.Controls.Add(btnEndCall, 1, 0);
-			btnNewJournal.Translate = nameof(Common.Lang.WordGlobal.NewJournal);
+			btnNewJournal.Translate = "NewJournal";
 		}
 
 		private void btnAnswer_Click(object sender, System.EventArgs e)

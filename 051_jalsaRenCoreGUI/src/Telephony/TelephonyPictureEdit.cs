@@ -90,9 +90,6 @@ namespace jalsaRen.Core.GUI.Telephony
         {
             switch (OfficeUtils.CurrentOfficeSkinVersion)
             {
-                case OfficeSkinVersion.Office2000:
-                    this.colorizeToColor = this.ForeColor;
-                    break;
                 case OfficeSkinVersion.Office2003:
                     this.colorizeToColor = LookAndFeel.GetFontColor();
                     break;
@@ -101,7 +98,7 @@ namespace jalsaRen.Core.GUI.Telephony
 
         private string[] GetAnimationFrameNames()
         {
-            if (this.animationType == AnimationType.RingingPhone)
+            if (this.animationType == AnimationType.Ringing)
             {
                 return this.animationRinging;
             }
@@ -170,7 +167,7 @@ namespace jalsaRen.Core.GUI.Telephony
 
             // The interval set here is how long the frame about to be shown stays up. The third
             // ringing frame holds 1000 ms and every other frame holds 500 ms.
-            this.timer.Interval = this.animationFrame == 2 && this.animationType == AnimationType.RingingPhone ? 1000 : 500;
+            this.timer.Interval = this.animationFrame == 2 && this.animationType == AnimationType.Ringing ? 1000 : 500;
 
             this.SetPicture();
         }

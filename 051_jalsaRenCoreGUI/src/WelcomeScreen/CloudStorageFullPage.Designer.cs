@@ -118,7 +118,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             // pbxWeb
             // 
             this.pbxWeb.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.pbxWeb.Image = global::jalsaRen.Core.GUI.Properties.Resources.WebAccess;
+            this.pbxWeb.Image = global::jalsaRen.Core.GUI.Resources.WebAccess;
             this.pbxWeb.Location = new System.Drawing.Point(180, 45);
             this.pbxWeb.Name = "pbxWeb";
             this.pbxWeb.Size = new System.Drawing.Size(28, 28);
@@ -129,7 +129,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             // pbxApple
             // 
             this.pbxApple.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.pbxApple.Image = global::jalsaRen.Core.GUI.Properties.Resources.AppleWhite;
+            this.pbxApple.Image = global::jalsaRen.Core.GUI.Resources.AppleWhite;
             this.pbxApple.Location = new System.Drawing.Point(146, 45);
             this.pbxApple.Name = "pbxApple";
             this.pbxApple.Size = new System.Drawing.Size(28, 28);
@@ -240,7 +240,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             // picAndroid
             // 
             this.picAndroid.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.picAndroid.Image = global::jalsaRen.Core.GUI.Properties.Resources.AndroidLogoWhite;
+            this.picAndroid.Image = global::jalsaRen.Core.GUI.Resources.AndroidLogoWhite;
             this.picAndroid.Location = new System.Drawing.Point(112, 45);
             this.picAndroid.Name = "picAndroid";
             this.picAndroid.Size = new System.Drawing.Size(28, 28);
@@ -251,7 +251,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
             // picWindows
             // 
             this.picWindows.Anchor = System.Windows.Forms.AnchorStyles.Top;
-            this.picWindows.Image = global::jalsaRen.Core.GUI.Properties.Resources.WindowsLogoWhite;
+            this.picWindows.Image = global::jalsaRen.Core.GUI.Resources.WindowsLogoWhite;
             this.picWindows.Location = new System.Drawing.Point(78, 45);
             this.picWindows.Name = "picWindows";
             this.picWindows.Size = new System.Drawing.Size(28, 28);

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using jalsaRen.Core.GUI.Common;
+using jalsaRen.Core.GUI.Common.Helpers;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.WebService;
 
@@ -44,7 +45,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
 
 		public string Password => txtPassword.Text;
 
-		public bool RememberPassword => chkRememberPassword.Checked;
+		public bool RememberPassword { get => chkRememberPassword.Checked; set => chkRememberPassword.Checked = value; }
 
 		/// <summary>
 		/// What the web service told about itself at the last successful check.

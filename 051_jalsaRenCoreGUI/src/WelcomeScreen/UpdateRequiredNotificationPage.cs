@@ -151,7 +151,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
                 return AuthorizeDialogHelper.DoWithNewWebServiceConnection(connection =>
                 {
                     var result = connection.LogIn();
-                    if (result == null || result.ReturnCode != WebServiceReturnCode.Ok)
+                    if (result == null || result.ReturnCode != enReturnCode.rcSuccess)
                     {
                         Logger.LogWarning("Could not obtain change log, login was unsuccessful.");
                         return null;

@@ -402,7 +402,7 @@ namespace jalsaRen.Core.GUI.Workflow
             }
 
             var enumsManager = new EnumerationsManager(this.itemStore);
-            var enumItems = enumsManager.LoadEnumeration(this.WorkflowName, includeSystemItems: true, interestingStatusGuid: this.CurrentStatusGuid);
+            var enumItems = enumsManager.LoadEnumeration(this.WorkflowName, onlyVisible: false, includeItemGuid: this.CurrentStatusGuid);
             if (enumItems == null) enumItems = new EnumValueItem[0];
             var isFunctionalityRestricted = this.IsFunctionalityRestrictedByLicence();
             // The item list is rebuilt only when the workflow changes or the number of statuses
@@ -672,7 +672,7 @@ namespace jalsaRen.Core.GUI.Workflow
             {
                 // System statuses are not counted against the licence limit; only user-defined
                 // values of this folder's enumeration are compared with CurrentLimit.
-                itemsCount = manager.LoadEnumeration(folderName, includeSystemItems: true).Count(x => !x.IsSystem);
+                itemsCount = manager.LoadEnumeration(folderName, onlyVisible: false).Count(x => !x.IsSystem);
                 if (itemsCount > restriction.CurrentLimit)
                 {
                     return true;

@@ -201,7 +201,7 @@ namespace jalsaRen.Core.GUI.Workflow
 
 			foreach (var activeActionGuid in activeActionsGuid)
 			{
-				var actions = ActionHandler.GetRequirements(workflowExecutor.itemStore, activeActionGuid, ActionEventType.EnterToStatus, true);
+				var actions = ActionHandler.GetRequirements(workflowExecutor.itemStore, activeActionGuid, ActionEventType.OnSaving, true);
 				// Actions with no enter-to-status requirements contribute nothing.
 				if (actions != null)
 					activeActions.AddRange(actions);

@@ -12,6 +12,8 @@ namespace jalsaRen.Core.Enums
     /// <summary>
     /// Type for dates from 1.1.1900 to 6.6.2079 with 1 minute precission.
     /// </summary>
-    SmallDateTime
+    SmallDateTime,
+    /// <summary>SQL date column: 0001-01-01 to 9999-12-31.</summary>
+    Date
   }
 }

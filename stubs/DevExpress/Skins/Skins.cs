@@ -88,7 +88,7 @@ namespace DevExpress.Skins
         public SkinSvgPalettes SvgPalettes { get; } = new SkinSvgPalettes();
         public Dictionary<string, object> Properties { get; } = new Dictionary<string, object>();
         public Color TranslateColor(Color color) => color;
-        public string DefaultSkinPaletteName => "";
+        public static string DefaultSkinPaletteName => "";
         public Color GetSystemColor(Color color) => color;
     }
 

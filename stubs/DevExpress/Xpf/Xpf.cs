@@ -183,6 +183,8 @@ namespace DevExpress.Xpf.Core.Native
     public static class WpfSvgRenderer
     {
         public static ImageSource CreateImageSource(DevExpress.Utils.Svg.SvgImage image, Size size) => CreateImageSource(image, size, null);
+        /// <summary>With the palette, a state, a context and whether the image is cached: the plain drawing ignores the last three.</summary>
+        public static ImageSource CreateImageSource(DevExpress.Utils.Svg.SvgImage image, Size size, WpfSvgPalette palette, object state, object context, bool cache) => CreateImageSource(image, size, palette);
 
         public static ImageSource CreateImageSource(DevExpress.Utils.Svg.SvgImage image, Size size, WpfSvgPalette palette)
         {

@@ -213,6 +213,7 @@ namespace DevExpress.XtraLayout
         public virtual OptionsFocus OptionsFocus => focusOptions ?? (focusOptions = new OptionsFocus(as_I));
         public virtual FocusHelperBase FocusHelper { get => focusHelper ?? (focusHelper = new FocusHelperBase(as_I)); set => focusHelper = value; }
         public bool IsDeserializing { get; protected set; }
+        public bool DesignMode => (owner as System.ComponentModel.IComponent)?.Site?.DesignMode == true;
         /// <summary>True once the owner has finished its initialisation (EndInit or its handle was created).</summary>
         public bool IsInitialized { get; internal set; }
         /// <summary>Hides the controls of the hidden items.</summary>

@@ -57,8 +57,6 @@ namespace DevExpress.XtraRichEdit.UI
         private readonly RichEditBarController controller;
         internal RichEditBarItems(RichEditBarController controller) { this.controller = controller; }
         public new void Add(IRichEditCommandBarItem item) { base.Add(item); item.Control = controller.RichEditControl; }
-        public void Add(BarItem item) { if (item is IRichEditCommandBarItem r) Add(r); }
-        public void AddRange(BarItem[] items) { foreach (var item in items) Add(item); }
     }
 
     public interface IRichEditCommandBarItem

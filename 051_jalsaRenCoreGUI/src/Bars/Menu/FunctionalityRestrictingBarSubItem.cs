@@ -22,7 +22,7 @@ namespace jalsaRen.Core.GUI.Bars.Menu
 		{
 		}
 
-		public FunctionalityRestrictingBarSubItem(BarManager manager, bool isPrivateItem)
+		public FunctionalityRestrictingBarSubItem(DevExpress.XtraBars.BarManager manager, bool isPrivateItem)
 			: base(manager, null)
 		{
 			fIsPrivateItem = isPrivateItem;

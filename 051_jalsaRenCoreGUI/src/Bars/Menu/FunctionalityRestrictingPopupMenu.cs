@@ -15,7 +15,7 @@ namespace jalsaRen.Core.GUI.Bars.Menu
 	/// </summary>
 	public class FunctionalityRestrictingPopupMenu : PopupMenu
 	{
-		public FunctionalityRestrictingPopupMenu(BarManager manager) :
+		public FunctionalityRestrictingPopupMenu(DevExpress.XtraBars.BarManager manager) :
 			base(manager)
 		{
 			// These manager-wide settings also affect the other menus of the same manager.
@@ -23,7 +23,7 @@ namespace jalsaRen.Core.GUI.Bars.Menu
 			manager.ToolTipAnchor = ToolTipAnchor.BarItemLink;
 		}
 
-		protected override PopupMenuBarControl CreatePopupControl(BarManager manager)
+		protected override DevExpress.XtraBars.Controls.PopupMenuBarControl CreatePopupControl(DevExpress.XtraBars.BarManager manager)
 		{
 			// The check runs when the control is created, so a restriction that changes later is
 			// not picked up until the control is recreated.
@@ -41,7 +41,7 @@ namespace jalsaRen.Core.GUI.Bars.Menu
 
 		private Image featureLockImage;
 
-		public FunctionalityRestrictingPopupMenuBarControl(BarManager barManager, PopupMenu menu)
+		public FunctionalityRestrictingPopupMenuBarControl(DevExpress.XtraBars.BarManager barManager, PopupMenu menu)
 			: base(barManager, menu)
 		{
 		}

@@ -339,8 +339,8 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
             this.suspendValidation = true;
             try
             {
-                this.SetGuid(this.WorkflowStateFieldName, null);
-                this.SetGuid(this.WorkflowPreviousStateFieldName, null);
+                this.SetGuid(this.WorkflowStateFieldName, (Guid?)null);
+                this.SetGuid(this.WorkflowPreviousStateFieldName, (Guid?)null);
             }
             finally
             {
@@ -433,7 +433,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
             List<jalsaRen.Core.Xml.Actions.Action> actions = new List<jalsaRen.Core.Xml.Actions.Action>();
             // The result lists the AfterRefresh actions of the action set, then the requirements,
             // then the recurrent actions when asked for.
-            actions.AddRange(ActionHandler.GetActions(itemStore, actionSetGuid.Value, Core.Enums.ActionEventType.AfterRefresh, false));
+            actions.AddRange(ActionHandler.GetActions(itemStore, actionSetGuid.Value, Core.Enums.ActionEventType.OnLoad, false));
             actions.AddRange(getRequirementsMethod.Invoke());
             
             if (includeRecurrentActions) actions.AddRange(this.WorkflowExecutor.GetRecurrentActions());

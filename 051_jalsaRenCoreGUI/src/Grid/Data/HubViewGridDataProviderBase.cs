@@ -90,7 +90,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
 			// references parameters that were never supplied.
 			foreach (string folderName in relatedFolderNames)
 			{
-				queryParameters.Add(new DbQueryParameter(GetObjectTypeIdParameterName(folderName), itemStore.ObjectTypeId(folderName)));
+				queryParameters.Add(new DbQueryParameter(GetObjectTypeIdParameterName(folderName), jalsaRen.Core.Data.ObjectTypeItem.ObjectTypeId(itemStore, folderName)));
 			}
 
 			return queryParameters;

@@ -12,7 +12,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 	/// Layout serializer that leaves out columns the view rejects and adds the group-row expansion
 	/// state to the view's entry.
 	/// </summary>
-	internal class LayoutSerializeHelper : SerializeHelper
+	internal class LayoutSerializeHelper : DevExpress.Utils.Serializing.Helpers.SerializeHelper
 	{
 		private readonly GridViewBase gridView;
 
@@ -40,7 +40,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 				serializeHelper = layoutSerializeHelper;
 			}
 
-			protected override bool ShouldSerializeCollectionItem(SerializeHelper helper, object owner, MethodInfo mi,
+			protected override bool ShouldSerializeCollectionItem(DevExpress.Utils.Serializing.Helpers.SerializeHelper helper, object owner, MethodInfo mi,
 				XtraPropertyInfo itemProperty, object item, XtraItemEventArgs e)
 			{
 				// Columns that the view refuses to serialize are removed from the saved collection

@@ -41,7 +41,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 
             // The mail is linked to the related record with the GENERAL relation before any
             // attachment is added.
-            using (IMailItem mail = (IMailItem)OutlookApplicationManager.Instance.CreateAndGetItemLinked(itemStore, OlItemType.olMailItem, relatedItemGuid, relatedFolderName, Common.KnownOutlookRelations.GENERAL))
+            using (IMailItem mail = (IMailItem)OutlookApplicationManager.Instance.CreateAndGetItemLinked(itemStore, OlItemType.olMailItem, relatedItemGuid, relatedFolderName, Common.KnownOutlookRelations.GENERAL, false, false))
             {
                 mail.To = recipientEmail;
 
@@ -158,7 +158,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 
         public static void CreateOutlookEmail(ILocalItemStore itemStore, string recipientEmail, Guid relatedItemGuid, string relatedFolderName, string relationType)
         {
-            using (IMailItem mail = (IMailItem)OutlookApplicationManager.Instance.CreateAndGetItemLinked(itemStore, OlItemType.olMailItem, relatedItemGuid, relatedFolderName, relationType))
+            using (IMailItem mail = (IMailItem)OutlookApplicationManager.Instance.CreateAndGetItemLinked(itemStore, OlItemType.olMailItem, relatedItemGuid, relatedFolderName, relationType, false, false))
             {
                 mail.To = recipientEmail;
                 mail.Display();
@@ -226,7 +226,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
             if (relatedItemGuid == null)
                 itemBase = OutlookApplicationManager.Instance.CreateEmail();
             else
-                itemBase = OutlookApplicationManager.Instance.CreateAndGetItemLinked(itemStore, OlItemType.olMailItem, relatedItemGuid.Value, relatedFolderName, relationType);
+                itemBase = OutlookApplicationManager.Instance.CreateAndGetItemLinked(itemStore, OlItemType.olMailItem, relatedItemGuid.Value, relatedFolderName, relationType, false, false);
 
             using (var mail = (IMailItem)itemBase)
             {

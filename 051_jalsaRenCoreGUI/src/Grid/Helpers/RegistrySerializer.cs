@@ -19,7 +19,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 			this.gridView = gridView ?? throw new ArgumentNullException(nameof(gridView));
 		}
 
-		protected override SerializeHelper CreateSerializeHelper(object rootObj, bool useRootObj)
+		protected override DevExpress.Utils.Serializing.Helpers.SerializeHelper CreateSerializeHelper(object rootObj, bool useRootObj)
 		{
 			return !useRootObj ? new LayoutSerializeHelper(gridView) : new LayoutSerializeHelper(gridView, rootObj);
 		}

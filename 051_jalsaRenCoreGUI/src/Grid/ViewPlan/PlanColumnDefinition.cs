@@ -51,7 +51,7 @@ namespace jalsaRen.Core.GUI.Grid.ViewPlan
         {
             var columns = new List<TableColumn>(numberOfWeeks);
 
-            WeekYearHelper helper = new WeekYearHelper();
+            jalsaRen.Core.GUI.Helpers.WeekYearHelper helper = new jalsaRen.Core.GUI.Helpers.WeekYearHelper();
             int week = helper.GetCurrentWeek();
             int weekIndex = week;
             int yearIndex = DateTime.Now.Year;

@@ -84,7 +84,7 @@ namespace jalsaRen.Core.GUI.Grid.ViewPlan
       var yearForWeekStart = Convert.ToInt32(weekYear[1]);
 
       var weekStart =
-        new Helpers.WeekYearHelper().GetFirstDayOfWeekInYear(weekNumberForWeekStart, yearForWeekStart);
+        new jalsaRen.Core.GUI.Helpers.WeekYearHelper().GetFirstDayOfWeekInYear(weekNumberForWeekStart, yearForWeekStart);
 
       return new WeekYear(weekNumberForWeekStart, yearForWeekStart, weekStart);
     }

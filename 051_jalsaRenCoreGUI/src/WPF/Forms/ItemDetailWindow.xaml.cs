@@ -1932,7 +1932,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms {
 			// throws.
 			switch (jalsaRen.Core.Utility.GetCurrentWindowsColorMode()) {
 				case WindowsColorMode.DarkMode:
-					lightTransparentColor = ModernStyleColorsHelper.GetColorTint(FolderName, true, lightness: 0.8);
+					lightTransparentColor = ModernStyleColorsHelper.GetColorTint(FolderName, true, luminiscence: 0.8);
 					break;
 
 				case WindowsColorMode.LightMode:

@@ -14,6 +14,7 @@ namespace jalsaRen.Core.Xml.TableDefinition
     Count,
     Average,
     None,
-    Custom
+    Custom,
+    Database
   }
 }

@@ -23,6 +23,8 @@ namespace DevExpress.Utils.Drawing
         public void DrawString(string s, Font font, Brush brush, Rectangle r, StringFormatInfo f) => Graphics.DrawString(s, font, brush, r, f?.Value);
         public void DrawString(string s, Font font, Brush brush, RectangleF r, StringFormatInfo f) => Graphics.DrawString(s, font, brush, r, f?.Value);
         public void DrawString(string s, Font font, Brush brush, RectangleF r, StringFormat f) => Graphics.DrawString(s, font, brush, r, f);
+        public void DrawString(string s, Font font, Brush brush, float x, float y) => Graphics.DrawString(s, font, brush, x, y);
+        public void DrawString(string s, Font font, Brush brush, RectangleF r) => Graphics.DrawString(s, font, brush, r);
         public void DrawImage(Image image, Rectangle r) => Graphics.DrawImage(image, r);
         public void DrawImage(Image image, RectangleF r) => Graphics.DrawImage(image, r);
         public Brush GetSolidBrush(Color c) => new SolidBrush(c);

@@ -119,13 +119,13 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 "MI_AddNewLink",
                 "AddNewRelation",
                 addNewRelationContextMenu,
-                toolTipTitle: "MI_AddNewLink_TOOLTIP");
+                toolTipResourceKey: "MI_AddNewLink_TOOLTIP");
 
             var addExistingRelationButtonDescriptor = new ContextMenuHeaderButtonDescriptor(
                 "MI_AddExistLink",
                 "AddExistingRelation",
                 addExistingRelationsContextMenu,
-                toolTipTitle: "MI_AddExistLink_TOOLTIP");
+                toolTipResourceKey: "MI_AddExistLink_TOOLTIP");
 
             MenuItemDescriptor CreateMenuItem(RelationItemButtonTag buttonTag, Action<object, RelationItemButtonTag> clickEventHandler)
             {
@@ -156,6 +156,31 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
             // This subscription is never removed, so it lives as long as the window's event holds
             // it.
             this.parentForm.RefreshWindowControlsStatus += () => UpdateRelationsHeaderButtonsStatus();
+        }
+
+        /// <summary>
+        /// One menu entry per transformation; a click sends the item data as PDF made with it.
+        /// </summary>
+        private HeaderButtonDescriptor CreateSendAsPdfButton(XsltTransformationItem[] transformations)
+        {
+            return new ContextMenuHeaderButtonDescriptor("MENU_ITEM_SEND_AS_PDF", "SendAsPdfAttachment",
+                transformations.Select(x => new MenuItemDescriptor(captionResourceString: null, onClickAction: () => this.parentForm.SendItemDataAsPdf(x.Name)) { Caption = x.Name }).ToList());
+        }
+
+        /// <summary>
+        /// One menu entry per transformation; a click creates the Word document and opens it.
+        /// </summary>
+        private HeaderButtonDescriptor CreateExportToWordButton(XsltTransformationItem[] transformations)
+        {
+            return new ContextMenuHeaderButtonDescriptor("MENU_ITEM_EXPORT_TO_WORD", "Word",
+                transformations.Select(x => new MenuItemDescriptor(captionResourceString: null, onClickAction: () =>
+                {
+                    var filePath = this.parentForm.CreateXmlWordDocumentFromTemplate(x.Name, true);
+                    if (filePath is object)
+                    {
+                        System.Diagnostics.Process.Start(filePath);
+                    }
+                }) { Caption = x.Name }).ToList());
         }
 
         /// <summary>

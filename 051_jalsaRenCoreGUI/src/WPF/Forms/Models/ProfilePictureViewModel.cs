@@ -414,7 +414,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 {
                     if (!string.IsNullOrEmpty(imageField?.EnumType))
                     {
-                        var manager = new EnumerationsManager(parentForm.ItemStore, useLocalValue: true);
+                        var manager = new EnumerationsManager(parentForm.ItemStore, useStaticCache: false);
                         // Enum values are stored as an int rank or as a Guid, depending on the
                         // field's data type. They are then converted to the rank or name that the
                         // image items compare against.
@@ -679,7 +679,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 // store and decoded from its stored bytes. Missing rows or null values give no
                 // picture.
                 var param = new DbQueryParameter("@ItemGUID", itemIdentificator.ItemGuid);
-                var relatedItemImageDataSet = itemStore.SearchItemsIntoDataSet("ItemID = @ItemGUID", itemIdentificator.FolderName, new[] { param }, propertyNames: new[] { Field });
+                var relatedItemImageDataSet = itemStore.SearchItemsIntoDataSet("ItemID = @ItemGUID", itemIdentificator.FolderName, new[] { param }, fields: new[] { Field });
                 if (!relatedItemImageDataSet.DataSetHasData())
                     return null;
 

@@ -104,7 +104,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
         {
             WorkflowStateItems = workflowBusinessObject.WorkflowItems?.OfType<WorkflowStateItemModel>();
 
-            Visibility = isPanelInvisibleDueToPermissions || WorkflowStateItems.IsNullOrEmpty()
+            Visibility = isPanelInvisibleDueToPermissions || WorkflowStateItems.IsEmpty()
                 ? Visibility.Collapsed
                 : Visibility.Visible;
 

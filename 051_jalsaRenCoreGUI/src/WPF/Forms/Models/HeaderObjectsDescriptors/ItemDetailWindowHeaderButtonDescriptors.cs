@@ -70,19 +70,19 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
 
             // A HashSet gives constant-time lookups while marking each group; an item with no
             // links produces an empty set, so no entry is checked.
-            HashSet<Guid> categorizedListGuids = new ItemLink(parentForm.ItemStore, parentForm.ItemGuid, RelationTypes.Categorized).GetLinkedItemIdentifications().Select(x => x.ItemGuid).ToHashSet();
+            HashSet<Guid> categorizedListGuids = (new jalsaRen.Core.Data.RelationsManager(parentForm.ItemStore).GetRelatedItemIdentifiers(parentForm.ItemGuid, Constants.RelationTypes.Categorized, "Groups") ?? new Guid[0]).ToHashSet();
 
             // Sorting by display text keeps the order stable and alphabetical; deleted groups are
             // excluded, so their links are never shown or toggled.
-            foreach (CategoryItem category in CategoryItem.GetAllCategories(parentForm.ItemStore).Where(x => !x.Deleted).OrderBy(x => x.ToString()))
+            foreach (CategoryItem category in new CategoriesManager(parentForm.ItemStore, parentForm.PermissionsManager).GetCategoriesList().Values.OrderBy(x => x.CategoryName))
             {
                 // The checked state is captured when the entry is built, and the click passes it
                 // as "remove", so clicking a checked group unlinks it and clicking an unchecked
                 // one links it.
                 bool isChecked = categorizedListGuids.Contains(category.ItemGuid);
-                yield return new MenuItemDescriptor(onClickAction: () => OnCategoryMenuItemClick(category.ItemGuid, isChecked), captionResourceString: null, imageResourceName: category.GetStringValue(CategoryItem.ICON_FIELD), stringResourcesAssembly: null)
+                yield return new MenuItemDescriptor(onClickAction: () => OnCategoryMenuItemClick(category.ItemGuid, isChecked), captionResourceString: null, imageResourceName: null, stringResourcesAssembly: null)
                 {
-                    Caption = category.ToString(),
+                    Caption = category.CategoryName,
                     Checked = isChecked
                 };
             }
@@ -108,7 +108,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
 
         private void OnCreateNewCategoryMenuItemClick()
         {
-            parentForm.OnLinkWithNew(this, new LinkEventArgs(parentForm, "Groups", "GROUP"));
+            parentForm.OnLinkWithNew(this, new LinkEventArgs(parentForm, "Groups", "GROUP", null));
         }
 
         private void OnManageCategoriesList()
@@ -222,7 +222,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
                 {
                     // A restricted button shows the licence explanation instead of its own
                     // tooltip, with a line break after each sentence.
-                    return restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.ToolTip).Replace(". ", "." + Environment.NewLine);
+                    return restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.ClickOnLockIcon).Replace(". ", "." + Environment.NewLine);
                 }
 
                 return toolTip ?? (toolTip = GetToolTip()); 

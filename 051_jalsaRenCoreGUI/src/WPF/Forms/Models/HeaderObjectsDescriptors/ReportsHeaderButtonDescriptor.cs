@@ -13,6 +13,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
     using jalsaRen.Core.GUI.WPF.Forms.Models.MenuItemDescriptors;
 
     using Extensions;
+    using jalsaRen.Core.GUI.Extensions;
 
     /// <summary>
     /// Header button that lists the item's reports. It is hidden when no reports exist, and enabled
@@ -56,7 +57,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
                 reportItem =>
                     {
                         menuItems.Add(
-                            new MenuItemDescriptor(imageResourceName: ICON_IMAGE_SOURCE_KEY, onClick: () => new ReportDialog(reportItem, dataItemDetailForm.DataItem, false).Show())
+                            new MenuItemDescriptor(imageResourceName: ICON_IMAGE_SOURCE_KEY, onClickAction: () => new ReportDialog(reportItem, dataItemDetailForm.DataItem, false).Show())
                                 {
                                     Caption = reportItem.FileAs
                                 });

@@ -141,7 +141,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.MenuItemDescriptors
         {
             // The tooltip exists only while restricted; a value passed to the setter is stored and
             // raises a notification, but the getter never returns it.
-            get => this.IsFunctionalityRestricted(out LicenseRestriction restriction) ? restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.ToolTip).Replace(". ", "." + Environment.NewLine) : null;
+            get => this.IsFunctionalityRestricted(out LicenseRestriction restriction) ? restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.ClickOnLockIcon).Replace(". ", "." + Environment.NewLine) : null;
             set
             {
                 if (this.toolTip == value)

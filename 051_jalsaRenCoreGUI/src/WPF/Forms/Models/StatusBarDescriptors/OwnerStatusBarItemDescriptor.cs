@@ -4,6 +4,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.StatusBarDescriptors
     using System.Windows;
     using jalsaRen.Core.Extensions;
     using Extensions;
+    using jalsaRen.Core.GUI.Extensions;
     using GUI.Dialogs;
     using GUI.Interfaces;
     using GUI.WPF.Forms.Models.MenuItemDescriptors;

@@ -325,7 +325,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
         {
             return !this.IsFunctionalityRestricted(out LicenseRestriction licenseRestriction)
                        ? null
-                       : licenseRestriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.More)
+                       : licenseRestriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.ClickOnLockIcon)
                              .Replace(". ", "." + Environment.NewLine);
         }
 
