@@ -55,7 +55,7 @@ namespace jalsaRen.Core.GUI
                 {
                     // The copied value counts as unchanged only when the present control is
                     // unchanged, so the dirty state carries over along with the value.
-                    control.SetControlValue(presentControl.EditValue, !presentControl.IsChanged);
+                    OutlookItemContainerHelper.SetControlValue(control, presentControl.EditValue, !presentControl.IsChanged);
                 }
 
                 bool controlUpdateIsNeeded = false;
@@ -76,7 +76,7 @@ namespace jalsaRen.Core.GUI
                 // actually changed.
                 if (controlUpdateIsNeeded)
                 {
-                    control.UpdateControlBackColorByMandatoryRule(this.outlookItemContainer.ItemStore);
+                    ControlValidationHelper.UpdateControlBackColorByMandatoryRule(control, this.outlookItemContainer.ItemStore);
                 }
             }
 
@@ -100,7 +100,7 @@ namespace jalsaRen.Core.GUI
                         return;
                     }
 
-                    control.SetControlValue(senderControl.EditValue, !senderControl.IsChanged);
+                    OutlookItemContainerHelper.SetControlValue(control, senderControl.EditValue, !senderControl.IsChanged);
                 });
         }
 

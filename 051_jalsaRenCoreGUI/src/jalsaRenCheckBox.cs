@@ -206,7 +206,7 @@ namespace jalsaRen.Core.GUI
       this.BackColor = color;
       // With the Visual2008 scheme, mandatory colours also swap the fore colour to the panel
       // colour, and the flag records it so it can be restored later.
-      if (!(color == ControlValidationHelper.MandatoryColor) && !(color == ControlValidationHelper.OptionalMandatoryColor) || LookAndFeel.CurrentOfficeScheme != OfficeSchemes.Visual2008)
+      if (!(color == ControlValidationHelper.MandatoryColor) && !(color == ControlValidationHelper.OptionalMandatoryColor) || Common.LookAndFeel.CurrentOfficeScheme != OfficeSchemes.Visual2008)
       {
         if (!this.isForeColorChanged)
           return;

@@ -142,7 +142,7 @@ namespace jalsaRen.Core.GUI
         {
             // ParentOutlookForm must be set before this call, or reading DataItemCreated throws.
             if(Field != null && Field.Length != 0 && diItem != null)
-                permission = ControlPermissions.GetPermissionForControl(diItem, Field, ParentOutlookForm.DataItemCreated);
+                permission = new ControlPermissions((jalsaRen.Core.Interfaces.IUserLicenseLocalItemStore)ItemStore).GetControlPermissionType(diItem, Field, ParentOutlookForm.DataItemCreated);
 
             // ReadOnly returns early, so the editor is never also disabled.
             if(Permission == ControlPermissionType.ReadOnly)

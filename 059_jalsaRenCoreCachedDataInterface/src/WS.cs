@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using jalsaRen.Core.Configuration;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
@@ -10,50 +9,20 @@ namespace jalsaRen.Core.CachedDataInterface
     using System.Data;
     using System.Text;
     using System.Windows.Forms;
-    using jalsaRen.Core.Data.BackgroundRelationManager;
-    using jalsaRen.Core.Data.Operators.RelationOption;
     using jalsaRen.Core.Data.Permissions;
-    using jalsaRen.Core.DevExpressGUI.MessageBoxes;
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI;
     using jalsaRen.Core.GUI.Dialogs;
     using jalsaRen.Core.GUI.Interfaces;
-    using jalsaRen.Core.Outlook.Operators;
     using jalsaRen.Core.OutlookAccess.Interfaces;
-    using jalsaRen.Shared.Diagnostics.Caches;
     using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
-    using jalsaRen.Core.Settings;
     using Microsoft.Office.Interop.Outlook;
-    using jalsaRen.Core.Outlook.Extensions;
     using jalsaRen.Core.OutlookStub;
     using jalsaRen.Core.Exceptions;
     using jalsaRen.Core.jalsaRenWS;
     using jalsaRen.Core.Licence.Enumerations;
-    using jalsaRen.Core.Modules.UserPermissions;
-    using OperatorType = jalsaRen.Core.Data.OperatorType;
-    using User = jalsaRen.Core.CachedDataInterface.WebServices.User;
-    using jalsaRen.Core.Modules.Extensions;
-    using jalsaRen.Core.Modules.Enums;
-    using jalsaRen.Core.Stubs;
-    using jalsaRen.Core.Modules.Models;
-    using CompanyRelationshipType = jalsaRen.Core.Data.CompanyRelationshipType;
     using ObjectTypeItem = jalsaRen.Core.Data.ObjectTypeItem;
-    using RecurrenceData = jalsaRen.Core.CachedDataInterface.WebServices.RecurrenceData;
-    using ActionType = jalsaRen.Core.Data.Permissions.ActionType;
-    using jalsaRen.Core.Data.EnumValues;
-    using jalsaRen.Core.Restoration.Interfaces;
-    using jalsaRen.Core.Licence.Interfaces;
     using System.Security.Cryptography;
-    using Enums = jalsaRen.Core.Data.Filters.Enums;
-    using jalsaRen.Core.Modules.ExtendedTasks.BusinessLogic;
-    using jalsaRen.Core.Data.Filters;
-    using jalsaRen.Core.Registrations;
-    using jalsaRen.Core.CachedDataInterface.Hierarchy.Consts;
-    using jalsaRen.Core.CachedDataInterface.Cache;
-    using jalsaRen.Core.CachedDataInterface.Cache.Behaviors;
-    using jalsaRen.Core.CachedDataInterface.Cache.Behaviors.Profiles;
-    using jalsaRen.Core.CachedDataInterface.Cache.Models;
-    using jalsaRen.Core.WebClient.Api;
     /// <summary>
     /// Used for creating of snooze reminders notification form for expired tasks.
     /// </summary>

@@ -224,7 +224,7 @@ namespace jalsaRen.Core.ApplicationFramework
 		{
 			try
 			{
-				Logger.LogEntry("UserApplicationContext Run\r\n", LogEntryType.Information);
+				Logger.LogEntry("UserApplicationContext Run\r\n", Enums.LogEntryType.leDebug);
 				SingleInstance = new Mutex(
 					false,		// Do not take initial ownership
 					UniqueIdentifier	// Mutex name

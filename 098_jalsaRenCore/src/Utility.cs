@@ -188,6 +188,17 @@ namespace jalsaRen.Core
         }
 
         /// <summary>
+        /// Starts OutlookRestarter.exe from the install folder and does not wait; that program closes
+        /// Outlook and opens it again (it is not part of this code base).
+        /// </summary>
+        public static void RestartOutlook(string installPath)
+        {
+            using (Process.Start(new ProcessStartInfo(Path.Combine(installPath, "OutlookRestarter.exe")) { UseShellExecute = false }))
+            {
+            }
+        }
+
+        /// <summary>
         /// Starts the process with administrator rights (the system may ask the user).
         /// </summary>
         public static Process RunEvaluated(ProcessStartInfo startInfo)

@@ -470,7 +470,7 @@ namespace jalsaRen.Core.Office
 							// the follow-up.
 							if( !taskDescriptor.ItemGuid.HasValue || !itemStore.ItemExists( taskDescriptor.ItemGuid.Value, taskDescriptor.FolderName ) )
 							{
-                                var importResult = ImportResult.ItemNotFound;
+                                var importResult = ImportResult.Failed;
 
 								// This import runs on FormManager.Instance.ItemStore, not on the
 								// itemStore argument used by the rest of the method.

@@ -206,6 +206,15 @@ namespace jalsaRen.Core.Data
 			return "jalsaRen_" + userName + Core.Utility.IsNullOrEmpty(string.Empty, "_", uniqueId);
 		}
 
+		/// <summary>
+		/// Server name as chosen or typed by the user, without surrounding spaces; an empty name
+		/// stands for the default local instance ".".
+		/// </summary>
+		public static string ParseServerName(string serverName)
+		{
+			return string.IsNullOrWhiteSpace(serverName) ? "." : serverName.Trim();
+		}
+
 		public static IList<string> GetDatabasesNames(string server, string userName, string userPassword)
 		{
 			return MSSQLItemStore.GetDatabasesNames(server, userName, userPassword);

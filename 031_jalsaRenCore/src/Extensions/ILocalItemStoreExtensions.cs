@@ -3,7 +3,8 @@ using jalsaRen.Core.Interfaces;
 
 namespace jalsaRen.Core.Extensions
 {
-    public static class ILocalItemStoreExtensions
+    // Named apart from 098's ILocalItemStoreExtensions (same namespace), which holds GetUserGuid.
+    public static class ILocalItemStoreInstanceExtensions
     {
         /// <summary>
         /// Creates a separate cached store with the same connection string and user name. The

@@ -13,7 +13,7 @@ namespace jalsaRen.Core.Threading
 	/// Runs DoWork on its own STA thread and raises progress and completion events on the parent
 	/// control's UI thread. The thread is created once, so an instance can be started only once.
 	/// </summary>
-	public class StaBackgroudWorker : Component, IBackgroundWorker
+	public class StaBackgroudWorker : Component, IBackgroundWorker, IStageProgressReporter
 	{
 		public event DoWorkEventHandler DoWork;
 		public event ProgressChangedEventHandler ProgressChanged;

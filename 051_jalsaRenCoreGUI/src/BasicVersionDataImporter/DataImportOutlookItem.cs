@@ -13,7 +13,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
         #region Constructors & destructors
 
         public DataImportOutlookItem(Guid itemGuid, string folderName)
-            : base(itemGuid, folderName, ItemModifications.Writeable)
+            : base(itemGuid, folderName)
         {
         }
 
@@ -22,7 +22,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
         /// one.
         /// </summary>
         public DataImportOutlookItem(OutlookItem item)
-            : base(item.ItemGuid, item.FolderName, ItemModifications.Writeable)
+            : base(item.ItemGuid, item.FolderName)
         {
             item.CopyTo(this);
         }

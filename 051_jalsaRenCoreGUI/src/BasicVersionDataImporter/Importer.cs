@@ -136,7 +136,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 			emailGuidsFromDatabase = new HashSet<Guid>();
 			documentGuidsFromDatabase = new HashSet<Guid>();
 			documentGuids = new HashSet<Guid>();
-			using IUserLicenseLocalItemStore userLicenseLocalItemStore = DataStorage.CreateCachedItemStore(reloadLicense: false, ApplicationSettings.DatabaseConnectionString);
+			using IUserLicenseLocalItemStore userLicenseLocalItemStore = DataStorage.CreateCachedItemStore(outlookSave: false, ApplicationSettings.DatabaseConnectionString);
 			// Every write to the target database happens inside this transaction. Any exception
 			// rolls it back and is then thrown again. Files already copied to temp paths stay
 			// where they are.

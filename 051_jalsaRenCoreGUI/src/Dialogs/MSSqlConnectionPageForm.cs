@@ -279,7 +279,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                 }
 
                 // Synchronization is forced after every completed check, including a failed one.
-                DataStorage.ForceDbSynchronization();
+                DataStorage.ForceInitialSynchronization();
 
                 MessageBoxIcon icon = checkResult == DbConnectionCheckResult.OperationSucceed ? System.Windows.Forms.MessageBoxIcon.Information : System.Windows.Forms.MessageBoxIcon.Error;
 

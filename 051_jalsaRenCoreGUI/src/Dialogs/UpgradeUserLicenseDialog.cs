@@ -92,14 +92,14 @@ namespace jalsaRen.Core.GUI.Dialogs {
         }
 
         /// <summary>
-        /// The width depends on how many editions the page shows: an owned feature or Feature.None
+        /// The width depends on how many editions the page shows: an owned feature or no known feature
         /// compares two, Corporate or Professional three, Essential two, anything else one.
         /// </summary>
         private void AdjustWindowSize(LicenseRestriction restriction) {
             int formWidth;
-            if (restriction.AvailableInFeature == Feature.None) {
+            if (!Enum.IsDefined(typeof(Feature), restriction.AvailableInFeature)) {
                 formWidth = TWO_EDITIONS_TO_COMPARE_WIDTH;
-            } else if (UserLicenseLocalHelper.Instance.CurrentFeaturesAndEditions.TryGetValue(restriction.AvailableInFeature, out Edition availableEdition) && availableEdition != Edition.EditionNone) {
+            } else if (UserLicenseLocalHelper.Instance.CurrentFeaturesAndEditions.TryGetValue(restriction.AvailableInFeature, out Edition availableEdition)) {
                 formWidth = TWO_EDITIONS_TO_COMPARE_WIDTH;
             } else if (restriction.AvailableInEdition == Edition.Enterprise || restriction.AvailableInEdition == Edition.Professional) {
                 formWidth = THREE_EDITIONS_TO_COMPARE_WIDTH;

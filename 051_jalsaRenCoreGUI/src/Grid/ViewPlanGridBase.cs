@@ -375,7 +375,7 @@ namespace jalsaRen.Core.GUI.Grid
 
         private void gridView_ColumnActionEvent(object sender, ColumnActionEventArgs e)
         {
-            if (e.Action != ColumnActionEventArgs.ActionType.ColumnMoved)
+            if (e.Action != ColumnAction.Shown)
             {
                 return;
             }

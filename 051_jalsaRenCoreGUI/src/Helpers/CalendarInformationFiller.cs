@@ -479,7 +479,7 @@ namespace jalsaRen.Core.GUI.Helpers
       foreach (OutlookItem company in companies)
       {
         // Several companies are joined with ", ", for example "A, B".
-        if (company.IsValueSet("CompanyName", withoutDefaultValues: false))
+        if (company.IsValueSet("CompanyName", considerEmptyAndDefaultAsSet: false))
         {
           if (companyName.Length != 0)
           {

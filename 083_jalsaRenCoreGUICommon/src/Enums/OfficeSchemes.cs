@@ -7,7 +7,8 @@ namespace jalsaRen.Core.GUI.Common.Enums
 		/// </summary>
 		Blue = 1,
 		Silver,
-		Black
+		Black,
+		Visual2008
 	}
 	public enum Office2013Schemes
 	{

@@ -9,7 +9,7 @@ namespace jalsaRen.Core.Data
 	/// <summary>
 	/// Represents collection of <see cref="CopyItemInfo"/> fields.
 	/// </summary>
-	public class CopyItemInfoCollection : ICollection<CopyItemInfo>, IIndexableDataItem, IItemIdentificator
+	public class CopyItemInfoCollection : ICollection<CopyItemInfo>, IDataItem, IItemIdentificator
 	{
 		#region Private fields
 

@@ -102,6 +102,12 @@ namespace jalsaRen.Core.Extensions
 			return StaticCachedResourceStringManager.GetResourceString(instance.GetType().Assembly, translateKey);
 		}
 
+		/// <summary>Passes the value to the given function and returns its result.</summary>
+		public static TResult Pipe<T, TResult>(this T value, Func<T, TResult> func)
+		{
+			return func(value);
+		}
+
 		/// <summary>Returns deep copy of instance object.</summary>
 		/// <returns>Deep copy of instance object.</returns>
 		public static T GetClone<T>(this T instance) where T : new()

@@ -310,13 +310,13 @@ namespace jalsaRen.Core.Office.Import
                                             ImportResultProcessor.ShowProgressNotification(progressMessage, batch.Count - batch.ItemsWithNoNotificationCount, counter);
                                         }
 
-                                        var result = ImportResult.NotImported;
+                                        var result = ImportResult.Failed;
 
                                         using (importItem)
                                         {
                                             try
                                             {
-                                                // Exceptions are logged and counted as NotImported,
+                                                // Exceptions are logged and counted as Failed,
                                                 // so one bad item does not end the batch.
                                                 result = importItem.Process(itemStore);
 
@@ -328,7 +328,7 @@ namespace jalsaRen.Core.Office.Import
                                             catch (Exception ex)
                                             {
                                                 Logger.LogError("Exception caught while importing outlook item into jalsaRen", ex);
-                                                result = ImportResult.NotImported;
+                                                result = ImportResult.Failed;
                                             }
                                         }
 

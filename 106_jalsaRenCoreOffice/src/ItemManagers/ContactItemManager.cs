@@ -113,7 +113,7 @@ namespace jalsaRen.Core.Office.ItemManagers
         /// </summary>
         protected override bool OnAfterItemImport(OutlookStub.ImportResult importResult, OutlookItemDescriptor itemDescriptor, ItemBase baseItem)
         {
-            if (importResult == OutlookStub.ImportResult.Duplicity)
+            if (importResult == OutlookStub.ImportResult.Failed_DuplicityFound)
             {
                 return !OutlookStub.OutlookImportManager.ProcessDuplicityImportResult(OutlookApplication, baseItem as ContactItem);
             }

@@ -124,7 +124,7 @@ namespace jalsaRen.Core.Office.ItemManagers
       if (!new TransactionRepeater(ItemStore).RunInTransaction(() =>
                                                                  {
                                                                    bool result = false;
-                                                                   ImportResult importResult = ImportResult.Error;
+                                                                   ImportResult importResult = ImportResult.Failed;
                                                                    // Runs the import under the client version name
                                                                    // "SynchronizationWithOutlook"; the result is passed
                                                                    // out through the captured local because the
@@ -166,10 +166,10 @@ namespace jalsaRen.Core.Office.ItemManagers
           // Removal errors are logged and treated as an error result so window notification below
           // still happens.
           Logger.LogError("Unable to remove item.", exception);
-          result = ImportResult.Error;
+          result = ImportResult.Failed;
         }
 
-        if (result == ImportResult.ImportSuccessful)
+        if (result == ImportResult.Success)
           DataStorage.NotifyAboutDataUpdate();
       }
       foreach (WindowWrapperBase window in this.windowManager.Windows)

@@ -327,7 +327,7 @@ namespace jalsaRen.Core.Office.Wrappers
 				return;
 		    // Starts out as a failure value, so the message is treated as not imported if the
 		    // callback never runs.
-		    ImportResult importResult = ImportResult.NotImportedException;
+		    ImportResult importResult = ImportResult.Failed;
 		    ((IClientVersionAwareItemStore<IUserLicenseLocalItemStore>) formManager.ItemStore)
 		        .ExecuteWithClientVersion("ImportFromOutlook", (itemStore) =>
 		                                                                   {

@@ -49,7 +49,6 @@ namespace LocalSettings
 			// 
 			// jalsaRenGridTabControl1
 			// 
-			this.jalsaRenGridTabControl1.LabelResourceKey = null;
 			this.jalsaRenGridTabControl1.Location = new System.Drawing.Point(8, 24);
 			this.jalsaRenGridTabControl1.Name = "jalsaRenGridTabControl1";
 			this.jalsaRenGridTabControl1.SelectedTabPage = this.xtraTabPage1;

@@ -429,7 +429,7 @@ namespace jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors
               case "Tasks":
                 querySB.Append( $"TasksRelations.ItemGUID2 [{field}]" );
                 joinSB.Append(
-                  $" LEFT OUTER JOIN Relations TasksRelations ON TasksRelations.ItemGUID1 = {missingItem.FolderName}.ItemID AND TasksRelations.RelationTypeID = {(int)RelationType.ChildTask} AND TasksRelations.ItemState <> {(int)ItemState.Deleted}" );
+                  $" LEFT OUTER JOIN Relations TasksRelations ON TasksRelations.ItemGUID1 = {missingItem.FolderName}.ItemID AND TasksRelations.RelationTypeID = {(int)jalsaRen.Core.Enums.RelationType.TOPLEVELPROJECT} AND TasksRelations.ItemState <> {(int)ItemState.Deleted}" );
                 break;
               default:
                 throw new NotImplementedException( $"TopLevelProject value obtaining is not implemented for folder name '{missingItem.FolderName}'" );
@@ -553,7 +553,7 @@ namespace jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors
           throw new ArgumentNullException( nameof( unboundOutlookItem ) );
 
         CteName = gridDataProvider.GetCteName();
-        RegisterCte( CteName, GetCteBody( gridDataProvider, unboundItem: unboundOutlookItem ) );
+        this.RegisterCte( CteName, GetCteBody( gridDataProvider, unboundItem: unboundOutlookItem ) );
 
         // The handler is removed again on Disposed so the long-lived item does not keep dismissed
         // sessions alive.
@@ -565,8 +565,8 @@ namespace jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors
       {
         // The CTE is replaced, not updated: unregister first, then register the body rebuilt from
         // the item's current values, then refresh the grid so it queries again.
-        UnregisterCte( CteName );
-        RegisterCte( CteName, GetCteBody( gridDataProvider, unboundItem: (UnboundOutlookItem)sender ) );
+        this.UnregisterCte( CteName );
+        this.RegisterCte( CteName, GetCteBody( gridDataProvider, unboundItem: (UnboundOutlookItem)sender ) );
 
         dataSource.Refresh();
       }

@@ -25,7 +25,6 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
         public override ImportDialogButtonDescriptor ProcessButton => new(
             "Import"
             , false, ButtonKind.Accept
-            , enabled: false
         );
         public override ImportDialogButtonDescriptor CancelButton => new(
             "Cancel"

@@ -96,11 +96,11 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 
                 switch (importResult) {
                     case UnknownReasonFailImportResult _:
-                        return new ImportDialogButtonDescriptor("SendLog", isEnabled: true, ButtonKind.Accept, forceToLeft: false, OnSendLogButtonClick);
+                        return new ImportDialogButtonDescriptor("SendLog", enabled: true, ButtonKind.Accept, useDialogResult: false, OnSendLogButtonClick);
 
                     case InsufficientModulePermissionsImportResult _:
                     case InvalidItemIdImportResult _:
-                        return new ImportDialogButtonDescriptor("TryAgain", isEnabled: true, ButtonKind.Accept, forceToLeft: false, OnRepeatDataImportButtonClick);
+                        return new ImportDialogButtonDescriptor("TryAgain", enabled: true, ButtonKind.Accept, useDialogResult: false, OnRepeatDataImportButtonClick);
                 }
 
                 return null;
@@ -114,8 +114,8 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
                 // On success the default button is an accepting "OK". Otherwise it is a cancelling
                 // "Cancel".
                 return (importResult?.Result ?? false) ?
-                    new ImportDialogButtonDescriptor("OK", isEnabled: true, ButtonKind.Accept, isDefaultButton: true) :
-                    new ImportDialogButtonDescriptor("Cancel", isEnabled: true, ButtonKind.Cancel, isDefaultButton: true);
+                    new ImportDialogButtonDescriptor("OK", enabled: true, ButtonKind.Accept, useDialogResult: true) :
+                    new ImportDialogButtonDescriptor("Cancel", enabled: true, ButtonKind.Cancel, useDialogResult: true);
             }
         }
 
@@ -125,7 +125,7 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
             {
                 // Shown only once Initialze has stored a report path.
                 return string.IsNullOrEmpty(importReportFilePath) ? null :
-                    new ImportDialogButtonDescriptor("NotExportedToExcel", isEnabled: true, ButtonKind.Undefined, forceToLeft: false, OnOpenImportReportClick);
+                    new ImportDialogButtonDescriptor("NotExportedToExcel", enabled: true, ButtonKind.Undefined, useDialogResult: false, OnOpenImportReportClick);
             }
         }
 

@@ -87,7 +87,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
         }
 
         public Dictionary<string, Type> GetFieldsTypes()
-            => GridDataProviderHelper.GetColumnsWithTypes(itemStore, tableView, IsCategoriesColumnGrouped(), addIsShared: true);
+            => GridDataProviderHelper.GetColumnsWithTypes(itemStore, tableView, IsCategoriesColumnGrouped(), includeActiveFilterRelatedFieds: true);
 
         #endregion IGridDataProvider
 
@@ -492,7 +492,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
         }
 
         private string[] GetColumnsListForQuery()
-            => GridDataProviderHelper.GetColumns(tableView, addIsShared: true).ToArray();
+            => GridDataProviderHelper.GetColumns(tableView, includeActiveFilterRelatedFieds: true).ToArray();
 
         private TableColumn GetCompanyColumnDefinition(string folderName)
         {

@@ -37,7 +37,7 @@ namespace jalsaRen.Core.OutlookStub
 
             // The dialog opens only if the batch holds new contacts and the result reports at
             // least one created item.
-            if (!importedItems.IsEmpty() && this.batchResult.ContainsKey(ImportResult.ItemCreated) && this.batchResult[ImportResult.ItemCreated] > 0)
+            if (!importedItems.IsEmpty() && this.batchResult.ContainsKey(ImportResult.Success) && this.batchResult[ImportResult.Success] > 0)
             {
                 var guids = importedItems.Select(x => x.Item.ItemGuid);
                 GUI.Dialogs.CategorizeContacts.ShowCategorizeDialog(itemStore, guids.ToArray(), true);
@@ -75,7 +75,7 @@ namespace jalsaRen.Core.OutlookStub
 
             string message = null;
             bool showWarning = false;
-            if (this.batchResult.ContainsKey(ImportResult.ImportSuspended))
+            if (this.batchResult.ContainsKey(ImportResult.Failed_PermissionForbiden))
             {
                 // The first item's folder and mail direction decide the message for the whole
                 // batch.
@@ -114,7 +114,7 @@ namespace jalsaRen.Core.OutlookStub
             else
             {
                 int failedItemsCount;
-                if (this.batchResult.TryGetValue(ImportResult.ItemFailed, out failedItemsCount))
+                if (this.batchResult.TryGetValue(ImportResult.Failed, out failedItemsCount))
                 {
                     // A failure entry turns on the warning even when its count is zero; without
                     // one, the success message is built but never shown.
@@ -122,7 +122,7 @@ namespace jalsaRen.Core.OutlookStub
                 }
 
                 int createdItemsCount;
-                this.batchResult.TryGetValue(ImportResult.ItemCreated, out createdItemsCount);
+                this.batchResult.TryGetValue(ImportResult.Success, out createdItemsCount);
                 if (failedItemsCount > 0)
                 {
                     message = StaticCachedResourceStringManager.GetResourceString(Assembly.GetAssembly(typeof(Utility)), "ITEMS_IMPORT_DONE_WITH_FAILURES");
@@ -132,7 +132,7 @@ namespace jalsaRen.Core.OutlookStub
                 else
                 {
                     int updatedItemsCount;
-                    this.batchResult.TryGetValue(ImportResult.NoActionsPerformed, out updatedItemsCount);
+                    this.batchResult.TryGetValue(ImportResult.Success_NoAction, out updatedItemsCount);
 
                     message = StaticCachedResourceStringManager.GetResourceString(Assembly.GetAssembly(typeof(Utility)), "ITEMS_IMPORT_DONE_SUCCESS");
                     // Items with no action count as done, so 3 created plus 4 unchanged reports 7.
@@ -154,13 +154,13 @@ namespace jalsaRen.Core.OutlookStub
             }
 
             int corruptedItemsCount, ignoredItemsCount, serviceErrorsCount;
-            this.batchResult.TryGetValue(ImportResult.ItemFailed, out corruptedItemsCount);
-            this.batchResult.TryGetValue(ImportResult.ItemIgnored, out ignoredItemsCount);
+            this.batchResult.TryGetValue(ImportResult.Failed, out corruptedItemsCount);
+            this.batchResult.TryGetValue(ImportResult.Failed_DuplicityFound, out ignoredItemsCount);
 
             int importedItemsCount;
-            this.batchResult.TryGetValue(ImportResult.ItemCreated, out importedItemsCount);
+            this.batchResult.TryGetValue(ImportResult.Success, out importedItemsCount);
             // Items with no action are added to the imported total shown in the dialog.
-            if (this.batchResult.TryGetValue(ImportResult.NoActionsPerformed, out serviceErrorsCount))
+            if (this.batchResult.TryGetValue(ImportResult.Success_NoAction, out serviceErrorsCount))
             {
                 importedItemsCount += serviceErrorsCount;
             }
