@@ -52,7 +52,7 @@ namespace EFCompany
                     return;
                 }
                 classicItemDetailContainer.LoadCompanyInformationsFromTaxRegister();
-            }, restrictedFunctionality: Functionality.CompaniesBussinesRegisterApiIntegration);
+            }, restrictedByFunctionality: Functionality.CompaniesBussinesRegisterApiIntegration);
         }
 
         private void OnCheckOnlineAvailabilityChanged(object sender, bool enabled)

@@ -100,6 +100,7 @@ namespace jalsaRen.Applications.Agent {
 					result.WithParsed(o => {
 						if (o.DefragmentIndexes) {
 							Logger.LogDebug("Defragmentation of indexes has been requested");
+							EnableRemotingClient(waitForRemotingInitialization: false);
 							AgentNotifier.RequestDefragmentationOfIndexes();
 						}
 					});

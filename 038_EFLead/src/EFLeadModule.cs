@@ -529,6 +529,40 @@ namespace EFLead
                     .SaveRelation(itemStore);
         }
 
+        /// <summary>
+        /// Creates the project of a converted lead: it takes the lead's name, HID (by which the
+        /// project is found again), price and currency, is linked to the lead by PROJECT_ORIGIN and
+        /// to the customer and contact, and receives the lead's common relations.
+        /// </summary>
+        private static void CreateProject(ILocalItemStore itemStore, OutlookItem lead, OutlookItem contact,
+            OutlookItem customer, FormsCopyManager copyManager)
+        {
+            var project = new OutlookItem("Projects");
+            project.SetString("FileAs", lead.GetString("FileAs"));
+            project.SetString("ProjectName", lead.GetString("FileAs"));
+            project["HID"] = lead["HID"];
+            project.SetGuid("CurrencyEn", lead.GetGuid("CurrencyEn"));
+            project["EstimatedPrice"] = lead["Price"];
+            ItemManager.SetCreatedItemCompulsoryFields(project, itemStore.UserGuid);
+            ItemManager.SetChangedItemCompulsoryFields(project, itemStore.UserGuid);
+            var relations = copyManager.CopyAdditionalFields(project);
+            itemStore.SaveItem(project);
+
+            CreateProjectOriginRelation(itemStore, project, lead);
+            if (customer != null)
+            {
+                new UniqueRelation(project.ItemGuid, customer.ItemGuid, "Projects", "Companies", itemStore.UserGuid, "CUSTOMER").SaveRelation(itemStore);
+            }
+
+            if (contact != null)
+            {
+                new UniqueRelation(project.ItemGuid, contact.ItemGuid, "Projects", "Contacts", itemStore.UserGuid, "CONTACTPERSON").SaveRelation(itemStore);
+            }
+
+            relations.AddRange(GetCommonRelations(copyManager, true));
+            copyManager.CopyRelations(project, relations);
+        }
+
         private static void CreateProjectOriginRelation(ILocalItemStore itemStore, OutlookItem project,
             OutlookItem lead)
         {

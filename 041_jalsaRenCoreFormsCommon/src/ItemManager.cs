@@ -33,7 +33,7 @@ namespace jalsaRen.Core.FormsCommon
             {
                 // Stops at the first child the user may not update; children handled before it
                 // stay saved.
-                if (!permmissionsManager.RequestModulePermission(ModulePermission.Update, childItem))
+                if (!permmissionsManager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.Edit, childItem))
                     throw new RemoveRelatedItemsForbiddenException(parentItemGuid, folderName);
 
                 foreach (string columnName in columns)

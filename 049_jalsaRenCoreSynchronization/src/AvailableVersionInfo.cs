@@ -39,7 +39,7 @@ namespace jalsaRen.Core.Synchronization
         {
             try
             {
-                return this.remoteStore.GetModuleVersion(ClientTypes.OLC);
+                return this.remoteStore.GetModuleVersion(ClientTypes.OutlookClient);
             }
             catch (Exception ex)
             {

@@ -1,14 +1,12 @@
 using System;
 
 using jalsaRen.Core.Data;
-using jalsaRen.Core.Data.Dto;
 using jalsaRen.Core.jalsaRenWS;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Exceptions;
 using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.WSDataInterface;
-using jalsaRen.Shared.Extensions;
 
 namespace jalsaRen.Core.Synchronization
 {
@@ -98,7 +96,7 @@ namespace jalsaRen.Core.Synchronization
             // The local offline state is only marked after the download succeeded, so a failed
             // load leaves the previous state untouched.
             var folderName = (string)this.localStore.ExecuteScalar("jalsaRenSPLocal_GetAttachmentFolderName", itemGuid);
-            AttachmentUtility.SetAttachmentOfflineState(this.localStore, itemGuid, folderName, OfflineDocumentsStates.Offline);
+            AttachmentUtility.SetAttachmentOfflineState(this.localStore, itemGuid, folderName, OfflineDocumentsStates.OFFLINE);
 
             return true;
         }

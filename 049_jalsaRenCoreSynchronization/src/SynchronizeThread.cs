@@ -14,6 +14,7 @@ using jalsaRen.Core.CachedDataInterface;
 using jalsaRen.Core.CachedDataInterface.Interfaces;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Permissions;
+using DatabaseColumn = jalsaRen.Core.Data.DatabaseColumn;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.jalsaRenWS;
 using jalsaRen.Core.Exceptions;
@@ -24,7 +25,6 @@ using jalsaRen.Core.GUI.Helpers;
 using jalsaRen.Core.GUI.WPF.Forms.Enums;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence;
-using jalsaRen.Core.Licence.LicenseBasics;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.MSSQLDataInterface;
 using jalsaRen.Core.OutlookAccess;
@@ -34,7 +34,6 @@ using jalsaRen.Core.Resources;
 using jalsaRen.Core.WebService;
 using jalsaRen.Core.Workflow;
 using jalsaRen.Core.Xml;
-using jalsaRen.Core.DialogNotificationsHandling;
 using jalsaRen.Core.WSDataInterface;
 using jalsaRen.Core.Api.SecuredData;
 using SynchronizationItem = jalsaRen.Core.Xml.SynchronizationSettings.SynchronizationItem;
@@ -516,7 +515,7 @@ namespace jalsaRen.Core.Synchronization
             }
 
             var securedDataApiTokenResponse = remoteStore?.ObtainSecuredDataApiToken();
-            if (securedDataApiTokenResponse == null || securedDataApiTokenResponse.ReturnCode != GeneralResponse.ReturnCodeType.Ok)
+            if (securedDataApiTokenResponse == null || securedDataApiTokenResponse.ReturnCode != enReturnCode.rcSuccess)
             {
                 return;
             }
@@ -529,7 +528,7 @@ namespace jalsaRen.Core.Synchronization
                 new DbQueryParameter("@ItemID", userGuid)
             };
             var userRegisteredDateObj = itemStore.SearchItemsIntoDataSet(whereExpressionUserTable, USER_TABLE,
-                                                                          parameterUserTable, columnsToSearch:
+                                                                          parameterUserTable, fields:
                                                                           new[] { "ItemCreated" }).GetFirstRow()[0];
             DateTimeOffset userRegisteredDate;
             if (userRegisteredDateObj != null && userRegisteredDateObj is DateTimeOffset)
@@ -546,7 +545,7 @@ namespace jalsaRen.Core.Synchronization
             var nextFeedbackRequestDate = UserFeedbackHelper.GetNextFeedbackRequestDate(securedDataApiTokenResponse.Token,
                                                                                           securedDataApiTokenResponse.ServiceUrl,
                                                                                           userGuid, userRegisteredDate.Date,
-                                                                                          ref timesLimitReached);
+                                                                                          out timesLimitReached);
             // With no date returned, MaxValue keeps the request hidden.
             ApplicationSettings.UserFeedbackRequestShow = (nextFeedbackRequestDate ?? DateTime.MaxValue) <= DateTime.Today;
 
@@ -606,7 +605,7 @@ namespace jalsaRen.Core.Synchronization
 						if (!this.cloudStorageAlmostFullNotificationDisplayed && this.remoteStore.IsLoggedUserAdmin && this.IsDatabaseStorageCapacityLimitNearlyReached(out currentDbSizePercentage))
 						{
 							this.cloudStorageAlmostFullNotificationDisplayed = true;
-							this.ShowAfterStartDialogNotification(WelcomeScreenPages.StorageCapacityLimitNearlyReached, true, null, null, new Hashtable
+							this.ShowAfterStartDialogNotification(WelcomeScreenPages.CloudStorageIsAlmostFullPage, true, null, null, new Hashtable
 							{
 								{
 									"StorageCapacityUsage",
@@ -978,14 +977,16 @@ namespace jalsaRen.Core.Synchronization
                     continue;
                 }
 
-                var modulePermissionRule = PermissionsManager.RequestModulePermissionRule(ModulePermission.Delete, folderName);
+                var modulePermissionRule = PermissionsManager.RequestModulePermissionRule(jalsaRen.Core.Data.Permissions.ModulePermission.Delete, folderName);
                 // A removal is reserved only under one of the three delete rules. Any other rule
                 // leaves it unreserved.
                 switch (modulePermissionRule)
                 {
-                    case ModulePermissionRule.CanDeleteAllPermitted:
-                    case ModulePermissionRule.CanDeleteOnlyOwn:
-                    case ModulePermissionRule.CanDeleteOnlyPermitted:
+                    case ModulePermissionRule.mprAll:
+                    case ModulePermissionRule.mprOwn:
+                    case ModulePermissionRule.mprRelated:
+                    case ModulePermissionRule.mprGroup:
+                    case ModulePermissionRule.mprInherited:
                         itemStore.ReserveRemoveItem(itemGuid, folderName);
                         break;
                 }
@@ -1263,7 +1264,7 @@ namespace jalsaRen.Core.Synchronization
                     // Every batch holds at least one item, so batch[0] decides the folder and
                     // whether the batch is a download or a removal.
                     SynchronizationItem synchronizationItem = synchronizationSettings.GetSynchronizationItem(batch[0].FolderName);
-                    if (batch[0].ItemState != ItemState.Removed)
+                    if (batch[0].ItemState != ItemState.isRemoved)
                     {
                         if (!this.itemStore.DownloadItemUsingItemChanges(application, synchronizationSettings, synchronizationItem, batch.ToArray(), newDownloadedItems))
                         {
@@ -1409,7 +1410,7 @@ namespace jalsaRen.Core.Synchronization
 
         private void ShowOfflineNotificationDialog()
         {
-            this.ShowAfterStartDialogNotification(WelcomeScreenPages.WorkingOffline, false, delegate ()
+            this.ShowAfterStartDialogNotification(WelcomeScreenPages.OfflineNotification, false, delegate ()
             {
                 this.EnableSynchronization();
             }, delegate ()
@@ -1630,7 +1631,7 @@ namespace jalsaRen.Core.Synchronization
 				foreach (SynchronizationItem synchronizationItem in this.settings.Items)
 				{
 					this.itemStore.CreateTable(synchronizationItem.Folder);
-					this.itemStore.SynchronizeTableColumns(synchronizationItem.Folder, ref newColumns);
+					this.itemStore.SynchronizeTableColumns(synchronizationItem.Folder, out newColumns);
 					this.itemStore.CreateCommonFolderProcedures(synchronizationItem.Folder);
 					if (!newColumns.IsEmpty<DatabaseColumn>())
 					{
@@ -1782,7 +1783,7 @@ namespace jalsaRen.Core.Synchronization
                     continue;
                 }
 
-                AttachmentUtility.UpdateEmailOfflineState(itemStore, emailItemGuid, Enums.OfflineDocumentsStates.OfflineDataReady);
+                AttachmentUtility.UpdateEmailOfflineState(itemStore, emailItemGuid, Enums.OfflineDocumentsStates.OFFLINE);
             }
         }
 
@@ -1810,7 +1811,7 @@ namespace jalsaRen.Core.Synchronization
                 var localDocumentState = AttachmentUtility.LocalDocumentAttachmentExistsAndItIsUpToDate(itemStore, doc);
                 if (localDocumentState)
                 {
-                    AttachmentUtility.UpdateDocumentOfflineState(itemStore, iiDoc.ItemGuid, Enums.OfflineDocumentsStates.OfflineDataReady);
+                    AttachmentUtility.UpdateDocumentOfflineState(itemStore, iiDoc.ItemGuid, Enums.OfflineDocumentsStates.OFFLINE);
                 }
             }
         }
@@ -1828,7 +1829,7 @@ namespace jalsaRen.Core.Synchronization
                     lastChange = lastSynchronizeAllInfo.Start;
                     lastChangeId = lastSynchronizeAllInfo.LastChangeId;
                 }
-                lastChangeId = itemStore.GetItemsLastChange(ref lastChange);
+                lastChangeId = itemStore.GetItemsLastChange(out lastChange);
                 // An empty server (id 0 and no date) uses the current time as the download bound.
                 if (lastChangeId == 0L && lastChange == DateTimeOffset.MinValue)
                 {

@@ -22,6 +22,9 @@ namespace jalsaRen.Core.GUI
 
 		private List<LayoutItem> layouts;
 		private LayoutModelItem[] layoutsModels;
+		// Raised by ClearLayoutsCache/ClearLayoutsModelsCache (server changes): every manager drops what it loaded before.
+		private static int layoutsVersion, layoutsModelsVersion;
+		private int loadedLayoutsVersion, loadedLayoutsModelsVersion;
 
 		public LayoutsManager(IUserLicenseLocalItemStore itemStore, string folderName)
 		{
@@ -35,6 +38,7 @@ namespace jalsaRen.Core.GUI
 		/// </summary>
 		public IEnumerable<LayoutItem> GetAvailableLayouts()
 		{
+			DropStaleCaches();
 			if (layouts == null)
 			{
 				var storedLayouts = itemStore.SearchItems($"ObjectTypeID = @ObjectTypeID AND ItemState <> {(int)ItemState.Deleted}", "Layouts",
@@ -98,6 +102,7 @@ namespace jalsaRen.Core.GUI
 			{
 				return LoadLayoutsModels(objectTypeId);
 			}
+			DropStaleCaches();
 			return layoutsModels ?? (layoutsModels = LoadLayoutsModels(objectTypeId));
 		}
 
@@ -150,6 +155,16 @@ namespace jalsaRen.Core.GUI
 			{
 				layoutControl.RestoreLayoutFromStream(definition);
 			}
+		}
+
+		public static void ClearLayoutsCache() => System.Threading.Interlocked.Increment(ref layoutsVersion);
+
+		public static void ClearLayoutsModelsCache() => System.Threading.Interlocked.Increment(ref layoutsModelsVersion);
+
+		private void DropStaleCaches()
+		{
+			if (loadedLayoutsVersion != layoutsVersion) { layouts = null; loadedLayoutsVersion = layoutsVersion; }
+			if (loadedLayoutsModelsVersion != layoutsModelsVersion) { layoutsModels = null; loadedLayoutsModelsVersion = layoutsModelsVersion; }
 		}
 
 		public void ResetLayoutsCache()

@@ -14,7 +14,7 @@ namespace jalsaRen.Core.Proxy
 	public class DomainMaker
 	{
 		// The registry key of jalsaRen.  
-		public const string REGISTRY_KEY = @"Software\Fabrikam\jalsaRen Outlook Client";
+		public const string REGISTRY_KEY = @"Software\Memos\jalsaRen Outlook Client";
 
 		// The method call will always be proxy to this AppDomain.
 		private AppDomain appDomain;

@@ -37,6 +37,7 @@ namespace jalsaRen.Core.Administration.Pages.UsersPage
 		{
 			grdUsers.MainView = grvUsers;
 			grvUsers.GridControl = grdUsers;
+			grvUsers.Parent = this;
 			grvUsers.Columns.AddRange(new[]
 			{
 				new GridColumn { FieldName = "FileAs", Caption = "Name", Visible = true, VisibleIndex = 0 },

@@ -30,10 +30,10 @@ using jalsaRen.Core.Resources;
 using jalsaRen.Core.Triggers;
 using jalsaRen.Core.Triggers.Configuration;
 using jalsaRen.Core.WebService;
-using jalsaRen.Core.Xml.JalsarenTables;
 using jalsaRen.Core.Xml.SynchronizationSettings;
 using jalsaRen.Core.Xml.TableDefinition;
-using Shared.Extensions;
+using ClientTypes = jalsaRen.Core.Enums.ClientTypes;
+using DatabaseColumn = jalsaRen.Core.Data.DatabaseColumn;
 
 namespace jalsaRen.Core.CachedDataInterface
 {
@@ -1645,7 +1645,7 @@ namespace jalsaRen.Core.CachedDataInterface
 
         private void ExecuteBeforeSaveToRemoteTriggers(OutlookItem remoteItem, IOutlookApplication olApplication, OutlookItem oldItem)
         {
-            this.ExecuteTriggers(TriggerWhen.Before_SaveToRemote, remoteItem, olApplication, null, oldItem ?? remoteItem.CreateFakeItemWithSameGuid());
+            this.ExecuteTriggers(TriggerWhen.BeforeSaveToRemote, remoteItem, olApplication, null, oldItem ?? remoteItem.CreateFakeItemWithSameGuid());
         }
 
         void IOutlookItemStore.ExecuteSaveToOutlookTriggers(OutlookItem diItem, IOutlookApplication application)
@@ -1656,13 +1656,13 @@ namespace jalsaRen.Core.CachedDataInterface
         private void ExecuteAfterSaveTriggers(OutlookItem item, OutlookItem oldItem,
                                               Boolean? serverItem = null)
         {
-            this.ExecuteTriggers(TriggerWhen.After_Save, item, GetOutlookApplication(),
+            this.ExecuteTriggers(TriggerWhen.AfterSave, item, GetOutlookApplication(),
                                  serverItem, oldItem ?? item.CreateFakeItemWithSameGuid());
         }
 
         private void ExecuteAfterRemoveTriggers(OutlookItem item, IOutlookApplication outlookApplication)
         {
-            this.ExecuteTriggers(TriggerWhen.After_Remove, item, outlookApplication, null, null);
+            this.ExecuteTriggers(TriggerWhen.AfterRemove, item, outlookApplication, null, null);
         }
 
         private void ExecuteSaveToLocalTriggers(OutlookItem remoteItem, IOutlookApplication olApplication,
@@ -1673,7 +1673,7 @@ namespace jalsaRen.Core.CachedDataInterface
 
         private void ExecuteRemoveFromLocalTriggers(OutlookItem item)
         {
-            this.ExecuteTriggers(TriggerWhen.Before_RemoveFromLocal, item, GetOutlookApplication(), false, null);
+            this.ExecuteTriggers(TriggerWhen.RemoveFromLocal, item, GetOutlookApplication(), false, null);
         }
 
         private void ExecuteDiscardChangesTriggers(OutlookItem item, IOutlookApplication olApplication,
@@ -1803,11 +1803,11 @@ namespace jalsaRen.Core.CachedDataInterface
             switch (item.FolderName)
             {
                 case "Contacts":
-                    if (this.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.Contacts))
+                    if (this.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.ContactsAutomaticSynchronizationWithOutlook))
                         return;
                     break;
                 case "Tasks":
-                    if (this.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.Tasks))
+                    if (this.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.TasksAutomaticSynchronizationWithOutlook))
                         return;
                     break;
             }

@@ -143,7 +143,7 @@ namespace jalsaRen.Core.CachedDataInterface
             {
                 return false;
             }
-            return !_formManager.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.EnableTaskReminders);
+            return !_formManager.ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.TasksReminders);
         }
         private static void LoadTasksNotifications()
         {
@@ -212,13 +212,12 @@ WHERE Relations.ItemGUID2 = @UserGUID
             var columnPermission = _formManager.PermissionsManager.RequestColumnPermission("Tasks", "Subject");
             switch (columnPermission)
             {
-                case ColumnPermissionType.Full:
-                case ColumnPermissionType.EditOnlyCreator:
+                case ColumnPermissionType.All:
+                case ColumnPermissionType.Own:
                     return "ISNULL(Tasks.Subject, 'N/A') Subject";
-                case ColumnPermissionType.View:
-                case ColumnPermissionType.EditOnlyAssigner:
+                case ColumnPermissionType.Readonly:
                     return "Tasks.Subject";
-                case ColumnPermissionType.DenyAccess:
+                case ColumnPermissionType.Invisible:
                     return "'' Subject";
                 default:
                     throw new InvalidOperationException();
@@ -415,7 +414,6 @@ WHERE Relations.ItemGUID2 = @UserGUID
 namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 {
     using jalsaRen.Core.Extensions;
-    using jalsaRen.Core.Outlook.Interfaces;
     internal class TaskOccurrenceDuplicityResolver : ExceptionResolverBase
     {
         private Guid conflictedItemGuid;
@@ -447,8 +445,6 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 {
     using System.Linq;
-    using jalsaRen.Core.Data.ObjectProviders;
-    using jalsaRen.Core.Data.QueryColumns;
     using jalsaRen.Core.Enums;
     using jalsaRen.Core.Exceptions;
     using jalsaRen.Core.jalsaRenWS;
@@ -491,8 +487,6 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 }
 namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 {
-    using jalsaRen.Core.Data.ObjectProviders;
-    using jalsaRen.Core.Data.QueryColumns;
     using jalsaRen.Core.Extensions;
     using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
     internal class ContactDuplicityResolver : ExceptionResolverBase, Interfaces.IItemUploadedAfterConflictResolved, Interfaces.IMessageAfterDuplicityResolved
@@ -531,15 +525,15 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
             // The local address has its whitespace removed and is compared without regard to case.
             // The server's value is used as received. Every one of the three address fields that
             // matches is cleared so the item can be uploaded again.
-            if (localItem["Email1Address"] != null && Utility.EqualsIgnoreCase(changedValue, ((object)localItem["Email1Address"]).ToString().RemoveWhiteSpaces()))
+            if (localItem["Email1Address"] != null && changedValue.EqualsIgnoreCase(((object)localItem["Email1Address"]).ToString().RemoveWhiteSpaces()))
             {
                 localItem["Email1Address"] = string.Empty;
             }
-            if (localItem["Email2Address"] != null && Utility.EqualsIgnoreCase(changedValue, ((object)localItem["Email2Address"]).ToString().RemoveWhiteSpaces()))
+            if (localItem["Email2Address"] != null && changedValue.EqualsIgnoreCase(((object)localItem["Email2Address"]).ToString().RemoveWhiteSpaces()))
             {
                 localItem["Email2Address"] = string.Empty;
             }
-            if (localItem["Email3Address"] != null && Utility.EqualsIgnoreCase(changedValue, ((object)localItem["Email3Address"]).ToString().RemoveWhiteSpaces()))
+            if (localItem["Email3Address"] != null && changedValue.EqualsIgnoreCase(((object)localItem["Email3Address"]).ToString().RemoveWhiteSpaces()))
             {
                 localItem["Email3Address"] = string.Empty;
             }
@@ -549,8 +543,6 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 }
 namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 {
-    using jalsaRen.Core.Data.ObjectProviders;
-    using jalsaRen.Core.Data.QueryColumns;
     using jalsaRen.Core.Extensions;
     using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
     internal class CompanyDuplicityResolver : ExceptionResolverBase, Interfaces.IItemUploadedAfterConflictResolved, Interfaces.IMessageAfterDuplicityResolved
@@ -575,7 +567,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
             var ownerItem = localStore.LoadItem(conflictedItemOwnerGuid, "Users");
             // The company field checked for duplicates follows the global setting. It is
             // IdentificationNumber when the setting says so, and VatNumber otherwise.
-            var duplicityOption = new GlobalSettingsManager(localStore, null).CompanyDuplicityCheckType == jalsaRen.Core.Enums.CompanyDuplicityCheckType.IdentificationNumber ? "IdentificationNumber" : "VatNumber";
+            var duplicityOption = new GlobalSettingsManager(localStore, null).CompanyDuplicityCheckType == jalsaRen.Core.Enums.CompanyDuplicityCheckType.CheckByIdentificationNumber ? "IdentificationNumber" : "VatNumber";
             if (companyItem == null)
             {
                 // The message is built before the field is cleared, so it still shows the
@@ -607,8 +599,6 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 }
 namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 {
-    using jalsaRen.Core.Data.ObjectProviders;
-    using jalsaRen.Core.Data.QueryColumns;
     internal class EnumValuesRelationDuplicityResolver : ExceptionResolverBase
     {
         public EnumValuesRelationDuplicityResolver(CachedItemStore localStore, OutlookItem localItem) : base(localStore, localItem)

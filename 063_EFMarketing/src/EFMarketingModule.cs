@@ -37,6 +37,7 @@ using EFMarketing.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using EFMarketing.Helpers;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
+using Design = jalsaRen.Core.GUI.Common.Design;
 
 namespace EFMarketing
 {
@@ -269,7 +270,7 @@ namespace EFMarketing
 				// before DisplayWaitPanel returns.
 				Design.DisplayWaitPanel(
 					() => { creationResult = CreateEmailCampaignAccount(itemStore, parent); },
-					message: StaticCachedResourceStringManager.GetResourceString(Assembly.GetExecutingAssembly(), "PreparingForFirstUse")
+					description: StaticCachedResourceStringManager.GetResourceString(Assembly.GetExecutingAssembly(), "PreparingForFirstUse")
 				);
 				isEmailCampaignAccountActive = creationResult;
 				return true;
@@ -316,9 +317,9 @@ namespace EFMarketing
 				return AuthorizeDialogHelper.DoWithNewWebServiceConnection(connection =>
 				{
 					OutlookItem userItem = itemStore.LoadItem(itemStore.UserGuid, "Users");
-					var response = connection.WebService.CreateEmailCampaignAccount(connection.SID, userItem.GetMailFromUser(), new RegionalSettings().RegionTwoLetterISO);
+					var response = connection.WebService.CreateEmailCampaignAccount(connection.SID, UsersHelper.GetMailFromUser(userItem), new RegionalSettings().RegionTwoLetterISO);
 
-					if (response.ReturnCode != ReturnCodeEnum.OK)
+					if (response.ReturnCode != enReturnCode.rcSuccess)
 					{
 						Logger.LogError("Unable to create emailkampane.cz account: " + response.Description);
 						return false;

@@ -75,7 +75,7 @@ namespace EFMarketing
 			{
 				// joinSql is only filled in list mode, so count mode never adds the extra join
 				// condition.
-				sb.Append(base.GetTableListSql(folderName, ref columnSql, ref joinSql));
+				sb.Append(base.GetTableListSql(folderName, out columnSql, out joinSql));
 			}
 			else
 			{

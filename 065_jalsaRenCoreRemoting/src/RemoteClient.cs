@@ -37,8 +37,9 @@ namespace jalsaRen.Core.Remoting
                         return;
 
                     IChannel serverChannel = new List<IChannel>(ChannelServices.RegisteredChannels).Find(IsRegisteredJalsaRenIpcChannel);
+                    // The binary formatter is the default one, named here because Mono's IPC client channel fails on a null provider.
                     if (serverChannel == null)
-                        ChannelServices.RegisterChannel(new IpcClientChannel(IPC_CHANNEL_NAME, null), false);
+                        ChannelServices.RegisterChannel(new IpcClientChannel(IPC_CHANNEL_NAME, new BinaryClientFormatterSinkProvider()), false);
 
                     var registered = RemotingConfiguration.GetRegisteredWellKnownClientTypes();
                     foreach (Type type in types)

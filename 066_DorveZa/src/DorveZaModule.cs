@@ -16,6 +16,9 @@ using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
 using DorveZa.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
+using ModuleFunctionalities = jalsaRen.Core.Constants.GetSupportForFunctionalityNames;
+using FunctionalityParameterTypes = jalsaRen.Core.Constants.Parameters;
+using ParameterTypes = jalsaRen.Core.Constants.Parameters;
 
 #endregion
 
@@ -96,7 +99,7 @@ namespace DorveZa
                 case ModuleFunctionalities.GetContactInformation:
                     return GetContactInformation(parameters);
 
-                case ModuleFunctionalities.GetDefaultValuesForNewLinkedOutlookItem:
+                case "GetDefaultValuesForNewLinkedOutlookItem":
                     return GetDefaultValuesForNewLinkedOutlookItem(parameters);
 
                 // Deleting users is never allowed. The answer is false whatever the parameters
@@ -140,10 +143,10 @@ namespace DorveZa
             // user other than the signed-in one get a meeting status. In every other case an empty
             // dictionary is returned.
             if (outlookItemType == "olAppointmentItem"
-                && userGuid != (Guid)parameters[ParameterTypes.ItemId])
+                && userGuid != (Guid)parameters[ParameterTypes.ItemGuid])
             {
                 // If the appointment is created for another user (not the current user), set its meeting status
-                defaultValues.Add(FieldName.MeetingStatus, 1);
+                defaultValues.Add("MeetingStatus", 1);
             }
 
             return defaultValues;
@@ -228,7 +231,7 @@ namespace DorveZa
         /// </summary>
         protected override string GetEmailAddress(ILinkWithNewDataProvider itemDataProvider, ILocalItemStore itemStore)
         {
-            IEnumerable<string> emailFields = new List<string>() { FieldName.Email1Address, FieldName.Email2Address };
+            IEnumerable<string> emailFields = new List<string>() { "Email1Address", "Email2Address" };
 
             foreach (var emailField in emailFields)
             {

@@ -22,6 +22,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using Design = jalsaRen.Core.GUI.Common.Design;
+using ResourceManager = jalsaRen.Resources.ResourceManager;
+using ValidatorTypes = jalsaRen.Core.GUI.ValidatorTypes;
 
 namespace SoldaTia
 {
@@ -322,7 +325,7 @@ namespace SoldaTia
 			outlookItem.SetDecimal("Discount", 0m);
 			outlookItem.SetGuid("Companies_INDIVIDUALDISCOUNT", companiesItemGuid);
 			outlookItem.SetGuid("Goods_INDIVIDUALDISCOUNT", goodsItemGuid);
-			outlookItem.SetGuid("PriceListGroupGUID", null);
+			outlookItem.SetGuid("PriceListGroupGUID", (Guid?)null);
 			outlookItem.SetGuid("CurrencyEn", outlookItem2.GetGuid("SaleCurrencyEn"));
 			outlookItem.SetFieldValue("PriceDefaultCurrency", typeof(decimal), null);
 			outlookItem.SetDateTime("PriceChanged", DateTime.Now);

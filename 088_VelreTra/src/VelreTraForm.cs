@@ -31,6 +31,7 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.SettingsProviders;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
+using Design = jalsaRen.Core.GUI.Common.Design;
 
 namespace VelreTra
 {

@@ -13,6 +13,7 @@ using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Data.Permissions;
 using ModulePermission = jalsaRen.Core.Data.Permissions.ModulePermission;
 using jalsaRen.Core.Exceptions;
+using jalsaRen.Core.Extensions;
 using jalsaRen.Core.FormsCommon;
 using jalsaRen.Core.FormsCommon.Helpers;
 using jalsaRen.Core.FormsCommon.Interfaces;
@@ -33,6 +34,7 @@ using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
+using ResourceManager = jalsaRen.Resources.ResourceManager;
 
 namespace VelreTra
 {

@@ -38,6 +38,7 @@ namespace jalsaRen.Core.Administration.Pages.GroupsPage
 		{
 			grdGroups.MainView = grvGroups;
 			grvGroups.GridControl = grdGroups;
+			grvGroups.Parent = this;
 			grvGroups.Columns.AddRange(new[]
 			{
 				new GridColumn { FieldName = "FileAs", Caption = "Name", Visible = true, VisibleIndex = 0 },

@@ -39,6 +39,26 @@ namespace jalsaRen.Core
 		}
 
 		/// <summary>
+		/// Downloads the file into filePath; false when it could not be had (the failure is logged).
+		/// </summary>
+		public bool Download(string filePath)
+		{
+			try
+			{
+				using (var client = new WebClient())
+				{
+					client.DownloadFile(Url, filePath);
+				}
+				return true;
+			}
+			catch (Exception ex)
+			{
+				Logger.LogError("Download of '" + Url + "' failed", ex);
+				return false;
+			}
+		}
+
+		/// <summary>
 		/// Any failure, including 404 and network errors, is logged and returns false; any status
 		/// other than 200 also gives false.
 		/// </summary>

@@ -140,6 +140,15 @@ namespace jalsaRen.Core
     }
 
     /// <summary>
+    /// A new, not yet existing path in the exports folder, with the given extension; the folder is created if missing.
+    /// </summary>
+    public static string GetRandomExportsFilePath(string extension)
+    {
+      Directory.CreateDirectory(ApplicationSettings.ExportsFolderPath);
+      return Path.Combine(ApplicationSettings.ExportsFolderPath, Path.GetRandomFileName() + (extension ?? string.Empty));
+    }
+
+    /// <summary>
     /// Fills the document fields of the item (name, extension, size, times) from the file.
     /// </summary>
     public static void FillDocumentInfo(string path, jalsaRen.Core.Data.OutlookItem item)
@@ -171,6 +180,14 @@ namespace jalsaRen.Core
       var path = GetTempStoreFilePath(itemGuid);
       if (File.Exists(path))
         File.Delete(path);
+    }
+
+    /// <summary>
+    /// Whether the temporary store keeps a copy of the item's document (one not saved yet).
+    /// </summary>
+    public static bool CurrentDocumentExistsInLocalTempPath(Guid itemGuid)
+    {
+      return File.Exists(GetTempStoreFilePath(itemGuid));
     }
 
     private static string GetTempStoreFilePath(Guid itemGuid)

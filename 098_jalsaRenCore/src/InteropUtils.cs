@@ -19,7 +19,8 @@ namespace jalsaRen.Core
 
         public static void ReleaseComObject(object com)
         {
-            if (com == null)
+            // Managed objects (the stand-in Office hosts) hold no COM reference to release.
+            if (com == null || !Marshal.IsComObject(com))
                 return;
 
             // Decrements the runtime callable wrapper's reference count by one.
@@ -29,7 +30,7 @@ namespace jalsaRen.Core
 
         public static void FinalReleaseComObject(object com)
         {
-            if (com == null)
+            if (com == null || !Marshal.IsComObject(com))
                 return;
 
             Marshal.FinalReleaseComObject(com);

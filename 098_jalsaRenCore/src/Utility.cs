@@ -381,6 +381,48 @@ namespace jalsaRen.Core
         /// </summary>
         public static string GetKbUrl(string shortCode) => ApplicationSettings.KNOWLEDGE_BASE_URL + shortCode;
 
+        /// <summary>Opens the knowledge base article with this short code in the browser.</summary>
+        public static void GoToKbUrl(string shortCode) => DisplayWebPage(GetKbUrl(shortCode));
+
+        /// <summary>
+        /// The text cut to at most maxLength characters at the last word boundary (a single word longer
+        /// than that is cut inside it); a shorter text is returned as it is.
+        /// </summary>
+        public static string CropByWords(string text, int maxLength)
+        {
+            if (text == null || text.Length <= maxLength)
+                return text;
+
+            int end = text.LastIndexOf(' ', maxLength);
+            return (end > 0 ? text.Substring(0, end) : text.Substring(0, maxLength)).TrimEnd();
+        }
+
+        /// <summary>Ends the agent program (jalsaRenAgent.exe) started from the install folder.</summary>
+        public static void KillAgent(string installPath)
+        {
+            foreach (Process process in Process.GetProcessesByName(ApplicationSettings.AGENT_APPLICATION_ASSEMBLYNAME))
+            {
+                using (process)
+                {
+                    try
+                    {
+                        if (string.IsNullOrEmpty(installPath) || process.MainModule.FileName.StartsWith(installPath, StringComparison.OrdinalIgnoreCase))
+                            process.Kill();
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.LogWarning("Unable to end the agent: " + ex.Message);
+                    }
+                }
+            }
+        }
+
+        /// <summary>Signs in under the user name that the server renamed the user to.</summary>
+        public static void ChangeUserName(string newUserName)
+        {
+            ApplicationSettings.UserName = newUserName;
+        }
+
         /// <summary>
         /// Address of a page of the web administration beside the web service: the page path, the
         /// given query and the signed-in user (and session, when there is one) as query parameters.
@@ -527,6 +569,52 @@ namespace jalsaRen.Core
                 return Enum.Parse(type, value);
 
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        private static readonly Regex UniqueSuffix = new Regex(@"^(?<value>.*) \((?<number>\d+)\)$");
+
+        /// <summary>
+        /// The first e-mail address a user item holds, or null.
+        /// </summary>
+        public static string GetUserEmail(jalsaRen.Core.Data.OutlookItem user)
+        {
+            if (user == null)
+                return null;
+
+            return new[] { user["Email1Address"] as string, user["Email2Address"] as string }.FirstOrDefault(x => !string.IsNullOrEmpty(x));
+        }
+
+        /// <summary>
+        /// "Value" becomes "Value (1)", "Value (1)" becomes "Value (2)".
+        /// </summary>
+        public static string AppendOrIncreaseUniqueSuffix(string value)
+        {
+            var match = UniqueSuffix.Match(value);
+            return match.Success
+                ? string.Format("{0} ({1})", match.Groups["value"].Value, long.Parse(match.Groups["number"].Value) + 1)
+                : value + " (1)";
+        }
+
+        /// <summary>
+        /// Composes the FileAs of every contact and user of the synchronized folders again (after the
+        /// full name format changed) and saves those that differ; then the request is cleared.
+        /// </summary>
+        public static void UpdateFullNameRelatedFields(jalsaRen.Core.Interfaces.IItemStore itemStore, System.Collections.Generic.IEnumerable<jalsaRen.Core.Xml.SynchronizationSettings.SynchronizationItem> items)
+        {
+            foreach (var folder in items.Select(x => x.Folder).Where(x => x == "Contacts" || x == "Users"))
+            {
+                foreach (var item in itemStore.SearchItems("ItemState <> " + (int)jalsaRen.Core.Data.ItemState.isRemoved, folder))
+                {
+                    var fullName = NamingStandards.ComposeFullName(itemStore, item);
+                    if (fullName != item["FileAs"] as string)
+                    {
+                        item["FileAs"] = fullName;
+                        itemStore.SaveItem(item);
+                    }
+                }
+            }
+
+            ApplicationSettings.UpdateFullNameRelatedFieldsRequested = false;
         }
     }
 }

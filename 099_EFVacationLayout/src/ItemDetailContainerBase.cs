@@ -69,7 +69,7 @@ namespace EFVacation.Layout
 
             // On a read-only item, toggling all-day could change its dates, so the checkbox is
             // disabled.
-            if(!IsEditable())
+            if(!this.IsEditable())
                 chkAllDay.Enabled = false;
 
             // The checkbox starts checked, so a loaded item with a non-midnight time is shown as
@@ -118,7 +118,7 @@ namespace EFVacation.Layout
 
         private void OnAllDayCheckedChanged(object sender, EventArgs e)
         {
-            if(!IsEditable()) return;
+            if(!this.IsEditable()) return;
 
             dtpStartDate.IsTimeEditEditable = dtpEndDate.IsTimeEditEditable = (chkAllDay.Checked == false);
             // Turning all-day off keeps times the user has already entered. Defaults are applied

@@ -85,6 +85,27 @@ namespace jalsaRen.Core.OutlookAccess
             return this.MailboxHelper.IsDefaultStoreInExchangeCachedMode();
         }
 
+        /// <summary>The name of the Outlook profile that is signed in.</summary>
+        public string OutlookProfileName => this.session.CurrentProfileName;
+
+        /// <summary>
+        /// Would create the Exchange rule for the tracked copies of sent emails (the add-in puts the user in Bcc
+        /// only once it exists). How that rule is made is not in the source tree, so none is created: false.
+        /// </summary>
+        public bool CreateEmailTrackingRule()
+        {
+            Logger.LogWarning("The email tracking rule is not created (its definition is not available).");
+            return false;
+        }
+
+        /// <summary>The ribbon of the active explorer window.</summary>
+        public Ribbon GetRibbon()
+        {
+            SafeExplorer safeExplorer = RedemptionObjectBuilder.CreateSafeExplorer();
+            safeExplorer.Item = this.application.ActiveExplorer();
+            return new Ribbon(safeExplorer.Ribbon);
+        }
+
         public bool IsExchangeOfflineOrDisconnected()
         {
             switch (this.ExchangeConnectionMode)

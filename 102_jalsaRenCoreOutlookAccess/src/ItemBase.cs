@@ -74,6 +74,28 @@ namespace jalsaRen.Core.OutlookAccess
 
         #endregion
 
+        private bool writeEventBound;
+
+        /// <summary>Raised when Outlook saves the item, after <see cref="OnWrite"/>; setting Cancel stops the save.</summary>
+        public event System.ComponentModel.CancelEventHandler Write;
+
+        /// <summary>Starts listening to the Outlook item's Write event (once).</summary>
+        public void BindWriteEvent()
+        {
+            if (writeEventBound || !(OutlookObject is ItemEvents_10_Event events))
+                return;
+            events.Write += OnOutlookItemWrite;
+            writeEventBound = true;
+        }
+
+        private void OnOutlookItemWrite(ref bool Cancel)
+        {
+            OnWrite(ref Cancel);
+            var args = new System.ComponentModel.CancelEventArgs(Cancel);
+            Write?.Invoke(this, args);
+            Cancel = args.Cancel;
+        }
+
         public IOutlookApplication OutlookApplication { get; }
 
         /// <summary>
@@ -604,6 +626,8 @@ namespace jalsaRen.Core.OutlookAccess
         {
             if (!this.Disposed && disposing)
             {
+                if (writeEventBound && OutlookObject is ItemEvents_10_Event events)
+                    events.Write -= OnOutlookItemWrite;
                 InteropUtils.ReleaseComObject(this.OutlookObject);
             }
 

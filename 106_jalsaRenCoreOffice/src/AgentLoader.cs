@@ -1100,7 +1100,7 @@ namespace jalsaRen.Core.Office
             }
             else
             {
-                SetConnectionStatus(ConnectionStatusEnum.Online);
+                SetConnectionStatus(ConnectionStatusEnum.csConnected);
             }
 
             ExecuteActionInGuiThread(() => TasksRemindersManager.StartNotificationEngine(FormManager.Instance));

@@ -128,7 +128,7 @@ namespace jalsaRen.Core.Office
                     OutgoingCall outgoingCall = LineManager.Call(telephoneNumber);
 
                     // wait until call receives status initiated
-                    while (outgoingCall.CallState == CallState.None)
+                    while (outgoingCall.CallState == CallState.Unknown)
                     {
                         // If the line reports the call back first and a dialog opens that way,
                         // this thread stops instead of opening an outbound dialog.
@@ -139,12 +139,12 @@ namespace jalsaRen.Core.Office
                         }
 
                         // The state is polled every 100 ms, with no time limit, until it leaves
-                        // None.
+                        // Unknown.
                         System.Threading.Thread.Sleep(100);
                     }
 
-                    // OK and Busy both mean the call was not initiated, so no dialog is opened.
-                    if ((outgoingCall.CallState == CallState.OK) || (outgoingCall.CallState == CallState.Busy))
+                    // Idle and Disconnected (ended or busy) both mean the call was not initiated, so no dialog is opened.
+                    if ((outgoingCall.CallState == CallState.Idle) || (outgoingCall.CallState == CallState.Disconnected))
                     {
                         // call was not initiated, busy signal, therefore can't open dialog
                         return;

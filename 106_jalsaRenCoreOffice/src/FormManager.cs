@@ -1167,7 +1167,7 @@ namespace jalsaRen.Core.Office
 							var fieldsToMerge = GetListOfFieldNamesFromItems(itemsToMerge, folderName, newItem.ColumnNames, copyRules);
 
 							var additionalFields = new AdditionalFieldsManager(tempItemStore).
-								GetCachedColumnsAdditionalFields(folderName)?.Where(x => x.Type == AdditionalFieldType.Enum);
+								GetCachedColumnsAdditionalFields(folderName)?.Where(x => x.Type == AdditionalFieldType.ComboBox);
 							// Enum relations are copied before the save. Their cached columns are
 							// only filled after the save.
 							if (!additionalFields.IsEmpty())
@@ -1213,7 +1213,7 @@ namespace jalsaRen.Core.Office
 								{
 									new CacheColumnUpdator(tempItemStore).UpdateSingleCachedColumn(
 										field.GetUpdateCachedColumnProcedureName(folderName),
-										itemStoreGuid: newItem.ItemGuid);
+										updatedItemGuid: newItem.ItemGuid);
 								}
 							}
 

@@ -392,7 +392,7 @@ namespace jalsaRen.Core.Office
             // restriction text with an upgrade hint. The translateKey is then ignored.
             if (Licence.UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Licence.Enumerations.Functionality.CalendarEnchanceViewWithGraphRepresentation, out restriction))
             {
-                return restriction.GetRestrictionUserFriendlyString(Core.Licence.Restrictions.LicenseRestriction.MoreInfoTypeHint.UpgradeNowToUnlockFunctionality);
+                return restriction.GetRestrictionUserFriendlyString(Core.Licence.Restrictions.LicenseRestriction.MoreInfoTypeHint.ClickOnLockIcon);
             }
 
             return this.GetResourceString(translateKey);

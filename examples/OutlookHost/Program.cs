@@ -51,6 +51,10 @@ namespace OutlookHost
             Console.WriteLine("GetCustomUI(" + ribbonId + "): " + (customUI == null ? "none" : customUI.Length + " characters"));
 
             var ribbon = new HostRibbon(addin, context, customUI);
+            if (context is Microsoft.Office.Interop.Outlook.Explorer explorer)
+            {
+                explorer.Handle = ribbon.Handle;
+            }
             ribbon.Text = excel ? "Excel (stand-in)" : "Outlook (stand-in)";
             if (exitAfter != null)
             {
@@ -100,7 +104,7 @@ namespace OutlookHost
 
             XElement root = XElement.Parse(customUI);
             XNamespace ns = root.Name.Namespace;
-            foreach (XElement element in root.Descendants().Where(e => _buttonKinds.Contains(e.Name.LocalName) && e.Ancestors(ns + "contextMenus").IsEmpty()))
+            foreach (XElement element in root.Descendants().Where(e => _buttonKinds.Contains(e.Name.LocalName) && !e.Ancestors(ns + "contextMenus").Any()))
             {
                 var button = new Button { AutoSize = true, Tag = element };
                 button.Click += (s, e) => OnAction(element);

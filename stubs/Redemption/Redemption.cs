@@ -231,6 +231,9 @@ namespace Redemption
     public class SafeExplorer
     {
         public object Item { get; set; }
+
+        /// <summary>The explorer's own ribbon tabs: the stand-in Outlook draws none (its host shows the add-in's ribbon).</summary>
+        public SafeRibbon Ribbon { get; } = new SafeRibbon();
     }
 
     public class SafeRibbonTab

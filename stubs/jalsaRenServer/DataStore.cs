@@ -31,10 +31,10 @@ namespace jalsaRenServer
                 seed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SeedFileName);
             Data.ReadXml(File.Exists(this.dataFile) ? this.dataFile : seed, XmlReadMode.ReadSchema);
             Data.AcceptChanges();
-            // As in the database, flags of a new row are false and its version 1 unless the client sends them.
+            // As in the database, flags of a new row are false (unless the seed gives a default) and its version 1 unless the client sends them.
             foreach (var column in Data.Tables.Cast<DataTable>().SelectMany(t => t.Columns.Cast<DataColumn>()))
             {
-                if (column.DataType == typeof(bool))
+                if (column.DataType == typeof(bool) && !(column.DefaultValue is bool))
                     column.DefaultValue = false;
                 else if (column.ColumnName == "ItemVersion")
                     column.DefaultValue = 1;

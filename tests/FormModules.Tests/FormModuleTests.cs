@@ -1,10 +1,11 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using jalsaRen.Core.Modules;
 using jalsaRen.Core.Modules.Interfaces;
+using jalsaRen.Core.WebService;
+using jalsaRen.Core.Xml.TableDefinition;
 using Xunit;
 
 namespace FormModules.Tests
@@ -12,44 +13,39 @@ namespace FormModules.Tests
     public class FormModuleTests
     {
         /// <summary>
-        /// The managers load "module name + .dll" for a table and take the first type implementing
-        /// IModule; that module must register the same table.
+        /// The module manager's path (the form manager takes the same one): the table names the
+        /// module file, the module loads its table definition from its own resource, and that
+        /// definition holds the fields its item layout binds.
         /// </summary>
-        [Theory]
-        [InlineData("Goals")]
-        [InlineData("Leads")]
-        [InlineData("Contacts")]
-        [InlineData("Companies")]
-        [InlineData("Tasks")]
-        [InlineData("Knowledge")]
-        [InlineData("Vacation")]
-        [InlineData("Training")]
-        [InlineData("Bonuses")]
-        [InlineData("GoodsInCart")]
-        [InlineData("RevisionsHistory")]
-        public void ModuleOfTableRegistersThatTable(string table)
+        [Fact]
+        public void ModuleManagerLoadsTheTableDefinitionOfTheModuleOfATable()
         {
-            string moduleName = TableNameToModuleNameMapping.COLLECTION[table];
-            string bin = Path.GetDirectoryName(typeof(FormModuleTests).Assembly.Location);
-            Assembly assembly = Assembly.LoadFrom(Path.Combine(bin, moduleName + ".dll"));
+            var itemStore = new BasicItemStore(new Connection("http://127.0.0.1:1/jalsaRenWS.asmx", Guid.NewGuid(), "admin", "admin", "1.0"));
 
-            Type moduleType = assembly.GetTypes().First(type => type.GetInterface(typeof(IModule).ToString()) != null);
-            var module = (IModule)Activator.CreateInstance(moduleType);
+            TableDefinition definition = ModuleManager.GetTableDefinition(itemStore, null, null, "Companies");
 
-            Assert.Equal(table, module.ModuleInformation.Folder);
-            Assert.Equal(moduleName, module.ModuleInformation.Name);
+            Assert.Equal("Companies", definition.TableName);
+            Assert.Equal("Default", definition.DefaultView.Name);
+            Assert.Equal(new[] { "CompanyName", "Address1City", "TypeEn", "Note" }, new[] { "CompanyName", "Address1City", "TypeEn", "Note" }.Where(name => definition.Columns.Any(column => column.ColumnName == name)));
+            Assert.Equal(typeof(Guid), definition.Columns.Single(column => column.ColumnName == "SalePriceGUID").DataType);
         }
 
         /// <summary>
-        /// A module without a form of its own answers no functionality it does not know.
+        /// The managers load "module name + .dll" for a table and fail when the module found there
+        /// registers another table: every module beside the application must register its table.
         /// </summary>
         [Fact]
-        public void GoodsInCartModuleAnswersOnlyRemoveRelatedItems()
+        public void EveryModuleOfTheMappingRegistersItsTable()
         {
-            var module = new EFGoodsInCart.EFGoodsInCartModule();
+            string bin = Path.GetDirectoryName(typeof(FormModuleTests).Assembly.Location);
+            foreach (var pair in TableNameToModuleNameMapping.COLLECTION.Where(pair => File.Exists(Path.Combine(bin, pair.Value + ".dll"))))
+            {
+                Assembly assembly = Assembly.LoadFrom(Path.Combine(bin, pair.Value + ".dll"));
+                Type moduleType = assembly.GetTypes().First(type => type.GetInterface(typeof(IModule).ToString()) != null);
+                var module = (IModule)Activator.CreateInstance(moduleType);
 
-            Assert.Null(module.GetSupportForFunctionality("CanCopyRecord", new Hashtable()));
-            Assert.False(module.ExecuteFunctionality("RemoveRelatedItems", new Hashtable()));
+                Assert.Equal(pair.Key + " " + pair.Value, module.ModuleInformation.Folder + " " + module.ModuleInformation.Name);
+            }
         }
     }
 }

@@ -7,14 +7,15 @@ namespace OutlookHost.Tests
     public class OutlookHostTests
     {
         /// <summary>
-        /// The example host starts the add-in in the stand-in Outlook, and a click on the ribbon's About
-        /// button reaches the add-in's OnClick handler.
+        /// The example host starts the add-in in the stand-in Outlook, and a click on the ribbon's Contacts
+        /// button (go to a folder) runs through the add-in's OnClick handler to its end.
         /// </summary>
         [Fact]
         public void RibbonButtonOfTheAddinReachesItsHandler()
         {
-            string bin = Path.GetDirectoryName(typeof(OutlookHostTests).Assembly.Location);
-            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(bin, "OutlookHost.exe") + "\" -click jalsaRen_Preferences_About -exit-after 10")
+            // The build folder (CodeBase, not the test runner's shadow copy) holds OutlookHost.exe.
+            string bin = Path.GetDirectoryName(new System.Uri(typeof(OutlookHostTests).Assembly.CodeBase).LocalPath);
+            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(bin, "OutlookHost.exe") + "\" -click Tab_jalsaRen_CRM_Contacts -exit-after 10")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -27,7 +28,7 @@ namespace OutlookHost.Tests
                 host.WaitForExit(120000);
 
                 Assert.Contains("GetCustomUI(Microsoft.Outlook.Explorer)", output);
-                Assert.Contains("OnClick(jalsaRen_Preferences_About) done", output);
+                Assert.Contains("OnClick(Tab_jalsaRen_CRM_Contacts) done", output);
             }
         }
     }

@@ -34,8 +34,8 @@ namespace jalsaRen.Core.GUI.Tests
 
 			public void Close(bool cancel = false)
 			{
-				Resize?.Invoke(this, EventArgs.Empty);
-				Move?.Invoke(this, EventArgs.Empty);
+				Resize?.Invoke(this, System.EventArgs.Empty);
+				Move?.Invoke(this, System.EventArgs.Empty);
 				FormClosing?.Invoke(this, new FormClosingEventArgs(CloseReason.UserClosing, cancel));
 			}
 		}

@@ -13,6 +13,7 @@ using DevExpress.Utils;
 using System.Drawing;
 using jalsaRen.Core.FormsCommon;
 using System.Drawing.Drawing2D;
+using DateTimePickerInitValueType = jalsaRen.Core.GUI.DateTimePickerInitValueType;
 #endregion
 namespace EFGoals.Layout
 {

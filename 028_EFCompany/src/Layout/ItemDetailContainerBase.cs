@@ -29,6 +29,7 @@ using jalsaRen.Core.Api.Ares;
 using EFCompany.Controls;
 using BackgroundWorker = jalsaRen.Core.Threading.BackgroundWorker;
 using Design = jalsaRen.Core.GUI.Common.Design;
+using ValidatorTypes = jalsaRen.Core.GUI.ValidatorTypes;
 
 namespace EFCompany.Layout
 {
@@ -735,7 +736,7 @@ namespace EFCompany.Layout
             this.nbxOurRevenue.Properties.ReadOnly = true;
             this.nbxOurRevenue.Size = new System.Drawing.Size(53, 20);
             this.nbxOurRevenue.TabIndex = 27;
-            this.nbxOurRevenue.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+            this.nbxOurRevenue.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
             // 
             // cbxAdditionalDiscount
             // 
@@ -753,7 +754,7 @@ namespace EFCompany.Layout
             this.cbxAdditionalDiscount.Properties.MaskSettings.Set("mask", "###,##0.0# %");
             this.cbxAdditionalDiscount.Size = new System.Drawing.Size(213, 20);
             this.cbxAdditionalDiscount.TabIndex = 30;
-            this.cbxAdditionalDiscount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Percent;
+            this.cbxAdditionalDiscount.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Percent;
             // 
             // dbcSalePrice
             // 
@@ -805,7 +806,7 @@ namespace EFCompany.Layout
             this.jalsaRenNumericBox1.Properties.MaxLength = 256;
             this.jalsaRenNumericBox1.Size = new System.Drawing.Size(67, 20);
             this.jalsaRenNumericBox1.TabIndex = 8;
-            this.jalsaRenNumericBox1.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+            this.jalsaRenNumericBox1.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // txtAccountNumber
             // 
@@ -833,7 +834,7 @@ namespace EFCompany.Layout
             this.txtReversal.Properties.MaskSettings.Set("mask", "###,###,###,###,##0.00");
             this.txtReversal.Size = new System.Drawing.Size(67, 20);
             this.txtReversal.TabIndex = 6;
-            this.txtReversal.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+            this.txtReversal.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
             // 
             // txtVatNumber
             // 

@@ -58,14 +58,14 @@ namespace EFCompany.Layout
             var country = GetCompanyCountry();
             if ((country?.Name == "CZ" || country?.Name == "SK")) // only for CZ and SK
             {
-                return new HeaderButtonDescriptor(OnCheckOnlineClick, menuItemName: menuItemName, menuItemText: menuItemText, menuItemDescription: "MI_CheckOnline_TOOLTIP", GetType().Assembly, functionality: Functionality.CompaniesBussinesRegisterApiIntegration)
+                return new HeaderButtonDescriptor(OnCheckOnlineClick, captionResourceKey: menuItemName, imageResourceKey: menuItemText, toolTipResourceKey: "MI_CheckOnline_TOOLTIP", GetType().Assembly, restrictedByFunctionality: Functionality.CompaniesBussinesRegisterApiIntegration)
                 {
                     Enabled = enabled
                 };
             }
             else
             {
-                return new MenuItemDescriptor(menuItemName: menuItemName, menuItemText: menuItemText, OnCheckOnlineClick, functionality: Functionality.CompaniesBussinesRegisterApiIntegration, assembly: GetType().Assembly)
+                return new MenuItemDescriptor(captionResourceString: menuItemName, imageResourceName: menuItemText, OnCheckOnlineClick, restrictedByFunctionality: Functionality.CompaniesBussinesRegisterApiIntegration, stringResourcesAssembly: GetType().Assembly)
                 {
                     Enabled = enabled
                 };

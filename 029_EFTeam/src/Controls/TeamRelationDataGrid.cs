@@ -19,6 +19,7 @@ using jalsaRen.Core.Licence;
 using jalsaRen.Core.Modules;
 using jalsaRen.Resources;
 using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
+using ResourceManager = jalsaRen.Resources.ResourceManager;
 
 namespace EFTeam.Controls
 {

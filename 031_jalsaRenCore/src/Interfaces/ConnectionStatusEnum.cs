@@ -8,7 +8,16 @@ namespace jalsaRen.Core.Interfaces
         csOffline = 0,
         csConnecting = 1,
         csConnected = 2,
-        csError = 3
+        csError = 3,
+        // The same states under the names that the synchronization code (049) uses; a warning shows as an error.
+        Offline = csOffline,
+        Disconnected = csOffline,
+        Unknown = csOffline,
+        Connecting = csConnecting,
+        Connected = csConnected,
+        Ok = csConnected,
+        Warning = csError,
+        Error = csError
     }
 
     public delegate void ConnectionStatusEvent(ConnectionStatusEnum status);

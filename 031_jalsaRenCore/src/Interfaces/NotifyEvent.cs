@@ -14,7 +14,9 @@ namespace jalsaRen.Core.Interfaces
     /// <summary>Warning (yellow)</summary>
     Warning = 0x0002,
     /// <summary>Error (red)</summary>
-    Error = 0x0003
+    Error = 0x0003,
+    /// <summary>The same as Error, under the name that the synchronization code uses</summary>
+    Critical = Error
   }
   /// <summary>
   /// The callback action may be invoked when the user acts on the notification.

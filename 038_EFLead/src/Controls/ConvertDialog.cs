@@ -34,6 +34,7 @@ namespace EFLead.Controls
         private IContainer components;
         private PrintableLangButton btnYes;
         private PrintableLangButton btnNo;
+        private DevExpress.XtraEditors.StyleController styleController;
         private PrintableLangLabel lblPart1;
         private PrintableLangLabel lblPart2;
         private PrintableLangCheckBox cbProject;
@@ -337,6 +338,7 @@ namespace EFLead.Controls
         {
             this.btnYes = new jalsaRen.Core.GUI.Lang.PrintableLangButton();
             this.btnNo = new jalsaRen.Core.GUI.Lang.PrintableLangButton();
+            this.styleController = new DevExpress.XtraEditors.StyleController();
             this.lblPart1 = new jalsaRen.Core.GUI.Lang.PrintableLangLabel();
             this.lblPart2 = new jalsaRen.Core.GUI.Lang.PrintableLangLabel();
             this.cbProject = new jalsaRen.Core.GUI.Lang.PrintableLangCheckBox();

@@ -21,6 +21,9 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Resources;
+using DateTimePickerInitValueType = jalsaRen.Core.GUI.DateTimePickerInitValueType;
+using ValidatorTypes = jalsaRen.Core.GUI.ValidatorTypes;
+using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
 
 namespace EFLead.Layout
 {
@@ -457,6 +460,17 @@ namespace EFLead.Layout
             FillContactInfo(srtContactPerson.SelectedItemGuid, (Guid?)e.PreviousValue);
         }
 
+        private void OnProbabilityEditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+        {
+            // The probability is a fraction shown as a percentage (a converted lead gets 1):
+            // values outside 0 to 100 % are refused.
+            if (e.NewValue != null && e.NewValue != DBNull.Value)
+            {
+                decimal probability = Convert.ToDecimal(e.NewValue);
+                e.Cancel = probability < 0 || probability > 1;
+            }
+        }
+
         private void OnWorkflowStatusChanging(object sender, WorkflowChangingEventArgs e)
         {
             // While controls are loading, the item does not exist yet and no conversion can be
@@ -760,7 +774,7 @@ namespace EFLead.Layout
             txtID.Properties.ReadOnly = true;
             txtID.Size = new System.Drawing.Size(60, 20);
             txtID.TabIndex = 1;
-            txtID.ValidatorType = ValidatorTypes.Int32;
+            txtID.ValidatorType = ValidatorTypes.Int;
             // 
             // dtpReceiveDate
             // 

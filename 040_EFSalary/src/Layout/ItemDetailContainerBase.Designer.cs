@@ -118,7 +118,7 @@ namespace EFSalary.Layout
             // 
             this.dtpValidFrom.EditValue = null;
             this.dtpValidFrom.Field = "ValidFrom";
-            this.dtpValidFrom.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentDate;
+            this.dtpValidFrom.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.CurrentDate;
             this.dtpValidFrom.Location = new System.Drawing.Point(98, 107);
             this.dtpValidFrom.MinimumSize = new System.Drawing.Size(80, 20);
             this.dtpValidFrom.Name = "dtpValidFrom";
@@ -192,7 +192,7 @@ namespace EFSalary.Layout
             this.nbWorkLoad.Properties.Mask.UseMaskAsDisplayFormat = true;
             this.nbWorkLoad.Size = new System.Drawing.Size(153, 20);
             this.nbWorkLoad.TabIndex = 7;
-            this.nbWorkLoad.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+            this.nbWorkLoad.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             this.nbWorkLoad.SetInitialState += new System.EventHandler(this.OnWorkLoadSetInitialState);
             // 
             // tbxName

@@ -64,7 +64,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
             }
 
             this.SetControlValue(contactItemIdentifier);
-            this.MakeNotChanged();
+            ((jalsaRen.Core.GUI.Interfaces.IIsChanged)this).MakeNotChanged();
         }
 
         private void OnEditValueChangedByUser(object sender, ChangedEventArgs e)

@@ -8,7 +8,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
         protected override void SetText(object value)
         {
             // With no permission the text is left untouched, so the value is never shown.
-            if (Permission == Data.Permissions.ControlPermissionType.None)
+            if (Permission == Data.Permissions.ControlPermissionType.Disabled)
             {
                 return;
             }

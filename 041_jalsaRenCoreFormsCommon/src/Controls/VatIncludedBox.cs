@@ -35,7 +35,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
         /// </summary>
         private bool IsEditAllowed(OutlookItem item)
         {
-            if (Permission != ControlPermissionType.Edit)
+            if (Permission != ControlPermissionType.Enabled)
             {
                 return false;
             }

@@ -145,14 +145,14 @@ namespace jalsaRen.Core.FormsCommon.Controls
 
             switch (permission)
             {
-                case ControlPermissionType.Read:
+                case ControlPermissionType.ReadOnly:
                     Properties.ReadOnly = true;
                     break;
-                case ControlPermissionType.Disable:
+                case ControlPermissionType.Disabled:
                     Enabled = false;
                     Properties.NullText = ControlPermissions.DISABLED_CONTROL_TEXT;
                     break;
-                case ControlPermissionType.Edit:
+                case ControlPermissionType.Enabled:
                     SetMandatoryState();
                     break;
             }

@@ -163,9 +163,9 @@ namespace jalsaRen.Core.FormsCommon.Forms
             // The switch uses the FolderName property, not the folderName parameter.
             switch (FolderName)
             {
-                case Contacts.FolderName:
+                case jalsaRen.Core.Constants.Tables.Contacts:
                     return ApplicationSettings.IsFullAutomaticSynchronizationAllowed;
-                case Tasks.FolderName:
+                case jalsaRen.Core.Constants.Tables.Tasks:
                     return ApplicationSettings.AutomaticTaskSynchronization && !ApplicationSettings.SynchronizeTasksOnStart;
                 default:
                     throw new NotSupportedException(FolderName + " is unsupported folder name.");
@@ -176,7 +176,7 @@ namespace jalsaRen.Core.FormsCommon.Forms
 
         private void OnImportToOutlookButtonClick(object sender, ItemClickEventArgs e)
         {
-            Design.DisplayWaitCursor(() =>
+            jalsaRen.Core.GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 // The item is saved first so that Outlook receives the stored current version; on
                 // a failed save nothing is imported.
@@ -196,7 +196,7 @@ namespace jalsaRen.Core.FormsCommon.Forms
                 return;
             }
 
-            Design.DisplayWaitCursor(() =>
+            jalsaRen.Core.GUI.Common.Design.DisplayWaitCursor(() =>
             {
                 bool isNew;
                 // The check happens before SetSynchronizeWithOutlook, so isNew tells whether the
@@ -212,7 +212,7 @@ namespace jalsaRen.Core.FormsCommon.Forms
 
         private void OnOpenInOutlookButtonClick(object sender, ItemClickEventArgs e)
         {
-            Design.DisplayWaitCursor(() => OutlookApplicationManager.Instance.DisplayExistingItem(diItem));
+            jalsaRen.Core.GUI.Common.Design.DisplayWaitCursor(() => OutlookApplicationManager.Instance.DisplayExistingItem(diItem));
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using jalsaRen.Core.Constants;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Data.Helpers;
 using jalsaRen.Core.Extensions;
@@ -86,14 +87,14 @@ namespace jalsaRen.Core.FormsCommon.Helpers
                         // "MARKETING" type and once as General; Projects gets only the General
                         // link.
                         AddMarketingRelation("MARKETING", copyItemRelationInfoList);
-                        AddMarketingRelation(RelationTypes.General, copyItemRelationInfoList);
+                        AddMarketingRelation(RelationTypes.GENERAL, copyItemRelationInfoList);
                         AddContactPersonAndCustomerRelation(itemStore, respondent, copyItemRelationInfoList, copyItemInfo);
                         CreateRelationsToJournalResponses(itemStore, respondent, copyItemRelationInfoList);
                         break;
                     }
                 case "Projects":
                     {
-                        AddMarketingRelation(RelationTypes.General, copyItemRelationInfoList);
+                        AddMarketingRelation(RelationTypes.GENERAL, copyItemRelationInfoList);
                         AddContactPersonAndCustomerRelation(itemStore, respondent, copyItemRelationInfoList, copyItemInfo);
                         CreateRelationsToJournalResponses(itemStore, respondent, copyItemRelationInfoList);
                         break;
@@ -101,7 +102,7 @@ namespace jalsaRen.Core.FormsCommon.Helpers
                 case "Journal":
                     {
                         AddMarketingRelation("MARKETING", copyItemRelationInfoList);
-                        AddMarketingRelation(RelationTypes.General, copyItemRelationInfoList);
+                        AddMarketingRelation(RelationTypes.GENERAL, copyItemRelationInfoList);
                         AddSpecificJournalRelation(respondent, copyItemRelationInfoList);
                         AddGeneralRelation(respondent, copyItemRelationInfoList);
                         break;
@@ -111,7 +112,7 @@ namespace jalsaRen.Core.FormsCommon.Helpers
                     {
                         AddRelation(respondent, "TASKPARENT", copyItemRelationInfoList);
                         AddGeneralRelation(respondent, copyItemRelationInfoList);
-                        AddMarketingRelation(RelationTypes.General, copyItemRelationInfoList);
+                        AddMarketingRelation(RelationTypes.GENERAL, copyItemRelationInfoList);
                         // Company links are only looked up for a contact, since the
                         // related-company query starts from a contact item.
                         if (respondent.FolderName == "Contacts")
@@ -123,7 +124,7 @@ namespace jalsaRen.Core.FormsCommon.Helpers
                 case "Calendar":
                     {
                         AddRelation(respondent, "TASKPARENT", copyItemRelationInfoList);
-                        AddMarketingRelation(RelationTypes.General, copyItemRelationInfoList);
+                        AddMarketingRelation(RelationTypes.GENERAL, copyItemRelationInfoList);
                         break;
                     }
                 case "Emails":
@@ -131,7 +132,7 @@ namespace jalsaRen.Core.FormsCommon.Helpers
                         // For Emails the marketing item is linked with the "OUTLOOKPROJECT" type
                         // rather than "MARKETING".
                         AddMarketingRelation("OUTLOOKPROJECT", copyItemRelationInfoList);
-                        AddMarketingRelation(RelationTypes.General, copyItemRelationInfoList);
+                        AddMarketingRelation(RelationTypes.GENERAL, copyItemRelationInfoList);
                         AddGeneralRelation(respondent, copyItemRelationInfoList);
                         break;
                     }
@@ -167,7 +168,7 @@ namespace jalsaRen.Core.FormsCommon.Helpers
         private void AddMarketingRelation(string relationType, List<CopyItemRelationInfo> copy)
         {
             // The marketing GUID is used as given; Guid.Empty is not rejected in the constructor.
-            copy.Add(new CopyItemRelationInfo(this.marketingGuid, Marketing.FolderName, relationType, false));
+            copy.Add(new CopyItemRelationInfo(this.marketingGuid, Tables.Marketing, relationType, false));
         }
 
         private void CreateRelationsToJournalResponses(ILocalItemStore itemStore, OutlookItem respondent, List<CopyItemRelationInfo> copyItemRelationInfoList)
@@ -182,9 +183,9 @@ namespace jalsaRen.Core.FormsCommon.Helpers
             // the new item is never saved.
             foreach (Guid response in this.journalResponses)
             {
-                copyItemRelationInfoList.Add(new CopyItemRelationInfo(response, Journal.FolderName, RelationTypes.General));
-                new UniqueRelation(response, respondent.ItemGuid, Journal.FolderName, respondent.FolderName, itemStore.UserGuid, RelationTypes.General).SaveRelation(itemStore);
-                new UniqueRelation(response, respondent.ItemGuid, Journal.FolderName, respondent.FolderName, itemStore.UserGuid, MarketingListHelper.GetResponseRelationType(respondent.FolderName)).SaveRelation(itemStore);
+                copyItemRelationInfoList.Add(new CopyItemRelationInfo(response, Tables.Journal, RelationTypes.GENERAL));
+                new UniqueRelation(response, respondent.ItemGuid, Tables.Journal, respondent.FolderName, itemStore.UserGuid, RelationTypes.GENERAL).SaveRelation(itemStore);
+                new UniqueRelation(response, respondent.ItemGuid, Tables.Journal, respondent.FolderName, itemStore.UserGuid, MarketingListHelper.GetResponseRelationType(respondent.FolderName)).SaveRelation(itemStore);
             }
         }
 
@@ -230,19 +231,19 @@ namespace jalsaRen.Core.FormsCommon.Helpers
             if (customerGuid != null)
             {
                 // Each linked item gets both a specific-type relation and a General one.
-                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)customerGuid, Companies.FolderName, RelationTypes.Customer));
-                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)customerGuid, Companies.FolderName, RelationTypes.General));
+                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)customerGuid, Tables.Companies, RelationTypes.CUSTOMER));
+                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)customerGuid, Tables.Companies, RelationTypes.GENERAL));
             }
             if (contactPersonGuid != null)
             {
-                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)contactPersonGuid, Contacts.FolderName, RelationTypes.ContactPerson));
-                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)contactPersonGuid, Contacts.FolderName, RelationTypes.General));
+                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)contactPersonGuid, Tables.Contacts, RelationTypes.CONTACTPERSON));
+                copyItemRelationInfo.Add(new CopyItemRelationInfo((Guid)contactPersonGuid, Tables.Contacts, RelationTypes.GENERAL));
             }
         }
 
         private void AddGeneralRelation(OutlookItem item, List<CopyItemRelationInfo> copy)
         {
-            AddRelation(item, RelationTypes.General, copy);
+            AddRelation(item, RelationTypes.GENERAL, copy);
         }
 
         private void AddRelation(OutlookItem item, string relationType, List<CopyItemRelationInfo> copy)
@@ -256,21 +257,21 @@ namespace jalsaRen.Core.FormsCommon.Helpers
 
             switch (item.FolderName)
             {
-                case Marketing.FolderName:
-                case Leads.FolderName:
-                case Projects.FolderName:
+                case Tables.Marketing:
+                case Tables.Leads:
+                case Tables.Projects:
                     {
                         otherRelationType = "SUPERIORITEM";
                         break;
                     }
-                case Companies.FolderName:
+                case Tables.Companies:
                     {
-                        otherRelationType = RelationTypes.Company;
+                        otherRelationType = RelationTypes.COMPANY;
                         break;
                     }
-                case Contacts.FolderName:
+                case Tables.Contacts:
                     {
-                        otherRelationType = RelationTypes.Contact;
+                        otherRelationType = RelationTypes.CONTACT;
                         break;
                     }
             }
@@ -313,14 +314,14 @@ namespace jalsaRen.Core.FormsCommon.Helpers
         private void AddAllCompaniesRelatedToContactRelations(ILocalItemStore itemStore, OutlookItem respondentContact, List<CopyItemRelationInfo> copy)
         {
             var relationsManager = new jalsaRen.Core.Data.RelationsManager(itemStore);
-            var ls_related = relationsManager.GetRelatedItemVersions(respondentContact.ItemGuid, Companies.FolderName, RelationTypes.General);
+            var ls_related = relationsManager.GetRelatedItemVersions(respondentContact.ItemGuid, Tables.Companies, RelationTypes.GENERAL);
             // GetRelatedItemVersions may return none; each result is added as a General relation
             // in the folder it reports.
             if (ls_related.IsEmpty())
             {
                 return;
             }
-            Array.ForEach(ls_related, x => copy.Add(new CopyItemRelationInfo(x.ItemGuid, x.FolderName, RelationTypes.General)));
+            Array.ForEach(ls_related, x => copy.Add(new CopyItemRelationInfo(x.ItemGuid, x.FolderName, RelationTypes.GENERAL)));
         }
 
 

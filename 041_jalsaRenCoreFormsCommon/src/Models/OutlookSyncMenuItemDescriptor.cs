@@ -42,11 +42,11 @@ namespace jalsaRen.Core.FormsCommon.Models
         {
             if (itemType == typeof(ContactItem))
             {
-                return Functionality.OutlookSyncContacts;
+                return Functionality.ContactsAutomaticSynchronizationWithOutlook;
             }
             if (itemType == typeof(TaskItem))
             {
-                return Functionality.OutlookSyncTasks;
+                return Functionality.TasksAutomaticSynchronizationWithOutlook;
             }
             throw new System.ArgumentException("Unsupported item type", nameof(itemType));
         }

@@ -28,7 +28,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
             LogEntryType = Enums.LogEntryType.Information;
             StatusText = GetLastSynchronizedText();
             StatusIcon = ConnectionStatusEnum.Warning;
-            BallonNotification = new BaloonNotification(GetText("MESSAGE_INTERNET_CONNECTION_PROBLEM"), NotifyInfoFlags.Info, shouldAutoClose: true);
+            BallonNotification = new BaloonNotification(GetText("MESSAGE_INTERNET_CONNECTION_PROBLEM"), NotifyInfoFlags.Info);
         }
 
         [DllImport("wininet.dll")]

@@ -94,7 +94,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
             // the administration application.
             if (webServiceException.WebServiceResponse is PohodaSynchronizationResponse && (webServiceException.WebServiceResponse as PohodaSynchronizationResponse).ImportResponses == null)
             {
-                return () => jalsaRen.Core.GUI.Helpers.AdminAppHelper.StartAdministrationApplication("SynchronizationWithPohoda", shouldToggleTab: true);
+                return () => jalsaRen.Core.GUI.Helpers.AdminAppHelper.StartAdministrationApplication("SynchronizationWithPohoda");
             }
 
             return null;

@@ -58,7 +58,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
             {
                 StatusIcon = ConnectionStatusEnum.Ok;
                 StatusText = GetText("MESSAGE_USER_NAME_CHANGED_RECONFIGURATION_WILL_BE_STARTED");
-                Utility.ChangeUserName(loginResponse.NewUserName);
+                jalsaRen.Core.Utility.ChangeUserName(loginResponse.NewUserName);
                 synchronizeThread.SynchronizeNow();
             }
 
@@ -85,7 +85,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
                 return;
             }
 
-            Utility.RestartOutlook(ApplicationSettings.InstallPath);
+            jalsaRen.Core.Utility.RestartOutlook(ApplicationSettings.InstallPath);
         }
 
         private jalsaRenWebServiceException GetWebServiceException(Exception exception)

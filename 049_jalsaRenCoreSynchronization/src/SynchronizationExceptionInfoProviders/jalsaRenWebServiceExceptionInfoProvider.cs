@@ -81,7 +81,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
                         {
                             StatusText = GetText("UPDATE_REQUIRED");
                             BallonNotification = new BaloonNotification(GetText("MESSAGE_CLIENT_OUTDATED"), NotifyInfoFlags.Error, ShowDownloadProgressBar);
-                            DialogNotification = new DialogNotification(Enums.WelcomeScreenPages.UpdateDownload, ShowDownloadProgressBar);
+                            DialogNotification = new DialogNotification(Enums.WelcomeScreenPages.UpdateRequiredNotification, ShowDownloadProgressBar);
                             // DownloadNewVersion guards itself, so calling it on each mismatch
                             // starts at most one download at a time.
                             DownloadNewVersion();
@@ -246,7 +246,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
                         if (shouldDisplayCloudStorageFullNotification)
                         {
                             StatusText = GetText("CloudStorageFull");
-                            synchronizeThread.ShowAfterStartDialogNotification(Enums.WelcomeScreenPages.CloudStorageFull, forceNotification: true);
+                            synchronizeThread.ShowAfterStartDialogNotification(Enums.WelcomeScreenPages.CloudStorageFullPage, forceNotificationShow: true);
                         }
                     }
                     else

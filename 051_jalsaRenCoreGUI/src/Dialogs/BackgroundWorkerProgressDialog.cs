@@ -74,9 +74,10 @@ namespace jalsaRen.Core.GUI.Dialogs
 		public bool RaiseExceptionOnCallingThread { get; set; }
 
 		/// <summary>
-		/// Shows the window, runs the action and returns when it has finished.
+		/// Shows the window, runs the action and returns when it has finished: true when the action
+		/// ran to its end, false when it was cancelled or failed.
 		/// </summary>
-		public void Run()
+		public bool Run()
 		{
 			worker = CreateBackgroundWorker();
 			worker.WorkerReportsProgress = ReportsProgress;
@@ -110,6 +111,8 @@ namespace jalsaRen.Core.GUI.Dialogs
 				}
 				Logger.LogError("Background action of the progress dialog failed", completedEventArgs.Error);
 			}
+
+			return completedEventArgs != null && !completedEventArgs.Cancelled && completedEventArgs.Error == null;
 		}
 
 		protected override void OnShown(System.EventArgs e)

@@ -38,6 +38,11 @@ namespace jalsaRen.Core.GUI.Dialogs
 		protected virtual FormWindowState DefaultWindowState => FormWindowState.Normal;
 
 		/// <summary>
+		/// The window size used when no stored size exists (only with savePosition).
+		/// </summary>
+		protected virtual Size? DefaultWindowSize => null;
+
+		/// <summary>
 		/// Null unless the dialog was created with savePosition.
 		/// </summary>
 		public PersistWindowState PersistState { get; }
@@ -91,7 +96,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			if (!DesignMode && PersistState != null)
 			{
-				PersistState.RestoreWindowSize();
+				PersistState.RestoreWindowSize(DefaultWindowSize);
 				PersistState.RestoreWindowLocation();
 			}
 			base.OnCreateControl();

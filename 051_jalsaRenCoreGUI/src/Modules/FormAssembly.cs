@@ -9,7 +9,7 @@ namespace jalsaRen.Core.GUI.Modules
 	/// A loaded form module assembly (EF*, ...) and the one IFormModule it declares; the form
 	/// managers create one for each module file they load.
 	/// </summary>
-	public class FormAssembly : AssemblyBase<IFormModule>
+	public class FormAssembly : ModuleAssembly<IFormModule>
 	{
 		public FormAssembly(Assembly assembly)
 			: base(assembly)

@@ -22,13 +22,13 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
       // Additional fields are named "af_" plus their ID, e.g. field 12 is "af_12".
       var fieldName = "af_" + fieldId;
 
-      if (!new AdditionalFieldsManager(itemStore).IsFieldBindToColumn(objectType, fieldName))
+      if (!new AdditionalFieldsManager(itemStore).IsFieldBindToColumn(objectType, fieldName, true))
       {
         return;
       }
 
       // The "1 = 0" filter returns no rows; the call only makes the server check the field column.
-      remoteStore.SearchItemsIntoDataSet(objectType, new[] { fieldName }, "1 = 0");
+      remoteStore.SearchItemsIntoDataSet("1 = 0", objectType, null, null, fieldName);
     }
   }
 }

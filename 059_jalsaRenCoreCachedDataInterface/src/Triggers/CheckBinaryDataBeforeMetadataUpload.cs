@@ -33,7 +33,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
         // A document with no stored revision counts as revision 1.
         revision = Convert.ToInt32(itemStore.ExecuteScalar("jalsaRenSPLocal_GetLatestDocumentRevision", item.ItemGuid) ?? 1);
         var sourceRevision = itemStore.SearchItems("Revision = @Revision AND DocumentGUID = @DocumentGUID", "RevisionsHistory",
-          new DbQueryParameter("@Revision", revision), new DbQueryParameter("@DocumentGUID", item.ItemGuid));
+          new[] { new DbQueryParameter("@Revision", revision), new DbQueryParameter("@DocumentGUID", item.ItemGuid) });
 
         if (!sourceRevision.IsEmpty())
         {

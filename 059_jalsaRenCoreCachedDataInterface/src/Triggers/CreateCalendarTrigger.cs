@@ -32,13 +32,13 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
       }
 
       // An owner without an email address yields no appointment.
-      if (string.IsNullOrEmpty(Utility.GetUserEmail(itemStore.LoadItem(item.GetGuid("OwnerGUID").Value, "Users"))))
+      if (string.IsNullOrEmpty(jalsaRen.Core.Utility.GetUserEmail(itemStore.LoadItem(item.GetGuid("OwnerGUID").Value, "Users"))))
       {
         return;
       }
 
       var manager = PermissionsManager.Create(itemStore);
-      if (!manager.CanCreateItemsInModule("Calendar") || !manager.RequestModulePermission(Permissions.ModulePermission.Write, item))
+      if (!manager.CanCreateItemsInModule("Calendar") || !manager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.Edit, item))
       {
         return;
       }

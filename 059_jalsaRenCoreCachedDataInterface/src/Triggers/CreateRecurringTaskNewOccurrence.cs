@@ -25,7 +25,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
                 return;
             }
 
-            if(itemStore.GetLicenseKeyManager().IsFunctionalityGloballyRestrictedByLicense(Functionality.RecurringTasks))
+            if(itemStore.GetLicenseKeyManager().IsFunctionalityGloballyRestrictedByLicense(Functionality.TasksRecurrentTasks))
             {
                 Logger.LogDebug($"New task occurrence of recurring task with ItemGUID = '{diItem.ItemGuid}' would not be created due to insufficient license");
                 return;

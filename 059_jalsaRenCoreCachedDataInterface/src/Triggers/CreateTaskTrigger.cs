@@ -8,7 +8,6 @@ using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Triggers.Configuration;
 using jalsaRen.Core.OutlookAccess.Interfaces;
-using jalsaRen.Core.Triggers.Configuration.Context;
 
 using jalsaRen.Core.Data.Permissions;
 using jalsaRen.Core.Triggers.Interfaces;
@@ -64,7 +63,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 			// task.
 			var wasTaskDelegate = itemStore.IsRelationPresent(userGuid2, currentUserGuid, "TASKDELEGATOR", false);
 
-			var isNewDelegate = (direction == (int) TaskDirections.Invert) && 
+			var isNewDelegate = (direction == (int) jalsaRen.Core.Enums.RelationDirection.ChildToParent) && 
 								(relationType.Equals("TASKSOLVER")) && 
 								wasTaskDelegate;
 
@@ -88,7 +87,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 				if (delegateGuid.HasValue)
 				{
 					joinedUserGuid = userGuid1;
-					isNewSolver = (direction == (int)TaskDirections.Invert) && 
+					isNewSolver = (direction == (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent) && 
 								   (relationType.Equals("TASKDELEGATOR")) && 
 								   (currentUserGuid == joinedUserGuid);
 				}
@@ -109,7 +108,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 			if (!manager.CanCreateItemsInModule("Tasks"))
 				return;
 
-			if (!manager.RequestModulePermission(ModulePermission.Create, newTask))
+			if (!manager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.Create, newTask))
 				return;
 
 			// Only the joined user's own add-in creates the task, so the task is not also created

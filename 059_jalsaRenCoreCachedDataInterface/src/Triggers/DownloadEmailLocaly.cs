@@ -43,7 +43,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 
 			// Runs only after a successful download, keeping the Complete state in step with the
 			// file on disk.
-			AttachmentUtility.UpdateEmailOfflineState(itemStore, item.ItemGuid, OfflineDocumentsStates.Complete);
+			AttachmentUtility.UpdateEmailOfflineState(itemStore, item.ItemGuid, OfflineDocumentsStates.OFFLINE);
 		}
 	}
 }

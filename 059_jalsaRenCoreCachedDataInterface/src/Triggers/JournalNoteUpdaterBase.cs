@@ -9,7 +9,6 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
   using jalsaRen.Core.OutlookAccess.Interfaces;
   using jalsaRen.Core.Triggers.Configuration;
 
-  using Utility = CachedDataInterface.Utility;
 
   public abstract partial class JournalNoteUpdaterBase<T> : TriggerActionBase
     where T : ItemBase
@@ -85,6 +84,13 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
       }
 
       this.UpdateItem(itemStore, outlookApplication, item, serverItem);
+    }
+
+    // The item is saved to Outlook again, which rewrites its note with the related journals.
+    private void UpdateItem(IUserLicenseLocalItemStore itemStore, IOutlookApplication outlookApplication, OutlookItem item, bool? serverItem)
+    {
+      if (this.IsAutomaticSynchronizationEnabled || this.IsSynchronizeOnStartEnabled)
+        ((CachedItemStore) itemStore).SaveToOutlook(item, outlookApplication, serverItem, null);
     }
   }
 }

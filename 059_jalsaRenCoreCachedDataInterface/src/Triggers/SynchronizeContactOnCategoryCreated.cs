@@ -47,7 +47,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
         return;
       }
 
-      itemStore.SaveToOutlook(contact, outlookApplication);
+      itemStore.SaveToOutlook(contact, outlookApplication, null, null);
     }
   }
 }

@@ -19,7 +19,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 
         public override void Execute(CachedItemStore itemStore, IRemoteItemStore remoteStore, OutlookItem diItem, IOutlookApplication outlook, bool? serverItem, OutlookItem oldItem)
         {
-            Utility.UpdateFullNameRelatedFields(itemStore, XmlManager.SynchronizationSettings.Items);           
+            jalsaRen.Core.Utility.UpdateFullNameRelatedFields(itemStore, XmlManager.SynchronizationSettings.Items);           
         }
     }
 }

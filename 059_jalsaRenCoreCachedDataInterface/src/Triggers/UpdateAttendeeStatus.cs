@@ -81,7 +81,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 				{
 					// Updates only recipients whose e-mail belongs to the user and whose status
 					// differs, so saving the same state again does not mark the item as changed.
-					if (Utility.IsUserEmail(userItem, recipient.Email) && recipient.ResponseStatus != newStatus)
+					if (jalsaRen.Core.GUI.Grid.Helpers.TaskItemHelper.IsUserEmail(userItem, recipient.Email, out _) && recipient.ResponseStatus != newStatus)
 						outlookAppointmentItem.UpdateRecipientStatus(recipient.Email, newStatus);
 				}
 				

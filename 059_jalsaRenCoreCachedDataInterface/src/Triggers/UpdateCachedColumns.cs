@@ -40,7 +40,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 				case "EnumValuesRelations":
 					// A relation whose ItemState is Removed is handled as a removal, so the cached
 					// value falls back to another related item or to null.
-					UpdateCachedColumn(itemStore, item, item.GetInteger("ItemState") == (Int32) ItemStates.Removed);
+					UpdateCachedColumn(itemStore, item, item.GetInteger("ItemState") == (Int32) ItemState.isRemoved);
 					break;
 
 				default:
@@ -99,7 +99,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
 					if (!new AdditionalFieldsManager(itemStore).IsAdditionalFieldPresent(objectType, propertyName))
 						return;
 
-					var cachedColumnName = AdditionalFieldItem.GetUpdateCachedColumnProcedureName(AdditionalFieldType.Enumeration, objectType, propertyName);
+					var cachedColumnName = AdditionalFieldItem.GetUpdateCachedColumnProcedureName(AdditionalFieldType.ComboBox, objectType, propertyName);
 					// Passing null as the value lets the update procedure work out the enumeration
 					// value from the item itself.
 					new CacheColumnUpdator(itemStore).UpdateSingleCachedColumn(cachedColumnName, relatedItemGuid, null);

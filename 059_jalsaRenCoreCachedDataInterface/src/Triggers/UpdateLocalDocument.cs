@@ -43,7 +43,7 @@ using System;
                 // States other than Updated and Outdated leave the document untouched.
                 switch (AttachmentUtility.GetEmailOfflineState(itemStore, item.ItemGuid))
                 {
-                    case OfflineDocumentsStates.Updated:
+                    case OfflineDocumentsStates.OFFLINE:
                         // An up-to-date offline copy is refreshed only when the global setting to
                         // keep offline binary data is on; a new settings manager is built on each
                         // run.
@@ -54,7 +54,7 @@ using System;
 
                         break;
 
-                    case OfflineDocumentsStates.Outdated:
+                    case OfflineDocumentsStates.OUT_OF_DATE:
                         // Outdated copies are always refreshed, whatever the keep-offline setting.
                         DownloadOrUpdateDocument(itemStore, item, documentPath);
                         break;

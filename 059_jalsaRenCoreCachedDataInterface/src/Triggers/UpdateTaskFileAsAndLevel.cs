@@ -31,7 +31,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
                 // Only outgoing relations are expected; ItemGUID1 then holds the task.
                 case "UnifiedRelations":
                     int? direction = diItem.GetInteger("Direction");
-                    if (direction == (int)RelationshipDirection.Incoming)
+                    if (direction == (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent)
                     {
                         throw new InvalidOperationException("Only relations of Direction = 2 should be handled");
                     }

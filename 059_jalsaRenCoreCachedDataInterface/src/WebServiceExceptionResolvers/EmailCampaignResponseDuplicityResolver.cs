@@ -17,7 +17,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
         {
             // An incoming relation keeps the related item in ItemGUID1, any other direction in
             // ItemGUID2.
-            var relatedItemGuid = Convert.ToInt32(localItem["Direction"]) == (int)RelationshipDirection.Incoming ? (Guid)localItem["ItemGUID1"] : (Guid)localItem["ItemGUID2"];
+            var relatedItemGuid = Convert.ToInt32(localItem["Direction"]) == (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent ? (Guid)localItem["ItemGUID1"] : (Guid)localItem["ItemGUID2"];
             localStore.DeleteItemWithRelations(relatedItemGuid, "Journal");
             return true;
         }

@@ -47,7 +47,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
         /// </summary>
         protected void ReassignItemRelations(Guid sourceItemGuid, Guid destinationItemGuid)
         {
-            OutlookItem[] relationItems = new jalsaRen.Core.Data.RelationsManager(localStore).GetRelationItems(sourceItemGuid, throwExceptionIfMissing: true);
+            OutlookItem[] relationItems = new jalsaRen.Core.Data.RelationsManager(localStore).GetRelationItems(sourceItemGuid);
             if ((relationItems != null) && (relationItems.Length != 0))
             {
                 foreach (OutlookItem item in relationItems)

@@ -94,7 +94,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 
             // Clearing works only for a known nullable column; a missing or non-nullable column
             // leaves the conflict unresolved.
-            DatabaseColumn databaseColumn = localStore.GetFields(localItem.FolderName).Where(x => x.ColumnName == ColumnName).SingleOrDefault();
+            jalsaRen.Core.Data.DatabaseColumn databaseColumn = localStore.GetFields(localItem.FolderName).Where(x => x.ColumnName == ColumnName).SingleOrDefault();
             if ((databaseColumn == null) || !databaseColumn.Nullable)
             {
                 return false;

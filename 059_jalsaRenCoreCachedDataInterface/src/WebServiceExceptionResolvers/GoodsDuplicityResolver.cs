@@ -50,8 +50,8 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
             // When the server copy cannot be loaded, the message names its owner instead; the
             // owner must be present locally or this throws.
             Message = foundRemoteItem == null
-                ? string.Format(ResourceManager.GetResourceString("Duplicate_GoodsItem_Permissions_Warning"), uniqueAlias, itemOwner.FileAs)
-                : string.Format(ResourceManager.GetResourceString("Duplicate_GoodsItem_Warning"), uniqueAlias);
+                ? string.Format(jalsaRen.Core.GUI.ResourceManager.GetResourceString("Duplicate_GoodsItem_Permissions_Warning"), uniqueAlias, itemOwner.FileAs)
+                : string.Format(jalsaRen.Core.GUI.ResourceManager.GetResourceString("Duplicate_GoodsItem_Warning"), uniqueAlias);
 
             return true;
         }

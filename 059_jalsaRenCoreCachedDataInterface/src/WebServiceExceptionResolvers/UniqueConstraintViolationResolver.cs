@@ -56,7 +56,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 
             // A null value becomes "N/A"; otherwise a unique suffix is appended or increased, so
             // repeated clashes keep producing new values.
-            itemField.Value = itemField.Value == null ? "N/A" : Utility.AppendOrIncreaseUniqueSuffix((string)itemField.Value);
+            itemField.Value = itemField.Value == null ? "N/A" : jalsaRen.Core.Utility.AppendOrIncreaseUniqueSuffix((string)itemField.Value);
             this.SetFieldAliasValue(ColumnName, itemField.Value);
 
             return true;

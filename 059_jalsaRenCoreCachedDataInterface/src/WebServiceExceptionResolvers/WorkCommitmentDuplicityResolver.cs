@@ -18,7 +18,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
 
             // An incoming relation keeps the commitment in ItemGUID1, any other direction in
             // ItemGUID2.
-            if (Convert.ToInt32(localItem["Direction"]) == (int)RelationshipDirection.Incoming)
+            if (Convert.ToInt32(localItem["Direction"]) == (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent)
             {
                 remoteWorkCommitmentGuid = (Guid)localItem["ItemGUID1"];
             }

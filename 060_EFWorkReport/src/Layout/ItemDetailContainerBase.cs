@@ -19,6 +19,8 @@ using jalsaRen.Core.GUI.Layout;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Helpers;
 using EFWorkReport.Controls;
+using DateTimePickerInitValueType = jalsaRen.Core.GUI.DateTimePickerInitValueType;
+using CategorizationHelper = jalsaRen.Core.OutlookAccess.Helpers.CategorizationHelper;
 
 // ReSharper disable once CheckNamespace
 namespace EFWorkReport.Layout
@@ -258,7 +260,7 @@ namespace EFWorkReport.Layout
 				return;
 			}
 
-			CategoryHelper.AddCalendarCategory(OutlookApplicationManager.Instance, id, "WorkReports");
+			CategorizationHelper.AddCalendarCategory(OutlookApplicationManager.Instance, id, "WorkReports");
 		}
 
 		/// <summary>
@@ -545,7 +547,7 @@ namespace EFWorkReport.Layout
 			this.dtpDate.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right));
 			this.dtpDate.EditValue = null;
 			this.dtpDate.Field = "Date";
-			this.dtpDate.InitValue = ((jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType)(jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentDate));
+			this.dtpDate.InitValue = ((jalsaRen.Core.GUI.DateTimePickerInitValueType)(jalsaRen.Core.GUI.DateTimePickerInitValueType.CurrentDate));
 			this.dtpDate.Location = new System.Drawing.Point(391, 59);
 			this.dtpDate.MinimumSize = new System.Drawing.Size(80, 20);
 			this.dtpDate.Name = "dtpDate";
@@ -571,7 +573,7 @@ namespace EFWorkReport.Layout
 			this.edtTo.DateTimeDataType = ((jalsaRen.Core.Enums.DateTimeDataType)(jalsaRen.Core.Enums.DateTimeDataType.DateTime));
 			this.edtTo.EditValue = null;
 			this.edtTo.Field = "ToTime";
-			this.edtTo.InitValue = ((jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType)(jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentTime));
+			this.edtTo.InitValue = ((jalsaRen.Core.GUI.DateTimePickerInitValueType)(jalsaRen.Core.GUI.DateTimePickerInitValueType.CurrentTime));
 			this.edtTo.IsDateVisible = false;
 			this.edtTo.Location = new System.Drawing.Point(591, 59);
 			this.edtTo.Name = "edtTo";

@@ -134,7 +134,7 @@ namespace EFMarketing.Layout
       this.nboTargetGroup.Size = new System.Drawing.Size(194, 20);
       this.nboTargetGroup.TabIndex = 6;
       this.nboTargetGroup.TabStop = false;
-      this.nboTargetGroup.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+      this.nboTargetGroup.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // nboRevenues
             // 
@@ -179,7 +179,7 @@ namespace EFMarketing.Layout
                         | System.Windows.Forms.AnchorStyles.Right)));
       this.dtpStart.EditValue = null;
       this.dtpStart.Field = "RealStart";
-      this.dtpStart.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
+      this.dtpStart.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.None;
       this.dtpStart.Location = new System.Drawing.Point(423, 35);
       this.dtpStart.MinimumSize = new System.Drawing.Size(80, 20);
       this.dtpStart.Name = "dtpStart";
@@ -209,7 +209,7 @@ namespace EFMarketing.Layout
       this.nboID.Properties.ReadOnly = true;
       this.nboID.Size = new System.Drawing.Size(273, 20);
       this.nboID.TabIndex = 1;
-      this.nboID.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+      this.nboID.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // txtName
             // 
@@ -250,7 +250,7 @@ namespace EFMarketing.Layout
       this.nboPeopleUnsubscribed.Size = new System.Drawing.Size(159, 20);
       this.nboPeopleUnsubscribed.TabIndex = 10;
       this.nboPeopleUnsubscribed.TabStop = false;
-      this.nboPeopleUnsubscribed.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+      this.nboPeopleUnsubscribed.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // nboEmailsViewed
             // 
@@ -269,7 +269,7 @@ namespace EFMarketing.Layout
       this.nboEmailsViewed.Size = new System.Drawing.Size(159, 20);
       this.nboEmailsViewed.TabIndex = 9;
       this.nboEmailsViewed.TabStop = false;
-      this.nboEmailsViewed.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+      this.nboEmailsViewed.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // nboEmailsDelivered
             // 
@@ -288,7 +288,7 @@ namespace EFMarketing.Layout
       this.nboEmailsDelivered.Size = new System.Drawing.Size(159, 20);
       this.nboEmailsDelivered.TabIndex = 8;
       this.nboEmailsDelivered.TabStop = false;
-      this.nboEmailsDelivered.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+      this.nboEmailsDelivered.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // nboEmailsSent
             // 
@@ -307,7 +307,7 @@ namespace EFMarketing.Layout
       this.nboEmailsSent.Size = new System.Drawing.Size(159, 20);
       this.nboEmailsSent.TabIndex = 7;
       this.nboEmailsSent.TabStop = false;
-      this.nboEmailsSent.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+      this.nboEmailsSent.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
             // 
             // picPicture
             // 
@@ -421,7 +421,7 @@ namespace EFMarketing.Layout
                 AddressStreet, AddressPostalCode, AddressCity 
                 FROM [MarketingList] 
                 WHERE MarketingGUID = '{0}' AND ItemState <> '{1}'",
-        this.ItemGuid, (int)ObjectItemState.Deleted);
+        this.ItemGuid, (int)ItemState.isRemoved);
 
       Hashtable args = new Hashtable(3)
       {
@@ -528,7 +528,7 @@ namespace EFMarketing.Layout
       // receive the mail.
       var columns = string.Format(@"[MarketingGUID] = @MarketingGUID AND 
                   [Email1Address] IS NOT NULL AND 
-                  [Email1Address] <> '' AND ItemState <> {0}", (int)ObjectItemState.Deleted);
+                  [Email1Address] <> '' AND ItemState <> {0}", (int)ItemState.isRemoved);
       var parameters = new DbQueryParameter("@MarketingGUID", this.DataItem.ItemGuid).ConvertToArray();
       var items = this.ItemStore.SearchItems(columns, "MarketingList", parameters);
       var marketingList = new List<jalsaRen.Core.Api.Emailkampanecz.Models.Contact>();

@@ -45,7 +45,7 @@ namespace EFMarketing.Layout
 
       #region constructor
 
-      internal EditMarketingListHeaderButtonDescriptor(ModernItemDetailContainer modernItemDetailContainer) : base(null, "MarketingList")
+      internal EditMarketingListHeaderButtonDescriptor(ModernItemDetailContainer modernItemDetailContainer) : base((string)null, "MarketingList")
       {
         _modernItemDetailContainer = modernItemDetailContainer;
         //subscribe to recalculate caption when marketing list is assigned or unsassigned (existing marketing list is shown or created marketing list is shown)
@@ -161,7 +161,7 @@ namespace EFMarketing.Layout
 
     private HeaderButtonDescriptor CreateStartMailMergeButtonDescriptor()
     {
-      var startMailMergeButtonDescriptor = new HeaderButtonDescriptor(MailMerge, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.WordEmailMerge);
+      var startMailMergeButtonDescriptor = new HeaderButtonDescriptor(MailMerge, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, restrictedByFunctionality: Functionality.WordEmailMerge);
       // Mail merge and bulk e-mail buttons are mutually exclusive: exactly one is visible
       // depending on whether the type is an e-mail campaign.
       ItemTypeControl.EditValueChanged += (sender, e) => UpdateStartMailMergeButtonDescriptorVisibility();
@@ -180,7 +180,7 @@ namespace EFMarketing.Layout
     {
       // Shares the mail merge captions and icon; only the action, functionality and visibility
       // rule differ.
-      var sendBulkEmailButtonDescriptor = new HeaderButtonDescriptor(SendBulkEmailThroughEmailkampane, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.ProfessionalEmailCampaigns);
+      var sendBulkEmailButtonDescriptor = new HeaderButtonDescriptor(SendBulkEmailThroughEmailkampane, "START_MAIL_MERGE", "SendMail", "START_MAIL_MERGE_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, restrictedByFunctionality: Functionality.ProfessionalEmailCampaigns);
       ParentItemDetailForm.DataItemCreatedChanged += (sender, e) => UpdateSendBulkEmailButtonStatus();
       ItemTypeControl.EditValueChanged += (sender, e) => UpdateSendBulkEmailButtonVisibility();
       // Both status and visibility are set up front because the handlers above fire only on later
@@ -208,7 +208,7 @@ namespace EFMarketing.Layout
     {
       // A new settings manager is built on every click, so statistics always use current global
       // settings.
-      var checkMarketingResultsButtonDescriptor = new HeaderButtonDescriptor(() => EFMarketingModule.ShowCampaignStatistics(ItemStore, DataItem, new GlobalSettingsManager(ItemStore, null), this), "CheckMarketingResults", "MarketingStatistics", "CheckMarketingResults_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, functionality: Functionality.ProfessionalEmailCampaignsAdvancedStatistics);
+      var checkMarketingResultsButtonDescriptor = new HeaderButtonDescriptor(() => EFMarketingModule.ShowCampaignStatistics(ItemStore, DataItem, new GlobalSettingsManager(ItemStore, null), this), "CheckMarketingResults", "MarketingStatistics", "CheckMarketingResults_TOOLTIP", typeof(ModernItemDetailContainer).Assembly, restrictedByFunctionality: Functionality.ProfessionalEmailCampaignsAdvancedStatistics);
       ParentItemDetailForm.DataItemCreatedChanged += (sender, e) => UpdateCheckMarketingResultsButtonDescriptorEnabled();
       UpdateCheckMarketingResultsButtonDescriptorEnabled();
       return checkMarketingResultsButtonDescriptor;

@@ -10,6 +10,7 @@ namespace DorveZa.Layout
     using DevExpress.XtraEditors;
     using System;
     using System.ComponentModel;
+using ValidatorTypes = jalsaRen.Core.GUI.ValidatorTypes;
 
     /// <summary>
     /// This is the staff detail panel; cboType is exposed as the item type selector for the base
@@ -479,7 +480,7 @@ namespace DorveZa.Layout
             this.txtRemainingDaysOfHoliday.Properties.ReadOnly = true;
             this.txtRemainingDaysOfHoliday.Size = new System.Drawing.Size(171, 20);
             this.txtRemainingDaysOfHoliday.TabIndex = 21;
-            this.txtRemainingDaysOfHoliday.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+            this.txtRemainingDaysOfHoliday.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
             // 
             // cboDateOfSalary
             // 
@@ -507,7 +508,7 @@ namespace DorveZa.Layout
             this.nbxHolidayLength.Size = new System.Drawing.Size(171, 20);
             this.nbxHolidayLength.TabIndex = 20;
             this.nbxHolidayLength.UseCustomEditMask = true;
-            this.nbxHolidayLength.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+            this.nbxHolidayLength.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
             // 
             // tbxHealthInsurance
             // 

@@ -90,7 +90,7 @@ namespace EFGoods.Layout {
             this.nbxInventoryCount.Properties.MaskSettings.Set("mask", "##############0.00");
             this.nbxInventoryCount.Size = new System.Drawing.Size(152, 20);
             this.nbxInventoryCount.TabIndex = 10;
-            this.nbxInventoryCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+            this.nbxInventoryCount.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
             // 
             // txtDescription
             // 

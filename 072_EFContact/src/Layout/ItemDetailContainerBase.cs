@@ -150,7 +150,7 @@ namespace EFContact.Layout
 				this.txtWWW.Text = selectedCompany.GetString(OutlookFieldNames.WebPage);
 			}
 
-			CopyAddressHelper helper = new CopyAddressHelper(this.ItemStore, selectedCompany, this.businessAddressControlsWrapper, LayoutSets.Contacts);
+			CopyAddressHelper helper = new CopyAddressHelper(this.ItemStore, selectedCompany, this.businessAddressControlsWrapper, jalsaRen.Core.Constants.Tables.Contacts);
 			if (!helper.CanCopy())
 			{
 				return;
@@ -214,12 +214,12 @@ namespace EFContact.Layout
 			{
 				// The Prefix text is derived from the PrefixEn enum Guid, so it follows the chosen
 				// enum entry.
-				item[OutlookFieldNames.Prefix] = manager.GetEnumValue(item.GetGuid(OutlookFieldNames.PrefixEn).Value, EnumerationTypes.PrefixType);
+				item[OutlookFieldNames.Prefix] = manager.GetEnumValue(item.GetGuid(OutlookFieldNames.PrefixEn).Value, "PrefixType");
 			}
 
 			if (item[OutlookFieldNames.SuffixEn] != null)
 			{
-				item[OutlookFieldNames.Suffix] = manager.GetEnumValue(item.GetGuid(OutlookFieldNames.SuffixEn).Value, EnumerationTypes.SuffixType);
+				item[OutlookFieldNames.Suffix] = manager.GetEnumValue(item.GetGuid(OutlookFieldNames.SuffixEn).Value, "SuffixType");
 			}
 		}
 

@@ -19,6 +19,7 @@ using DevExpress.Utils.Menu;
 using System.Windows.Forms;
 using jalsaRen.Core.Resources;
 using DataLoadEventArgs = jalsaRen.Core.GUI.Grid.DataLoadEventArgs;
+using ResourceManager = jalsaRen.Resources.ResourceManager;
 
 namespace SoldaTia.Controls
 {
@@ -186,7 +187,7 @@ namespace SoldaTia.Controls
 							return false;
 						}
 
-                        if (ControlPermissions.GetControlPermissionType(individualDiscountOutlookItem, keyFieldToCheck) != ControlPermissionType.Enabled)
+                        if (ControlPermissions.GetControlPermissionType(individualDiscountOutlookItem, keyFieldToCheck, false) != ControlPermissionType.Enabled)
                         {
                             return false;
                         }

@@ -87,6 +87,14 @@ namespace ObmeRex.Layout
             private readonly ModernItemDetailContainer modernItemDetailContainer;
             private IRelationGridTabPage teamRelationGridTabDescriptor;
 
+            public EditTeamHeaderButtonDescriptor(ModernItemDetailContainer modernItemDetailContainer) : base((string)null, "TeamRoles")
+            {
+                this.modernItemDetailContainer = modernItemDetailContainer;
+                modernItemDetailContainer.ParentItemDetailForm.DataItemCreatedChanged += this.OnStateChanged;
+                modernItemDetailContainer.ParentItemDetailForm.AfterRefreshed += this.OnFormRefreshed;
+                this.UpdateEnabled();
+            }
+
             /// <summary>
             /// Resolved lazily and cached, so the relation lookup and the RecordsCountChanged
             /// subscription happen at most once per descriptor. The first read throws if no team

@@ -28,6 +28,7 @@ namespace ObmeRex.Layout
 	using jalsaRen.Core.Interfaces;
 	using jalsaRen.Core.Data.Helpers;
 	using ObmeRex.Controls;
+using DateTimePickerInitValueType = jalsaRen.Core.GUI.DateTimePickerInitValueType;
 
     public class ItemDetailContainerBase : jalsaRen.Core.GUI.Base.ItemDetailContainerBase
     {
@@ -280,7 +281,7 @@ namespace ObmeRex.Layout
 			if (!ItemStore.UserLicenseHelper.IsFunctionalityRestrictedByLoadedLicense(Functionality.SubProjects))
 			{
 				srtSuperiorProject.SetCurrentRelationInfo(args.ParentItemGuid);
-				srtSuperiorProject.MakeNotChanged();
+				((jalsaRen.Core.GUI.Interfaces.IIsChanged)srtSuperiorProject).MakeNotChanged();
 			}
 			new ProjectsCopyManager(ItemStore).CopyAddtionalFields(args.ParentItemDataProvider, this, true);
 		}
@@ -777,7 +778,7 @@ namespace ObmeRex.Layout
 			nbxEstimatedWorkHours.Properties.Mask.UseMaskAsDisplayFormat = true;
 			nbxEstimatedWorkHours.Size = new System.Drawing.Size(161, 20);
 			nbxEstimatedWorkHours.TabIndex = 7;
-			nbxEstimatedWorkHours.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+			nbxEstimatedWorkHours.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
 			// 
 			// crbEstimatedOtherExpenses
 			// 
@@ -807,7 +808,7 @@ namespace ObmeRex.Layout
 			jalsaRenNBEstimatedMargin.Properties.Mask.UseMaskAsDisplayFormat = true;
 			jalsaRenNBEstimatedMargin.Size = new System.Drawing.Size(155, 20);
 			jalsaRenNBEstimatedMargin.TabIndex = 11;
-			jalsaRenNBEstimatedMargin.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+			jalsaRenNBEstimatedMargin.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
 			// 
 			// dtpProjectStart
 			// 
@@ -915,7 +916,7 @@ namespace ObmeRex.Layout
 			tbxHID.Size = new System.Drawing.Size(208, 20);
 			tbxHID.TabIndex = 1;
 			tbxHID.TabStop = false;
-			tbxHID.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+			tbxHID.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
 			// 
 			// txtProjectName
 			// 
@@ -952,7 +953,7 @@ namespace ObmeRex.Layout
 			nbxTotalWorkHours.Properties.Mask.UseMaskAsDisplayFormat = true;
 			nbxTotalWorkHours.Size = new System.Drawing.Size(227, 20);
 			nbxTotalWorkHours.TabIndex = 14;
-			nbxTotalWorkHours.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+			nbxTotalWorkHours.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
 			// 
 			// crbPrice
 			// 
@@ -1036,7 +1037,7 @@ namespace ObmeRex.Layout
 			jalsaRenNBMargin.Properties.Mask.UseMaskAsDisplayFormat = true;
 			jalsaRenNBMargin.Size = new System.Drawing.Size(221, 20);
 			jalsaRenNBMargin.TabIndex = 18;
-			jalsaRenNBMargin.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+			jalsaRenNBMargin.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
 			// 
 			// nbxDelay
 			// 
@@ -1130,7 +1131,7 @@ namespace ObmeRex.Layout
 			jalsaRenNBLicensesCount.Properties.Mask.UseMaskAsDisplayFormat = true;
 			jalsaRenNBLicensesCount.Size = new System.Drawing.Size(236, 20);
 			jalsaRenNBLicensesCount.TabIndex = 25;
-			jalsaRenNBLicensesCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+			jalsaRenNBLicensesCount.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
 			// 
 			// dtpInvoiceDate
 			// 
@@ -1182,7 +1183,7 @@ namespace ObmeRex.Layout
 			nbxPaymentMaturity.Properties.Mask.UseMaskAsDisplayFormat = true;
 			nbxPaymentMaturity.Size = new System.Drawing.Size(204, 20);
 			nbxPaymentMaturity.TabIndex = 23;
-			nbxPaymentMaturity.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+			nbxPaymentMaturity.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
 			// 
 			// crbEstimatedProfit
 			// 

@@ -15,6 +15,11 @@ namespace jalsaRen.Core.Enums
     leTrace = 9,
     leDebug = 0,
     leWarning = 1,
-    leError = 2
+    leError = 2,
+    // The same levels under the names that the synchronization code uses (information is logged as debug).
+    Debug = leDebug,
+    Information = leDebug,
+    Warning = leWarning,
+    Error = leError
   }
 }

@@ -6,6 +6,10 @@ namespace jalsaRen.Core.Enums
   public enum OfficeVersionType
   {
     /// <summary>
+    /// Express edition (the add-in hides its relation tabs there); before every numbered version.
+    /// </summary>
+    Express = 0,
+    /// <summary>
     /// Version 2003.
     /// </summary>
     Office2003 = 11,

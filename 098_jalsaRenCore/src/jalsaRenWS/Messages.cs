@@ -116,11 +116,20 @@ namespace jalsaRen.Core.jalsaRenWS {
     [XmlInclude(typeof(ItemResponse))]
     [XmlInclude(typeof(LoginResponse))]
     [XmlInclude(typeof(TriggerResponse))]
+    [XmlInclude(typeof(EmailCampaignAccountResponse))]
     public partial class GeneralResponse {
         public enReturnCode ReturnCode { get; set; }
         public string Description { get; set; }
         public string UserFriendlyDescription { get; set; }
         public DictionaryEntry[] Parameters { get; set; }
+    }
+
+    /// <remarks/>
+    [Serializable]
+    [XmlType(Namespace="http://tempuri.org/")]
+    public partial class EmailCampaignAccountResponse : GeneralResponse {
+        public string Account { get; set; }
+        public string Hash { get; set; }
     }
 
     /// <remarks/>

@@ -151,9 +151,9 @@ namespace jalsaRen.Core.jalsaRenWS {
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/CreateEmailCampaignAccount", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public GeneralResponse CreateEmailCampaignAccount(System.Guid SID, string email, string regionTwoLetterISO) {
+        public EmailCampaignAccountResponse CreateEmailCampaignAccount(System.Guid SID, string email, string regionTwoLetterISO) {
             object[] results = this.Invoke("CreateEmailCampaignAccount", new object[] {SID, email, regionTwoLetterISO});
-            return ((GeneralResponse)(results[0]));
+            return ((EmailCampaignAccountResponse)(results[0]));
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetDataFromPohodaForImport", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -39,5 +39,23 @@ namespace jalsaRen.Core.OutlookAccess.Helpers
                 itemBase.AddCategory(categoryItem.CategoryName);
             }
         }
+
+        /// <summary>
+        /// Tags the calendar entry of a CRM item (found by its Outlook entry ID) with the module caption
+        /// of its folder and saves it; an entry that is not an appointment is left alone.
+        /// </summary>
+        public static void AddCalendarCategory(IOutlookApplication application, string entryId, string folderName)
+        {
+            using (var appointmentItem = application.GetItemByEntryId(entryId) as AppointmentItem)
+            {
+                if (appointmentItem == null)
+                {
+                    return;
+                }
+
+                appointmentItem.AddCalendarCategory(folderName, "FOLDER_OUTLOOK_CAPTION");
+                appointmentItem.Save();
+            }
+        }
     }
 }

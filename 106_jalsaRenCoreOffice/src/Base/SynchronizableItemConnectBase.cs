@@ -582,7 +582,7 @@ namespace jalsaRen.Core.Office.Base
 
                         if (jalsaRenItem != null)
                         {
-                            itemStore.ExecuteSaveToOutlookTriggers(jalsaRenItem, outlookApplication);
+                            ((IOutlookItemStore)itemStore).ExecuteSaveToOutlookTriggers(jalsaRenItem, outlookApplication);
                         }
                     }
                 }

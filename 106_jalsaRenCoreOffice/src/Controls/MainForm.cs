@@ -289,22 +289,22 @@ namespace jalsaRen.Core.Office.Controls
       string iconName;
       switch (status)
       {
-        case ConnectionStatusEnum.OnLine:
+        case ConnectionStatusEnum.csConnected:
           iconName = "AgentOnline";
           // The Connecting case keeps the previous state text and only swaps the icon.
           this.SetState("Connected");
           break;
 
-        case ConnectionStatusEnum.Connecting:
+        case ConnectionStatusEnum.csConnecting:
           iconName = "AgentConnecting";
           break;
 
-        case ConnectionStatusEnum.OffLine:
+        case ConnectionStatusEnum.csOffline:
           iconName = "AgentOffline";
           this.SetState("Offline");
           break;
 
-        case ConnectionStatusEnum.Error:
+        case ConnectionStatusEnum.csError:
           iconName = "AgentError";
           this.SetState("Error");
           break;

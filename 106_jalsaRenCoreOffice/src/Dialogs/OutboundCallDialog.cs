@@ -40,7 +40,7 @@ namespace jalsaRen.Core.Office
 		{
 			base.OnDialogFirstActivation();
 
-			if (phoneCall.CallState == CallState.Busy)
+			if (phoneCall.CallState == CallState.Disconnected)
 			{
 				soundPlayer.PlayBusyTone();
 			}
@@ -52,7 +52,7 @@ namespace jalsaRen.Core.Office
 
 		protected override void CheckCallStatus()
 		{
-			if (phoneCall.CallState != CallState.Closed) return;
+			if (phoneCall.CallState != CallState.Idle) return;
 			Close();
 		}
 	}

@@ -23,6 +23,8 @@ using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.OutlookAccess.Helpers;
 using DataTable = System.Data.DataTable;
+using CategorizationHelper = jalsaRen.Core.OutlookAccess.Helpers.CategorizationHelper;
+using DateTimePickerInitValueType = jalsaRen.Core.GUI.DateTimePickerInitValueType;
 
 namespace EFJournal.Layout
 {
@@ -223,7 +225,7 @@ namespace EFJournal.Layout
 			{
 				return;
 			}
-			CategoryHelper.AddCalendarCategory(OutlookApplicationManager.Instance, journalCalendarEntryId, "Journal");
+			CategorizationHelper.AddCalendarCategory(OutlookApplicationManager.Instance, journalCalendarEntryId, "Journal");
 		}
 
 		protected void OnGiveFocusToCustomControl(object sender, GenericEventArgs<Control> e)

@@ -272,7 +272,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Shared look settings of bar managers.</summary>
-    public class BarAndDockingController : Component
+    public class BarAndDockingController : Component, ISupportInitialize
     {
         private static BarAndDockingController defaultController;
         public BarAndDockingController() { }
@@ -296,7 +296,7 @@ namespace DevExpress.XtraBars
         public PopupControl(IContainer container) : this() { container?.Add(this); }
     }
 
-    public class PopupMenuBase : PopupControl, IDXDropDownControl
+    public class PopupMenuBase : PopupControl, IDXDropDownControl, ISupportInitialize
     {
         private BarManager manager;
         private ContextMenuStrip shown;
@@ -328,6 +328,8 @@ namespace DevExpress.XtraBars
         /// <summary>The menu is built from its links each time it is shown, so there is nothing to defer between these calls.</summary>
         public void BeginUpdate() { }
         public void EndUpdate() { }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
 
         internal bool RaisePopup()
         {

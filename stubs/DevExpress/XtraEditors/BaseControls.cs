@@ -45,7 +45,8 @@ namespace DevExpress.XtraEditors
         public static void Apply(Control c, AppearanceObject a)
         {
             if (a == null) return;
-            if (a.Options.UseBackColor && !a.BackColor.IsEmpty) c.BackColor = a.BackColor;
+            // A plain text box cannot be see-through: a transparent colour leaves it as it is.
+            if (a.Options.UseBackColor && !a.BackColor.IsEmpty && (a.BackColor.A == 255 || !(c is TextBoxBase))) c.BackColor = a.BackColor;
             if (a.Options.UseForeColor && !a.ForeColor.IsEmpty) c.ForeColor = a.ForeColor;
             if (a.Options.UseFont) c.Font = a.Font;
         }

@@ -751,6 +751,8 @@ namespace DevExpress.XtraEditors
     public class CheckEdit : BaseEdit
     {
         readonly CheckBox box = new CheckBox { Dock = DockStyle.Fill, AutoSize = false };
+        /// <summary>Lets a layout item size itself to the check box's text (a layout hint only here).</summary>
+        public bool AutoSizeInLayoutControl { get; set; }
         bool syncing;
         public CheckEdit()
         {

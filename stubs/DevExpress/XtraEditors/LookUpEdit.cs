@@ -322,8 +322,10 @@ namespace DevExpress.XtraEditors
         public class ScrollBarInfo { public ScrollBarInfo(bool visible, int width) { Visible = visible; Width = width; } public bool Visible { get; } public int Width { get; } }
     }
 
-    public class BaseListBoxControl : BaseStyleControl
+    public class BaseListBoxControl : BaseStyleControl, System.ComponentModel.ISupportInitialize
     {
+        public virtual void BeginInit() { }
+        public virtual void EndInit() { }
         protected readonly ListBox list;
         public Padding ItemPadding { get; set; }
         /// <summary>State of the list's scroll bars.</summary>

@@ -86,7 +86,7 @@ namespace DevExpress.XtraLayout
     }
     public class OptionsCustomizationForm
     {
-        public System.Drawing.Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
+        public System.Drawing.Rectangle? DesignTimeCustomizationFormPositionAndSize { get; set; }
         public bool ShowPropertyGrid { get; set; }
         public bool AllowHandleDeleteKey { get; set; } = true;
     }

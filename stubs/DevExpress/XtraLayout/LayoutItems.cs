@@ -27,7 +27,7 @@ namespace DevExpress.XtraLayout
     public class BaseLayoutItemOptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } }
 
     /// <summary>Base of all layout items.</summary>
-    public abstract class BaseLayoutItem : Component
+    public abstract class BaseLayoutItem : Component, System.ComponentModel.ISupportInitialize
     {
         string text = "";
         Point location;

@@ -29,6 +29,7 @@ namespace Microsoft.Vbe.Interop.Forms
     public interface IControl
     {
         string Name { get; set; }
+        float Height { get; set; }
         int _GethWnd();
     }
 }

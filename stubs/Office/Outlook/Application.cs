@@ -135,6 +135,7 @@ namespace Microsoft.Office.Interop.Outlook
         public NameSpace Session => this;
         public OlObjectClass Class => OlObjectClass.olNamespace;
         public string Type => "MAPI";
+        public string CurrentProfileName => "Outlook";
         public string StoreID { get; }
         public Folders Folders { get; }
         public Recipient CurrentUser { get; }

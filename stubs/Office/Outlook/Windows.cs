@@ -126,8 +126,11 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class Explorer : _Explorer, ExplorerEvents_10_Event, ExplorerEvents_Event
+    public class Explorer : _Explorer, ExplorerEvents_10_Event, ExplorerEvents_Event, System.Windows.Forms.IWin32Window
     {
+        /// <summary>The window the host shows this explorer in (zero until the host has one).</summary>
+        public IntPtr Handle { get; set; }
+
         private ExplorerEvents_SelectionChangeEventHandler selectionChangeOld;
         private ExplorerEvents_FolderSwitchEventHandler folderSwitchOld;
 

@@ -87,7 +87,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
         }
 
         public Dictionary<string, Type> GetFieldsTypes()
-            => GridDataProviderHelper.GetColumnsWithTypes(itemStore, tableView, IsCategoriesColumnGrouped(), includeActiveFilterRelatedFieds: true);
+            => GridDataProviderHelper.GetColumnsWithTypes(itemStore, tableView, IsCategoriesColumnGrouped());
 
         #endregion IGridDataProvider
 
@@ -492,7 +492,7 @@ namespace jalsaRen.Core.GUI.Grid.Data
         }
 
         private string[] GetColumnsListForQuery()
-            => GridDataProviderHelper.GetColumns(tableView, includeActiveFilterRelatedFieds: true).ToArray();
+            => GridDataProviderHelper.GetColumns(tableView).ToArray();
 
         private TableColumn GetCompanyColumnDefinition(string folderName)
         {

@@ -13,7 +13,7 @@ namespace ZalteVel.Controls.Grids
         /// Provides data to the grid.
         /// </summary>
         /// <param name="args">Data load arguments.</param>
-        protected override object ProvideDataInternal(jalsaRen.Core.GUI.EventArgs.DataLoadEventArgs args)
+        protected override object ProvideDataInternal(DataLoadEventArgs args)
         {
             // Without a parent item or a view there is nothing to load, so the grid gets no data.
             if (RelationGridParent is null || TableView is null) return null;

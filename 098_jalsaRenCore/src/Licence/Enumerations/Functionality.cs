@@ -92,6 +92,12 @@ namespace jalsaRen.Core.Licence.Enumerations
     Unlimited,
     ShowWherePredicate,
     Import_SyncWithOutlookSupport,
+    // Functionalities that the Outlook and Excel add-ins check.
+    Documents,
+    FolderViews,
+    Export,
+    Tasks,
+    CalendarEnchanceViewWithGraphRepresentation,
 
     // The same functionalities under the names that the import and GUI code use.
     StandardWorkflow = WorkflowBasicDefinitions,

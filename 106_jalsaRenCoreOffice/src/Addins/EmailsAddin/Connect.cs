@@ -711,7 +711,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                     return false;
                 }
 
-                return FormManager.Instance.ItemStore.IsGdprRelevant(new ItemIdentificator(guid.Value, "Emails"));
+                return Library.IsGdprRelevant(FormManager.Instance.ItemStore, new ItemIdentificator(guid.Value, "Emails"));
             }
 
             return null;
@@ -896,7 +896,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                         using (var mailItem = (MailItem)inspector.GetCurrentItem())
                         {
                             var guid = new EmailsHelper(FormManager.Instance.ItemStore).GetStoredMailGuidByHash(mailItem.Hash);
-                            isGdprRelevant = guid.HasValue && FormManager.Instance.ItemStore.IsGdprRelevant(new ItemIdentificator(guid.Value, "Emails"));
+                            isGdprRelevant = guid.HasValue && Library.IsGdprRelevant(FormManager.Instance.ItemStore, new ItemIdentificator(guid.Value, "Emails"));
                         }
 
                         // Releasing the button removes the relation. For a GDPR-relevant mail, the
@@ -1162,7 +1162,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                     return Microsoft.Office.Core.MsoButtonState.msoButtonUp; // Selected item does not exist
                 }
 
-                if (!FormManager.Instance.ItemStore.IsGdprRelevant(new ItemIdentificator(guid.Value, "Emails")))
+                if (!Library.IsGdprRelevant(FormManager.Instance.ItemStore, new ItemIdentificator(guid.Value, "Emails")))
                 {
                     return Microsoft.Office.Core.MsoButtonState.msoButtonUp; // Button will be pressed only if all selected items are GDPR relevant
                 }

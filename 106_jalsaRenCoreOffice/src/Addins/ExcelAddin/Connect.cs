@@ -347,7 +347,7 @@ namespace jalsaRen.Core.Office.Addins.ExcelAddin
 					// explains the restriction instead of the normal text.
 					if (UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.Documents, out restriction))
 					{
-						return restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.SupportPortal);
+						return restriction.GetRestrictionUserFriendlyString(LicenseRestriction.MoreInfoTypeHint.Hyperlink);
 					}
                     return StaticCachedResourceStringManager.GetResourceString(System.Reflection.Assembly.GetExecutingAssembly(), "EXCEL_SAVE_TO_JALSAREN_SUPERTIP");
 				}

@@ -166,7 +166,7 @@ namespace DevExpress.XtraBars.Ribbon
         public int Count => Inner.Count;
         public BarItem this[int index] => Inner[index];
         public int Add(BarItem item) => Inner.Add(item);
-        public void AddRange(BarItem[] items) => Inner.AddRange(items);
+        public void AddRange(BarItem[] items) => Inner.AddRange(items.Where(i => i != null).ToArray()); // SearchEditItem is null here
         public void Remove(BarItem item) => Inner.Remove(item);
         public bool Contains(BarItem item) => Inner.Contains(item);
         public int IndexOf(BarItem item) => Inner.IndexOf(item);

@@ -92,7 +92,7 @@ namespace jalsaRen.Core.Office.Addins.TasksAddin.Controls
             // The view is cloned so that grid changes do not alter the shared table definition.
             this.tableView = this.tableDefinition[relation.TableViewName].Clone() as TableView;
 
-            this.InitGrid(relation, itemStore, this.tableView, itemParentControl, barManager);
+            this.InitGrid(itemStore, itemParentControl, relation, this.tableView);
         }
 
         public int GetRelatedRecordsCount()
@@ -109,14 +109,14 @@ namespace jalsaRen.Core.Office.Addins.TasksAddin.Controls
 
         private int GetRelatedRecordsCountInternal()
         {
-            // Only Bus views can be counted without bound data; Virt and any other source type
+            // Only Generated views can be counted without bound data; Synthetic and any other source type
             // throw.
-            if (this.tableView.DataSourceType == DataSourceType.Virt)
+            if (this.tableView.DataSourceType == DataSourceType.Synthetic)
             {
                 throw new NotImplementedException();
             }
 
-            if (this.tableView.DataSourceType == DataSourceType.Bus)
+            if (this.tableView.DataSourceType == DataSourceType.Generated)
             {
                 return GridDataProvider.GetCountRelatedItems();
             }
