@@ -23,6 +23,11 @@ namespace OutlookHost
             string click = ArgumentAfter(args, "-click");
             string exitAfter = ArgumentAfter(args, "-exit-after");
 
+            if (!excel)
+            {
+                RegisterOutlook();
+            }
+
             object application;
             object context;
             string ribbonId;
@@ -73,6 +78,26 @@ namespace OutlookHost
             return ribbon.Failures;
         }
 
+        /// <summary>
+        /// An installed Outlook is found through its InstallRoot key and the version of OUTLOOK.EXE there: the host
+        /// registers its own folder, where the build puts a copy of the host under that name (version 16.0).
+        /// </summary>
+        private static void RegisterOutlook()
+        {
+            try
+            {
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Office\16.0\Outlook\InstallRoot"))
+                {
+                    key.SetValue("Path", AppDomain.CurrentDomain.BaseDirectory);
+                }
+            }
+            catch (UnauthorizedAccessException)
+            {
+                // Without rights to the machine's registry the add-in finds no Outlook and takes the oldest version's path.
+                Console.WriteLine("Outlook not registered (no rights to the machine registry)");
+            }
+        }
+
         private static string ArgumentAfter(string[] args, string name)
         {
             int i = Array.IndexOf(args, name);
@@ -90,6 +115,9 @@ namespace OutlookHost
         private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
 
         public int Failures { get; private set; }
+
+        /// <summary>Whether the last callback (not those it made in turn) threw.</summary>
+        private bool lastCallFailed;
 
         public HostRibbon(object addin, object context, string customUI)
         {
@@ -160,9 +188,8 @@ namespace OutlookHost
             bool pressed = element.Name.LocalName == "toggleButton" || element.Name.LocalName == "checkBox"
                 ? !(Call((string)element.Attribute("getPressed"), control) as bool? ?? false)
                 : false;
-            int failures = Failures;
             Call(onAction, control, pressed);
-            Console.WriteLine(onAction + "(" + control.Tag + ")" + (Failures == failures ? " done" : " failed"));
+            Console.WriteLine(onAction + "(" + control.Tag + ")" + (lastCallFailed ? " failed" : " done"));
         }
 
         private IRibbonControl CreateControl(XElement element)
@@ -199,12 +226,15 @@ namespace OutlookHost
             }
             try
             {
-                return method.Invoke(addin, arguments);
+                object result = method.Invoke(addin, arguments);
+                lastCallFailed = false;
+                return result;
             }
             catch (TargetInvocationException ex)
             {
                 Console.WriteLine("Callback " + name + " failed: " + ex.InnerException);
                 Failures++;
+                lastCallFailed = true;
                 return null;
             }
         }

@@ -8,7 +8,7 @@ namespace jalsaRen.Core.FormsCommon.Forms
         /// The buttons follow the Outlook item linked to the form's item: "synchronize" is down while
         /// the item is synchronized, "open" needs the Outlook item, "import" is for items not in Outlook yet.
         /// </summary>
-        private void UpdateOutlookRibbonButtonsState()
+        protected virtual void UpdateOutlookRibbonButtonsState()
         {
             using (var outlookItem = diItem == null ? null : Library.GetBaseItem(OutlookApplicationManager.Instance, diItem) as T)
             {

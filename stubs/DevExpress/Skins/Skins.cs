@@ -30,7 +30,8 @@ namespace DevExpress.Skins
     }
     public class SkinImage
     {
-        public Image Image { get; set; }
+        // The plain skin draws no images: an element's image is an empty glyph of the usual 14 px size.
+        public Image Image { get; set; } = new Bitmap(14, 14);
         public int ImageCount { get; set; } = 1;
         public ImageCollection GetImages() { var c = new ImageCollection(); c.AddImage(Image ?? new Bitmap(16, 16)); return c; }
     }

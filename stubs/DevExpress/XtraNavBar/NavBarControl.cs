@@ -241,7 +241,7 @@ namespace DevExpress.XtraNavBar
                 }
                 foreach (var link in g.ItemLinks.Where(l => l.Visible))
                 {
-                    var label = new LinkLabel { Text = link.Caption, Width = w, Enabled = link.Enabled, Padding = new System.Windows.Forms.Padding(12, 2, 0, 2), AutoSize = false, Height = 22, Tag = link };
+                    var label = new LinkLabel { Text = link.Caption, Width = w - 12, Enabled = link.Enabled, Margin = new System.Windows.Forms.Padding(15, 2, 3, 2), AutoSize = false, Height = 22, Tag = link }; // Mono clips a LinkLabel's text by its left padding
                     var l = link;
                     label.LinkClicked += (s, e) => { l.Item.RaiseLinkClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); };
                     flow.Controls.Add(label);

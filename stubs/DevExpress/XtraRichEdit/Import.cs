@@ -171,7 +171,8 @@ namespace DevExpress.XtraRichEdit.Internal
         {
             try
             {
-                using (var fs = File.OpenRead(fileName)) LoadDocument(fs, format);
+                // Shared for writing: a file another process is writing (a log) still loads.
+                using (var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) LoadDocument(fs, format);
                 return true;
             }
             catch (Exception e)
