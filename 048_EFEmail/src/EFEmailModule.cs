@@ -347,6 +347,60 @@ namespace EFEmail
             }
         }
 
+        /// <summary>
+        /// Path of the email file, downloaded from the server first when it is not stored locally.
+        /// A file loaded only to be attached to a new message leaves the email's offline state as
+        /// it is; one loaded to be opened or kept offline marks the email offline.
+        /// </summary>
+        private static string LoadMail(ILocalItemStore itemStore, OutlookItem emailItem, IProgressBarInterface progress, bool forNewMessage)
+        {
+            var path = AttachmentUtility.GetEmailLocalPath(emailItem);
+            if (CheckLocalEmail(emailItem))
+            {
+                return path;
+            }
+
+            if (ApplicationSettings.WorkOffline)
+            {
+                return null;
+            }
+
+            try
+            {
+                FileSystem.CreateDirectoryForFile(path);
+                using (var fileStore = new jalsaRen.Core.Synchronization.FileStore(itemStore))
+                {
+                    if (progress != null)
+                    {
+                        fileStore.OnDownloadProgress += (currentProgress, totalFileSize, fileName) => progress.UpdateProgress(currentProgress, totalFileSize, fileName);
+                        progress.ProgressDialogInit();
+                        progress.ProgressDialogShow();
+                    }
+
+                    if (!fileStore.LoadMostRecentAttachment(emailItem.ItemGuid, path))
+                    {
+                        return null;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogError("Unable to download e-mail to '" + path + "'", ex);
+                return null;
+            }
+            finally
+            {
+                progress?.ProgressDialogDestroy();
+            }
+
+            if (!forNewMessage)
+            {
+                AttachmentUtility.UpdateEmailOfflineState(itemStore, emailItem.ItemGuid, jalsaRen.Core.Enums.OfflineDocumentsStates.OFFLINE);
+            }
+
+            return path;
+        }
+
         private static string GetResourceString(string key)
         {
             return StaticCachedResourceStringManager.GetResourceString(typeof(EFEmailForm).Assembly, key);
@@ -532,7 +586,7 @@ namespace EFEmail
 
                 // Pending window messages are handled between downloads so the interface keeps
                 // responding during a long batch.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
             }
 
             // Listeners are notified once after the batch, even if it stopped early, so the

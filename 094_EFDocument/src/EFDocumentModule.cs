@@ -9,6 +9,7 @@ using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
+using Design = jalsaRen.Core.GUI.Common.Design;
 using jalsaRen.Core.GUI.Forms;
 using jalsaRen.Core.GUI.Interfaces;
 using jalsaRen.Core.GUI.Modules;
@@ -207,7 +208,7 @@ namespace EFDocument
             if (FileSystem.IsFileUsedByAnotherProcess(localPath))
                 return true;
 
-            FileCommander.OpenFile(localPath);
+            FileCommander.OpenFile(localPath, false);
 
             return true;
         }
@@ -392,7 +393,7 @@ namespace EFDocument
                 
             }
             // A locked temp file is left alone rather than deleted.
-            if (!FileSystem.IsFileLocked(tmpFilePath))
+            if (!FileSystem.IsFileUsedByAnotherProcess(tmpFilePath))
             {
                 try
                 {

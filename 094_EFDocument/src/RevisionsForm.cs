@@ -6,6 +6,8 @@ using jalsaRen.Core.GUI;
 using jalsaRen.Core.GUI.Bars;
 using jalsaRen.Core.GUI.Base;
 using jalsaRen.Core.GUI.Common;
+using Design = jalsaRen.Core.GUI.Common.Design;
+using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
 using jalsaRen.Core.GUI.Dialogs;
 using jalsaRen.Core.GUI.EventArgs;
 using jalsaRen.Core.GUI.Forms;
@@ -412,6 +414,7 @@ namespace EFDocument
         {
             this.components = new System.ComponentModel.Container();
             this.barManager = new jalsaRen.Core.GUI.Bars.BarManager(this.components);
+            this.styleController = new DevExpress.XtraEditors.StyleController(this.components);
             this.barAndDockingController = new DevExpress.XtraBars.BarAndDockingController(this.components);
             this.barDockControlTop = new DevExpress.XtraBars.BarDockControl();
             this.barDockControlBottom = new DevExpress.XtraBars.BarDockControl();
@@ -543,6 +546,7 @@ namespace EFDocument
 
         #endregion
         private IContainer components;
+        private DevExpress.XtraEditors.StyleController styleController;
         private jalsaRen.Core.GUI.Base.GridViewBase gvMain;
         private jalsaRen.Core.GUI.Grid.jalsaRenDataGrid gcMain;
         private jalsaRen.Core.GUI.Bars.BarManager barManager;

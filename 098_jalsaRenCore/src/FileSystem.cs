@@ -132,6 +132,24 @@ namespace jalsaRen.Core
     }
 
     /// <summary>
+    /// Copies the file to a new path in the temporary folder (keeping its extension) and returns that path.
+    /// </summary>
+    public static string CopyFileToTemp(string filePath)
+    {
+      var tempFile = GetRandomTempFilePath(Path.GetExtension(filePath));
+      CopyFile(filePath, tempFile, true);
+      return tempFile;
+    }
+
+    /// <summary>
+    /// True when the item's file can be put into the uploading temp folder: its temp file there is not held by another process.
+    /// </summary>
+    public static bool CanCopyFileToUploadingTempFolder(Guid itemGuid)
+    {
+      return !IsFileUsedByAnotherProcess(jalsaRen.Core.Data.AttachmentUtility.GetFileTempPath(itemGuid));
+    }
+
+    /// <summary>
     /// A new, not yet existing path in the temporary folder, with the given extension if any.
     /// </summary>
     public static string GetRandomTempFilePath(string extension = null)

@@ -153,7 +153,15 @@ namespace jalsaRen.Core.OutlookAccess
             result = this.activeExplorerHandle;
 
             EnumProc callBackProc = new EnumProc(this.EnumWindows);
-            EnumChildWindows(result, callBackProc, ref result);
+            try
+            {
+                EnumChildWindows(result, callBackProc, ref result);
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                // No user32 here (as under Mono): there is no embedded browser window to find.
+                return null;
+            }
 
             if (!result.Equals(IntPtr.Zero))
             {

@@ -528,6 +528,7 @@ namespace jalsaRen.Core.Office
 							OutlookEmbededExplorerHelper.GoToUrl(parameters["FolderName"] as string, (Action)parameters["Callback"]);
 							break;
 						}
+					case Enums.RemoteCommands.PrintItems:
 					case Enums.RemoteCommands.Print:
 						{
 							if (!CheckDatabase())
@@ -538,6 +539,10 @@ namespace jalsaRen.Core.Office
 							PrintRecords(win, parameters["ItemIdentificators"] as IList<ItemIdentificator>);
 							break;
 						}
+					case Enums.RemoteCommands.OpenRecord:
+					case Enums.RemoteCommands.OpenItem:
+					case Enums.RemoteCommands.ViewItem:
+					case Enums.RemoteCommands.EditItem:
 					case Enums.RemoteCommands.DisplayOutlookItem:
 						{
 							if (!CheckDatabase())
@@ -571,6 +576,10 @@ namespace jalsaRen.Core.Office
 							OpenRecord(itemGuid, folderName, parameters);
 							break;
 						}
+					case Enums.RemoteCommands.NewItem:
+					case Enums.RemoteCommands.LaunchNewItemForm:
+					case Enums.RemoteCommands.OpenRelatedItemForm:
+					case Enums.RemoteCommands.NewRecord:
 					case Enums.RemoteCommands.NewOutlookItem:
 						{
 							if (!CheckDatabase())
@@ -639,6 +648,7 @@ namespace jalsaRen.Core.Office
 						// The form is returned without being displayed here.
 						return true;
 
+					case Enums.RemoteCommands.CopyRecords:
 					case Enums.RemoteCommands.Copy:
 						if (!CheckDatabase())
 						{
@@ -655,10 +665,13 @@ namespace jalsaRen.Core.Office
 						MergeRecordsIntoNewRecord(parameters);
 						break;
 
+					case Enums.RemoteCommands.ConvertWmlToPdf:
+					case Enums.RemoteCommands.SaveWordFileAsPdf:
 					case Enums.RemoteCommands.ConvertWordDocumentToPdf:
 						ConvertWordDocumentToPdf(parameters);
 						break;
 
+					case Enums.RemoteCommands.ExecExcelImport:
 					case Enums.RemoteCommands.ImportDataFromExcel:
 						ImportDataFromExcel(parameters);
 						break;
@@ -746,19 +759,25 @@ namespace jalsaRen.Core.Office
 						ProcessHotKey(parameters);
 						break;
 
+					case Enums.RemoteCommands.IsLineOpen:
 					case Enums.RemoteCommands.TapiGetLineStatus:
 						return LineManager.IsLineOpen;
 
+					case Enums.RemoteCommands.IsTapiCallFeatureSupported:
 					case Enums.RemoteCommands.TapiIsCallFeatureSupported:
 						return LineManager.IsCallFeatureSupported((Traysoft.AddTapi.TapiCallFeatures)parameters["TapiCallFeature"]);
 
+					case Enums.RemoteCommands.Dial:
 					case Enums.RemoteCommands.TapiPlacePhoneCall:
 						CallPhoneNumber(parameters);
 						break;
 
+					case Enums.RemoteCommands.SynchronizeNow:
+					case Enums.RemoteCommands.SynchDatabase:
 					case Enums.RemoteCommands.Synchronize:
 						SynchronizeNow();
 						break;
+					case Enums.RemoteCommands.GetSynchronizationStatus:
 					case Enums.RemoteCommands.GetDatabaseReadyStatus:
 						return AgentLoader._threadSynchronizationInstance?.CurrentStatusText;
 

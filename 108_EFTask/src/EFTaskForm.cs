@@ -17,6 +17,7 @@ using jalsaRen.Core.GUI.SmartControls;
 using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Licence.Enumerations;
 using jalsaRen.Core.OutlookAccess;
+using FolderNames = jalsaRen.Core.Constants.Tables;
 
 namespace EFTask
 {
@@ -53,13 +54,13 @@ namespace EFTask
         {
             var manageTasksGroup = this.AddNewRibbonGroup("MG_ManageTask");
             // A check button, so its Down state shows whether the task is already completed.
-            this.markCompleteRibbonButton = this.AddNewRibbonButton("MI_MarkComplete", KeyTipResourceManager, manageTasksGroup, OnMarkTaskComplete, RibbonItemStyles.Large, imageName: "TaskCompleted");
+            this.markCompleteRibbonButton = this.AddNewRibbonButton("MI_MarkComplete", "TaskCompleted", manageTasksGroup, OnMarkTaskComplete, RibbonItemStyles.Large);
             this.markCompleteRibbonButton.ButtonStyle = BarButtonStyle.Check;
 
             var recurrenceGroup = this.AddNewRibbonGroup("MG_Recurrence");
-            recurrenceRibbonButton = this.AddNewRibbonButton("MI_Recurrence", KeyTipResourceManager, recurrenceGroup, OnRecurrenceButtonItemClick, RibbonItemStyles.Large, imageName: "TaskRecurrence", functionality: Functionality.TasksRecurrentTasks);
+            recurrenceRibbonButton = this.AddNewRibbonButton("MI_Recurrence", "TaskRecurrence", recurrenceGroup, OnRecurrenceButtonItemClick, RibbonItemStyles.Large, restrictedByFunctionality: Functionality.TasksRecurrentTasks);
             recurrenceRibbonButton.ButtonStyle = BarButtonStyle.Check;
-            skipOccurrenceRibbonButton = this.AddNewRibbonButton("MI_SkipOccurrence", KeyTipResourceManager, recurrenceGroup, OnSkipOccurrenceButtonItemClick, RibbonItemStyles.Large, imageName: "TaskSkipOccurrence", functionality: Functionality.TasksRecurrentTasks);
+            skipOccurrenceRibbonButton = this.AddNewRibbonButton("MI_SkipOccurrence", "TaskSkipOccurrence", recurrenceGroup, OnSkipOccurrenceButtonItemClick, RibbonItemStyles.Large, restrictedByFunctionality: Functionality.TasksRecurrentTasks);
             // Hidden until a recurrence exists; UpdateOutlookRibbonButtonsState decides when it is
             // shown.
             skipOccurrenceRibbonButton.Visibility = BarItemVisibility.Never;

@@ -25,6 +25,7 @@ using EFTask.Dialogs;
 using EFTask.Layout;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
+using FolderNames = jalsaRen.Core.Constants.Tables;
 
 namespace EFTask
 {

@@ -64,7 +64,13 @@ namespace OutlookHost
             if (exitAfter != null)
             {
                 var timer = new Timer { Interval = int.Parse(exitAfter) * 1000 };
-                timer.Tick += (s, e) => { timer.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close(); };
+                // One form a tick, the topmost first: a modal dialog's loop must end before the forms under it close.
+                timer.Tick += (s, e) =>
+                {
+                    timer.Interval = 500;
+                    Form last = Application.OpenForms.Cast<Form>().LastOrDefault();
+                    if (last == null) timer.Stop(); else last.Close();
+                };
                 timer.Start();
             }
             if (click != null)
@@ -147,17 +153,29 @@ namespace OutlookHost
             Invalidate();
         }
 
-        /// <summary>Clicks the control with this tag or id.</summary>
+        /// <summary>Clicks the control with this tag or id; "MENU/ITEM" clicks an item of a dynamic menu.</summary>
         public new void Click(string tagOrId)
         {
-            var found = controls.Values.FirstOrDefault(c => (string)c.Element.Attribute("tag") == tagOrId || (string)c.Element.Attribute("id") == tagOrId);
-            if (found.Element == null)
+            string[] path = tagOrId.Split('/');
+            var found = controls.Values.FirstOrDefault(c => IsNamed(c.Element, path[0]));
+            XElement element = found.Element;
+            if (element != null && path.Length > 1)
+            {
+                var content = Call((string)element.Attribute("getContent"), CreateControl(element)) as string;
+                element = content == null ? null : XElement.Parse(content).Descendants().FirstOrDefault(e => IsNamed(e, path[1]));
+            }
+            if (element == null)
             {
                 Console.WriteLine("No control " + tagOrId);
                 Failures++;
                 return;
             }
-            OnAction(found.Element);
+            OnAction(element);
+        }
+
+        private static bool IsNamed(XElement element, string tagOrId)
+        {
+            return (string)element.Attribute("tag") == tagOrId || (string)element.Attribute("id") == tagOrId;
         }
 
         private void OnAction(XElement element)

@@ -29,6 +29,8 @@ namespace OutlookHost.Tests
 
                 Assert.Contains("GetCustomUI(Microsoft.Outlook.Explorer)", output);
                 Assert.Contains("OnClick(Tab_jalsaRen_CRM_Contacts) done", output);
+                // No callback failed and nothing killed the host (its exit code counts the failed callbacks).
+                Assert.Equal(0, host.ExitCode);
             }
         }
     }

@@ -144,7 +144,7 @@ namespace EFEmail.Layout
             this.nbxAttachmentCount.Size = new System.Drawing.Size(216, 20);
             this.nbxAttachmentCount.TabIndex = 1;
             this.nbxAttachmentCount.TabStop = false;
-            this.nbxAttachmentCount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Double;
+            this.nbxAttachmentCount.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Double;
             // 
             // dtpSentOn
             // 

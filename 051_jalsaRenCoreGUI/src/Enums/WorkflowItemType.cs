@@ -16,6 +16,10 @@ namespace jalsaRen.Core.GUI.Enums
 		/// <summary>
 		/// Inactive workflowitem
 		/// </summary>
-		Inactive
+		Inactive,
+		/// <summary>
+		/// A state the user may not move into (the inactive one).
+		/// </summary>
+		ClosedState = Inactive
 	}
 }

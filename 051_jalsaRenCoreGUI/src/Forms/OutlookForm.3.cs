@@ -543,7 +543,19 @@ namespace jalsaRen.Core.GUI.Forms
 
     private Control GetFocusedControl()
     {
-      IntPtr handle = APIWrapper.GetFocus();
+      IntPtr handle;
+      try
+      {
+        handle = APIWrapper.GetFocus();
+      }
+      catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+      {
+        // No user32 here (as under Mono): the innermost active control of the form has the focus.
+        Control active = this.ActiveControl;
+        while (active is ContainerControl container && container.ActiveControl != null)
+          active = container.ActiveControl;
+        return active;
+      }
 
       // GetFocus returns zero when the focused window belongs to no window in this thread, and
       // then no control is reported.

@@ -24,6 +24,7 @@ namespace jalsaRen.Core.Data
     Updated = isChanged,
     Deleted = isRemoved,
     Trash = isRemoved,
+    History = isRemoved,
     New = isNew
   }
 }

@@ -6,6 +6,14 @@ namespace jalsaRen.Core.Enums
   public enum OfficeVersionType
   {
     /// <summary>
+    /// No desktop Outlook found.
+    /// </summary>
+    None = -1,
+    /// <summary>
+    /// The web version of Outlook.
+    /// </summary>
+    Web = -2,
+    /// <summary>
     /// Express edition (the add-in hides its relation tabs there); before every numbered version.
     /// </summary>
     Express = 0,

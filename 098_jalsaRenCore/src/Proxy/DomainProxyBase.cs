@@ -91,7 +91,16 @@ namespace jalsaRen.Core.Proxy
         {
             // Enumerates every domain in the process through the unmanaged hosting interface,
             // which is the only way to find domains by name here.
-            var host = (ICorRuntimeHost)new CorRuntimeHost();
+            ICorRuntimeHost host;
+            try
+            {
+                host = (ICorRuntimeHost)new CorRuntimeHost();
+            }
+            catch (DllNotFoundException)
+            {
+                // No unmanaged hosting interface here (as under Mono): only the default domain is found, from inside it.
+                return domainName == "DefaultDomain" && AppDomain.CurrentDomain.IsDefaultAppDomain() ? AppDomain.CurrentDomain : null;
+            }
             try
             {
                 IntPtr enumHandle = IntPtr.Zero;

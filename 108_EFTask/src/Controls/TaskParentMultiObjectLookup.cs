@@ -36,8 +36,8 @@ namespace EFTask.Controls
 
             this.TableDefinitionXml = "SuperiorItemTableDefinition.xml";
             this.DisplayMember = "FileAs";
-            // Values are item IDs, taken from the OutlookItem member so a rename stays in step.
-            this.ValueMember = StaticMemberHelper<OutlookItem>.GetMemberName(oi => oi.ItemID);
+            // Values are item IDs.
+            this.ValueMember = "ItemID";
 
             var restrictedProjectModule = UserLicenseLocalHelper.Instance.IsFunctionalityRestrictedByLoadedLicense(Functionality.TasksSubtasks, out var licenseRestriction);
             

@@ -85,7 +85,7 @@ namespace EFTask.Dialogs {
 			}
 
 			if (ApplicationSettings.ApplicationVisualStyle == ApplicationVisualStyle.Modern) {
-				LayoutControl.Root.Padding = new Padding(20, LayoutControl.Root.Padding.Top, 20, LayoutControl.Root.Padding.Bottom);
+				LayoutControl.Root.Padding = new DevExpress.XtraLayout.Utils.Padding(20, LayoutControl.Root.Padding.Top, 20, LayoutControl.Root.Padding.Bottom);
 			}
 		}
 		#endregion
@@ -304,7 +304,7 @@ namespace EFTask.Dialogs {
 			// 
 			this.dteDueDate.EditValue = null;
 			this.dteDueDate.Field = "DueDate";
-			this.dteDueDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
+			this.dteDueDate.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.None;
 			this.dteDueDate.Location = new System.Drawing.Point(92, 36);
 			this.dteDueDate.MinimumSize = new System.Drawing.Size(60, 20);
 			this.dteDueDate.Name = "dteDueDate";
@@ -318,7 +318,7 @@ namespace EFTask.Dialogs {
 			| System.Windows.Forms.AnchorStyles.Right)));
 			this.dteStartDate.EditValue = null;
 			this.dteStartDate.Field = "StartDate";
-			this.dteStartDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
+			this.dteStartDate.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.None;
 			this.dteStartDate.Location = new System.Drawing.Point(92, 12);
 			this.dteStartDate.MinimumSize = new System.Drawing.Size(60, 20);
 			this.dteStartDate.Name = "dteStartDate";

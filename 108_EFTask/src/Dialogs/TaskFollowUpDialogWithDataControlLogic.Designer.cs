@@ -14,6 +14,8 @@ namespace EFTask.Dialogs
     using jalsaRen.Core.Extensions;
     using jalsaRen.Core.GUI;
     using jalsaRen.Core.GUI.Common;
+    using Design = jalsaRen.Core.GUI.Common.Design;
+    using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
     using jalsaRen.Core.GUI.Data;
     using jalsaRen.Core.GUI.Data.BusinessObjects;
     using jalsaRen.Core.GUI.Extensions;
@@ -22,7 +24,7 @@ namespace EFTask.Dialogs
     using jalsaRen.Core.Interfaces;
     using jalsaRen.Core.Workflow;
 
-    public class TaskFollowUpDialogWithDataControlLogic : TaskFollowUpDialog, IDataItemContainer
+    public class TaskFollowUpDialogWithDataControlLogic : TaskFollowUpDialog, IOutlookItemContainer, IResourcesProvider
     {
         private IContainer components = null;
 
@@ -345,7 +347,7 @@ namespace EFTask.Dialogs
             if (this.dteStartDate.Enabled || this.dteDueDate.Enabled)
             {
                 var complete = taskItem.GetBoolean("Complete").GetValueOrDefault();
-                if (complete && !TaskItemHelper.ChangeTaskStatus(this.itemStore, taskItem, TaskItemHelper.TaskStatus.Completed, ref statusChanged))
+                if (complete && !TaskItemHelper.ChangeTaskStatus(this.itemStore, taskItem, TaskItemHelper.TaskStatus.Completed, out statusChanged))
                 {
                     Logger.LogWarning(string.Format("Cannot change status on task with ItemGUID = {0}", taskItem.ItemGuid));
                     MessageBoxHelper.Warn(ResourceManager.GetResourceString("INSUFFICIENT_PERMISSIONS_FOR_ACTION"));

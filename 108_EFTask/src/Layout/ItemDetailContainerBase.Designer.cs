@@ -137,7 +137,7 @@ namespace EFTask.Layout
 			// 
 			dteStartDate.EditValue = null;
 			dteStartDate.Field = "StartDate";
-			dteStartDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
+			dteStartDate.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.None;
 			dteStartDate.Location = new System.Drawing.Point(92, 110);
 			dteStartDate.Name = "dteStartDate";
 			dteStartDate.Size = new System.Drawing.Size(257, 20);
@@ -147,7 +147,7 @@ namespace EFTask.Layout
 			// 
 			dteDueDate.EditValue = null;
 			dteDueDate.Field = "DueDate";
-			dteDueDate.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.None;
+			dteDueDate.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.None;
 			dteDueDate.Location = new System.Drawing.Point(92, 134);
 			dteDueDate.Name = "dteDueDate";
 			dteDueDate.Size = new System.Drawing.Size(257, 20);

@@ -179,7 +179,7 @@ namespace EFTask.Layout
 			// read from the database by the task's guid.
 			if (!DataItemCreated)
 			{
-				if (!ParentItemDetailForm.ValidateForm(ValidateItemEventHandler))
+				if (!ParentItemDetailForm.ValidateForm(ValidateItemEventHandler, true))
 				{
 					return;
 				}
@@ -926,8 +926,8 @@ namespace EFTask.Layout
 
 			var query =
 				$"ItemGUID1 = @TaskItemGUID AND ObjectTypeID2 = {ObjectTypeItem.ObjectTypeId(ItemStore, "Tasks")} " +
-				$"AND RelationTypeID = {(int)UnifiedRelationType.TaskCombinedTask} AND Direction = 2 " +
-				$"AND ItemState <> {(int)OutlookItem.ItemState.isRemoved}";
+				$"AND RelationTypeID = {(int)jalsaRen.Core.Enums.RelationType.TASKPARENT} AND Direction = 2 " +
+				$"AND ItemState <> {(int)jalsaRen.Core.Data.ItemState.isRemoved}";
 
 			Guid? parentGuid = null;
 

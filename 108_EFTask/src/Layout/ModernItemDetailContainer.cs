@@ -10,6 +10,8 @@ namespace EFTask.Layout
     using jalsaRen.Core.FormsCommon.Models;
     using jalsaRen.Core.GUI;
     using jalsaRen.Core.GUI.Common;
+    using jalsaRen.Core.OutlookAccess.Interfaces;
+    using Design = jalsaRen.Core.GUI.Common.Design;
     using jalsaRen.Core.GUI.Common.Lang;
     using jalsaRen.Core.GUI.EventArgs;
     using jalsaRen.Core.GUI.Interfaces;
@@ -78,7 +80,7 @@ namespace EFTask.Layout
             var displaySkipOccurrenceButton = this.recurrenceHeaderButtonDescriptor.Checked && !this.IsTaskRecurrence();
 
             yield return this.skipOccurrenceHeaderButtonDescriptor = new HeaderButtonDescriptor(this.OnSkipOccurrenceButtonClick, "MI_SkipOccurrence", "TaskSkipOccurrence",
-                "MI_SkipOccurrence_TOOLTIP", this.GetType().Assembly, licenceFunctionality: Functionality.TasksRecurrentTasks)
+                "MI_SkipOccurrence_TOOLTIP", this.GetType().Assembly, restrictedByFunctionality: Functionality.TasksRecurrentTasks)
             {
                 Visibility = displaySkipOccurrenceButton ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed,
                 Enabled = displaySkipOccurrenceButton && !isTaskCompleted && this.IsSkipOccurenceEnabled()
@@ -130,7 +132,7 @@ namespace EFTask.Layout
                 if (synchronize && itemWasTemporarySaved && ApplicationSettings.CategorizeSavedTasksAutomatically)
                 {
                     new CategoriesManager(this.ItemStore, this.PermissionsManager).CreateCategoriesRelations(this.DataItem,
-                        ApplicationSettings.CategorizedSavedTaskCategories, saveItem: false);
+                        ApplicationSettings.CategorizedSavedTaskCategories, true, false);
                 }
 
                 this.UpdateSynchronizationMenuItemsStatus();

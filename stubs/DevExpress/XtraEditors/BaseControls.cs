@@ -60,6 +60,8 @@ namespace DevExpress.XtraEditors
         protected virtual Size CalcSizeableMinSize() => MinimumSize.IsEmpty ? new Size(10, Math.Max(10, PreferredSize.Height)) : MinimumSize;
         protected virtual Size CalcSizeableMaxSize() => MaximumSize;
         public virtual bool IsCaptionVisible => false;
+        /// <summary>Editors may answer a null Text; the native window still needs a caption.</summary>
+        protected override CreateParams CreateParams { get { var cp = base.CreateParams; if (cp.Caption == null) cp.Caption = ""; return cp; } }
         /// <summary>True from the start of Dispose.</summary>
         public bool IsDisposing { get; private set; }
         protected override void Dispose(bool disposing) { IsDisposing = true; base.Dispose(disposing); }

@@ -155,6 +155,9 @@ namespace DevExpress.XtraEditors
     {
         public SplitGroupPanel() { BorderStyle = BorderStyles.NoBorder; }
         public int MinSize { get; set; }
+        internal SplitContainerControl Owner;
+        /// <summary>The split container that holds the panel (its inner splitter panel is not exposed).</summary>
+        public new Control Parent { get => (Control)Owner ?? base.Parent; set => base.Parent = value; }
     }
 
     /// <summary>Two panels with a movable splitter.</summary>
@@ -170,6 +173,7 @@ namespace DevExpress.XtraEditors
         {
             Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };
             Panel2 = new SplitGroupPanel { Dock = DockStyle.Fill };
+            Panel1.Owner = Panel2.Owner = this;
             split.Panel1.Controls.Add(Panel1);
             split.Panel2.Controls.Add(Panel2);
             Controls.Add(split);

@@ -161,6 +161,8 @@ namespace DevExpress.XtraGrid
             if (updateCount > 0 || mainView == null) return;
             object list = dataSource;
             if (list is DataGridView) list = null;
+            // The grid lets go of the old rows first: its current cell may lie beyond the new list.
+            Grid.DataSource = null;
             try
             {
                 Binding.DataSource = list;

@@ -196,7 +196,7 @@ namespace DevExpress.XtraLayout
 
         public LayoutControlImplementor(ILayoutControlOwner owner) { this.owner = owner; }
         protected ILayoutControl as_I => owner as ILayoutControl;
-        public LayoutControlGroup RootGroup { get => root ?? (root = InitRoot()); set { root = value; if (value != null) value.Owner = as_I; } }
+        public LayoutControlGroup RootGroup { get => root ?? (root = InitRoot()); set { root = value; value?.PassOwner(as_I); } }
         LayoutControlGroup InitRoot()
         {
             var r = CreateRoot();

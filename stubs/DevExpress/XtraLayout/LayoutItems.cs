@@ -76,6 +76,13 @@ namespace DevExpress.XtraLayout
         public LayoutGroup Parent { get; private set; }
         [XtraSerializableProperty] public string ParentName => Parent?.Name ?? TabOwner?.Name ?? "";
         internal void SetParent(LayoutGroup g) { Parent = g; }
+        /// <summary>Tells the item (and a group's items) the layout control it now belongs to, as the library does when items join a control.</summary>
+        internal void PassOwner(ILayoutControl o)
+        {
+            if (o == null) return;
+            if (owner != o) Owner = o;
+            if (this is LayoutGroup g) foreach (BaseLayoutItem child in g.Items) child.PassOwner(o);
+        }
         public virtual ILayoutControl Owner { get => owner ?? Parent?.Owner ?? TabOwner?.Owner; set => owner = value; }
         internal TabbedGroup TabOwner { get; private set; }
         internal void SetTabOwner(TabbedGroup t) => TabOwner = t;
@@ -177,6 +184,7 @@ namespace DevExpress.XtraLayout
                 if (control != null)
                 {
                     control.Enter += ControlEnter;
+                    if (!enabled) control.Enabled = false;
                     if (Owner is LayoutControl lc && control.Parent != lc) lc.Controls.Add(control);
                     if (string.IsNullOrEmpty(Name)) Name = control.Name + "item";
                 }
@@ -187,6 +195,9 @@ namespace DevExpress.XtraLayout
         protected virtual void OnControlEnter(object sender, EventArgs e) { }
         protected void SetControl(Control c) => control = c;
         protected void SetControl(Control c, bool addToLayoutControl) { if (addToLayoutControl) Control = c; else control = c; }
+        bool enabled = true;
+        /// <summary>Whether the item's control takes input.</summary>
+        public bool Enabled { get => enabled; set { enabled = value; if (control != null) control.Enabled = value; } }
         public ContentAlignment ControlAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public VertAlignment ContentVertAlignment { get; set; }
         public HorzAlignment ContentHorzAlignment { get; set; }

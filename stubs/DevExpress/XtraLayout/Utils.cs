@@ -53,7 +53,7 @@ namespace DevExpress.XtraLayout.Utils
     {
         readonly LayoutGroup owner;
         public LayoutGroupItemCollection(LayoutGroup owner) { this.owner = owner; }
-        public override int Add(BaseLayoutItem item) { var r = base.Add(item); item.SetParent(owner); owner.OnItemsChanged(); return r; }
+        public override int Add(BaseLayoutItem item) { var r = base.Add(item); item.SetParent(owner); item.PassOwner(owner.Owner); owner.OnItemsChanged(); return r; }
         protected override void OnRemoveComplete(int index, object value) { ((BaseLayoutItem)value).SetParent(null); owner.OnItemsChanged(); }
         protected override void OnClearComplete() => owner.OnItemsChanged();
     }

@@ -22,7 +22,9 @@ namespace jalsaRen.Core.Licence.Restrictions
     {
       None,
       ClickOnLockIcon,
-      Hyperlink
+      Hyperlink,
+      /// <summary>The plain message without a hint (as None).</summary>
+      SimpleInfo = None
     }
 
     public LicenseRestriction(

@@ -71,9 +71,16 @@ namespace jalsaRen.Core
         {
             // Walks every id from the last one issued down to 1, including ids that failed to
             // register or belong to another instance's handle.
-            for (Int32 i = _lastGlobalKeyId; i > 0; i--)
+            try
             {
-                APIWrapper.UnregisterHotKey(this.windowHandle, i);
+                for (Int32 i = _lastGlobalKeyId; i > 0; i--)
+                {
+                    APIWrapper.UnregisterHotKey(this.windowHandle, i);
+                }
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                // No user32 here (as under Mono): RegisterHotKey failed the same way, so no hot key is registered.
             }
             // Resetting the shared counter restarts numbering at 1 for all instances, not only
             // this one.

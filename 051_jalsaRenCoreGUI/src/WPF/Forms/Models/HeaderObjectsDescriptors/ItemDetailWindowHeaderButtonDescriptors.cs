@@ -447,6 +447,11 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.HeaderObjectsDescriptors
         {
         }
 
+        public ToggleHeaderButtonDescriptor(Action onClickAction, string captionResourceKey, string imageResourceKey, string toolTipResourceKey, System.Reflection.Assembly stringResourcesAssembly, Functionality? restrictedByFunctionality = null)
+            : base(onClickAction, captionResourceKey, imageResourceKey, toolTipResourceKey, stringResourcesAssembly, restrictedByFunctionality: restrictedByFunctionality)
+        {
+        }
+
         public override DevExpress.Xpf.Editors.ButtonKind ButtonKind => DevExpress.Xpf.Editors.ButtonKind.Toggle;
     }
 }
