@@ -24,6 +24,10 @@ namespace jalsaRen.Core.GUI
         /// <summary>
         /// PriorDay
         /// </summary>
-        PriorDay
+        PriorDay,
+        /// <summary>
+        /// Time of the current working day (no editor sets a value for it: the date stays empty)
+        /// </summary>
+        CurrentWorkingDayTime
 	}
 }

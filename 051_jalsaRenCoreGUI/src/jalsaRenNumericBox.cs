@@ -421,11 +421,12 @@ namespace jalsaRen.Core.GUI
 		/// </summary>
 		protected virtual object GetNumericValue(object value)
 		{
-			// The type returned depends on the validator: Currency gives decimal, Float, Percent
+			// The type returned depends on the validator: Currency and Decimal give decimal, Float, Percent
 			// and Scientific give double, and Integer gives int. A null value converts to zero.
 			switch (this.ValidatorType)
 			{
 				case ValidatorTypes.Currency:
+				case ValidatorTypes.Decimal:
 					return Convert.ToDecimal(value);
 				case ValidatorTypes.Float:
 				case ValidatorTypes.Percent:

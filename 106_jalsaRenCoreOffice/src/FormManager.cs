@@ -332,7 +332,7 @@ namespace jalsaRen.Core.Office
                         }
                         else
                         {
-                            return new ItemDetailWindow(ItemStore, folderName, this, parameters, itemGuid, isPrintOnly);
+                            return NewItemDetailWindow(folderName, isPrintOnly, parameters, itemGuid);
                         }
                         
                     default:
@@ -359,6 +359,13 @@ namespace jalsaRen.Core.Office
 			}
 
 			return form;
+		}
+
+		// The WPF window is made in its own method so that the classic path runs where WPF is absent (Mono).
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private IDataItemDetailForm NewItemDetailWindow(string folderName, bool isPrintOnly, Hashtable parameters, Guid? itemGuid)
+		{
+			return new ItemDetailWindow(ItemStore, folderName, this, parameters, itemGuid, isPrintOnly);
 		}
 
 		/// <summary>
@@ -988,7 +995,7 @@ namespace jalsaRen.Core.Office
 					// This condition parses as (Form and Visible) or WPF Window, so hidden
 					// WinForms forms are not brought to the foreground. The form is refreshed from
 					// the store only when it holds no unsaved changes.
-					if (attachedForm != null && attachedForm.Visible || form is System.Windows.Window)
+					if (attachedForm != null && attachedForm.Visible || attachedForm == null && IsWpfWindow(form))
 					{
 						form.DisplayWindowToForeground();
 					}
@@ -1469,6 +1476,10 @@ namespace jalsaRen.Core.Office
 			CallManager.PlacePhoneCall(number, item, callWithNewJournal);
 		}
 		
+		// Apart so that the WinForms path runs where WPF is absent (Mono).
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static bool IsWpfWindow(IDataItemDetailForm form) => form is System.Windows.Window;
+
 		protected virtual IUserLicenseLocalItemStore CreateItemStore()
 		{
 			return DataStorage.CreateCachedItemStore();

@@ -87,7 +87,11 @@ namespace jalsaRenServer
         {
             var table = Table(folderName);
             var sort = string.IsNullOrWhiteSpace(order) ? string.Empty : Qualifier.Replace(order, string.Empty);
-            return table.Select(Rewrite(filter, parameters), sort);
+            var code = Rewrite(filter, parameters);
+            // The client's cache names the key ItemID; the tables here hold it as ItemGUID.
+            if (code != null && !table.Columns.Contains("ItemID"))
+                code = MapCode(code, part => Regex.Replace(part, @"\bItemID\b", "ItemGUID"));
+            return table.Select(code, sort);
         }
 
         /// <summary>A copy of the rows with the given fields (all when none are given), paged by startAt and limit.</summary>
@@ -102,8 +106,12 @@ namespace jalsaRenServer
             var paged = rows.Skip(Math.Max(0, startAt));
             if (limit > 0)
                 paged = paged.Take(limit);
+            // ItemID, when asked for and not held, is the key under the cache's name.
+            var itemId = !table.Columns.Contains("ItemID") && fields != null && fields.Any(f => string.Equals(Unquote(f.Substring(f.LastIndexOf('.') + 1)), "ItemID", StringComparison.OrdinalIgnoreCase));
+            if (itemId)
+                result.Columns.Add("ItemID", typeof(Guid));
             foreach (var row in paged)
-                result.Rows.Add(result.Columns.Cast<DataColumn>().Select(c => row[c.ColumnName]).ToArray());
+                result.Rows.Add(result.Columns.Cast<DataColumn>().Select(c => row[c.ColumnName == "ItemID" && itemId ? "ItemGUID" : c.ColumnName]).ToArray());
             var dataSet = new DataSet("dsItems");
             dataSet.Tables.Add(result);
             dataSet.AcceptChanges();

@@ -701,6 +701,16 @@ namespace jalsaRenServer
                     return new DataSet("dsItems") { Tables = { stats } };
                 case "jalsaRenSP_GetLatestRevision":
                     return Attachments((Guid)DataStore.Coerce(p[0], typeof(Guid)), null).Select(a => (int?)a["Revision"]).Max();
+                case "GetJournalFirstAcceptableDate":
+                    // A closed week (JournalLockInterval 1, Monday first) or month (2) locks its journal once the current one
+                    // reaches its JournalLockDay; without an interval nothing is locked (the database's smallest date).
+                    object Setting(string n) => store.Table("GlobalSettings").Rows.Cast<DataRow>().FirstOrDefault(r => r["Name"] as string == n)?["Value"];
+                    int interval = Convert.ToInt32(Setting("JournalLockInterval") ?? 0), lockDay = Convert.ToInt32(Setting("JournalLockDay") ?? 0);
+                    var today = DateTime.Today;
+                    var period = interval == 1 ? today.AddDays(-(((int)today.DayOfWeek + 6) % 7)) : new DateTime(today.Year, today.Month, 1);
+                    if (interval != 1 && interval != 2)
+                        return new DateTime(1753, 1, 1);
+                    return (today - period).Days + 1 >= lockDay ? period : interval == 1 ? period.AddDays(-7) : period.AddMonths(-1);
                 case "GetDefaultCurrencyIdentifier":
                     return store.Data.Tables.Contains("Currencies") ? store.Table("Currencies").Rows.Cast<DataRow>().Where(c => c["IsDefault"] is bool d && d).Select(c => c["ItemGUID"]).FirstOrDefault() : null;
                 default:

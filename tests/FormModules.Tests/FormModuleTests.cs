@@ -47,5 +47,50 @@ namespace FormModules.Tests
                 Assert.Equal(pair.Key + " " + pair.Value, module.ModuleInformation.Folder + " " + module.ModuleInformation.Name);
             }
         }
+
+        /// <summary>
+        /// The form manager creates the company module's form for a stored company and the form shows its values.
+        /// </summary>
+        [Fact]
+        public void FormManagerOpensTheCompanyFormWithTheRecord()
+        {
+            var driver = FormDriver.Shared;
+            Guid id = driver.SaveRecord("Companies", ("FileAs", "Alpha Ltd."), ("CompanyName", "Alpha Ltd."), ("Note", "A record's note"));
+
+            var form = driver.Open("Companies", id);
+
+            Assert.Equal("Alpha Ltd.", driver.Shown(form, "CompanyName"));
+            Assert.Equal("Alpha Ltd.", driver.Ui(() => form.DataItem["CompanyName"]));
+        }
+
+        /// <summary>Save sends the typed value to the store (the server) and keeps the form open.</summary>
+        [Fact]
+        public void SaveOfTheCompanyFormReachesTheStore()
+        {
+            var driver = FormDriver.Shared;
+            Guid id = driver.SaveRecord("Companies", ("FileAs", "Beta Ltd."), ("CompanyName", "Beta Ltd."));
+            var form = driver.Open("Companies", id);
+
+            driver.Type(form, "Note", "Changed in the form");
+            driver.Press(form, FormDriver.Save);
+
+            Assert.Equal("Changed in the form", driver.Load("Companies", id)["Note"]);
+            Assert.False(driver.Ui(() => ((System.Windows.Forms.Form)form).IsDisposed));
+        }
+
+        /// <summary>Save & Close saves the typed value and closes the form.</summary>
+        [Fact]
+        public void SaveAndCloseOfTheCompanyFormReachesTheStore()
+        {
+            var driver = FormDriver.Shared;
+            Guid id = driver.SaveRecord("Companies", ("FileAs", "Gamma Ltd."), ("CompanyName", "Gamma Ltd."));
+            var form = driver.Open("Companies", id);
+
+            driver.Type(form, "Note", "Saved and closed");
+            driver.Press(form, FormDriver.SaveAndClose);
+
+            Assert.Equal("Saved and closed", driver.Load("Companies", id)["Note"]);
+            Assert.True(driver.Ui(() => ((System.Windows.Forms.Form)form).IsDisposed));
+        }
     }
 }

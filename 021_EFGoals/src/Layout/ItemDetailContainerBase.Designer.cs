@@ -133,7 +133,7 @@ namespace EFGoals.Layout
             // 
             dtpStartDate.EditValue = null;
             dtpStartDate.Field = "StartDate";
-            dtpStartDate.InitValue = DateTimePickerInitValueType.CurrentTime;
+            dtpStartDate.InitValue = DateTimePickerInitValueType.CurrentWorkingDayTime;
             dtpStartDate.Location = new System.Drawing.Point(71, 83);
             dtpStartDate.MinimumSize = new System.Drawing.Size(80, 20);
             dtpStartDate.Name = "dtpStartDate";

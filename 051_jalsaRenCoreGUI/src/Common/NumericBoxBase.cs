@@ -100,6 +100,7 @@ namespace jalsaRen.Core.GUI.Common
                     break;
 
                 case ValidatorTypes.Float:
+                case ValidatorTypes.Decimal:
                 case ValidatorTypes.Percentage:
                 case ValidatorTypes.Currency:
                     {

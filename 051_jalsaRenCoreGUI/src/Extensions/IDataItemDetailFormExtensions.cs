@@ -306,6 +306,25 @@ namespace jalsaRen.Core.GUI.Extensions
 				}
 			}
 
+			// A WinForms form is never the WPF window; the check is apart so that it runs where WPF is absent (Mono).
+			if (!(instance is Form) && IsWorkflowViewChanged(instance, isItemSaving))
+			{
+				changedControl = null;
+				return true;
+			}
+
+			if (instance.Controls.IsAnyControlChanged(out IOutlookControl outlookControl, excludeControl))
+			{
+				changedControl = (Control)outlookControl;
+				return true;
+			}
+
+			changedControl = null;
+			return false;
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static bool IsWorkflowViewChanged(IDataItemDetailForm instance, bool isItemSaving)
+		{
 			if (instance is ItemDetailWindow itemDetailWindow)
 			{
 				// A changed workflow view counts as a change only when saving, when the item
@@ -319,18 +338,10 @@ namespace jalsaRen.Core.GUI.Extensions
 					(isItemSaving || itemDetailWindow.DataItem?["StateEn"] != null ||
 					itemDetailWindow.WorkflowView.SelectedStatusGuid != itemDetailWindow.WorkflowView.GetFirstAvailableStatus()))
 				{
-					changedControl = null;
 					return true;
 				}
 			}
 
-			if (instance.Controls.IsAnyControlChanged(out IOutlookControl outlookControl, excludeControl))
-			{
-				changedControl = (Control)outlookControl;
-				return true;
-			}
-
-			changedControl = null;
 			return false;
 		}
 		/// <summary>
@@ -616,7 +627,17 @@ namespace jalsaRen.Core.GUI.Extensions
 			{
 				windowsForm.DisplayWindowToForeground();
 			}
-			else if (form is ItemDetailWindow itemDetailWindow)
+			else
+			{
+				DisplayItemDetailWindowToForeground(form);
+			}
+		}
+
+		// The WPF window is handled apart so that WinForms forms are shown where WPF is absent (Mono).
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void DisplayItemDetailWindowToForeground(IDataItemDetailForm form)
+		{
+			if (form is ItemDetailWindow itemDetailWindow)
 			{
 				if (!itemDetailWindow.IsVisible)
 					itemDetailWindow.Show();

@@ -501,7 +501,20 @@ namespace jalsaRen.Core.GUI.Forms
 			LoadRibbonStateFromRegistry(RibbonControl);
 		}
 
+		// The status bar fields are described by the WPF window's descriptors, so they are built only where
+		// WPF is present (on Windows always); under Mono the form runs without them.
+		internal static readonly bool IsWpfPresent = Type.GetType("System.Windows.TextDecorationCollection, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null;
+
 		private void CreateStatusBarFields()
+		{
+			if (IsWpfPresent)
+			{
+				CreateStatusBarFieldsFromDescriptors();
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void CreateStatusBarFieldsFromDescriptors()
 		{
 			// Clearing first lets this method be called again without duplicating the status bar
 			// fields.

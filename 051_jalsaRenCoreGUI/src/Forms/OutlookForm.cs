@@ -553,14 +553,14 @@ public partial class OutlookForm : RibbonFormBase, IDataItemDetailForm, IResourc
 			LayoutControl.RescaleControls(null);
 		}
 		// The container's layout events are re-raised from this form, with the original sender
-		// passed through.
+		// passed through, to whoever listens (a classic form may have no listener).
 		ItemDetailContainer.LayoutControl.LayoutFinalizating += delegate(object sender, System.EventArgs e)
 		{
-			this.LayoutFinalizating(sender, e);
+			this.LayoutFinalizating?.Invoke(sender, e);
 		};
 		ItemDetailContainer.LayoutControl.LayoutFinalized += delegate(object sender, System.EventArgs e)
 		{
-			this.LayoutFinalized(sender, e);
+			this.LayoutFinalized?.Invoke(sender, e);
 		};
 		CreateStatusBarFields();
 		if (RelationsControl != null)

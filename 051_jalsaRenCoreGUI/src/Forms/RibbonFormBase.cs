@@ -125,12 +125,19 @@ namespace jalsaRen.Core.GUI.Forms
 		{
 			// Skipped when already in front, so the forced switch and its debug log happen only
 			// when another window holds the foreground.
-			if (APIWrapper.GetForegroundWindow() == base.Handle)
+			try
 			{
-				return;
+				if (APIWrapper.GetForegroundWindow() == base.Handle)
+				{
+					return;
+				}
+				Logger.LogDebug("Switching to window '" + Text + "', because it was not set as foreground window");
+				APIWrapper.SwitchToThisWindow(base.Handle, true);
 			}
-			Logger.LogDebug("Switching to window '" + Text + "', because it was not set as foreground window");
-			APIWrapper.SwitchToThisWindow(base.Handle, true);
+			catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+			{
+				// No user32 here (as under Mono): the shown form stays where the window manager put it.
+			}
 		}
 
 		protected override void OnCreateControl()

@@ -496,8 +496,8 @@ namespace jalsaRen.Core.GUI.RepositoryItems
         {
             EditorButton detail = Buttons[1];
             // When an item is already linked, or new items cannot be created, button 1 becomes an
-            // ellipsis that is enabled only if an item exists. Otherwise it becomes a plus button
-            // that follows the editor's Enabled and ReadOnly state.
+            // ellipsis that is enabled only if an item exists. Otherwise it becomes the create
+            // (glyph) button that follows the editor's Enabled and ReadOnly state.
             if (itemExists || !this.IsCreateNewItemsAllowed() || !CanCreateNewItem())
             {
                 detail.Kind = ButtonPredefines.Ellipsis;
@@ -506,7 +506,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
             }
             if (!itemExists)
             {
-                detail.Kind = ButtonPredefines.Plus;
+                detail.Kind = ButtonPredefines.Glyph;
                 detail.Enabled = Enabled && !ReadOnly;
             }
         }

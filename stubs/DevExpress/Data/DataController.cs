@@ -44,11 +44,12 @@ namespace DevExpress.Data
         object dataSource;
         IList listSource;
         PropertyDescriptorCollection properties;
-        VisibleListSourceRowCollection visibleRows, filterCache;
+        // Internal, under these names: the project replaces them by reflection (on DataController).
+        internal VisibleListSourceRowCollection visibleListSourceRows, visibleListSourceRowsFilterCache;
         string filterExpression = "";
         int lockUpdate;
 
-        protected DataControllerBase() { visibleRows = new VisibleListSourceRowCollection(this); }
+        protected DataControllerBase() { visibleListSourceRows = new VisibleListSourceRowCollection(this); }
 
         public object DataSource { get => dataSource; set { dataSource = value; listSource = null; properties = null; helper = null; OnDataSourceChanged(); } }
         public string DataMember { get; set; }
@@ -99,16 +100,16 @@ namespace DevExpress.Data
             else TypeDescriptor.GetProperties(row).Find(fieldName, true)?.SetValue(row, value);
         }
 
-        public virtual VisibleListSourceRowCollection VisibleListSourceRows => visibleRows;
-        public void SetVisibleListSourceRows(VisibleListSourceRowCollection rows) => visibleRows = rows ?? new VisibleListSourceRowCollection(this);
-        protected VisibleListSourceRowCollection GetVisibleListSourceRowsFilterCache() => filterCache;
-        protected void SetVisibleListSourceRowsFilterCache(VisibleListSourceRowCollection cache) => filterCache = cache;
-        protected void ClearFilterCache() => filterCache = null;
+        public virtual VisibleListSourceRowCollection VisibleListSourceRows => visibleListSourceRows;
+        public void SetVisibleListSourceRows(VisibleListSourceRowCollection rows) => visibleListSourceRows = rows ?? new VisibleListSourceRowCollection(this);
+        protected VisibleListSourceRowCollection GetVisibleListSourceRowsFilterCache() => visibleListSourceRowsFilterCache;
+        protected void SetVisibleListSourceRowsFilterCache(VisibleListSourceRowCollection cache) => visibleListSourceRowsFilterCache = cache;
+        protected void ClearFilterCache() => visibleListSourceRowsFilterCache = null;
         protected virtual void SaveFilterCache()
         {
-            var c = new VisibleListSourceRowCollection(this) { AppliedFilterExpression = visibleRows.AppliedFilterExpression, HasUserFilter = visibleRows.HasUserFilter };
-            c.Assign(visibleRows.ToArray());
-            filterCache = c;
+            var c = new VisibleListSourceRowCollection(this) { AppliedFilterExpression = visibleListSourceRows.AppliedFilterExpression, HasUserFilter = visibleListSourceRows.HasUserFilter };
+            c.Assign(visibleListSourceRows.ToArray());
+            visibleListSourceRowsFilterCache = c;
         }
 
         public string FilterExpression { get => filterExpression; set { filterExpression = value ?? ""; ClearFilterCache(); Refresh(); } }
@@ -125,7 +126,7 @@ namespace DevExpress.Data
         public void BeginUpdate() => lockUpdate++;
         public void EndUpdate() { if (--lockUpdate <= 0) { lockUpdate = 0; Refresh(); } }
         public void CancelUpdate() { if (lockUpdate > 0) lockUpdate--; }
-        protected virtual void OnDataSourceChanged() { ClearFilterCache(); visibleRows.Clear(); Refresh(); }
+        protected virtual void OnDataSourceChanged() { ClearFilterCache(); visibleListSourceRows.Clear(); Refresh(); }
         public void RefreshData() { listSource = null; properties = null; helper = null; Refresh(); }
         public void Refresh() { if (lockUpdate == 0) OnRefresh(false); }
         protected void DoRefresh() => OnRefresh(false);
@@ -140,12 +141,12 @@ namespace DevExpress.Data
             Refreshed?.Invoke(this, EventArgs.Empty);
             ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
-        protected void ClearVisibleInfoOnRefresh() => visibleRows.Clear();
+        protected void ClearVisibleInfoOnRefresh() => visibleListSourceRows.Clear();
 
         /// <summary>Keeps the rows that fit the filter criteria.</summary>
         protected virtual void DoFilterRows()
         {
-            visibleRows.Clear();
+            visibleListSourceRows.Clear();
             if (!IsFiltered || ByPassFilter) return;
             var criteria = FilterCriteria;
             if (ReferenceEquals(criteria, null)) return;
@@ -155,9 +156,9 @@ namespace DevExpress.Data
                 int row = i;
                 if (criteria.Fit(f => GetListSourceRowValue(row, f))) keep.Add(i);
             }
-            visibleRows.Assign(keep.ToArray());
-            visibleRows.AppliedFilterExpression = filterExpression;
-            visibleRows.HasUserFilter = HasUserFilter;
+            visibleListSourceRows.Assign(keep.ToArray());
+            visibleListSourceRows.AppliedFilterExpression = filterExpression;
+            visibleListSourceRows.HasUserFilter = HasUserFilter;
             SaveFilterCache();
         }
         /// <summary>Orders the visible rows by the sort columns (stable).</summary>
@@ -165,7 +166,7 @@ namespace DevExpress.Data
         {
             var sorts = SortInfo.Where(s => s.SortOrder != ColumnSortOrder.None).ToList();
             if (sorts.Count == 0) return;
-            var rows = visibleRows.ToArray();
+            var rows = visibleListSourceRows.ToArray();
             var ordered = rows.Select((r, i) => (r, i)).ToList();
             ordered.Sort((a, b) =>
             {
@@ -176,7 +177,7 @@ namespace DevExpress.Data
                 }
                 return a.i.CompareTo(b.i);
             });
-            visibleRows.Assign(ordered.Select(o => o.r).ToArray());
+            visibleListSourceRows.Assign(ordered.Select(o => o.r).ToArray());
         }
         protected virtual void DoGroupRows() { }
         protected virtual void CalcSummary() { }

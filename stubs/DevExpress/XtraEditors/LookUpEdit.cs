@@ -121,7 +121,12 @@ namespace DevExpress.XtraEditors.Repository
     {
         XtraGrid.Views.Base.ColumnView view;
         public RepositoryItemGridLookUpEditBase() { }
-        public XtraGrid.Views.Base.ColumnView PopupView { get => view ?? (view = CreateViewInstance()); set => view = value; }
+        /// <summary>The popup's view, on a grid of its own (made by CreateGrid) from the start, as the editors build its columns before any popup.</summary>
+        public XtraGrid.Views.Base.ColumnView PopupView
+        {
+            get { if (view == null) { view = CreateViewInstance(); if (view.GridControl == null) view.GridControl = CreateGrid(); } return view; }
+            set => view = value;
+        }
         public XtraGrid.Views.Base.GridLookUpViewType ViewType { get; set; }
         public DefaultBoolean SelectFirstRowOnEnterKey { get; set; }
         /// <summary>Drops the cached rows and display texts; with fireRefresh the editors show the values again.</summary>
@@ -135,7 +140,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool UseCtrlScroll { get; set; }
         public FindMode PopupFindMode { get; set; }
         protected virtual XtraGrid.GridControl CreateGrid() => new XtraGrid.GridControl();
-        protected virtual BaseGridController CreateDataControllerInstance() => new CurrencyDataController();
+        protected virtual BaseGridController CreateDataControllerInstance() => new GridDataController();
         BaseGridController controller;
         /// <summary>The controller over the look-up's data source (made by CreateDataControllerInstance).</summary>
         protected BaseGridController Controller

@@ -191,7 +191,17 @@ namespace DevExpress.XtraGrid.Editors
         public DevExpress.XtraLayout.LayoutControlItem lciGrid = new DevExpress.XtraLayout.LayoutControlItem();
         public DevExpress.XtraLayout.LayoutControlItem lciLabelFind = new DevExpress.XtraLayout.LayoutControlItem();
         public DevExpress.XtraLayout.LayoutControlGroup lcgAction = new DevExpress.XtraLayout.LayoutControlGroup();
-        public SearchEditLookUpPopup() { Controls.Add(lc); lc.Root.Items.Add(lciLabelFind); lc.Root.Items.Add(lciGrid); lc.Root.Items.Add(lcgAction); }
+        public SearchEditLookUpPopup()
+        {
+            Controls.Add(lc); lc.Root.Items.Add(lciLabelFind); lc.Root.Items.Add(lciGrid); lc.Root.Items.Add(lcgAction);
+            // The find panel's buttons and the add-new button, each in a named item of the action group.
+            foreach (var (item, button) in new[] { ("lciButtonFind", "btFind"), ("lciClear", "btClear"), ("lciAddNew", "btAddNew") })
+            {
+                var control = new DevExpress.XtraEditors.SimpleButton { Name = button, Text = button.Substring(2) };
+                lc.Controls.Add(control);
+                lcgAction.Items.Add(new DevExpress.XtraLayout.LayoutControlItem { Name = item, Control = control, TextVisible = false });
+            }
+        }
         public SearchEditLookUpPopup(DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm ownerForm) : this() { OwnerForm = ownerForm; }
         public DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm OwnerForm { get; protected set; }
         protected virtual void BeforeShowing() { }

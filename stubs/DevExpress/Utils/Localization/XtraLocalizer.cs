@@ -22,6 +22,12 @@ namespace DevExpress.Utils.Localization
         /// <summary>"TextEditMenuCopy" becomes "Text Edit Menu Copy" when no text is set.</summary>
         static string SplitWords(string s) => System.Text.RegularExpressions.Regex.Replace(s, "(?<=[a-z])(?=[A-Z])", " ");
     }
+
+    /// <summary>The resources of the Res localizers: the stand-in has none, so every key falls to the built-in texts.</summary>
+    internal sealed class NoResourcesManager : ResourceManager
+    {
+        public override string GetString(string name, System.Globalization.CultureInfo culture) => null;
+    }
 }
 
 namespace DevExpress.XtraEditors.Controls
@@ -50,7 +56,7 @@ namespace DevExpress.XtraEditors.Controls
         public static string GetString(StringId id) => Active.GetLocalizedString(id);
     }
 
-    public class EditResLocalizer : Localizer { }
+    public class EditResLocalizer : Localizer { public EditResLocalizer() { Manager = new Utils.Localization.NoResourcesManager(); } }
 
     /// <summary>A text editor menu item with its string id in Tag.</summary>
     public class DXMenuItemTextEdit : Utils.Menu.DXMenuItem

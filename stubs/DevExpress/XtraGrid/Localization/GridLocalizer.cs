@@ -40,5 +40,5 @@ namespace DevExpress.XtraGrid.Localization
         }
     }
 
-    public class GridResLocalizer : GridLocalizer { }
+    public class GridResLocalizer : GridLocalizer { public GridResLocalizer() { Manager = new Utils.Localization.NoResourcesManager(); } }
 }

@@ -1,0 +1,73 @@
+using System;
+using jalsaRen.Core.Data;
+using jalsaRen.Core.GUI.Interfaces;
+using Xunit;
+
+namespace FormModules.Tests
+{
+    /// <summary>
+    /// The item-form modules: the form manager finds the module of a table by the mapping,
+    /// the module's form opens with its layout and shows the record's values.
+    /// </summary>
+    public class ModuleFormsTests
+    {
+        private static readonly FormDriver Driver = FormDriver.Shared;
+
+        [Theory]
+        [InlineData("Contacts", "Department", "EFContact.EFContactForm")]
+        [InlineData("Tasks", "Subject", "EFTask.EFTaskForm")]
+        [InlineData("Leads", "City", "EFLead.EFLeadForm")]
+        [InlineData("Emails", "Subject", "EFEmail.EFEmailForm")]
+        [InlineData("Documents", "DocName", "EFDocument.EFDocumentForm")]
+        [InlineData("Goods", "Code", "EFGoods.EFGoodsForm")]
+        [InlineData("Marketing", "FileAs", "EFMarketing.EFMarketingForm")]
+        [InlineData("Projects", "ProjectName", "ObmeRex.ObmeRexForm")]
+        [InlineData("Users", "JobTitle", "DorveZa.DorveZaForm")]
+        [InlineData("Journal", "Phone", "EFJournal.EFJournalForm")]
+        [InlineData("WorkReports", "Subject", "EFWorkReport.EFWorkReportForm")]
+        [InlineData("Salaries", "FileAs", "EFSalary.EFSalaryForm")]
+        [InlineData("Goals", "FileAs", "EFGoals.EFGoalsForm")]
+        [InlineData("Knowledge", "Note", "EFKnowledge.EFKnowledgeForm")]
+        [InlineData("Vacation", "Place", "EFVacation.EFVacationForm")]
+        [InlineData("Training", "Result", "ObvaDor.ObvaDorForm")]
+        [InlineData("Bonuses", "Note", "JalriVan.JalriVanForm")]
+        public void TheModuleFormOfATableOpensWithTheRecordsValue(string table, string field, string formType)
+        {
+            Guid id = Driver.SaveRecord(table, ("FileAs", "Record of " + table), (field, "Shown in " + table));
+            // Tasks open in the module's form (not Outlook's) with the extended task functionality.
+            new GlobalSettingsManager(Driver.Store).EnableExtendedTasksFunctionality = true;
+
+            IDataItemDetailForm form = Driver.Open(table, id);
+
+            try
+            {
+                Assert.Equal(formType, form.GetType().FullName);
+                Assert.Equal("Shown in " + table, Driver.Shown(form, field));
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
+        /// <summary>A journal entry's Save passes the journal's lock date (asked of the server) and reaches the store.</summary>
+        [Fact]
+        public void SaveOfAJournalEntryReachesTheStore()
+        {
+            Guid id = Driver.SaveRecord("Journal", ("FileAs", "Call with Alpha"), ("Phone", "111"));
+            IDataItemDetailForm form = Driver.Open("Journal", id);
+
+            try
+            {
+                Driver.Ui(() => form["Phone"] = "222");
+                Driver.Press(form, FormDriver.Save);
+
+                Assert.Equal("222", Driver.Load("Journal", id)["Phone"]);
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+    }
+}
