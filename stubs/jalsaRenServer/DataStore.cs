@@ -31,13 +31,15 @@ namespace jalsaRenServer
                 seed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SeedFileName);
             Data.ReadXml(File.Exists(this.dataFile) ? this.dataFile : seed, XmlReadMode.ReadSchema);
             Data.AcceptChanges();
-            // As in the database, flags of a new row are false (unless the seed gives a default) and its version 1 unless the client sends them.
+            // As in the database, flags of a new row are false (unless the seed gives a default), its version 1 and its state 0 (not removed) unless the client sends them.
             foreach (var column in Data.Tables.Cast<DataTable>().SelectMany(t => t.Columns.Cast<DataColumn>()))
             {
                 if (column.DataType == typeof(bool) && !(column.DefaultValue is bool))
                     column.DefaultValue = false;
                 else if (column.ColumnName == "ItemVersion")
                     column.DefaultValue = 1;
+                else if (column.ColumnName == "ItemState")
+                    column.DefaultValue = 0;
             }
             if (!File.Exists(this.dataFile))
             {
@@ -62,14 +64,15 @@ namespace jalsaRenServer
             File.Move(temporary, dataFile);
         }
 
-        /// <summary>The table of a folder; database names (EWD_Users, dbo.EWR_ObjectRelations) lead to the same tables.</summary>
+        /// <summary>The table of a folder; database names (EWD_Users, dbo.EWR_ObjectRelations) and UnifiedRelations lead to the same tables.</summary>
         public DataTable Table(string folderName)
         {
             var name = (folderName ?? string.Empty).Replace("[", "").Replace("]", "");
             name = name.Substring(name.LastIndexOf('.') + 1);
             if (Regex.IsMatch(name, "^EW[A-Z]_", RegexOptions.IgnoreCase))
                 name = name.Substring(4);
-            if (string.Equals(name, "ObjectRelations", StringComparison.OrdinalIgnoreCase))
+            // Relations are written as UnifiedRelations (Relation.CreateOutlookItems) and read from either name: one table here.
+            if (string.Equals(name, "ObjectRelations", StringComparison.OrdinalIgnoreCase) || string.Equals(name, "UnifiedRelations", StringComparison.OrdinalIgnoreCase))
                 name = "Relations";
             var table = Data.Tables.Cast<DataTable>().FirstOrDefault(t => string.Equals(t.TableName, name, StringComparison.OrdinalIgnoreCase));
             if (table == null)

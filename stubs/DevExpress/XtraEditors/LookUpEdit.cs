@@ -413,17 +413,24 @@ namespace DevExpress.XtraEditors
         {
             list.Format += (s, e) => { int i = e.ListItem is CheckedListBoxItem item ? Items.IndexOf(item) : -1; if (i >= 0) e.Value = GetDrawItemText(i); };
             Items.CollectionChanged += (s, e) => Sync();
+            list.DataSourceChanged += (s, e) => Items.Clear();
             Box.ItemCheck += (s, e) =>
             {
-                if (syncing || e.Index >= Items.Count) return;
+                if (syncing || e.Index >= Math.Max(Items.Count, list.DataSource != null ? list.Items.Count : 0)) return;
                 var args = new ItemCheckingEventArgs(e.Index, e.NewValue, e.CurrentValue);
                 RaiseItemChecking(args);
-                if (args.Cancel || !Items[e.Index].Enabled) { e.NewValue = e.CurrentValue; return; }
+                if (args.Cancel || !Item(e.Index).Enabled) { e.NewValue = e.CurrentValue; return; }
                 Items[e.Index].CheckState = e.NewValue;
                 BeginInvokeSafe(() => RaiseItemCheck(new Controls.ItemCheckEventArgs(e.Index, e.NewValue)));
             };
         }
         CheckedListBox Box => (CheckedListBox)list;
+        /// <summary>The item at <paramref name="index"/>; a bound list keeps one check item per data row.</summary>
+        CheckedListBoxItem Item(int index)
+        {
+            while (list.DataSource != null && Items.Count <= index && Items.Count < list.Items.Count) Items.Add(new CheckedListBoxItem(list.Items[Items.Count]));
+            return Items[index];
+        }
         protected override ListBox CreateListBox() => new CheckedListBox();
         public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
         public bool CheckOnClick { get => Box.CheckOnClick; set => Box.CheckOnClick = value; }
@@ -450,10 +457,17 @@ namespace DevExpress.XtraEditors
         public int CheckedItemsCount => Items.Count(i => i.CheckState == CheckState.Checked);
         public List<CheckedListBoxItem> CheckedItems => Items.Where(i => i.CheckState == CheckState.Checked).ToList();
         public List<int> CheckedIndices => Enumerable.Range(0, Items.Count).Where(i => Items[i].CheckState == CheckState.Checked).ToList();
-        public CheckState GetItemCheckState(int index) => Items[index].CheckState;
-        public bool GetItemChecked(int index) => Items[index].CheckState == CheckState.Checked;
+        public CheckState GetItemCheckState(int index) => Item(index).CheckState;
+        public bool GetItemChecked(int index) => Item(index).CheckState == CheckState.Checked;
         public void SetItemChecked(int index, bool value) => SetItemCheckState(index, value ? CheckState.Checked : CheckState.Unchecked);
-        public void SetItemCheckState(int index, CheckState state) { Items[index].CheckState = state; Sync(); RaiseItemCheck(new Controls.ItemCheckEventArgs(index, state)); }
+        public void SetItemCheckState(int index, CheckState state)
+        {
+            // A change made in code is asked for (ItemChecking) like a click.
+            var args = new ItemCheckingEventArgs(index, state, Item(index).CheckState);
+            if (state != args.OldValue) RaiseItemChecking(args);
+            if (args.Cancel) return;
+            Items[index].CheckState = state; Sync(); RaiseItemCheck(new Controls.ItemCheckEventArgs(index, state));
+        }
         public void CheckAll() { foreach (var i in Items) i.CheckState = CheckState.Checked; Sync(); }
         public void UnCheckAll() { foreach (var i in Items) i.CheckState = CheckState.Unchecked; Sync(); }
         public void UnCheckSelectedItems() { foreach (int i in SelectedIndices) Items[i].CheckState = CheckState.Unchecked; Sync(); }
@@ -471,14 +485,21 @@ namespace DevExpress.XtraEditors
         {
             if (syncing) return;
             syncing = true;
-            if (sortOrder != SortOrder.None && Items.Count > 1)
+            if (sortOrder != SortOrder.None && Items.Count > 1 && list.DataSource == null)
             {
                 var sorted = (sortOrder == SortOrder.Ascending ? Items.OrderBy(i => i.ToString(), StringComparer.CurrentCulture) : Items.OrderByDescending(i => i.ToString(), StringComparer.CurrentCulture)).ToList();
                 if (!sorted.SequenceEqual(Items)) { Items.BeginUpdate(); Items.Clear(); foreach (var i in sorted) Items.Add(i); Items.EndUpdate(); }
             }
             list.BeginUpdate();
-            list.Items.Clear();
-            for (int i = 0; i < Items.Count; i++) Box.Items.Add(Items[i], Items[i].CheckState);
+            if (list.DataSource != null)
+            {
+                for (int i = 0; i < Items.Count && i < list.Items.Count; i++) Box.SetItemCheckState(i, Items[i].CheckState);
+            }
+            else
+            {
+                list.Items.Clear();
+                for (int i = 0; i < Items.Count; i++) Box.Items.Add(Items[i], Items[i].CheckState);
+            }
             list.EndUpdate();
             syncing = false;
         }

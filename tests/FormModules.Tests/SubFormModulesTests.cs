@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EFTask.Dialogs;
+using jalsaRen.Core.Data;
+using jalsaRen.Core.GUI.Extensions;
+using jalsaRen.Core.GUI.Interfaces;
+using AppointmentItem = Microsoft.Office.Interop.Outlook.AppointmentItem;
+using OlItemType = Microsoft.Office.Interop.Outlook.OlItemType;
+using Xunit;
+
+namespace FormModules.Tests
+{
+    /// <summary>
+    /// The item-form modules without a form of their own, reached the way the program reaches them:
+    /// through the forms of the records they belong to.
+    /// </summary>
+    public class SubFormModulesTests
+    {
+        private static readonly FormDriver Driver = FormDriver.Shared;
+
+        /// <summary>
+        /// A form of a new record closed unsaved: the form asks each related module (by the host module's
+        /// RelatedModules) to remove the records made for it; records of other owners stay.
+        /// </summary>
+        [Theory]
+        [InlineData("Goods", "Prices", "GoodsItemGUID")]
+        [InlineData("Goods", "GoodsInSet", "ChildGUID")]
+        [InlineData("Goods", "IndividualDiscounts", "Goods_INDIVIDUALDISCOUNT")]
+        [InlineData("Tasks", "RecurrencePatterns", "TaskGUID")]
+        [InlineData("Documents", "RevisionsHistory", "DocumentGUID")]
+        public void ClosingAnUnsavedRecordsFormRemovesItsRelatedRecords(string table, string relatedTable, string column)
+        {
+            var form = Driver.Ui(() => Driver.Manager.NewDefaultFormByParent(table, false));
+            Driver.Ui(() => form.DisplayWindowToForeground());
+            Guid related = Driver.SaveRecord(relatedTable, ("FileAs", "Part of a new record"), (column, Driver.Ui(() => form.ItemGuid)));
+            Guid other = Driver.SaveRecord(relatedTable, ("FileAs", "Part of another record"), (column, Guid.NewGuid()));
+
+            Driver.Ui(form.Close);
+
+            Assert.Null(Driver.Load(relatedTable, related));
+            Assert.NotNull(Driver.Load(relatedTable, other));
+        }
+
+        /// <summary>
+        /// The task form's Recurrence button opens the recurrence dialog for the task (the RecurrencePatterns
+        /// module's record); its OK gives the form the task's pattern and marks the task recurring.
+        /// </summary>
+        [Fact]
+        public void RecurrenceButtonOfATaskOpensTheRecurrenceDialogForTheTask()
+        {
+            Guid id = Driver.SaveRecord("Tasks", ("FileAs", "Weekly call"), ("Subject", "Weekly call"));
+            new GlobalSettingsManager(Driver.Store).EnableExtendedTasksFunctionality = true;
+            IDataItemDetailForm form = Driver.Open("Tasks", id);
+            try
+            {
+                var dialog = ShowModal<RecurrenceDialog>((Control)form, "recurrenceRibbonButton");
+                Click(dialog, "btnOk");
+
+                Assert.Equal(id, Driver.Ui(() => dialog.RecurrencePatternItem["TaskGUID"]));
+                Assert.True(Driver.Ui(() => ((DevExpress.XtraBars.BarButtonItem)Field(form, "recurrenceRibbonButton")).Down && form.IsChanged()));
+            }
+            finally
+            {
+                // Closing would offer to save; after a Save the form's state refresh asks the cache database
+                // (GetRecurringTaskNewOccurenceDate, SQL Server only), so the form is let go unsaved.
+                Driver.Ui(((Form)form).Dispose);
+            }
+        }
+
+        /// <summary>
+        /// A calendar record (its module has no form) opens in Outlook's own window: the form manager finds the
+        /// appointment that the record is kept in and displays it.
+        /// </summary>
+        [Fact]
+        public void OpeningACalendarRecordDisplaysItsOutlookAppointment()
+        {
+            Guid id = Driver.SaveRecord("Calendar", ("FileAs", "Review"));
+            AppointmentItem appointment = Driver.Ui(() =>
+            {
+                // The Outlook the add-in was started with (as on connection).
+                var outlook = jalsaRen.Core.OutlookAccess.Application.GetRunningApplication();
+                new jalsaRen.Core.OutlookAccess.Application(outlook);
+                var item = (AppointmentItem)outlook.CreateItem(OlItemType.olAppointmentItem);
+                item.Subject = "Review";
+                item.BillingInformation = id.ToString();
+                item.Save();
+                return item;
+            });
+
+            Assert.Null(Driver.Ui(() => Driver.Manager.OpenRecord(id, "Calendar", true)));
+            Assert.True(Driver.Ui(() => appointment.GetInspector.IsVisible));
+        }
+
+        /// <summary>Clicks the owner's button (a field) after the current call returns, and waits for the modal dialog it opens.</summary>
+        private static T ShowModal<T>(Control owner, string button) where T : Form
+        {
+            Driver.Ui(() => owner.BeginInvoke(new Action(() => Click(owner, button))));
+            for (int i = 0; i < 100; i++)
+            {
+                T dialog = Driver.Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault());
+                if (dialog != null && Driver.Ui(() => dialog.Visible))
+                {
+                    return dialog;
+                }
+
+                Thread.Sleep(100);
+            }
+
+            throw new InvalidOperationException(typeof(T).Name + " did not open; messages: " + string.Join(" | ", Driver.Messages));
+        }
+
+        private static void Click(object owner, string button) => Driver.Ui(() =>
+        {
+            object control = Field(owner, button);
+            control.GetType().GetMethod("PerformClick", Type.EmptyTypes).Invoke(control, null);
+        });
+
+        private static object Field(object owner, string name)
+        {
+            FieldInfo field = null;
+            for (Type type = owner.GetType(); field == null && type != null; type = type.BaseType)
+            {
+                field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            }
+
+            return field.GetValue(owner);
+        }
+    }
+}

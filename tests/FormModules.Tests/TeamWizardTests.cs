@@ -1,0 +1,83 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EFTeam;
+using jalsaRen.Core.GUI.Interfaces;
+using Xunit;
+
+namespace FormModules.Tests
+{
+    /// <summary>The project team wizard (EFTeam), reached from a Projects form through the form manager.</summary>
+    public class TeamWizardTests
+    {
+        private static readonly FormDriver Driver = FormDriver.Shared;
+
+        /// <summary>
+        /// The Projects form's Edit team button asks the form manager for the team module's wizard; a user ticked
+        /// in its first step, given the project manager's role in the second and finished becomes a member of the
+        /// project's team in the store.
+        /// </summary>
+        [Fact]
+        public void EditTeamOfAProjectOpensTheTeamWizardWhoseFinishAddsTheMember()
+        {
+            Guid id = Driver.SaveRecord("Projects", ("FileAs", "Team project"), ("ProjectName", "Team project"));
+            Guid manager = Driver.SaveRecord("Groups", ("FileAs", "Project manager"), ("GroupName", "Project manager"), ("IsRole", true), ("IsPM", true));
+            IDataItemDetailForm form = Driver.Open("Projects", id);
+            try
+            {
+                // The wizard is modal: the click is posted (Mono keeps a posted call's exception, so it is kept
+                // here), and the calls below run inside the wizard's message loop.
+                Exception clickError = null;
+                Driver.Ui(() => ((Control)form).BeginInvoke(new Action(() =>
+                {
+                    try { Field<DevExpress.XtraBars.BarItem>(form, "btnUpdateTeam").PerformClick(); }
+                    catch (Exception e) { clickError = e; }
+                })));
+                EFTeamForm wizard = null;
+                for (int i = 0; i < 100 && wizard == null && clickError == null; i++)
+                {
+                    Thread.Sleep(50);
+                    wizard = Driver.Ui(() => Application.OpenForms.OfType<EFTeamForm>().FirstOrDefault());
+                }
+
+                Assert.Null(clickError);
+                Assert.NotNull(wizard);
+                Driver.Ui(() =>
+                {
+                    var users = (DataTable)Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid").DataSource;
+                    users.Select("ItemID = '" + Driver.WebStore.UserGuid + "'").Single()["Selected"] = true;
+                    Field<Button>(wizard, "btnNext").PerformClick();
+                    var roles = Field<DevExpress.XtraEditors.CheckedListBoxControl>(wizard.Controls.OfType<TeamCreateStepUserRolesControl>().Single(), "clbRoles");
+                    roles.SetItemChecked(Enumerable.Range(0, roles.ItemCount).Single(i => (Guid)((DataRowView)roles.GetItem(i))["ItemID"] == manager), true);
+                    Field<Button>(wizard, "btnNext").PerformClick();
+                    Field<Button>(wizard, "btnFinish").PerformClick();
+                });
+
+                Team team = Team.LoadFromStore(id, Driver.Store);
+                Assert.True(team.IsMember(Driver.WebStore.UserGuid), string.Join(" | ", Driver.Messages));
+                Assert.Equal(Driver.WebStore.UserGuid, team.ProjectManager.UserGuid);
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+    }
+}
