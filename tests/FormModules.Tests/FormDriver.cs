@@ -60,6 +60,8 @@ namespace FormModules.Tests
 
         private FormDriver()
         {
+            // The add-in makes its data folders (the licence folder among them) when it starts.
+            ApplicationSettings.CreateApplicationDataFolders();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
