@@ -161,23 +161,27 @@ namespace FormModules.Tests
         /// <summary>Clicks one of the form's ribbon buttons (<see cref="Save"/>, <see cref="SaveAndClose"/>, <see cref="Delete"/>).</summary>
         public void Press(IDataItemDetailForm form, string button)
         {
-            Ui(() =>
-            {
-                Type type = form.GetType();
-                FieldInfo field = null;
-                while (field == null && type != null)
-                {
-                    field = type.GetField(button, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                    type = type.BaseType;
-                }
-
-                ((DevExpress.XtraBars.BarItem)field.GetValue(form)).PerformClick();
-            });
+            Ui(() => Field<DevExpress.XtraBars.BarItem>(form, button).PerformClick());
             for (int i = 0; i < 20; i++)
             {
                 Thread.Sleep(50);
                 Ui(Application.DoEvents);
             }
+        }
+
+        /// <summary>The form's (or control's) field <paramref name="name"/>, declared on its type or a base type.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+
+            throw new MissingFieldException(owner.GetType().Name, name);
         }
 
         /// <summary>The add-in's form manager, over the given store instead of the SQL Server cache.</summary>

@@ -60,7 +60,7 @@ namespace FormModules.Tests
                 Click(dialog, "btnOk");
 
                 Assert.Equal(id, Driver.Ui(() => dialog.RecurrencePatternItem["TaskGUID"]));
-                Assert.True(Driver.Ui(() => ((DevExpress.XtraBars.BarButtonItem)Field(form, "recurrenceRibbonButton")).Down && form.IsChanged()));
+                Assert.True(Driver.Ui(() => ((DevExpress.XtraBars.BarButtonItem)FormDriver.Field<object>(form, "recurrenceRibbonButton")).Down && form.IsChanged()));
             }
             finally
             {
@@ -114,19 +114,8 @@ namespace FormModules.Tests
 
         private static void Click(object owner, string button) => Driver.Ui(() =>
         {
-            object control = Field(owner, button);
+            object control = FormDriver.Field<object>(owner, button);
             control.GetType().GetMethod("PerformClick", Type.EmptyTypes).Invoke(control, null);
         });
-
-        private static object Field(object owner, string name)
-        {
-            FieldInfo field = null;
-            for (Type type = owner.GetType(); field == null && type != null; type = type.BaseType)
-            {
-                field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            }
-
-            return field.GetValue(owner);
-        }
     }
 }

@@ -33,7 +33,7 @@ namespace FormModules.Tests
                 Exception clickError = null;
                 Driver.Ui(() => ((Control)form).BeginInvoke(new Action(() =>
                 {
-                    try { Field<DevExpress.XtraBars.BarItem>(form, "btnUpdateTeam").PerformClick(); }
+                    try { FormDriver.Field<DevExpress.XtraBars.BarItem>(form, "btnUpdateTeam").PerformClick(); }
                     catch (Exception e) { clickError = e; }
                 })));
                 EFTeamForm wizard = null;
@@ -47,13 +47,13 @@ namespace FormModules.Tests
                 Assert.NotNull(wizard);
                 Driver.Ui(() =>
                 {
-                    var users = (DataTable)Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid").DataSource;
+                    var users = (DataTable)FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid").DataSource;
                     users.Select("ItemID = '" + Driver.WebStore.UserGuid + "'").Single()["Selected"] = true;
-                    Field<Button>(wizard, "btnNext").PerformClick();
-                    var roles = Field<DevExpress.XtraEditors.CheckedListBoxControl>(wizard.Controls.OfType<TeamCreateStepUserRolesControl>().Single(), "clbRoles");
+                    FormDriver.Field<Button>(wizard, "btnNext").PerformClick();
+                    var roles = FormDriver.Field<DevExpress.XtraEditors.CheckedListBoxControl>(wizard.Controls.OfType<TeamCreateStepUserRolesControl>().Single(), "clbRoles");
                     roles.SetItemChecked(Enumerable.Range(0, roles.ItemCount).Single(i => (Guid)((DataRowView)roles.GetItem(i))["ItemID"] == manager), true);
-                    Field<Button>(wizard, "btnNext").PerformClick();
-                    Field<Button>(wizard, "btnFinish").PerformClick();
+                    FormDriver.Field<Button>(wizard, "btnNext").PerformClick();
+                    FormDriver.Field<Button>(wizard, "btnFinish").PerformClick();
                 });
 
                 Team team = Team.LoadFromStore(id, Driver.Store);
@@ -64,20 +64,6 @@ namespace FormModules.Tests
             {
                 Driver.Ui(form.Close);
             }
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return (T)field.GetValue(owner);
-                }
-            }
-
-            throw new MissingFieldException(owner.GetType().Name, name);
         }
     }
 }
