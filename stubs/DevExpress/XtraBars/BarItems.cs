@@ -86,7 +86,18 @@ namespace DevExpress.XtraBars
         public string Description { get; set; }
         public string Hint { get; set; }
         public virtual bool Enabled { get => enabled; set { enabled = value; Refresh(); } }
-        public virtual BarItemVisibility Visibility { get => visibility; set { visibility = value; Refresh(); } }
+        /// <summary>A hidden item has no ToolStrip item in its bars: showing or hiding it builds its bars again.</summary>
+        public virtual BarItemVisibility Visibility
+        {
+            get => visibility;
+            set
+            {
+                bool wasShown = IsShown;
+                visibility = value;
+                if (IsShown == wasShown) Refresh();
+                else foreach (var link in Links) link.Links?.OnChanged();
+            }
+        }
         public virtual SuperToolTip SuperTip { get => superTip; set { superTip = value; Refresh(); } }
         public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
         public int ImageIndex { get => ImageOptions.ImageIndex; set => ImageOptions.ImageIndex = value; }
