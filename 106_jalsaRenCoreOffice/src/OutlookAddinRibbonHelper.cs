@@ -627,8 +627,9 @@ namespace jalsaRen.Core.Office
                 case "jalsaRen_CRM_Goods":
                 case "jalsaRen_CRM_Carts":
                 case "jalsaRen_CRM_SalePrices":
-                    // These ids must end in the exact module name after the last underscore. This
-                    // includes "jalsaRen_CRM_Group", which resolves to the module name "Group".
+                    // These ids must end in the exact module name after the last underscore.
+                    // "jalsaRen_CRM_Group" gives "Group", which names no module, so the ribbon XML
+                    // gives that group no getVisible.
                     return Addins.AddinsHelper.IsModuleAccessible(controlIdentifier.Split('_').Last(), false);
 
                 case "jalsaRen_CRM_CurrencyExchangeRates":

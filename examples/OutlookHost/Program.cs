@@ -1,7 +1,8 @@
 // Example host (not part of the product): plays the part of Outlook, or with -excel of Excel, for the add-in.
 // It creates the stand-in application, creates the add-in's Connect and calls it the way Office does
-// (OnConnection, OnAddInsUpdate, OnStartupComplete, GetCustomUI), then shows the ribbon's buttons; a click
-// calls the add-in's callback. "-click TAG" clicks one control at start, "-exit-after N" closes after N seconds.
+// (OnConnection, OnAddInsUpdate, OnStartupComplete, GetCustomUI), then shows the ribbon's buttons and prints the tags
+// of those shown; a click calls the add-in's callback. "-click TAG" clicks one control at start, "-exit-after N"
+// closes after N seconds.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -151,6 +152,8 @@ namespace OutlookHost
                 Call(onLoad, this);
             }
             Invalidate();
+            Shown += (s, e) => Console.WriteLine("Ribbon buttons shown: " + string.Join(" ",
+                controls.Values.Where(c => c.Control.Visible).Select(c => (string)c.Element.Attribute("tag")).Distinct()));
         }
 
         /// <summary>Clicks the control with this tag or id; "MENU/ITEM" clicks an item of a dynamic menu.</summary>
@@ -276,10 +279,17 @@ namespace OutlookHost
             IRibbonControl control = CreateControl(entry.Element);
             string getLabel = (string)entry.Element.Attribute("getLabel");
             entry.Control.Text = (getLabel != null ? Call(getLabel, control) as string : null) ?? (string)entry.Element.Attribute("label") ?? ControlID;
-            string getVisible = (string)entry.Element.Attribute("getVisible");
-            entry.Control.Visible = getVisible == null || (Call(getVisible, control) as bool? ?? false);
+            // As in Office, a control shows only while its group shows too.
+            XElement group = entry.Element.Ancestors(entry.Element.Name.Namespace + "group").FirstOrDefault();
+            entry.Control.Visible = IsVisible(entry.Element, control) && (group == null || IsVisible(group, CreateControl(group)));
             string getEnabled = (string)entry.Element.Attribute("getEnabled");
             entry.Control.Enabled = getEnabled == null || (Call(getEnabled, control) as bool? ?? false);
+        }
+
+        private bool IsVisible(XElement element, IRibbonControl control)
+        {
+            string getVisible = (string)element.Attribute("getVisible");
+            return getVisible == null || (Call(getVisible, control) as bool? ?? false);
         }
 
         public void ActivateTab(string ControlID)

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace OutlookHost.Tests
@@ -13,9 +14,34 @@ namespace OutlookHost.Tests
         [Fact]
         public void RibbonButtonOfTheAddinReachesItsHandler()
         {
+            var (output, exitCode) = RunHost("-click Tab_jalsaRen_CRM_Contacts -exit-after 10");
+
+            Assert.Contains("GetCustomUI(Microsoft.Outlook.Explorer)", output);
+            Assert.Contains("OnClick(Tab_jalsaRen_CRM_Contacts) done", output);
+            // No callback failed and nothing killed the host (its exit code counts the failed callbacks).
+            Assert.Equal(0, exitCode);
+        }
+
+        /// <summary>
+        /// The add-in's tab shows the Preferences group's Settings and the CRM group's Today: the ribbon asks
+        /// no visibility of the controls that the add-in shows always (it hides the controls it does not know).
+        /// </summary>
+        [Fact]
+        public void RibbonShowsThePreferencesGroupAndToday()
+        {
+            string output = RunHost("-exit-after 10").Output;
+
+            string[] shown = output.Split('\n').Single(l => l.StartsWith("Ribbon buttons shown:")).Trim().Split(' ');
+            Assert.Contains("jalsaRen_Preferences_Settings", shown);
+            Assert.Contains("jalsaRen_CRM_Today", shown);
+        }
+
+        /// <summary>Runs the example host with these arguments under an X server of its own.</summary>
+        private static (string Output, int ExitCode) RunHost(string arguments)
+        {
             // The build folder (CodeBase, not the test runner's shadow copy) holds OutlookHost.exe.
             string bin = Path.GetDirectoryName(new System.Uri(typeof(OutlookHostTests).Assembly.CodeBase).LocalPath);
-            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(bin, "OutlookHost.exe") + "\" -click Tab_jalsaRen_CRM_Contacts -exit-after 10")
+            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(bin, "OutlookHost.exe") + "\" " + arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -26,11 +52,7 @@ namespace OutlookHost.Tests
             {
                 string output = host.StandardOutput.ReadToEnd();
                 host.WaitForExit(120000);
-
-                Assert.Contains("GetCustomUI(Microsoft.Outlook.Explorer)", output);
-                Assert.Contains("OnClick(Tab_jalsaRen_CRM_Contacts) done", output);
-                // No callback failed and nothing killed the host (its exit code counts the failed callbacks).
-                Assert.Equal(0, host.ExitCode);
+                return (output, host.ExitCode);
             }
         }
     }
