@@ -69,7 +69,8 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 new WorkflowFolderItem("SalePrices")
             };
 
-            cboModule.Properties.Items.AddRange(workflowFolders);
+            // Only the modules that the product's module list enables are offered.
+            cboModule.Properties.Items.AddRange(Array.FindAll(workflowFolders, x => ModulesSettings.Instance.IsEnabled(x.FolderName)));
             // Index 0 is Projects, so the default selection matches the "ProjectType" list loaded
             // in NewWorkflow_Load.
             cboModule.SelectedIndex = 0;
@@ -579,13 +580,12 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             public WorkflowFolderItem(string folderName)
             {
                 FolderName = folderName;
-                // The combo shows the friendly name, while FolderName is the key that the
-                // validation and licence checks use.
-                DisplayName = ModuleManager.GetModuleFriendlyName(folderName);
             }
 
             public string FolderName { get; set; }
-            private string DisplayName { get; set; }
+            // The combo shows the friendly name, while FolderName is the key that the
+            // validation and licence checks use.
+            private string DisplayName => ModuleManager.GetModuleFriendlyName(FolderName);
 
             public override string ToString()
             {

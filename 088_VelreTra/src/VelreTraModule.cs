@@ -34,6 +34,9 @@ using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using jalsaRen.Resources;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
+using ColumnFilterInfo = DevExpress.XtraGrid.Columns.ColumnFilterInfo;
+using CopyItemInfo = jalsaRen.Core.Data.CopyItemInfo;
+using CopyItemRelationInfo = jalsaRen.Core.Data.CopyItemRelationInfo;
 using ResourceManager = jalsaRen.Resources.ResourceManager;
 
 namespace VelreTra
@@ -521,7 +524,7 @@ namespace VelreTra
             var marketingForm = parameters["ParentOutlookForm"] as IRelationGridParent;
 
             // Removal is allowed unless the campaign is of this kind and has already been sent.
-            return !IsEmailkampaneczCampaignInSentState(itemStore, marketingForm);
+            return !IsEmailkampaneczCampaignInSentState(itemStore, marketingForm.DataItem);
         }
 
         private bool SetMenuItemState(Hashtable parameters)
@@ -541,7 +544,34 @@ namespace VelreTra
             {
                 // This only ever disables the entry. It is never re-enabled here, so the enabled
                 // state must come from elsewhere.
-                if(IsEmailkampaneczCampaignInSentState(itemStore, marketingForm))
+                if(IsEmailkampaneczCampaignInSentState(itemStore, marketingForm.DataItem))
+                {
+                    menuItem.Enabled = false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// The grid view's in-cell menu of the selected list entries: as <see cref="CanEnableRemoveMenuItem"/>
+        /// says, entries of a sent campaign are not removed.
+        /// </summary>
+        private bool SetInCellContextMenuState(Hashtable parameters)
+        {
+            var itemStore = (ILocalItemStore)parameters["ItemStore"];
+            OutlookItem entry = ((IEnumerable<Guid>)parameters["SelectedItemsIdentifiers"])
+                .Select(x => itemStore.LoadItem(x, jalsaRen.Core.Constants.Tables.MarketingList)).FirstOrDefault(x => x != null);
+            if (entry == null)
+            {
+                return false;
+            }
+
+            OutlookItem campaignMarketing = itemStore.LoadItem((Guid)entry["MarketingGUID"], jalsaRen.Core.Constants.Tables.Marketing);
+            bool sent = IsEmailkampaneczCampaignInSentState(itemStore, campaignMarketing);
+            foreach (DXMenuItem menuItem in ((GridViewMenu)parameters["ContextMenu"]).Items)
+            {
+                if (sent && Equals(menuItem.Tag, "MENU_ITEM_DELETE"))
                 {
                     menuItem.Enabled = false;
                 }
@@ -555,7 +585,7 @@ namespace VelreTra
             // Entries whose link was marked LinkedToDeleted are hidden, which keeps the grid and
             // the record count in agreement. The GUID is written into the text as a quoted
             // literal.
-            return $"MarketingGUID = '{form.ItemGuid}' AND ItemState <> {(int)OutlookItemState.LinkedToDeleted}";
+            return $"MarketingGUID = '{form.ItemGuid}' AND ItemState <> {(int)ItemState.isRemoved}";
         }
 
         private void ShowCampaignResponses(IDataItemDetailForm parentForm, Guid itemGuid)
@@ -578,14 +608,14 @@ namespace VelreTra
                     Response.ItemID
                 FROM
                     Journal Response
-                    INNER JOIN Relations ResponseMarketingRelations ON Response.ItemID = ResponseMarketingRelations.ItemGUID1 AND ResponseMarketingRelations.RelationTypeID = {(int)SystemRelationType.MarketingListMarketing}
-                    INNER JOIN Relations ResponseRespondentRelations ON Response.ItemID = ResponseRespondentRelations.ItemGUID1 AND ResponseRespondentRelations.RelationTypeID IN ({(int)SystemRelationType.ContactResponsesJournal}, {(int)SystemRelationType.LeadResponsesJournal}, {(int)SystemRelationType.CompanyResponsesJournal})
+                    INNER JOIN Relations ResponseMarketingRelations ON Response.ItemID = ResponseMarketingRelations.ItemGUID1 AND ResponseMarketingRelations.RelationTypeID = {(int)jalsaRen.Core.Enums.RelationType.MARKETING}
+                    INNER JOIN Relations ResponseRespondentRelations ON Response.ItemID = ResponseRespondentRelations.ItemGUID1 AND ResponseRespondentRelations.RelationTypeID IN ({MarketingListHelper.GetRespondentRelationTypeIdsFilter()})
 		        WHERE
                     Response.EmailCampaignResponseType IS NOT NULL
 			        AND ResponseMarketingRelations.ItemGUID2 = @MarketingGUID 
                     AND ResponseRespondentRelations.ItemGUID2 = @RespondentGUID
-                    AND	ResponseMarketingRelations.ItemState <> {(int)OutlookItemState.LinkedToDeleted} 
-                    AND ResponseRespondentRelations.ItemState <> {(int)OutlookItemState.LinkedToDeleted}";
+                    AND	ResponseMarketingRelations.ItemState <> {(int)ItemState.isRemoved} 
+                    AND ResponseRespondentRelations.ItemState <> {(int)ItemState.isRemoved}";
 
             DbQueryParameter[] parameters = new[]
             {
@@ -653,8 +683,8 @@ namespace VelreTra
 		                AND ItemGUID2 = @RespondentGUID
 		                AND RelationTypeID IN ({MarketingListHelper.GetRespondentRelationTypeIdsFilter()})
                 WHERE Journal.TypeEn = @ResponseTypeGUID
-	                AND Journal.ItemState <> {(int)OutlookItemState.LinkedToDeleted}
-	                AND Relations.ItemState <> {(int)OutlookItemState.LinkedToDeleted}";
+	                AND Journal.ItemState <> {(int)ItemState.isRemoved}
+	                AND Relations.ItemState <> {(int)ItemState.isRemoved}";
 
             DbQueryParameter[] parameters2 = new[]
                                             {
@@ -748,11 +778,8 @@ namespace VelreTra
             return true;
         }
 
-        private bool IsEmailkampaneczCampaignInSentState(ILocalItemStore itemStore, IRelationGridParent parentOutlookForm)
+        private bool IsEmailkampaneczCampaignInSentState(ILocalItemStore itemStore, OutlookItem campaignMarketing)
         {
-            // The campaign is the data item of the parent form.
-            OutlookItem campaignMarketing = parentOutlookForm.DataItem;
-
             if (!MarketingHelper.IsEmailkampaneczCampaign(campaignMarketing, itemStore))
             {
                 // A campaign of any other kind is never treated as sent, so editing stays allowed.

@@ -197,8 +197,8 @@ namespace ZalteVel
             foreach (DataRowView dataRowView in added)
             {
               var newItem = OutlookItem.LoadItemFromDataRow(dataRowView.Row, ITEM_ID, Relation.TableName, this.parentStore);
-              newItem.SetChangedItemCompulsoryFields(permissionsManager.UserGuid);
-              newItem.SetCreatedItemCompulsoryFields(permissionsManager.UserGuid);
+              ItemManager.SetChangedItemCompulsoryFields(newItem, permissionsManager.UserGuid);
+              ItemManager.SetCreatedItemCompulsoryFields(newItem, permissionsManager.UserGuid);
 
               if (!this.SaveItemToParentStore(newItem, dataRowView.Row))
                 return false;
@@ -212,7 +212,7 @@ namespace ZalteVel
             foreach (DataRowView dataRowView in existing)
             {
               var existItem = OutlookItem.LoadItemFromDataRow(dataRowView.Row, ITEM_ID, Relation.TableName, this.parentStore);
-              existItem.SetChangedItemCompulsoryFields(permissionsManager.UserGuid);
+              ItemManager.SetChangedItemCompulsoryFields(existItem, permissionsManager.UserGuid);
 
               if (!this.SaveItemToParentStore(existItem, dataRowView.Row))
                 return false;

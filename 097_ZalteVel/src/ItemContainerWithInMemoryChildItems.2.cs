@@ -79,9 +79,9 @@ namespace ZalteVel
 
 		public void SetClassicStyle()
 		{
-			tpgGeneral.Appearance.SetClassicStyle(tpgGeneral.LookAndFeel);
-			tpgNote.Appearance.SetClassicStyle(tpgNote.LookAndFeel);
-			tabControl.Appearance.SetClassicStyle();
+			ClassicStyleController.SetClassicStyle(tpgGeneral.Appearance, tpgGeneral.LookAndFeel);
+			ClassicStyleController.SetClassicStyle(tpgNote.Appearance, tpgNote.LookAndFeel);
+			ClassicStyleController.SetClassicStyle(tabControl.Appearance);
 			layoutControl.SetClassicStyle();
 			afcUserFields.SetClassicStyle();
 			ctrlVatRate.SetClassicStyle();
@@ -330,7 +330,7 @@ namespace ZalteVel
 				"SELECT dbo.{4}({0}, '{1}', '{2}') AS {3}",
 				Convert.ToDouble(item[valueColumnName] ?? 0).ToString(System.Globalization.CultureInfo.InvariantCulture),
 				(item[enumerationColumnName] ?? Guid.Empty).ToString().Replace("'", "''"),
-				ApplicationSettings.TwoLetterLangCode?.Replace("'", "''"),
+				jalsaRen.Core.ApplicationSettings.TwoLetterLangCode?.Replace("'", "''"),
 				temporaryColumnName, procedureName);
 
 			var dataSet = InMemoryItemStore.SearchItemsIntoDataSet(query);
@@ -540,10 +540,10 @@ namespace ZalteVel
 				TabStop = false
 			};
 
-			DataGrid.CreateInCellMenu += DataGrid_CreateInCellMenu;
-			DataGrid.CreateOutCellMenu += DataGrid_CreateOutCellMenu;
+			DataGrid.GridView.CreateInCellMenu += DataGrid_CreateInCellMenu;
+			DataGrid.GridView.CreateOutCellMenu += DataGrid_CreateOutCellMenu;
 			DataGrid.ItemsOpening += DataGrid_ItemsOpening;
-			DataGrid.SetMenuItemState += DataGrid_SetMenuItemState;
+			DataGrid.GridView.SetMenuItemState += DataGrid_SetMenuItemState;
 			DataGrid.DataGridDataUpdated += DataGrid_DataGridDataUpdated;
 			DataGrid.GridKeyDown += DataGrid_GridKeyDown;
 			DataGrid.ClipboardGoodsInCartPasting += DataGrid_ClipboardGoodsInCartPasting;

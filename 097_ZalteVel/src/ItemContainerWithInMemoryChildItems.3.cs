@@ -312,7 +312,7 @@ namespace ZalteVel
             FormMode = new GlobalSettingsManager(ItemStore, permissionsManager).CartEditationMode switch
             {
                 CartEditationType.EditOrReplace => FormMode.Editing,
-                CartEditationType.EditOrAddNew => GoodsItemHelper.IsSetParentItem(item) || GoodsItemHelper.IsFromSetItem(item) ? FormMode.Opening : FormMode.Editing,
+                CartEditationType.EditOrAddNew => GoodsItemHelper.IsSetParentItem(item) || GoodsItemHelper.IsFromSetItem(item) ? FormMode.Creating : FormMode.Editing,
                 _ => throw new ArgumentOutOfRangeException()
             };
 
@@ -356,7 +356,8 @@ namespace ZalteVel
 
             var cartTableDefinition = FormManager.GetTableDefinition(ItemStore, permissionsManager, ItemStore.UserLicenseHelper, RelationItem.TableName);
 
-            DataGrid.InitGrid(RelationItem, InMemoryItemStore, cartTableDefinition.DefaultView, OutlookItemContainer.ParentItemDetailForm, menuManager);
+            DataGrid.MenuManager = menuManager;
+            DataGrid.InitGrid(InMemoryItemStore, OutlookItemContainer.ParentItemDetailForm, RelationItem, cartTableDefinition.DefaultView);
 
             DataGrid.LoadData();
         }

@@ -28,6 +28,7 @@ namespace ZalteVel
     using jalsaRen.Core.Xml;
     using jalsaRen.Core.Xml.Base;
     using DataColumn = System.Data.DataColumn;
+    using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
     using DataRow = System.Data.DataRow;
     using DataTable = System.Data.DataTable;
     using EventArgs = System.EventArgs;

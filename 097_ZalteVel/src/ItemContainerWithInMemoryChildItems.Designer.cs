@@ -280,7 +280,7 @@ namespace ZalteVel
         this.jalsaRenNBDiscount.Size = new System.Drawing.Size(128, 20);
         this.jalsaRenNBDiscount.StyleController = this.layoutControl;
         this.jalsaRenNBDiscount.TabIndex = 6;
-        this.jalsaRenNBDiscount.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Percent;
+        this.jalsaRenNBDiscount.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Percent;
         this.jalsaRenNBDiscount.EditValueChanged += new System.EventHandler(this.jalsaRenNBDiscount_EditValueChanged);
         this.jalsaRenNBDiscount.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(this.jalsaRenNBDiscount_EditValueChanging);
         //

@@ -440,7 +440,7 @@ namespace ZalteVel
 
             OutlookItem goodsItem;
 
-            if (goodsItemGuid == ApplicationSettings.UNBOUND_ITEM_GUID)
+            if (goodsItemGuid == jalsaRen.Core.ApplicationSettings.UNBOUND_ITEM_GUID)
             {
                 //// Odkaz byl na nespecifikované zboží
                 SetGoodsDefaultValuesByGlobalSettings(item, isUnboundItem: true);

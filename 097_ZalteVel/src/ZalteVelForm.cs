@@ -52,9 +52,9 @@ namespace ZalteVel
 
         private void SetOldStyleVisualAppearance()
         {
-            this.Appearance.SetClassicStyle(this.LookAndFeel);
-            this.gbxGrid.AppearanceCaption.SetClassicStyle();
-            this.pnlWorkflow.Appearance.SetClassicStyle();
+            ClassicStyleController.SetClassicStyle(this.Appearance, this.LookAndFeel);
+            ClassicStyleController.SetClassicStyle(this.gbxGrid.AppearanceCaption);
+            ClassicStyleController.SetClassicStyle(this.pnlWorkflow.Appearance);
             this.GoodsInCartContainer.SetClassicStyle();
             this.LayoutControl.SetClassicStyle();
             this.CustomFieldsControl.SetClassicStyle();
@@ -73,13 +73,13 @@ namespace ZalteVel
             switch (fieldNameOrPermissionKey)
             {
                 case "PriceTotalExcludingVAT":
-                    return this.nbPriceTotalExcludingVat.GetControlValue();
+                    return OutlookItemContainerHelper.GetControlValue(this.nbPriceTotalExcludingVat);
                 case "Paid":
-                    return this.nbPaid.GetControlValue();
+                    return OutlookItemContainerHelper.GetControlValue(this.nbPaid);
                 case "ForPayment":
-                    return this.nbForPayment.GetControlValue();
+                    return OutlookItemContainerHelper.GetControlValue(this.nbForPayment);
                 case "PriceTotal":
-                    return this.nbPriceTotal.GetControlValue();
+                    return OutlookItemContainerHelper.GetControlValue(this.nbPriceTotal);
                 default:
                     return base.GetControlValue(fieldNameOrPermissionKey);
             }

@@ -41,6 +41,9 @@ using ModernItemDetailContainer = ZalteVel.Layout.ModernItemDetailContainer;
 using ItemDetailContainerBase = jalsaRen.Core.GUI.Base.ItemDetailContainerBase;
 using File = System.IO.File;
 using RelationItem = jalsaRen.Core.Xml.Base.RelationItem;
+using RelationType = jalsaRen.Core.Enums.RelationType;
+using ResourceManager = jalsaRen.Core.GUI.ResourceManager;
+using ItemManager = jalsaRen.Core.ItemManager;
 
 namespace ZalteVel
 {
@@ -505,7 +508,7 @@ namespace ZalteVel
                     $"AND RelationTypeID = {(byte)RelationType.CART}",
                     "Relations",
                     parameters,
-                    fieldList: new[] { "ItemGUID1", "ItemGUID2", "ObjectTypeID1", "ObjectTypeID2" }
+                    fields: new[] { "ItemGUID1", "ItemGUID2", "ObjectTypeID1", "ObjectTypeID2" }
                 );
 
                 if (relationsDs.DataSetHasData())

@@ -59,7 +59,7 @@ namespace VelreTra.Controls
 			/// </summary>
 			protected override RepositoryItem CreateRepository()
 			{
-				var gridColumnEditor = (RepositoryItemGridLookUpEdit) GridColumn.ColumnEdit;
+				var gridColumnEditor = (RepositoryItemGridLookUpEdit) Column.ColumnEdit;
 				var sourceDataView = (DataView) gridColumnEditor.DataSource;
 
 				// With no source rows there is nothing to offer, so the default filter editor is

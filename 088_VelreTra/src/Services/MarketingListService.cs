@@ -150,7 +150,7 @@ namespace VelreTra.Services
 			reporter.ReportProgress(reporterProgress, reporterDataRowsToProcessText);
 			foreach (var unusedItem in unusedItems)
 			{
-				if (!this.permissionsManager.RequestModulePermission(Permissions.ModulePermission.mpDelete, unusedItem))
+				if (!this.permissionsManager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.mpDelete, unusedItem))
 				{
 					MessageBoxHelper.Warn(this.GetResourceString("InsufficientPermissionsToDeleteMarketingListItems"));
 					return false;
@@ -232,7 +232,7 @@ namespace VelreTra.Services
 			//Compare both items to check if any differences should be saved to the database
 			if (!this.AreMarketingListItemsDifferent(existingMarketingListItem, markeingListItemWithChanges))
 				return true;
-			if (!this.permissionsManager.RequestModulePermission(Permissions.ModulePermission.mpEdit, existingMarketingListItem))
+			if (!this.permissionsManager.RequestModulePermission(jalsaRen.Core.Data.Permissions.ModulePermission.mpEdit, existingMarketingListItem))
 				return false;
 
 			return this.itemStore.SaveItem(markeingListItemWithChanges);

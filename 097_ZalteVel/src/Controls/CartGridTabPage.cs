@@ -86,7 +86,7 @@ namespace ZalteVel.Controls
     {
         protected override AdditionalFieldsControlType AdditionalFieldsType
         {
-            get { return AdditionalFieldsControlType.All; }
+            get { return AdditionalFieldsControlType.Regular; }
         }
 
         public override bool SkipChildControls

@@ -45,10 +45,10 @@ namespace ZalteVel.Controls
             // With no parent found there are no totals to recompute.
             if (superiorItemIdentifierToSearchByRelationDirection is null) return;
             //QJ 4086: Wrong cart price
-            ItemStore.InsertIntoQueuedJobs("jalsaRenSPLocal_SumarizeCartsPricesOnProjectsAndLeads",
+            ItemStore.InsertIntoQueuedJobs("jalsaRenSPLocal_SumarizeCartsPricesOnProjectsAndLeads", new[] {
                     new DbQueryParameter("@LeadGUID", superiorItemIdentifierToSearchByRelationDirection.FolderName == "Leads" ? (Guid?)superiorItemIdentifierToSearchByRelationDirection.ItemGuid : null),
                     new DbQueryParameter("@ProjectGUID", superiorItemIdentifierToSearchByRelationDirection.FolderName == "Projects" ? (Guid?)superiorItemIdentifierToSearchByRelationDirection.ItemGuid : null),
-                    new DbQueryParameter("@ItemChanged", DateTime.Now));
+                    new DbQueryParameter("@ItemChanged", DateTime.Now) });
         }
     }
 }

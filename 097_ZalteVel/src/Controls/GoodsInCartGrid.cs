@@ -429,7 +429,7 @@ namespace ZalteVel.Controls
             int visibleItemIdIndex = gridView.Columns["ItemID"]?.VisibleIndex ?? 0;
 
             // A short row that has no value at the ItemID position is ignored.
-            if (e.OriginalValues.Count <= visibleItemIdIndex)
+            if (e.OriginalValues.Length <= visibleItemIdIndex)
             {
                 return;
             }
@@ -443,7 +443,7 @@ namespace ZalteVel.Controls
                 itemIdentificatorGuid = (Guid)e.OriginalValues[visibleItemIdIndex];
             }
 
-            if (e.OriginalValues[visibleItemIdIndex] is String && Utility.IsGuid((string)e.OriginalValues[visibleItemIdIndex]))
+            if (e.OriginalValues[visibleItemIdIndex] is String && jalsaRen.Core.Utility.IsGuid((string)e.OriginalValues[visibleItemIdIndex]))
             {
                 itemIdentificatorGuid = new Guid((String)e.OriginalValues[visibleItemIdIndex]);
             }

@@ -346,7 +346,7 @@ namespace ZalteVel.Controls
             nbQuantity.Properties.Mask.UseMaskAsDisplayFormat = true;
             nbQuantity.Size = new Size(187, 20);
             nbQuantity.TabIndex = 0;
-            nbQuantity.ValidatorType = ValidatorTypes.NotNull;
+            nbQuantity.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Decimal;
             nbQuantity.EditValueChanged += nbQuantity_EditValueChanged;
             // 
             // cbQuantityEn

@@ -54,6 +54,11 @@ namespace ZalteVel.Layout
 		protected jalsaRen.Core.GUI.jalsaRenDateEdit edePaymentDate;
 		protected jalsaRen.Core.GUI.jalsaRenPhotoBox picPicture;
 
+		public ItemDetailContainerBase()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Created on first use and reused for every type check on this form.
 		/// </summary>
@@ -666,7 +671,7 @@ namespace ZalteVel.Layout
 			this.txtId.Size = new System.Drawing.Size(100, 20);
 			this.txtId.TabIndex = 1;
 			this.txtId.TabStop = false;
-			this.txtId.ValidatorType = jalsaRen.Core.Enums.ValidatorTypes.Int;
+			this.txtId.ValidatorType = jalsaRen.Core.GUI.ValidatorTypes.Int;
 			// 
 			// txtName
 			// 
@@ -682,7 +687,7 @@ namespace ZalteVel.Layout
 			// 
 			this.edeEffectiveFrom.EditValue = null;
 			this.edeEffectiveFrom.Field = "EffectiveFrom";
-			this.edeEffectiveFrom.InitValue = jalsaRen.Core.GUI.Enums.DateTimePickerInitValueType.CurrentDate;
+			this.edeEffectiveFrom.InitValue = jalsaRen.Core.GUI.DateTimePickerInitValueType.CurrentDate;
 			this.edeEffectiveFrom.Location = new System.Drawing.Point(0, 0);
 			this.edeEffectiveFrom.MinimumSize = new System.Drawing.Size(80, 20);
 			this.edeEffectiveFrom.Name = "edeEffectiveFrom";

@@ -117,7 +117,7 @@ namespace ZalteVel.SaveProcessors
             itemStore.SaveItemIntoRow(existingItem, _existingDataRow);
 
             GoodsItemHelper.UpdatePricesOfParentGood(itemStore, existingItemRow, control.GetSuperiorItemIdentificator());
-            control.ExecuteForChildFormControls(x => x.SaveAdditionalData(existingItem));
+            control.ExecuteForChildFormControls<jalsaRen.Core.GUI.Interfaces.IOutlookControl>(x => x.SaveAdditionalData(existingItem));
             return true;
         }
 

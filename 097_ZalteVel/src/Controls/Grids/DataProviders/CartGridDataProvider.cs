@@ -1,5 +1,6 @@
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Interfaces;
+using RelationType = jalsaRen.Core.Enums.RelationType;
 using jalsaRen.Core.Xml.Base;
 using jalsaRen.Core.Xml.TableDefinition;
 using System;
@@ -41,7 +42,7 @@ namespace ZalteVel.Controls.Grids.DataProviders
                 // Indirect relation to the Cart, all goods of the Project are in shared Carts specific for each Project
                 //              - Get GoodsInCart that have the relation with Cart
                 $@" LEFT OUTER JOIN Relations GoodsInCartToCartRelations ON GoodsInCartToCartRelations.ItemGUID2 = {relatedTable}.ItemID 
-                    AND GoodsInCartToCartRelations.RelationTypeID = {(int)RelationType.GOOD_RELATED_TO_CART}
+                    AND GoodsInCartToCartRelations.RelationTypeID = {(int)RelationType.GOODSINCART}
                     AND GoodsInCartToCartRelations.ItemState <> {(int)ItemState.isRemoved} ");
             // Keeps only goods-in-cart rows whose project relation points at @ItemGUID.
             sqlQueryStringBuilder.AppendFormat(
@@ -49,7 +50,7 @@ namespace ZalteVel.Controls.Grids.DataProviders
                 //              - Get the relation between the GoodInCart and Custom
                 $@" LEFT OUTER JOIN Relations ProjectToGoodsInCartRelation ON ProjectToGoodsInCartRelation.ItemGUID2 = GoodsInCartToCartRelations.ItemGUID1 
 					AND ProjectToGoodsInCartRelation.ItemGUID1 = @ItemGUID
-                    AND ProjectToGoodsInCartRelation.RelationTypeID = {(int)RelationType.GOOD_IN_CART_RELATED_TO_PROJECT}
+                    AND ProjectToGoodsInCartRelation.RelationTypeID = {(int)RelationType.PROJECT}
                     AND ProjectToGoodsInCartRelation.ItemState <> {(int)ItemState.isRemoved} ");
             // A cart is kept if either the direct or the goods path matched; deleted carts are
             // excluded.
