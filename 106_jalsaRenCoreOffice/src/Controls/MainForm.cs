@@ -106,8 +106,8 @@ namespace jalsaRen.Core.Office.Controls
     #region Init
     static MainForm()
     {
-      // Chosen once per process from the business type; an unknown type throws here and makes the
-      // type initializer fail.
+      // Chosen once per process from the business type; the default Basic (no licence downloaded yet)
+      // gets the free splash.
       _background = GetBackgroundImage(out _displayBorder);
     }
     internal MainForm()
@@ -132,6 +132,7 @@ namespace jalsaRen.Core.Office.Controls
 
       switch (ApplicationSettings.BusinessType)
       {
+        case BusinessType.Basic:
         case BusinessType.Free:
           imageName = "SplashFree";
           break;
