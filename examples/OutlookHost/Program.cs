@@ -19,6 +19,13 @@ namespace OutlookHost
         [STAThread]
         private static int Main(string[] args)
         {
+            // Outlook's loader runs the add-in in an application domain of its own, which the add-in knows by name
+            // (its remoting ping answers only there): the host runs itself again in such a domain.
+            if (AppDomain.CurrentDomain.IsDefaultAppDomain() && !args.Contains("-excel"))
+            {
+                AppDomain addinDomain = AppDomain.CreateDomain("jalsaRen-CRM Outlook Addin", null, AppDomain.CurrentDomain.SetupInformation);
+                return addinDomain.ExecuteAssembly(typeof(Program).Assembly.Location, args);
+            }
             bool excel = args.Contains("-excel");
             string click = ArgumentAfter(args, "-click");
             string exitAfter = ArgumentAfter(args, "-exit-after");
@@ -81,6 +88,9 @@ namespace OutlookHost
 
             addin.OnBeginShutdown(ref custom);
             addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+            // Office ends its process when it quits, whatever threads the add-in still runs (its start-up may still
+            // wait for the sign-up).
+            Environment.Exit(ribbon.Failures);
             return ribbon.Failures;
         }
 

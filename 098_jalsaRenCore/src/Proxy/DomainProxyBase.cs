@@ -98,8 +98,8 @@ namespace jalsaRen.Core.Proxy
             }
             catch (DllNotFoundException)
             {
-                // No unmanaged hosting interface here (as under Mono): only the default domain is found, from inside it.
-                return domainName == "DefaultDomain" && AppDomain.CurrentDomain.IsDefaultAppDomain() ? AppDomain.CurrentDomain : null;
+                // No unmanaged hosting interface here (as under Mono): only the default domain is found, through Mono's own property.
+                return domainName == "DefaultDomain" ? (AppDomain)typeof(AppDomain).GetProperty("DefaultDomain", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) : null;
             }
             try
             {
