@@ -1,11 +1,15 @@
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace OutlookHost.Tests
 {
     public class OutlookHostTests
     {
+        // The build folder (CodeBase, not the test runner's shadow copy) holds OutlookHost.exe and jalsaRenAgent.exe.
+        private static readonly string Bin = Path.GetDirectoryName(new System.Uri(typeof(OutlookHostTests).Assembly.CodeBase).LocalPath);
+
         /// <summary>
         /// The example host starts the add-in in the stand-in Outlook, and a click on the ribbon's Contacts
         /// button (go to a folder) runs through the add-in's OnClick handler to its end.
@@ -13,16 +17,7 @@ namespace OutlookHost.Tests
         [Fact]
         public void RibbonButtonOfTheAddinReachesItsHandler()
         {
-            // The build folder (CodeBase, not the test runner's shadow copy) holds OutlookHost.exe.
-            string bin = Path.GetDirectoryName(new System.Uri(typeof(OutlookHostTests).Assembly.CodeBase).LocalPath);
-            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(bin, "OutlookHost.exe") + "\" -click Tab_jalsaRen_CRM_Contacts -exit-after 10")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-
-            using (Process host = Process.Start(start))
+            using (Process host = StartHost("-click Tab_jalsaRen_CRM_Contacts -exit-after 10", null))
             {
                 string output = host.StandardOutput.ReadToEnd();
                 host.WaitForExit(120000);
@@ -31,6 +26,77 @@ namespace OutlookHost.Tests
                 Assert.Contains("OnClick(Tab_jalsaRen_CRM_Contacts) done", output);
                 // No callback failed and nothing killed the host (its exit code counts the failed callbacks).
                 Assert.Equal(0, host.ExitCode);
+            }
+        }
+
+        /// <summary>
+        /// On a fresh profile (empty home folder, so no licence and an empty user registry) the add-in's start-up
+        /// brings its tray window and remoting server up, and the agent's -d reaches the add-in over remoting.
+        /// </summary>
+        [Fact]
+        public void AgentReachesTheAddinsRemotingServerOnAFreshProfile()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "OutlookHost.Tests-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(home);
+            string log = Path.Combine(home, ".jalsaRen-CRM", "Log.txt");
+            try
+            {
+                using (Process host = StartHost("-exit-after 45", home))
+                {
+                    // Logged once the remoting server is up and the add-in's default-domain helpers are set up.
+                    for (int i = 0; i < 80 && !ReadLog(log).Contains("OutlookHost - Remoting client successfully registered"); i++)
+                    {
+                        Thread.Sleep(500);
+                    }
+
+                    var start = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "jalsaRenAgent.exe") + "\" -d") { UseShellExecute = false };
+                    start.EnvironmentVariables["HOME"] = home;
+                    using (Process agent = Process.Start(start))
+                    {
+                        Assert.True(agent.WaitForExit(60000));
+                    }
+                    host.StandardOutput.ReadToEnd();
+                    host.WaitForExit(120000);
+                }
+
+                string text = ReadLog(log);
+                Assert.Contains("OutlookHost - Remoting client successfully registered", text);
+                Assert.Contains("Defragmentation of indexes has been requested", text);
+                // The agent logs a call that does not reach the add-in's server.
+                Assert.DoesNotContain("Remoting call of method", text);
+            }
+            finally
+            {
+                Directory.Delete(home, true);
+            }
+        }
+
+        private static Process StartHost(string arguments, string home)
+        {
+            var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(Bin, "OutlookHost.exe") + "\" " + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            if (home != null)
+            {
+                start.EnvironmentVariables["HOME"] = home;
+            }
+            return Process.Start(start);
+        }
+
+        private static string ReadLog(string path)
+        {
+            if (!File.Exists(path))
+            {
+                return string.Empty;
+            }
+            // The host and the agent keep the log closed between writes (log4net's minimal lock).
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            using (var reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
             }
         }
     }
