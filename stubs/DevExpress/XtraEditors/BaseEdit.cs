@@ -214,7 +214,7 @@ namespace DevExpress.XtraEditors
         public bool IsNeedFocus => true;
     }
 
-    /// <summary>An editor with a text box.</summary>
+    /// <summary>An editor with a text box; its TextChanged follows the box's text, typed or set.</summary>
     public class TextEdit : BaseEdit
     {
         TextBoxMaskBox maskBox;
@@ -261,6 +261,7 @@ namespace DevExpress.XtraEditors
             maskBox.Dock = DockStyle.Fill;
             Controls.Add(maskBox);
             maskBox.TextChanged += MaskBoxTextChanged;
+            maskBox.TextChanged += (s, e) => OnTextChanged(e);
             maskBox.DoubleClick += OnMaskBox_DoubleClick;
             ForwardInput(maskBox);
         }
