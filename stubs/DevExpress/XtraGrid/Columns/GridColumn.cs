@@ -130,7 +130,8 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnSummaryItem SummaryItem => summaryItem ?? (summaryItem = new GridColumnSummaryItem { FieldName = fieldName });
         public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
         public UnboundColumnType UnboundType { get; set; }
-        public bool IsUnbound => UnboundType != UnboundColumnType.Bound;
+        /// <summary>Unbound only when the list has no field of its FieldName: as in the real grid, a field of that name binds the column whatever its UnboundType.</summary>
+        public bool IsUnbound => UnboundType != UnboundColumnType.Bound && View?.GetProperty(fieldName) == null;
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo GroupFormat { get; } = new FormatInfo();
         public int ImageIndex { get; set; } = -1;
