@@ -161,19 +161,22 @@ namespace DevExpress.XtraGrid
             if (updateCount > 0 || mainView == null) return;
             object list = dataSource;
             if (list is DataGridView) list = null;
-            // The grid lets go of the old rows first: its current cell may lie beyond the new list.
-            Grid.DataSource = null;
-            try
-            {
-                Binding.DataSource = list;
-                Binding.DataMember = list == null ? "" : dataMember;
-            }
-            catch (ArgumentException) { Binding.DataMember = ""; }
-            SourceList = list == null ? null : Binding.List;
             var cv = mainView as ColumnView;
-            cv?.SyncColumns();
-            Grid.DataSource = list == null ? null : Binding;
-            cv?.ApplyFilterAndSort();
+            Rebind(() =>
+            {
+                // The grid lets go of the old rows first: its current cell may lie beyond the new list.
+                Grid.DataSource = null;
+                try
+                {
+                    Binding.DataSource = list;
+                    Binding.DataMember = list == null ? "" : dataMember;
+                }
+                catch (ArgumentException) { Binding.DataMember = ""; }
+                SourceList = list == null ? null : Binding.List;
+                cv?.SyncColumns();
+                Grid.DataSource = list == null ? null : Binding;
+                cv?.ApplyFilterAndSort();
+            });
             DataSourceChanged?.Invoke(this, EventArgs.Empty);
             cv?.OnDataSourceBound();
         }
@@ -192,11 +195,16 @@ namespace DevExpress.XtraGrid
 
         public virtual void RefreshDataSource()
         {
-            Binding.ResetBindings(false);
-            (mainView as ColumnView)?.SyncColumns();
-            (mainView as ColumnView)?.ApplyFilterAndSort();
+            Rebind(() =>
+            {
+                Binding.ResetBindings(false);
+                (mainView as ColumnView)?.SyncColumns();
+                (mainView as ColumnView)?.ApplyFilterAndSort();
+            });
             Grid.Invalidate();
         }
+        /// <summary>Binds the rows again; a column view keeps its focused row across it.</summary>
+        void Rebind(Action rebind) { if (mainView is ColumnView cv) cv.KeepFocusedRow(rebind); else rebind(); }
         public void BeginUpdate() { updateCount++; }
         public void EndUpdate() { if (updateCount > 0 && --updateCount == 0) Bind(); }
         public override void BeginInit() { base.BeginInit(); updateCount++; }

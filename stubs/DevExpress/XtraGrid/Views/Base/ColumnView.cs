@@ -456,8 +456,20 @@ namespace DevExpress.XtraGrid.Views.Base
         protected void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(CollectionChangeAction.Refresh, -1));
 
         // ---- DataGridView events turned into view events ----
+        int rebinding;
+        /// <summary>Binds the rows again keeping the focused row, as the real grid does: the same handle while the rows reach it, else the
+        /// last row, the first after none; FocusedRowChanged is raised once, for the change as a whole.</summary>
+        internal void KeepFocusedRow(Action rebind)
+        {
+            int focused = lastFocusedRow;
+            rebinding++;
+            try { rebind(); if (RowCount > 0) FocusedRowHandle = Math.Max(0, Math.Min(focused, RowCount - 1)); }
+            finally { rebinding--; }
+            OnCurrentCellChanged();
+        }
         internal void OnCurrentCellChanged()
         {
+            if (rebinding > 0) return;
             int now = FocusedRowHandle;
             if (now != lastFocusedRow)
             {
