@@ -1,0 +1,228 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraNavBar;
+using jalsaRen.Core;
+using jalsaRen.Core.Administration.AdministrationPage;
+using jalsaRen.Core.Administration.Pages.GroupsPage;
+using jalsaRen.Core.Administration.Pages.UsersPage;
+using jalsaRen.Core.Data;
+using jalsaRen.Core.Extensions;
+using jalsaRen.Core.WebService;
+using jalsaRenServer;
+using Xunit;
+
+namespace AdministrationApp.Tests
+{
+    /// <summary>
+    /// The users and groups pages joined as the app joins them (the page module loaded with the administration
+    /// interface, the page selected and loaded on the window's thread), under a stand-in for the main window; their
+    /// detail dialogs are filled in as a user does and closed with OK.
+    /// </summary>
+    public class PagesTests : IDisposable
+    {
+        private readonly SoapServer server;
+        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
+        private readonly jalsaRenWSManagementStore store;
+        private readonly MainWindow window;
+
+        public PagesTests()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            server = new SoapServer(port, dataFile);
+            server.Start();
+            store = new jalsaRenWSManagementStore(new Connection(server.Url, null, "admin", "admin", Service.Version));
+            store.GetLicenseKey();
+            window = new MainWindow(store);
+        }
+
+        public void Dispose()
+        {
+            window.Dispose();
+            server.Dispose();
+            File.Delete(dataFile);
+        }
+
+        /// <summary>A new user's first and last name, typed into the user detail, become its name (FileAs) on the server and in the list.</summary>
+        [Fact]
+        public void NewUserIsSavedWithTheTypedNameAndListed()
+        {
+            var page = window.Select(new UsersModule());
+            window.Post(page.OnNew);
+            var detail = window.WaitFor<UserDetail>();
+            window.Ui(() =>
+            {
+                Field<TextEdit>(detail, "txtFirstName").MaskBox.Text = "Jane";
+                Field<TextEdit>(detail, "txtFamilyName").MaskBox.Text = "Roe";
+                Field<TextEdit>(detail, "txtUserName").MaskBox.Text = "jroe";
+            });
+            window.Post(Field<Button>(detail, "btnSetPassword").PerformClick);
+            var password = window.WaitFor<UserDetailPasswordDialog>();
+            window.Ui(() =>
+            {
+                Field<TextBox>(password, "txtPassword1").Text = Field<TextBox>(password, "txtPassword2").Text = "Secret123";
+                ((IButtonControl)password.AcceptButton).PerformClick();
+            });
+            window.WaitFor(() => window.Ui(() => password.IsDisposed));
+            window.Ui(Field<Button>(detail, "btnOK").PerformClick);
+
+            Assert.Equal("Roe, Jane", store.GetUsers().Single(x => x.GetString("UserName") == "jroe").GetString("FileAs"));
+            var list = window.Ui(() => Grid(page));
+            window.WaitFor(() => window.Ui(() => Enumerable.Range(0, list.RowCount).Any(i => (string)list.GetRowCellValue(i, "FileAs") == "Roe, Jane")));
+        }
+
+        /// <summary>In the Administrators group's detail the member (admin) shows ticked; a user ticked there is saved as a member, and admin stays one.</summary>
+        [Fact]
+        public void TickedUserIsSavedAsGroupMemberAndMembersShowTicked()
+        {
+            var user = new OutlookItem("Users") { ["UserName"] = "jroe", ["FileAs"] = "Roe, Jane", ["Active"] = true };
+            ItemManager.SetCreatedItemCompulsoryFields(user, store.UserItem.ItemGuid);
+            Assert.True(store.SaveUser(user));
+            var page = window.Select(new GroupsModule());
+            window.Ui(() => Grid(page).FocusedRowHandle = Grid(page).LocateByValue("FileAs", "Administrators"));
+            window.Post(page.OnEdit);
+            var detail = window.WaitFor<GroupDetail>();
+            window.Ui(() =>
+            {
+                var users = (ColumnView)detail.Controls.Find("grdUsers", true).OfType<GridControl>().Single().MainView;
+                var inGroup = users.Columns.ColumnByFieldName("Checked");
+                Assert.Equal(true, users.GetRowCellValue(users.LocateByValue("UserName", "admin"), inGroup));
+                users.SetRowCellValue(users.LocateByValue("UserName", "Roe, Jane"), inGroup, true);
+                Field<Button>(detail, "btnOK").PerformClick();
+            });
+
+            var administrators = store.GetGroups().Single(x => x.FileAs == "Administrators").ItemGuid;
+            Assert.True(IsMember(user.ItemGuid, administrators));
+            Assert.True(IsMember(store.UserItem.ItemGuid, administrators));
+        }
+
+        /// <summary>A relation is stored once, the lower guid first (Relation.CreateOutlookItems): it is looked for from both sides.</summary>
+        private bool IsMember(Guid user, Guid group) =>
+            new ItemRelations(store, "Users", "Groups").IsRelation(user, group, "GROUP") || new ItemRelations(store, "Groups", "Users").IsRelation(user, group, "GROUP");
+
+        private static ColumnView Grid(Control page) => (ColumnView)page.Controls.OfType<GridControl>().Single().MainView;
+
+        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        /// <summary>The main window's part for the pages: content panel, tree, navigation bar and the store, on a thread of its own with a message loop.</summary>
+        private sealed class MainWindow : Form, IAdministrationInterface
+        {
+            private Exception loopError;
+
+            public MainWindow(jalsaRenWSManagementStore itemStore)
+            {
+                ItemStore = itemStore;
+                var ready = new ManualResetEventSlim();
+                var thread = new Thread(() =>
+                {
+                    // The new-user dialog takes its default country from the region, as under the README's LANG.
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                    Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+                    Application.ThreadException += (s, e) => loopError = e.Exception;
+                    ContentTree.Nodes.Add("jalsaRen");
+                    Controls.Add(ContentPanel);
+                    Shown += (s, e) => ready.Set();
+                    Application.Run(this);
+                }) { IsBackground = true };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                ready.Wait();
+            }
+
+            /// <summary>Loads the module's page and shows it loaded, by the steps of the page's selection (the loading, done there by a worker, here in line).</summary>
+            public AdministrationPageBase Select(AdministrationModule module) => Ui(() =>
+            {
+                module.Load(module.GetType().Assembly, this);
+                var page = (AdministrationPageBase)module.Pages.Single();
+                page.InitUserInterface();
+                page.LoadPage();
+                page.Dock = DockStyle.Fill;
+                ContentPanel.Controls.Add(page);
+                page.EndInitUserInterface();
+                return page;
+            });
+
+            /// <summary>Posts an action that opens a modal dialog; what follows runs in the dialog's message loop.</summary>
+            public void Post(Action action) => BeginInvoke(action);
+
+            public T WaitFor<T>() where T : Form
+            {
+                T form = null;
+                WaitFor(() => (form = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible))) != null);
+                return form;
+            }
+
+            public void WaitFor(Func<bool> condition)
+            {
+                for (int i = 0; i < 200 && !condition(); i++)
+                {
+                    Thread.Sleep(50);
+                }
+
+                Assert.True(condition());
+            }
+
+            /// <summary>Runs on the window's thread; an exception of the message loop is thrown here.</summary>
+            public T Ui<T>(Func<T> action)
+            {
+                var call = BeginInvoke(action);
+                Assert.True(call.AsyncWaitHandle.WaitOne(30000), "The window's thread is blocked (a message box?).");
+                var result = (T)EndInvoke(call);
+                var error = Interlocked.Exchange(ref loopError, null);
+                if (error != null)
+                {
+                    throw new InvalidOperationException("The message loop met an exception.", error);
+                }
+
+                return result;
+            }
+
+            public void Ui(Action action) => Ui(() => { action(); return 0; });
+
+            protected override void Dispose(bool disposing)
+            {
+                if (disposing && IsHandleCreated)
+                {
+                    BeginInvoke(new Action(() => { foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); Application.ExitThread(); }));
+                }
+            }
+
+            public string UserName => ItemStore.UserName;
+            public jalsaRenWSManagementStore ItemStore { get; }
+            public PanelControl ContentPanel { get; } = new PanelControl { Dock = DockStyle.Fill };
+            public TreeView ContentTree { get; } = new TreeView();
+            public ImageCollection Images { get; } = new ImageCollection();
+            public NavBarControl ContentNavBar { get; } = new NavBarControl();
+            public string ApplicationCaption { get; set; }
+            public string DeleteCaption { get; set; }
+            public bool CreateNewEnabled { get; set; }
+            public bool DeleteEnabled { get; set; }
+            public bool EditEnabled { get; set; }
+            public bool CopyEnabled { get; set; }
+            public bool ShowBusyPanel { get; set; }
+            public int InactivityAutomaticLogoutTime { get; set; }
+            public Icon GetCurrentModuleIcon() => null;
+            public void ShowBusyPanelTextOnAction(Action action, string caption = null, string description = null) => action();
+            public void UpdateBarItemLicenceCaptionAsync() { }
+            public bool CanDeactivateUser(string userName) => true;
+            public void LockNavigation() { }
+            public void UnlockNavigation() { }
+            public void ShowContextualRibbonControl(IPageContextualRibbonControl contextualRibbonControl) { }
+            public void NavigateToPage(PageTypes pageName, AdminPageEditAbilityEnum? action = null) => throw new NotSupportedException();
+        }
+    }
+}
