@@ -88,6 +88,10 @@ namespace EFGoodsInCart
             if (name == "RemoveRelatedItems") {
                 return RemoveRelatedItems(parameters);
             }
+            if (name == "GetRelationDataSource") {
+                // Goods in a cart are listed in the cart's form, whose module holds them.
+                return ModuleManager.GetSupportForFunctionality(((IRelationGridParent)parameters["ParentOutlookForm"]).FolderName, name, parameters);
+            }
             return null;
         }
         public bool ExecuteFunctionality(string name, Hashtable parameters) {

@@ -21,6 +21,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using jalsaRen.Core;
@@ -257,6 +258,15 @@ namespace FormModules.Tests
                     unanswered.Enqueue(method.Name + (call.ArgCount > 0 && call.Args[0] is string first ? " " + first : string.Empty));
                     Type type = method.ReturnType;
                     result = type == typeof(DataSet) ? new DataSet() : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                    if (call.Args.FirstOrDefault() is string query && query.StartsWith("SELECT ") && query.Contains(" FROM "))
+                    {
+                        // A query written for the cache (T-SQL): an empty cache answers with the selected columns and no rows.
+                        var table = ((DataSet)result).Tables.Add();
+                        foreach (Match column in Regex.Matches(query.Substring(0, query.IndexOf(" FROM ")), @" AS \[?(\w+)\]?(?=,|$)"))
+                        {
+                            table.Columns.Add(table.Columns.Contains(column.Groups[1].Value) ? null : column.Groups[1].Value);
+                        }
+                    }
                 }
 
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);

@@ -31,6 +31,7 @@ namespace FormModules.Tests
         [InlineData("Vacation", "Place", "EFVacation.EFVacationForm")]
         [InlineData("Training", "Result", "ObvaDor.ObvaDorForm")]
         [InlineData("Bonuses", "Note", "JalriVan.JalriVanForm")]
+        [InlineData("Carts", "FileAs", "ZalteVel.ZalteVelForm")]
         public void TheModuleFormOfATableOpensWithTheRecordsValue(string table, string field, string formType)
         {
             Guid id = Driver.SaveRecord(table, ("FileAs", "Record of " + table), (field, "Shown in " + table));

@@ -2671,6 +2671,7 @@ namespace jalsaRen.Core.GUI.Base
 				case ColumnType.Checkbox:
 					return columnsBuilder.CreateCheckboxColumn(column);
 				case ColumnType.Text:
+				case ColumnType.Numeric:
 				case ColumnType.PhoneWithoutResolution:
 				case ColumnType.CustomAdditionalField:
 				case ColumnType.TimeSpan:

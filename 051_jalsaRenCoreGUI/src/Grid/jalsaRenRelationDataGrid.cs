@@ -97,6 +97,15 @@ namespace jalsaRen.Core.GUI.Grid
 
 		protected override object ProvideDataInternal(DataLoadEventArgs args)
 		{
+			if (TableView.DataSourceType == DataSourceType.FromModule)
+			{
+				// The module of the relation's table gives the rows, asked as RelationsHelper asks it for their count.
+				return Core.Modules.ModuleManager.GetSupportForFunctionality(Relation.TableName, "GetRelationDataSource", new System.Collections.Hashtable
+				{
+					{ "ItemStore", RelationGridParent.ItemStore }, { "ParentOutlookForm", RelationGridParent }, { "RelationItem", Relation }, { "TableView", TableView }
+				});
+			}
+
 			DataSet relatedItems = GridDataProvider.GetRelatedItems();
 			if (relatedItems == null || !relatedItems.DataSetHasTables())
 			{
