@@ -51,6 +51,28 @@ namespace FormModules.Tests
             }
         }
 
+        /// <summary>
+        /// A marketing list opens no form of its own: the campaign form's Edit marketing list asks the form
+        /// manager for the list module's dialog, which opens for the campaign.
+        /// </summary>
+        [Fact]
+        public void EditMarketingListOfACampaignOpensTheMarketingListDialog()
+        {
+            Guid id = Driver.SaveRecord("Marketing", ("FileAs", "Spring campaign"));
+            IDataItemDetailForm form = Driver.Open("Marketing", id);
+            try
+            {
+                var dialog = SubFormModulesTests.ShowModal<VelreTra.VelreTraForm>((System.Windows.Forms.Control)form, "btnEditMarketingList");
+                SubFormModulesTests.Click(dialog, "btnCancel");
+
+                Assert.Equal(id, FormDriver.Field<OutlookItem>(dialog, "marketingItem").ItemGuid);
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
         /// <summary>A journal entry's Save passes the journal's lock date (asked of the server) and reaches the store.</summary>
         [Fact]
         public void SaveOfAJournalEntryReachesTheStore()

@@ -95,7 +95,7 @@ namespace FormModules.Tests
         }
 
         /// <summary>Clicks the owner's button (a field) after the current call returns, and waits for the modal dialog it opens.</summary>
-        private static T ShowModal<T>(Control owner, string button) where T : Form
+        internal static T ShowModal<T>(Control owner, string button) where T : Form
         {
             Driver.Ui(() => owner.BeginInvoke(new Action(() => Click(owner, button))));
             for (int i = 0; i < 100; i++)
@@ -112,7 +112,7 @@ namespace FormModules.Tests
             throw new InvalidOperationException(typeof(T).Name + " did not open; messages: " + string.Join(" | ", Driver.Messages));
         }
 
-        private static void Click(object owner, string button) => Driver.Ui(() =>
+        internal static void Click(object owner, string button) => Driver.Ui(() =>
         {
             object control = FormDriver.Field<object>(owner, button);
             control.GetType().GetMethod("PerformClick", Type.EmptyTypes).Invoke(control, null);
