@@ -31,6 +31,7 @@ namespace FormModules.Tests
         [InlineData("Vacation", "Place", "EFVacation.EFVacationForm")]
         [InlineData("Training", "Result", "ObvaDor.ObvaDorForm")]
         [InlineData("Bonuses", "Note", "JalriVan.JalriVanForm")]
+        [InlineData("Carts", "FileAs", "ZalteVel.ZalteVelForm")]
         public void TheModuleFormOfATableOpensWithTheRecordsValue(string table, string field, string formType)
         {
             Guid id = Driver.SaveRecord(table, ("FileAs", "Record of " + table), (field, "Shown in " + table));
@@ -43,6 +44,28 @@ namespace FormModules.Tests
             {
                 Assert.Equal(formType, form.GetType().FullName);
                 Assert.Equal("Shown in " + table, Driver.Shown(form, field));
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
+        /// <summary>
+        /// A marketing list opens no form of its own: the campaign form's Edit marketing list asks the form
+        /// manager for the list module's dialog, which opens for the campaign.
+        /// </summary>
+        [Fact]
+        public void EditMarketingListOfACampaignOpensTheMarketingListDialog()
+        {
+            Guid id = Driver.SaveRecord("Marketing", ("FileAs", "Spring campaign"));
+            IDataItemDetailForm form = Driver.Open("Marketing", id);
+            try
+            {
+                var dialog = SubFormModulesTests.ShowModal<VelreTra.VelreTraForm>((System.Windows.Forms.Control)form, "btnEditMarketingList");
+                SubFormModulesTests.Click(dialog, "btnCancel");
+
+                Assert.Equal(id, FormDriver.Field<OutlookItem>(dialog, "marketingItem").ItemGuid);
             }
             finally
             {
