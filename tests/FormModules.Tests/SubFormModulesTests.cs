@@ -60,7 +60,13 @@ namespace FormModules.Tests
                 Click(dialog, "btnOk");
 
                 Assert.Equal(id, Driver.Ui(() => dialog.RecurrencePatternItem["TaskGUID"]));
-                Assert.True(Driver.Ui(() => ((DevExpress.XtraBars.BarButtonItem)FormDriver.Field<object>(form, "recurrenceRibbonButton")).Down && form.IsChanged()));
+                // The form goes on once the dialog's modal loop has ended, after the click returns.
+                bool pressedAndChanged = false;
+                for (int i = 0; i < 50 && !pressedAndChanged; i++, Thread.Sleep(100))
+                {
+                    pressedAndChanged = Driver.Ui(() => ((DevExpress.XtraBars.BarButtonItem)FormDriver.Field<object>(form, "recurrenceRibbonButton")).Down && form.IsChanged());
+                }
+                Assert.True(pressedAndChanged);
             }
             finally
             {
