@@ -53,7 +53,8 @@ namespace OutlookHost.Tests
 
         /// <summary>
         /// On a fresh profile (empty home folder, so no licence and an empty user registry) the add-in's start-up
-        /// brings its tray window and remoting server up, and the agent's -d reaches the add-in over remoting.
+        /// brings its tray window and remoting server up, and the agent's -d reaches the add-in over remoting; the
+        /// start-up then opens the sign-up dialog.
         /// </summary>
         [Fact]
         public void AgentReachesTheAddinsRemotingServerOnAFreshProfile()
@@ -86,6 +87,8 @@ namespace OutlookHost.Tests
                 Assert.Contains("Defragmentation of indexes has been requested", text);
                 // The agent logs a call that does not reach the add-in's server.
                 Assert.DoesNotContain("Remoting call of method", text);
+                // The start-up goes on to the sign-up dialog, which stops at WebView2's browser (not here).
+                Assert.Contains("WebView2 initialization failed", text);
             }
             finally
             {
