@@ -287,11 +287,16 @@ namespace OutlookHost
                 return;
             }
             IRibbonControl control = CreateControl(entry.Element);
+            // As in Office, a control shows only while its group shows too, and a hidden control is asked nothing else.
+            XElement group = entry.Element.Ancestors(entry.Element.Name.Namespace + "group").FirstOrDefault();
+            bool visible = IsVisible(entry.Element, control) && (group == null || IsVisible(group, CreateControl(group)));
+            entry.Control.Visible = visible;
+            if (!visible)
+            {
+                return;
+            }
             string getLabel = (string)entry.Element.Attribute("getLabel");
             entry.Control.Text = (getLabel != null ? Call(getLabel, control) as string : null) ?? (string)entry.Element.Attribute("label") ?? ControlID;
-            // As in Office, a control shows only while its group shows too.
-            XElement group = entry.Element.Ancestors(entry.Element.Name.Namespace + "group").FirstOrDefault();
-            entry.Control.Visible = IsVisible(entry.Element, control) && (group == null || IsVisible(group, CreateControl(group)));
             string getEnabled = (string)entry.Element.Attribute("getEnabled");
             entry.Control.Enabled = getEnabled == null || (Call(getEnabled, control) as bool? ?? false);
         }

@@ -89,6 +89,8 @@ namespace OutlookHost.Tests
                 Assert.DoesNotContain("Remoting call of method", text);
                 // The start-up goes on to the sign-up dialog, which stops at WebView2's browser (not here).
                 Assert.Contains("WebView2 initialization failed", text);
+                // No module that the ribbon shows is missing.
+                Assert.DoesNotContain("FileNotFoundException", text);
             }
             finally
             {
