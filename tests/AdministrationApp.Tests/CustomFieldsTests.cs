@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.CustomFieldsPage;
@@ -18,31 +15,12 @@ namespace AdministrationApp.Tests
     /// A custom field is added to the Contacts module the way the custom fields page does it (new
     /// AdditionalFields item saved through the management store) and is then listed for the module.
     /// </summary>
-    public class CustomFieldsTests : IDisposable
+    public class CustomFieldsTests : ServerTestBase
     {
-        private readonly SoapServer server;
-        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
-
-        public CustomFieldsTests()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            server = new SoapServer(port, dataFile);
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Dispose();
-            File.Delete(dataFile);
-        }
-
         [Fact]
         public void CustomFieldIsAddedToModuleThroughManagementStore()
         {
-            var store = new jalsaRenWSManagementStore(new Connection(server.Url, null, "admin", "admin", Service.Version));
+            var store = NewStore();
             var contacts = store.GetModules(true).Single(x => (string)x["FolderName"] == "Contacts");
             int objectTypeId = Convert.ToInt32(contacts["ObjectTypeID"]);
 

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.GlobalSettings;
@@ -18,31 +15,12 @@ namespace AdministrationApp.Tests
     /// The global settings page's rows (GlobalSetting, grouped by a GlobalSettingsCategory enum value) are made from the
     /// server's settings, and a setting saved the way the setting dialog saves it is read back changed.
     /// </summary>
-    public class GlobalSettingsTests : IDisposable
+    public class GlobalSettingsTests : ServerTestBase
     {
-        private readonly SoapServer server;
-        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
-
-        public GlobalSettingsTests()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            server = new SoapServer(port, dataFile);
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Dispose();
-            File.Delete(dataFile);
-        }
-
         [Fact]
         public void GlobalSettingIsListedAndChanged()
         {
-            var store = new jalsaRenWSManagementStore(new Connection(server.Url, null, "admin", "admin", Service.Version));
+            var store = NewStore();
             Assert.Equal(PageTypes.GlobalSettings, new GlobalSettingsModule().PageType);
 
             var categoryType = store.SearchItems("EnumName = 'GlobalSettingsCategory'", "EnumTypes").First().ItemGuid;

@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,8 +16,6 @@ using jalsaRen.Core.Administration.Pages.GroupsPage;
 using jalsaRen.Core.Administration.Pages.UsersPage;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
-using jalsaRen.Core.WebService;
-using jalsaRenServer;
 using Xunit;
 
 namespace AdministrationApp.Tests
@@ -30,31 +25,22 @@ namespace AdministrationApp.Tests
     /// interface, the page selected and loaded on the window's thread), under a stand-in for the main window; their
     /// detail dialogs are filled in as a user does and closed with OK.
     /// </summary>
-    public class PagesTests : IDisposable
+    public class PagesTests : ServerTestBase
     {
-        private readonly SoapServer server;
-        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
         private readonly jalsaRenWSManagementStore store;
         private readonly MainWindow window;
 
         public PagesTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            server = new SoapServer(port, dataFile);
-            server.Start();
-            store = new jalsaRenWSManagementStore(new Connection(server.Url, null, "admin", "admin", Service.Version));
+            store = NewStore();
             store.GetLicenseKey();
             window = new MainWindow(store);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             window.Dispose();
-            server.Dispose();
-            File.Delete(dataFile);
+            base.Dispose();
         }
 
         /// <summary>A new user's first and last name, typed into the user detail, become its name (FileAs) on the server and in the list.</summary>

@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Extensions;
@@ -17,27 +14,8 @@ namespace AdministrationApp.Tests
     /// connection for the user (GetLoginData), the server passes the version check (the app's assemblies share one version), and the management store is made
     /// and reads the licence key and the user, as Program.Start and LoginHelper.TryInitializeItemStore do.
     /// </summary>
-    public class StartPathTests : IDisposable
+    public class StartPathTests : ServerTestBase
     {
-        private readonly SoapServer server;
-        private readonly string dataFile = Path.Combine(Path.GetTempPath(), "adminapp-" + Guid.NewGuid() + ".xml");
-
-        public StartPathTests()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            server = new SoapServer(port, dataFile);
-            server.Start();
-        }
-
-        public void Dispose()
-        {
-            server.Dispose();
-            File.Delete(dataFile);
-        }
-
         [Fact]
         public void SessionIsTakenOverAndItemStoreInitialized()
         {
