@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using jalsaRen.Core.Enums;
 using jalsaRen.Core.jalsaRenWS;
 
 namespace jalsaRenServer
@@ -71,13 +72,39 @@ namespace jalsaRenServer
             name = name.Substring(name.LastIndexOf('.') + 1);
             if (Regex.IsMatch(name, "^EW[A-Z]_", RegexOptions.IgnoreCase))
                 name = name.Substring(4);
-            // Relations are written as UnifiedRelations (Relation.CreateOutlookItems) and read from either name: one table here.
+            // Relations are written as UnifiedRelations (Relation.CreateOutlookItems) and read through the view Relations (View): one table here.
             if (string.Equals(name, "ObjectRelations", StringComparison.OrdinalIgnoreCase) || string.Equals(name, "UnifiedRelations", StringComparison.OrdinalIgnoreCase))
                 name = "Relations";
             var table = Data.Tables.Cast<DataTable>().FirstOrDefault(t => string.Equals(t.TableName, name, StringComparison.OrdinalIgnoreCase));
             if (table == null)
                 throw new InvalidOperationException("Invalid object name '" + folderName + "'.");
             return table;
+        }
+
+        /// <summary>
+        /// The rows a folder is read from. A relation is stored once (UnifiedRelations, Relation.CreateOutlookItems); the
+        /// read-only view Relations (and the older ObjectRelations) lists it from both sides, as RelationsManager reads it
+        /// (two parts of one RelationDataGUID): the second part with the items and object types swapped, a parent-to-child
+        /// relation as child-to-parent.
+        /// </summary>
+        private DataTable View(string folderName)
+        {
+            var table = Table(folderName);
+            if (table.TableName != "Relations" || Regex.IsMatch(folderName, @"UnifiedRelations\W*$", RegexOptions.IgnoreCase))
+                return table;
+            var view = table.Copy();
+            foreach (DataRow row in table.Rows)
+            {
+                var mirror = view.Rows.Add(row.ItemArray);
+                foreach (var side in new[] { "ItemGUID", "ObjectTypeID" })
+                {
+                    mirror[side + "1"] = row[side + "2"];
+                    mirror[side + "2"] = row[side + "1"];
+                }
+                if (Equals(row["Direction"], (int)RelationDirection.ParentToChild))
+                    mirror["Direction"] = (int)RelationDirection.ChildToParent;
+            }
+            return view;
         }
 
         public DataRow Find(DataTable table, Guid itemGuid)
@@ -88,7 +115,7 @@ namespace jalsaRenServer
         /// <summary>Rows of the folder matching the T-SQL filter, sorted by the T-SQL order.</summary>
         public DataRow[] Select(string folderName, string filter, string order, WsQueryParameter[] parameters)
         {
-            var table = Table(folderName);
+            var table = View(folderName);
             var sort = string.IsNullOrWhiteSpace(order) ? string.Empty : Qualifier.Replace(order, string.Empty);
             var code = Rewrite(filter, parameters);
             // The client's cache names the key ItemID; the tables here hold it as ItemGUID.
@@ -249,7 +276,7 @@ namespace jalsaRenServer
             var match = SubSelect.Match(code.Substring(start, end - start + 1));
             if (!match.Success)
                 throw new InvalidOperationException("Unsupported sub-query: " + code.Substring(start));
-            var table = Table(match.Groups["table"].Value);
+            var table = View(match.Groups["table"].Value);
             var column = Unquote(match.Groups["col"].Value.Substring(match.Groups["col"].Value.LastIndexOf('.') + 1));
             var rows = table.Select(match.Groups["where"].Success ? ReplaceSubSelects(match.Groups["where"].Value, parameters) : null);
             var list = rows.Select(r => r[column]).Where(v => v != DBNull.Value).Distinct().Select(v => Literal(v)).ToList();

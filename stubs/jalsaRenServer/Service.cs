@@ -128,7 +128,7 @@ namespace jalsaRenServer
         private bool IsUserAdmin(DataRow user)
         {
             var groups = store.Table("Groups");
-            return store.Relations((Guid)user["ItemGUID"]).Select(r => store.Find(groups, DataStore.AsGuid(r["ItemGUID2"])))
+            return store.Relations((Guid)user["ItemGUID"]).SelectMany(r => new[] { r["ItemGUID1"], r["ItemGUID2"] }).Select(g => store.Find(groups, DataStore.AsGuid(g)))
                 .Any(g => g != null && g["IsAdmin"] is bool isAdmin && isAdmin);
         }
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraNavBar;
 using jalsaRen.Core;
@@ -71,14 +72,25 @@ namespace AdministrationApp.Tests
             window.WaitFor(() => window.Ui(() => Enumerable.Range(0, list.RowCount).Any(i => (string)list.GetRowCellValue(i, "FileAs") == "Roe, Jane")));
         }
 
-        /// <summary>In the Administrators group's detail the member (admin) shows ticked; a user ticked there is saved as a member, and admin stays one.</summary>
+        /// <summary>
+        /// In the Administrators group's detail the member (admin) shows ticked; a user ticked there is saved as a member
+        /// and shows ticked on reopening, with admin. The user's guid sorts after the group's (SqlGuid order: last part
+        /// first), so the relation is stored group first (Relation.CreateOutlookItems).
+        /// </summary>
         [Fact]
         public void TickedUserIsSavedAsGroupMemberAndMembersShowTicked()
         {
-            var user = new OutlookItem("Users") { ["UserName"] = "jroe", ["FileAs"] = "Roe, Jane", ["Active"] = true };
+            var user = new OutlookItem(new Guid("6d2f0c1e-41a7-4c3b-9e58-ffffffffffff"), "Users") { ["UserName"] = "jroe", ["FileAs"] = "Roe, Jane", ["Active"] = true };
             ItemManager.SetCreatedItemCompulsoryFields(user, store.UserItem.ItemGuid);
             Assert.True(store.SaveUser(user));
             var page = window.Select(new GroupsModule());
+            EditAdministrators(page, (users, inGroup) => users.SetRowCellValue(users.LocateByValue("UserName", "Roe, Jane"), inGroup, true));
+            EditAdministrators(page, (users, inGroup) => Assert.Equal(true, users.GetRowCellValue(users.LocateByValue("UserName", "Roe, Jane"), inGroup)));
+        }
+
+        /// <summary>Opens the Administrators group's detail, checks that admin shows ticked, acts on the users grid and its check column, and closes it with OK.</summary>
+        private void EditAdministrators(AdministrationPageBase page, Action<ColumnView, GridColumn> act)
+        {
             window.Ui(() => Grid(page).FocusedRowHandle = Grid(page).LocateByValue("FileAs", "Administrators"));
             window.Post(page.OnEdit);
             var detail = window.WaitFor<GroupDetail>();
@@ -87,18 +99,11 @@ namespace AdministrationApp.Tests
                 var users = (ColumnView)detail.Controls.Find("grdUsers", true).OfType<GridControl>().Single().MainView;
                 var inGroup = users.Columns.ColumnByFieldName("Checked");
                 Assert.Equal(true, users.GetRowCellValue(users.LocateByValue("UserName", "admin"), inGroup));
-                users.SetRowCellValue(users.LocateByValue("UserName", "Roe, Jane"), inGroup, true);
+                act(users, inGroup);
                 Field<Button>(detail, "btnOK").PerformClick();
             });
-
-            var administrators = store.GetGroups().Single(x => x.FileAs == "Administrators").ItemGuid;
-            Assert.True(IsMember(user.ItemGuid, administrators));
-            Assert.True(IsMember(store.UserItem.ItemGuid, administrators));
+            window.WaitFor(() => window.Ui(() => detail.IsDisposed));
         }
-
-        /// <summary>A relation is stored once, the lower guid first (Relation.CreateOutlookItems): it is looked for from both sides.</summary>
-        private bool IsMember(Guid user, Guid group) =>
-            new ItemRelations(store, "Users", "Groups").IsRelation(user, group, "GROUP") || new ItemRelations(store, "Groups", "Users").IsRelation(user, group, "GROUP");
 
         private static ColumnView Grid(Control page) => (ColumnView)page.Controls.OfType<GridControl>().Single().MainView;
 
