@@ -129,11 +129,12 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             // DataStore.
             this.UpdateWorkflowDiagram();
             // Copied to a local so an unsubscribe between the null check and the call cannot raise
-            // on null.
+            // on null. The diagram's name is its description (WorkflowDiagram.Name, the list's Name
+            // column), not the name box.
             var changed = this.DiagramNameChanged;
             if (changed != null)
             {
-                changed(this.txtName.Text);
+                changed(this.DataStore.WorkflowDiagram.Name);
             }
         }
         #endregion
