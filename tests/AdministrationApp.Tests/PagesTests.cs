@@ -120,8 +120,6 @@ namespace AdministrationApp.Tests
                 var ready = new ManualResetEventSlim();
                 var thread = new Thread(() =>
                 {
-                    // The new-user dialog takes its default country from the region, as under the README's LANG.
-                    Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                     Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
                     Application.ThreadException += (s, e) => loopError = e.Exception;
                     ContentTree.Nodes.Add("jalsaRen");
