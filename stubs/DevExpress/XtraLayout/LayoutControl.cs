@@ -453,7 +453,8 @@ namespace DevExpress.XtraLayout
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); }
 
         // ---- layout ----
-        const int GroupCaptionHeight = 20, TabHeaderHeight = 22;
+        internal const int GroupCaptionHeight = 20;
+        const int TabHeaderHeight = 22;
         readonly Dictionary<BaseLayoutItem, Rectangle> placed = new Dictionary<BaseLayoutItem, Rectangle>();
         double scaleX = 1;
 

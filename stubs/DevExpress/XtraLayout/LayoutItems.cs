@@ -304,14 +304,29 @@ namespace DevExpress.XtraLayout
         public int ItemCount => Items.Count;
         internal void OnItemsChanged() => Changed();
         public override string TypeName => "LayoutGroup";
-        public LayoutControlItem AddItem() { var i = new LayoutControlItem(); Items.Add(i); return i; }
-        public BaseLayoutItem AddItem(BaseLayoutItem item) { Items.Add(item); return item; }
-        public LayoutControlItem AddItem(string text) { var i = new LayoutControlItem { Text = text }; Items.Add(i); return i; }
-        public LayoutControlItem AddItem(string text, Control control) { var i = new LayoutControlItem { Text = text }; Items.Add(i); i.Control = control; return i; }
+        public LayoutControlItem AddItem() => PlaceUnderLast(new LayoutControlItem());
+        public BaseLayoutItem AddItem(BaseLayoutItem item) => PlaceUnderLast(item);
+        public LayoutControlItem AddItem(string text) => PlaceUnderLast(new LayoutControlItem { Text = text });
+        public LayoutControlItem AddItem(string text, Control control) => PlaceUnderLast(new LayoutControlItem { Text = text, Control = control });
         public LayoutControlItem AddItem(BaseLayoutItem item, BaseLayoutItem baseItem, InsertType type) { Items.Add(item); return item as LayoutControlItem; }
-        public LayoutControlGroup AddGroup() { var g = new LayoutControlGroup(); Items.Add(g); return g; }
-        public LayoutControlGroup AddGroup(string text) { var g = AddGroup(); g.Text = text; return g; }
-        public LayoutGroup AddGroup(LayoutGroup group) { Items.Add(group); return group; }
+        public LayoutControlGroup AddGroup() => PlaceUnderLast(new LayoutControlGroup());
+        public LayoutControlGroup AddGroup(string text) => PlaceUnderLast(new LayoutControlGroup { Text = text });
+        public LayoutGroup AddGroup(LayoutGroup group) => PlaceUnderLast(group);
+        /// <summary>
+        /// Adds an item as the real control's AddItem/AddGroup do: under the group's last item, across the group's inside,
+        /// as high as its control; the group and the groups holding it grow to take it in.
+        /// </summary>
+        T PlaceUnderLast<T>(T item) where T : BaseLayoutItem
+        {
+            int top = Items.Select(i => i.Bounds.Bottom).DefaultIfEmpty(0).Max();
+            Items.Add(item);
+            item.Size = new Size(Width - Chrome.Width, item is LayoutControlItem { Control: Control c } ? c.Height + item.Padding.Height : item.Height);
+            item.Location = new Point(0, top);
+            for (var g = this; g != null; g = g.Parent) g.Height = Math.Max(g.Height, g.Items.Select(i => i.Bounds.Bottom).Max() + g.Chrome.Height);
+            return item;
+        }
+        /// <summary>What the group's border and caption take of its size.</summary>
+        Size Chrome => !GroupBordersVisible || Owner?.RootGroup == this ? Size.Empty : new Size(4, (TextVisible ? LayoutControl.GroupCaptionHeight : 2) + 2);
         public TabbedControlGroup AddTabbedGroup() { var g = new TabbedControlGroup(); Items.Add(g); return g; }
         public EmptySpaceItem AddEmptySpaceItem() { var e = new EmptySpaceItem(); Items.Add(e); return e; }
         public void Clear() { foreach (var i in Items.ToArray()) if (i is LayoutControlItem lci) lci.Control?.Hide(); Items.Clear(); }
