@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using Xunit;
 
@@ -7,7 +9,7 @@ namespace FormModules.Tests
 {
     /// <summary>
     /// The item-form modules: the form manager finds the module of a table by the mapping,
-    /// the module's form opens with its layout and shows the record's values.
+    /// the module's form opens with its layout (no editor over another) and shows the record's values.
     /// </summary>
     public class ModuleFormsTests
     {
@@ -44,6 +46,9 @@ namespace FormModules.Tests
             {
                 Assert.Equal(formType, form.GetType().FullName);
                 Assert.Equal("Shown in " + table, Driver.Shown(form, field));
+                // The layout places each editor apart from the others.
+                var editors = Driver.Ui(() => form.Controls.All(control => control is ISimpleFieldControl && control.Visible).ToList());
+                Assert.Empty(from a in editors from b in editors where a != b && a.Parent == b.Parent && a.Bounds.IntersectsWith(b.Bounds) select a.Name + " over " + b.Name);
             }
             finally
             {

@@ -54,7 +54,7 @@ namespace EFDocument.Layout
             var txtNote = new jalsaRenRichEdit { Name = "txtNote", Field = "Note", MinimumSize = new System.Drawing.Size(60, 20) };
 
             var groupBasicInfo = new PrintableLangLayoutControlGroup { Name = "groupBasicInfoitem", Text = "BasicInfo", Translate = "BasicInfo" };
-            groupBasicInfo.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 CreateItem(txtDocName, "DocName"),
                 CreateItem(cboDocumentType, "Type"),
@@ -67,10 +67,10 @@ namespace EFDocument.Layout
                 CreateItem(stCreationTime, "CreationTime"),
                 CreateItem(stLastWriteTime, "LastWriteTime"),
                 CreateItem(picPreview, "Preview"),
-            });
+            }, item => groupBasicInfo.AddItem(item));
 
             var groupNote = new PrintableLangLayoutControlGroup { Name = "groupNoteitem", Text = "Note", Translate = "Note" };
-            groupNote.Items.Add(CreateItem(txtNote, null));
+            groupNote.AddItem(CreateItem(txtNote, null));
 
             layoutControl.Name = "layoutControl";
             layoutControl.Dock = DockStyle.Fill;
@@ -78,12 +78,12 @@ namespace EFDocument.Layout
             layoutControl.Root.Name = "Root";
             layoutControl.Root.TextVisible = false;
             layoutControl.Root.GroupBordersVisible = false;
-            layoutControl.Root.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 groupBasicInfo,
                 groupNote,
                 new jalsaRenGeneralCustomFieldsLayoutItem { Name = "generalCustomFieldsitem" }
-            });
+            }, item => layoutControl.Root.AddItem(item));
 
             Controls.Add(layoutControl);
             Name = GetType().Name;

@@ -54,7 +54,7 @@ namespace ZalteVel.Layout
             var txtNote = new jalsaRenRichEdit { Name = "txtNote", Field = "Note", MinimumSize = new System.Drawing.Size(60, 20) };
 
             var groupBasicInfo = new PrintableLangLayoutControlGroup { Name = "groupBasicInfoitem", Text = "BasicInfo", Translate = "BasicInfo" };
-            groupBasicInfo.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 CreateItem(txtId, "ID"),
                 CreateItem(txtName, "Name"),
@@ -68,12 +68,12 @@ namespace ZalteVel.Layout
                 CreateItem(edeAccountingCaseDate, "AccountingCaseDate"),
                 CreateItem(edeTaxableSupplyDate, "TaxableSupplyDate"),
                 CreateItem(edePaymentDate, "PaymentDate"),
-            });
+            }, item => groupBasicInfo.AddItem(item));
             layoutControl.Controls.Add(picPicture);
-            groupBasicInfo.Items.Add(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
+            groupBasicInfo.AddItem(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
 
             var groupNote = new PrintableLangLayoutControlGroup { Name = "groupNoteitem", Text = "Note", Translate = "Note" };
-            groupNote.Items.Add(CreateItem(txtNote, null));
+            groupNote.AddItem(CreateItem(txtNote, null));
 
             layoutControl.Name = "layoutControl";
             layoutControl.Dock = DockStyle.Fill;
@@ -81,13 +81,13 @@ namespace ZalteVel.Layout
             layoutControl.Root.Name = "Root";
             layoutControl.Root.TextVisible = false;
             layoutControl.Root.GroupBordersVisible = false;
-            layoutControl.Root.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 groupBasicInfo,
                 CreateItem(itemContainerWithInMemoryChildItems, null),
                 groupNote,
                 new jalsaRenGeneralCustomFieldsLayoutItem { Name = "generalCustomFieldsitem" }
-            });
+            }, item => layoutControl.Root.AddItem(item));
 
             Controls.Add(layoutControl);
             Name = GetType().Name;

@@ -54,19 +54,19 @@ namespace ObvaDor.Layout
             var txtNote = new jalsaRenRichEdit { Name = "txtNote", Field = "Note", MinimumSize = new System.Drawing.Size(60, 20) };
 
             var groupBasicInfo = new PrintableLangLayoutControlGroup { Name = "groupBasicInfoitem", Text = "BasicInfo", Translate = "BasicInfo" };
-            groupBasicInfo.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 CreateItem(txtUser, "User"),
                 CreateItem(cboTitle, "Title"),
                 CreateItem(cboDate, "Date"),
                 CreateItem(cboGrade, "Grade"),
                 CreateItem(txtResult, "Result"),
-            });
+            }, item => groupBasicInfo.AddItem(item));
             layoutControl.Controls.Add(picPicture);
-            groupBasicInfo.Items.Add(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
+            groupBasicInfo.AddItem(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
 
             var groupNote = new PrintableLangLayoutControlGroup { Name = "groupNoteitem", Text = "Note", Translate = "Note" };
-            groupNote.Items.Add(CreateItem(txtNote, null));
+            groupNote.AddItem(CreateItem(txtNote, null));
 
             layoutControl.Name = "layoutControl";
             layoutControl.Dock = DockStyle.Fill;
@@ -74,12 +74,12 @@ namespace ObvaDor.Layout
             layoutControl.Root.Name = "Root";
             layoutControl.Root.TextVisible = false;
             layoutControl.Root.GroupBordersVisible = false;
-            layoutControl.Root.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 groupBasicInfo,
                 groupNote,
                 new jalsaRenGeneralCustomFieldsLayoutItem { Name = "generalCustomFieldsitem" }
-            });
+            }, item => layoutControl.Root.AddItem(item));
 
             Controls.Add(layoutControl);
             Name = GetType().Name;

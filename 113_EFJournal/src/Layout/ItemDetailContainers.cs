@@ -54,7 +54,7 @@ namespace EFJournal.Layout
             var txtNote = new jalsaRenRichEdit { Name = "txtNote", Field = "Note", MinimumSize = new System.Drawing.Size(60, 20) };
 
             var groupBasicInfo = new PrintableLangLayoutControlGroup { Name = "groupBasicInfoitem", Text = "BasicInfo", Translate = "BasicInfo" };
-            groupBasicInfo.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 CreateItem(txtTitle, "Subject"),
                 CreateItem(cboType, "Type"),
@@ -66,12 +66,12 @@ namespace EFJournal.Layout
                 CreateItem(molSuperiorItem, "SuperiorItem"),
                 CreateItem(phbTelephone, "Phone"),
                 CreateItem(srtMarketing, "Marketing"),
-            });
+            }, item => groupBasicInfo.AddItem(item));
             layoutControl.Controls.Add(picPicture);
-            groupBasicInfo.Items.Add(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
+            groupBasicInfo.AddItem(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
 
             var groupNote = new PrintableLangLayoutControlGroup { Name = "groupNoteitem", Text = "Note", Translate = "Note" };
-            groupNote.Items.Add(CreateItem(txtNote, null));
+            groupNote.AddItem(CreateItem(txtNote, null));
 
             layoutControl.Name = "layoutControl";
             layoutControl.Dock = DockStyle.Fill;
@@ -79,12 +79,12 @@ namespace EFJournal.Layout
             layoutControl.Root.Name = "Root";
             layoutControl.Root.TextVisible = false;
             layoutControl.Root.GroupBordersVisible = false;
-            layoutControl.Root.Items.AddRange(new BaseLayoutItem[]
+            System.Array.ForEach(new BaseLayoutItem[]
             {
                 groupBasicInfo,
                 groupNote,
                 new jalsaRenGeneralCustomFieldsLayoutItem { Name = "generalCustomFieldsitem" }
-            });
+            }, item => layoutControl.Root.AddItem(item));
 
             Controls.Add(layoutControl);
             Name = GetType().Name;
