@@ -468,10 +468,10 @@ namespace DevExpress.XtraLayout
                 placed.Clear();
                 var shown = new HashSet<Control>();
                 var root = Root;
-                var rootBounds = new Rectangle(AutoScrollPosition, root.Size.IsEmpty ? ClientSize : root.Size);
                 // Items keep their designed heights; when the control is wider than designed, widths grow with it.
                 scaleX = root.Width > 0 ? Math.Max(1, (double)ClientSize.Width / root.Width) : 1;
-                rootBounds.Width = Math.Max(ClientSize.Width, root.Width);
+                // The root takes the control's size, but never less than its items need.
+                var rootBounds = new Rectangle(AutoScrollPosition, new Size(Math.Max(ClientSize.Width, root.MinSize.Width), Math.Max(ClientSize.Height, root.MinSize.Height)));
                 Place(root, rootBounds, shown);
                 Impl.UpdateHiddenItems();
                 foreach (var lci in Items.OfType<LayoutControlItem>()) if (lci.Control != null && !shown.Contains(lci.Control)) lci.Control.Visible = false;

@@ -325,6 +325,21 @@ namespace DevExpress.XtraLayout
             for (var g = this; g != null; g = g.Parent) g.Height = Math.Max(g.Height, g.Items.Select(i => i.Bounds.Bottom).Max() + g.Chrome.Height);
             return item;
         }
+        /// <summary>
+        /// The size that holds the group's shown items where they lie, with its border and caption; a group inside
+        /// the root is laid out at its own size, which it never goes below (set values are not kept).
+        /// </summary>
+        public override Size MinSize
+        {
+            get
+            {
+                var shown = Items.Where(i => i.Visible).ToList();
+                var own = Owner?.RootGroup == this ? Size.Empty : Size;
+                return new Size(Math.Max(own.Width, shown.Select(i => i.Bounds.Right).DefaultIfEmpty(0).Max() + Chrome.Width),
+                    Math.Max(own.Height, shown.Select(i => i.Bounds.Bottom).DefaultIfEmpty(0).Max() + Chrome.Height));
+            }
+            set { }
+        }
         /// <summary>What the group's border and caption take of its size.</summary>
         Size Chrome => !GroupBordersVisible || Owner?.RootGroup == this ? Size.Empty : new Size(4, (TextVisible ? LayoutControl.GroupCaptionHeight : 2) + 2);
         public TabbedControlGroup AddTabbedGroup() { var g = new TabbedControlGroup(); Items.Add(g); return g; }
