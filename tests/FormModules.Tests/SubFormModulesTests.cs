@@ -100,10 +100,48 @@ namespace FormModules.Tests
             Assert.True(Driver.Ui(() => appointment.GetInspector.IsVisible));
         }
 
-        /// <summary>Clicks the owner's button (a field) after the current call returns, and waits for the modal dialog it opens.</summary>
-        internal static T ShowModal<T>(Control owner, string button) where T : Form
+        /// <summary>
+        /// New on a document's superior-item look-up (what its create button and its drop-down's Add new call) offers the
+        /// look-up's modules in a dialog that shows a button for each; the chosen module's new form opens.
+        /// </summary>
+        [Fact]
+        public void NewSuperiorItemOfADocumentOpensTheFormOfTheChosenModule()
         {
-            Driver.Ui(() => owner.BeginInvoke(new Action(() => Click(owner, button))));
+            Guid id = Driver.SaveRecord("Documents", ("FileAs", "Contract"));
+            IDataItemDetailForm form = Driver.Open("Documents", id);
+            try
+            {
+                var lookup = FormDriver.Field<Control>(FormDriver.Field<object>(form, "itemDetailContainer"), "molSuperiorItem");
+                MethodInfo createNew = lookup.GetType().GetMethod("CreateNewRelatedItemForm", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+                var dialog = ShowModal<jalsaRen.Core.GUI.Dialogs.jalsaRenChooseModuleDialog>(lookup, () => createNew.Invoke(lookup, new object[] { null }));
+                var layout = FormDriver.Field<ScrollableControl>(dialog, "layoutControl");
+                var buttons = Driver.Ui(() => layout.Controls.OfType<Button>().Where(button => layout.ClientRectangle.Contains(button.Bounds)).ToList());
+
+                // The dialog is as high as its buttons need: each lies whole in it, and it does not scroll.
+                Assert.Equal(new[] { "Leads", "Projects", "Marketing" }, buttons.Select(button => button.Tag));
+                Assert.False(Driver.Ui(() => layout.VerticalScroll.Visible));
+                Driver.Ui(buttons[1].PerformClick);
+                bool opened = false;
+                for (int i = 0; i < 50 && !opened; i++, Thread.Sleep(100))
+                {
+                    opened = Driver.Ui(() => Application.OpenForms.Cast<Form>().Any(open => open.GetType().FullName == "ObmeRex.ObmeRexForm"));
+                }
+                Assert.True(opened);
+            }
+            finally
+            {
+                Driver.Ui(() => Application.OpenForms.Cast<Form>().Where(open => open.GetType().FullName == "ObmeRex.ObmeRexForm").ToList().ForEach(open => open.Dispose()));
+                Driver.Ui(((Form)form).Dispose);
+            }
+        }
+
+        /// <summary>Clicks the owner's button (a field) after the current call returns, and waits for the modal dialog it opens.</summary>
+        internal static T ShowModal<T>(Control owner, string button) where T : Form => ShowModal<T>(owner, () => Click(owner, button));
+
+        /// <summary>Runs <paramref name="open"/> on the owner's thread after the current call returns, and waits for the modal dialog it opens.</summary>
+        internal static T ShowModal<T>(Control owner, Action open) where T : Form
+        {
+            Driver.Ui(() => owner.BeginInvoke(open));
             for (int i = 0; i < 100; i++)
             {
                 T dialog = Driver.Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault());
