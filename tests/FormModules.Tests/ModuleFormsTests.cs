@@ -46,6 +46,10 @@ namespace FormModules.Tests
             {
                 Assert.Equal(formType, form.GetType().FullName);
                 Assert.Equal("Shown in " + table, Driver.Shown(form, field));
+                // No error window opened with the form (such as one for ribbon buttons that it failed to add).
+                var errorWindows = Driver.Ui(() => System.Windows.Forms.Application.OpenForms.OfType<jalsaRen.Core.GUI.Forms.ErrorForm>().ToList());
+                Driver.Ui(() => errorWindows.ForEach(window => window.Close()));
+                Assert.Empty(errorWindows.Select(window => FormDriver.Field<System.Windows.Forms.Control>(window, "lblDescription").Text));
                 // The layout places each editor apart from the others.
                 var editors = Driver.Ui(() => form.Controls.All(control => control is ISimpleFieldControl && control.Visible).ToList());
                 Assert.Empty(from a in editors from b in editors where a != b && a.Parent == b.Parent && a.Bounds.IntersectsWith(b.Bounds) select a.Name + " over " + b.Name);

@@ -82,12 +82,12 @@ namespace jalsaRen.Core.FormsCommon.Forms
             {
                 RibbonPageGroup group1 = AddNewRibbonGroup(ResourceStringManager.K_MG_SynchronizationWithOutlook);
                 btnSynchronizeWithOutlook = AddNewRibbonButton(ResourceStringManager.K_MI_SynchronizeWithOutlook,
-                                            ResourceStringManager.K_MI_SynchronizeWithOutlook_TOOLTIP,
+                                            "SynchronizeWithOutlook",
                                             group1,
                                             OnSynchronizeWithOutlookButtonClick,
                                             RibbonItemStyles.SmallWithText,
                                             -1,
-                                            null,
+                                            ResourceStringManager.K_MI_SynchronizeWithOutlook_TOOLTIP,
                                             SynchronizationFunctionality);
                 // Check style makes the button a toggle; its Down state is the requested sync
                 // on/off value passed to SetSynchronizeWithOutlook.
@@ -95,14 +95,14 @@ namespace jalsaRen.Core.FormsCommon.Forms
                 if (AllowImportToOutlookFunctionality)
                 {
                     btnImportToOutlook = AddNewRibbonButton(ResourceStringManager.K_MI_ImportToOutlook,
-                                            ResourceStringManager.K_MI_ImportToOutlook_TOOLTIP,
+                                            "ImportToOutlook",
                                             group1,
                                             OnImportToOutlookButtonClick,
                                             RibbonItemStyles.Large
                                             );
                 }
                 btnOpenInOutlook = AddNewRibbonButton(ResourceStringManager.K_MI_OpenInOutlook,
-                                            ResourceStringManager.K_MI_OpenInOutlook_TOOLTIP,
+                                            "OpenInOutlook",
                                             group1,
                                             OnOpenInOutlookButtonClick,
                                             RibbonItemStyles.Large
