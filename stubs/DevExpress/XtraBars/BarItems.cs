@@ -368,6 +368,13 @@ namespace DevExpress.XtraBars
 
         protected internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
         {
+            if (Edit is DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)
+            {
+                // A check or toggle switch editor shows as a check button with the item's caption.
+                var check = new ToolStripButton { CheckOnClick = true };
+                check.CheckedChanged += (s, e) => EditValue = check.Checked;
+                return Track(check);
+            }
             var box = new ToolStripTextBox { Width = EditWidth };
             box.Enter += (s, e) => ShowingEditor?.Invoke(this, EventArgs.Empty);
             box.Leave += (s, e) => { EditValue = box.Text; HiddenEditor?.Invoke(this, EventArgs.Empty); };
@@ -381,6 +388,7 @@ namespace DevExpress.XtraBars
             ts.Visible = IsShown;
             ts.ToolTipText = Caption;
             if (ts is ToolStripTextBox box && !box.Focused) box.Text = Convert.ToString(EditValue);
+            if (ts is ToolStripButton check) { check.Text = Caption; check.Checked = Equals(EditValue, true); }
         }
     }
 
