@@ -79,6 +79,17 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        /// <summary>
+        /// Mono's button leaves out a text line higher than its client area less 4 pixels on each side, so the 20-pixel
+        /// buttons of the layouts showed none: the text is drawn then across the whole client area, as the real button does.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Type.GetType("Mono.Runtime") != null && TextRenderer.MeasureText(Text, Font).Height > ClientSize.Height - 8)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
+        }
+
         /// <summary>The size that fits the text and image.</summary>
         public virtual Size CalcBestSize()
         {
