@@ -188,7 +188,7 @@ namespace DevExpress.XtraBars.Ribbon
     {
         private RibbonControl merged;
         private readonly ToolStrip pageStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
-        private readonly ToolStrip groupStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, ImageScalingSize = new Size(32, 32) };
+        private readonly ToolStrip groupStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, ImageScalingSize = new Size(32, 32), AutoSize = false };
         private RibbonBarManager manager;
         private RibbonPage selectedPage;
         private bool minimized;
@@ -209,6 +209,7 @@ namespace DevExpress.XtraBars.Ribbon
             Dock = DockStyle.Top;
             Controls.Add(groupStrip);
             Controls.Add(pageStrip);
+            groupStrip.LayoutCompleted += (s, e) => UpdateHeight();
             UpdateHeight();
         }
 
@@ -349,12 +350,15 @@ namespace DevExpress.XtraBars.Ribbon
             }
             foreach (ToolStripItem item in groupStrip.Items)
                 item.TextImageRelation = TextImageRelation.ImageAboveText;
-            UpdateHeight();
+            groupStrip.PerformLayout();
         }
 
         private void UpdateHeight()
         {
-            Height = pageStrip.PreferredSize.Height + (Minimized ? 0 : groupStrip.PreferredSize.Height);
+            // Mono's tool strip keeps its default height for taller items (a large button's image above its caption):
+            // the strip takes its tallest item's height.
+            groupStrip.Height = Math.Max(25, groupStrip.Items.Cast<ToolStripItem>().Select(i => i.GetPreferredSize(Size.Empty).Height).DefaultIfEmpty(0).Max() + groupStrip.Padding.Vertical + 2);
+            Height = pageStrip.PreferredSize.Height + (Minimized ? 0 : groupStrip.Height);
         }
 
         public RibbonPageGroup GetGroupByName(string name) => VisiblePages().SelectMany(p => p.Groups).FirstOrDefault(g => g.Name == name);
