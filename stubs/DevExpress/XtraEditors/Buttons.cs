@@ -176,10 +176,11 @@ namespace DevExpress.XtraEditors
     {
         public void BeginInit() => IsLoading = true;
         public void EndInit() => IsLoading = false;
-        readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill };
+        readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = System.Windows.Forms.FixedPanel.Panel1 };
         SplitPanelVisibility visibility;
         SplitCollapsePanel collapsePanel;
         bool collapsed;
+        int? pendingPosition;
         public SplitContainerControl()
         {
             Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };
@@ -190,6 +191,7 @@ namespace DevExpress.XtraEditors
             Controls.Add(split);
             split.SplitterMoved += (s, e) => SplitterMoved?.Invoke(this, EventArgs.Empty);
             split.SplitterMoving += (s, e) => SplitterPositionChanging?.Invoke(this, EventArgs.Empty);
+            split.SizeChanged += (s, e) => { if (pendingPosition is int position) SplitterPosition = position; };
             Size = new Size(400, 200);
         }
         public SplitGroupPanel Panel1 { get; }
@@ -202,7 +204,10 @@ namespace DevExpress.XtraEditors
             {
                 int total = Horizontal ? split.Width : split.Height;
                 int d = FixedPanel == SplitFixedPanel.Panel2 ? total - value - split.SplitterWidth : value;
+                pendingPosition = null;
                 if (d > 0 && d < total) try { split.SplitterDistance = d; } catch (InvalidOperationException) { }
+                // Designer code sets the position before the container has its size: it is applied once the size allows.
+                else pendingPosition = value;
             }
         }
         public SplitFixedPanel FixedPanel
