@@ -115,7 +115,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls
     protected override void OnClickButton(EditorButtonObjectInfoArgs buttonInfo)
     {
       // The stored relation is removed before the base class handles the button.
-      if (buttonInfo.Button.Kind == ButtonPredefines.Delete)
+      if (buttonInfo.Button.Kind == ButtonPredefines.Close)
       {
         RemoveSuperiorItem();
       }
