@@ -446,13 +446,20 @@ namespace jalsaRen.Core.GUI.RepositoryItems
 				{
 					popup.lc.MenuManager = outlookForm.MenuManager;
 				}
-				else
+				else if (OutlookForm.IsWpfPresent)
 				{
-					ItemDetailWindow itemDetailWindow = OwnerEdit.GetFirstParentOfType<ItemDetailContainerBase>()?.ParentItemDetailForm as ItemDetailWindow;
-					if (itemDetailWindow != null)
-						popup.lc.MenuManager = itemDetailWindow.LayoutControl.MenuManager;
+					SetItemDetailWindowMenuManager(popup);
 				}
 			}
+		}
+
+		// The WPF window is looked at apart so that the drop-down opens where WPF is absent (Mono).
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void SetItemDetailWindowMenuManager(SearchEditLookUpPopup popup)
+		{
+			ItemDetailWindow itemDetailWindow = OwnerEdit.GetFirstParentOfType<ItemDetailContainerBase>()?.ParentItemDetailForm as ItemDetailWindow;
+			if (itemDetailWindow != null)
+				popup.lc.MenuManager = itemDetailWindow.LayoutControl.MenuManager;
 		}
         
 		private IRelationControlBase OwnerEditRelationControl => OwnerEdit as IRelationControlBase ?? throw new InvalidOperationException("OwnerEdit object has to implement IRelationControlBase interface");

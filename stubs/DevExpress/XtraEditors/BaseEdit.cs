@@ -534,7 +534,9 @@ namespace DevExpress.XtraEditors
         {
             popupForm?.Dispose();
             popupForm = CreatePopupForm();
-            popupForm.Bounds = CalcPopupFormBounds(CalcPopupFormSize());
+            // Never below the popup form's minimum size (which Mono does not hold a form's bounds to).
+            var size = CalcPopupFormSize();
+            popupForm.Bounds = CalcPopupFormBounds(new Size(Math.Max(size.Width, popupForm.MinimumSize.Width), Math.Max(size.Height, popupForm.MinimumSize.Height)));
             popupForm.ShowPopupForm();
             Properties.RaisePopup(this);
             OnPopupShown();

@@ -166,9 +166,17 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowAddNewButton { get; set; }
         public event AddNewValueEventHandler AddNewValue;
         XtraGrid.Editors.SearchEditLookUpPopup lookUpPopup;
-        /// <summary>The content of the drop-down (made on first use).</summary>
-        protected XtraGrid.Editors.SearchEditLookUpPopup LookUpPopup => lookUpPopup ?? (lookUpPopup = CreateLookUpPopup());
+        /// <summary>The content of the open drop-down (null while none is open).</summary>
+        protected XtraGrid.Editors.SearchEditLookUpPopup LookUpPopup => lookUpPopup;
         protected virtual XtraGrid.Editors.SearchEditLookUpPopup CreateLookUpPopup() => new XtraGrid.Editors.SearchEditLookUpPopup();
+        /// <summary>Makes the content of a drop-down (CreateLookUpPopup) for its form; it is the LookUpPopup until it is disposed.</summary>
+        internal XtraGrid.Editors.SearchEditLookUpPopup MakeLookUpPopup(Popup.PopupSearchLookUpEditForm form)
+        {
+            var popup = lookUpPopup = CreateLookUpPopup();
+            popup.OwnerForm = form;
+            popup.Disposed += (s, e) => { if (lookUpPopup == popup) lookUpPopup = null; };
+            return popup;
+        }
         internal void RaiseAddNewValue(object sender, AddNewValueEventArgs e) => AddNewValue?.Invoke(sender, e);
     }
     public class AddNewValueEventArgs : EventArgs { public object NewValue { get; set; } public bool Cancel { get; set; } }
@@ -520,23 +528,28 @@ namespace DevExpress.XtraEditors.Popup
         };
         readonly TextBox find = new TextBox { Dock = DockStyle.Top };
         readonly List<int> rows = new List<int>();
+        readonly List<(string Field, string Caption)> cols;
         public PopupLookUpGridForm(LookUpEditBase owner, bool showFind = false) : base(owner)
         {
             var p = owner.Properties;
-            var cols = owner.PopupColumns();
+            cols = owner.PopupColumns();
             foreach (var c in cols) grid.Columns.Add(c.Field ?? "", c.Caption ?? c.Field ?? "");
             grid.ColumnHeadersVisible = !(p is RepositoryItemLookUpEdit l) || l.ShowHeader;
-            Fill(cols, "");
+            Fill("");
             int cur = p.GetDataSourceRowIndexByKeyValue(owner.EditValue);
             int at = rows.IndexOf(cur);
             if (at >= 0 && at < grid.Rows.Count) { grid.ClearSelection(); grid.Rows[at].Selected = true; grid.CurrentCell = grid.Rows[at].Cells[0]; }
             grid.CellClick += (s, e) => { if (e.RowIndex >= 0) { ValueChosen = true; owner.ClosePopup(PopupCloseMode.Normal); } };
             grid.KeyDown += (s, e) => ValueChosen |= e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Enter;
             Controls.Add(grid);
-            if (showFind) { Controls.Add(find); find.TextChanged += (s, e) => Fill(cols, find.Text); }
+            if (showFind) { Controls.Add(find); find.TextChanged += (s, e) => ApplyFind(); }
             EmbeddedControl = grid;
         }
-        void Fill(List<(string Field, string Caption)> cols, string filter)
+        /// <summary>The find box (shown with showFind): its text filters the rows.</summary>
+        protected TextBox FindBox => find;
+        /// <summary>Shows the rows that hold the find text and passes the text on as the display filter.</summary>
+        protected void ApplyFind() { Fill(find.Text); UpdateDisplayFilter(find.Text); }
+        void Fill(string filter)
         {
             var owner = (LookUpEditBase)OwnerEdit; var dc = owner.Properties.DataController;
             grid.Rows.Clear(); rows.Clear();
@@ -572,10 +585,37 @@ namespace DevExpress.XtraEditors.Popup
         public XtraGrid.Views.Grid.GridView View => (OwnerEdit as GridLookUpEditBase)?.Properties is RepositoryItemGridLookUpEditBase p ? p.View : null;
         public XtraGrid.Views.Grid.GridView GridView => View;
         protected virtual bool ShouldStoreGridLayout => true;
+        /// <summary>The find text becomes the popup view's find filter.</summary>
+        protected override void UpdateDisplayFilter(string displayFilter) => View?.ApplyFindFilter(displayFilter);
     }
 
+    /// <summary>
+    /// Holds the search popup that the repository item makes for it (CreateLookUpPopup), with the find box and the rows in
+    /// the popup's layout: Find applies the find text, Clear empties it, Add new closes the drop-down and raises AddNewValue.
+    /// </summary>
     public class PopupSearchLookUpEditForm : PopupGridLookUpEditForm
     {
-        public PopupSearchLookUpEditForm(SearchLookUpEdit ownerEdit) : base(ownerEdit, true) { }
+        readonly XtraGrid.Editors.SearchEditLookUpPopup lookUpPopup;
+        public PopupSearchLookUpEditForm(SearchLookUpEdit ownerEdit) : base(ownerEdit, true)
+        {
+            lookUpPopup = ownerEdit.Properties.MakeLookUpPopup(this);
+            // The popup's layout places the find box and the rows.
+            FindBox.Dock = EmbeddedControl.Dock = DockStyle.None;
+            lookUpPopup.lciLabelFind.Control = FindBox;
+            lookUpPopup.lciGrid.Control = EmbeddedControl;
+            lookUpPopup.Dock = DockStyle.Fill;
+            Controls.Add(lookUpPopup);
+            lookUpPopup.lc.GetControlByName("btFind").Click += (s, e) => ApplyFind();
+            lookUpPopup.lc.GetControlByName("btClear").Click += (s, e) => FindBox.Text = "";
+            lookUpPopup.lc.GetControlByName("btAddNew").Click += (s, e) =>
+            {
+                var args = new AddNewValueEventArgs();
+                ownerEdit.CancelPopup();
+                ownerEdit.Properties.RaiseAddNewValue(ownerEdit, args);
+                if (!args.Cancel && args.NewValue != null) ownerEdit.EditValue = args.NewValue;
+            };
+        }
+        protected override void ShowingPopupForm() { base.ShowingPopupForm(); lookUpPopup.ShowPopup(); }
+        public override void HidePopupForm() { base.HidePopupForm(); lookUpPopup.Dispose(); }
     }
 }

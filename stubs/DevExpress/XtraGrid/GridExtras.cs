@@ -184,26 +184,52 @@ namespace DevExpress.XtraGrid.Controls
 
 namespace DevExpress.XtraGrid.Editors
 {
-    /// <summary>The content of a search look-up drop-down: find box, grid and action buttons laid out by a layout control.</summary>
+    /// <summary>
+    /// The content of a search look-up drop-down, laid out by a layout control: the find row (find box, Find and Clear
+    /// buttons) on top, the grid under it and the action group (the add-new button) at the bottom.
+    /// </summary>
     public class SearchEditLookUpPopup : XtraUserControl
     {
         public DevExpress.XtraLayout.LayoutControl lc = new DevExpress.XtraLayout.LayoutControl { Dock = DockStyle.Fill };
-        public DevExpress.XtraLayout.LayoutControlItem lciGrid = new DevExpress.XtraLayout.LayoutControlItem();
-        public DevExpress.XtraLayout.LayoutControlItem lciLabelFind = new DevExpress.XtraLayout.LayoutControlItem();
-        public DevExpress.XtraLayout.LayoutControlGroup lcgAction = new DevExpress.XtraLayout.LayoutControlGroup();
+        public DevExpress.XtraLayout.LayoutControlItem lciGrid = new DevExpress.XtraLayout.LayoutControlItem { TextVisible = false };
+        public DevExpress.XtraLayout.LayoutControlItem lciLabelFind = new DevExpress.XtraLayout.LayoutControlItem { TextVisible = false };
+        public DevExpress.XtraLayout.LayoutControlGroup lcgAction = new DevExpress.XtraLayout.LayoutControlGroup { GroupBordersVisible = false };
+        readonly DevExpress.XtraLayout.LayoutControlGroup lcgFind = new DevExpress.XtraLayout.LayoutControlGroup { GroupBordersVisible = false };
         public SearchEditLookUpPopup()
         {
-            Controls.Add(lc); lc.Root.Items.Add(lciLabelFind); lc.Root.Items.Add(lciGrid); lc.Root.Items.Add(lcgAction);
-            // The find panel's buttons and the add-new button, each in a named item of the action group.
-            foreach (var (item, button) in new[] { ("lciButtonFind", "btFind"), ("lciClear", "btClear"), ("lciAddNew", "btAddNew") })
+            Controls.Add(lc); lc.Root.Items.Add(lcgFind); lc.Root.Items.Add(lciGrid); lc.Root.Items.Add(lcgAction);
+            lcgFind.Items.Add(lciLabelFind);
+            // The find panel's buttons and the add-new button, each in a named item.
+            foreach (var (group, item, button) in new[] { (lcgFind, "lciButtonFind", "btFind"), (lcgFind, "lciClear", "btClear"), (lcgAction, "lciAddNew", "btAddNew") })
             {
                 var control = new DevExpress.XtraEditors.SimpleButton { Name = button, Text = button.Substring(2) };
                 lc.Controls.Add(control);
-                lcgAction.Items.Add(new DevExpress.XtraLayout.LayoutControlItem { Name = item, Control = control, TextVisible = false });
+                group.Items.Add(new DevExpress.XtraLayout.LayoutControlItem { Name = item, Control = control, TextVisible = false });
             }
+            lc.Resize += (s, e) => Arrange();
+            Arrange();
+        }
+        /// <summary>Lays the rows out across the control: the grid takes the height the two button rows leave.</summary>
+        void Arrange()
+        {
+            const int row = 30;
+            var size = new Size(Math.Max(lc.ClientSize.Width, 240), Math.Max(lc.ClientSize.Height, 3 * row));
+            int ButtonWidth(DevExpress.XtraLayout.BaseLayoutItem item) => Math.Max(70, TextRenderer.MeasureText((item as DevExpress.XtraLayout.LayoutControlItem)?.Control?.Text ?? "", Font).Width + 20);
+            lc.BeginUpdate();
+            lc.Root.Size = size;
+            lcgFind.Location = Point.Empty; lcgFind.Size = new Size(size.Width, row);
+            lciGrid.Location = new Point(0, row); lciGrid.Size = new Size(size.Width, size.Height - 2 * row);
+            lcgAction.Location = new Point(0, size.Height - row); lcgAction.Size = new Size(size.Width, row);
+            // The buttons stand at the right, each one left of the one before: Clear at the end of the find row, Add new of the action row.
+            int x = size.Width;
+            foreach (var item in lcgFind.Items.Reverse().Where(i => i != lciLabelFind && i.Visible)) { x -= ButtonWidth(item); item.Location = new Point(x, 0); item.Size = new Size(ButtonWidth(item), row); }
+            lciLabelFind.Location = Point.Empty; lciLabelFind.Size = new Size(x, row);
+            x = size.Width;
+            foreach (var item in lcgAction.Items.Where(i => i.Visible)) { x -= ButtonWidth(item); item.Location = new Point(x, 0); item.Size = new Size(ButtonWidth(item), row); }
+            lc.EndUpdate();
         }
         public SearchEditLookUpPopup(DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm ownerForm) : this() { OwnerForm = ownerForm; }
-        public DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm OwnerForm { get; protected set; }
+        public DevExpress.XtraEditors.Popup.PopupSearchLookUpEditForm OwnerForm { get; protected internal set; }
         protected virtual void BeforeShowing() { }
         public void ShowPopup() => BeforeShowing();
     }
