@@ -3,8 +3,12 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraGrid.Editors;
 using EFTask.Dialogs;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.GUI.Base;
+using jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors;
 using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
 using AppointmentItem = Microsoft.Office.Interop.Outlook.AppointmentItem;
@@ -131,6 +135,44 @@ namespace FormModules.Tests
             finally
             {
                 Driver.Ui(() => Application.OpenForms.Cast<Form>().Where(open => open.GetType().FullName == "ObmeRex.ObmeRexForm").ToList().ForEach(open => open.Dispose()));
+                Driver.Ui(((Form)form).Dispose);
+            }
+        }
+
+        /// <summary>
+        /// A document's superior-item look-up: its create button (while it is empty) offers the look-up's modules, its
+        /// drop-down lists the rows and takes the chosen one, and its clear button clears the value.
+        /// </summary>
+        [Fact]
+        public void SuperiorItemOfADocumentIsCreatedChosenAndClearedThroughItsLookUp()
+        {
+            Guid project = Driver.SaveRecord("Projects", ("FileAs", "Bridge"));
+            IDataItemDetailForm form = Driver.Open("Documents", Driver.SaveRecord("Documents", ("FileAs", "Contract")));
+            try
+            {
+                var lookup = FormDriver.Field<GridLookUpEditBase>(FormDriver.Field<object>(form, "itemDetailContainer"), "molSuperiorItem");
+                EditorButton[] buttons = Driver.Ui(() => lookup.Properties.Buttons.Cast<EditorButton>().ToArray());
+                Driver.Ui(ShowModal<jalsaRen.Core.GUI.Dialogs.jalsaRenChooseModuleDialog>(lookup, () => lookup.PerformClick(buttons[1])).Close);
+
+                // The look-up's own rows come from the cache database (SQL Server, not here): once the look-up has made
+                // its data source, the rows that database would give take its place.
+                Driver.Ui(lookup.ShowPopup);
+                Driver.Ui(() => lookup.ClosePopup());
+                Driver.Ui(() => lookup.Properties.DataSource = new[] { new EmailSuperiorItemDescriptor(null) { ItemID = project, FileAs = "Bridge", ObjectType = "Projects" } });
+                Driver.Ui(lookup.ShowPopup);
+                Driver.Ui(() =>
+                {
+                    var grid = (DataGridView)lookup.PopupForm.Controls.OfType<SearchEditLookUpPopup>().Single().lciGrid.Control;
+                    grid.CurrentCell = grid.Rows[0].Cells[0];
+                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                });
+                Assert.Equal(project, Driver.Ui(() => lookup.EditValue));
+
+                Driver.Ui(() => lookup.PerformClick(buttons[2]));
+                Assert.Null(Driver.Ui(() => lookup.EditValue));
+            }
+            finally
+            {
                 Driver.Ui(((Form)form).Dispose);
             }
         }

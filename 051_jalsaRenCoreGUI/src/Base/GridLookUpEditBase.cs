@@ -199,19 +199,19 @@ namespace jalsaRen.Core.GUI.Base
             base.OnClickButton(buttonInfo);
             switch (buttonInfo.Button.Kind)
             {
-                // The predefined button kinds are reused here: Delete opens the selected record,
-                // Combo creates a new one and Glyph clears the value.
-                case ButtonPredefines.Delete:
+                // The kinds of the look-up's buttons (CreateOrOpenItemButton, ClearButton): Ellipsis
+                // opens the selected record, Glyph creates a new one and Close clears the value.
+                case ButtonPredefines.Ellipsis:
                     OpenItem();
                     break;
-                case ButtonPredefines.Combo:
+                case ButtonPredefines.Glyph:
                     // The popup is closed first so that the new-record form does not open while
                     // the popup is still showing.
                     if (this.IsPopupOpen)
                         this.ClosePopup();
                     CreateNewRelatedItemForm(this.GetStringValue());
                     break;
-                case ButtonPredefines.Glyph:
+                case ButtonPredefines.Close:
                     if (!OnEditValueChangingByUser(null, this.EditValue))
                         return;
 

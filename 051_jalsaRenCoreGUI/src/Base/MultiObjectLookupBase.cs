@@ -124,9 +124,9 @@ namespace jalsaRen.Core.GUI.Base
       set
       {
         this.allowCreateNewItems = value;
-        // Disabling only touches the detail button when button 1 is of that kind; enabling never
-        // restores it here.
-        if (value || ((Repository.RepositoryItemButtonEdit) this.Properties).Buttons[1].Kind != (DevExpress.XtraEditors.Controls.ButtonPredefines) 4)
+        // Disabling only touches the detail button when button 1 is the create button (Glyph);
+        // enabling never restores it here.
+        if (value || ((Repository.RepositoryItemButtonEdit) this.Properties).Buttons[1].Kind != DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph)
           return;
         this.Properties.UpdateDetailButtonState(false);
       }
