@@ -258,7 +258,7 @@ namespace FormModules.Tests
                     unanswered.Enqueue(method.Name + (call.ArgCount > 0 && call.Args[0] is string first ? " " + first : string.Empty));
                     Type type = method.ReturnType;
                     result = type == typeof(DataSet) ? new DataSet() : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-                    if (call.Args.FirstOrDefault() is string query && query.StartsWith("SELECT ") && query.Contains(" FROM "))
+                    if (call.Args.FirstOrDefault() is string query && query.TrimStart().StartsWith("SELECT ") && query.Contains(" FROM "))
                     {
                         // A query written for the cache (T-SQL): an empty cache answers with the selected columns and no rows.
                         var table = ((DataSet)result).Tables.Add();

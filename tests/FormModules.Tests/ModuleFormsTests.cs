@@ -101,5 +101,25 @@ namespace FormModules.Tests
                 Driver.Ui(form.Close);
             }
         }
+
+        /// <summary>
+        /// A work report's Save, and its closing answered Yes to "save?", pass its overlap check (a query on the
+        /// cache, which here is empty) and reach the store.
+        /// </summary>
+        [Fact]
+        public void SaveAndClosingYesOfAWorkReportReachTheStore()
+        {
+            DateTime day = DateTime.Today;
+            Guid id = Driver.SaveRecord("WorkReports", ("FileAs", "Meeting"), ("Subject", "Meeting"), ("Date", day), ("FromTime", day.AddHours(8)), ("ToTime", day.AddHours(10)));
+            IDataItemDetailForm form = Driver.Open("WorkReports", id);
+
+            Driver.Type(form, "Subject", "Saved");
+            Driver.Press(form, FormDriver.Save);
+            Assert.Equal("Saved", Driver.Load("WorkReports", id)["Subject"]);
+
+            Driver.Type(form, "Subject", "Saved on closing");
+            Driver.Ui(form.Close);
+            Assert.Equal("Saved on closing", Driver.Load("WorkReports", id)["Subject"]);
+        }
     }
 }
