@@ -28,6 +28,10 @@ namespace jalsaRen.Core.GUI
         /// <summary>
         /// Time of the current working day (no editor sets a value for it: the date stays empty)
         /// </summary>
-        CurrentWorkingDayTime
+        CurrentWorkingDayTime,
+        /// <summary>
+        /// Current Date + Time, one hour later
+        /// </summary>
+        OneHourLater
 	}
 }

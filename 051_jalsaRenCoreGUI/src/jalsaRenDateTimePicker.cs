@@ -571,6 +571,10 @@ namespace jalsaRen.Core.GUI
 				case DateTimePickerInitValueType.PriorDay:
 					EditValue = DateTime.Today.AddDays(-1);
 					break;
+
+				case DateTimePickerInitValueType.OneHourLater:
+					EditValue = DateTime.Now.AddHours(1);
+					break;
 			}
 
 			OnEditValueChanged();

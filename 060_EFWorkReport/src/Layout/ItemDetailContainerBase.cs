@@ -573,7 +573,7 @@ namespace EFWorkReport.Layout
 			this.edtTo.DateTimeDataType = ((jalsaRen.Core.Enums.DateTimeDataType)(jalsaRen.Core.Enums.DateTimeDataType.DateTime));
 			this.edtTo.EditValue = null;
 			this.edtTo.Field = "ToTime";
-			this.edtTo.InitValue = ((jalsaRen.Core.GUI.DateTimePickerInitValueType)(jalsaRen.Core.GUI.DateTimePickerInitValueType.CurrentTime));
+			this.edtTo.InitValue = ((jalsaRen.Core.GUI.DateTimePickerInitValueType)(jalsaRen.Core.GUI.DateTimePickerInitValueType.OneHourLater));
 			this.edtTo.IsDateVisible = false;
 			this.edtTo.Location = new System.Drawing.Point(591, 59);
 			this.edtTo.Name = "edtTo";
