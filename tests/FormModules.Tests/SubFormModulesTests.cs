@@ -65,12 +65,7 @@ namespace FormModules.Tests
 
                 Assert.Equal(id, Driver.Ui(() => dialog.RecurrencePatternItem["TaskGUID"]));
                 // The form goes on once the dialog's modal loop has ended, after the click returns.
-                bool pressedAndChanged = false;
-                for (int i = 0; i < 50 && !pressedAndChanged; i++, Thread.Sleep(100))
-                {
-                    pressedAndChanged = Driver.Ui(() => ((DevExpress.XtraBars.BarButtonItem)FormDriver.Field<object>(form, "recurrenceRibbonButton")).Down && form.IsChanged());
-                }
-                Assert.True(pressedAndChanged);
+                Assert.True(Eventually(() => ((DevExpress.XtraBars.BarButtonItem)FormDriver.Field<object>(form, "recurrenceRibbonButton")).Down && form.IsChanged()));
             }
             finally
             {
@@ -125,12 +120,7 @@ namespace FormModules.Tests
                 Assert.Equal(new[] { "Leads", "Projects", "Marketing" }, buttons.Select(button => button.Tag));
                 Assert.False(Driver.Ui(() => layout.VerticalScroll.Visible));
                 Driver.Ui(buttons[1].PerformClick);
-                bool opened = false;
-                for (int i = 0; i < 50 && !opened; i++, Thread.Sleep(100))
-                {
-                    opened = Driver.Ui(() => Application.OpenForms.Cast<Form>().Any(open => open.GetType().FullName == "ObmeRex.ObmeRexForm"));
-                }
-                Assert.True(opened);
+                Assert.True(Eventually(() => Application.OpenForms.Cast<Form>().Any(open => open.GetType().FullName == "ObmeRex.ObmeRexForm")));
             }
             finally
             {
@@ -175,6 +165,20 @@ namespace FormModules.Tests
             {
                 Driver.Ui(((Form)form).Dispose);
             }
+        }
+
+        /// <summary>Whether <paramref name="condition"/>, asked on the forms' thread, holds within five seconds.</summary>
+        private static bool Eventually(Func<bool> condition)
+        {
+            for (int i = 0; i < 50; i++, Thread.Sleep(100))
+            {
+                if (Driver.Ui(condition))
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         /// <summary>Clicks the owner's button (a field) after the current call returns, and waits for the modal dialog it opens.</summary>
