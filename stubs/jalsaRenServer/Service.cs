@@ -245,7 +245,17 @@ namespace jalsaRenServer
 
         #region Items
 
-        public ItemResponse GetObjectTypes(Guid SID) => Search(SID, "ObjectTypes", null, null, null, null);
+        /// <summary>The object types with the options saved for them in ObjectTypesOptions (TrackHistory, PrivateItemsEnabled) in place of their own, as the service joins them.</summary>
+        public ItemResponse GetObjectTypes(Guid SID) => Run<ItemResponse>(SID, r =>
+        {
+            r.Items = store.ToDataSet("ObjectTypes", store.Select("ObjectTypes", null, null, null), null);
+            foreach (DataRow option in store.Table("ObjectTypesOptions").Rows)
+                foreach (DataRow type in r.Items.Tables[0].Select("ObjectTypeID = " + option["ObjectTypeID"]))
+                    foreach (var column in new[] { "TrackHistory", "PrivateItemsEnabled" })
+                        if (option[column] != DBNull.Value)
+                            type[column] = option[column];
+            r.Items.AcceptChanges();
+        });
 
         public ItemResponse SearchItems(Guid SID, string ItemType, string[] ReturnFields, string Filter, string Order, WsQueryParameter[] queryParameters)
         {

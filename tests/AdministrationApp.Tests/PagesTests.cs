@@ -13,6 +13,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraNavBar;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
+using jalsaRen.Core.Administration.Pages.ActivityHistoryTrackingPage;
 using jalsaRen.Core.Administration.Pages.GroupsPage;
 using jalsaRen.Core.Administration.Pages.UsersPage;
 using jalsaRen.Core.Data;
@@ -70,6 +71,26 @@ namespace AdministrationApp.Tests
             Assert.Equal("Roe, Jane", store.GetUsers().Single(x => x.GetString("UserName") == "jroe").GetString("FileAs"));
             var list = window.Ui(() => Grid(page));
             window.WaitFor(() => window.Ui(() => Enumerable.Range(0, list.RowCount).Any(i => (string)list.GetRowCellValue(i, "FileAs") == "Roe, Jane")));
+        }
+
+        /// <summary>Track history ticked for Carts with a click on its check box is saved (ObjectTypesOptions) and shows ticked on the page loaded again.</summary>
+        [Fact]
+        public void TrackHistoryTickedForModuleIsSavedAndShownOnReload()
+        {
+            var page = window.Select(new ActivityHistoryTrackingModule());
+            window.Ui(() =>
+            {
+                var cells = page.Controls.OfType<GridControl>().Single().Controls.OfType<DataGridView>().Single();
+                var bounds = cells.GetCellDisplayRectangle(cells.Columns.Cast<DataGridViewColumn>().Single(x => x.DataPropertyName == "TrackHistory").Index, Grid(page).LocateByValue("DisplayName", "Carts"), false);
+                var click = new MouseEventArgs(MouseButtons.Left, 1, bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2, 0);
+                foreach (var name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                {
+                    typeof(DataGridView).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cells, new object[] { click });
+                }
+            });
+
+            var again = Grid(window.Select(new ActivityHistoryTrackingModule()));
+            Assert.Equal(true, window.Ui(() => again.GetRowCellValue(again.LocateByValue("DisplayName", "Carts"), "TrackHistory")));
         }
 
         /// <summary>

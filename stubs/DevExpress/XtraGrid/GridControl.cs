@@ -80,6 +80,8 @@ namespace DevExpress.XtraGrid
             Grid.CellValueChanged += (s, e) => (mainView as ColumnView)?.OnGridCellValueChanged(e);
             Grid.CellBeginEdit += (s, e) => (mainView as ColumnView)?.OnGridCellBeginEdit(e);
             Grid.CellValidating += (s, e) => (mainView as ColumnView)?.OnGridCellValidating(e);
+            // A click on a check box cell is taken at once, as the real grid's in-place check editor takes it.
+            Grid.CellContentClick += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell && Grid.IsCurrentCellInEditMode) Grid.EndEdit(); };
             Grid.RowValidating += (s, e) => (mainView as ColumnView)?.OnGridRowValidating(e);
             Grid.MouseDown += (s, e) => (mainView as ColumnView)?.OnGridMouseDown(e);
             Grid.MouseUp += (s, e) => { (mainView as ColumnView)?.OnGridMouseUp(e); OnMouseUp(e); };

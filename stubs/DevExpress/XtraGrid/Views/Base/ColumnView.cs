@@ -480,8 +480,10 @@ namespace DevExpress.XtraGrid.Views.Base
             if (col != focusedColumn) { var p = focusedColumn; focusedColumn = col; FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(p, col)); }
             RaiseSelectionChanged();
         }
+        BaseEdit cellEditor;
         internal void OnGridCellBeginEdit(DataGridViewCellCancelEventArgs e)
         {
+            cellEditor = null;
             var ce = new CancelEventArgs();
             ShowingEditor?.Invoke(this, ce);
             if (ce.Cancel) { e.Cancel = true; return; }
@@ -490,7 +492,19 @@ namespace DevExpress.XtraGrid.Views.Base
         void BeginInvokeShown() { if (Grid != null && Grid.IsHandleCreated) Grid.BeginInvoke((Action)(() => ShownEditor?.Invoke(this, EventArgs.Empty))); else ShownEditor?.Invoke(this, EventArgs.Empty); }
         internal void OnGridCellValidating(DataGridViewCellValidatingEventArgs e)
         {
-            if (!Grid.IsCurrentCellInEditMode || ValidatingEditor == null) return;
+            if (!Grid.IsCurrentCellInEditMode) return;
+            var column = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            if (column?.ColumnEdit != null && cellEditor == null && !Equals(Grid.CurrentCell.Value, e.FormattedValue))
+            {
+                // The new value goes through the column's in-place editor, as in the real grid: its repository item raises EditValueChanging
+                // (a cancel keeps the old value), EditValueChanged and its own change events; a value the handlers left otherwise is kept below.
+                var edit = cellEditor = DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.CreateEditor(column.ColumnEdit.EditorTypeName) ?? new BaseEdit();
+                edit.EditValue = GetRowCellValue(e.RowIndex, column);
+                edit.Properties.Assign(column.ColumnEdit);
+                edit.EditValue = e.FormattedValue;
+                if (Equals(edit.EditValue, e.FormattedValue)) cellEditor = null;
+            }
+            if (ValidatingEditor == null) return;
             var ve = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
             ValidatingEditor(this, ve);
             if (!ve.Valid)
@@ -506,7 +520,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             var c = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, c, GetRowCellValue(e.RowIndex, c)));
+            if (cellEditor != null) { GetProperty(c.FieldName)?.SetValue(GetRow(e.RowIndex), cellEditor.EditValue); cellEditor = null; Grid.InvalidateRow(e.RowIndex); }
+            else CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, c, GetRowCellValue(e.RowIndex, c)));
             HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         internal void OnGridRowValidating(DataGridViewCellCancelEventArgs e)
