@@ -601,12 +601,14 @@ namespace DevExpress.XtraEditors.Popup
             lookUpPopup = ownerEdit.Properties.MakeLookUpPopup(this);
             // The popup's layout places the find box and the rows.
             FindBox.Dock = EmbeddedControl.Dock = DockStyle.None;
+            FindBox.Name = "teFind";
             lookUpPopup.lciLabelFind.Control = FindBox;
             lookUpPopup.lciGrid.Control = EmbeddedControl;
             lookUpPopup.Dock = DockStyle.Fill;
             Controls.Add(lookUpPopup);
             lookUpPopup.lc.GetControlByName("btFind").Click += (s, e) => ApplyFind();
             lookUpPopup.lc.GetControlByName("btClear").Click += (s, e) => FindBox.Text = "";
+            FindBox.TextChanged += (s, e) => lookUpPopup.lc.GetControlByName("labelControl1").Text = ((DataGridView)EmbeddedControl).Rows.Count == 0 ? "No rows match the find text." : "";
             lookUpPopup.lc.GetControlByName("btAddNew").Click += (s, e) =>
             {
                 var args = new AddNewValueEventArgs();

@@ -186,7 +186,7 @@ namespace DevExpress.XtraGrid.Editors
 {
     /// <summary>
     /// The content of a search look-up drop-down, laid out by a layout control: the find row (find box, Find and Clear
-    /// buttons) on top, the grid under it and the action group (the add-new button) at the bottom.
+    /// buttons) on top, the grid under it and the action group (the no-rows label and the add-new button) at the bottom.
     /// </summary>
     public class SearchEditLookUpPopup : XtraUserControl
     {
@@ -206,6 +206,11 @@ namespace DevExpress.XtraGrid.Editors
                 lc.Controls.Add(control);
                 group.Items.Add(new DevExpress.XtraLayout.LayoutControlItem { Name = item, Control = control, TextVisible = false });
             }
+            // The label left of Add new that tells when the find text matches no row (the owner form sets its text).
+            var noRows = new DevExpress.XtraEditors.LabelControl { Name = "labelControl1" };
+            lc.Controls.Add(noRows);
+            lcgAction.Items.Add(new DevExpress.XtraLayout.LayoutControlItem { Name = "lciNoRows", Control = noRows, TextVisible = false });
+            noRows.TextChanged += (s, e) => Arrange();
             lc.Resize += (s, e) => Arrange();
             Arrange();
         }

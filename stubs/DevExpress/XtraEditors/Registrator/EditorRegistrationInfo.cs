@@ -75,6 +75,7 @@ namespace DevExpress.XtraEditors.Registrator
             Add("PopupContainerEdit", typeof(PopupContainerEdit), typeof(RepositoryItemPopupContainerEdit));
             Add("CheckedComboBoxEdit", typeof(CheckedComboBoxEdit), typeof(RepositoryItemCheckedComboBoxEdit));
             Add("LookUpEdit", typeof(LookUpEdit), typeof(RepositoryItemLookUpEdit));
+            Add("SearchLookUpEdit", typeof(SearchLookUpEdit), typeof(RepositoryItemSearchLookUpEdit));
         }
 
         public RepositoryItem CreateRepositoryItem(string editorName)
