@@ -14,6 +14,7 @@ using DevExpress.XtraNavBar;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.GroupsPage;
+using jalsaRen.Core.Administration.Pages.ReportsPage;
 using jalsaRen.Core.Administration.Pages.UsersPage;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
@@ -86,6 +87,37 @@ namespace AdministrationApp.Tests
             var page = window.Select(new GroupsModule());
             EditAdministrators(page, (users, inGroup) => users.SetRowCellValue(users.LocateByValue("UserName", "Roe, Jane"), inGroup, true));
             EditAdministrators(page, (users, inGroup) => Assert.Equal(true, users.GetRowCellValue(users.LocateByValue("UserName", "Roe, Jane"), inGroup)));
+        }
+
+        /// <summary>
+        /// The seed's report, edited through its page and closed with OK, is saved (version 2) and the page reloads with it
+        /// focused again (found by its key in the page's indexed view); the dialog offers the groups, the report's ticked,
+        /// and has its category chosen.
+        /// </summary>
+        [Fact]
+        public void EditedReportIsSavedAndListedAgain()
+        {
+            var report = store.SearchItems("Active = 1", "Reports").Single();
+            var everyone = store.GetModulePermissionsGroups().Single(x => x.FileAs == "Everyone");
+            new ItemRelations(store, "Reports", "Groups").CreateRelation(everyone.ItemGuid, report.ItemGuid, "GROUP", "Groups", "Reports");
+            var page = window.Select(new ReportsModule());
+            var reports = window.Ui(() => (ColumnView)page.Controls.Find("grdReports", true).OfType<GridControl>().Single().MainView);
+            Exception error = null;
+            var edited = false;
+            window.Post(() => { try { page.OnEdit(); } catch (Exception e) { error = e; } edited = true; });
+            var detail = window.WaitFor<NewReportDialog>();
+            window.Ui(() =>
+            {
+                var groups = (ColumnView)Field<GridControl>(detail, "grdGroups").MainView;
+                Assert.Equal(true, groups.GetRowCellValue(groups.LocateByValue("GroupName", "Everyone"), "Checked"));
+                Assert.Equal("General", Field<ComboBoxEdit>(detail, "cmbCategories").Text);
+                Field<Button>(detail, "btnOK").PerformClick();
+            });
+            window.WaitFor(() => edited);
+
+            Assert.Null(error);
+            Assert.Equal(2, store.LoadItem(report.ItemGuid, "Reports").ItemVersion);
+            window.Ui(() => Assert.Equal("Task list", reports.GetFocusedRowCellValue("ReportName")));
         }
 
         /// <summary>Opens the Administrators group's detail, checks that admin shows ticked, acts on the users grid and its check column, and closes it with OK.</summary>

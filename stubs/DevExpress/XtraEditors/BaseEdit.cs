@@ -437,8 +437,8 @@ namespace DevExpress.XtraEditors
             var p = Properties;
             if (p == null || buttonPanel == null) return;
             buttonPanel.Controls.Clear(); leftPanel.Controls.Clear();
-            MaskBox.Visible = p.TextEditStyle != TextEditStyles.HideTextEditor;
-            MaskBox.ReadOnly = p.ReadOnly || p.TextEditStyle == TextEditStyles.DisableTextEditor;
+            // A hidden text editor still shows the value (the real editor paints it), only typing is off.
+            MaskBox.ReadOnly = p.ReadOnly || p.TextEditStyle != TextEditStyles.Standard;
             foreach (var b in p.Buttons.Where(x => x.Visible))
             {
                 var eb = b;

@@ -159,6 +159,8 @@ namespace DevExpress.XtraGrid
         internal void Bind()
         {
             if (updateCount > 0 || mainView == null) return;
+            // A source still initializing (a designer's BindingSource or DataSet) is bound once it is initialized.
+            if (dataSource is ISupportInitializeNotification init && !init.IsInitialized) { init.Initialized -= OnDataSourceInitialized; init.Initialized += OnDataSourceInitialized; return; }
             object list = dataSource;
             if (list is DataGridView) list = null;
             var cv = mainView as ColumnView;
@@ -180,6 +182,8 @@ namespace DevExpress.XtraGrid
             DataSourceChanged?.Invoke(this, EventArgs.Empty);
             cv?.OnDataSourceBound();
         }
+
+        void OnDataSourceInitialized(object sender, EventArgs e) => Bind();
 
         internal IList List => Binding.DataSource == null ? null : Binding.List;
         /// <summary>The bound list itself (the shown list may be a filtered/sorted copy of it).</summary>

@@ -214,7 +214,8 @@ namespace DevExpress.XtraGrid.Views.Base
                     sorts.Clear();
                 }
                 var sort = string.Join(", ", sorts.Select(s => s.Column.FieldName + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : " ASC")));
-                try { if (gc.Binding.SupportsSorting) gc.Binding.Sort = NullIfEmpty(sort); } catch (Exception) { }
+                // A DataView keeps its own Sort (DataView.Find relies on it): its rows are shown sorted through a view of their own.
+                try { if (gc.SourceList is DataView dv) { if (sorts.Count > 0) gc.ShowProjection(new DataView(dv.Table, dv.RowFilter, sort, dv.RowStateFilter)); } else if (gc.Binding.SupportsSorting) gc.Binding.Sort = NullIfEmpty(sort); } catch (Exception) { }
             }
             else gc.ShowProjection(Project(gc.SourceList, activeFilterEnabled ? text : "", sorts));
             if (Grid != null)
