@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Wizard;
+using jalsaRen.Core.Administration.Wizard.Interfaces;
 using jalsaRen.Core.Administration.Wizard.Models;
 using jalsaRen.Core.Extensions;
 
@@ -83,7 +84,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
     /// Edits the list of states (the diagram's enumeration) with the common enumeration editor;
     /// the list is saved when the page is left.
     /// </summary>
-    public class DiagramEditEnumPage : WizardPage
+    public class DiagramEditEnumPage : WizardPage, IFinalPage
     {
         private readonly string headerTextResourceKey;
         private readonly EditEnumTypeUserControl editEnumTypeUserControl = new EditEnumTypeUserControl { Dock = DockStyle.Fill };
@@ -117,5 +118,10 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
         /// The page can be left only when the list was saved.
         /// </summary>
         public override bool Validate() => editEnumTypeUserControl.SaveItems();
+
+        /// <summary>
+        /// Nothing is left to commit when the wizard finishes here: Validate has saved the list.
+        /// </summary>
+        public void CommitChanges() { }
     }
 }

@@ -149,6 +149,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 				AllowNew = AllowEditEnum
 			};
 			bindingEnums.DataSource = dataView;
+			bindingEnums.Sort = "Rank ASC";
 			// Ranks are normalized as soon as the data loads, so moves and duplicate checks work
 			// on the sequence 1..n.
 			FixRanks();
@@ -779,7 +780,6 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 			grdEnums.Size = new Size(517, 304);
 			grdEnums.TabIndex = 0;
 			grdEnums.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] { gridView });
-			bindingEnums.Sort = "Rank ASC";
 			gridView.Columns.AddRange(new GridColumn[] { gcRank, gcVisible, gcDefault, gcIncludeInLastActivityCalculation, gcFileAs, gcEn, gcCs, gcDe, gcRu, gcSk, gcNo });
 			gridView.GridControl = grdEnums;
 			gridView.Name = "gridView";

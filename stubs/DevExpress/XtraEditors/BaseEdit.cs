@@ -726,6 +726,22 @@ namespace DevExpress.XtraEditors
             return DateTime.TryParse(text, out var d) ? (object)(Time.Date + d.TimeOfDay) : EditValue;
         }
         protected override void DoSpin(bool up) => Time = Time.AddMinutes(up ? 1 : -1);
+        /// <summary>As in a masked time editor, a typed digit replaces the time's digit at the caret (the rest of its part
+        /// becomes 0 when the time would not be valid otherwise), and the caret moves on.</summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (e.Handled || !char.IsDigit(e.KeyChar) || Properties.ReadOnly) return;
+            e.Handled = true;
+            var text = MaskBox.Text.ToCharArray();
+            int i = MaskBox.SelectionStart;
+            while (i < text.Length && !char.IsDigit(text[i])) i++;
+            if (i == text.Length) return;
+            text[i] = e.KeyChar;
+            if (!DateTime.TryParse(new string(text), out var d)) { for (int j = i + 1; j < text.Length && char.IsDigit(text[j]); j++) text[j] = '0'; if (!DateTime.TryParse(new string(text), out d)) return; }
+            Time = Time.Date + d.TimeOfDay;
+            MaskBox.SelectionStart = i + 1;
+        }
     }
 
     /// <summary>A text editor showing its value as a link.</summary>

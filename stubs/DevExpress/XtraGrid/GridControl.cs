@@ -97,7 +97,9 @@ namespace DevExpress.XtraGrid
         }
 
         [DefaultValue(null), AttributeProvider(typeof(IListSource))]
-        public object DataSource { get => dataSource; set { dataSource = value; Bind(); } }
+        public object DataSource { get => dataSource; set { if (dataSource is BindingSource old) old.DataSourceChanged -= OnBindingSourceDataSourceChanged; dataSource = value; if (value is BindingSource b) b.DataSourceChanged += OnBindingSourceDataSourceChanged; Bind(); } }
+        /// <summary>A BindingSource given another list later: the grid shows that list's rows and fields, as the real grid does.</summary>
+        void OnBindingSourceDataSourceChanged(object sender, EventArgs e) => Bind();
         [DefaultValue("")]
         public string DataMember { get => dataMember; set { dataMember = value ?? ""; Bind(); } }
 

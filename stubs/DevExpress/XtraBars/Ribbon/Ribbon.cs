@@ -266,12 +266,14 @@ namespace DevExpress.XtraBars.Ribbon
             if (ribbon == null) return;
             merged = ribbon;
             foreach (var page in ribbon.Pages.ToList()) Pages.Add(page);
+            foreach (var category in ribbon.PageCategories.ToList()) PageCategories.Add(category);
             RefreshPages();
         }
         public void UnMergeRibbon()
         {
             if (merged == null) return;
             foreach (var page in merged.Pages.ToList()) { Pages.Remove(page); page.Ribbon = merged; }
+            foreach (var category in merged.PageCategories.ToList()) { PageCategories.Remove(category); category.Ribbon = merged; }
             merged = null;
             RefreshPages();
         }
@@ -287,7 +289,7 @@ namespace DevExpress.XtraBars.Ribbon
 
         public RibbonPage SelectedPage
         {
-            get => selectedPage ?? VisiblePages().FirstOrDefault();
+            get => selectedPage != null && VisiblePages().Contains(selectedPage) ? selectedPage : Pages.FirstOrDefault(p => p.Visible);
             set
             {
                 if (selectedPage == value) return;

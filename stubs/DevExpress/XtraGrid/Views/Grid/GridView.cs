@@ -228,6 +228,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridView : ColumnView
     {
         int rowHeight = -1, columnPanelRowHeight = -1;
+        Label newItemRow;
 
         public GridView() { }
         public GridView(GridControl grid) { GridControl = grid; }
@@ -309,6 +310,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (Appearance.HeaderPanel.Options.UseFont) dgv.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
             if (Appearance.Row.Options.UseBackColor) dgv.DefaultCellStyle.BackColor = Appearance.Row.BackColor;
             if (Appearance.Empty.Options.UseBackColor) dgv.BackgroundColor = Appearance.Empty.BackColor;
+            // The new item row, a strip under (or over) the rows: a click adds a row, which InitNewRow fills, and focuses it.
+            if (newItemRow == null && OptionsView.NewItemRowPosition != NewItemRowPosition.None)
+            {
+                newItemRow = new Label { Text = string.IsNullOrEmpty(NewItemRowText) ? "Click here to add a new row" : NewItemRowText, Dock = OptionsView.NewItemRowPosition == NewItemRowPosition.Top ? DockStyle.Top : DockStyle.Bottom, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleLeft, Height = 20 };
+                newItemRow.Click += (s, e) => { dgv.EndEdit(); AddNewRow(); (GetRow(RowCount - 1) as IEditableObject)?.EndEdit(); UpdateCurrentRow(); RefreshData(); MoveLast(); dgv.Focus(); };
+                GridControl.Controls.Add(newItemRow);
+            }
+            if (newItemRow != null) newItemRow.Visible = OptionsView.NewItemRowPosition != NewItemRowPosition.None;
         }
 
         internal override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
