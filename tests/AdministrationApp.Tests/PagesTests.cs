@@ -112,17 +112,20 @@ namespace AdministrationApp.Tests
 
         /// <summary>
         /// The seed's report, edited through its page and closed with OK, is saved (version 2) and the page reloads with it
-        /// focused again (found by its key in the page's indexed view); the dialog offers the groups, the report's ticked,
+        /// focused again (found by its key in the page's indexed view, after a report whose key sorts first); the dialog offers the groups, the report's ticked,
         /// and has its category chosen.
         /// </summary>
         [Fact]
         public void EditedReportIsSavedAndListedAgain()
         {
             var report = store.SearchItems("Active = 1", "Reports").Single();
+            // A report whose key sorts first: the edited one stands at another place in the page's key-sorted view than in its table.
+            store.SaveItem(new OutlookItem(new Guid("00000000-0000-0000-0000-000000000001"), "Reports") { ["FileAs"] = "Sales", ["Name"] = "Sales", ["ObjectTypeID"] = 3, ["Active"] = true, ["Category"] = report["Category"] });
             var everyone = store.GetModulePermissionsGroups().Single(x => x.FileAs == "Everyone");
             new ItemRelations(store, "Reports", "Groups").CreateRelation(everyone.ItemGuid, report.ItemGuid, "GROUP", "Groups", "Reports");
             var page = window.Select(new ReportsModule());
             var reports = window.Ui(() => (ColumnView)page.Controls.Find("grdReports", true).OfType<GridControl>().Single().MainView);
+            window.Ui(() => reports.FocusedRowHandle = reports.LocateByValue("ReportName", "Task list"));
             Exception error = null;
             var edited = false;
             window.Post(() => { try { page.OnEdit(); } catch (Exception e) { error = e; } edited = true; });

@@ -290,8 +290,9 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var list = List;
             if (list == null || rowHandle < 0 || rowHandle >= list.Count) return -1;
-            if (list[rowHandle] is DataRowView drv) return drv.Row.Table.Rows.IndexOf(drv.Row);
             var src = GridControl.SourceList;
+            // A DataView source's index is the row's place in that view (DataView.Find gives it), not in its table.
+            if (list[rowHandle] is DataRowView drv) return src is DataView sv ? sv.Cast<DataRowView>().Select(x => x.Row).ToList().IndexOf(drv.Row) : drv.Row.Table.Rows.IndexOf(drv.Row);
             if (src != null && !ReferenceEquals(src, list)) return src.IndexOf(list[rowHandle]);
             return rowHandle;
         }
@@ -323,7 +324,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var src = GridControl?.SourceList;
             object row = null;
-            if (src is DataView dv && listSourceRowIndex >= 0 && listSourceRowIndex < dv.Table.Rows.Count) return dv.Table.Rows[listSourceRowIndex][fieldName];
+            if (src is DataView dv && listSourceRowIndex >= 0 && listSourceRowIndex < dv.Count) return dv[listSourceRowIndex][fieldName];
             if (src != null && listSourceRowIndex >= 0 && listSourceRowIndex < src.Count) row = src[listSourceRowIndex];
             return row == null ? null : GetProperty(fieldName)?.GetValue(row);
         }
