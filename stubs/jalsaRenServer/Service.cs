@@ -721,6 +721,14 @@ namespace jalsaRenServer
                     if (interval != 1 && interval != 2)
                         return new DateTime(1753, 1, 1);
                     return (today - period).Days + 1 >= lockDay ? period : interval == 1 ? period.AddDays(-7) : period.AddMonths(-1);
+                case "GetExchangeRatesDefaultCurrencyColumnsTable":
+                    // The price columns that a folder keeps in the default currency too (<price>DefaultCurrency, and
+                    // <price>ParentCurrency where kept); no date or currency column given: the client takes <price>Changed and CurrencyEn.
+                    var priceColumns = new DataTable("DefaultCurrencyColumns") { Columns = { { "FolderName", typeof(string) }, { "SourceColumnName", typeof(string) }, { "DateColumnName", typeof(string) }, { "CurrencyEnColumnName", typeof(string) }, { "DoParent", typeof(bool) } } };
+                    foreach (DataTable table in store.Data.Tables)
+                        foreach (var source in table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(c => table.Columns.Contains(c + "DefaultCurrency")).ToList())
+                            priceColumns.Rows.Add(table.TableName, source, null, null, table.Columns.Contains(source + "ParentCurrency"));
+                    return new DataSet("dsItems") { Tables = { priceColumns } };
                 case "GetDefaultCurrencyIdentifier":
                     return store.Data.Tables.Contains("Currencies") ? store.Table("Currencies").Rows.Cast<DataRow>().Where(c => c["IsDefault"] is bool d && d).Select(c => c["ItemGUID"]).FirstOrDefault() : null;
                 default:

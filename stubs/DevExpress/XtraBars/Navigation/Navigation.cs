@@ -94,7 +94,7 @@ namespace DevExpress.XtraBars.Navigation
         public Rectangle HeaderBounds { get; set; }
         public Rectangle TextBounds { get; set; }
         public Rectangle ImageBounds { get; set; }
-        public Image Image => Element.ImageOptions.Image;
+        public Image Image { get; set; }
     }
 
     public class AccordionControlViewInfo
@@ -109,11 +109,14 @@ namespace DevExpress.XtraBars.Navigation
             {
                 int height = element.Height > 0 ? element.Height : owner.Font.Height + 12;
                 var header = new Rectangle(0, y, Bounds.Width, height);
-                var image = element.ImageOptions.Image;
+                // An svg image is drawn at its SvgImageSize (its own size when none is given).
+                var options = element.ImageOptions;
+                var image = options.Image ?? (options.SvgImage == null ? null : options.SvgImageSize.IsEmpty ? options.SvgImage.Render() : options.SvgImage.Render(options.SvgImageSize));
                 var imageBounds = image == null ? Rectangle.Empty : new Rectangle(4, y + (height - image.Height) / 2, image.Width, image.Height);
                 ElementsInfo.Add(new AccordionElementBaseViewInfo(element)
                 {
                     HeaderBounds = header,
+                    Image = image,
                     ImageBounds = imageBounds,
                     TextBounds = new Rectangle(imageBounds.Right + 4, y, Bounds.Width - imageBounds.Right - 8, height)
                 });
@@ -145,7 +148,7 @@ namespace DevExpress.XtraBars.Navigation
 
     /// <summary>A side panel listing its elements as clickable headers.</summary>
     [ToolboxItem(false)]
-    public class AccordionControl : Control
+    public class AccordionControl : Control, ISupportInitialize
     {
         public AccordionControl()
         {
@@ -165,6 +168,8 @@ namespace DevExpress.XtraBars.Navigation
         public event EventHandler<ElementClickEventArgs> ElementClick;
 
         public object GetViewInfo() => new AccordionControlViewInfo(this);
+        public void BeginInit() { }
+        public void EndInit() => Invalidate();
 
         protected override void OnPaint(PaintEventArgs e)
         {
