@@ -188,7 +188,7 @@ namespace jalsaRen.Core.DataImporter
             return tablesWithColumns;
         }
 
-        public Dictionary<string, string> GetSampleData(string workSheetName, IEnumerable<string> columns)
+        public virtual Dictionary<string, string> GetSampleData(string workSheetName, IEnumerable<string> columns)
         {
             var result = new Dictionary<string, string>();
             if (columns.IsEmpty()) return result;

@@ -133,7 +133,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>Sets the value without raising the change events.</summary>
-        protected void SetEditValueSilently(object value) { lockEvents++; try { EditValue = value; } finally { lockEvents--; } }
+        protected internal void SetEditValueSilently(object value) { lockEvents++; try { EditValue = value; } finally { lockEvents--; } }
 
         /// <summary>The text shown for the current value.</summary>
         public virtual string DisplayText => Properties.GetDisplayText(Properties.RaiseFormatEditValue(EditValue));

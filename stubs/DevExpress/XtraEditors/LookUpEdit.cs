@@ -153,6 +153,11 @@ namespace DevExpress.XtraEditors.Repository
             }
         }
         public void BestFitPopup() { }
+        public override void Assign(RepositoryItem item)
+        {
+            base.Assign(item);
+            if (item is RepositoryItemGridLookUpEditBase g) PopupView = g.PopupView;
+        }
     }
 
     public class RepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEditBase

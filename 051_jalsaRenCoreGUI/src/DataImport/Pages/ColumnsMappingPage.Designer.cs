@@ -67,8 +67,9 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			// bindingSource
 			// 
 			this.bindingSource.AllowNew = false;
-			this.bindingSource.DataMember = "MappingTable";
+			// DataSource first: Mono's BindingSource drops a DataMember that its DataSet, still initializing, does not hold yet.
 			this.bindingSource.DataSource = this.mappingDataSet;
+			this.bindingSource.DataMember = "MappingTable";
 			// 
 			// mappingDataSet
 			// 

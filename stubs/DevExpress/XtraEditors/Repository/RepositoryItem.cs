@@ -104,7 +104,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             if (item == null) return;
             BeginUpdate();
-            Name = item.Name; Tag = item.Tag; readOnly = item.readOnly; fNullText = item.fNullText; AllowMouseWheel = item.AllowMouseWheel; AllowFocused = item.AllowFocused;
+            AssignedFrom = item; Name = item.Name; Tag = item.Tag; readOnly = item.readOnly; fNullText = item.fNullText; AllowMouseWheel = item.AllowMouseWheel; AllowFocused = item.AllowFocused;
             AutoHeight = item.AutoHeight; BorderStyle = item.BorderStyle; AllowHtmlDraw = item.AllowHtmlDraw;
             Appearance.Assign(item.Appearance); AppearanceReadOnly.Assign(item.AppearanceReadOnly); AppearanceDisabled.Assign(item.AppearanceDisabled); AppearanceFocused.Assign(item.AppearanceFocused);
             DisplayFormat.Assign(item.DisplayFormat); EditFormat.Assign(item.EditFormat);
@@ -112,6 +112,8 @@ namespace DevExpress.XtraEditors.Repository
             ParseEditValue += item.ParseEditValue; FormatEditValue += item.FormatEditValue;
             EndUpdate();
         }
+        /// <summary>The item whose settings were last assigned to this one (an in-place editor's column item).</summary>
+        internal RepositoryItem AssignedFrom { get; private set; }
         public virtual RepositoryItem Clone() { var r = (RepositoryItem)Activator.CreateInstance(GetType()); r.Assign(this); return r; }
 
         /// <summary>The text shown for a value: the display format applied, then the CustomDisplayText handlers.</summary>

@@ -57,9 +57,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnReadOnlyCollection GroupedColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex));
         public GridColumnReadOnlyCollection SortedColumns => new GridColumnReadOnlyCollection(SortInfo.Select(s => s.Column));
                 public bool IsAsyncInProgress => false;
-        public bool IsEditing => Grid?.IsCurrentCellInEditMode ?? false;
+        public bool IsEditing => activeEditor != null || (Grid?.IsCurrentCellInEditMode ?? false);
         public BaseEdit ActiveEditor => IsEditing ? activeEditor : null;
-        public object EditingValue { get => Grid?.CurrentCell?.EditedFormattedValue; set { if (Grid?.EditingControl != null) Grid.EditingControl.Text = Convert.ToString(value); } }
+        public object EditingValue { get => activeEditor != null ? activeEditor.EditValue : Grid?.CurrentCell?.EditedFormattedValue; set { if (activeEditor != null) activeEditor.EditValue = value; else if (Grid?.EditingControl != null) Grid.EditingControl.Text = Convert.ToString(value); } }
 
         public event FocusedRowChangedEventHandler FocusedRowChanged;
         public event FocusedColumnChangedEventHandler FocusedColumnChanged;
@@ -190,6 +190,8 @@ namespace DevExpress.XtraGrid.Views.Base
             s = Regex.Replace(s, @"EndsWith\(\s*(\[[^\]]+\])\s*,\s*'((?:[^']|'')*)'\s*\)", "$1 LIKE '%$2'", RegexOptions.IgnoreCase);
             s = Regex.Replace(s, @"IsNullOrEmpty\(\s*(\[[^\]]+\])\s*\)", "($1 IS NULL OR $1 = '')", RegexOptions.IgnoreCase);
             s = Regex.Replace(s, @"(\[[^\]]+\])\s+Is\s+Null", "$1 IS NULL", RegexOptions.IgnoreCase);
+            // A null differs from any value in the criteria language (a DataView filter's NULL <> 'x' is not true).
+            s = Regex.Replace(s, @"(\[[^\]]+\])\s*<>\s*('(?:[^']|'')*'|-?\d+(?:\.\d+)?)", "($1 <> $2 OR $1 IS NULL)");
             s = Regex.Replace(s, @"#(\d{4}-\d{2}-\d{2}(?:[ T][\d:.]+)?)#", "#$1#");
             s = s.Replace("==", "=");
             return s;
@@ -357,7 +359,8 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (pd == null) return;
                 pd.SetValue(row, value ?? (pd.PropertyType.IsValueType && Nullable.GetUnderlyingType(pd.PropertyType) == null ? Activator.CreateInstance(pd.PropertyType) : null));
             }
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
+            // The value as the row holds it (a DataRow holds a null as DBNull).
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, GetRowCellValue(rowHandle, column)));
             Grid?.InvalidateRow(rowHandle);
         }
         public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns.ColumnByFieldName(fieldName), value);
@@ -375,9 +378,19 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void AddNewRow() { try { GridControl?.Binding.AddNew(); } catch (Exception) { } }
         public bool UpdateCurrentRow() { try { GridControl?.Binding.EndEdit(); return true; } catch (Exception) { return false; } }
         public void CancelUpdateCurrentRow() { try { GridControl?.Binding.CancelEdit(); } catch (Exception) { } }
-        public override bool PostEditor() { if (Grid?.IsCurrentCellInEditMode == true) return Grid.EndEdit(); return true; }
-        public void CloseEditor() { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); }
-        public void HideEditor() { Grid?.CancelEdit(); Grid?.EndEdit(); }
+        /// <summary>Writes the in-place editor's changed value, once valid, to its row (CellValueChanged); the editor stays.</summary>
+        public override bool PostEditor()
+        {
+            var edit = activeEditor;
+            if (edit == null) return Grid?.IsCurrentCellInEditMode != true || Grid.EndEdit();
+            if (!edit.IsModified) return true;
+            if (!ValidateEditorValue(edit.EditValue, editorRow)) return false;
+            edit.IsModified = false;
+            SetRowCellValue(editorRow, editorColumn, edit.EditValue);
+            return true;
+        }
+        public void CloseEditor() { if (activeEditor == null) { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); } else if (PostEditor()) RemoveInplaceEditor(); }
+        public void HideEditor() { RemoveInplaceEditor(); Grid?.CancelEdit(); Grid?.EndEdit(); }
         public void ShowEditor() { Grid?.BeginEdit(true); }
         public void ShowEditorByMouse() => ShowEditor();
         public void RefreshRow(int rowHandle) => Grid?.InvalidateRow(rowHandle);
@@ -472,6 +485,8 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnCurrentCellChanged()
         {
             if (rebinding > 0) return;
+            // Leaving the edited cell ends its in-place editor.
+            if (activeEditor != null && (Grid.CurrentCell?.RowIndex != editorRow || Grid.CurrentCell?.OwningColumn != editorColumn.GridCol)) CloseEditor();
             int now = FocusedRowHandle;
             if (now != lastFocusedRow)
             {
@@ -489,7 +504,43 @@ namespace DevExpress.XtraGrid.Views.Base
             var ce = new CancelEventArgs();
             ShowingEditor?.Invoke(this, ce);
             if (ce.Cancel) { e.Cancel = true; return; }
+            var column = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            // The column's repository item edits the cell with an editor of its own over it, as in the real grid (check cells excepted:
+            // the grid's check cells take a click at once).
+            if (column?.ColumnEdit != null && !(Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)) { e.Cancel = true; ShowInplaceEditor(e.RowIndex, column); return; }
             BeginInvokeShown();
+        }
+        int editorRow;
+        GridColumn editorColumn;
+        /// <summary>The column's in-place editor: made by its repository item, with the cell's value (no change events raised).</summary>
+        BaseEdit CreateInplaceEditor(GridColumn column, int rowHandle)
+        {
+            var edit = column.ColumnEdit.CreateEditor() ?? new BaseEdit();
+            // An item whose CreateEditor makes a bare editor gets the item's settings from the grid, as the real grid gives them.
+            if (edit.Properties.AssignedFrom != column.ColumnEdit) edit.Properties.Assign(column.ColumnEdit);
+            edit.SetEditValueSilently(GetRowCellValue(rowHandle, column));
+            return edit;
+        }
+        void ShowInplaceEditor(int rowHandle, GridColumn column)
+        {
+            CloseEditor();
+            var edit = CreateInplaceEditor(column, rowHandle);
+            edit.Bounds = Grid.GetCellDisplayRectangle(column.GridCol.Index, rowHandle, false);
+            edit.EditValueChanged += (s, a) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, edit.EditValue));
+            Grid.Controls.Add(edit);
+            editorRow = rowHandle; editorColumn = column; activeEditor = edit;
+            edit.Focus();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+        void RemoveInplaceEditor()
+        {
+            var edit = activeEditor;
+            if (edit == null) return;
+            activeEditor = null;
+            if (edit.ContainsFocus) Grid.Focus();
+            Grid.Controls.Remove(edit);
+            edit.Dispose();
+            HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         void BeginInvokeShown() { if (Grid != null && Grid.IsHandleCreated) Grid.BeginInvoke((Action)(() => ShownEditor?.Invoke(this, EventArgs.Empty))); else ShownEditor?.Invoke(this, EventArgs.Empty); }
         internal void OnGridCellValidating(DataGridViewCellValidatingEventArgs e)
@@ -500,23 +551,24 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 // The new value goes through the column's in-place editor, as in the real grid: its repository item raises EditValueChanging
                 // (a cancel keeps the old value), EditValueChanged and its own change events; a value the handlers left otherwise is kept below.
-                var edit = cellEditor = DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.CreateEditor(column.ColumnEdit.EditorTypeName) ?? new BaseEdit();
-                edit.EditValue = GetRowCellValue(e.RowIndex, column);
-                edit.Properties.Assign(column.ColumnEdit);
+                var edit = cellEditor = CreateInplaceEditor(column, e.RowIndex);
                 edit.EditValue = e.FormattedValue;
                 if (Equals(edit.EditValue, e.FormattedValue)) cellEditor = null;
             }
-            if (ValidatingEditor == null) return;
-            var ve = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
-            ValidatingEditor(this, ve);
-            if (!ve.Valid)
-            {
-                e.Cancel = true;
-                var ie = new InvalidValueExceptionEventArgs(ve.ErrorText, null, ve.Value);
-                InvalidValueException?.Invoke(this, ie);
-                if (ie.ExceptionMode == DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError) Grid.Rows[e.RowIndex].ErrorText = ve.ErrorText;
-            }
+            if (!ValidateEditorValue(e.FormattedValue, e.RowIndex)) e.Cancel = true;
             CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, Grid.Columns[e.ColumnIndex].Tag as GridColumn, e.FormattedValue));
+        }
+        /// <summary>ValidatingEditor on an edited value; an invalid one raises InvalidValueException and shows its error.</summary>
+        bool ValidateEditorValue(object value, int rowHandle)
+        {
+            if (ValidatingEditor == null) return true;
+            var ve = new BaseContainerValidateEditorEventArgs(value);
+            ValidatingEditor(this, ve);
+            if (ve.Valid) { if (activeEditor != null) activeEditor.ErrorText = ""; return true; }
+            var ie = new InvalidValueExceptionEventArgs(ve.ErrorText, null, ve.Value);
+            InvalidValueException?.Invoke(this, ie);
+            if (ie.ExceptionMode == DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError) { if (activeEditor != null) activeEditor.ErrorText = ve.ErrorText; else Grid.Rows[rowHandle].ErrorText = ve.ErrorText; }
+            return false;
         }
         internal void OnGridCellValueChanged(DataGridViewCellEventArgs e)
         {
