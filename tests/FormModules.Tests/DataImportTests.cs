@@ -1,11 +1,17 @@
-using System;
-using System.Data;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Editors;
+using DevExpress.XtraGrid.Views.Grid;
+using jalsaRen.Core;
+using jalsaRen.Core.DataImporter;
+using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.GUI.DataImport;
+using jalsaRen.Core.GUI.DataImport.Pages;
 using Xunit;
 
 namespace FormModules.Tests
@@ -16,33 +22,35 @@ namespace FormModules.Tests
         private static readonly FormDriver Driver = FormDriver.Shared;
 
         /// <summary>
-        /// The columns-mapping page's field look-up (the editor its mapping grid makes of the column's look-up) drops down
-        /// with the fields; its find box filters them, and the chosen row gives the look-up that field.
+        /// The import dialog, opened as ImportManager opens it for Companies over the cache, shows the columns-mapping page
+        /// with the sheet's unmapped column; the Field cell's look-up drops down with the fields, its find box filters them,
+        /// and the clicked field becomes the column's mapping.
         /// </summary>
         [Fact]
-        public void FieldLookUpOfTheColumnsMappingPageFiltersAndTakesAField()
+        public void ColumnsMappingLookUpOfTheImportDialogFiltersAndTakesAField()
         {
-            var form = Driver.Ui(() => new Form());
+            // The add-in opens the dialog once its cache is synchronized (the double answers as a synchronized cache).
+            ApplicationSettings.Synchronized = true;
+            var dialog = Driver.Ui(() =>
+            {
+                var created = new DataImportDialog(Path.Combine(Path.GetTempPath(), "Companies.xlsx"), Driver.Store, ImportManager.CreateImportServicesFactory("Companies"));
+                // The sheet is read through Windows' ACE driver (Mono's OleDb is not implemented): the test's reader stands in for it.
+                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text));
+                // Modal, as ImportManager shows it: posted, so that the calls below run inside its message loop.
+                SynchronizationContext.Current.Post(state => created.ShowDialog(), null);
+                return created;
+            });
             try
             {
+                ColumnsMappingPage page = null;
+                Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<ColumnsMappingPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                var view = FormDriver.Field<GridView>(page, "grdvMappings");
                 var lookup = Driver.Ui(() =>
                 {
-                    // The page's field look-up with the fields as the page gives it them (InitializeFieldRepositoryItem); the page
-                    // itself stops before that here: its sheet is read through Windows' ACE driver (Mono's OleDb is not implemented).
-                    var item = (RepositoryItemSearchLookUpEdit)Activator.CreateInstance(typeof(DataImportDialog).Assembly.GetType("jalsaRen.Core.GUI.DataImport.Controls.ChangeEventSuppressingRepositoryItemGridLookUpEdit"), true);
-                    var fields = new DataTable();
-                    fields.Columns.Add("InternalName");
-                    fields.Columns.Add("DisplayName");
-                    fields.Rows.Add("CompanyName", "Company name");
-                    fields.Rows.Add("Note", "Note");
-                    item.DataSource = fields;
-                    item.ValueMember = "InternalName";
-                    item.DisplayMember = "DisplayName";
-                    // The grid's in-place editor: the item's editor with the item's settings.
-                    var edit = (SearchLookUpEdit)item.CreateEditor();
-                    edit.Properties.Assign(item);
-                    form.Controls.Add(edit);
-                    form.Show();
+                    view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).Single(i => (string)view.GetRowCellValue(i, "ExcelField") == "F1");
+                    view.FocusedColumn = view.Columns["Field"];
+                    view.ShowEditor();
+                    var edit = (SearchLookUpEdit)view.ActiveEditor;
                     edit.ShowPopup();
                     return edit;
                 });
@@ -50,18 +58,33 @@ namespace FormModules.Tests
                 Driver.Ui(() =>
                 {
                     var popup = lookup.PopupForm.Controls.OfType<SearchEditLookUpPopup>().Single();
-                    popup.lc.GetControlByName("teFind").Text = "comp";
+                    popup.lc.GetControlByName("teFind").Text = "company";
                     var grid = (DataGridView)popup.lciGrid.Control;
-                    Assert.Equal(new[] { "Company name" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
+                    Assert.Equal(new[] { "CompanyName" }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
                     grid.CurrentCell = grid.Rows[0].Cells[0];
-                    typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                    view.CloseEditor();
                 });
-                Assert.Equal("CompanyName", Driver.Ui(() => lookup.EditValue));
+                Assert.Equal("F1", Driver.Ui(() => page.GetMappedFields()["CompanyName"]));
             }
             finally
             {
-                Driver.Ui(form.Dispose);
+                Driver.Ui(dialog.Close);
             }
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+        /// <summary>A sheet of two columns, "Name" and "Phone", with one row.</summary>
+        private sealed class SheetReader : ExcelDataReader
+        {
+            public SheetReader(string fileName) : base(fileName) { }
+
+            public override Dictionary<string, ImportDataColumn[]> GetDataSchema() =>
+                new Dictionary<string, ImportDataColumn[]> { { "Sheet1$", new[] { new ImportDataColumn("F1", "Name"), new ImportDataColumn("F2", "Phone") } } };
+
+            public override Dictionary<string, string> GetSampleData(string workSheetName, IEnumerable<string> columns) =>
+                new Dictionary<string, string> { { "F1", "Alpha Ltd." }, { "F2", "+1 555 0100" } };
         }
     }
 }

@@ -168,7 +168,7 @@ namespace FormModules.Tests
         }
 
         /// <summary>Whether <paramref name="condition"/>, asked on the forms' thread, holds within five seconds.</summary>
-        private static bool Eventually(Func<bool> condition)
+        internal static bool Eventually(Func<bool> condition)
         {
             for (int i = 0; i < 50; i++, Thread.Sleep(100))
             {
