@@ -99,9 +99,7 @@ namespace DevExpress.XtraGrid
         }
 
         [DefaultValue(null), AttributeProvider(typeof(IListSource))]
-        public object DataSource { get => dataSource; set { if (dataSource is BindingSource old) old.DataSourceChanged -= OnBindingSourceDataSourceChanged; dataSource = value; if (value is BindingSource b) b.DataSourceChanged += OnBindingSourceDataSourceChanged; Bind(); } }
-        /// <summary>A BindingSource given another list later: the grid shows that list's rows and fields, as the real grid does.</summary>
-        void OnBindingSourceDataSourceChanged(object sender, EventArgs e) => Bind();
+        public object DataSource { get => dataSource; set { if (dataSource is BindingSource old) old.DataSourceChanged -= OnDataSourceChanged; dataSource = value; if (value is BindingSource b) b.DataSourceChanged += OnDataSourceChanged; Bind(); } }
         [DefaultValue("")]
         public string DataMember { get => dataMember; set { dataMember = value ?? ""; Bind(); } }
 
@@ -164,7 +162,7 @@ namespace DevExpress.XtraGrid
         {
             if (updateCount > 0 || mainView == null) return;
             // A source still initializing (a designer's BindingSource or DataSet) is bound once it is initialized.
-            if (dataSource is ISupportInitializeNotification init && !init.IsInitialized) { init.Initialized -= OnDataSourceInitialized; init.Initialized += OnDataSourceInitialized; return; }
+            if (dataSource is ISupportInitializeNotification init && !init.IsInitialized) { init.Initialized -= OnDataSourceChanged; init.Initialized += OnDataSourceChanged; return; }
             object list = dataSource;
             if (list is DataGridView) list = null;
             var cv = mainView as ColumnView;
@@ -187,7 +185,8 @@ namespace DevExpress.XtraGrid
             cv?.OnDataSourceBound();
         }
 
-        void OnDataSourceInitialized(object sender, EventArgs e) => Bind();
+        /// <summary>The source initialized, or a BindingSource given another list later: the grid shows its rows and fields, as the real grid does.</summary>
+        void OnDataSourceChanged(object sender, EventArgs e) => Bind();
 
         internal IList List => Binding.DataSource == null ? null : Binding.List;
         /// <summary>The bound list itself (the shown list may be a filtered/sorted copy of it).</summary>

@@ -294,7 +294,13 @@ namespace DevExpress.XtraGrid.Views.Base
             if (list == null || rowHandle < 0 || rowHandle >= list.Count) return -1;
             var src = GridControl.SourceList;
             // A DataView source's index is the row's place in that view (DataView.Find gives it), not in its table.
-            if (list[rowHandle] is DataRowView drv) return src is DataView sv ? sv.Cast<DataRowView>().Select(x => x.Row).ToList().IndexOf(drv.Row) : drv.Row.Table.Rows.IndexOf(drv.Row);
+            if (list[rowHandle] is DataRowView drv)
+            {
+                if (!(src is DataView sv)) return drv.Row.Table.Rows.IndexOf(drv.Row);
+                if (ReferenceEquals(sv, list)) return rowHandle;
+                for (int i = 0; i < sv.Count; i++) if (sv[i].Row == drv.Row) return i;
+                return -1;
+            }
             if (src != null && !ReferenceEquals(src, list)) return src.IndexOf(list[rowHandle]);
             return rowHandle;
         }
