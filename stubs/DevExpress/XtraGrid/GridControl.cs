@@ -196,6 +196,10 @@ namespace DevExpress.XtraGrid
         {
             var target = projection ?? (object)SourceList;
             if (SourceList == null || ReferenceEquals(Binding.DataSource, target) || (projection == null && ReferenceEquals(Binding.List, SourceList))) return;
+            // The grid puts its current cell at the list's position as the new list comes: a position beyond it (rows before or at
+            // the focused one filtered out) is brought within it first.
+            int count = ((IList)target).Count;
+            if (count > 0 && Binding.Position >= count) Binding.Position = count - 1;
             Binding.DataMember = "";
             Binding.DataSource = target;
         }

@@ -1,0 +1,59 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid.Views.Grid;
+using jalsaRen.Core.GUI.Dialogs;
+using jalsaRen.Core.GUI.Interfaces;
+using Xunit;
+
+namespace FormModules.Tests
+{
+    /// <summary>The categories (Groups marked IsCategory) managed through an item form's Categorize menu.</summary>
+    public class ManageCategoriesTests
+    {
+        private static readonly FormDriver Driver = FormDriver.Shared;
+
+        /// <summary>
+        /// Manage categories lists the seeded categories; a rename and the delete of the focused last row, staged in
+        /// its grid, reach the server on OK.
+        /// </summary>
+        [Fact]
+        public void ManageCategoriesOfAnItemFormRenamesAndDeletesCategories()
+        {
+            Guid customers = new Guid("8f3a2c71-6b4d-4d1e-b0a5-7e91c2d3f4a6"), suppliers = new Guid("c41b9e02-7a5f-4c3d-8e16-0d2f9b7a6e51");
+            IDataItemDetailForm form = Driver.Open("Companies", Driver.SaveRecord("Companies", ("FileAs", "Alpha Ltd."), ("CompanyName", "Alpha Ltd.")));
+            try
+            {
+                var menu = FormDriver.Field<PopupMenu>(form, "popupMenuCategorize");
+                Driver.Ui(() => menu.ShowPopup(Point.Empty));
+                Driver.Ui(menu.HidePopup);
+                BarItem manage = Driver.Ui(() => menu.ItemLinks.Cast<BarItemLink>().Single(link => Equals(link.Item.Tag, "MENU_ITEM_MANAGE_CATEGORIES")).Item);
+                Assert.Equal(BarItemVisibility.Always, Driver.Ui(() => manage.Visibility));
+                var dialog = SubFormModulesTests.ShowModal<jalsaRenManageCategoriesDialog>((Control)form, manage.PerformClick);
+                var view = FormDriver.Field<GridView>(dialog, "gridView");
+                Assert.Equal(new object[] { "Customers", "Suppliers" }, Driver.Ui(() => Enumerable.Range(0, view.RowCount).Select(row => view.GetRowCellValue(row, "NewCategoryName")).ToArray()));
+
+                Driver.Ui(() =>
+                {
+                    view.FocusedRowHandle = 0;
+                    view.ShowEditor();
+                    view.ActiveEditor.Text = "Key customers";
+                    view.CloseEditor();
+                    view.FocusedRowHandle = 1;
+                });
+                SubFormModulesTests.Click(dialog, "btnDelete");
+                SubFormModulesTests.Click(dialog, "btnOK");
+
+                Assert.True(SubFormModulesTests.Eventually(() => !dialog.Visible));
+                Assert.Equal("Key customers", Driver.Load("Groups", customers)["GroupName"]);
+                Assert.Null(Driver.Load("Groups", suppliers));
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+    }
+}
