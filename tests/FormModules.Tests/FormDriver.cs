@@ -207,7 +207,8 @@ namespace FormModules.Tests
             private readonly BasicItemStore target;
             private readonly ConcurrentQueue<string> unanswered;
 
-            public StoreDouble(BasicItemStore target, ConcurrentQueue<string> unanswered) : base(typeof(IUserLicenseLocalItemStore))
+            // The add-in's cache store is also its Outlook store, which the Outlook synchronization asks for.
+            public StoreDouble(BasicItemStore target, ConcurrentQueue<string> unanswered) : base(typeof(jalsaRen.Core.OutlookAccess.Interfaces.IOutlookItemStore))
             {
                 this.target = target;
                 this.unanswered = unanswered;
