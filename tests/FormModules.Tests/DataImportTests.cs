@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,6 +13,7 @@ using jalsaRen.Core.DataImporter;
 using jalsaRen.Core.DataImporter.Data;
 using jalsaRen.Core.GUI.DataImport;
 using jalsaRen.Core.GUI.DataImport.Pages;
+using jalsaRen.Core.Interfaces.DataImport;
 using Xunit;
 
 namespace FormModules.Tests
@@ -24,10 +26,11 @@ namespace FormModules.Tests
         /// <summary>
         /// The import dialog, opened as ImportManager opens it for Companies over the cache, shows the columns-mapping page
         /// with the sheet's unmapped column; the Field cell's look-up drops down with the fields, its find box filters them,
-        /// and the clicked field becomes the column's mapping.
+        /// and the clicked field becomes the column's mapping. Import then ends on the summary page with success, and the
+        /// sheet's two rows are companies on the server.
         /// </summary>
         [Fact]
-        public void ColumnsMappingLookUpOfTheImportDialogFiltersAndTakesAField()
+        public void ImportDialogMapsAColumnThroughItsLookUpAndImportsTheRows()
         {
             // The add-in opens the dialog once its cache is synchronized (the double answers as a synchronized cache).
             ApplicationSettings.Synchronized = true;
@@ -66,6 +69,18 @@ namespace FormModules.Tests
                     view.CloseEditor();
                 });
                 Assert.Equal("F1", Driver.Ui(() => page.GetMappedFields()["CompanyName"]));
+
+                // Import: the importer opens a store of its own over the cache; the sheet's rows become companies on the server.
+                using (Driver.CachedStores())
+                {
+                    Driver.Ui(() => FormDriver.Field<BaseButton>(dialog, "btnProcess").PerformClick());
+                    ImportSummaryPage summary = null;
+                    Assert.True(SubFormModulesTests.Eventually(() => (summary = AllControls(dialog).OfType<ImportSummaryPage>().FirstOrDefault()) != null), string.Join(" | ", Driver.Messages));
+                    Assert.True(FormDriver.Field<bool>(summary, "isSuccessful"), Driver.Ui(() => FormDriver.Field<Control>(summary, "lblSummary").Text));
+                }
+
+                var companies = Driver.WebStore.SearchItems("Phone LIKE '+1 555 01%'", "Companies");
+                Assert.Equal(new[] { "Alpha Ltd. +1 555 0100", "Beta Ltd. +1 555 0101" }, companies.Select(item => item["FileAs"] + " " + item["Phone"]).OrderBy(text => text));
             }
             finally
             {
@@ -75,8 +90,8 @@ namespace FormModules.Tests
 
         private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
-        /// <summary>A sheet of two columns, "Name" and "Phone", with one row.</summary>
-        private sealed class SheetReader : ExcelDataReader
+        /// <summary>A sheet of two columns, "Name" and "Phone", with two rows.</summary>
+        private sealed class SheetReader : ExcelDataReader, IImportDataReader
         {
             public SheetReader(string fileName) : base(fileName) { }
 
@@ -85,6 +100,18 @@ namespace FormModules.Tests
 
             public override Dictionary<string, string> GetSampleData(string workSheetName, IEnumerable<string> columns) =>
                 new Dictionary<string, string> { { "F1", "Alpha Ltd." }, { "F2", "+1 555 0100" } };
+
+            // The rows below the header row (row 1), numbered in sheet order, as ReadData gives them from the ACE driver.
+            DataTable IImportDataReader.ReadData(string workSheetName)
+            {
+                var data = new DataTable(workSheetName);
+                data.Columns.Add("F1").Caption = "Name";
+                data.Columns.Add("F2").Caption = "Phone";
+                data.Columns.Add(RowNumberColumnName, typeof(long));
+                data.Rows.Add("Alpha Ltd.", "+1 555 0100", 2L);
+                data.Rows.Add("Beta Ltd.", "+1 555 0101", 3L);
+                return data;
+            }
         }
     }
 }

@@ -6,6 +6,7 @@
 //   driver.Type(form, "Note", "Changed")                   // type into the field's control
 //   driver.Press(form, FormDriver.Save);                   // or SaveAndClose / Delete: the ribbon button's click
 //                                                          // (Delete stops where it opens a second cache store: SQL Server)
+//   using (driver.CachedStores()) { ... }                  // meanwhile such a second cache store (the import's) is a double too
 //   driver.Load("Companies", id)                           // the record as the server holds it now
 //   driver.Ui(() => form.DataItem["Note"])                 // anything else on the form: on the forms' thread
 //   driver.Messages / driver.Unanswered                    // message boxes shown (answered Yes/OK); store calls the double answered empty
@@ -19,8 +20,10 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Remoting.Activation;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Runtime.Remoting.Services;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -185,6 +188,38 @@ namespace FormModules.Tests
             throw new MissingFieldException(owner.GetType().Name, name);
         }
 
+        /// <summary>
+        /// Until disposed, a store of its own over the add-in's cache (DataStorage.CreateCachedItemStore, as the import from
+        /// Excel opens) is a double like <see cref="Store"/>: the core makes it by type name in the assembly that the install
+        /// folder's cached-data-interface file names, here this assembly, whose CachedItemStore is that double.
+        /// </summary>
+        public IDisposable CachedStores()
+        {
+            var names = (Dictionary<string, AssemblyName>)typeof(ReflectionHelper).GetField("_assemblyNameCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string file = Path.Combine(ApplicationSettings.InstallPath, "jalsaRen.Core.CachedDataInterface.dll");
+            lock (names)
+            {
+                names[file] = typeof(FormDriver).Assembly.GetName();
+            }
+
+            return new Undo(() => { lock (names) { names.Remove(file); } });
+        }
+
+        private sealed class Undo : IDisposable
+        {
+            private readonly Action undo;
+            public Undo(Action undo) => this.undo = undo;
+            public void Dispose() => undo();
+        }
+
+        /// <summary>Makes the cache store double when the core creates its CachedItemStore (see <see cref="CachedStores"/>).</summary>
+        [AttributeUsage(AttributeTargets.Class)]
+        internal sealed class StoreDoubleAttribute : ProxyAttribute
+        {
+            public override MarshalByRefObject CreateInstance(Type serverType) =>
+                (MarshalByRefObject)new StoreDouble(Shared.WebStore, Shared.Unanswered).GetTransparentProxy();
+        }
+
         /// <summary>The add-in's form manager, over the given store instead of the SQL Server cache.</summary>
         private sealed class AddinFormManager : FormManager
         {
@@ -215,6 +250,12 @@ namespace FormModules.Tests
 
             public override IMessage Invoke(IMessage msg)
             {
+                if (msg is IConstructionCallMessage construction)
+                {
+                    // Made as the core's CachedItemStore (see CachedStores).
+                    return EnterpriseServicesHelper.CreateConstructionReturnMessage(construction, (MarshalByRefObject)GetTransparentProxy());
+                }
+
                 var call = (IMethodCallMessage)msg;
                 var method = (MethodInfo)call.MethodBase;
                 object result;
@@ -228,6 +269,16 @@ namespace FormModules.Tests
                 if (method.Name == "get_UserLicenseHelper")
                 {
                     result = UserLicenseLocalHelper.Instance;
+                }
+                else if (method.Name == "TryBeginTransaction")
+                {
+                    // The cache's transaction: commit and rollback take its id (the saves have gone to the server already).
+                    result = Guid.NewGuid();
+                }
+                else if (method.Name == "Dispose")
+                {
+                    // Closing a store of the cache leaves the cache (here the server's session) open.
+                    result = null;
                 }
                 else if (forward != null)
                 {
@@ -271,6 +322,18 @@ namespace FormModules.Tests
 
                 return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
             }
+        }
+    }
+}
+
+namespace jalsaRen.Core.CachedDataInterface
+{
+    /// <summary>The add-in's cache store as the core makes it by name while <see cref="FormModules.Tests.FormDriver.CachedStores"/> holds: the double.</summary>
+    [FormModules.Tests.FormDriver.StoreDouble]
+    public sealed class CachedItemStore : ContextBoundObject
+    {
+        public CachedItemStore(bool outlookSave, string databaseConnectionString, string userName, string clientVersion)
+        {
         }
     }
 }
