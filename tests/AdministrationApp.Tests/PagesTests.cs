@@ -17,6 +17,7 @@ using jalsaRen.Core.Administration.Pages.ActivityHistoryTrackingPage;
 using jalsaRen.Core.Administration.Pages.GroupsPage;
 using jalsaRen.Core.Administration.Pages.ReportsPage;
 using jalsaRen.Core.Administration.Pages.UsersPage;
+using jalsaRen.Core.Administration.Pages.WorkflowPage;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
 using Xunit;
@@ -142,6 +143,29 @@ namespace AdministrationApp.Tests
             Assert.Null(error);
             Assert.Equal(2, store.LoadItem(report.ItemGuid, "Reports").ItemVersion);
             window.Ui(() => Assert.Equal("Task list", reports.GetFocusedRowCellValue("ReportName")));
+        }
+
+        /// <summary>A state's name typed into a new row of the workflow's States editor, with the cell's editor still open when Finish is clicked, is saved.</summary>
+        [Fact]
+        public void StateNameTypedJustBeforeFinishIsSaved()
+        {
+            var page = window.Select(new WorkflowModule());
+            window.Post(Field<DiagramsRibbonControl>(page, "diagramsRibbonControl").StatesBarButtonItem.PerformClick);
+            var wizard = window.WaitFor<DiagramWizard>();
+            var finish = window.Ui(() =>
+            {
+                var grid = wizard.Controls.Find("grdEnums", true).OfType<GridControl>().Single();
+                var states = (ColumnView)grid.MainView;
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid.Controls.OfType<Label>().Single(), new object[] { EventArgs.Empty });
+                states.FocusedColumn = states.Columns["FileAs"];
+                states.ShowEditor();
+                ((TextEdit)states.ActiveEditor).MaskBox.Text = "Lost";
+                return (Button)wizard.AcceptButton;
+            });
+            window.Post(() => { finish.Focus(); finish.PerformClick(); });
+            window.WaitFor(() => window.Ui(() => wizard.IsDisposed));
+
+            Assert.Equal("Lost", store.SearchItems("FileAs = 'Lost'", "EnumValues").Single().GetString("en"));
         }
 
         /// <summary>Opens the Administrators group's detail, checks that admin shows ticked, acts on the users grid and its check column, and closes it with OK.</summary>

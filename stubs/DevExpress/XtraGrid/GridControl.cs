@@ -96,6 +96,8 @@ namespace DevExpress.XtraGrid
             Grid.ColumnHeaderMouseClick += (s, e) => (mainView as ColumnView)?.OnHeaderClick(e);
             Grid.Paint += (s, e) => PaintEx?.Invoke(this, new PaintExEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), e.ClipRectangle));
             Grid.DataError += (s, e) => { e.ThrowException = false; };
+            // Focus leaving the grid posts and closes the open editor, as in the real grid.
+            Leave += (s, e) => (mainView as ColumnView)?.CloseEditor();
         }
 
         [DefaultValue(null), AttributeProvider(typeof(IListSource))]
