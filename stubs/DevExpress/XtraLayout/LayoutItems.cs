@@ -63,7 +63,8 @@ namespace DevExpress.XtraLayout
         public virtual Size MinSize { get; set; }
         public virtual Size MaxSize { get; set; }
         public virtual SizeConstraintsType SizeConstraintsType { get; set; }
-        public Padding Padding { get; set; } = new Padding(5);
+        /// <summary>Space round the item's caption and control: 2 px on each side by default, as in the real library.</summary>
+        public Padding Padding { get; set; } = new Padding(2);
         public Padding Spacing { get; set; }
         [XtraSerializableProperty] public LayoutVisibility Visibility { get => visibility; set { bool was = Visible; visibility = value; Changed(); RaiseShownHidden(was); } }
         public event EventHandler Shown, Hidden;
