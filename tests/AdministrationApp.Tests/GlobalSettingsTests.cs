@@ -26,7 +26,7 @@ namespace AdministrationApp.Tests
             var categoryType = store.SearchItems("EnumName = 'GlobalSettingsCategory'", "EnumTypes").First().ItemGuid;
             var categories = store.SearchItems($"EnumType = '{categoryType}'", "EnumValues");
             var rows = store.GetGlobalSettings().Select(x => new GlobalSetting(x, "en")).ToList();
-            var row = Assert.Single(rows, x => x.Name == "MinimumPasswordLength");
+            var row = Assert.Single(rows, x => x.ItemID == store.GetGlobalSettingsItem("MinimumPasswordLength").ItemGuid);
             Assert.Equal(GlobalSettingsType.Integer, row.Type);
             Assert.Contains(categories, x => x.ItemGuid == row.Category);
 
