@@ -212,6 +212,8 @@ namespace DevExpress.XtraEditors
         public object EditValue { get => OwnerEdit?.EditValue; set { if (OwnerEdit != null) OwnerEdit.EditValue = value; } }
         public string MaskBoxText { get => Text; set => Text = value; }
         public bool IsNeedFocus => true;
+        /// <summary>Takes a typed character as the box takes one from the keyboard.</summary>
+        internal void TypeChar(char c) { var m = Message.Create(Handle, 0x0102 /* WM_CHAR */, (IntPtr)c, IntPtr.Zero); WndProc(ref m); }
     }
 
     /// <summary>An editor with a text box; its TextChanged follows the box's text, typed or set.</summary>

@@ -91,7 +91,8 @@ namespace DevExpress.XtraGrid
             Grid.Click += (s, e) => { mainView?.RaiseClick(e); OnClick(e); };
             Grid.KeyDown += (s, e) => { ProcessGridKey?.Invoke(this, e); if (e.Handled) return; mainView?.RaiseKeyDown(e); if (!e.Handled) OnKeyDown(e); };
             Grid.KeyUp += (s, e) => { mainView?.RaiseKeyUp(e); if (!e.Handled) OnKeyUp(e); };
-            Grid.KeyPress += (s, e) => { mainView?.RaiseKeyPress(e); if (!e.Handled) OnKeyPress(e); };
+            // The character of a key that opened a cell's in-place editor comes to the grid: the editor takes it, as in the real grid.
+            Grid.KeyPress += (s, e) => { mainView?.RaiseKeyPress(e); if (!e.Handled) OnKeyPress(e); if (!e.Handled && (mainView as ColumnView)?.ActiveEditor is DevExpress.XtraEditors.TextEdit edit) edit.MaskBox.TypeChar(e.KeyChar); };
             Grid.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
             Grid.ColumnHeaderMouseClick += (s, e) => (mainView as ColumnView)?.OnHeaderClick(e);
             Grid.Paint += (s, e) => PaintEx?.Invoke(this, new PaintExEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), e.ClipRectangle));
