@@ -65,7 +65,7 @@ namespace EFLead.Layout
                 CreateItem(srtContactPerson, "ContactPerson"),
                 CreateItem(txtContactPhone, "Phone"),
                 CreateItem(txtContactEmail, "Email"),
-                CreateItem(chbEmailOptOut, null),
+                CreateItem(chbEmailOptOut, "EmailOptOut"),
                 CreateItem(srtMarketing, "Marketing"),
                 CreateItem(crbPrice, "Price"),
                 CreateItem(cbEstimatedValue, "EstimatedValue"),

@@ -65,8 +65,8 @@ namespace EFSalary.Layout
                 CreateItem(crbAdditionalCosts, "AdditionalCosts"),
                 CreateItem(nbWorkLoad, "Workload"),
                 CreateItem(cboWorkLoad, "WorkLoadUnit"),
-                CreateItem(chbDefault, null),
-                CreateItem(chbMealTickets, null),
+                CreateItem(chbDefault, "Default"),
+                CreateItem(chbMealTickets, "MealTickets"),
             }, item => groupBasicInfo.AddItem(item));
             layoutControl.Controls.Add(picPicture);
             groupBasicInfo.AddItem(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });

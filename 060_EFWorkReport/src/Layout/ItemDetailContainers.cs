@@ -64,7 +64,7 @@ namespace EFWorkReport.Layout
                 CreateItem(dtpDate, "Date"),
                 CreateItem(edtFrom, "FromTime"),
                 CreateItem(edtTo, "ToTime"),
-                CreateItem(chbOvertime, null),
+                CreateItem(chbOvertime, "Overtime"),
             }, item => groupBasicInfo.AddItem(item));
             layoutControl.Controls.Add(picPicture);
             groupBasicInfo.AddItem(new PictureLayoutControlItem { Control = picPicture, Name = "lciPicture", TextVisible = false });
