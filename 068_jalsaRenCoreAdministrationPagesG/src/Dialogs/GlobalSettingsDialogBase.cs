@@ -30,7 +30,8 @@ namespace jalsaRen.Core.Administration.Pages.GlobalSettings.Dialogs
 
 			string name = globalSettingsItem.GetString("Name");
 			string value = globalSettingsItem.GetString("Value");
-			Text = this.GetResourceString("GlobalSetting" + name) ?? name;
+			// Without a title of its own in the table, the dialog is titled as the list names the setting (its text in the UI language).
+			Text = this.GetResourceString("GlobalSetting" + name) ?? globalSettingsItem.GetString(AdministrationPageBase.TwoLetterLangCode) ?? name;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			StartPosition = FormStartPosition.CenterParent;
 			MinimizeBox = MaximizeBox = false;
