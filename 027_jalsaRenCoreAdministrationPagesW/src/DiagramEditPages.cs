@@ -87,7 +87,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
     public class DiagramEditEnumPage : WizardPage, IFinalPage
     {
         private readonly string headerTextResourceKey;
-        private readonly EditEnumTypeUserControl editEnumTypeUserControl = new EditEnumTypeUserControl { Dock = DockStyle.Fill };
+        private readonly EditEnumTypeUserControl editEnumTypeUserControl = new EditEnumTypeUserControl { Dock = DockStyle.Fill, IsWorkflowEnum = true };
 
         public DiagramEditEnumPage(string headerTextResourceKey)
         {

@@ -42,6 +42,12 @@ namespace jalsaRenServer
                 else if (column.ColumnName == "ItemState")
                     column.DefaultValue = 0;
             }
+            // As in the database, each module that supports workflow holds its items' state (an enum value) in StateEn.
+            foreach (var folder in Table("ObjectTypes").Rows.Cast<DataRow>().Where(o => o["SupportsWorkflow"] is bool w && w).Select(o => o["FolderName"] as string))
+            {
+                if (Data.Tables.Contains(folder) && !Table(folder).Columns.Contains("StateEn"))
+                    Table(folder).Columns.Add("StateEn", typeof(Guid));
+            }
             if (!File.Exists(this.dataFile))
             {
                 // Each installation made from the seed gets its own identifier (GetInfo's UniqueID).
@@ -168,7 +174,12 @@ namespace jalsaRenServer
                 if (isNew)
                     target = table.NewRow();
                 foreach (DataColumn column in incoming.Columns)
+                {
+                    // As in the database, a new row keeps a column's default where the client sends null.
+                    if (isNew && source[column] == DBNull.Value && table.Columns[column.ColumnName].DefaultValue != DBNull.Value)
+                        continue;
                     target[column.ColumnName] = Coerce(source[column], table.Columns[column.ColumnName].DataType);
+                }
                 if (isNew)
                     table.Rows.Add(target);
                 LogChange(table, itemGuid, target, false);

@@ -618,11 +618,13 @@ namespace jalsaRenServer
             });
         }
 
-        /// <summary>Removes the workflow state (an enum value) with the flows that lead from or to it.</summary>
+        /// <summary>Removes the workflow state (an enum value) with the flows that lead from or to it; an unknown state is an error.</summary>
         public GeneralResponse RemoveWorkFlowState(Guid SID, Guid stateGuid)
         {
             return Run<GeneralResponse>(SID, r =>
             {
+                if (store.Find(store.Table("EnumValues"), stateGuid) == null)
+                    throw new InvalidOperationException("Workflow state '" + stateGuid + "' not found.");
                 RemoveFlows(f => DataStore.AsGuid(f["ParentStatusGUID"]) == stateGuid || DataStore.AsGuid(f["ChildStatusGUID"]) == stateGuid);
                 store.Remove("EnumValues", new[] { stateGuid });
                 store.Save();

@@ -20,6 +20,7 @@ using jalsaRen.Core.Administration.Pages.UsersPage;
 using jalsaRen.Core.Administration.Pages.WorkflowPage;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.Resources;
 using Xunit;
 
 namespace AdministrationApp.Tests
@@ -149,9 +150,52 @@ namespace AdministrationApp.Tests
         [Fact]
         public void StateNameTypedJustBeforeFinishIsSaved()
         {
+            AddState("Lost");
+
+            Assert.Equal("Lost", store.SearchItems("FileAs = 'Lost'", "EnumValues").Single().GetString("en"));
+        }
+
+        /// <summary>After a state is added in the States editor (sent without IsSystem) and a restart, the Reports page, which loads all enumerations for the report's category, lists its reports.</summary>
+        [Fact]
+        public void ReportsPageListsReportsAfterStateIsAdded()
+        {
+            AddState("Lost");
+            // As after a restart: the enumerations, cached for the whole process, are read again.
+            new EnumerationsManager(store).PurgeCache();
+
+            var page = window.Select(new ReportsModule());
+            var reports = window.Ui(() => (ColumnView)page.Controls.Find("grdReports", true).OfType<GridControl>().Single().MainView);
+            window.WaitFor(() => window.Ui(() => reports.LocateByValue("ReportName", "Task list") >= 0));
+        }
+
+        /// <summary>Deleting a state that a flow uses, in the workflow's States editor, is refused with the editor's warning, and the state stays on the server.</summary>
+        [Fact]
+        public void StateUsedByFlowIsNotDeleted()
+        {
+            var wizard = OpenStates();
+            var states = window.Ui(() => (ColumnView)wizard.Controls.Find("grdEnums", true).OfType<GridControl>().Single().MainView);
+            var state = window.Ui(() => (Guid)states.GetRowCellValue(0, "ItemGUID"));
+            store.SaveItem(new OutlookItem(Guid.NewGuid(), "Flows") { ["ParentStatusGUID"] = state });
+            window.Ui(() => states.FocusedRowHandle = 0);
+            window.Post(((Button)wizard.Controls.Find("btnDelete", true).Single()).PerformClick);
+            window.Answer(DialogResult.Yes);
+
+            Assert.Equal(StaticCachedResourceStringManager.GetResourceString(typeof(EditEnumTypeUserControl).Assembly, "WarnStatusExistsInFlowDefinition"), window.Answer(DialogResult.OK));
+            Assert.NotNull(store.SearchItems($"ItemGUID = '{state}'", "EnumValues").SingleOrDefault());
+        }
+
+        /// <summary>Opens the States editor of the first workflow diagram (the wizard's States page).</summary>
+        private DiagramWizard OpenStates()
+        {
             var page = window.Select(new WorkflowModule());
             window.Post(Field<DiagramsRibbonControl>(page, "diagramsRibbonControl").StatesBarButtonItem.PerformClick);
-            var wizard = window.WaitFor<DiagramWizard>();
+            return window.WaitFor<DiagramWizard>();
+        }
+
+        /// <summary>Types the state's name into a new row of the States editor and clicks Finish with the cell's editor still open.</summary>
+        private void AddState(string name)
+        {
+            var wizard = OpenStates();
             var finish = window.Ui(() =>
             {
                 var grid = wizard.Controls.Find("grdEnums", true).OfType<GridControl>().Single();
@@ -159,13 +203,11 @@ namespace AdministrationApp.Tests
                 typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid.Controls.OfType<Label>().Single(), new object[] { EventArgs.Empty });
                 states.FocusedColumn = states.Columns["FileAs"];
                 states.ShowEditor();
-                ((TextEdit)states.ActiveEditor).MaskBox.Text = "Lost";
+                ((TextEdit)states.ActiveEditor).MaskBox.Text = name;
                 return (Button)wizard.AcceptButton;
             });
             window.Post(() => { finish.Focus(); finish.PerformClick(); });
             window.WaitFor(() => window.Ui(() => wizard.IsDisposed));
-
-            Assert.Equal("Lost", store.SearchItems("FileAs = 'Lost'", "EnumValues").Single().GetString("en"));
         }
 
         /// <summary>Opens the Administrators group's detail, checks that admin shows ticked, acts on the users grid and its check column, and closes it with OK.</summary>
@@ -233,6 +275,17 @@ namespace AdministrationApp.Tests
                 T form = null;
                 WaitFor(() => (form = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible))) != null);
                 return form;
+            }
+
+            /// <summary>Answers the message box shown (the runtime's own form) and gives its text.</summary>
+            public string Answer(DialogResult answer)
+            {
+                Form box = null;
+                WaitFor(() => (box = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "MessageBoxForm"))) != null);
+                var text = Ui(() => (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                Ui(() => box.DialogResult = answer);
+                WaitFor(() => Ui(() => !box.Visible));
+                return text;
             }
 
             public void WaitFor(Func<bool> condition)
