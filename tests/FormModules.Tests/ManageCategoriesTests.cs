@@ -16,6 +16,36 @@ namespace FormModules.Tests
         private static readonly FormDriver Driver = FormDriver.Shared;
 
         /// <summary>
+        /// New category of the Categorize menu opens the Groups module's form; its Save &amp; Close makes the named group a
+        /// category on the server, related to the item (GROUP).
+        /// </summary>
+        [Fact]
+        public void NewCategoryOfAnItemFormMakesACategoryRelatedToTheItem()
+        {
+            Guid company = Driver.SaveRecord("Companies", ("FileAs", "Gamma Ltd."), ("CompanyName", "Gamma Ltd."));
+            IDataItemDetailForm form = Driver.Open("Companies", company);
+            try
+            {
+                var menu = FormDriver.Field<PopupMenu>(form, "popupMenuCategorize");
+                Driver.Ui(() => menu.ShowPopup(Point.Empty));
+                Driver.Ui(menu.HidePopup);
+                Driver.Ui(() => menu.ItemLinks.Cast<BarItemLink>().Single(link => Equals(link.Item.Tag, "MENU_ITEM_ADD_NEW_CATEGORY")).Item.PerformClick());
+                IDataItemDetailForm category = Driver.Ui(() => Application.OpenForms.OfType<IDataItemDetailForm>().Single(open => open.FolderName == "Groups"));
+
+                Driver.Type(category, "GroupName", "Partners");
+                Driver.Press(category, FormDriver.SaveAndClose);
+
+                var saved = Driver.Load("Groups", Driver.Ui(() => category.ItemGuid));
+                Assert.Equal(new object[] { "Partners", "Partners", true }, new[] { saved["GroupName"], saved["FileAs"], saved["IsCategory"] });
+                Assert.True(Driver.WebStore.IsRelationPresent(saved.ItemGuid, company, "GROUP"));
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
+        /// <summary>
         /// Manage categories lists the seeded categories; a rename and the delete of the focused last row, staged in
         /// its grid, reach the server on OK.
         /// </summary>

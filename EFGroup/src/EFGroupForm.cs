@@ -1,0 +1,8 @@
+using jalsaRen.Core.GUI.Forms;
+
+namespace EFGroup
+{
+	public partial class EFGroupForm : OutlookForm
+	{
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections;
+using jalsaRen.Core.GUI.Base;
+using jalsaRen.Core.GUI.Enums;
+using jalsaRen.Core.GUI.Forms;
+using jalsaRen.Core.GUI.Interfaces;
+using jalsaRen.Core.GUI.Modules;
+using jalsaRen.Core.Interfaces;
+using jalsaRen.Core.Modules;
+using jalsaRen.Core.Modules.Interfaces;
+
+namespace EFGroup
+{
+    /// <summary>
+    /// Registers the module of the "Groups" table, creating its form and its layouts. Its form makes a new
+    /// category from an item form's Categorize menu (New category), which then relates it to the item.
+    /// </summary>
+    public class EFGroupModule : FormModuleBase, IFormModule, IModule
+    {
+        protected override ItemDetailContainerBase ClassicItemDetailLayoutLayer => new Layout.ClassicItemDetailContainer();
+
+        protected override ItemDetailContainerBase ModernItemDetailLayoutLayer => new Layout.ModernItemDetailContainer();
+
+        protected override ModuleInformation CreateModuleInformation()
+        {
+            return new ModuleInformation()
+            {
+                Folder = "Groups",
+                Name = "EFGroup",
+                TableDefinitionFileName = "Groups.xml"
+            };
+        }
+
+        public OutlookForm CreateForm(IUserLicenseLocalItemStore itemStore, IFormManager formManager, Hashtable parameters = null, Guid? itemGuid = null, bool isPrintOnly = false)
+        {
+            return new EFGroupForm(itemStore, formManager, parameters, itemGuid, isPrintOnly);
+        }
+
+        public object GetSupportForFunctionality(string name, Hashtable parameters)
+        {
+            return null;
+        }
+
+        public bool ExecuteFunctionality(string name, Hashtable parameters)
+        {
+            return false;
+        }
+
+        ItemDetailContainerBase IFormModule.GetItemDetailContainer(LayoutTypes layoutType)
+        {
+            return base.GetItemDetailContainer(layoutType);
+        }
+
+        ModuleInformation IModule.ModuleInformation => base.ModuleInformation;
+    }
+}
