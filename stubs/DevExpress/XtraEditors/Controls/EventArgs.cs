@@ -100,7 +100,7 @@ namespace DevExpress.XtraEditors.Controls
         public ExceptionEventArgs(string errorText, Exception exception) { ErrorText = errorText; Exception = exception; }
         public string ErrorText { get; set; }
         public Exception Exception { get; }
-        public ExceptionMode ExceptionMode { get; set; }
+        public ExceptionMode ExceptionMode { get; set; } = ExceptionMode.DisplayError;
         public string WindowCaption { get; set; }
     }
     public class InvalidValueExceptionEventArgs : ExceptionEventArgs

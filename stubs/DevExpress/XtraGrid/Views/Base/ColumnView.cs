@@ -544,6 +544,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (edit == null) return;
             activeEditor = null;
             if (edit.ContainsFocus) Grid.Focus();
+            // Its error icon goes with it.
+            edit.ErrorText = "";
             Grid.Controls.Remove(edit);
             edit.Dispose();
             HiddenEditor?.Invoke(this, EventArgs.Empty);
@@ -570,11 +572,17 @@ namespace DevExpress.XtraGrid.Views.Base
             if (ValidatingEditor == null) return true;
             var ve = new BaseContainerValidateEditorEventArgs(value);
             ValidatingEditor(this, ve);
-            if (ve.Valid) { if (activeEditor != null) activeEditor.ErrorText = ""; return true; }
+            if (ve.Valid) { if (activeEditor != null) SetEditorError(""); return true; }
             var ie = new InvalidValueExceptionEventArgs(ve.ErrorText, null, ve.Value);
             InvalidValueException?.Invoke(this, ie);
-            if (ie.ExceptionMode == DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError) { if (activeEditor != null) activeEditor.ErrorText = ve.ErrorText; else Grid.Rows[rowHandle].ErrorText = ve.ErrorText; }
+            if (ie.ExceptionMode == DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError) { if (activeEditor != null) SetEditorError(ve.ErrorText); else Grid.Rows[rowHandle].ErrorText = ve.ErrorText; }
             return false;
+        }
+        /// <summary>The in-place editor's error: its icon (the text as its tip) at the editor's right within the cell, where the real grid shows it.</summary>
+        void SetEditorError(string errorText)
+        {
+            activeEditor.ErrorText = errorText;
+            activeEditor.Width = Grid.GetCellDisplayRectangle(editorColumn.GridCol.Index, editorRow, false).Width - (string.IsNullOrEmpty(errorText) ? 0 : 18);
         }
         internal void OnGridCellValueChanged(DataGridViewCellEventArgs e)
         {
