@@ -134,9 +134,8 @@ namespace jalsaRen.Core.GUI.Forms
 
 			// The menu is rebuilt only when the category count differs from the non-check item
 			// count or a check item refers to a category that no longer exists; otherwise only
-			// check states and permissions are refreshed in place. The count assumes exactly one
-			// extra link, so adding further button items here forces a rebuild on every popup.
-			if ( ( categoriesList.Count != popupMenuCategorize.ItemLinks.Count - 1 ) || // -1 for special item "Add New Category..."
+			// check states and permissions are refreshed in place.
+			if ( ( categoriesList.Count != popupMenuCategorize.ItemLinks.Count - 2 ) || // -2 for special items "Add New Category..." and "Manage categories"
 				( popupMenuCategorize.ItemLinks.OfType<BarCheckItemLink>().Any( x => !categoriesList.ContainsKey( ( Guid )x.Item.Tag ) ) ) )
 			{
 				// Existing check items are reused by category Guid so their click handlers are not
