@@ -62,8 +62,8 @@ namespace jalsaRen.Core.DataImporter
         }
 
         /// <summary>
-        /// With HDR=NO the provider names columns F1, F2 and so on. Any other name is returned
-        /// unchanged.
+        /// With HDR=NO the provider names columns F1, F2 and so on, F1 being column A. Any other
+        /// name is returned unchanged.
         /// </summary>
         internal static string TranslateOleDbAdapterColumnNameToExcelColumnName(string originalColumnName)
         {
@@ -76,12 +76,12 @@ namespace jalsaRen.Core.DataImporter
             {
                 return originalColumnName;
             }
-            var dividend = columnNumber;
+            var dividend = columnNumber - 1;
             var columnName = string.Empty;
             do
             {
                 // Bijective base-26: the decrement after each digit makes A to Z use 0 to 25 with
-                // no zero digit. Example: 27 gives AB.
+                // no zero digit. Example: F27 (26 here) gives AA.
                 dividend = Math.DivRem(dividend, NAMING_CHAR_LEN, out int modulo);
                 columnName = Convert.ToChar(65 + modulo) + columnName;
                 dividend--;

@@ -38,7 +38,7 @@ namespace FormModules.Tests
             {
                 var created = new DataImportDialog(Path.Combine(Path.GetTempPath(), "Companies.xlsx"), Driver.Store, ImportManager.CreateImportServicesFactory("Companies"));
                 // The sheet is read through Windows' ACE driver (Mono's OleDb is not implemented): the test's reader stands in for it.
-                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text));
+                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text, new[] { "Name", "Phone" }, new[] { "Alpha Ltd.", "+1 555 0100" }, new[] { "Beta Ltd.", "+1 555 0101" }));
                 // Modal, as ImportManager shows it: posted, so that the calls below run inside its message loop.
                 SynchronizationContext.Current.Post(state => created.ShowDialog(), null);
                 return created;
@@ -88,28 +88,88 @@ namespace FormModules.Tests
             }
         }
 
+        /// <summary>
+        /// Two contacts, one with a next step that is no date: the invalid-data page shows that cell (row 3, column C) with its
+        /// reason; its Skip cell is ticked, and the import saves both contacts on the server, the skipped one without the date.
+        /// </summary>
+        [Fact]
+        public void InvalidDataPageShowsTheBadCellAndSkipsIt()
+        {
+            ApplicationSettings.Synchronized = true;
+            var dialog = Driver.Ui(() =>
+            {
+                var created = new DataImportDialog(Path.Combine(Path.GetTempPath(), "Contacts.xlsx"), Driver.Store, ImportManager.CreateImportServicesFactory("Contacts"));
+                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text,
+                    new[] { "FirstName", "LastName", "NextStep" }, new[] { "Ann", "Invalidpage", "2027-01-15" }, new[] { "Bob", "Invalidpage", "soon-ish" }));
+                SynchronizationContext.Current.Post(state => created.ShowDialog(), null);
+                return created;
+            });
+            try
+            {
+                Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ColumnsMappingPage>().FirstOrDefault()?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                using (Driver.CachedStores())
+                {
+                    var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
+                    Driver.Ui(process.PerformClick);
+                    InvalidDataPage page = null;
+                    Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                    var view = FormDriver.Field<GridView>(page, "gridView");
+                    Assert.Equal(new[] { "3 | C | NextStep | soon-ish | The value is not in a valid format." }, Driver.Ui(() => Enumerable.Range(0, view.RowCount).Select(row =>
+                        string.Join(" | ", new[] { "ExcelRowNumber", "ExcelColumnName", "FieldName", "OriginalExcelValue", "ErrorDescription" }.Select(field => view.GetRowCellDisplayText(row, field)))).ToArray()));
+                    Assert.Equal("Import valid rows", Driver.Ui(() => process.Text));
+
+                    // A click on the row's Skip cell.
+                    Driver.Ui(() =>
+                    {
+                        var grid = (DataGridView)view.GridControl.Controls[0];
+                        int skip = grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["Skip"]).Index;
+                        grid.CurrentCell = grid.Rows[0].Cells[skip];
+                        typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(skip, 0) });
+                    });
+                    Driver.Ui(process.PerformClick);
+                    Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
+                }
+
+                Assert.Equal(new[] { "Ann 1/15/2027", "Bob " }, Driver.WebStore.SearchItems("LastName = 'Invalidpage'", "Contacts")
+                    .Select(item => item["FirstName"] + " " + (item["NextStep"] as System.DateTime?)?.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture)).OrderBy(text => text));
+            }
+            finally
+            {
+                Driver.Ui(dialog.Close);
+            }
+        }
+
         private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
-        /// <summary>A sheet of two columns, "Name" and "Phone", with two rows.</summary>
+        /// <summary>A sheet: its header row (row 1) of column captions, then its rows.</summary>
         private sealed class SheetReader : ExcelDataReader, IImportDataReader
         {
-            public SheetReader(string fileName) : base(fileName) { }
+            private readonly string[][] sheet;
 
+            public SheetReader(string fileName, params string[][] sheet) : base(fileName) => this.sheet = sheet;
+
+            // The driver names the columns F1, F2 ... (HDR=NO).
             public override Dictionary<string, ImportDataColumn[]> GetDataSchema() =>
-                new Dictionary<string, ImportDataColumn[]> { { "Sheet1$", new[] { new ImportDataColumn("F1", "Name"), new ImportDataColumn("F2", "Phone") } } };
+                new Dictionary<string, ImportDataColumn[]> { { "Sheet1$", sheet[0].Select((caption, i) => new ImportDataColumn("F" + (i + 1), caption)).ToArray() } };
 
             public override Dictionary<string, string> GetSampleData(string workSheetName, IEnumerable<string> columns) =>
-                new Dictionary<string, string> { { "F1", "Alpha Ltd." }, { "F2", "+1 555 0100" } };
+                sheet[1].Select((value, i) => (value, i)).ToDictionary(cell => "F" + (cell.i + 1), cell => cell.value);
 
-            // The rows below the header row (row 1), numbered in sheet order, as ReadData gives them from the ACE driver.
+            // The rows below the header row, numbered in sheet order, as ReadData gives them from the ACE driver.
             DataTable IImportDataReader.ReadData(string workSheetName)
             {
                 var data = new DataTable(workSheetName);
-                data.Columns.Add("F1").Caption = "Name";
-                data.Columns.Add("F2").Caption = "Phone";
+                for (int i = 0; i < sheet[0].Length; i++)
+                {
+                    data.Columns.Add("F" + (i + 1)).Caption = sheet[0][i];
+                }
+
                 data.Columns.Add(RowNumberColumnName, typeof(long));
-                data.Rows.Add("Alpha Ltd.", "+1 555 0100", 2L);
-                data.Rows.Add("Beta Ltd.", "+1 555 0101", 3L);
+                for (int row = 1; row < sheet.Length; row++)
+                {
+                    data.Rows.Add(sheet[row].Cast<object>().Concat(new object[] { row + 1L }).ToArray());
+                }
+
                 return data;
             }
         }

@@ -312,6 +312,7 @@ namespace jalsaRen.Core.DataImporter.ImportItemResults
                 case ColumnMandatoryType.Unique:
                     return true;
 
+                case ColumnMandatoryType.None:
                 case ColumnMandatoryType.MandatoryBasedOnItemState:
                 case ColumnMandatoryType.Optional:
                     return false;

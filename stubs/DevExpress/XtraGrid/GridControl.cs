@@ -77,7 +77,10 @@ namespace DevExpress.XtraGrid
             Grid.CellFormatting += (s, e) => (mainView as ColumnView)?.OnCellFormatting(e);
             Grid.CellPainting += (s, e) => (mainView as ColumnView)?.OnCellPainting(e);
             Grid.CurrentCellChanged += (s, e) => (mainView as ColumnView)?.OnCurrentCellChanged();
-            Grid.CellValueChanged += (s, e) => (mainView as ColumnView)?.OnGridCellValueChanged(e);
+            // Mono's grid raises CellValueChanged from its commit, before it leaves the cell's edit: the value is in the row, so the edit is
+            // left first, as the real grid's editor has posted by then; a handler that binds the rows again (RefreshData) made Mono's grid
+            // commit the cell once more into the rows it was clearing, over and over.
+            Grid.CellValueChanged += (s, e) => { if (Grid.IsCurrentCellInEditMode) Grid.CancelEdit(); (mainView as ColumnView)?.OnGridCellValueChanged(e); };
             Grid.CellBeginEdit += (s, e) => (mainView as ColumnView)?.OnGridCellBeginEdit(e);
             Grid.CellValidating += (s, e) => (mainView as ColumnView)?.OnGridCellValidating(e);
             // A click on a check box cell is taken at once, as the real grid's in-place check editor takes it.
