@@ -513,17 +513,19 @@ namespace DevExpress.XtraGrid.Views.Base
             var column = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
             // The column's repository item edits the cell with an editor of its own over it, as in the real grid (check cells excepted:
             // the grid's check cells take a click at once).
-            if (column?.ColumnEdit != null && !(Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)) { e.Cancel = true; ShowInplaceEditor(e.RowIndex, column); return; }
+            if (GetCellEdit(e.RowIndex, column) != null && !(Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)) { e.Cancel = true; ShowInplaceEditor(e.RowIndex, column); return; }
             BeginInvokeShown();
         }
         int editorRow;
         GridColumn editorColumn;
+        RepositoryItem GetCellEdit(int rowHandle, GridColumn column) => this is DevExpress.XtraGrid.Views.Grid.GridView view ? view.GetRowCellEditor(rowHandle, column) : column?.ColumnEdit;
         /// <summary>The column's in-place editor: made by its repository item, with the cell's value (no change events raised).</summary>
         BaseEdit CreateInplaceEditor(GridColumn column, int rowHandle)
         {
-            var edit = column.ColumnEdit.CreateEditor() ?? new BaseEdit();
+            var item = GetCellEdit(rowHandle, column);
+            var edit = item.CreateEditor() ?? new BaseEdit();
             // An item whose CreateEditor makes a bare editor gets the item's settings from the grid, as the real grid gives them.
-            if (edit.Properties.AssignedFrom != column.ColumnEdit) edit.Properties.Assign(column.ColumnEdit);
+            if (edit.Properties.AssignedFrom != item) edit.Properties.Assign(item);
             edit.SetEditValueSilently(GetRowCellValue(rowHandle, column));
             return edit;
         }
