@@ -513,26 +513,26 @@ namespace DevExpress.XtraGrid.Views.Base
             var column = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
             // The column's repository item edits the cell with an editor of its own over it, as in the real grid (check cells excepted:
             // the grid's check cells take a click at once).
-            if (GetCellEdit(e.RowIndex, column) != null && !(Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)) { e.Cancel = true; ShowInplaceEditor(e.RowIndex, column); return; }
+            var item = GetCellEdit(e.RowIndex, column);
+            if (item != null && !(Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)) { e.Cancel = true; ShowInplaceEditor(e.RowIndex, column, item); return; }
             BeginInvokeShown();
         }
         int editorRow;
         GridColumn editorColumn;
         RepositoryItem GetCellEdit(int rowHandle, GridColumn column) => this is DevExpress.XtraGrid.Views.Grid.GridView view ? view.GetRowCellEditor(rowHandle, column) : column?.ColumnEdit;
-        /// <summary>The column's in-place editor: made by its repository item, with the cell's value (no change events raised).</summary>
-        BaseEdit CreateInplaceEditor(GridColumn column, int rowHandle)
+        /// <summary>The cell's in-place editor: made by its repository item, with the cell's value (no change events raised).</summary>
+        BaseEdit CreateInplaceEditor(RepositoryItem item, GridColumn column, int rowHandle)
         {
-            var item = GetCellEdit(rowHandle, column);
             var edit = item.CreateEditor() ?? new BaseEdit();
             // An item whose CreateEditor makes a bare editor gets the item's settings from the grid, as the real grid gives them.
             if (edit.Properties.AssignedFrom != item) edit.Properties.Assign(item);
             edit.SetEditValueSilently(GetRowCellValue(rowHandle, column));
             return edit;
         }
-        void ShowInplaceEditor(int rowHandle, GridColumn column)
+        void ShowInplaceEditor(int rowHandle, GridColumn column, RepositoryItem item)
         {
             CloseEditor();
-            var edit = CreateInplaceEditor(column, rowHandle);
+            var edit = CreateInplaceEditor(item, column, rowHandle);
             edit.Bounds = Grid.GetCellDisplayRectangle(column.GridCol.Index, rowHandle, false);
             edit.EditValueChanged += (s, a) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, edit.EditValue));
             Grid.Controls.Add(edit);
@@ -561,7 +561,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 // The new value goes through the column's in-place editor, as in the real grid: its repository item raises EditValueChanging
                 // (a cancel keeps the old value), EditValueChanged and its own change events; a value the handlers left otherwise is kept below.
-                var edit = cellEditor = CreateInplaceEditor(column, e.RowIndex);
+                var edit = cellEditor = CreateInplaceEditor(GetCellEdit(e.RowIndex, column), column, e.RowIndex);
                 edit.EditValue = e.FormattedValue;
                 if (Equals(edit.EditValue, e.FormattedValue)) cellEditor = null;
             }
