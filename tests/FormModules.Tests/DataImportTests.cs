@@ -32,17 +32,7 @@ namespace FormModules.Tests
         [Fact]
         public void ImportDialogMapsAColumnThroughItsLookUpAndImportsTheRows()
         {
-            // The add-in opens the dialog once its cache is synchronized (the double answers as a synchronized cache).
-            ApplicationSettings.Synchronized = true;
-            var dialog = Driver.Ui(() =>
-            {
-                var created = new DataImportDialog(Path.Combine(Path.GetTempPath(), "Companies.xlsx"), Driver.Store, ImportManager.CreateImportServicesFactory("Companies"));
-                // The sheet is read through Windows' ACE driver (Mono's OleDb is not implemented): the test's reader stands in for it.
-                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text, new[] { "Name", "Phone" }, new[] { "Alpha Ltd.", "+1 555 0100" }, new[] { "Beta Ltd.", "+1 555 0101" }));
-                // Modal, as ImportManager shows it: posted, so that the calls below run inside its message loop.
-                SynchronizationContext.Current.Post(state => created.ShowDialog(), null);
-                return created;
-            });
+            var dialog = OpenImport("Companies", new[] { "Name", "Phone" }, new[] { "Alpha Ltd.", "+1 555 0100" }, new[] { "Beta Ltd.", "+1 555 0101" });
             try
             {
                 ColumnsMappingPage page = null;
@@ -95,15 +85,7 @@ namespace FormModules.Tests
         [Fact]
         public void InvalidDataPageShowsTheBadCellAndSkipsIt()
         {
-            ApplicationSettings.Synchronized = true;
-            var dialog = Driver.Ui(() =>
-            {
-                var created = new DataImportDialog(Path.Combine(Path.GetTempPath(), "Contacts.xlsx"), Driver.Store, ImportManager.CreateImportServicesFactory("Contacts"));
-                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text,
-                    new[] { "FirstName", "LastName", "NextStep" }, new[] { "Ann", "Invalidpage", "2027-01-15" }, new[] { "Bob", "Invalidpage", "soon-ish" }));
-                SynchronizationContext.Current.Post(state => created.ShowDialog(), null);
-                return created;
-            });
+            var dialog = OpenImport("Contacts", new[] { "FirstName", "LastName", "NextStep" }, new[] { "Ann", "Invalidpage", "2027-01-15" }, new[] { "Bob", "Invalidpage", "soon-ish" });
             try
             {
                 Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ColumnsMappingPage>().FirstOrDefault()?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
@@ -137,6 +119,22 @@ namespace FormModules.Tests
             {
                 Driver.Ui(dialog.Close);
             }
+        }
+
+        /// <summary>The import dialog as ImportManager opens it for the folder over the cache, reading the given sheet.</summary>
+        private static DataImportDialog OpenImport(string folder, params string[][] sheet)
+        {
+            // The add-in opens the dialog once its cache is synchronized (the double answers as a synchronized cache).
+            ApplicationSettings.Synchronized = true;
+            return Driver.Ui(() =>
+            {
+                var created = new DataImportDialog(Path.Combine(Path.GetTempPath(), folder + ".xlsx"), Driver.Store, ImportManager.CreateImportServicesFactory(folder));
+                // The sheet is read through Windows' ACE driver (Mono's OleDb is not implemented): the test's reader stands in for it.
+                typeof(DataImportDialog).GetField("dataReader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(created, new SheetReader(created.Text, sheet));
+                // Modal, as ImportManager shows it: posted, so that the calls below run inside its message loop.
+                SynchronizationContext.Current.Post(state => created.ShowDialog(), null);
+                return created;
+            });
         }
 
         private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));

@@ -26,10 +26,8 @@ namespace FormModules.Tests
             IDataItemDetailForm form = Driver.Open("Companies", company);
             try
             {
-                var menu = FormDriver.Field<PopupMenu>(form, "popupMenuCategorize");
-                Driver.Ui(() => menu.ShowPopup(Point.Empty));
-                Driver.Ui(menu.HidePopup);
-                Driver.Ui(() => menu.ItemLinks.Cast<BarItemLink>().Single(link => Equals(link.Item.Tag, "MENU_ITEM_ADD_NEW_CATEGORY")).Item.PerformClick());
+                BarItem newCategory = CategorizeMenuItem(form, "MENU_ITEM_ADD_NEW_CATEGORY");
+                Driver.Ui(newCategory.PerformClick);
                 IDataItemDetailForm category = Driver.Ui(() => Application.OpenForms.OfType<IDataItemDetailForm>().Single(open => open.FolderName == "Groups"));
 
                 Driver.Type(category, "GroupName", "Partners");
@@ -56,10 +54,7 @@ namespace FormModules.Tests
             IDataItemDetailForm form = Driver.Open("Companies", Driver.SaveRecord("Companies", ("FileAs", "Alpha Ltd."), ("CompanyName", "Alpha Ltd.")));
             try
             {
-                var menu = FormDriver.Field<PopupMenu>(form, "popupMenuCategorize");
-                Driver.Ui(() => menu.ShowPopup(Point.Empty));
-                Driver.Ui(menu.HidePopup);
-                BarItem manage = Driver.Ui(() => menu.ItemLinks.Cast<BarItemLink>().Single(link => Equals(link.Item.Tag, "MENU_ITEM_MANAGE_CATEGORIES")).Item);
+                BarItem manage = CategorizeMenuItem(form, "MENU_ITEM_MANAGE_CATEGORIES");
                 Assert.Equal(BarItemVisibility.Always, Driver.Ui(() => manage.Visibility));
                 var dialog = SubFormModulesTests.ShowModal<jalsaRenManageCategoriesDialog>((Control)form, manage.PerformClick);
                 var view = FormDriver.Field<GridView>(dialog, "gridView");
@@ -84,6 +79,15 @@ namespace FormModules.Tests
             {
                 Driver.Ui(form.Close);
             }
+        }
+
+        /// <summary>The item of the form's Categorize menu with the given tag, once the menu has been popped up (which builds it).</summary>
+        private static BarItem CategorizeMenuItem(IDataItemDetailForm form, string tag)
+        {
+            var menu = FormDriver.Field<PopupMenu>(form, "popupMenuCategorize");
+            Driver.Ui(() => menu.ShowPopup(Point.Empty));
+            Driver.Ui(menu.HidePopup);
+            return Driver.Ui(() => menu.ItemLinks.Cast<BarItemLink>().Single(link => Equals(link.Item.Tag, tag)).Item);
         }
     }
 }
