@@ -98,6 +98,40 @@ namespace OutlookHost.Tests
             }
         }
 
+        /// <summary>
+        /// After an upgrade (a configured profile whose stored What's-new version is older than the add-in's) the
+        /// start-up reads the embedded change log and goes on to start the local database, which needs SQL Server
+        /// and stops there.
+        /// </summary>
+        [Fact]
+        public void StartupAfterAnUpgradePassesTheChangeLogCheck()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "OutlookHost.Tests-" + Path.GetRandomFileName());
+            // Mono keeps HKCU\Software\Memos\jalsaRen Outlook Client in this file under the home folder.
+            string key = Path.Combine(home, ".mono", "registry", "CurrentUser", "software", "memos", "jalsaren outlook client");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"),
+                "<values><value name=\"Server\" type=\"string\">http://127.0.0.1:1/</value>" +
+                "<value name=\"Username\" type=\"string\">admin</value><value name=\"DatabaseUniqueId\" type=\"string\">1</value>" +
+                "<value name=\"WhatIsNewNotificationDisplayedForVersion\" type=\"string\">0.9.0</value></values>");
+            try
+            {
+                using (Process host = StartHost("-exit-after 30", home))
+                {
+                    host.StandardOutput.ReadToEnd();
+                    host.WaitForExit(120000);
+                }
+
+                string text = ReadLog(Path.Combine(home, ".jalsaRen-CRM", "Log.txt"));
+                Assert.DoesNotContain("ChangeLogHelper", text);
+                Assert.Contains("AgentLoader.StartDatabaseServer", text);
+            }
+            finally
+            {
+                Directory.Delete(home, true);
+            }
+        }
+
         private static Process StartHost(string arguments, string home)
         {
             var start = new ProcessStartInfo("xvfb-run", "-a mono \"" + Path.Combine(Bin, "OutlookHost.exe") + "\" " + arguments)
