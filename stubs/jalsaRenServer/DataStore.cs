@@ -154,8 +154,11 @@ namespace jalsaRenServer
             return dataSet;
         }
 
-        /// <summary>Inserts or updates the rows by ItemGUID; columns the table lacks are added with the sent type.</summary>
-        public void SaveRows(string folderName, DataTable incoming)
+        /// <summary>
+        /// Inserts or updates the rows by ItemGUID; columns the table lacks are added with the sent type. Saved by a user
+        /// (<paramref name="modifiedBy"/>), each change also goes to the item's history (see LogHistory).
+        /// </summary>
+        public void SaveRows(string folderName, DataTable incoming, Guid modifiedBy = default(Guid), string clientVersion = null)
         {
             var table = Table(folderName);
             foreach (DataColumn column in incoming.Columns)
@@ -173,6 +176,7 @@ namespace jalsaRenServer
                 var isNew = target == null;
                 if (isNew)
                     target = table.NewRow();
+                var previous = target.ItemArray;
                 foreach (DataColumn column in incoming.Columns)
                 {
                     // As in the database, a new row keeps a column's default where the client sends null.
@@ -183,6 +187,64 @@ namespace jalsaRenServer
                 if (isNew)
                     table.Rows.Add(target);
                 LogChange(table, itemGuid, target, false);
+                if (modifiedBy != Guid.Empty)
+                    LogHistory(table, itemGuid, isNew ? null : previous, target, incoming.Columns, modifiedBy, clientVersion);
+            }
+        }
+
+        /// <summary>
+        /// Appends the item's history (ItemHistory, one row a changed field in the value columns of the field's type, as the
+        /// client's HistoryEntry reads it) for the last change of ItemChanges: "$ItemCreated" for a new item, else each
+        /// sent field whose value changed. Identifiers and the columns kept by the server itself are left out.
+        /// </summary>
+        private void LogHistory(DataTable table, Guid itemGuid, object[] previous, DataRow row, DataColumnCollection sent, Guid modifiedBy, string clientVersion)
+        {
+            if (!Data.Tables.Contains("ItemHistory"))
+            {
+                var created = Data.Tables.Add("ItemHistory");
+                created.Columns.Add("ChangeID", typeof(long));
+                created.Columns.Add("ItemGUID", typeof(Guid));
+                created.Columns.Add("ColumnName", typeof(string));
+                created.Columns.Add("ModifiedByGUID", typeof(Guid));
+                created.Columns.Add("ItemChanged", typeof(DateTimeOffset));
+                created.Columns.Add("Server_ItemChanged", typeof(DateTimeOffset));
+                created.Columns.Add("ClientVersion", typeof(string));
+                foreach (var field in new[] { "Bit", "Int", "Decimal", "DateTime", "VarBinary", "VarChar", "VarCharMax", "GUID" })
+                {
+                    var type = field == "Bit" ? typeof(bool) : field == "Int" ? typeof(int) : field == "Decimal" ? typeof(decimal) : field == "DateTime" ? typeof(DateTime)
+                        : field == "VarBinary" ? typeof(byte[]) : field == "GUID" ? typeof(Guid) : typeof(string);
+                    created.Columns.Add("PrevValue" + field, type);
+                    created.Columns.Add("NewValue" + field, type);
+                }
+            }
+
+            var history = Table("ItemHistory");
+            var changeId = Table("ItemChanges").Rows.Cast<DataRow>().Max(r => (long)r["ChangeID"]);
+            var now = DateTimeOffset.Now;
+            Func<string, DataRow> add = columnName => history.Rows.Add(changeId, itemGuid, columnName, modifiedBy, now, now, clientVersion);
+            if (previous == null)
+            {
+                add("$ItemCreated");
+                return;
+            }
+
+            foreach (DataColumn sentColumn in sent)
+            {
+                var column = table.Columns[sentColumn.ColumnName];
+                var type = column.DataType;
+                // The client reads no ValueGUID; a Guid field (a reference) has no history here.
+                var field = type == typeof(bool) ? "Bit" : type == typeof(int) || type == typeof(long) || type == typeof(short) ? "Int"
+                    : type == typeof(decimal) || type == typeof(double) ? "Decimal" : type == typeof(DateTime) || type == typeof(DateTimeOffset) ? "DateTime"
+                    : type == typeof(byte[]) ? "VarBinary" : type == typeof(string) ? "VarChar" : null;
+                // An empty text is no value, as an empty editor saves it.
+                var before = previous[column.Ordinal] is string text && text.Length == 0 ? DBNull.Value : previous[column.Ordinal];
+                var after = row[column] is string newText && newText.Length == 0 ? DBNull.Value : row[column];
+                if (field == null || column.ColumnName.StartsWith("Server_") || column.ColumnName == "ItemVersion" || column.ColumnName == "ItemChanged"
+                    || column.ColumnName == "ItemCreated" || Equals(before, after) || (before is byte[] a && after is byte[] b && a.SequenceEqual(b)))
+                    continue;
+                var entry = add(column.ColumnName);
+                entry["PrevValue" + field] = Coerce(before, history.Columns["PrevValue" + field].DataType);
+                entry["NewValue" + field] = Coerce(after, history.Columns["NewValue" + field].DataType);
             }
         }
 

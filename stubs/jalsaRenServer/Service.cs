@@ -296,7 +296,15 @@ namespace jalsaRenServer
 
         public GeneralResponse SaveItems(Guid SID, string ItemType, DataSet Items, bool raiseTriggers, bool invokeClientSideWorkflowActions, string[] ignoredUserErrorMessages, string clientVersion)
         {
-            return Save(SID, ItemType, Items);
+            return Save(SID, ItemType, Items, clientVersion);
+        }
+
+        /// <summary>The item's history as the saves recorded it (see DataStore.LogHistory), oldest change first.</summary>
+        public ItemResponse GetItemHistory(Guid SID, Guid itemGuid, string ItemType)
+        {
+            return Run<ItemResponse>(SID, r => r.Items = store.Data.Tables.Contains("ItemHistory")
+                ? store.ToDataSet("ItemHistory", store.Table("ItemHistory").Rows.Cast<DataRow>().Where(h => DataStore.AsGuid(h["ItemGUID"]) == itemGuid).OrderBy(h => (long)h["ChangeID"]), null)
+                : null);
         }
 
         public GeneralResponse RemoveItem(Guid SID, string ItemType, Guid itemGuid, string clientVersion) => RemoveItems(SID, ItemType, new[] { itemGuid });
@@ -747,7 +755,7 @@ namespace jalsaRenServer
             return Run<ItemResponse>(sid, r => r.Items = store.ToDataSet(folder, store.Select(folder, filter, order, parameters), fields, startAt, limit));
         }
 
-        private GeneralResponse Save(Guid sid, string folder, DataSet items)
+        private GeneralResponse Save(Guid sid, string folder, DataSet items, string clientVersion = null)
         {
             return Run<GeneralResponse>(sid, r =>
             {
@@ -760,7 +768,7 @@ namespace jalsaRenServer
                     foreach (DataRow row in table.Rows)
                         row[PasswordColumn] = row[PasswordColumn] is string password && password.Length > 0 ? Hash(password) : store.Find(store.Table("Users"), (Guid)DataStore.Coerce(row["ItemGUID"], typeof(Guid)))?[PasswordColumn] ?? DBNull.Value;
                 }
-                store.SaveRows(folder, table);
+                store.SaveRows(folder, table, sessions[sid].UserId, clientVersion ?? sessions[sid].AppVersion);
                 store.Save();
             });
         }

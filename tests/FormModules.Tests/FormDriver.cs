@@ -56,6 +56,8 @@ namespace FormModules.Tests
         private readonly Control invoker;
         private readonly ConcurrentQueue<Exception> errors = new ConcurrentQueue<Exception>();
         public BasicItemStore WebStore { get; }
+        /// <summary>The server stand-in's address, as the add-in's settings hold it (ApplicationSettings.Server).</summary>
+        public string ServerUrl => server.Url;
         public IUserLicenseLocalItemStore Store { get; }
         public FormManager Manager { get; }
         public ConcurrentQueue<string> Messages { get; } = new ConcurrentQueue<string>();
