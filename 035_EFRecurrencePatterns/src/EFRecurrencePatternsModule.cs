@@ -37,6 +37,7 @@ namespace EFRecurrencePatterns
             {
                 Folder = "RecurrencePatterns",
                 Name = "EFRecurrencePatterns",
+                TableDefinitionFileName = "RecurrencePatterns.xml",
             };
         }
 
