@@ -20,9 +20,13 @@ namespace DevExpress.Utils
         public new void Clear() { base.Clear(); keys.Clear(); }
     }
 
-    /// <summary>Holder for designer image streams (the designer's serialized images are not read here).</summary>
+    /// <summary>Holder for designer image streams: the images that a designer's resources (binary-serialized) give a collection.</summary>
     [Serializable]
-    public class ImageCollectionStreamer { }
+    public class ImageCollectionStreamer
+    {
+        public ImageCollectionStreamer(params Image[] images) { Images = images; }
+        public Image[] Images { get; }
+    }
 
     /// <summary>A list of images of one size, used by menus, bars and editors.</summary>
     public class ImageCollection : Component, ISupportInitialize
@@ -33,7 +37,13 @@ namespace DevExpress.Utils
         public ImageCollectionImages Images { get; } = new ImageCollectionImages();
         public Size ImageSize { get; set; } = new Size(16, 16);
         public Color TransparentColor { get; set; }
-        public ImageCollectionStreamer ImageStream { get; set; }
+        ImageCollectionStreamer imageStream;
+        /// <summary>The designer's images: setting it adds them to the collection.</summary>
+        public ImageCollectionStreamer ImageStream
+        {
+            get => imageStream;
+            set { imageStream = value; if (value != null) foreach (Image image in value.Images) Images.Add(image); }
+        }
         public int Count => Images.Count;
         public event EventHandler Changed;
 
