@@ -222,6 +222,7 @@ namespace DevExpress.XtraEditors
         TextBoxMaskBox maskBox;
         bool updatingText;
         string lastText = "";
+        object typedValue;
 
         public TextEdit()
         {
@@ -300,6 +301,8 @@ namespace DevExpress.XtraEditors
         public event SpinEventHandler Spin;
         protected bool RaiseSpin(SpinEventArgs e) { Spin?.Invoke(this, e); return e.Handled; }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (!maskBox.Focused && maskBox.Visible) maskBox.Focus(); }
+        /// <summary>The edit ends: the box shows the value's text (typed text that was no value gives way to the value).</summary>
+        protected override void OnLeave(EventArgs e) { base.OnLeave(e); UpdateDisplay(); }
 
         /// <summary>Copies the text settings of Properties to the text box.</summary>
         protected virtual void UpdateMaskBoxProperties(bool always)
@@ -322,9 +325,11 @@ namespace DevExpress.XtraEditors
 
         /// <summary>The text shown in the box: the edit text when focused, else the display text.</summary>
         protected virtual string GetMaskBoxText() => Properties.GetDisplayText(Properties.RaiseFormatEditValue(EditValue));
+        /// <summary>Shows the value's text, except while typed text is taken as the value (or is not yet one: a date or number
+        /// half typed keeps the value it had), as the real editor keeps the typed text until the edit ends.</summary>
         protected override void UpdateDisplay()
         {
-            if (maskBox == null) return;
+            if (maskBox == null || updatingText && Equals(EditValue, typedValue)) return;
             updatingText = true;
             try { maskBox.Text = lastText = GetMaskBoxText() ?? ""; }
             finally { updatingText = false; }
@@ -355,7 +360,7 @@ namespace DevExpress.XtraEditors
         protected virtual void OnMaskBox_ValueChanged(object sender, EventArgs e)
         {
             updatingText = true;
-            try { EditValue = Properties.RaiseParseEditValue(ParseText(maskBox.Text)); }
+            try { EditValue = typedValue = Properties.RaiseParseEditValue(ParseText(maskBox.Text)); }
             finally { updatingText = false; }
         }
 
