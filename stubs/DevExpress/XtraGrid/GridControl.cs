@@ -56,7 +56,7 @@ namespace DevExpress.XtraGrid
         public const int AutoFilterRowHandle = -2147483646;
 
         internal readonly DataGridView Grid;
-        internal readonly BindingSource Binding = new BindingSource();
+        internal readonly BindingSource Binding = new ItemTypeBindingSource();
         object dataSource;
         string dataMember = "";
         BaseView mainView;
@@ -83,8 +83,9 @@ namespace DevExpress.XtraGrid
             Grid.CellValueChanged += (s, e) => { if (Grid.IsCurrentCellInEditMode) Grid.CancelEdit(); (mainView as ColumnView)?.OnGridCellValueChanged(e); };
             Grid.CellBeginEdit += (s, e) => (mainView as ColumnView)?.OnGridCellBeginEdit(e);
             Grid.CellValidating += (s, e) => (mainView as ColumnView)?.OnGridCellValidating(e);
-            // A click on a check box cell is taken at once, as the real grid's in-place check editor takes it.
-            Grid.CellContentClick += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell && Grid.IsCurrentCellInEditMode) Grid.EndEdit(); };
+            // A click on a check box cell is taken at once, as the real grid's in-place check editor takes it; a refused one (no edit
+            // begun) leaves the cell showing its value (Mono's cell has flipped the state it paints).
+            Grid.CellContentClick += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell cell) { if (Grid.IsCurrentCellInEditMode) Grid.EndEdit(); else cell.EditingCellValueChanged = false; } };
             Grid.RowValidating += (s, e) => (mainView as ColumnView)?.OnGridRowValidating(e);
             Grid.MouseDown += (s, e) => (mainView as ColumnView)?.OnGridMouseDown(e);
             Grid.MouseUp += (s, e) => { (mainView as ColumnView)?.OnGridMouseUp(e); OnMouseUp(e); };
@@ -237,6 +238,17 @@ namespace DevExpress.XtraGrid
 
         /// <summary>The view under the given client point (this stand-in has one view on screen).</summary>
         public BaseView GetViewAt(Point pt) => MainView;
+
+        /// <summary>A list's fields are those of its item type (a typed list's indexer), as the real grid takes them; Mono's
+        /// BindingSource takes the first item's own type, whose properties fail on items of another type derived from the same.</summary>
+        sealed class ItemTypeBindingSource : BindingSource
+        {
+            public override PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+            {
+                var itemType = List is ITypedList || listAccessors?.Length > 0 ? null : List?.GetType().GetProperty("Item", new[] { typeof(int) })?.PropertyType;
+                return itemType == null || itemType == typeof(object) ? base.GetItemProperties(listAccessors) : TypeDescriptor.GetProperties(itemType, new Attribute[] { BrowsableAttribute.Yes });
+            }
+        }
     }
 
 }
