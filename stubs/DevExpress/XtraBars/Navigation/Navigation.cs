@@ -181,7 +181,11 @@ namespace DevExpress.XtraBars.Navigation
             {
                 foreach (var info in viewInfo.ElementsInfo)
                 {
-                    var appearance = info.Element.Style == ElementStyle.Group ? Appearance.Group.Normal : Appearance.Item.Normal;
+                    // The element's own appearance, what it leaves empty taken from the control's (its kind's, then its own) and colours.
+                    var appearance = info.Element.Appearance.Normal.Clone();
+                    appearance.Combine(info.Element.Style == ElementStyle.Group ? Appearance.Group.Normal : Appearance.Item.Normal);
+                    appearance.Combine(Appearance.AccordionControl);
+                    if (!appearance.Options.UseForeColor) appearance.ForeColor = ForeColor;
                     var args = new CustomDrawElementEventArgs(cache, info, appearance);
                     CustomDrawElement?.Invoke(this, args);
                     if (args.Handled) continue;
