@@ -121,6 +121,89 @@ namespace FormModules.Tests
             }
         }
 
+        /// <summary>
+        /// E-mail mandatory for Everyone; a contact without one comes before a contact whose next step is no date, and a third
+        /// contact is valid. The invalid-data page lists both failures (the first a missing value, of another result type), and
+        /// Import valid rows saves the valid contact alone.
+        /// </summary>
+        [Fact]
+        public void InvalidDataPageListsAMissingMandatoryValueBeforeABadDateAndImportsTheValidRow()
+        {
+            // The rule, as the administration's column permissions store it (locked, so a licence's restriction keeps it too).
+            var rule = Driver.SaveRecord("ColumnPermissions", ("GroupGUID", new System.Guid("fb4fc5c0-c21f-589b-9333-bbadb2925192")), ("ObjectTypeID", (byte)1),
+                ("ColumnName", "Email1Address"), ("Type", 1), ("Mandatory", 1), ("IsTypeEditable", false), ("IsMandatoryEditable", false), ("ItemState", 0));
+            ApplicationSettings.ColumnPermissionsLastUpdate = System.DateTime.Now.Ticks;
+            var dialog = OpenImport("Contacts", new[] { "FirstName", "LastName", "Email1Address", "NextStep" }, new[] { "Mia", "Scratchmix", "", "2027-01-01" },
+                new[] { "Ned", "Scratchmix", "ned@example.com", "someday" }, new[] { "Ola", "Scratchmix", "ola@example.com", "2027-01-02" });
+            try
+            {
+                Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ColumnsMappingPage>().FirstOrDefault()?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                using (Driver.CachedStores())
+                {
+                    var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
+                    Driver.Ui(process.PerformClick);
+                    InvalidDataPage page = null;
+                    Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                    var view = FormDriver.Field<GridView>(page, "gridView");
+                    Assert.Equal(new[] { "2 | Email1Address", "3 | NextStep" }, Driver.Ui(() => Enumerable.Range(0, view.RowCount).Select(row =>
+                        view.GetRowCellDisplayText(row, "ExcelRowNumber") + " | " + view.GetRowCellDisplayText(row, "FieldName")).ToArray()));
+                    Assert.Equal("Import valid rows", Driver.Ui(() => process.Text));
+                    Driver.Ui(process.PerformClick);
+                    Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
+                }
+
+                Assert.Equal(new[] { "Ola" }, Driver.WebStore.SearchItems("LastName = 'Scratchmix'", "Contacts").Select(item => item["FirstName"]));
+            }
+            finally
+            {
+                Driver.Ui(dialog.Close);
+                Driver.WebStore.DeleteItem(rule, "ColumnPermissions");
+                ApplicationSettings.ColumnPermissionsLastUpdate = System.DateTime.Now.Ticks;
+            }
+        }
+
+        /// <summary>
+        /// A contact whose next step is no date: a date typed key by key into its New value (the page's date editor) is kept,
+        /// and Try again saves both contacts, the corrected one with the typed date.
+        /// </summary>
+        [Fact]
+        public void InvalidDataPageTakesADateTypedIntoNewValue()
+        {
+            var dialog = OpenImport("Contacts", new[] { "FirstName", "LastName", "NextStep" }, new[] { "Cid", "Typeddate", "2027-01-15" }, new[] { "Dee", "Typeddate", "someday" });
+            try
+            {
+                Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ColumnsMappingPage>().FirstOrDefault()?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                using (Driver.CachedStores())
+                {
+                    var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
+                    Driver.Ui(process.PerformClick);
+                    InvalidDataPage page = null;
+                    Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+                    var view = FormDriver.Field<GridView>(page, "gridView");
+                    Driver.Ui(() =>
+                    {
+                        view.FocusedRowHandle = 0;
+                        view.FocusedColumn = view.Columns["NewValue"];
+                        view.ShowEditor();
+                        var box = ((DateEdit)view.ActiveEditor).MaskBox;
+                        foreach (char c in "3/15/2027")
+                        {
+                            typeof(TextBoxMaskBox).GetMethod("TypeChar", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { c });
+                        }
+                    });
+                    Driver.Ui(process.PerformClick);
+                    Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
+                }
+
+                Assert.Equal(new[] { "Cid 1/15/2027", "Dee 3/15/2027" }, Driver.WebStore.SearchItems("LastName = 'Typeddate'", "Contacts")
+                    .Select(item => item["FirstName"] + " " + (item["NextStep"] as System.DateTime?)?.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture)).OrderBy(text => text));
+            }
+            finally
+            {
+                Driver.Ui(dialog.Close);
+            }
+        }
+
         /// <summary>The import dialog as ImportManager opens it for the folder over the cache, reading the given sheet.</summary>
         private static DataImportDialog OpenImport(string folder, params string[][] sheet)
         {
