@@ -58,7 +58,10 @@ namespace DevExpress.XtraBars.Navigation
 
     public class AccordionControlElementCollection : List<AccordionControlElement>
     {
-        public void AddRange(AccordionControlElement[] elements) => base.AddRange(elements);
+        readonly AccordionControl owner;
+        public AccordionControlElementCollection() { }
+        internal AccordionControlElementCollection(AccordionControl owner) { this.owner = owner; }
+        public void AddRange(AccordionControlElement[] elements) { foreach (var element in elements) element.Owner = owner; base.AddRange(elements); }
     }
 
     /// <summary>One entry of an accordion: a header (group or item) that can be clicked.</summary>
@@ -67,7 +70,10 @@ namespace DevExpress.XtraBars.Navigation
         public AccordionControlElement() { }
         public AccordionControlElement(ElementStyle style) { Style = style; }
         public string Name { get; set; }
-        public string Text { get; set; }
+        string text;
+        internal AccordionControl Owner { get; set; }
+        /// <summary>A new text is drawn at once, as the real control draws a changed element again.</summary>
+        public string Text { get => text; set { text = value; Owner?.Invalidate(); } }
         public object Tag { get; set; }
         public ElementStyle Style { get; set; } = ElementStyle.Group;
         public int Height { get; set; }
@@ -153,8 +159,9 @@ namespace DevExpress.XtraBars.Navigation
         public AccordionControl()
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            Elements = new AccordionControlElementCollection(this);
         }
-        public AccordionControlElementCollection Elements { get; } = new AccordionControlElementCollection();
+        public AccordionControlElementCollection Elements { get; }
         public AccordionControlAppearances Appearance { get; } = new AccordionControlAppearances();
         public AccordionOptionsMinimizing OptionsMinimizing { get; } = new AccordionOptionsMinimizing();
         public bool ShowToolTips { get; set; } = true;
