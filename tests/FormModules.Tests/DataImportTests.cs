@@ -190,7 +190,10 @@ namespace FormModules.Tests
                         {
                             typeof(TextBoxMaskBox).GetMethod("TypeChar", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { c });
                         }
+
+                        view.CloseEditor();
                     });
+                    Assert.Equal("Try again", Driver.Ui(() => process.Text));
                     Driver.Ui(process.PerformClick);
                     Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
                 }
