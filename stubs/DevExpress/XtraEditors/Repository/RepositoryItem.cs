@@ -398,7 +398,7 @@ namespace DevExpress.XtraEditors.Repository
         public event ListBoxDrawItemEventHandler DrawItem;
         public event CancelEventHandler BeforePopup;
         internal bool RaiseBeforePopup(object sender) { var e = new CancelEventArgs(); BeforePopup?.Invoke(sender, e); return !e.Cancel; }
-        internal void RaiseSelectedIndexChanged(object sender) { SelectedIndexChanged?.Invoke(sender, EventArgs.Empty); SelectedValueChanged?.Invoke(sender, EventArgs.Empty); }
+        internal void RaiseSelectedIndexChanged(object sender) { if (IsLoading) return; SelectedIndexChanged?.Invoke(sender, EventArgs.Empty); SelectedValueChanged?.Invoke(sender, EventArgs.Empty); }
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
