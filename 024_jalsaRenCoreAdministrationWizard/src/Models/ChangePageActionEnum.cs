@@ -11,9 +11,10 @@ namespace jalsaRen.Core.Administration.Wizard.Models
         ModifyList,
         ModifyAdditionalProperties,
         Unknown,
-        Create,
-        Extend,
         Cancel,
-        Permissions
+        Permissions,
+        // The parent page's names for a new flow and for an existing one chosen to be modified.
+        Create = CreateNewFlow,
+        Extend = ModifyExisting
     }
 }
