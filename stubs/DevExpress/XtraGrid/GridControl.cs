@@ -4,7 +4,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Registrator;
@@ -206,9 +208,16 @@ namespace DevExpress.XtraGrid
             // the focused one filtered out) is brought within it first.
             int count = ((IList)target).Count;
             if (count > 0 && Binding.Position >= count) Binding.Position = count - 1;
+            shown = projection is DataView ? null : projection;
+            shownRows = shown?.Cast<object>().Select(SourceList.IndexOf).ToArray();
             Binding.DataMember = "";
             Binding.DataSource = target;
         }
+        IList shown;
+        int[] shownRows;
+        /// <summary>A shown projection's row read from the bound list at that row's index there, as the real grid reads its rows (a list
+        /// filled anew while its data update holds gives its new items); null when no projection of a plain list is shown.</summary>
+        internal object GetSourceRow(int row) => shown != null && ReferenceEquals(Binding.DataSource, shown) && shownRows[row] >= 0 && shownRows[row] < SourceList.Count ? SourceList[shownRows[row]] : null;
 
         public virtual void RefreshDataSource()
         {

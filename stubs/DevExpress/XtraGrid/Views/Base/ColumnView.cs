@@ -197,10 +197,15 @@ namespace DevExpress.XtraGrid.Views.Base
             return s;
         }
 
+        /// <summary>Shows the rows filtered and sorted anew; the focused row stays focused, as the real grid keeps it through a sort.</summary>
         internal void ApplyFilterAndSort()
         {
             var gc = GridControl;
             if (gc == null || gc.MainView != this || gc.Binding.DataSource == null) return;
+            if (rebinding > 0) FilterAndSort(gc); else KeepFocusedRow(() => FilterAndSort(gc), GetRow(lastFocusedRow));
+        }
+        void FilterAndSort(GridControl gc)
+        {
             var text = GetFilterText();
             if (SubstituteFilter != null && !string.IsNullOrEmpty(text)) { var se = new SubstituteFilterEventArgs(DevExpress.Data.Filtering.CriteriaOperator.Parse(text)); SubstituteFilter(this, se); text = ReferenceEquals(se.Filter, null) ? "" : se.Filter.ToString(); }
             var sorts = SortInfo.Where(s => s.SortOrder != ColumnSortOrder.None && !s.Column.IsUnbound).ToList();
@@ -304,7 +309,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (src != null && !ReferenceEquals(src, list)) return src.IndexOf(list[rowHandle]);
             return rowHandle;
         }
-        public override object GetRow(int rowHandle) { var list = List; return list != null && rowHandle >= 0 && rowHandle < list.Count ? list[rowHandle] : null; }
+        public override object GetRow(int rowHandle) { var list = List; return list != null && rowHandle >= 0 && rowHandle < list.Count ? GridControl.GetSourceRow(rowHandle) ?? list[rowHandle] : null; }
         public DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as DataRowView)?.Row;
         public object GetFocusedRow() => GetRow(FocusedRowHandle);
         public DataRow GetFocusedDataRow() => GetDataRow(FocusedRowHandle);
@@ -478,15 +483,21 @@ namespace DevExpress.XtraGrid.Views.Base
 
         // ---- DataGridView events turned into view events ----
         int rebinding;
-        /// <summary>Binds the rows again keeping the focused row, as the real grid does: the same handle while the rows reach it, else the
-        /// last row, the first after none; FocusedRowChanged is raised once, for the change as a whole.</summary>
-        internal void KeepFocusedRow(Action rebind)
+        /// <summary>Binds the rows again keeping the focused row, as the real grid does: the given row where it still is, else the same
+        /// handle while the rows reach it, else the last row, the first after none; FocusedRowChanged is raised once, for the change as a whole.</summary>
+        internal void KeepFocusedRow(Action rebind, object row = null)
         {
             int focused = lastFocusedRow;
             rebinding++;
-            try { rebind(); if (RowCount > 0) FocusedRowHandle = Math.Max(0, Math.Min(focused, RowCount - 1)); }
+            try { rebind(); int at = row == null ? -1 : RowOf(row); if (at >= 0) FocusedRowHandle = at; else if (RowCount > 0) FocusedRowHandle = Math.Max(0, Math.Min(focused, RowCount - 1)); }
             finally { rebinding--; }
             OnCurrentCellChanged();
+        }
+        /// <summary>The handle of the row showing the item (a DataRowView found by its DataRow: each view has its own), or -1.</summary>
+        int RowOf(object row)
+        {
+            for (int i = 0; i < RowCount; i++) if (Equals(GetRow(i), row) || GetRow(i) is DataRowView v && v.Row == (row as DataRowView)?.Row) return i;
+            return -1;
         }
         internal void OnCurrentCellChanged()
         {
