@@ -184,6 +184,55 @@ namespace AdministrationApp.Tests
             Assert.NotNull(store.SearchItems($"ItemGUID = '{state}'", "EnumValues").SingleOrDefault());
         }
 
+        /// <summary>
+        /// LeadState, converted to an advanced workflow on its page, gets a flow New → Qualified through New flow from existing
+        /// state (the wizard gone through with Next to Finish): the flow is on the server and listed under the diagram.
+        /// </summary>
+        [Fact]
+        public void FlowMadeFromExistingStateIsSavedAndListed()
+        {
+            var page = window.Select(new WorkflowModule());
+            var diagrams = window.Ui(() => (ColumnView)page.Controls.Find("gridWorkflowDiagrams", true).OfType<GridControl>().Single().MainView);
+            var lead = window.Ui(() => diagrams.GetRow(diagrams.FocusedRowHandle = diagrams.LocateByValue("Name", "LeadState")));
+            window.Post(() => page.GetType().GetMethod("ConvertWorkflow", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new[] { lead, false }));
+            window.Answer(DialogResult.Yes);
+            window.Post(Field<DiagramsRibbonControl>(page, "diagramsRibbonControl").NewFlowUsingExistingStateBarButtonItem.PerformClick);
+            var wizard = window.WaitFor<DiagramWizard>();
+            window.Ui(() =>
+            {
+                foreach (var (combo, state) in new[] { ("cmbStates", "New"), ("cmbExistingState", "Qualified") })
+                {
+                    var edit = (ComboBoxEdit)wizard.Controls.Find(combo, true).Single();
+                    edit.SelectedItem = edit.Properties.Items.Cast<object>().Single(x => x.ToString() == state);
+                }
+            });
+            window.WaitFor(() => window.Ui(() => { if (!wizard.IsDisposed) ((Button)wizard.AcceptButton).PerformClick(); return wizard.IsDisposed; }));
+
+            var flow = store.SearchItems("ModelGUID = '45367c67-5709-5403-988c-403d6d597239'", "Flows").Single();
+            Assert.Equal("Qualified", store.LoadItem(flow.GetGuid("ChildStatusGUID").Value, "EnumValues").GetString("en"));
+            var flows = window.Ui(() => (ColumnView)page.Controls.Find("grdStates", true).OfType<GridControl>().Single().MainView);
+            Assert.Equal("Qualified", window.Ui(() => flows.GetRowCellValue(flows.LocateByValue("ParentStateName", "New"), "ChildStateName")));
+        }
+
+        /// <summary>Two clicks on the Workflow diagrams header sort the diagrams by name (the second one descending), and LeadState stays focused.</summary>
+        [Fact]
+        public void DiagramsSortedByHeaderKeepFocusedDiagram()
+        {
+            var page = window.Select(new WorkflowModule());
+            var grid = window.Ui(() => page.Controls.Find("gridWorkflowDiagrams", true).OfType<GridControl>().Single());
+            var cells = window.Ui(() => grid.Controls.OfType<DataGridView>().Single());
+            var name = window.Ui(() => cells.Columns.Cast<DataGridViewColumn>().Single(x => x.DataPropertyName == "Name").Index);
+            var click = new DataGridViewCellMouseEventArgs(name, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            for (int i = 0; i < 2; i++)
+            {
+                window.Ui(() => typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cells, new object[] { click }));
+            }
+
+            var diagrams = (ColumnView)grid.MainView;
+            Assert.Equal(new object[] { "TaskState", "LeadState" }, window.Ui(() => new[] { diagrams.GetRowCellValue(0, "Name"), diagrams.GetRowCellValue(1, "Name") }));
+            Assert.Equal("LeadState", window.Ui(() => diagrams.GetFocusedRowCellValue("Name")));
+        }
+
         /// <summary>Opens the States editor of the first workflow diagram (the wizard's States page).</summary>
         private DiagramWizard OpenStates()
         {
