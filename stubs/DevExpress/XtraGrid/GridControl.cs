@@ -88,7 +88,8 @@ namespace DevExpress.XtraGrid
             // A click on a check box cell is taken at once, as the real grid's in-place check editor takes it.
             Grid.CellContentClick += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell && Grid.IsCurrentCellInEditMode) Grid.EndEdit(); };
             Grid.RowValidating += (s, e) => (mainView as ColumnView)?.OnGridRowValidating(e);
-            Grid.MouseDown += (s, e) => (mainView as ColumnView)?.OnGridMouseDown(e);
+            // A click takes the focus, as in the real grid (Mono's grid, deep in the page's containers, was left without it).
+            Grid.MouseDown += (s, e) => { if (!Grid.ContainsFocus) Grid.Focus(); (mainView as ColumnView)?.OnGridMouseDown(e); };
             Grid.MouseUp += (s, e) => { (mainView as ColumnView)?.OnGridMouseUp(e); OnMouseUp(e); };
             Grid.DoubleClick += (s, e) => { mainView?.RaiseDoubleClick(e); OnDoubleClick(e); };
             Grid.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
