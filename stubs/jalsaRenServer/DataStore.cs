@@ -186,18 +186,18 @@ namespace jalsaRenServer
                 }
                 if (isNew)
                     table.Rows.Add(target);
-                LogChange(table, itemGuid, target, false);
+                var changeId = LogChange(table, itemGuid, target, false);
                 if (modifiedBy != Guid.Empty)
-                    LogHistory(table, itemGuid, isNew ? null : previous, target, incoming.Columns, modifiedBy, clientVersion);
+                    LogHistory(table, itemGuid, changeId, isNew ? null : previous, target, incoming.Columns, modifiedBy, clientVersion);
             }
         }
 
         /// <summary>
         /// Appends the item's history (ItemHistory, one row a changed field in the value columns of the field's type, as the
-        /// client's HistoryEntry reads it) for the last change of ItemChanges: "$ItemCreated" for a new item, else each
+        /// client's HistoryEntry reads it) for the change of ItemChanges it was logged as: "$ItemCreated" for a new item, else each
         /// sent field whose value changed. Identifiers and the columns kept by the server itself are left out.
         /// </summary>
-        private void LogHistory(DataTable table, Guid itemGuid, object[] previous, DataRow row, DataColumnCollection sent, Guid modifiedBy, string clientVersion)
+        private void LogHistory(DataTable table, Guid itemGuid, long changeId, object[] previous, DataRow row, DataColumnCollection sent, Guid modifiedBy, string clientVersion)
         {
             if (!Data.Tables.Contains("ItemHistory"))
             {
@@ -209,17 +209,15 @@ namespace jalsaRenServer
                 created.Columns.Add("ItemChanged", typeof(DateTimeOffset));
                 created.Columns.Add("Server_ItemChanged", typeof(DateTimeOffset));
                 created.Columns.Add("ClientVersion", typeof(string));
-                foreach (var field in new[] { "Bit", "Int", "Decimal", "DateTime", "VarBinary", "VarChar", "VarCharMax", "GUID" })
+                foreach (var value in new[] { ("Bit", typeof(bool)), ("Int", typeof(int)), ("Decimal", typeof(decimal)), ("DateTime", typeof(DateTime)),
+                                              ("VarBinary", typeof(byte[])), ("VarChar", typeof(string)), ("VarCharMax", typeof(string)), ("GUID", typeof(Guid)) })
                 {
-                    var type = field == "Bit" ? typeof(bool) : field == "Int" ? typeof(int) : field == "Decimal" ? typeof(decimal) : field == "DateTime" ? typeof(DateTime)
-                        : field == "VarBinary" ? typeof(byte[]) : field == "GUID" ? typeof(Guid) : typeof(string);
-                    created.Columns.Add("PrevValue" + field, type);
-                    created.Columns.Add("NewValue" + field, type);
+                    created.Columns.Add("PrevValue" + value.Item1, value.Item2);
+                    created.Columns.Add("NewValue" + value.Item1, value.Item2);
                 }
             }
 
             var history = Table("ItemHistory");
-            var changeId = Table("ItemChanges").Rows.Cast<DataRow>().Max(r => (long)r["ChangeID"]);
             var now = DateTimeOffset.Now;
             Func<string, DataRow> add = columnName => history.Rows.Add(changeId, itemGuid, columnName, modifiedBy, now, now, clientVersion);
             if (previous == null)
@@ -249,12 +247,14 @@ namespace jalsaRenServer
         }
 
         /// <summary>Appends to the ItemChanges table, from which clients fetch what changed since their last change id.</summary>
-        private void LogChange(DataTable table, Guid itemGuid, DataRow row, bool removed)
+        /// <summary>Appends the change to ItemChanges; gives its ChangeID.</summary>
+        private long LogChange(DataTable table, Guid itemGuid, DataRow row, bool removed)
         {
             var changes = Table("ItemChanges");
             var last = changes.Rows.Cast<DataRow>().Select(r => (long)r["ChangeID"]).DefaultIfEmpty(0).Max();
             var version = table.Columns.Contains("ItemVersion") && row["ItemVersion"] != DBNull.Value ? row["ItemVersion"] : 1;
             changes.Rows.Add(last + 1, itemGuid, table.TableName, version, removed, DateTime.UtcNow);
+            return last + 1;
         }
 
         /// <summary>Removes the items and the relations that point to them; gives the number of removed items.</summary>
