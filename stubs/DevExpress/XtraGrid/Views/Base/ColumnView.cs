@@ -496,7 +496,7 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>The handle of the row showing the item (a DataRowView found by its DataRow: each view has its own), or -1.</summary>
         int RowOf(object row)
         {
-            for (int i = 0; i < RowCount; i++) if (Equals(GetRow(i), row) || GetRow(i) is DataRowView v && v.Row == (row as DataRowView)?.Row) return i;
+            for (int i = 0; i < RowCount; i++) { var shown = GetRow(i); if (Equals(shown, row) || shown is DataRowView v && v.Row == (row as DataRowView)?.Row) return i; }
             return -1;
         }
         internal void OnCurrentCellChanged()
