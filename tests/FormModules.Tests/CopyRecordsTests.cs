@@ -50,7 +50,7 @@ namespace FormModules.Tests
             IDataItemDetailForm form = Driver.Open("Carts", Driver.SaveRecord("Carts", ("FileAs", "Paste target")));
             try
             {
-                var goods = Driver.Ui(() => AllControls((Control)form).OfType<ZalteVel.ItemContainerWithInMemoryChildItems>().Single());
+                var goods = Driver.Ui(() => DataImportTests.AllControls((Control)form).OfType<ZalteVel.ItemContainerWithInMemoryChildItems>().Single());
                 var table = Driver.Ui(() => goods.InMemoryItemStore.ChildItems.Tables[0]);
                 // The cache double answers the goods query with untyped columns: the key is typed as the cache's.
                 Driver.Ui(() => table.Columns["ItemID"].DataType = typeof(Guid));
@@ -66,7 +66,5 @@ namespace FormModules.Tests
                 Driver.Ui(() => ((Form)form).Dispose());
             }
         }
-
-        private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
     }
 }

@@ -92,10 +92,7 @@ namespace FormModules.Tests
                 using (Driver.CachedStores())
                 {
                     var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
-                    Driver.Ui(process.PerformClick);
-                    InvalidDataPage page = null;
-                    Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
-                    var view = FormDriver.Field<GridView>(page, "gridView");
+                    var view = ProcessToInvalidDataPage(dialog, process);
                     Assert.Equal(new[] { "3 | C | NextStep | soon-ish | The value is not in a valid format." }, Driver.Ui(() => Enumerable.Range(0, view.RowCount).Select(row =>
                         string.Join(" | ", new[] { "ExcelRowNumber", "ExcelColumnName", "FieldName", "OriginalExcelValue", "ErrorDescription" }.Select(field => view.GetRowCellDisplayText(row, field)))).ToArray()));
                     Assert.Equal("Import valid rows", Driver.Ui(() => process.Text));
@@ -141,10 +138,7 @@ namespace FormModules.Tests
                 using (Driver.CachedStores())
                 {
                     var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
-                    Driver.Ui(process.PerformClick);
-                    InvalidDataPage page = null;
-                    Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
-                    var view = FormDriver.Field<GridView>(page, "gridView");
+                    var view = ProcessToInvalidDataPage(dialog, process);
                     Assert.Equal(new[] { "2 | Email1Address", "3 | NextStep" }, Driver.Ui(() => Enumerable.Range(0, view.RowCount).Select(row =>
                         view.GetRowCellDisplayText(row, "ExcelRowNumber") + " | " + view.GetRowCellDisplayText(row, "FieldName")).ToArray()));
                     Assert.Equal("Import valid rows", Driver.Ui(() => process.Text));
@@ -176,10 +170,7 @@ namespace FormModules.Tests
                 using (Driver.CachedStores())
                 {
                     var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
-                    Driver.Ui(process.PerformClick);
-                    InvalidDataPage page = null;
-                    Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
-                    var view = FormDriver.Field<GridView>(page, "gridView");
+                    var view = ProcessToInvalidDataPage(dialog, process);
                     Driver.Ui(() =>
                     {
                         view.FocusedRowHandle = 0;
@@ -223,7 +214,16 @@ namespace FormModules.Tests
             });
         }
 
-        private static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        /// <summary>Process clicked on the mapping page: the grid of the invalid-data page that the dialog goes on to.</summary>
+        private static GridView ProcessToInvalidDataPage(DataImportDialog dialog, BaseButton process)
+        {
+            Driver.Ui(process.PerformClick);
+            InvalidDataPage page = null;
+            Assert.True(SubFormModulesTests.Eventually(() => (page = AllControls(dialog).OfType<InvalidDataPage>().FirstOrDefault())?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
+            return FormDriver.Field<GridView>(page, "gridView");
+        }
+
+        internal static IEnumerable<Control> AllControls(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         /// <summary>A sheet: its header row (row 1) of column captions, then its rows.</summary>
         private sealed class SheetReader : ExcelDataReader, IImportDataReader
