@@ -207,5 +207,18 @@ namespace FormModules.Tests
             object control = FormDriver.Field<object>(owner, button);
             control.GetType().GetMethod("PerformClick", Type.EmptyTypes).Invoke(control, null);
         });
+
+        /// <summary>The task form's Completed (a "##0 %" mask over a fraction): the percent typed is saved as its fraction.</summary>
+        [Fact]
+        public void CompletedTypedInATasksFormIsSavedAsItsFraction()
+        {
+            Guid id = Driver.SaveRecord("Tasks", ("FileAs", "Report"), ("Subject", "Report"));
+            new GlobalSettingsManager(Driver.Store).EnableExtendedTasksFunctionality = true;
+            IDataItemDetailForm form = Driver.Open("Tasks", id);
+            Driver.Type(form, "PercentCompleteDecimal", "40");
+            Driver.Press(form, FormDriver.SaveAndClose);
+
+            Assert.Equal(0.4m, Convert.ToDecimal(Driver.Load("Tasks", id)["PercentCompleteDecimal"]));
+        }
     }
 }

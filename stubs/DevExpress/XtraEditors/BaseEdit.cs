@@ -714,7 +714,9 @@ namespace DevExpress.XtraEditors
         protected override object ParseText(string text)
         {
             if (string.IsNullOrWhiteSpace(text)) return null;
-            return decimal.TryParse(text.Replace("%", "").Trim(), NumberStyles.Any, CultureInfo.CurrentCulture, out var d) ? (object)d : EditValue;
+            if (!decimal.TryParse(text.Replace("%", "").Trim(), NumberStyles.Any, CultureInfo.CurrentCulture, out var d)) return EditValue;
+            // As in .NET's numeric formats, a "%" in the mask shows the value times 100: the typed text is read back divided by 100.
+            return Properties.CheckValue(Properties.Mask.EditMask.Contains("%") ? d / 100 : d);
         }
         protected override void DoSpin(bool up) => Value = Value + (up ? Properties.Increment : -Properties.Increment);
         protected override void OnMouseWheel(MouseEventArgs e) { if (Properties.AllowMouseWheel && Focused && !Properties.ReadOnly) DoSpin(e.Delta > 0); }
