@@ -92,5 +92,19 @@ namespace FormModules.Tests
             Assert.Equal("Saved and closed", driver.Load("Companies", id)["Note"]);
             Assert.True(driver.Ui(() => ((System.Windows.Forms.Form)form).IsDisposed));
         }
+
+        /// <summary>
+        /// The module manager (here the form manager) loads the table definitions of the modules without a form of
+        /// their own; each adds its folder's custom fields, found by the folder's object type on the server.
+        /// </summary>
+        [Fact]
+        public void FormManagerLoadsTheTableDefinitionsOfTheCalendarExchangeRatesWorkCommitmentsAndProjectAssignments()
+        {
+            var driver = FormDriver.Shared;
+            foreach (string folder in new[] { "Calendar", "CurrencyExchangeRates", "WorkCommitments", "ProjectAssignments" })
+            {
+                Assert.Equal(folder, ModuleManager.GetTableDefinition(driver.Store, folder).TableName);
+            }
+        }
     }
 }
