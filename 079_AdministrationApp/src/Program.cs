@@ -35,6 +35,7 @@ namespace AdministrationApp
 
 				LogConfigurator.Configure(typeof(Program).Assembly, "AdministrationApp.Logger.config");
 				new DomainSetupHelper().SetUp(true, true);
+				ApplicationSettings.CreateApplicationDataFolders();
 				AdministrationPageBase.SetCurrentCulture();
 				Design.SetCurrentStyle(true);
 

@@ -1,7 +1,10 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Extensions;
+using jalsaRen.Core.IO;
 using jalsaRen.Core.jalsaRenWS;
 using jalsaRen.Core.WebService;
 using jalsaRenServer;
@@ -35,6 +38,32 @@ namespace AdministrationApp.Tests
             store.GetLicenseKey();
             Assert.NotNull(store.LicenseKeyManager);
             Assert.Equal("admin", store.UserName);
+        }
+
+        /// <summary>
+        /// The app run on a fresh profile (a HOME of its own; --version ends it at the arguments, before the window)
+        /// leaves the folder that the local licence storage reads (LicenseKeyLocalStorage): it reads, and holds no key.
+        /// </summary>
+        [Fact]
+        public void StartOnFreshProfileLeavesLicenceStorageReadable()
+        {
+            var home = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "adminapp-home-" + Guid.NewGuid())).FullName;
+            try
+            {
+                var exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(StartPathTests).Assembly.CodeBase).LocalPath), "AdministrationApp.exe");
+                var start = new ProcessStartInfo("mono", "\"" + exe + "\" --version") { UseShellExecute = false };
+                start.EnvironmentVariables["HOME"] = home;
+                using (var app = Process.Start(start))
+                {
+                    Assert.True(app.WaitForExit(60000));
+                }
+
+                Assert.Null(new MutuallyWatchedFile(Path.Combine(home, ".jalsaRen-CRM", "License"), "license.jalsaren").ReadFileExclusively());
+            }
+            finally
+            {
+                Directory.Delete(home, true);
+            }
         }
     }
 }
