@@ -144,7 +144,7 @@ namespace jalsaRen.Core.GUI
 
 			if (!string.IsNullOrEmpty(Field) && diItem != null)
 			{
-				diItem[Field] = Image == null ? null : ToBytes(Image);
+				diItem.SetFieldValue(Field, typeof(byte[]), Image == null ? null : ToBytes(Image));
 			}
 			IsChanged = false;
 			return true;

@@ -121,5 +121,27 @@ namespace FormModules.Tests
             Driver.Ui(form.Close);
             Assert.Equal("Saved on closing", Driver.Load("WorkReports", id)["Subject"]);
         }
+
+        /// <summary>A new contact, its name typed in the Full name dialog and no picture chosen, reaches the server by the form's Save.</summary>
+        [Fact]
+        public void SaveOfANewContactReachesTheServer()
+        {
+            var form = Driver.Ui(() => Driver.Manager.NewDefaultFormByParent("Contacts", false));
+            Driver.Ui(() => form.DisplayWindowToForeground());
+            try
+            {
+                var nameBox = Driver.Ui(() => form.Controls.All((System.Windows.Forms.Control control) => control is jalsaRen.Core.GUI.jalsaRenNameBox).First());
+                var dialog = SubFormModulesTests.ShowModal<jalsaRen.Core.GUI.Dialogs.jalsaRenNameDialog>(nameBox, "btnFullName");
+                Driver.Ui(() => FormDriver.Field<System.Windows.Forms.Control>(dialog, "tbxLastName").Text = "Newman");
+                SubFormModulesTests.Click(dialog, "btnOK");
+                Driver.Press(form, FormDriver.Save);
+
+                Assert.Equal("Newman", Driver.Load("Contacts", Driver.Ui(() => form.ItemGuid))?["LastName"]);
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Linq;
 using System.Windows.Forms;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Remoting;
@@ -27,6 +29,25 @@ namespace jalsaRen.Core.GUI.Tests
 				dlg.ShowPage(WelcomeScreenPages.OfflineNotification);
 
 				Assert.True(shown);
+			}
+		}
+
+		/// <summary>The synchronization's storage warning (SynchronizeThread: StorageCapacityUsage) opens with the share in use in its text.</summary>
+		[Fact]
+		public void CloudStorageIsAlmostFullPageShowsTheStorageUsage()
+		{
+			using (Dialogs.WelcomeScreen dlg = new Dialogs.WelcomeScreen(new RemotingManualResetEvent(false), new RemotingManualResetEvent(false)))
+			{
+				string text = null;
+				dlg.Shown += (sender, e) =>
+				{
+					text = dlg.Controls.Find("CloudStorageIsAlmostFullPage", true).Single().Controls[0].Text;
+					dlg.BeginInvoke(new MethodInvoker(dlg.Close));
+				};
+
+				dlg.ShowPage(WelcomeScreenPages.CloudStorageIsAlmostFullPage, null, new Hashtable { { "StorageCapacityUsage", 95 } });
+
+				Assert.Contains("95", text);
 			}
 		}
 	}

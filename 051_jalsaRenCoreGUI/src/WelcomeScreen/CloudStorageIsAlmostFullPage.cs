@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI.Common.Lang;
+using jalsaRen.Core.Resources;
 
 namespace jalsaRen.Core.GUI.WelcomeScreen
 {
@@ -8,10 +10,12 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
 	/// </summary>
 	public class CloudStorageIsAlmostFullPage : WelcomeScreenPageBase
 	{
+		private readonly LangLabel lblText;
+
 		public CloudStorageIsAlmostFullPage()
 		{
 			SuspendLayout();
-			Controls.Add(new LangLabel
+			Controls.Add(lblText = new LangLabel
 			{
 				Dock = DockStyle.Fill,
 				Padding = new Padding(40, 20, 40, 20),
@@ -29,5 +33,15 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
 		public override string HeaderDescriptionTranslationKey => "CloudStorageIsAlmostFullPageHeaderText";
 
 		public override bool ValidatePage() => true;
+
+		/// <summary>
+		/// The text shows the share of the storage in use (StorageCapacityUsage, in percent); the label, left
+		/// without its key, keeps it when it is created.
+		/// </summary>
+		public override void AddParameters(Hashtable parameters)
+		{
+			lblText.Translate = null;
+			lblText.Text = string.Format(StaticCachedResourceStringManager.GetResourceString(GetType().Assembly, "CloudStorageIsAlmostFullPageText"), parameters["StorageCapacityUsage"]);
+		}
 	}
 }
