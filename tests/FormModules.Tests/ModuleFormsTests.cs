@@ -122,7 +122,7 @@ namespace FormModules.Tests
             Assert.Equal("Saved on closing", Driver.Load("WorkReports", id)["Subject"]);
         }
 
-        /// <summary>A new contact, its name typed in the Full name dialog and no picture chosen, reaches the server by the form's Save.</summary>
+        /// <summary>A new contact, its name typed into its name box and no picture chosen, reaches the server by the form's Save.</summary>
         [Fact]
         public void SaveOfANewContactReachesTheServer()
         {
@@ -130,10 +130,7 @@ namespace FormModules.Tests
             Driver.Ui(() => form.DisplayWindowToForeground());
             try
             {
-                var nameBox = Driver.Ui(() => form.Controls.All((System.Windows.Forms.Control control) => control is jalsaRen.Core.GUI.jalsaRenNameBox).First());
-                var dialog = SubFormModulesTests.ShowModal<jalsaRen.Core.GUI.Dialogs.jalsaRenNameDialog>(nameBox, "btnFullName");
-                Driver.Ui(() => FormDriver.Field<System.Windows.Forms.Control>(dialog, "tbxLastName").Text = "Newman");
-                SubFormModulesTests.Click(dialog, "btnOK");
+                Driver.Type(form, "FileAs", "Newman, Ann");
                 Driver.Press(form, FormDriver.Save);
 
                 Assert.Equal("Newman", Driver.Load("Contacts", Driver.Ui(() => form.ItemGuid))?["LastName"]);
