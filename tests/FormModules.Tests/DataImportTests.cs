@@ -157,8 +157,9 @@ namespace FormModules.Tests
         }
 
         /// <summary>
-        /// A contact whose next step is no date: a date typed key by key into its New value (the page's date editor) is kept,
-        /// and Try again saves both contacts, the corrected one with the typed date.
+        /// A contact whose next step is no date: its New value clicked and a date typed there at ordinary speed with real keys
+        /// (xdotool's default delay) and Enter: the page's date editor posts it whole, and Try again saves both contacts, the
+        /// corrected one with the typed date.
         /// </summary>
         [Fact]
         public void InvalidDataPageTakesADateTypedIntoNewValue()
@@ -171,20 +172,17 @@ namespace FormModules.Tests
                 {
                     var process = FormDriver.Field<BaseButton>(dialog, "btnProcess");
                     var view = ProcessToInvalidDataPage(dialog, process);
-                    Driver.Ui(() =>
+                    // The page laid out, the cell clicked, the date typed and Enter pressed as a user does (real keys, at xdotool's speed).
+                    Driver.Ui(Application.DoEvents);
+                    var cell = Driver.Ui(() =>
                     {
-                        view.FocusedRowHandle = 0;
-                        view.FocusedColumn = view.Columns["NewValue"];
-                        view.ShowEditor();
-                        var box = ((DateEdit)view.ActiveEditor).MaskBox;
-                        foreach (char c in "3/15/2027")
-                        {
-                            typeof(TextBoxMaskBox).GetMethod("TypeChar", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { c });
-                        }
-
-                        view.CloseEditor();
+                        var grid = (DataGridView)view.GridControl.Controls[0];
+                        var bounds = grid.RectangleToScreen(grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["NewValue"]).Index, 0, false));
+                        return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
                     });
-                    Assert.Equal("Try again", Driver.Ui(() => process.Text));
+                    System.Diagnostics.Process.Start("xdotool", $"mousemove --sync {cell.X} {cell.Y} click 1 type 3/15/2027").WaitForExit();
+                    System.Diagnostics.Process.Start("xdotool", "key Return").WaitForExit();
+                    Assert.True(SubFormModulesTests.Eventually(() => process.Text == "Try again" && view.ActiveEditor == null), Driver.Ui(() => process.Text + " " + view.ActiveEditor?.Text));
                     Driver.Ui(process.PerformClick);
                     Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
                 }

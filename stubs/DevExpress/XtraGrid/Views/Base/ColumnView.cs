@@ -389,7 +389,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void AddNewRow() { try { GridControl?.Binding.AddNew(); } catch (Exception) { } }
         public bool UpdateCurrentRow() { try { GridControl?.Binding.EndEdit(); return true; } catch (Exception) { return false; } }
         public void CancelUpdateCurrentRow() { try { GridControl?.Binding.CancelEdit(); } catch (Exception) { } }
-        /// <summary>Writes the in-place editor's changed value, once valid, to its row (CellValueChanged); the editor stays.</summary>
+        /// <summary>Writes the in-place editor's changed value, once valid, to its row (CellValueChanged); the editor stays. A value
+        /// that the row refuses (its setter throws) is an invalid value, as in the real grid: the exception's text is shown.</summary>
         public override bool PostEditor()
         {
             var edit = activeEditor;
@@ -397,7 +398,8 @@ namespace DevExpress.XtraGrid.Views.Base
             if (!edit.IsModified) return true;
             if (!ValidateEditorValue(edit.EditValue, editorRow)) return false;
             edit.IsModified = false;
-            SetRowCellValue(editorRow, editorColumn, edit.EditValue);
+            try { SetRowCellValue(editorRow, editorColumn, edit.EditValue); }
+            catch (Exception ex) { edit.IsModified = true; return ShowInvalidValue(ex.Message, ex, edit.EditValue, editorRow); }
             return true;
         }
         public void CloseEditor() { if (activeEditor == null) { if (Grid?.IsCurrentCellInEditMode == true) Grid.EndEdit(); } else if (PostEditor()) RemoveInplaceEditor(); }
@@ -518,6 +520,9 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnGridCellBeginEdit(DataGridViewCellCancelEventArgs e)
         {
             cellEditor = null;
+            // The cell's open editor stays (Mono's grid begins an edit for a key's down and again for its character): a new one in its
+            // place lost the keys on their way to the old one's window.
+            if (activeEditor != null && editorRow == e.RowIndex && editorColumn.GridCol?.Index == e.ColumnIndex) { e.Cancel = true; activeEditor.Focus(); return; }
             var ce = new CancelEventArgs();
             ShowingEditor?.Invoke(this, ce);
             if (ce.Cancel) { e.Cancel = true; return; }
@@ -546,6 +551,8 @@ namespace DevExpress.XtraGrid.Views.Base
             var edit = CreateInplaceEditor(item, column, rowHandle);
             edit.Bounds = Grid.GetCellDisplayRectangle(column.GridCol.Index, rowHandle, false);
             edit.EditValueChanged += (s, a) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, edit.EditValue));
+            // Enter posts the value and closes the editor, as in the real grid (a memo takes it as a new line).
+            edit.PreviewKeyDown += (s, a) => { if (a.KeyCode == Keys.Enter && !(edit is MemoEdit)) { a.IsInputKey = true; CloseEditor(); } };
             Grid.Controls.Add(edit);
             editorRow = rowHandle; editorColumn = column; activeEditor = edit;
             edit.Focus();
@@ -586,9 +593,14 @@ namespace DevExpress.XtraGrid.Views.Base
             var ve = new BaseContainerValidateEditorEventArgs(value);
             ValidatingEditor(this, ve);
             if (ve.Valid) { if (activeEditor != null) SetEditorError(""); return true; }
-            var ie = new InvalidValueExceptionEventArgs(ve.ErrorText, null, ve.Value);
+            return ShowInvalidValue(ve.ErrorText, null, ve.Value, rowHandle);
+        }
+        /// <summary>InvalidValueException on an invalid value, and its error shown; false.</summary>
+        bool ShowInvalidValue(string errorText, Exception exception, object value, int rowHandle)
+        {
+            var ie = new InvalidValueExceptionEventArgs(errorText, exception, value);
             InvalidValueException?.Invoke(this, ie);
-            if (ie.ExceptionMode == DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError) { if (activeEditor != null) SetEditorError(ve.ErrorText); else Grid.Rows[rowHandle].ErrorText = ve.ErrorText; }
+            if (ie.ExceptionMode == DevExpress.XtraEditors.Controls.ExceptionMode.DisplayError) { if (activeEditor != null) SetEditorError(errorText); else Grid.Rows[rowHandle].ErrorText = errorText; }
             return false;
         }
         /// <summary>The in-place editor's error: its icon (the text as its tip) at the editor's right within the cell, where the real grid shows it.</summary>
