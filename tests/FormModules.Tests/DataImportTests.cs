@@ -157,9 +157,9 @@ namespace FormModules.Tests
         }
 
         /// <summary>
-        /// A contact whose next step is no date: its New value clicked and a date typed there at ordinary speed with real keys
-        /// (xdotool's default delay) and Enter: the page's date editor posts it whole, and Try again saves both contacts, the
-        /// corrected one with the typed date.
+        /// A contact whose next step is no date: its New value right-clicked twice opens no editor; clicked, a date typed there at
+        /// ordinary speed with real keys (xdotool's default delay) and Enter: the page's date editor posts it whole, and Try again
+        /// saves both contacts, the corrected one with the typed date.
         /// </summary>
         [Fact]
         public void InvalidDataPageTakesADateTypedIntoNewValue()
@@ -180,7 +180,10 @@ namespace FormModules.Tests
                         var bounds = grid.RectangleToScreen(grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["NewValue"]).Index, 0, false));
                         return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
                     });
-                    System.Diagnostics.Process.Start("xdotool", $"mousemove --sync {cell.X} {cell.Y} click 1 type 3/15/2027").WaitForExit();
+                    // Right-clicked twice first (the second on the current cell): no editor opens, as in the real grid.
+                    System.Diagnostics.Process.Start("xdotool", $"mousemove --sync {cell.X} {cell.Y} click 3 sleep 0.6 click 3 sleep 0.5").WaitForExit();
+                    Assert.False(Driver.Ui(() => view.IsEditing));
+                    System.Diagnostics.Process.Start("xdotool", "click 1 type 3/15/2027").WaitForExit();
                     System.Diagnostics.Process.Start("xdotool", "key Return").WaitForExit();
                     Assert.True(SubFormModulesTests.Eventually(() => process.Text == "Try again" && view.ActiveEditor == null), Driver.Ui(() => process.Text + " " + view.ActiveEditor?.Text));
                     Driver.Ui(process.PerformClick);

@@ -520,6 +520,8 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnGridCellBeginEdit(DataGridViewCellCancelEventArgs e)
         {
             cellEditor = null;
+            // A right-click opens no editor, as in the real grid.
+            if (Control.MouseButtons == MouseButtons.Right) { e.Cancel = true; return; }
             // The cell's open editor stays (Mono's grid begins an edit for a key's down and again for its character): a new one in its
             // place lost the keys on their way to the old one's window.
             if (activeEditor != null && editorRow == e.RowIndex && editorColumn.GridCol?.Index == e.ColumnIndex) { e.Cancel = true; activeEditor.Focus(); return; }
