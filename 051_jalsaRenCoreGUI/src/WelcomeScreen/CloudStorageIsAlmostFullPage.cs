@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Windows.Forms;
 using jalsaRen.Core.GUI.Common.Lang;
-using jalsaRen.Core.Resources;
+using jalsaRen.Core.Extensions;
 
 namespace jalsaRen.Core.GUI.WelcomeScreen
 {
@@ -41,7 +41,7 @@ namespace jalsaRen.Core.GUI.WelcomeScreen
 		public override void AddParameters(Hashtable parameters)
 		{
 			lblText.Translate = null;
-			lblText.Text = string.Format(StaticCachedResourceStringManager.GetResourceString(GetType().Assembly, "CloudStorageIsAlmostFullPageText"), parameters["StorageCapacityUsage"]);
+			lblText.Text = string.Format(this.GetResourceString("CloudStorageIsAlmostFullPageText"), parameters["StorageCapacityUsage"]);
 		}
 	}
 }
