@@ -181,10 +181,10 @@ namespace FormModules.Tests
                         return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
                     });
                     // Right-clicked twice first (the second on the current cell): no editor opens, as in the real grid.
-                    System.Diagnostics.Process.Start("xdotool", $"mousemove --sync {cell.X} {cell.Y} click 3 sleep 0.6 click 3 sleep 0.5").WaitForExit();
+                    Xdotool($"mousemove --sync {cell.X} {cell.Y} click 3 sleep 0.6 click 3 sleep 0.5");
                     Assert.False(Driver.Ui(() => view.IsEditing));
-                    System.Diagnostics.Process.Start("xdotool", "click 1 type 3/15/2027").WaitForExit();
-                    System.Diagnostics.Process.Start("xdotool", "key Return").WaitForExit();
+                    Xdotool("click 1 type 3/15/2027");
+                    Xdotool("key Return");
                     Assert.True(SubFormModulesTests.Eventually(() => process.Text == "Try again" && view.ActiveEditor == null), Driver.Ui(() => process.Text + " " + view.ActiveEditor?.Text));
                     Driver.Ui(process.PerformClick);
                     Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
@@ -196,6 +196,16 @@ namespace FormModules.Tests
             finally
             {
                 Driver.Ui(dialog.Close);
+            }
+        }
+
+        /// <summary>Real keys and clicks, as a user gives them. The wait is bounded: a run hung once with no xdotool left running
+        /// (Mono missed the short child's exit), and the asserts after each call tell whether it did its part.</summary>
+        private static void Xdotool(string arguments)
+        {
+            using (var xdotool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
+            {
+                xdotool.WaitForExit(30000);
             }
         }
 
