@@ -672,7 +672,8 @@ namespace DevExpress.XtraEditors
         {
             if (string.IsNullOrWhiteSpace(text)) return null;
             if (!string.IsNullOrEmpty(Properties.Mask.EditMask) && DateTime.TryParseExact(text, Properties.Mask.EditMask, CultureInfo.CurrentCulture, DateTimeStyles.None, out var e)) return e;
-            return DateTime.TryParse(text, out var d) ? (object)d : EditValue;
+            // Text that is no date: a cell's editor posts it for the row to judge; a form's editor keeps its date.
+            return DateTime.TryParse(text, out var d) ? (object)d : InplaceType ? text : EditValue;
         }
         protected override PopupBaseForm CreatePopupForm() => new PopupDateForm(this);
         protected override Size CalcPopupFormSize() => new Size(240, 200);

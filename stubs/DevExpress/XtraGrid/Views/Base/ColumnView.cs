@@ -544,6 +544,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var edit = item.CreateEditor() ?? new BaseEdit();
             // An item whose CreateEditor makes a bare editor gets the item's settings from the grid, as the real grid gives them.
             if (edit.Properties.AssignedFrom != item) edit.Properties.Assign(item);
+            edit.InplaceType = true;
             edit.SetEditValueSilently(GetRowCellValue(rowHandle, column));
             return edit;
         }
