@@ -108,10 +108,13 @@ namespace FormModules.Tests
             Manager = Ui(() => new AddinFormManager(AppDomain.CurrentDomain.BaseDirectory, Store));
         }
 
-        /// <summary>Runs <paramref name="action"/> on the forms' thread; its exception (or one the message loop met) is thrown here.</summary>
+        /// <summary>Runs <paramref name="action"/> on the forms' thread; its exception (or one the message loop met) is thrown here. The
+        /// wait is bounded: a forms thread ended by an exception thrown outside any handler fails the test instead of hanging the run.</summary>
         public T Ui<T>(Func<T> action)
         {
-            var result = (T)invoker.Invoke(action);
+            IAsyncResult call = invoker.InvokeRequired ? invoker.BeginInvoke(action) : null;
+            if (call != null && !call.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(2))) throw new TimeoutException("The forms' thread did not answer.");
+            var result = (T)(call == null ? action() : invoker.EndInvoke(call));
             if (errors.TryDequeue(out Exception error))
             {
                 throw new InvalidOperationException("The message loop met an exception.", error);

@@ -299,7 +299,7 @@ namespace DevExpress.XtraBars
     public class PopupMenuBase : PopupControl, IDXDropDownControl, ISupportInitialize
     {
         private BarManager manager;
-        private ContextMenuStrip shown;
+        private PopupStrip shown;
 
         public PopupMenuBase() { LinksPersistInfo = new LinksInfo(ItemLinks); }
         public PopupMenuBase(IContainer container) : this() { container?.Add(this); }
@@ -350,12 +350,12 @@ namespace DevExpress.XtraBars
             HidePopup();
             if (!RaisePopup()) return;
             var control = CreatePopupControl(barManager ?? manager);
-            shown = control?.Strip ?? new ContextMenuStrip();
+            shown = control?.Strip ?? new PopupStrip();
             if (control == null) BarManager.FillToolStrip(shown.Items, ItemLinks, true);
             shown.Closed += (s, e) => { CloseUp?.Invoke(this, EventArgs.Empty); };
             shown.Show(screenPoint);
         }
-        public void HidePopup() { if (shown != null && shown.Visible) shown.Close(); }
+        public void HidePopup() { if (shown != null && shown.Visible) shown.Dismiss(); }
         void IDXDropDownControl.Show(IDXMenuManager manager, Control control, Point pos) => ShowPopup(control.PointToScreen(pos));
         void IDXDropDownControl.Hide() => HidePopup();
 
@@ -552,12 +552,20 @@ namespace DevExpress.XtraBars.Controls
         public BarManager Manager { get; set; }
     }
 
+    /// <summary>A popup menu's context menu. Hidden by the program, it lets the keyboard go as the user's Escape does: Mono's
+    /// Close keeps the menu's hold on the keyboard, so keys typed later went to the hidden menu, and once it was disposed
+    /// the message loop threw.</summary>
+    internal class PopupStrip : ContextMenuStrip
+    {
+        internal void Dismiss() => ProcessDialogKey(Keys.Escape);
+    }
+
     /// <summary>A drop-down showing bar links as a context menu.</summary>
     [ToolboxItem(false)]
     public class CustomPopupBarControl : CustomControl
     {
         private readonly BarItemLinkReadOnlyCollection links;
-        internal readonly ContextMenuStrip Strip = new ContextMenuStrip();
+        internal readonly PopupStrip Strip = new PopupStrip();
 
         public CustomPopupBarControl(BarManager manager, BarItemLinkReadOnlyCollection links)
         {
