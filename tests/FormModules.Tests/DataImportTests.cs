@@ -199,8 +199,8 @@ namespace FormModules.Tests
             }
         }
 
-        /// <summary>Real keys and clicks, as a user gives them. The wait is bounded: a run hung once with no xdotool left running
-        /// (Mono missed the short child's exit), and the asserts after each call tell whether it did its part.</summary>
+        /// <summary>Real keys and clicks, as a user gives them. The wait is bounded; the asserts after each call tell whether it did
+        /// its part.</summary>
         private static void Xdotool(string arguments)
         {
             using (var xdotool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
