@@ -2691,6 +2691,8 @@ namespace jalsaRen.Core.GUI.Base
 					return columnsBuilder.CreatePhoneBoxGridColumn(column);
 				case ColumnType.Image:
 					return columnsBuilder.CreateImageColumn(column);
+				case ColumnType.ForeignKey:
+					return columnsBuilder.CreateLookUpColumn(column, visibleIndex + 1);
 				case ColumnType.CalculatedHyperlink:
 					if (ViewDefinition.DataSourceType == DataSourceType.StoredProcedure)
 					{

@@ -106,6 +106,7 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                     return DataViewCache.LoadDataViewFromQuery(itemStore, query, "EnumValues", keyField);
 
                 case ColumnType.Date:
+                case ColumnType.ForeignKey:
 
                     displayField = tableColumn.DisplayField ?? "FileAs";
                     keyField = tableColumn.KeyField ?? "ItemID";
