@@ -63,6 +63,9 @@ namespace FormModules.Tests
         public ConcurrentQueue<string> Messages { get; } = new ConcurrentQueue<string>();
         /// <summary>Store calls that the web-service store does not have (answered with an empty/default value).</summary>
         public ConcurrentQueue<string> Unanswered { get; } = new ConcurrentQueue<string>();
+        /// <summary>The rows the SQL Server cache would hold: given a store call's name and arguments, an answer, or null for the
+        /// double's own. A test sets it and sets it back to null.</summary>
+        public static Func<string, object[], object> Cache { get; set; }
 
         private FormDriver()
         {
@@ -272,7 +275,11 @@ namespace FormModules.Tests
                     forward = null;
                 }
 
-                if (method.Name == "get_UserLicenseHelper")
+                if (Cache?.Invoke(method.Name, call.Args) is object cached)
+                {
+                    result = cached;
+                }
+                else if (method.Name == "get_UserLicenseHelper")
                 {
                     result = UserLicenseLocalHelper.Instance;
                 }
