@@ -145,6 +145,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 					}
 				}
 
+				tmp = null;
 				if (ca != null)
 				{
 					foreach (Event ev in ca.EventList)

@@ -18,9 +18,13 @@ using jalsaRen.Core.Administration.Pages.GroupsPage;
 using jalsaRen.Core.Administration.Pages.ReportsPage;
 using jalsaRen.Core.Administration.Pages.UsersPage;
 using jalsaRen.Core.Administration.Pages.WorkflowPage;
+using jalsaRen.Core.Administration.Wizard.Models;
 using jalsaRen.Core.Data;
+using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.Resources;
+using jalsaRen.Core.Xml.Actions;
+using Action = System.Action;
 using Xunit;
 
 namespace AdministrationApp.Tests
@@ -212,6 +216,24 @@ namespace AdministrationApp.Tests
             Assert.Equal("Qualified", store.LoadItem(flow.GetGuid("ChildStatusGUID").Value, "EnumValues").GetString("en"));
             var flows = window.Ui(() => (ColumnView)page.Controls.Find("grdStates", true).OfType<GridControl>().Single().MainView);
             Assert.Equal("Qualified", window.Ui(() => flows.GetRowCellValue(flows.LocateByValue("ParentStateName", "New"), "ChildStateName")));
+        }
+
+        /// <summary>The flow wizard's Summary of a flow whose actions all run before the state change lists none after it.</summary>
+        [Fact]
+        public void SummaryListsActionsBeforeTheStateChangeOnlyThere()
+        {
+            var actions = new CustomActions { EventList = new[] { new Event { Type = ActionEventType.OnSaving, ActionList = new[] { new jalsaRen.Core.Xml.Actions.Action { Type = "DatabaseFieldIsNotEmpty", FieldName = "Phone" } } } } };
+            var xml = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(CustomActions)).Serialize(xml, actions);
+            var text = window.Ui(() =>
+            {
+                var page = new DiagramSummaryPage(store) { DataStore = new DataStore { ChildState = new StateItem(Guid.Empty) { Name = "Qualified" }, Actions = new ActionItem(Guid.Empty) { Xml = xml.ToString() } } };
+                page.Load();
+                return Field<MemoEdit>(page, "txtSummary").Text;
+            });
+            string after = StaticCachedResourceStringManager.GetResourceString(typeof(DiagramSummaryPage).Assembly, "SummaryActionsAfterStatusChange");
+            Assert.Contains("Phone", text);
+            Assert.DoesNotContain("Phone", text.Substring(text.IndexOf(after)));
         }
 
         /// <summary>Two clicks on the Workflow diagrams header sort the diagrams by name (the second one descending), and LeadState stays focused.</summary>
