@@ -28,23 +28,7 @@ namespace FormModules.Tests
             IDataItemDetailForm form = Driver.Open("Projects", id);
             try
             {
-                // The wizard is modal: the click is posted (Mono keeps a posted call's exception, so it is kept
-                // here), and the calls below run inside the wizard's message loop.
-                Exception clickError = null;
-                Driver.Ui(() => ((Control)form).BeginInvoke(new Action(() =>
-                {
-                    try { FormDriver.Field<DevExpress.XtraBars.BarItem>(form, "btnUpdateTeam").PerformClick(); }
-                    catch (Exception e) { clickError = e; }
-                })));
-                EFTeamForm wizard = null;
-                for (int i = 0; i < 100 && wizard == null && clickError == null; i++)
-                {
-                    Thread.Sleep(50);
-                    wizard = Driver.Ui(() => Application.OpenForms.OfType<EFTeamForm>().FirstOrDefault());
-                }
-
-                Assert.Null(clickError);
-                Assert.NotNull(wizard);
+                EFTeamForm wizard = OpenWizard(form);
                 Driver.Ui(() =>
                 {
                     var users = (DataTable)FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid").DataSource;
@@ -64,6 +48,88 @@ namespace FormModules.Tests
             {
                 Driver.Ui(form.Close);
             }
+        }
+
+        /// <summary>
+        /// Members unticked in the first step by a real click: one with work hours in the project (the cache's project assignment
+        /// rows) is refused with the team's message and stays ticked; one without is missing from the review page.
+        /// </summary>
+        [Fact]
+        public void UntickingAMemberByAClickKeepsOneWithHoursAndDropsOneWithout()
+        {
+            Guid id = Driver.SaveRecord("Projects", ("FileAs", "Staffed project"), ("ProjectName", "Staffed project"));
+            Guid manager = Driver.SaveRecord("Groups", ("FileAs", "Staff manager"), ("GroupName", "Staff manager"), ("IsRole", true), ("IsPM", true));
+            Guid busy = Driver.SaveRecord("Users", ("FileAs", "Busy Teammate"), ("LastName", "Busy Teammate"), ("Active", true), ("IsSystem", false));
+            Guid idle = Driver.SaveRecord("Users", ("FileAs", "Idle Teammate"), ("LastName", "Idle Teammate"), ("Active", true), ("IsSystem", false));
+            Team stored = Team.LoadFromStore(id, Driver.Store);
+            stored.AddMember(Driver.WebStore.UserGuid, "admin", false, true).AddRole(manager, true);
+            stored.AddMember(busy, "Busy Teammate", true);
+            stored.AddMember(idle, "Idle Teammate", true);
+            stored.UpdateStore(Driver.Store);
+            // The cache's project assignments (ProjectAssignmentHelper reads their ItemID): the busy member has work hours there.
+            FormDriver.Cache = (method, args) =>
+            {
+                if (args.FirstOrDefault() as string != "jalsaRenSP_GetProjectAssignments") return null;
+                var assignments = new DataTable { Columns = { { "ItemID", typeof(Guid) } } };
+                if (((object[])args[1])[1].Equals(busy)) assignments.Rows.Add(Guid.NewGuid());
+                return new DataSet { Tables = { assignments } };
+            };
+            IDataItemDetailForm form = Driver.Open("Projects", id);
+            try
+            {
+                EFTeamForm wizard = OpenWizard(form);
+                var grid = Driver.Ui(() => FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid"));
+                var users = Driver.Ui(() => (DataTable)grid.DataSource);
+                foreach (Guid user in new[] { busy, idle })
+                {
+                    var box = Driver.Ui(() =>
+                    {
+                        var view = (DevExpress.XtraGrid.Views.Base.ColumnView)grid.MainView;
+                        var rows = (DataGridView)grid.Controls[0];
+                        var cell = rows.RectangleToScreen(rows.GetCellDisplayRectangle(0, Enumerable.Range(0, view.RowCount).Single(i => (Guid)view.GetDataRow(i)["ItemID"] == user), false));
+                        return cell.Location + new System.Drawing.Size(cell.Width / 2, cell.Height / 2);
+                    });
+                    DataImportTests.Xdotool($"mousemove --sync {box.X} {box.Y} click 1 sleep 0.5");
+                }
+
+                Assert.Contains("Busy Teammate cannot be removed from the team: work hours are recorded for this user.", Driver.Messages);
+                Assert.True(Driver.Ui(() => (bool)users.Select("ItemID = '" + busy + "'").Single()["Selected"]));
+                var review = Driver.Ui(() =>
+                {
+                    FormDriver.Field<Button>(wizard, "btnNext").PerformClick();
+                    FormDriver.Field<Button>(wizard, "btnNext").PerformClick();
+                    return FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepReviewControl>().Single(), "jalsaRenDataGrid").DataSource;
+                });
+                Assert.Equal(new[] { "admin", "Busy Teammate" }, ((System.Collections.Generic.IEnumerable<Team.TeamMember2>)review).Select(member => member.UserName).OrderBy(name => name));
+                Driver.Ui(wizard.Close);
+            }
+            finally
+            {
+                FormDriver.Cache = null;
+                Driver.Ui(form.Close);
+            }
+        }
+
+        /// <summary>The wizard that the form's Edit team button opens. It is modal: the click is posted (Mono keeps a posted call's
+        /// exception, so it is kept here), and the calls after this run inside the wizard's message loop.</summary>
+        private static EFTeamForm OpenWizard(IDataItemDetailForm form)
+        {
+            Exception clickError = null;
+            Driver.Ui(() => ((Control)form).BeginInvoke(new Action(() =>
+            {
+                try { FormDriver.Field<DevExpress.XtraBars.BarItem>(form, "btnUpdateTeam").PerformClick(); }
+                catch (Exception e) { clickError = e; }
+            })));
+            EFTeamForm wizard = null;
+            for (int i = 0; i < 100 && wizard == null && clickError == null; i++)
+            {
+                Thread.Sleep(50);
+                wizard = Driver.Ui(() => Application.OpenForms.OfType<EFTeamForm>().FirstOrDefault());
+            }
+
+            Assert.Null(clickError);
+            Assert.NotNull(wizard);
+            return wizard;
         }
     }
 }
