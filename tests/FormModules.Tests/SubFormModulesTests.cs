@@ -220,5 +220,17 @@ namespace FormModules.Tests
 
             Assert.Equal(0.4m, Convert.ToDecimal(Driver.Load("Tasks", id)["PercentCompleteDecimal"]));
         }
+
+        /// <summary>The company form's Additional discount (a text box with a "###,##0.0# %" mask): the percent typed is saved as its fraction.</summary>
+        [Fact]
+        public void AdditionalDiscountTypedInACompanysFormIsSavedAsItsFraction()
+        {
+            Guid id = Driver.SaveRecord("Companies", ("FileAs", "Alpha Ltd."), ("CompanyName", "Alpha Ltd."));
+            IDataItemDetailForm form = Driver.Open("Companies", id);
+            Driver.Type(form, "AdditionalDiscount", "10");
+            Driver.Press(form, FormDriver.SaveAndClose);
+
+            Assert.Equal(0.1m, Convert.ToDecimal(Driver.Load("Companies", id)["AdditionalDiscount"]));
+        }
     }
 }

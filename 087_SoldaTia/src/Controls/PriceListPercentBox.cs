@@ -8,8 +8,7 @@ namespace SoldaTia.Controls
     {
         public PriceListPercentBox()
         {
-            // The percent sign is only display text; the stored value is the plain number, e.g.
-            // 12.5 is shown as "12.5 %".
+            // The percent sign in a numeric mask scales by 100, so a stored 0.125 shows as 12.5 %.
             this.Properties.Mask.EditMask = "###,##0.0# %";
             this.Properties.Mask.MaskType = MaskType.Numeric;
             this.Properties.Mask.UseMaskAsDisplayFormat = true;

@@ -372,7 +372,7 @@ namespace DevExpress.XtraEditors
             {
                 var clean = new string(text.Where(c => char.IsDigit(c) || c == '-' || c.ToString() == CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator).ToArray());
                 if (clean.Length == 0) return null;
-                return decimal.TryParse(clean, NumberStyles.Number, CultureInfo.CurrentCulture, out var d) ? (object)d : text;
+                return decimal.TryParse(clean, NumberStyles.Number, CultureInfo.CurrentCulture, out var d) ? (object)(p.Mask.EditMask.Contains("%") ? d / 100 : d) : text;
             }
             if (p.Mask.MaskType == MaskType.DateTime || p.Mask.MaskType == MaskType.DateTimeAdvancingCaret)
             {
