@@ -157,14 +157,15 @@ namespace FormModules.Tests
         }
 
         /// <summary>
-        /// A contact whose next step is no date: its New value right-clicked twice opens no editor; clicked, a date typed there at
-        /// ordinary speed with real keys (xdotool's default delay) and Enter: the page's date editor posts it whole, and Try again
-        /// saves both contacts, the corrected one with the typed date.
+        /// Two contacts whose next step is no date: the first's New value right-clicked twice opens no editor; clicked, 12 typed
+        /// and Escape: the cell keeps its value and the dialog stays. A date typed there at ordinary speed with real keys (xdotool's
+        /// default delay), then a click on the second's New value: the date is posted whole and the clicked row is focused; a date
+        /// typed there and Enter, and Try again saves the three contacts, the corrected ones with the typed dates.
         /// </summary>
         [Fact]
         public void InvalidDataPageTakesADateTypedIntoNewValue()
         {
-            var dialog = OpenImport("Contacts", new[] { "FirstName", "LastName", "NextStep" }, new[] { "Cid", "Typeddate", "2027-01-15" }, new[] { "Dee", "Typeddate", "someday" });
+            var dialog = OpenImport("Contacts", new[] { "FirstName", "LastName", "NextStep" }, new[] { "Cid", "Typeddate", "2027-01-15" }, new[] { "Dee", "Typeddate", "someday" }, new[] { "Eve", "Typeddate", "later" });
             try
             {
                 Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ColumnsMappingPage>().FirstOrDefault()?.IsInitialized ?? false), string.Join(" | ", Driver.Messages));
@@ -174,23 +175,30 @@ namespace FormModules.Tests
                     var view = ProcessToInvalidDataPage(dialog, process);
                     // The page laid out, the cell clicked, the date typed and Enter pressed as a user does (real keys, at xdotool's speed).
                     Driver.Ui(Application.DoEvents);
-                    var cell = Driver.Ui(() =>
+                    System.Drawing.Point Cell(int row) => Driver.Ui(() =>
                     {
                         var grid = (DataGridView)view.GridControl.Controls[0];
-                        var bounds = grid.RectangleToScreen(grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["NewValue"]).Index, 0, false));
+                        var bounds = grid.RectangleToScreen(grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["NewValue"]).Index, row, false));
                         return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
                     });
+                    var cell = Cell(0);
                     // Right-clicked twice first (the second on the current cell): no editor opens, as in the real grid.
                     Xdotool($"mousemove --sync {cell.X} {cell.Y} click 3 sleep 0.6 click 3 sleep 0.5");
                     Assert.False(Driver.Ui(() => view.IsEditing));
+                    Xdotool("click 1 type 12");
+                    Xdotool("key Escape sleep 0.5");
+                    Assert.Equal("True  False", Driver.Ui(() => dialog.Visible + " " + view.GetRowCellDisplayText(0, "NewValue") + " " + view.IsEditing));
                     Xdotool("click 1 type 3/15/2027");
+                    Xdotool($"mousemove --sync {Cell(1).X} {Cell(1).Y} click 1 sleep 0.5");
+                    Assert.Equal("1 3/15/2027 12:00:00 AM", Driver.Ui(() => view.FocusedRowHandle + " " + view.GetRowCellDisplayText(0, "NewValue")));
+                    Xdotool("click 1 type 3/16/2027");
                     Xdotool("key Return");
                     Assert.True(SubFormModulesTests.Eventually(() => process.Text == "Try again" && view.ActiveEditor == null), Driver.Ui(() => process.Text + " " + view.ActiveEditor?.Text));
                     Driver.Ui(process.PerformClick);
                     Assert.True(SubFormModulesTests.Eventually(() => AllControls(dialog).OfType<ImportSummaryPage>().Any()), string.Join(" | ", Driver.Messages));
                 }
 
-                Assert.Equal(new[] { "Cid 1/15/2027", "Dee 3/15/2027" }, Driver.WebStore.SearchItems("LastName = 'Typeddate'", "Contacts")
+                Assert.Equal(new[] { "Cid 1/15/2027", "Dee 3/15/2027", "Eve 3/16/2027" }, Driver.WebStore.SearchItems("LastName = 'Typeddate'", "Contacts")
                     .Select(item => item["FirstName"] + " " + (item["NextStep"] as System.DateTime?)?.ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture)).OrderBy(text => text));
             }
             finally

@@ -504,8 +504,16 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnCurrentCellChanged()
         {
             if (rebinding > 0) return;
-            // Leaving the edited cell ends its in-place editor.
-            if (activeEditor != null && (Grid.CurrentCell?.RowIndex != editorRow || Grid.CurrentCell?.OwningColumn != editorColumn.GridCol)) CloseEditor();
+            // Leaving the edited cell ends its in-place editor. The real grid posts the value before it moves the focus (a handler binding the
+            // rows again keeps the edited row), then focuses the cell left to; an editor refusing its value keeps the focus and its row
+            // selected (Mono's grid selects a clicked row after this).
+            if (activeEditor != null && (Grid.CurrentCell?.RowIndex != editorRow || Grid.CurrentCell?.OwningColumn != editorColumn.GridCol))
+            {
+                var to = Grid.CurrentCellAddress;
+                CloseEditor();
+                if (activeEditor != null) { to = new Point(editorColumn.GridCol.Index, editorRow); if (Grid.IsHandleCreated) Grid.BeginInvoke((Action)(() => { FocusedRowHandle = editorRow; activeEditor?.Focus(); })); }
+                if (to.Y >= 0 && to != Grid.CurrentCellAddress) try { Grid.CurrentCell = Grid.Rows[to.Y].Cells[to.X]; } catch (InvalidOperationException) { }
+            }
             int now = FocusedRowHandle;
             if (now != lastFocusedRow)
             {
@@ -554,8 +562,9 @@ namespace DevExpress.XtraGrid.Views.Base
             var edit = CreateInplaceEditor(item, column, rowHandle);
             edit.Bounds = Grid.GetCellDisplayRectangle(column.GridCol.Index, rowHandle, false);
             edit.EditValueChanged += (s, a) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, edit.EditValue));
-            // Enter posts the value and closes the editor, as in the real grid (a memo takes it as a new line).
-            edit.PreviewKeyDown += (s, a) => { if (a.KeyCode == Keys.Enter && !(edit is MemoEdit)) { a.IsInputKey = true; CloseEditor(); } };
+            // Enter posts the value and closes the editor, as in the real grid (a memo takes it as a new line); Escape closes it, the cell
+            // keeping its value.
+            edit.PreviewKeyDown += (s, a) => { if (a.KeyCode == Keys.Enter && !(edit is MemoEdit)) { a.IsInputKey = true; CloseEditor(); } else if (a.KeyCode == Keys.Escape) { a.IsInputKey = true; HideEditor(); } };
             Grid.Controls.Add(edit);
             editorRow = rowHandle; editorColumn = column; activeEditor = edit;
             edit.Focus();
