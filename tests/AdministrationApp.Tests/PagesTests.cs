@@ -190,7 +190,7 @@ namespace AdministrationApp.Tests
 
         /// <summary>
         /// LeadState, converted to an advanced workflow on its page, gets a flow New → Qualified through New flow from existing
-        /// state (the wizard gone through with Next to Finish): the flow is on the server and listed under the diagram.
+        /// state (the wizard gone through with Next to Finish): the flow is on the server and listed under the diagram, and Modify flow opens it.
         /// </summary>
         [Fact]
         public void FlowMadeFromExistingStateIsSavedAndListed()
@@ -216,6 +216,10 @@ namespace AdministrationApp.Tests
             Assert.Equal("Qualified", store.LoadItem(flow.GetGuid("ChildStatusGUID").Value, "EnumValues").GetString("en"));
             var flows = window.Ui(() => (ColumnView)page.Controls.Find("grdStates", true).OfType<GridControl>().Single().MainView);
             Assert.Equal("Qualified", window.Ui(() => flows.GetRowCellValue(flows.LocateByValue("ParentStateName", "New"), "ChildStateName")));
+
+            // Modify flow acts on the flow shown selected, the states grid not clicked.
+            window.Post(Field<DiagramsRibbonControl>(page, "diagramsRibbonControl").ModifyBarButtonItem.PerformClick);
+            window.Ui(window.WaitFor<DiagramWizard>().Close);
         }
 
         /// <summary>The flow wizard's Summary of a flow whose actions all run before the state change lists none after it.</summary>

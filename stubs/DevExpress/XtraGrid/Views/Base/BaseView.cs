@@ -111,7 +111,7 @@ namespace DevExpress.XtraGrid.Views.Base
         protected internal virtual string ViewName => "BaseView";
         public string BaseInfoName => ViewName;
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => lookAndFeel ?? (lookAndFeel = new DevExpress.LookAndFeel.UserLookAndFeel(this));
-        public virtual bool IsFocusedView => gridControl != null && gridControl.MainView == this && gridControl.ContainsFocus;
+        public virtual bool IsFocusedView => gridControl != null && gridControl.FocusedView == this;
         public bool IsLoading => updateCount > 0 || (gridControl?.IsLoading ?? false);
         public bool IsDisposing { get; private set; }
         public bool IsInitialized => gridControl != null && !IsLoading;
