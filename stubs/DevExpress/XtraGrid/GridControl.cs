@@ -175,6 +175,7 @@ namespace DevExpress.XtraGrid
             if (dataSource is ISupportInitializeNotification init && !init.IsInitialized) { init.Initialized -= OnDataSourceChanged; init.Initialized += OnDataSourceChanged; return; }
             object list = dataSource;
             if (list is DataGridView) list = null;
+            if (list is ITypedList && list is IList typed && !(list is IBindingList)) list = new IndexedList(typed);
             var cv = mainView as ColumnView;
             Rebind(() =>
             {
@@ -248,6 +249,33 @@ namespace DevExpress.XtraGrid
 
         /// <summary>The view under the given client point (this stand-in has one view on screen).</summary>
         public BaseView GetViewAt(Point pt) => MainView;
+
+        /// <summary>A typed list that is no binding list (the core's virtual lists: a row is its index, and they give no enumerator) read
+        /// by index, as the real grid reads every list; Mono's BindingSource enumerates a list for its item type.</summary>
+        internal sealed class IndexedList : IList, ITypedList
+        {
+            readonly IList list;
+            readonly ITypedList typed;
+            /// <param name="typed">The list whose fields the rows have: a filtered/sorted copy of a typed list's rows keeps its fields.</param>
+            public IndexedList(IList list, ITypedList typed = null) { this.list = list; this.typed = typed ?? (ITypedList)list; }
+            public object this[int index] { get => list[index]; set => list[index] = value; }
+            public int Count => list.Count;
+            public bool IsReadOnly => list.IsReadOnly;
+            public bool IsFixedSize => true;
+            public object SyncRoot => list.SyncRoot;
+            public bool IsSynchronized => list.IsSynchronized;
+            public IEnumerator GetEnumerator() { for (int i = 0; i < list.Count; i++) yield return list[i]; }
+            public int IndexOf(object value) { for (int i = 0; i < list.Count; i++) if (Equals(list[i], value)) return i; return -1; }
+            public bool Contains(object value) => IndexOf(value) >= 0;
+            public void CopyTo(Array array, int index) { foreach (var item in this) array.SetValue(item, index++); }
+            public int Add(object value) => list.Add(value);
+            public void Clear() => list.Clear();
+            public void Insert(int index, object value) => list.Insert(index, value);
+            public void Remove(object value) => list.Remove(value);
+            public void RemoveAt(int index) => list.RemoveAt(index);
+            public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) => typed.GetItemProperties(listAccessors);
+            public string GetListName(PropertyDescriptor[] listAccessors) => typed.GetListName(listAccessors);
+        }
 
         /// <summary>A list's fields are those of its item type (a typed list's indexer), as the real grid takes them; Mono's
         /// BindingSource takes the first item's own type, whose properties fail on items of another type derived from the same.</summary>

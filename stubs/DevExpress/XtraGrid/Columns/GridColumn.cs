@@ -116,7 +116,8 @@ namespace DevExpress.XtraGrid.Columns
         [DevExpress.Utils.Serializing.XtraSerializableProperty]
         public int VisibleIndex { get => visible ? visibleIndex : -1; set { visibleIndex = value; visible = value >= 0; Changed(); } }
         public int AbsoluteIndex => Collection?.IndexOf(this) ?? -1;
-        public int ColumnHandle => AbsoluteIndex;
+        /// <summary>The index of the column's field among the bound list's fields (-1 for none), as the real grid's data controller numbers them.</summary>
+        public int ColumnHandle { get { var pd = View?.GetProperty(fieldName); return pd == null ? -1 : View.GridControl.Binding.GetItemProperties(null).IndexOf(pd); } }
         [DevExpress.Utils.Serializing.XtraSerializableProperty]
         public int Width { get => width; set { width = value; if (GridCol != null) GridCol.Width = Math.Max(value, 2); } }
         public int VisibleWidth => Visible ? Width : 0;

@@ -254,6 +254,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 bool desc = s.SortOrder == ColumnSortOrder.Descending;
                 ordered = ordered == null ? (desc ? items.OrderByDescending(key, cmp) : items.OrderBy(key, cmp)) : (desc ? ordered.ThenByDescending(key, cmp) : ordered.ThenBy(key, cmp));
             }
+            if (source is GridControl.IndexedList) return new GridControl.IndexedList(((IEnumerable<object>)ordered ?? items).ToList(), (ITypedList)source);
             var result = (IList)Activator.CreateInstance(typeof(BindingList<>).MakeGenericType(ListBindingHelper.GetListItemType(source)));
             foreach (var it in (IEnumerable<object>)ordered ?? items) result.Add(it);
             return result;
@@ -368,6 +369,10 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 var pd = GetProperty(column.FieldName);
                 if (pd == null) return;
+                // A number goes into a field of another number type as that type (a spin editor's decimal into a whole-number field), as
+                // the real grid's data controller converts it.
+                var type = Nullable.GetUnderlyingType(pd.PropertyType) ?? pd.PropertyType;
+                if (value is IConvertible && (type.IsPrimitive || type == typeof(decimal)) && !type.IsInstanceOfType(value)) value = Convert.ChangeType(value, type, CultureInfo.CurrentCulture);
                 pd.SetValue(row, value ?? (pd.PropertyType.IsValueType && Nullable.GetUnderlyingType(pd.PropertyType) == null ? Activator.CreateInstance(pd.PropertyType) : null));
             }
             // The value as the row holds it (a DataRow holds a null as DBNull).
@@ -637,7 +642,12 @@ namespace DevExpress.XtraGrid.Views.Base
             RowUpdated?.Invoke(this, new RowObjectEventArgs(e.RowIndex, ve.Row));
         }
         internal virtual void OnGridMouseDown(MouseEventArgs e) => RaiseMouseDown(e);
-        internal virtual void OnGridMouseUp(MouseEventArgs e) => RaiseMouseUp(e);
+        /// <summary>A view that shows editors on mouse up asks for the clicked cell's editor then, as the real grid does.</summary>
+        internal virtual void OnGridMouseUp(MouseEventArgs e)
+        {
+            RaiseMouseUp(e);
+            if (e.Button == MouseButtons.Left && OptionsBehavior.EditorShowMode == EditorShowMode.MouseUp && !IsEditing && Grid?.HitTest(e.X, e.Y).Type == DataGridViewHitTestType.Cell) ShowEditor();
+        }
 
         internal virtual void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
