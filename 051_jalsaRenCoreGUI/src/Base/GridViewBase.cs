@@ -2674,6 +2674,7 @@ namespace jalsaRen.Core.GUI.Base
 				case ColumnType.Numeric:
 				case ColumnType.PhoneWithoutResolution:
 				case ColumnType.CustomAdditionalField:
+				case ColumnType.RelationProperty:
 				case ColumnType.TimeSpan:
 					return columnsBuilder.CreateGridColumn(column, visibleIndex + 1);
 				case ColumnType.MemoBox:
