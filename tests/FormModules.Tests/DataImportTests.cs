@@ -201,7 +201,7 @@ namespace FormModules.Tests
 
         /// <summary>Real keys and clicks, as a user gives them. The wait is bounded; the asserts after each call tell whether it did
         /// its part.</summary>
-        private static void Xdotool(string arguments)
+        internal static void Xdotool(string arguments)
         {
             using (var xdotool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
             {
