@@ -5,7 +5,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using EFTeam;
+using jalsaRen.Core.GUI.Extensions;
 using jalsaRen.Core.GUI.Interfaces;
+using jalsaRen.Core.GUI.SmartControls;
 using Xunit;
 
 namespace FormModules.Tests
@@ -18,7 +20,7 @@ namespace FormModules.Tests
         /// <summary>
         /// The Projects form's Edit team button asks the form manager for the team module's wizard; a user ticked
         /// in its first step, given the project manager's role in the second and finished becomes a member of the
-        /// project's team in the store.
+        /// project's team in the store, and the project's form lists it on its Team tab.
         /// </summary>
         [Fact]
         public void EditTeamOfAProjectOpensTheTeamWizardWhoseFinishAddsTheMember()
@@ -43,6 +45,23 @@ namespace FormModules.Tests
                 Team team = Team.LoadFromStore(id, Driver.Store);
                 Assert.True(team.IsMember(Driver.WebStore.UserGuid), string.Join(" | ", Driver.Messages));
                 Assert.Equal(Driver.WebStore.UserGuid, team.ProjectManager.UserGuid);
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+
+            // The project's form shows the team on its Team tab (EFTeam's grid, the rows the module gives).
+            form = Driver.Open("Projects", id);
+            try
+            {
+                var rows = Driver.Ui(() =>
+                {
+                    var page = form.Controls.All(c => c is jalsaRenGridTabPage p && p.Relation.TableName == "TeamRoles").Cast<jalsaRenGridTabPage>().Single();
+                    page.DisplayData(false);
+                    return (DataView)FormDriver.Field<DevExpress.XtraGrid.GridControl>(FormDriver.Field<object>(page, "dataGrid"), "dataGrid").DataSource;
+                });
+                Assert.Equal("Project manager", rows.Cast<DataRowView>().Single()["Position"]);
             }
             finally
             {
