@@ -178,8 +178,7 @@ namespace FormModules.Tests
                     System.Drawing.Point Cell(int row) => Driver.Ui(() =>
                     {
                         var grid = (DataGridView)view.GridControl.Controls[0];
-                        var bounds = grid.RectangleToScreen(grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["NewValue"]).Index, row, false));
-                        return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
+                        return CellOnScreen(grid, grid.Columns.Cast<DataGridViewColumn>().Single(column => column.Tag == view.Columns["NewValue"]).Index, row);
                     });
                     var cell = Cell(0);
                     // Right-clicked twice first (the second on the current cell): no editor opens, as in the real grid.
@@ -205,6 +204,13 @@ namespace FormModules.Tests
             {
                 Driver.Ui(dialog.Close);
             }
+        }
+
+        /// <summary>The middle of a grid cell on the screen, where a real click lands (on the forms' thread).</summary>
+        internal static System.Drawing.Point CellOnScreen(DataGridView grid, int column, int row)
+        {
+            var bounds = grid.RectangleToScreen(grid.GetCellDisplayRectangle(column, row, false));
+            return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
         }
 
         /// <summary>Real keys and clicks, as a user gives them. The wait is bounded; the asserts after each call tell whether it did

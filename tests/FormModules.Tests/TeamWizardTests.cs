@@ -105,8 +105,7 @@ namespace FormModules.Tests
                     {
                         var view = (DevExpress.XtraGrid.Views.Base.ColumnView)grid.MainView;
                         var rows = (DataGridView)grid.Controls[0];
-                        var cell = rows.RectangleToScreen(rows.GetCellDisplayRectangle(0, Enumerable.Range(0, view.RowCount).Single(i => (Guid)view.GetDataRow(i)["ItemID"] == user), false));
-                        return cell.Location + new System.Drawing.Size(cell.Width / 2, cell.Height / 2);
+                        return DataImportTests.CellOnScreen(rows, 0, Enumerable.Range(0, view.RowCount).Single(i => (Guid)view.GetDataRow(i)["ItemID"] == user));
                     });
                     DataImportTests.Xdotool($"mousemove --sync {box.X} {box.Y} click 1 sleep 0.5");
                 }

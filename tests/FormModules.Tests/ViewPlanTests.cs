@@ -46,8 +46,7 @@ namespace FormModules.Tests
                 var cell = Driver.Ui(() =>
                 {
                     var dataGrid = (DataGridView)grid.GridControl.Controls[0];
-                    var bounds = dataGrid.RectangleToScreen(dataGrid.GetCellDisplayRectangle(dataGrid.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == cells.First(IsWeek)).Index, 0, false));
-                    return bounds.Location + new System.Drawing.Size(bounds.Width / 2, bounds.Height / 2);
+                    return DataImportTests.CellOnScreen(dataGrid, dataGrid.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == cells.First(IsWeek)).Index, 0);
                 });
                 DataImportTests.Xdotool($"mousemove --sync {cell.X} {cell.Y} click 1 sleep 0.5 type {hours}");
                 DataImportTests.Xdotool("key Return");
