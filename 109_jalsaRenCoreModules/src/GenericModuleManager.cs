@@ -105,6 +105,14 @@ namespace jalsaRen.Core.Modules
                         }
                     }
                 }
+                foreach (var tableModule in TableNameToModuleNameMapping.COLLECTION)
+                {
+                    // A module whose file has no prefix (ZalteVel.dll, SoldaTia.dll, ...) is loaded as its table's module.
+                    if (tableModule.Value == moduleName && !modulesByModuleName.ContainsKey(moduleName))
+                    {
+                        GetAssemblyByFolderName(tableModule.Key);
+                    }
+                }
                 // Throws when no assembly path matched the name or the loaded module reports a
                 // different Name.
                 if (!modulesByModuleName.ContainsKey(moduleName))

@@ -95,6 +95,8 @@ namespace FormModules.Tests
                 // An exception in the message loop would show WinForms' dialog and stop the run: it is kept and thrown by the next call.
                 Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
                 Application.ThreadException += (s, e) => errors.Enqueue(e.Exception);
+                formsThread = Thread.CurrentThread;
+                Application.Idle += (s, e) => KeepMessageLoop();
                 created = new Control();
                 created.CreateControl();
                 ready.Set();
@@ -109,6 +111,23 @@ namespace FormModules.Tests
             // lazily made BasicModuleManager) is dropped so that the form manager takes its place.
             typeof(jalsaRen.Core.Modules.ModuleManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Manager = Ui(() => new AddinFormManager(AppDomain.CurrentDomain.BaseDirectory, Store));
+        }
+
+        private static Thread formsThread;
+
+        /// <summary>
+        /// Mono takes the end of a modal dialog's loop (a progress dialog's, say) for the end of the thread's message loop, and
+        /// Application.MessageLoop, which the hub's grid asks, stays false: on the forms' thread, when it idles or calls the store
+        /// (a form loading its record), the loop that goes on is marked as running again, as .NET has it.
+        /// </summary>
+        private static void KeepMessageLoop()
+        {
+            Type mwfThread = typeof(Application).GetNestedType("MWFThread", BindingFlags.NonPublic);
+            if (Thread.CurrentThread == formsThread)
+            {
+                mwfThread.GetProperty("MessageLoop", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                    .SetValue(mwfThread.GetProperty("Current", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null), true);
+            }
         }
 
         /// <summary>Runs <paramref name="action"/> on the forms' thread; its exception (or one the message loop met) is thrown here. The
@@ -265,6 +284,7 @@ namespace FormModules.Tests
                     return EnterpriseServicesHelper.CreateConstructionReturnMessage(construction, (MarshalByRefObject)GetTransparentProxy());
                 }
 
+                KeepMessageLoop();
                 var call = (IMethodCallMessage)msg;
                 var method = (MethodInfo)call.MethodBase;
                 object result;
@@ -272,6 +292,12 @@ namespace FormModules.Tests
                 if (call.ArgCount > 0 && call.Args[0] is string name && name.StartsWith("jalsaRenSPLocal_"))
                 {
                     // The cache's own procedures (SQL Server) are not on the server: a fresh record has no rows there.
+                    forward = null;
+                }
+
+                if (call.ArgCount > 1 && call.Args[1] is string view && view.StartsWith("vw_"))
+                {
+                    // Nor are its views (vw_ProjectLead, ...): an empty cache counts and finds no rows in them.
                     forward = null;
                 }
 
