@@ -352,7 +352,7 @@ namespace FormModules.Tests
                     {
                         // A query written for the cache (T-SQL): an empty cache answers with the selected columns and no rows.
                         var table = ((DataSet)result).Tables.Add();
-                        foreach (Match column in Regex.Matches(query.Substring(0, query.IndexOf(" FROM ")), @"(?:^SELECT| AS|,) \[?(\w+)\]?(?=,|$)"))
+                        foreach (Match column in Regex.Matches(query.Substring(0, query.IndexOf(" FROM ")), @"(?:^SELECT| AS|,) (?:\[?\w+\]?\.)?\[?(\w+)\]?(?=,|$)"))
                         {
                             table.Columns.Add(table.Columns.Contains(column.Groups[1].Value) ? null : column.Groups[1].Value);
                         }

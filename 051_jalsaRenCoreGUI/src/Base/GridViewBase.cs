@@ -2676,6 +2676,7 @@ namespace jalsaRen.Core.GUI.Base
 				case ColumnType.CustomAdditionalField:
 				case ColumnType.RelationProperty:
 				case ColumnType.TimeSpan:
+				case ColumnType.ctFileSizeBox:
 					return columnsBuilder.CreateGridColumn(column, visibleIndex + 1);
 				case ColumnType.MemoBox:
 					return columnsBuilder.CreateMemoBoxGridColumn(column, visibleIndex + 1);
@@ -2683,6 +2684,7 @@ namespace jalsaRen.Core.GUI.Base
 				case ColumnType.DateTime:
 				case ColumnType.DisplayDate:
 				case ColumnType.DateWithoutBoundaries:
+				case ColumnType.Time:
 					return columnsBuilder.CreateDateTimeGridColumn(column, visibleIndex + 1);
 				case ColumnType.DateTimeOffset:
 					return columnsBuilder.CreateDateTimeOffsetGridColumn(column, visibleIndex + 1);
