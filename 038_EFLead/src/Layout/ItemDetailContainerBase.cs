@@ -780,7 +780,7 @@ namespace EFLead.Layout
             // 
             dtpReceiveDate.EditValue = null;
             dtpReceiveDate.Field = "ReceiveDate";
-            dtpReceiveDate.InitValue = DateTimePickerInitValueType.CurrentTime;
+            dtpReceiveDate.InitValue = DateTimePickerInitValueType.CurrentDate;
             dtpReceiveDate.Location = new System.Drawing.Point(250, 59);
             dtpReceiveDate.MinimumSize = new System.Drawing.Size(80, 20);
             dtpReceiveDate.Name = "dtpReceiveDate";
