@@ -119,7 +119,15 @@ namespace DevExpress.XtraGrid.Views.Base
         public object DataSource => gridControl?.DataSource;
         public DevExpress.Data.BaseGridController DataController => dataController ?? (dataController = CreateDataController());
         DevExpress.Data.BaseGridController dataController;
-        protected virtual DevExpress.Data.BaseGridController CreateDataController() => new DevExpress.Data.CurrencyDataController();
+        protected virtual DevExpress.Data.BaseGridController CreateDataController() => GridControl?.DataSource is DevExpress.Xpo.XPInstantFeedbackSource
+            ? new DevExpress.Data.AsyncServerModeDataController() : (DevExpress.Data.BaseGridController)new DevExpress.Data.CurrencyDataController();
+        /// <summary>As the real view, a view bound to a server-mode source (XPO's instant feedback) has a server-mode controller over it.</summary>
+        internal void OnGridDataSourceChanged()
+        {
+            bool serverMode = GridControl?.DataSource is DevExpress.Xpo.XPInstantFeedbackSource;
+            if (DataController.IsServerMode != serverMode) dataController = null;
+            if (serverMode) DataController.DataSource = GridControl.DataSource;
+        }
         internal DataGridView Grid => gridControl?.Grid;
 
         public event EventHandler Click, DoubleClick, Layout, DataSourceChanged;
@@ -164,7 +172,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual object GetRow(int rowHandle) => null;
         public virtual int FocusedRowHandle { get => GridControl.InvalidRowHandle; set { } }
         public virtual int GetDataSourceRowIndex(int rowHandle) => -1;
-        public bool IsServerMode => false;
+        public bool IsServerMode => DataController.IsServerMode;
         public virtual bool PostEditor() => true;
         public event EventHandler RowCountChanged;
         protected void RaiseRowCountChanged() => RowCountChanged?.Invoke(this, EventArgs.Empty);

@@ -147,7 +147,13 @@ namespace DevExpress.XtraGrid.Views.Base
             dgv.ResumeLayout();
         }
         protected virtual void ApplyViewOptions(DataGridView dgv) { }
-        internal void OnDataSourceBound() { RaiseDataSourceChanged(); DataSourceChanged?.Invoke(this, EventArgs.Empty); RaiseLoaded(); RaiseRowCountChanged(); }
+        internal void OnDataSourceBound()
+        {
+            OnGridDataSourceChanged();
+            // A server-mode source loads its rows in the background in the real grid, which tells of the load's end afterwards.
+            if (IsServerMode && GridControl.IsHandleCreated) GridControl.BeginInvoke(new Action(() => AsyncCompleted?.Invoke(this, EventArgs.Empty)));
+            RaiseDataSourceChanged(); DataSourceChanged?.Invoke(this, EventArgs.Empty); RaiseLoaded(); RaiseRowCountChanged();
+        }
 
         // ---- filter and sort through the BindingSource ----
         [DevExpress.Utils.Serializing.XtraSerializableProperty]
