@@ -90,8 +90,9 @@ namespace jalsaRenServer
         /// <summary>
         /// The rows a folder is read from. A relation is stored once (UnifiedRelations, Relation.CreateOutlookItems); the
         /// read-only view Relations (and the older ObjectRelations) lists it from both sides, as RelationsManager reads it
-        /// (two parts of one RelationDataGUID): the second part with the items and object types swapped, a parent-to-child
-        /// relation as child-to-parent.
+        /// (two parts of one RelationDataGUID): the second part with the items and object types swapped. A parent-to-child
+        /// relation is stored parent first (Relation.CreateOutlookItems); the view lists it as its readers take it
+        /// (Relation.RemoveRelation, RelationBasedDataGridHelper, CreateRelationCopy): parent-to-child from the child's side.
         /// </summary>
         private DataTable View(string folderName)
         {
@@ -108,7 +109,7 @@ namespace jalsaRenServer
                     mirror[side + "2"] = row[side + "1"];
                 }
                 if (Equals(row["Direction"], (int)RelationDirection.ParentToChild))
-                    mirror["Direction"] = (int)RelationDirection.ChildToParent;
+                    view.Rows[table.Rows.IndexOf(row)]["Direction"] = (int)RelationDirection.ChildToParent;
             }
             return view;
         }

@@ -151,6 +151,21 @@ namespace jalsaRen.Core.GUI.Grid
 			return IsDeleteMenuItemEnabled() && base.IsDeleteMenuItemEnabled(folderName);
 		}
 
+		protected override void NewMenuItemClick(object sender, System.EventArgs e)
+		{
+			RelationGridParent.OnLinkWithNew(this, new LinkEventArgs(RelationGridParent, Relation.TableName, Relation.AddNewRelationRelationType, Relation.Filter));
+		}
+
+		protected override void ExistingMenuItemClick(object sender, System.EventArgs e)
+		{
+			RelationGridParent.OnLinkWithExisting(this, new LinkEventArgs(RelationGridParent, Relation.TableName, Relation.AddExistRelationRelationType, Relation.Filter));
+		}
+
+		protected override void RemoveMenuItemClick(object sender, System.EventArgs e)
+		{
+			DeleteSelectedItems();
+		}
+
 		#region Context menu
 
 		public override DXMenuItem CreateExistingMenuItem() => new DXMenuItem(GetCaption("MI_AddExistLink"));
