@@ -37,10 +37,9 @@ namespace FormModules.Tests
             ApplicationSettings.DatabaseConnectionString = "Data Source=cache";
             new jalsaRen.Core.Data.GlobalSettingsManager(Driver.Store).EnableExtendedTasksFunctionality = true;
             // The add-in takes the grid's commands on its thread (Outlook's, in Outlook), as its remoting entry gives them.
-            jalsaRen.Core.Remoting.NotifyCommandDelegate addin = (command, parameters) =>
-                Driver.Ui(() => Application.OpenForms[0].BeginInvoke(new Action(() => Driver.Manager.ExecuteFormCommand(command, parameters))));
-            jalsaRen.Core.Remoting.FormManager.NotifyCommand += addin;
             Form shown = null;
+            jalsaRen.Core.Remoting.NotifyCommandDelegate addin = (command, parameters) => shown.BeginInvoke(new Action(() => Driver.Manager.ExecuteFormCommand(command, parameters)));
+            jalsaRen.Core.Remoting.FormManager.NotifyCommand += addin;
             IDataItemDetailForm form = null;
             try
             {
@@ -59,7 +58,7 @@ namespace FormModules.Tests
 
                 // Add new link: the work report's form, saved, is on the server with its relation to the task.
                 Driver.Ui(() => Link("Add new link").GenerateClickEvent());
-                Assert.True(SubFormModulesTests.Eventually(() => (form = Application.OpenForms.OfType<IDataItemDetailForm>().FirstOrDefault()) != null), string.Join(" | ", Driver.Messages));
+                Assert.True(SubFormModulesTests.Eventually(() => (form = Application.OpenForms.OfType<IDataItemDetailForm>().FirstOrDefault(f => f.FolderName == "WorkReports")) != null), string.Join(" | ", Driver.Messages));
                 Driver.Type(form, "Subject", "New report");
                 Driver.Ui(() => ((jalsaRenDateTimePicker)form.Controls.All(c => c is jalsaRenDateTimePicker f && f.Field == "ToTime").Single()).EditValue = DateTime.Today.AddHours(23.5));
                 Driver.Press(form, FormDriver.SaveAndClose);
@@ -102,7 +101,7 @@ namespace FormModules.Tests
                 jalsaRen.Core.Remoting.FormManager.NotifyCommand -= addin;
                 ApplicationSettings.DatabaseConnectionString = "";
                 key[0] = 0;
-                Driver.Ui(() => { shown?.Close(); form?.Close(); });
+                Driver.Ui(() => { Application.OpenForms.OfType<jalsaRenBrowseDialog>().ToList().ForEach(d => d.Close()); shown?.Close(); form?.Close(); });
             }
         }
 
