@@ -37,6 +37,14 @@ namespace FormModules.Tests
         public void TheModuleFormOfATableOpensWithTheRecordsValue(string table, string field, string formType)
         {
             Guid id = Driver.SaveRecord(table, ("FileAs", "Record of " + table), (field, "Shown in " + table));
+            if (table == "WorkReports")
+            {
+                // A work report has its date and times (its validation reads them when the form saves it).
+                var report = Driver.Load(table, id);
+                report["Date"] = report["FromTime"] = DateTime.Today.AddHours(8);
+                report["ToTime"] = DateTime.Today.AddHours(9);
+                Driver.WebStore.SaveItem(report);
+            }
             // Tasks open in the module's form (not Outlook's) with the extended task functionality.
             new GlobalSettingsManager(Driver.Store).EnableExtendedTasksFunctionality = true;
 
