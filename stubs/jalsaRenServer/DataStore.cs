@@ -100,8 +100,9 @@ namespace jalsaRenServer
             if (table.TableName != "Relations" || Regex.IsMatch(folderName, @"UnifiedRelations\W*$", RegexOptions.IgnoreCase))
                 return table;
             var view = table.Copy();
-            foreach (DataRow row in table.Rows)
+            for (int i = 0; i < table.Rows.Count; i++)
             {
+                var row = table.Rows[i];
                 var mirror = view.Rows.Add(row.ItemArray);
                 foreach (var side in new[] { "ItemGUID", "ObjectTypeID" })
                 {
@@ -109,7 +110,7 @@ namespace jalsaRenServer
                     mirror[side + "2"] = row[side + "1"];
                 }
                 if (Equals(row["Direction"], (int)RelationDirection.ParentToChild))
-                    view.Rows[table.Rows.IndexOf(row)]["Direction"] = (int)RelationDirection.ChildToParent;
+                    view.Rows[i]["Direction"] = (int)RelationDirection.ChildToParent;
             }
             return view;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Extensions;
@@ -36,15 +37,14 @@ namespace FormModules.Tests
         [InlineData("Carts", "FileAs", "ZalteVel.ZalteVelForm")]
         public void TheModuleFormOfATableOpensWithTheRecordsValue(string table, string field, string formType)
         {
-            Guid id = Driver.SaveRecord(table, ("FileAs", "Record of " + table), (field, "Shown in " + table));
+            var values = new List<(string, object)> { ("FileAs", "Record of " + table), (field, "Shown in " + table) };
             if (table == "WorkReports")
             {
                 // A work report has its date and times (its validation reads them when the form saves it).
-                var report = Driver.Load(table, id);
-                report["Date"] = report["FromTime"] = DateTime.Today.AddHours(8);
-                report["ToTime"] = DateTime.Today.AddHours(9);
-                Driver.WebStore.SaveItem(report);
+                values.AddRange(new (string, object)[] { ("Date", DateTime.Today.AddHours(8)), ("FromTime", DateTime.Today.AddHours(8)), ("ToTime", DateTime.Today.AddHours(9)) });
             }
+
+            Guid id = Driver.SaveRecord(table, values.ToArray());
             // Tasks open in the module's form (not Outlook's) with the extended task functionality.
             new GlobalSettingsManager(Driver.Store).EnableExtendedTasksFunctionality = true;
 

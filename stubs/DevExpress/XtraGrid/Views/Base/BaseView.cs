@@ -119,14 +119,14 @@ namespace DevExpress.XtraGrid.Views.Base
         public object DataSource => gridControl?.DataSource;
         public DevExpress.Data.BaseGridController DataController => dataController ?? (dataController = CreateDataController());
         DevExpress.Data.BaseGridController dataController;
-        protected virtual DevExpress.Data.BaseGridController CreateDataController() => GridControl?.DataSource is DevExpress.Xpo.XPInstantFeedbackSource
+        protected virtual DevExpress.Data.BaseGridController CreateDataController() => IsServerModeSource
             ? new DevExpress.Data.AsyncServerModeDataController() : (DevExpress.Data.BaseGridController)new DevExpress.Data.CurrencyDataController();
         /// <summary>As the real view, a view bound to a server-mode source (XPO's instant feedback) has a server-mode controller over it.</summary>
+        bool IsServerModeSource => GridControl?.DataSource is DevExpress.Xpo.XPInstantFeedbackSource;
         internal void OnGridDataSourceChanged()
         {
-            bool serverMode = GridControl?.DataSource is DevExpress.Xpo.XPInstantFeedbackSource;
-            if (DataController.IsServerMode != serverMode) dataController = null;
-            if (serverMode) DataController.DataSource = GridControl.DataSource;
+            if (DataController.IsServerMode != IsServerModeSource) dataController = null;
+            if (IsServerModeSource) DataController.DataSource = GridControl.DataSource;
         }
         internal DataGridView Grid => gridControl?.Grid;
 
