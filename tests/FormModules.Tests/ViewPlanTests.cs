@@ -35,11 +35,12 @@ namespace FormModules.Tests
         }
 
         /// <summary>Hours typed into the current week's cell of a user's row with real keys (a click, the digits, Enter) are saved on the
-        /// server: a project assignment of the resource plan, a work commitment of the work-commitment plan.</summary>
+        /// server: a project assignment of the resource plan, a work commitment of the work-commitment plan; hours typed over them
+        /// replace them in that one row.</summary>
         [Theory]
-        [InlineData("Projects", "8", "ProjectAssignments", "AssignmentHours")]
-        [InlineData("Users", "40", "WorkCommitments", "WorkCommitment")]
-        public void HoursTypedIntoAWeekCellAreSavedOnTheServer(string folder, string hours, string table, string field)
+        [InlineData("Projects", "8", "6", "ProjectAssignments", "AssignmentHours")]
+        [InlineData("Users", "40", "30", "WorkCommitments", "WorkCommitment")]
+        public void HoursTypedIntoAWeekCellAreSavedOnTheServer(string folder, string first, string hours, string table, string field)
         {
             Open(folder, "view=plan", (grid, cells) =>
             {
@@ -48,10 +49,14 @@ namespace FormModules.Tests
                     var dataGrid = (DataGridView)grid.GridControl.Controls[0];
                     return DataImportTests.CellOnScreen(dataGrid, dataGrid.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == cells.First(IsWeek)).Index, 0);
                 });
-                DataImportTests.Xdotool($"mousemove --sync {cell.X} {cell.Y} click 1 sleep 0.5 type {hours}");
-                DataImportTests.Xdotool("key Return");
-                Assert.True(SubFormModulesTests.Eventually(() => $"{grid.GetRowCellValue(0, cells.First(IsWeek))}" == hours));
+                foreach (var typed in new[] { first, hours })
+                {
+                    DataImportTests.Xdotool($"mousemove --sync {cell.X} {cell.Y} click 1 sleep 0.5 type {typed}");
+                    DataImportTests.Xdotool("key Return");
+                    Assert.True(SubFormModulesTests.Eventually(() => $"{grid.GetRowCellValue(0, cells.First(IsWeek))}" == typed));
+                }
             });
+            Assert.Empty(Driver.WebStore.SearchItems($"{field} = {first}", table));
             var saved = Driver.WebStore.SearchItems($"{field} = {hours}", table).Single();
             Assert.Equal(new jalsaRen.Core.GUI.Helpers.WeekYearHelper().GetCurrentWeek() + " " + DateTime.Now.Year, saved["WeekNumber"] + " " + saved["Year"]);
             Assert.Contains(Driver.WebStore.SearchItems($"ItemGUID1 = '{saved.ItemGuid}'", "Relations"), relation => (Guid)relation["ItemGUID2"] == user);

@@ -727,10 +727,10 @@ namespace jalsaRen.Core.GUI.Grid
             repositoryItemSpinEdit.MinValue = hours;
 
             // A new workload (null) is checked against create permission on the folder; an
-            // existing one is checked with a CreateItem request on the workload itself.
+            // existing one is checked for edit permission on the workload itself.
             return workload == null
                 ? this.PermissionsManager.CanCreateItemsInModule(folder)
-                : this.PermissionsManager.RequestModulePermission(ModulePermission.mpCreate, workload);
+                : this.PermissionsManager.RequestModulePermission(ModulePermission.mpEdit, workload);
         }
 
         protected string CreateToolTipAbsences(IEnumerable<ViewPlan.Absence> absences)
