@@ -169,7 +169,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
     public class ColumnHeaderCustomDrawEventArgs : CustomDrawObjectEventArgs
     {
-        public ColumnHeaderCustomDrawEventArgs(GraphicsCache cache, GridColumn column, DevExpress.XtraGrid.Drawing.GridColumnInfoArgs info) : base(cache, null, info, info?.Appearance) { Column = column; }
+        public ColumnHeaderCustomDrawEventArgs(GraphicsCache cache, GridColumn column, ObjectPainter painter, DevExpress.XtraGrid.Drawing.GridColumnInfoArgs info) : base(cache, painter, info, info?.Appearance) { Column = column; }
         public GridColumn Column { get; }
         public new DevExpress.XtraGrid.Drawing.GridColumnInfoArgs Info => (DevExpress.XtraGrid.Drawing.GridColumnInfoArgs)base.Info;
     }
@@ -306,6 +306,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             dgv.CellBorderStyle = vert ? (horz ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.SingleVertical)
                 : (horz ? DataGridViewCellBorderStyle.SingleHorizontal : DataGridViewCellBorderStyle.None);
             if (rowHeight > 0) dgv.RowTemplate.Height = rowHeight;
+            if (columnPanelRowHeight > 0) ColumnPanelRowHeight = columnPanelRowHeight;
             if (Appearance.Row.Options.UseFont) dgv.DefaultCellStyle.Font = Appearance.Row.Font;
             if (Appearance.HeaderPanel.Options.UseFont) dgv.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
             if (Appearance.Row.Options.UseBackColor) dgv.DefaultCellStyle.BackColor = Appearance.Row.BackColor;
@@ -327,7 +328,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var cache = new GraphicsCache(e.Graphics);
                 var info = new DevExpress.XtraGrid.Drawing.GridColumnInfoArgs(cache) { Column = c, Caption = c.GetCaption(), Bounds = e.CellBounds };
                 info.Appearance.Assign(c.AppearanceHeader);
-                var args = new ColumnHeaderCustomDrawEventArgs(cache, c, info);
+                var args = new ColumnHeaderCustomDrawEventArgs(cache, c, GetViewInfo().Painter.ElementsPainter.Column, info);
                 CustomDrawColumnHeader(this, args);
                 e.Handled = args.Handled;
                 return;

@@ -172,7 +172,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     }
     public class GridElementsPainter
     {
-        public DevExpress.Utils.Drawing.ObjectPainter Column { get; } = new DevExpress.Utils.Drawing.ObjectPainter();
+        public DevExpress.Utils.Drawing.ObjectPainter Column { get; } = new GridColumnHeaderPainter();
     }
 }
 
@@ -206,5 +206,17 @@ namespace DevExpress.XtraGrid.Drawing
         public DevExpress.Utils.Drawing.GraphicsCache Cache { get; set; }
         public DevExpress.Utils.Drawing.DrawElementInfoCollection InnerElements { get; } = new DevExpress.Utils.Drawing.DrawElementInfoCollection();
         public DevExpress.Data.ColumnSortOrder SortOrder => Column?.SortOrder ?? DevExpress.Data.ColumnSortOrder.None;
+    }
+
+    /// <summary>Paints a column header: its background, border and caption (its lines within the bounds, as its appearance aligns them).</summary>
+    public class GridColumnHeaderPainter : DevExpress.Utils.Drawing.ObjectPainter
+    {
+        public override void DrawObject(DevExpress.Utils.Drawing.ObjectInfoArgs e)
+        {
+            var info = (GridColumnInfoArgs)e;
+            info.Appearance.DrawBackground(info.Cache, info.Bounds);
+            using (var pen = new Pen(info.Appearance.GetBorderColor())) info.Cache.DrawRectangle(pen, new Rectangle(info.Bounds.X, info.Bounds.Y, info.Bounds.Width - 1, info.Bounds.Height - 1));
+            info.Appearance.DrawString(info.Cache, info.Caption, info.Bounds);
+        }
     }
 }
