@@ -221,16 +221,21 @@ namespace FormModules.Tests
             Assert.Equal(0.4m, Convert.ToDecimal(Driver.Load("Tasks", id)["PercentCompleteDecimal"]));
         }
 
-        /// <summary>The company form's Additional discount (a text box with a "###,##0.0# %" mask): the percent typed is saved as its fraction.</summary>
+        /// <summary>The company form's Additional discount (a text box with a "###,##0.0# %" mask): the percent typed is saved as its fraction.
+        /// Clicked after its " %" and typed into with real keys, the keys go in front of the " %" and a "." that makes no number is refused.</summary>
         [Fact]
         public void AdditionalDiscountTypedInACompanysFormIsSavedAsItsFraction()
         {
             Guid id = Driver.SaveRecord("Companies", ("FileAs", "Alpha Ltd."), ("CompanyName", "Alpha Ltd."));
             IDataItemDetailForm form = Driver.Open("Companies", id);
-            Driver.Type(form, "AdditionalDiscount", "10");
+            var box = Driver.Ui(() => (Control)form.Controls.All(c => c is ISimpleFieldControl f && f.Field == "AdditionalDiscount").First());
+            var end = Driver.Ui(() => box.PointToScreen(new System.Drawing.Point(box.Width - 8, box.Height / 2)));
+            DataImportTests.Xdotool($"mousemove --sync {end.X} {end.Y} click 1 sleep 0.5 type 12.5");
+            Assert.Equal("0.0125 %", Driver.Ui(() => box.Text));
+            DataImportTests.Xdotool("key Tab");
             Driver.Press(form, FormDriver.SaveAndClose);
 
-            Assert.Equal(0.1m, Convert.ToDecimal(Driver.Load("Companies", id)["AdditionalDiscount"]));
+            Assert.Equal(0.000125m, Convert.ToDecimal(Driver.Load("Companies", id)["AdditionalDiscount"]));
         }
     }
 }

@@ -354,7 +354,19 @@ namespace DevExpress.XtraEditors
             OnMaskBox_ValueChanged(maskBox, EventArgs.Empty);
         }
 
-        protected virtual void OnMaskBox_ValueChanging(object sender, ChangingEventArgs e) { }
+        /// <summary>A numeric mask refuses a key that would make the text no number.</summary>
+        protected virtual void OnMaskBox_ValueChanging(object sender, ChangingEventArgs e) { if (MaskManager is Data.Mask.NumericMaskManager && ParseText((string)e.NewValue) is string) e.Cancel = true; }
+        /// <summary>A numeric mask's literal suffix (" %", a unit) is not edited: a key typed in it goes in front of it.</summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (e.Handled || !(MaskManager is Data.Mask.NumericMaskManager) || char.IsControl(e.KeyChar)) return;
+            string t = maskBox.Text, sep = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            int end = t.Length, start;
+            while (end > 0 && !char.IsDigit(t[end - 1]) && !sep.Contains(t[end - 1])) end--;
+            start = Math.Min(maskBox.SelectionStart, end);
+            maskBox.Select(start, Math.Max(0, Math.Min(maskBox.SelectionStart + maskBox.SelectionLength, end) - start));
+        }
 
         /// <summary>The typed text becomes the edit value (a number or date for those masks).</summary>
         protected virtual void OnMaskBox_ValueChanged(object sender, EventArgs e)
@@ -371,7 +383,7 @@ namespace DevExpress.XtraEditors
             if (p.Mask.MaskType == MaskType.Numeric)
             {
                 var clean = new string(text.Where(c => char.IsDigit(c) || c == '-' || c.ToString() == CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator).ToArray());
-                if (clean.Length == 0) return null;
+                if (clean.Trim('-').Length == 0) return null;
                 return decimal.TryParse(clean, NumberStyles.Number, CultureInfo.CurrentCulture, out var d) ? (object)(p.Mask.EditMask.Contains("%") ? d / 100 : d) : text;
             }
             if (p.Mask.MaskType == MaskType.DateTime || p.Mask.MaskType == MaskType.DateTimeAdvancingCaret)
@@ -737,14 +749,24 @@ namespace DevExpress.XtraEditors
         }
         protected override void DoSpin(bool up) => Time = Time.AddMinutes(up ? 1 : -1);
         /// <summary>As in a masked time editor, a typed digit replaces the time's digit at the caret (the rest of its part
-        /// becomes 0 when the time would not be valid otherwise), and the caret moves on.</summary>
+        /// becomes 0 when the time would not be valid otherwise), and the caret moves on; a separator moves the caret to the
+        /// next part, and A or P sets AM or PM when the time shows them.</summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
-            if (e.Handled || !char.IsDigit(e.KeyChar) || Properties.ReadOnly) return;
+            if (e.Handled || char.IsControl(e.KeyChar) || Properties.ReadOnly) return;
             e.Handled = true;
             var text = MaskBox.Text.ToCharArray();
             int i = MaskBox.SelectionStart;
+            if (!char.IsDigit(e.KeyChar))
+            {
+                string tt = Time.ToString("tt"), key = e.KeyChar.ToString();
+                bool pm = CultureInfo.CurrentCulture.DateTimeFormat.PMDesignator.StartsWith(key, StringComparison.CurrentCultureIgnoreCase);
+                if (char.IsLetter(e.KeyChar) && tt.Length > 0 && MaskBox.Text.Contains(tt) && (pm || CultureInfo.CurrentCulture.DateTimeFormat.AMDesignator.StartsWith(key, StringComparison.CurrentCultureIgnoreCase)) && pm != Time.Hour >= 12) Time = Time.AddHours(pm ? 12 : -12);
+                else if (!char.IsLetter(e.KeyChar)) { while (i < text.Length && char.IsLetterOrDigit(text[i])) i++; while (i < text.Length && !char.IsLetterOrDigit(text[i])) i++; }
+                MaskBox.SelectionStart = i;
+                return;
+            }
             while (i < text.Length && !char.IsDigit(text[i])) i++;
             if (i == text.Length) return;
             text[i] = e.KeyChar;
