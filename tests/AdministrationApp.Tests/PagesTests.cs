@@ -18,6 +18,7 @@ using jalsaRen.Core.Administration.Pages.GroupsPage;
 using jalsaRen.Core.Administration.Pages.ReportsPage;
 using jalsaRen.Core.Administration.Pages.UsersPage;
 using jalsaRen.Core.Administration.Pages.WorkflowPage;
+using jalsaRen.Core.Administration.Pages.WorkflowPage.Enums;
 using jalsaRen.Core.Administration.Wizard.Models;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
@@ -220,6 +221,30 @@ namespace AdministrationApp.Tests
             // Modify flow acts on the flow shown selected, the states grid not clicked.
             window.Post(Field<DiagramsRibbonControl>(page, "diagramsRibbonControl").ModifyBarButtonItem.PerformClick);
             window.Ui(window.WaitFor<DiagramWizard>().Close);
+        }
+
+        /// <summary>
+        /// The Send e-mail page of an action added after the state change: its Subject box (a user control, its caption
+        /// above it), clicked and typed into with real keys, takes the text and is a line of text high to show it.
+        /// </summary>
+        [Fact]
+        public void SendMailSubjectTakesTypedText()
+        {
+            window.Post(() => new ActionWizard(window, null, ActionType.After).ShowDialog());
+            var wizard = window.WaitFor<ActionWizard>();
+            var subject = window.Ui(() =>
+            {
+                var actions = (ComboBoxEdit)wizard.Controls.Find("cmbActions", true).Single();
+                actions.SelectedItem = actions.Properties.Items.Cast<object>().Single(x => x.ToString() == "Send e-mail");
+                ((Button)wizard.AcceptButton).PerformClick();
+                return Field<QueryEditorControl>(wizard.Controls.Find("ActionSendMailPage", true).Single(), "txtSubject");
+            });
+            var center = window.Ui(() => subject.PointToScreen(new Point(subject.Width / 2, subject.Height / 2)));
+            System.Diagnostics.Process.Start("xdotool", $"mousemove --sync {center.X} {center.Y} click 1 sleep 0.5 type Offer").WaitForExit(30000);
+
+            window.WaitFor(() => window.Ui(() => subject.Text) == "Offer");
+            var (height, line) = window.Ui(() => { wizard.DialogResult = DialogResult.OK; return (subject.Height, subject.Font.Height); });
+            Assert.True(height >= line, $"The box is {height} px high.");
         }
 
         /// <summary>The flow wizard's Summary of a flow whose actions all run before the state change lists none after it.</summary>

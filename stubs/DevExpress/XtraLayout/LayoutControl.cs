@@ -497,6 +497,7 @@ namespace DevExpress.XtraLayout
                     var inner = bounds;
                     if (g.GroupBordersVisible && item != Root) inner = new Rectangle(bounds.X + 2, bounds.Y + (g.TextVisible ? GroupCaptionHeight : 2), bounds.Width - 4, bounds.Height - (g.TextVisible ? GroupCaptionHeight : 2) - 2);
                     PlaceChildren(g, inner, shown);
+                    if (Grown(g, inner.Y, int.MaxValue) > 0) placed[item] = g.Items.Where(placed.ContainsKey).Aggregate(bounds, (u, i) => Rectangle.Union(u, placed[i]));
                     break;
                 case LayoutControlItem lci when lci.Control != null:
                     var r = new Rectangle(bounds.X + lci.Padding.Left, bounds.Y + lci.Padding.Top, Math.Max(0, bounds.Width - lci.Padding.Width), Math.Max(0, bounds.Height - lci.Padding.Height));
@@ -512,6 +513,11 @@ namespace DevExpress.XtraLayout
                     if (lci.Control.Parent != this) Controls.Add(lci.Control);
                     if (!lci.FillControlToClientArea || (lci.SizeConstraintsType == SizeConstraintsType.Default && !lci.Control.AutoSize && lci.Control.Height < r.Height && lci.Control is TextBoxBase == false && lci.Control.MaximumSize.Height > 0))
                         r.Height = Math.Min(r.Height, lci.Control.Height);
+                    // A user control is not made lower than its minimum size, or its own size when it has none, as in the real
+                    // control: its item grows, and the items below it move down (PlaceChildren).
+                    int grow = lci.Control is UserControl ? Math.Max(0, (lci.Control.MinimumSize.Height > 0 ? lci.Control.MinimumSize.Height : lci.ControlSize.Height) - r.Height) : 0;
+                    r.Height += grow;
+                    placed[item] = new Rectangle(bounds.X, bounds.Y, bounds.Width, bounds.Height + grow);
                     lci.Control.Bounds = new Rectangle(r.X, r.Y, Math.Max(1, r.Width), Math.Max(1, r.Height));
                     lci.Control.Visible = true;
                     shown.Add(lci.Control);
@@ -521,9 +527,15 @@ namespace DevExpress.XtraLayout
         void PlaceChildren(LayoutGroup g, Rectangle client, HashSet<Control> shown)
         {
             placed[g] = placed.TryGetValue(g, out var gb) ? gb : client;
-            foreach (var child in g.Items)
-                Place(child, new Rectangle(client.X + (int)(child.X * scaleX), client.Y + child.Y, (int)(child.Width * scaleX), child.Height), shown);
+            foreach (var child in g.Items.OrderBy(i => i.Y))
+            {
+                // An item moved down by the growth of those above it gives up as much of its height as it takes to end inside the group, at most that growth.
+                int dy = Grown(g, client.Y, child.Y), height = dy > 0 ? Math.Max(child.Height - dy, Math.Min(child.Height, client.Height - child.Y - dy)) : child.Height;
+                Place(child, new Rectangle(client.X + (int)(child.X * scaleX), client.Y + child.Y + dy, (int)(child.Width * scaleX), height), shown);
+            }
         }
+        /// <summary>How much lower than designed the placed items of the group that end above <paramref name="y"/> end.</summary>
+        int Grown(LayoutGroup g, int top, int y) => g.Items.Where(i => i.Bounds.Bottom <= y && placed.ContainsKey(i)).Select(i => placed[i].Bottom - top - i.Bounds.Bottom).DefaultIfEmpty(0).Max();
         /// <summary>Captions on the left side of a group's items share the widest caption width, unless the item sets its own size.</summary>
         Size AlignedCaptionSize(LayoutControlItem lci)
         {

@@ -184,6 +184,7 @@ namespace DevExpress.XtraLayout
                 control = value;
                 if (control != null)
                 {
+                    ControlSize = control.Size;
                     control.Enter += ControlEnter;
                     if (!enabled) control.Enabled = false;
                     if (Owner is LayoutControl lc && control.Parent != lc) lc.Controls.Add(control);
@@ -192,6 +193,8 @@ namespace DevExpress.XtraLayout
                 Changed();
             }
         }
+        /// <summary>The control's own size, as it was when it joined the item.</summary>
+        internal Size ControlSize { get; private set; }
         void ControlEnter(object sender, EventArgs e) => OnControlEnter(sender, e);
         protected virtual void OnControlEnter(object sender, EventArgs e) { }
         protected void SetControl(Control c) => control = c;
