@@ -201,7 +201,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             if (DataStore.Action == null) return;
             DataStore.Action.JournalEntrySubject = txtSubject.Text;
             DataStore.Action.JournalEntryDescription = txtDescription.Text;
-            DataStore.Action.JournalEntryType = cmbType.SelectedItem is KeyValuePair<string, string> type ? type.Key : null;
+            DataStore.Action.JournalEntryType = cmbType.SelectedItem is KeyValuePair<string, string> type ? type.Key : string.Empty;
         }
     }
 }
