@@ -42,6 +42,8 @@ namespace AdministrationApp.Tests
 
         public PagesTests()
         {
+            // The program's start makes the profile's folders (the licence folder, which the action wizard's group list reads).
+            ApplicationSettings.CreateApplicationDataFolders();
             store = NewStore();
             store.GetLicenseKey();
             window = new MainWindow(store);
