@@ -200,6 +200,10 @@ namespace FormModules.Tests
             }
         }
 
+        /// <summary>The names of the columns that a query written for the cache selects (a column's alias where it has one), in order.</summary>
+        public static IEnumerable<string> SelectedColumns(string query) =>
+            Regex.Matches(query.Substring(0, query.IndexOf(" FROM ")), @"(?:^SELECT| AS|,) (?:\[?\w+\]?\.)?\[?(\w+)\]?(?=,|$)").Cast<Match>().Select(column => column.Groups[1].Value);
+
         /// <summary>The form's (or control's) field <paramref name="name"/>, declared on its type or a base type.</summary>
         public static T Field<T>(object owner, string name)
         {
@@ -352,9 +356,9 @@ namespace FormModules.Tests
                     {
                         // A query written for the cache (T-SQL): an empty cache answers with the selected columns and no rows.
                         var table = ((DataSet)result).Tables.Add();
-                        foreach (Match column in Regex.Matches(query.Substring(0, query.IndexOf(" FROM ")), @"(?:^SELECT| AS|,) (?:\[?\w+\]?\.)?\[?(\w+)\]?(?=,|$)"))
+                        foreach (string column in SelectedColumns(query))
                         {
-                            table.Columns.Add(table.Columns.Contains(column.Groups[1].Value) ? null : column.Groups[1].Value);
+                            table.Columns.Add(table.Columns.Contains(column) ? null : column);
                         }
                     }
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.Extensions;
@@ -42,9 +41,9 @@ namespace FormModules.Tests
 
                 // The row in the columns that the query selects, as the cache gives it (those the cache has no value for empty).
                 var table = new DataTable();
-                foreach (Match column in Regex.Matches(query.Substring(0, query.IndexOf(" FROM ")), @" AS \[?(\w+)\]?"))
+                foreach (string column in FormDriver.SelectedColumns(query))
                 {
-                    table.Columns.Add(column.Groups[1].Value, row.FirstOrDefault(c => c.Name == column.Groups[1].Value).Value?.GetType() ?? typeof(string));
+                    table.Columns.Add(column, row.FirstOrDefault(c => c.Name == column).Value?.GetType() ?? typeof(string));
                 }
 
                 table.Rows.Add(table.Columns.Cast<DataColumn>().Select(column => row.FirstOrDefault(c => c.Name == column.ColumnName).Value ?? DBNull.Value).ToArray());
