@@ -147,6 +147,14 @@ namespace AdministrationPage
 
         void _backgroungWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                AdministrationInterface.ShowBusyPicture = false;
+                jalsaRen.Core.GUI.MessageBox.ShowUnlocalized(e.Error.Message,
+                    System.Windows.Forms.MessageBoxButtons.OK,
+                    System.Windows.Forms.MessageBoxIcon.Hand);
+                return;
+            }
             this.Dock = DockStyle.Fill;
             ((Control)AdministrationInterface.ContentPanel).Controls.Add(this);
             AdministrationInterface.ToolbarPanel.Controls.Clear();
