@@ -356,8 +356,10 @@ namespace AdministrationPage
 				Connection.SaveDataSet("EnumValues", _dataSet);
 			}
 
-			catch (Exception)
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message, "jalsaRen Administration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return false;
 			}
 			finally
 			{
