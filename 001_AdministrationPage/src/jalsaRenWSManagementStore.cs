@@ -1041,9 +1041,8 @@ namespace AdministrationPage
 				// this instance.
 				jalsaRenItemStore store = new jalsaRenItemStore(connection);
 				// The same escaped name is used twice: once inside the EXISTS subquery on UserName
-				// and once as the user's fileAs. A user whose fileAs differs from the login name
-				// therefore counts as not admin.
-				string q = string.Format(System.Globalization.CultureInfo.InvariantCulture, "exists(SELECT gr.fileAs, gr.isadmin, rel.ItemGUID2, us.FileAs FROM         EWD_Users us INNER JOIN EWR_ObjectRelations rel ON us.ItemGUID = rel.ItemGUID1 INNER JOIN  EWD_Groups gr ON rel.ItemGUID2 = gr.ItemGUID where us.UserName='{0}' and isadmin=1)  and fileAs='{0}'", EscapeQueryValue(userName));
+				// and once as the outer user's UserName, so the display name plays no part.
+				string q = string.Format(System.Globalization.CultureInfo.InvariantCulture, "exists(SELECT gr.fileAs, gr.isadmin, rel.ItemGUID2, us.FileAs FROM         EWD_Users us INNER JOIN EWR_ObjectRelations rel ON us.ItemGUID = rel.ItemGUID1 INNER JOIN  EWD_Groups gr ON rel.ItemGUID2 = gr.ItemGUID where us.UserName='{0}' and isadmin=1)  and UserName='{0}'", EscapeQueryValue(userName));
 				OutlookItem[] items = store.SearchItems(q, "Users");
 				if (items != null && items.Length > 0)
 				{

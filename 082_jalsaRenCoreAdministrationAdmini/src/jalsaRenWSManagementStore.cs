@@ -956,9 +956,9 @@ namespace jalsaRen.Core.Administration.AdministrationPage
             try
             {
                 var parameters = new[] { new DbQueryParameter("@UserName", userName ?? string.Empty) };
-                // Matches only when the user belongs to a group with IsAdmin set and the FileAs
-                // equals the user name.
-                var filter = "EXISTS(SELECT gr.fileAs, gr.isadmin, rel.ItemGUID2, us.FileAs FROM EWD_Users us INNER JOIN EWR_ObjectRelations rel ON us.ItemGUID = rel.ItemGUID1 INNER JOIN EWD_Groups gr ON rel.ItemGUID2 = gr.ItemGUID WHERE us.UserName=@UserName and IsAdmin = 1) AND FileAs=@UserName";
+                // Matches only when the user belongs to a group with IsAdmin set; the user is
+                // found by UserName, so the display name plays no part.
+                var filter = "EXISTS(SELECT gr.fileAs, gr.isadmin, rel.ItemGUID2, us.FileAs FROM EWD_Users us INNER JOIN EWR_ObjectRelations rel ON us.ItemGUID = rel.ItemGUID1 INNER JOIN EWD_Groups gr ON rel.ItemGUID2 = gr.ItemGUID WHERE us.UserName=@UserName and IsAdmin = 1) AND UserName=@UserName";
                 var administrators = SearchItems(filter, "Users", parameters);
                 result = !administrators.IsEmpty();
             }
