@@ -48,6 +48,9 @@ namespace jalsaRen.StandardEdition.MSNWrapper
 
             this.CheckMessangerAvailability();
 
+            if (this.messenger == null)
+                return MessengerStatusEnum.MessengerNotRunning;
+
             IMessengerContact contact = this.messenger.GetContact(contactName,
                                                             this.messenger.MyServiceId) as IMessengerContact;
             if (contact == null)
@@ -162,6 +165,8 @@ namespace jalsaRen.StandardEdition.MSNWrapper
         private void StartMessengerApp()
         {
             RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\MSNMessenger\");
+            if (key == null)
+                return;
             string installationDirectory = key.GetValue("InstallationDirectory") as string;
 
             Process process = new Process();
