@@ -337,6 +337,7 @@ namespace jalsaRen.StandardEdition.Permissions
           return "1=1";
         // Same fall-through as in RequestModulePermission: each wider rule ORs in every narrower
         // filter, ending with ownership.
+        case ModulePermissionRule.Inherited:
         case ModulePermissionRule.Groups:
           query.AppendFormat( "{0} OR ", GetGroupItemPermissionFilter( parentTable ) );
           goto case ModulePermissionRule.Related;
@@ -451,7 +452,7 @@ namespace jalsaRen.StandardEdition.Permissions
             if ( set != null && set.Tables != null && set.Tables.Count > 0 )
             {
               foreach ( DataRow row in set.Tables[0].Rows )
-                userGroups.Add( row[CoreDb.Items_ItemID].ToString(), row[CoreDb.Groups_FileAs].ToString() );
+                userGroups[row[CoreDb.Items_ItemID].ToString()] = row[CoreDb.Groups_FileAs].ToString();
             }
           }
 
@@ -685,6 +686,9 @@ namespace jalsaRen.StandardEdition.Permissions
           if ( !isAdminCached )
           {
             isAdmin = false;
+
+            if ( UserItem == null )
+              return isAdmin;
 
             string query = string.Format( "SELECT COUNT(*) AS Count FROM Groups" +
               " INNER JOIN Relations ON (Relations.ItemGUID1 = Groups.ItemID AND Relations.ItemGUID2 = '{0}') " +
