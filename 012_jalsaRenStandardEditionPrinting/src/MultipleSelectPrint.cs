@@ -315,20 +315,21 @@ namespace jalsaRen.StandardEdition.Printing
                     {
                         DataBindingItem[] enumTextList = enumLoading.LoadEnumeration(myTable.TableViews[0].Columns[i].EnumType);
                         colConvert = 0;
+                        enumHashTable.Clear();
                         for (;colConvert < enumTextList.Length; colConvert++)
                         {
-                            // One dictionary is shared across all enum columns. A key already
-                            // present from an earlier column makes Add throw.
+                            // One dictionary is reused for each enum column and is cleared
+                            // before it is filled.
                             enumHashTable.Add(enumTextList[colConvert].Key,enumTextList[colConvert].Text);
                         }
                         colConvert = 0;
                         for (;colConvert < ds.Tables[0].Rows.Count; colConvert++)
                         {
-                            // DataRow.ItemArray returns a copy, so this assignment does not change
-                            // the row.
+                            // DataRow.ItemArray returns a copy, so the row is written through its
+                            // indexer.
                             if ((ds.Tables[0].Rows[colConvert].ItemArray[i+1]!= null) && (enumHashTable[ds.Tables[0].Rows[colConvert].ItemArray[i+1]] != null))
                             {
-                                ds.Tables[0].Rows[colConvert].ItemArray[i+1] = enumHashTable[ds.Tables[0].Rows[colConvert].ItemArray[i+1].ToString()];
+                                ds.Tables[0].Rows[colConvert][i+1] = enumHashTable[ds.Tables[0].Rows[colConvert].ItemArray[i+1]];
                             }
                             
                         }                            
@@ -405,10 +406,9 @@ namespace jalsaRen.StandardEdition.Printing
                     i1 = 0;
                     for(i=0;i<colCount;i++)
                     {
-                        // This checks the runtime type of the value, not the column type. A DBNull
-                        // in a Guid column would therefore still be printed and shift the row
-                        // against the headers.
-                        if (row.ItemArray[i].GetType().ToString() != "System.Guid")
+                        // This checks the column type, the same test the header row uses, so a
+                        // DBNull in a Guid column is skipped as well.
+                        if (ds.Tables[0].Columns[i].DataType.ToString() != "System.Guid")
                         {
                             stringPrinted = row.ItemArray[i].ToString();;
                             graph.DrawString(stringPrinted,System.Drawing.Color.Black,new System.Drawing.Rectangle(pageSell*i1,_currentTop,pageSell,tHeight),BorderSide.All);
