@@ -676,15 +676,17 @@ namespace jalsaRen.StandardEdition.Synchronization
                 newData |= uploadedItems != null && uploadedItems.Length != 0;
 
                 // upload them
-                synchronizationOK &= itemStore.UploadItems(uploadedItems, remove);
+                bool uploaded = itemStore.UploadItems(uploadedItems, remove);
+                synchronizationOK &= uploaded;
 
-                if (synchronizationOK)
+                if (uploaded)
                 {
                     itemStore.CommitTransaction();
                 }
                 else
                 {
                     itemStore.RollbackTransaction();
+                    uploadedItems = new ItemVersion[0];
                 }
 
                 return uploadedItems;
