@@ -77,13 +77,13 @@ namespace brataLio.ItemManagers
         private void CreateRelationsWithParticipants(ILocalItemStore itemStore, AppointmentItem appointmentItem)
         {
             IList<string> attendees = appointmentItem.Attendees;
-            // The attendee count is the only change test: an edit that swaps one attendee for
-            // another leaves the count equal and skips the rebuild.
+            // Equal counts do not prove equal attendees, so the rebuild is skipped only when
+            // there were and still are no attendees.
             int numberOfRecipients = attendees.Count;
 
             //nothing changed
-            if (appointmentItem.NumberOfRecipients != -1 &&
-                appointmentItem.NumberOfRecipients == numberOfRecipients)
+            if (appointmentItem.NumberOfRecipients == 0 &&
+                numberOfRecipients == 0)
                 return;
 
             //initialize new attendees relations
