@@ -215,9 +215,11 @@ namespace brataLio.Wrappers
             {
                 // An appointment with no id becomes new at its first parent choice and takes the
                 // id made when the window opened.
-                if (appointment.ItemId == null) base.SetIsNew(true);
-
-                appointment.ItemId = _itemDescriptor.ItemId;
+                if (appointment.ItemId == null)
+                {
+                    base.SetIsNew(true);
+                    appointment.ItemId = _itemDescriptor.ItemId;
+                }
                 appointment.SuperiorItemId = dr["ItemID"].ToString();
                 // Folder name comes from the view's ObjectType column, so it names project,
                 // company or contact.
