@@ -91,7 +91,6 @@ namespace jalsaRenSetupLuncher
                         // The settings are read before the uninstall so the values are captured as
                         // they were, and written back only after the new package succeeds.
                         settings = new RegistrySettings(log);
-                        UninstalleJalsaren(Path.Combine(_moduleDirectory, "setup.msi"));
                     }
                     else
                     {
@@ -123,6 +122,10 @@ namespace jalsaRenSetupLuncher
                 if (!File.Exists(sqlSetupFilePath))
                     throw new FileNotFoundException("Missing MSSQL server setup file", sqlSetupFilePath);
                 log.Debug(sqlSetupFilePath);
+
+                // The old copy is removed only after the upgrade was accepted and both files were found.
+                if (isInstalled)
+                    UninstalleJalsaren(jalsaRenSetupFilePath);
 
                 // isInstalled is true here only when the upgrade was accepted, so upgrade
                 // arguments are used only when settings were captured.
