@@ -163,32 +163,37 @@ namespace jalsaRenSetupLuncher
             setRegistryValue("Synchronized", isSynchronized);
         }
 
+        private static string quoteArgument(string value)
+        {
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
+        }
+
         /// <summary>
-        /// Empty values are skipped. Example: username "user1" and culture "cs-CZ" give "
-        /// WS_USERNAME=user1 CULTURE=cs-CZ".
+        /// Empty values are skipped; values are quoted. Example: username "user1" and culture "cs-CZ" give "
+        /// WS_USERNAME="user1" CULTURE="cs-CZ"".
         /// </summary>
         public string CreateArguments()
         {
             string result = string.Empty;
             if (!string.IsNullOrEmpty(username))
             {
-                result += " WS_USERNAME=" + username;
+                result += " WS_USERNAME=" + quoteArgument(username);
             }
             if (!string.IsNullOrEmpty(password))
             {
-                result += " WS_PASSWORD=" + password;
+                result += " WS_PASSWORD=" + quoteArgument(password);
             }
             if (!string.IsNullOrEmpty(dbConnectionString))
             {
-                result += " CONN_STRING=" + dbConnectionString;
+                result += " CONN_STRING=" + quoteArgument(dbConnectionString);
             }
             if (!string.IsNullOrEmpty(server))
             {
-                result += " SERVER_NAME=" + server;
+                result += " SERVER_NAME=" + quoteArgument(server);
             }
             if (!string.IsNullOrEmpty(culture))
             {
-                result += " CULTURE=" + culture;
+                result += " CULTURE=" + quoteArgument(culture);
             }
             return result;
         }
