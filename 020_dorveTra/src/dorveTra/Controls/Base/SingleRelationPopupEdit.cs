@@ -348,7 +348,7 @@ namespace dorveTra.Controls.Base
 
       // The parent is told about the change before the display updates.
       this._itemParentControl.OnLinkWithChange(this, new RelationChangedEventArgs(relation, change, this.DifferRelationDirection));
-      this.OnRelatedItemChanged(relation);
+      this.OnRelatedItemChanged(change == ItemChangeType.Removed ? null : relation);
     }
 
     /// <summary>
