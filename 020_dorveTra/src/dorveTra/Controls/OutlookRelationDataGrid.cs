@@ -689,9 +689,8 @@ namespace dorveTra.Controls
         {
             if (e.KeyCode == Keys.Return)
             {
-                // Return goes through the double-click path, so the row is still taken from the
-                // mouse pointer position.
-                gridView_DoubleClick(sender, e);
+                // Return opens the focused row, not the row under the mouse pointer.
+                OpenRecord(this._gridView.FocusedRowHandle, false);
             }
             else if (e.KeyCode == Keys.Delete)
             {
