@@ -48,7 +48,7 @@ namespace dorveTra.ItemManagers
 
         /// <summary>
         /// One shared table reused for each permission query; it is cleared and refilled per call,
-        /// so concurrent queries from different threads can mix their entries.
+        /// so each query locks it while filling and sending it.
         /// </summary>
         private Hashtable remoteCommandParameters = new System.Collections.Hashtable(1);
 
@@ -130,7 +130,7 @@ namespace dorveTra.ItemManagers
 
         /// <summary>
         /// Runs under the add lock. On success the store commits and views refresh; on a refused
-        /// import it rolls back; any exception rolls back and rethrows.
+        /// import it rolls back; any exception rolls back and is reported.
         /// </summary>
         private void OnFolderItemAdded(object stateInfo)
         {
@@ -191,11 +191,11 @@ namespace dorveTra.ItemManagers
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     if (itemStore != null)
                         itemStore.RollbackTransaction();
-                    throw;
+                    ErrorForm.DumpException(null, "Failed to import item into item store", ex);
                 }
                 finally
                 {
@@ -270,10 +270,11 @@ namespace dorveTra.ItemManagers
                     ErrorForm.DumpException(null, "Failed to commit transaction on item store", inner);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 if (itemStore != null) itemStore.RollbackTransaction();
-                throw;
+                ErrorForm.DumpException(null, "Failed to synchronize changed item", ex);
+                return;
             }
 
             // Views refresh only when the sync did not throw; a commit failure is reported and
@@ -338,13 +339,17 @@ namespace dorveTra.ItemManagers
             if (string.IsNullOrEmpty(itemDescriptor.JalsaRenItemId))
                 return false;
 
-            remoteCommandParameters.Clear();
-            remoteCommandParameters.Add("Functionality", "CanSynchronize2Outlook");
-            // Asks the agent to answer synchronously so the returned value can be read at once.
-            remoteCommandParameters.Add("__synchronously", true);
-            remoteCommandParameters.Add("Folder", itemDescriptor.JalsaRenFolder);
-            remoteCommandParameters.Add("ItemID", itemDescriptor.JalsaRenItemId);
-            object returnedVal = jalsaRenCoreUtils.Instance.ExecuteAgentFormCommand(RemoteCommands.ModulePermission, remoteCommandParameters);
+            object returnedVal;
+            lock (remoteCommandParameters)
+            {
+                remoteCommandParameters.Clear();
+                remoteCommandParameters.Add("Functionality", "CanSynchronize2Outlook");
+                // Asks the agent to answer synchronously so the returned value can be read at once.
+                remoteCommandParameters.Add("__synchronously", true);
+                remoteCommandParameters.Add("Folder", itemDescriptor.JalsaRenFolder);
+                remoteCommandParameters.Add("ItemID", itemDescriptor.JalsaRenItemId);
+                returnedVal = jalsaRenCoreUtils.Instance.ExecuteAgentFormCommand(RemoteCommands.ModulePermission, remoteCommandParameters);
+            }
 
             jalsaRenBoolean retVal = jalsaRenBoolean.True;
             if (returnedVal != null && returnedVal is jalsaRenBoolean)
