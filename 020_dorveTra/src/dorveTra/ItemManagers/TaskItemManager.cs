@@ -304,7 +304,11 @@ namespace dorveTra.ItemManagers
 			//needed for build targeted Dataset - list of user ids for items searched by email
 			foreach (string solverEmail in taskSolverEmails)
 			{
-				taskSolverIds.Add(GetSolverId(itemStore, solverEmail));
+				string foundSolverId = GetSolverId(itemStore, solverEmail);
+				if (foundSolverId != null)
+				{
+					taskSolverIds.Add(foundSolverId);
+				}
 			}
 			// A task without assignees gets the delegator as its only solver.
 			if (taskSolverIds.Count == 0)
