@@ -379,9 +379,8 @@ namespace dorveTra.Wrappers
             {
                 return false;
             }
-            // Missing values fall back to the control's current ones. Only null falls back here,
-            // so an empty string passes through as it is.
-            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, args.ChildTableName ?? _relationsControl.CurrentTableName, args.RelationType ?? _relationsControl.CurrentRelationType);
+            // Missing or empty values fall back to the control's current ones.
+            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, string.IsNullOrEmpty(args.ChildTableName) ? _relationsControl.CurrentTableName : args.ChildTableName, string.IsNullOrEmpty(args.RelationType) ? _relationsControl.CurrentRelationType : args.RelationType);
             LinkWithNew(this, args);
             return false;
         }
@@ -404,7 +403,7 @@ namespace dorveTra.Wrappers
             {
                 return false;
             }
-            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, args.ChildTableName ?? _relationsControl.CurrentTableName, args.RelationType ?? _relationsControl.CurrentRelationType);
+            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, string.IsNullOrEmpty(args.ChildTableName) ? _relationsControl.CurrentTableName : args.ChildTableName, string.IsNullOrEmpty(args.RelationType) ? _relationsControl.CurrentRelationType : args.RelationType);
             LinkWithExisting(this, args);
             return true;
         }
