@@ -603,7 +603,7 @@ namespace dorveTra.Wrappers
             }
 
             // Ensure that both ChildTableName & RelationType are non-null
-            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, args.ChildTableName ?? this._relationsControl.CurrentTableName, args.RelationType ?? this._relationsControl.CurrentRelationType);
+            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, string.IsNullOrEmpty(args.ChildTableName) ? this._relationsControl.CurrentTableName : args.ChildTableName, string.IsNullOrEmpty(args.RelationType) ? this._relationsControl.CurrentRelationType : args.RelationType);
 
             this.LinkWithNew(this, args);
 
@@ -630,7 +630,7 @@ namespace dorveTra.Wrappers
             }
 
             // Ensure that both ChildTableName & RelationType are non-null
-            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, args.ChildTableName ?? this._relationsControl.CurrentTableName, args.RelationType ?? this._relationsControl.CurrentRelationType);
+            args = new LinkEventArgs(args.ParentTableName, args.ParentItemId, string.IsNullOrEmpty(args.ChildTableName) ? this._relationsControl.CurrentTableName : args.ChildTableName, string.IsNullOrEmpty(args.RelationType) ? this._relationsControl.CurrentRelationType : args.RelationType);
 
             this.LinkWithExisting(this, args);
 
