@@ -108,6 +108,7 @@ namespace ClientUpdater
       // installationStatus afterwards.
       using (this.InitializeStatusChangeWatcher())
       {
+        this.OnInstallationStatusChanged();
         this.WaitUntilStatusChanged();
       }
 
