@@ -46,11 +46,15 @@ namespace EFGoodsInSet.TabPageGrid
 
             usedQueryParameters.Add(new DbQueryParameter("@ItemGUID", parentGoodItemGuid));
 
-            // The local filter is appended only when a caller filter also exists; with an empty
-            // caller filter the local filter is not applied at all.
+            // The local filter is combined with the caller filter when one exists; with an empty
+            // caller filter the local filter is applied on its own.
             if (!string.IsNullOrEmpty(filter) && !string.IsNullOrEmpty(localFilter))
             {
                 filter = filter + string.Format(" AND ({0})", localFilter);
+            }
+            else if (!string.IsNullOrEmpty(localFilter))
+            {
+                filter = localFilter;
             }
 
 
