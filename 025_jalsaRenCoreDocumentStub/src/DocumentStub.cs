@@ -206,14 +206,19 @@ namespace jalsaRen.Core.DocumentStub
                     else
                     {
                         // Cancel saves nothing. In both this branch and the one above, "No"
-                        // creates a copy without asking for a name or the data-protection flag,
-                        // and without the module creation check made below.
+                        // creates a copy without asking for a name or the data-protection flag.
                         switch (MessageBoxHelper.AskYesNoCancel(ResourceManager.GetResourceString("SaveOrOverwrite")))
                         {
                             case DialogResult.Yes:
                                 ReplaceDocument(itemWrapper, existingDocument[0]);
                                 break;
                             case DialogResult.No:
+                                if (!permissionsManager.CanCreateItemsInModule("Documents"))
+                                {
+                                    MessageBoxHelper.Warn(ResourceManager.GetResourceString("ITEM_CREATION_FORBIDDEN"));
+                                    break;
+                                }
+
                                 SaveNewDocument(itemWrapper);
                                 break;
                         }
