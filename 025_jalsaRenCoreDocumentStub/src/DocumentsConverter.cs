@@ -32,11 +32,11 @@ namespace jalsaRen.Core.DocumentStub
                                 ref missing, ref missing, ref missing, ref missing,
                                 ref missing, ref missing, ref missing, ref missing);
 
-                object format = WdSaveFormat.wdFormatDocument;
+                object format = WdSaveFormat.wdFormatXMLDocument;
                 // The intermediate copy sits next to the PDF path; every ".pdf" in the path is
                 // replaced, not only the extension, and a path without ".pdf" makes the copy
                 // overwrite the output path.
-                object newFileName = outputFilePath.Replace(".pdf", ".doc");
+                object newFileName = outputFilePath.Replace(".pdf", ".docx");
 
                 // Save the document in Word format
                 doc.SaveAs(ref newFileName, ref format, ref missing, ref missing,
@@ -46,12 +46,12 @@ namespace jalsaRen.Core.DocumentStub
 
                 using (var server = new RichEditDocumentServer())
                 {
-                    // The copy is saved as wdFormatDocument but loaded as OpenXml. A failed load
-                    // is only logged, and the export below still runs and writes whatever the
-                    // server holds.
+                    // The copy is saved and loaded as OpenXml. A failed load is logged and
+                    // thrown, so no PDF is written.
                     if (!server.LoadDocument((string)newFileName, DevExpress.XtraRichEdit.DocumentFormat.OpenXml))
                     {
                         Logger.LogError(string.Format("Document could not be loaded and therefore converted to pdf. Document file path = '{0}'.", newFileName));
+                        throw new InvalidOperationException(string.Format("Document could not be loaded and therefore converted to pdf. Document file path = '{0}'.", newFileName));
                     }
 
                     // FileMode.Create truncates an existing PDF at this path.
