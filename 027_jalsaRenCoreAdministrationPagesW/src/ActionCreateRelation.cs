@@ -19,7 +19,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
     {
         /// <summary>
         /// Keyed by module folder name, which is what the action stores; Load looks up the saved
-        /// folder name here, so a module missing from the list would throw.
+        /// folder name here and leaves the selection empty if it is missing from the list.
         /// </summary>
         private Dictionary<string, ModuleItem> moduleNames = new Dictionary<string, ModuleItem>();
 
@@ -79,9 +79,10 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             if (DataStore.Action != null)
             {
                 Xml.Actions.Action action = DataStore.Action;
-                // A stored module that is null leaves the combo empty; a non-null one must exist
-                // in moduleNames.
-                this.cmbModules.SelectedItem = action.CreateRelationModule != null ? this.moduleNames[action.CreateRelationModule] : null;
+                // A stored module that is null, or that is not in moduleNames, leaves the combo
+                // empty.
+                ModuleItem module = null;
+                this.cmbModules.SelectedItem = action.CreateRelationModule != null && this.moduleNames.TryGetValue(action.CreateRelationModule, out module) ? module : null;
                 this.txtName.Text = action.CreateRelationName ?? string.Empty;
                 this.cbCreateCopy.Checked = action.CreateCopy;
             }
