@@ -31,7 +31,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 		/// Values that start with ActionHandler.SqlCommandPrefix skip this pattern and the date
 		/// pattern below. Only literal addresses are checked against it.
 		/// </summary>
-		private const string emailMask = @"^([\w_\-]*[.]*[\w_\-])+@[\w_\-]+[.]+[a-zA-Z]{2,5}$";
+		private const string emailMask = @"^[\w_\-.]*[\w_\-]@[\w_\-]+[.]+[a-zA-Z]{2,5}$";
 		/// <summary>
 		/// Year of four digits from 1000 to 3999, then month and day, where month and day may drop
 		/// their leading zero. It checks only the shape, so the 31st is accepted for any month.

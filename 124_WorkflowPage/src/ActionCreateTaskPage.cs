@@ -115,7 +115,7 @@ namespace WorkflowPage
 
 		#endregion	// Specific control events
 
-		private const string emailMask = "^([\\w_\\-]*[.]*[\\w_\\-])+@[\\w_\\-]+[.]+[a-zA-Z]{2,4}$";
+		private const string emailMask = "^[\\w_\\-.]*[\\w_\\-]@[\\w_\\-]+[.]+[a-zA-Z]{2,4}$";
 		/// <summary>
 		/// The year must start with 1, 2 or 3; month and day may omit the leading zero.
 		/// </summary>
