@@ -466,7 +466,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
         {
             // ExecuteOnlyOnce can only be set for types in executeOnlyOnceActions. The box is
             // cleared when it is disabled so that Save does not store a stale true.
-            cboExecuteOnlyOnce.Enabled = executeOnlyOnceActions.Contains(((ActionTypeComboBoxItem)cmbActions.SelectedItem).Type);
+            cboExecuteOnlyOnce.Enabled = executeOnlyOnceActions.Contains((cmbActions.SelectedItem as ActionTypeComboBoxItem)?.Type);
 
             if (!cboExecuteOnlyOnce.Enabled)
             {
@@ -479,7 +479,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
         private void RefreshCompletionComboBox()
         {
             var canIgnoreName = this.GetResourceString("CanIgnore");
-            if (canIgnoreCompletionActions.Contains(((ActionTypeComboBoxItem)cmbActions.SelectedItem).Type))
+            if (canIgnoreCompletionActions.Contains((cmbActions.SelectedItem as ActionTypeComboBoxItem)?.Type))
             {
                 if (!actionGroups.Contains(canIgnore))
                 {
@@ -501,6 +501,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                     cmbCompletion.Properties.Items.Remove(canIgnoreName);
                 }
             }
+            defaultIndex = actionGroups.IndexOf(cannotIgnore);
             SetSelectedIndexOnCompletionComboBox();
         }
 
@@ -509,7 +510,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             // The indices follow the combo layout. With CanIgnore present the order is CanIgnore,
             // CannotIgnore, DoNothing. Without it the order is CannotIgnore, DoNothing. The first
             // level that holds any group is selected.
-            if (canIgnoreCompletionActions.Contains(((ActionTypeComboBoxItem)cmbActions.SelectedItem).Type))
+            if (canIgnoreCompletionActions.Contains((cmbActions.SelectedItem as ActionTypeComboBoxItem)?.Type))
             {
                 if (canIgnore.Count != 0)
                 {
