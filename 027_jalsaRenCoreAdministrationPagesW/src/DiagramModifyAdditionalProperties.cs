@@ -230,7 +230,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             // 
             this.txtName.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
             this.txtName.EditValue = "";
-            this.txtName.Enabled = false;
+            this.txtName.Enabled = true;
             this.txtName.Location = new System.Drawing.Point(89, 0);
             this.txtName.Name = "txtName";
             this.txtName.Size = new System.Drawing.Size(292, 20);
