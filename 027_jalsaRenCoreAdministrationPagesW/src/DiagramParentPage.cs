@@ -194,6 +194,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                     // A flow that starts at the initial state has a null ParentState, so its
                     // parent is the first entry, the initial name, when that entry was added.
                     if (this.SelectedFlowItem != null && this.SelectedFlowItem.ParentState == null
+                        && this.DataStore.ParentState == null
                         && this.cmbStates.Properties.Items.Count > 0)
                     {
                         this.cmbStates.SelectedIndex = 0;

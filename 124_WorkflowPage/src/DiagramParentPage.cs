@@ -183,7 +183,7 @@ namespace WorkflowPage
 
 				// A flow without a parent item starts at "<initial>", which is always added last
 				// here.
-				if (SelectedFlowItem != null && SelectedFlowItem.ParentItem == null &&
+				if (SelectedFlowItem != null && SelectedFlowItem.ParentItem == null && selItem == null &&
 					cmbStates.Properties.Items.Count > 0)
 				{
 					cmbStates.SelectedIndex = cmbStates.Properties.Items.Count - 1;
