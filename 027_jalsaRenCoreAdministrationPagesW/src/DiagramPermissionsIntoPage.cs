@@ -71,6 +71,8 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			base.DataStore.FlowItem = base.DataStore.WorkflowDiagram.GetFlowItem(flow.ParentState?.ItemGuid, flow.ChildState.ItemGuid);
 			base.DataStore.ParentState = flow.ParentState;
 			base.DataStore.ChildState = flow.ChildState;
+			groupsToAdd.Clear();
+			groupsToRemove.Clear();
 			// Forces the next Load to query the flow's groups instead of reusing the stored
 			// selection.
 			reloadItems = true;
@@ -100,11 +102,14 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				return;
 			}
 			GroupItem[] array = null;
+			bool queried = false;
 			// Query the server again on first entry or after LoadFlow. Otherwise redisplay what
 			// Save last stored.
 			if (base.DataStore.ToStateGroups == null || reloadItems)
 			{
 				ClearChecked();
+				groupsToPrevious.Clear();
+				queried = true;
 				FlowItem flowItem = base.DataStore.FlowItem;
 				array = GetPermissionGroups(flowItem.ItemGuid);
 			}
@@ -121,9 +126,12 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				GroupsListBoxItem groupsListBoxItem = groupsDatasource.Find((GroupsListBoxItem x) => x.Item.ItemGuid == group.ItemGuid);
 				if (groupsListBoxItem != null)
 				{
-					// Entries are appended and never cleared on this page, so repeated loads add
-					// to this list.
-					groupsToPrevious.Add(groupsListBoxItem.Item);
+					// Entries are cleared before each server query, and only groups read from the
+					// server are recorded here.
+					if (queried)
+					{
+						groupsToPrevious.Add(groupsListBoxItem.Item);
+					}
 					groupsListBoxItem.Checked = true;
 				}
 			}

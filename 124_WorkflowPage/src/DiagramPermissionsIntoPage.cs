@@ -76,6 +76,8 @@ namespace WorkflowPage
 				diagram.GetFlowItem(flow.ParentItem==null ? null:flow.ParentItem.ItemID, flow.ChildItem.ItemID));
 			AddToStore("ParentState", flow.ParentItem);
 			AddToStore("ChildState", flow.ChildItem);
+			groupsToAdd.Clear();
+			groupsToRemove.Clear();
 
 			// Forces the next Load to refetch linked groups from the server instead of reusing the
 			// stored selection.
@@ -109,11 +111,14 @@ namespace WorkflowPage
 			if (!DataStore.ContainsKey("FlowItem")) { return; }
 
 			OutlookItem[] selItems = null;
+			bool queried = false;
 			// The stored "ToStateGroups" holds only groups added on this page, so reusing it shows
 			// those as checked rather than the server links.
 			if (!DataStore.ContainsKey("ToStateGroups") || reloadItems)
 			{
 				ClearChecked();
+				groupsToPrevious.Clear();
+				queried = true;
 				OutlookItem flowItem = (OutlookItem)DataStore["FlowItem"];
 				selItems = Connection.GetRelatedItems(flowItem, "Groups", "GENERAL");
 			}
@@ -130,7 +135,10 @@ namespace WorkflowPage
 				{
                     if (groupsDatasource[i].Item.ItemID == itemSel.ItemID)
 					{
-						groupsToPrevious.Add(groupsDatasource[i].Item);
+						if (queried)
+						{
+							groupsToPrevious.Add(groupsDatasource[i].Item);
+						}
 						groupsDatasource[i].Checked = true;
 					}
 				}
