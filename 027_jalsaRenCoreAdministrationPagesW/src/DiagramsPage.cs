@@ -564,8 +564,8 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
         private void RefreshButtons()
         {
-            // The buttons follow the focused grid row. Copy, states, delete, edit and new need any
-            // diagram. The flow buttons need a diagram that uses flows.
+            // The buttons follow the focused grid row. Copy, states, delete and edit need any
+            // diagram, and new needs none. The flow buttons need a diagram that uses flows.
             WorkflowDiagram diagram = grvWorkflowDiagrams.GetFocusedRow() as WorkflowDiagram;
 
             base.AdministrationInterface.CopyEnabled =
@@ -574,7 +574,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
             bool enabled = (diagram != null);
             AdministrationInterface.DeleteEnabled = enabled;
             AdministrationInterface.EditEnabled = enabled;
-            AdministrationInterface.CreateNewEnabled = enabled;
+            AdministrationInterface.CreateNewEnabled = true;
 
             bool flowsEnabled = diagram?.IsUsingFlows ?? false;
             diagramsRibbonControl.NewFlowUsingExistingStateBarButtonItem.Enabled =
