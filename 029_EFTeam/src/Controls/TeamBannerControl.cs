@@ -93,6 +93,9 @@ namespace EFTeam.Controls
         /// </summary>
         private void picBannerPicture_SizeChanged(object sender, EventArgs e)
         {
+            if (picBannerPicture.Image == null)
+                return;
+
             UpdateControlsPosition();
         }
     }
