@@ -410,8 +410,13 @@ namespace EFTeam
 					throw new System.InvalidOperationException();
 				}
 
-				// Relies on the grid having at least one selected row. An empty array passes the
-				// null check and fails at index 0.
+				// With no selected row there is no member to change, so the check is cancelled.
+				if (rowHandles.Length == 0)
+				{
+					e.Cancel = true;
+					return;
+				}
+
 				Team.TeamMember teamMember = (Team.TeamMember)gridView.GetRow(rowHandles[0]);
 				DataRow row = ((DataRowView)clbRoles.GetItem(e.Index)).Row;
 				// A false result from AddRole cancels the check, so the box keeps its old state
