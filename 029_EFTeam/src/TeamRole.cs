@@ -30,13 +30,13 @@ namespace EFTeam
         public override string ToString() => this.RoleName;
 
         /// <summary>
-        /// Compares the string with the boxed RoleGuid through object.Equals, so a string never
-        /// matches a Guid and this returns false for every input.
+        /// Parses the string as a Guid and compares it with RoleGuid, so any text form of the
+        /// role's identifier matches.
         /// </summary>
         public bool Equals(string other)
         {
             if (other == null) { return false; }
-            return other.Equals(this.RoleGuid);
+            return Guid.TryParse(other, out Guid parsed) && parsed == this.RoleGuid;
         }
         /// <summary>
         /// A clone is treated as not yet stored and not marked for deletion, so saving it creates a
