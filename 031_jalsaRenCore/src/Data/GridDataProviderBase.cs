@@ -113,7 +113,7 @@ namespace jalsaRen.Core.Data
 				{
 					var relationsTable = "[Relations]";
 					if (!String.IsNullOrEmpty(column.RelatedTableFilter) && !String.IsNullOrWhiteSpace(column.RelatedTableFilter))
-						filterBuilder.Append("AND " + column.RelatedTableFilter.Replace(column.RelatedTable, string.Format("RelatedTable{0}", i)));
+						filterBuilder.Append("AND " + column.RelatedTableFilter.Replace(column.RelatedTable, string.Format("RelatedTable{0}", i)) + " ");
 
 					if (column.RelationsTableName != null)
 						relationsTable = "(" + column.RelationsTableName + ")";
@@ -154,6 +154,8 @@ namespace jalsaRen.Core.Data
 							orderBy += (", " + fieldToCollateWith + " ASC");
 						}
 					}
+					if (isServerMode)
+						orderingByRelatedTableField = true;
 					// composedColumns collects the same expressions without aliases so the caller
 					// can add them to the GROUP BY list.
 					fieldList += ", " + fieldToCollateWith + " AS " + column.ColumnName;
@@ -195,7 +197,7 @@ namespace jalsaRen.Core.Data
 				{
 					throw new InvalidOperationException("Field list is expected include 'distinct' query parameter.");
 				}
-				// Only reachable when at least one grouped Object or Enum column exists in server
+				// Only reachable when at least one Object or Enum column exists in server
 				// mode; then the DISTINCT placed before _ID is swapped for a ROW_NUMBER so each
 				// row gets an integral RowID for server mode, ordered by ItemID and then by each
 				// grouped display value, e.g. "ORDER BY [Folder].ItemID ASC,
@@ -512,11 +514,11 @@ namespace jalsaRen.Core.Data
 				{
 					case ColumnType.ctCheckBox:
 						string expression = "ISNULL(" + String.Format("[{0}].[{1}]", table, column) + ", 0)";
-						AppendExpression(fields, expression, column, addedColumns);
+						AppendExpression(fields, expression, columnAlias ?? column, addedColumns);
 						return;
 					case ColumnType.ctFileSizeBox:
 						// Attachment size is shown divided by 1024, e.g. 2048 becomes 2.
-						AppendExpression(fields, String.Format("[{0}].[{1}] / 1024", table, column), column, addedColumns);
+						AppendExpression(fields, String.Format("[{0}].[{1}] / 1024", table, column), columnAlias ?? column, addedColumns);
 						return;
 					case ColumnType.ctDateTimeOffsetEdit:
 						// DateTimeOffset values are given their own alias, so later lookups must
