@@ -19,6 +19,7 @@ namespace jalsaRen.Core.Data
 		private readonly DevExpress.XtraGrid.Columns.GridColumn itemGuidColumn;
 		private readonly string oldActiveFilterString;
 		private readonly bool oldShowFooter;
+		private readonly bool oldItemGuidColumnVisible;
 
 		/// <summary>
 		/// This event is used for custom exporting cell manipulation.
@@ -39,8 +40,8 @@ namespace jalsaRen.Core.Data
 
 			this.gridView = gridView;
 
-			// The ItemID column is needed for the headers-only template, whose hidden column is
-			// shown again on dispose.
+			// The ItemID column is needed for the headers-only template; its original
+			// visibility is restored on dispose.
 			this.itemGuidColumn = this.gridView.Columns["ItemID"];
 			if (exportColumnsOnly && itemGuidColumn == null)
 				throw new ArgumentException(@"This parameter works only when grid has ItemID column", "exportColumnsOnly");
@@ -48,6 +49,7 @@ namespace jalsaRen.Core.Data
 			// save grid settings to be able to revert them
 			this.oldActiveFilterString = this.gridView.ActiveFilterString;
 			this.oldShowFooter = this.gridView.OptionsView.ShowFooter;
+			this.oldItemGuidColumnVisible = itemGuidColumn != null && itemGuidColumn.Visible;
 
 			// set custom settings for grid
 			if (exportColumnsOnly)
@@ -130,8 +132,8 @@ namespace jalsaRen.Core.Data
 				gridView.OptionsView.ShowFooter = oldShowFooter;
 
 			// revert visibility of item guid column 
-			if (itemGuidColumn != null && !itemGuidColumn.Visible)
-				itemGuidColumn.Visible = true;
+			if (itemGuidColumn != null && itemGuidColumn.Visible != oldItemGuidColumnVisible)
+				itemGuidColumn.Visible = oldItemGuidColumnVisible;
 		}
 
 		#endregion
