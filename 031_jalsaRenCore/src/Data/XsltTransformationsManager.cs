@@ -59,9 +59,9 @@ namespace jalsaRen.Core.Data
 					}
 				}
 
-				// Add throws if another thread already cached this folder between the lookup and
-				// the lock.
-				_cache.Add(folderName, transformations);
+				// Assignment replaces any entry another thread cached for this folder between the
+				// lookup and the lock.
+				_cache[folderName] = transformations;
 				return transformations;
 			}
 		}
@@ -101,10 +101,13 @@ namespace jalsaRen.Core.Data
 		{
 			CheckCacheUpdate();
 
-			// Read outside the lock, so it can race with a concurrent Add or Clear.
-			if (_cache.TryGetValue(folderName, out var data))
+			// Read under the lock, so it cannot race with a concurrent Add or Clear.
+			lock (_cache)
 			{
-				return data;
+				if (_cache.TryGetValue(folderName, out var data))
+				{
+					return data;
+				}
 			}
 
 			return CacheTransformations(this.itemStore, folderName);
