@@ -134,8 +134,7 @@ namespace EFCompany.Layout
                         if (e.Cancelled || e.Result == null)
                             return;
 
-                        using (var stream = new MemoryStream((byte[])e.Result))
-                            picPicture.SetImage(Image.FromStream(stream));
+                        picPicture.SetImage(Image.FromStream(new MemoryStream((byte[])e.Result)));
                     };
                 }
 

@@ -20,7 +20,12 @@ namespace jalsaRen.Core.Helpers
             if (IsFileFormatSupported(path))
             {
                 using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
-                    image = Image.FromStream(stream);
+                {
+                    var memory = new MemoryStream();
+                    stream.CopyTo(memory);
+                    memory.Position = 0;
+                    image = Image.FromStream(memory);
+                }
 
                 return true;
             }
