@@ -21,11 +21,13 @@ namespace jalsaRen.Core
                 return null;
             }
 
-            // A lock-free read of a Dictionary that may be written under the lock on another
-            // thread.
-            if (_imageCache.TryGetValue(name, out System.Drawing.Image image))
+            // Reads of the Dictionary are taken under the same lock as writes on other threads.
+            lock (_imageCache)
             {
-                return image;
+                if (_imageCache.TryGetValue(name, out System.Drawing.Image image))
+                {
+                    return image;
+                }
             }
 
             lock (_imageCache)
