@@ -34,7 +34,7 @@ namespace jalsaRen.Core
 
    if (resourceManager != null)
    {
-    return resourceManager.GetString(translate, culture);
+    return resourceManager.GetString(translate, culture) ?? translate;
    }
 
    return translate;
