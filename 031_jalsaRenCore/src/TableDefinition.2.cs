@@ -661,7 +661,7 @@ namespace jalsaRen.Core
 						sqlFieldList += string.Format("{0}.{1}", ParentTable, column.ColumnName);
 					}
 					if (column.ImageField != null)
-						sqlFieldList += string.Format(", {0}.{1}", ParentTable, column.ImageField);
+						sqlFieldList += (sqlFieldList != null ? ", " : "") + string.Format("{0}.{1}", ParentTable, column.ImageField);
 				}
 			}
 
