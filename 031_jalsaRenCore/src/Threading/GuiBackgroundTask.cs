@@ -49,6 +49,7 @@ namespace jalsaRen.Core.Threading
 			}
 
 			cancellationTokenSource = new CancellationTokenSource();
+			var tokenSource = cancellationTokenSource;
 
 			backgroundTask = Task.Factory.StartNew(
 				() =>
@@ -74,12 +75,16 @@ namespace jalsaRen.Core.Threading
 				}).ContinueWith(
 					(x) =>
 					{
+						bool cancelled = tokenSource.IsCancellationRequested;
 						DisposeToken();
 
 						// Skipped when the token was cancelled, so a cancelled run never reaches
 						// the foreground callback.
-						foregroundAction(x);
-					}, cancellationTokenSource.Token, TaskContinuationOptions.NotOnCanceled, TaskScheduler.FromCurrentSynchronizationContext());
+						if (!cancelled)
+						{
+							foregroundAction(x);
+						}
+					}, CancellationToken.None, TaskContinuationOptions.NotOnCanceled, TaskScheduler.FromCurrentSynchronizationContext());
 		}
 
 		private void DisposeToken()
