@@ -445,15 +445,15 @@ namespace jalsaRen.Core.Transformations.Wml
 			}
 
 			contact = new OutlookItem("Contacts");
-			// These keys are the output field names, not the contact fields WriteContactInfo
-			// reads, so they do not appear under ContactPerson elements.
+			// These keys are the contact fields WriteContactInfo reads, so they appear under
+			// ContactPerson elements.
 			if (parentItem != null && parentItem.FolderName == "Leads")
 			{
 				// copy information from lead
-				contact["ContactPerson"] = GetFieldValue(parentItem, "Customer");
-				contact["ContactPersonCity"] = GetFieldValue(parentItem, "City");
-				contact["ContactPersonStreet"] = GetFieldValue(parentItem, "Street");
-				contact["ContactPersonZip"] = GetFieldValue(parentItem, "Zip");
+				contact["FileAs"] = GetFieldValue(parentItem, "Customer");
+				contact["BusinessAddressCity"] = GetFieldValue(parentItem, "City");
+				contact["BusinessAddressStreet"] = GetFieldValue(parentItem, "Street");
+				contact["BusinessAddressPostalCode"] = GetFieldValue(parentItem, "Zip");
 			}
 
 			return contact;
