@@ -28,7 +28,7 @@ namespace jalsaRen.Applications.Agent
         // once the client is gone.
         _outlookCheckerTimer.Stop();
         _outlookCheckerTimer.Dispose();
-        _agentForm.Close();
+        _agentForm.BeginInvoke(new MethodInvoker(_agentForm.Close));
       }
     }
   }
