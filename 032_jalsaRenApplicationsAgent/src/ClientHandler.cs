@@ -45,8 +45,8 @@ namespace jalsaRen.Applications.Agent
 				if (ClientSocket != null)
 				{
 					byte[] input = new byte[1024];
-					ClientSocket.Receive(input, input.Length, SocketFlags.None);
-					string request = Encoding.Default.GetString(input);
+					int received = ClientSocket.Receive(input, input.Length, SocketFlags.None);
+					string request = Encoding.Default.GetString(input, 0, received);
 					if (!(request.StartsWith("GET") || request.StartsWith("POST")))
 					{
 						ClientSocket.Close();
@@ -61,7 +61,16 @@ namespace jalsaRen.Applications.Agent
 					{
 						string tmp = request.Substring(request.IndexOf("Content-Length: ") + 16);
 						tmp = tmp.Substring(0, tmp.IndexOf("\r\n"));
-						parameters = request.Substring(request.IndexOf("\r\n\r\n") + 4, Int32.Parse(tmp));
+						int bodyStart = request.IndexOf("\r\n\r\n") + 4;
+						int bodyLength = Int32.Parse(tmp);
+						while (request.Length - bodyStart < bodyLength)
+						{
+							int more = ClientSocket.Receive(input, input.Length, SocketFlags.None);
+							if (more <= 0)
+								break;
+							request += Encoding.Default.GetString(input, 0, more);
+						}
+						parameters = request.Substring(bodyStart, Math.Min(bodyLength, request.Length - bodyStart));
 					}
 
 					try
@@ -70,7 +79,7 @@ namespace jalsaRen.Applications.Agent
 					}
 					catch (Exception ex)
 					{
-						SendHeader(null, ex.ToString().Length, "201 OK", ref ClientSocket);
+						SendHeader(null, Encoding.Default.GetByteCount(ex.ToString()), "201 OK", ref ClientSocket);
 						SendToBrowser(ex.ToString(), ref ClientSocket);
 					}
 					ClientSocket.Close();
@@ -217,7 +226,7 @@ namespace jalsaRen.Applications.Agent
                 string htmlFrames = "<FRAME SRC=\"http://{3}:{0}/{1}{2}\">";
 
                 html = htmlTemplate + string.Format(htmlFrames, WebServer.Port, System.Net.WebUtility.HtmlEncode(pageName), System.Net.WebUtility.HtmlEncode(urlParameters), "localhost") + "</FRAMESET></HTML>";
-                SendHeader(null, html.Length, " 200 OK", ref socket);
+                SendHeader(null, Encoding.Default.GetByteCount(html), " 200 OK", ref socket);
                 SendToBrowser(html, ref socket);
             }
             else
@@ -257,7 +266,7 @@ namespace jalsaRen.Applications.Agent
 
                     html = html.Replace("$title$", ResourceManager.GetResourceString("HTMLPAGE_SYNCHRONIZATIONINPROGRESS_TITLE"));
                     html = html.Replace("$IMAGES_DIR$", "file://" + ApplicationSettings.InstallPath.Replace('\\', '/') + "/images");
-                    SendHeader(null, html.Length, " 200 OK", ref socket);
+                    SendHeader(null, Encoding.Default.GetByteCount(html), " 200 OK", ref socket);
                     SendToBrowser(html, ref socket);
                     return;
                 }
@@ -305,7 +314,7 @@ namespace jalsaRen.Applications.Agent
                         default: html = html.Replace("$SCHEME$", "Silver"); break;
                     }
                 }
-                SendHeader(null, html.Length, " 200 OK", ref socket);
+                SendHeader(null, Encoding.Default.GetByteCount(html), " 200 OK", ref socket);
                 SendToBrowser(html, ref socket);
             }
         }

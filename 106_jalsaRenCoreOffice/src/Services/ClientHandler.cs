@@ -42,11 +42,11 @@ namespace jalsaRen.Core.Office.Services
         {
             try
             {
-                // Only the first 1024 bytes are read, so the request line, headers and any POST
-                // body must fit in one receive.
+                // The first 1024 bytes hold the request line and headers; a POST body that does
+                // not fit is read on below.
                 byte[] receiveBuffer = new byte[1024];
-                clientSocket.Receive(receiveBuffer, receiveBuffer.Length, SocketFlags.None);
-                string request = Encoding.Default.GetString(receiveBuffer);
+                int received = clientSocket.Receive(receiveBuffer, receiveBuffer.Length, SocketFlags.None);
+                string request = Encoding.Default.GetString(receiveBuffer, 0, received);
 
                 // First line of the HTTP request must starts with the GET with a requested path.
                 // Example: "GET /eTool/today.htm/?P1=PP1&P2=PP2 HTTP/1.1"
@@ -68,7 +68,16 @@ namespace jalsaRen.Core.Office.Services
                     // after the blank line, with that many characters.
                     string length = request.Substring(request.IndexOf("Content-Length: ") + 16);
                     length = length.Substring(0, length.IndexOf("\r\n"));
-                    postData = request.Substring(request.IndexOf("\r\n\r\n") + 4, int.Parse(length));
+                    int bodyStart = request.IndexOf("\r\n\r\n") + 4;
+                    int bodyLength = int.Parse(length);
+                    while (request.Length - bodyStart < bodyLength)
+                    {
+                        int more = clientSocket.Receive(receiveBuffer, receiveBuffer.Length, SocketFlags.None);
+                        if (more <= 0)
+                            break;
+                        request += Encoding.Default.GetString(receiveBuffer, 0, more);
+                    }
+                    postData = request.Substring(bodyStart, Math.Min(bodyLength, request.Length - bodyStart));
                 }
 
                 try
