@@ -732,11 +732,10 @@ namespace jalsaRen.Applications.Agent
 			// Special functionality continued
 			if (openAttachment == "1" || openAttachment == "true")
 			{
-				OutlookItem temporaryItem = new OutlookItem(itemId);
+				OutlookItem temporaryItem = itemStore.LoadItem(itemId, parentId);
 				temporaryItem.ParentID = parentId;
-				// This temporary item exists only for the permission check. It carries the current
-				// user as owner, and it is not saved here.
-				temporaryItem["OwnerGUID"] = PermissionManagerInterface.UserItem.ItemID;
+				// The stored item is loaded only for the permission check, so its real owner is
+				// checked. It is not saved here.
 
 				// Don't allow opening attachments if there is no right to see item
 				if (!PermissionManagerInterface.RequestModulePermission(ModulePermission.SeeItem, temporaryItem))
