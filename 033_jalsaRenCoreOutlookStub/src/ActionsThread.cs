@@ -276,10 +276,10 @@ namespace jalsaRen.Core.OutlookStub
                                     if (mailDirection == MailDirection.Receive && ReceiveToCompanies ||
                                         mailDirection == MailDirection.Send && AddToCompanies)
                                     {
-                                        // This plain assignment, unlike the |= below, resets
-                                        // relationsCreated on each address, so a company match on
-                                        // an earlier address can be lost.
-                                        relationsCreated = CreateEmailRelation(diMail, currentEmailAddress, ItemStoreTables.Companies);
+                                        // Like the |= below, this keeps relationsCreated set
+                                        // across addresses, so a company match on an earlier
+                                        // address is not lost.
+                                        relationsCreated |= CreateEmailRelation(diMail, currentEmailAddress, ItemStoreTables.Companies);
                                     }
                                     if (mailDirection == MailDirection.Receive && ReceiveToContacts ||
                                         mailDirection == MailDirection.Send && AddToContacts)
