@@ -41,13 +41,8 @@ namespace jalsaRen.Core.OutlookStub
 
             string sqlFilter;
 
-            // Lock-free fast path for filters already translated; the check is repeated under the
-            // lock so two threads never both add the same key.
-            if (_legacyToSqlFilter.TryGetValue(LegacyFilter, out sqlFilter))
-            {
-                return sqlFilter;
-            }
-
+            // The dictionary is read and written only under the lock, so two threads never both
+            // add the same key nor read it while it is being written.
             lock (_legacyToSqlFilter)
             {
                 if (!_legacyToSqlFilter.TryGetValue(LegacyFilter, out sqlFilter))
