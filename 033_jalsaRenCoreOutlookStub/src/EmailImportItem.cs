@@ -260,11 +260,24 @@ namespace jalsaRen.Core.OutlookStub
             get { return ApplicationSettings.SavingIncomingMailsEnableAutoFromUsers || isEmailTrackingForced; }
         }
 
+        private void DeleteMailSystemTempFile()
+        {
+            if (File.Exists(mailSystemTempPath))
+            {
+                DisposeMailSystemTempStream();
+
+                File.Delete(mailSystemTempPath);
+
+                Logger.LogDebug($"E-mail removed from temporary folder '{mailSystemTempPath}'");
+            }
+        }
+
         protected override ImportResult Import(IUserLicenseLocalItemStore itemStore, OutlookItem databaseItem)
         {
             if (addresses.IsEmpty())
             {
                 Logger.LogDebug($"E-mail '{hash}' won't be imported because there are no addresses");
+                DeleteMailSystemTempFile();
                 return ImportResult.Success_NoAction;
             }
 
@@ -274,6 +287,7 @@ namespace jalsaRen.Core.OutlookStub
             if (saveItem.HasValue && !saveItem.Value)
             {
                 Logger.LogDebug($"E-mail '{hash}' won't be imported because the user did not won't to save this outgoing e-mail");
+                DeleteMailSystemTempFile();
                 return ImportResult.Success_NoAction;
             }
 
@@ -281,6 +295,7 @@ namespace jalsaRen.Core.OutlookStub
                 && (!SavingIncomingMailsEnableAutoFromCompanies && !SavingIncomingMailsEnableAutoFromContacts && !SavingIncomingMailsEnableAutoFromUsers))
             {
                 Logger.LogDebug($"E-mail '{hash}' won't be imported because user does not allow to track incoming e-mails");
+                DeleteMailSystemTempFile();
                 return ImportResult.Success_NoAction;
             }
 
@@ -291,6 +306,7 @@ namespace jalsaRen.Core.OutlookStub
                 && (!SavingOutgoingMailsEnableToCompanies && !SavingOutgoingMailsEnableToContacts && !SavingOutgoingMailsEnableToUsers))
             {
                 Logger.LogDebug($"E-mail '{hash}' won't be imported because user does not allow to track outgoing e-mails");
+                DeleteMailSystemTempFile();
                 return ImportResult.Success_NoAction;
             }
 
@@ -456,14 +472,7 @@ namespace jalsaRen.Core.OutlookStub
             {
                 // The temp file is deleted whatever the import outcome. The stream is disposed
                 // first, because the file is still held open by this object.
-                if (File.Exists(mailSystemTempPath))
-                {
-                    DisposeMailSystemTempStream();
-
-                    File.Delete(mailSystemTempPath);
-
-                    Logger.LogDebug($"E-mail removed from temporary folder '{mailSystemTempPath}'");
-                }
+                DeleteMailSystemTempFile();
             }
 
             return importResult;
