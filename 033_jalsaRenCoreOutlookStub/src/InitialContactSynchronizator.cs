@@ -169,9 +169,10 @@ namespace jalsaRen.Core.OutlookStub
 
                 }
 
-                // A contact whose import failed and so still has no GUID throws here, which fails
-                // the whole synchronization.
-                importedOutlookContacts.Add(descriptor.ItemGuid.Value);
+                // A contact whose import failed and so still has no GUID is not recorded as
+                // imported.
+                if (descriptor.ItemGuid.HasValue)
+                    importedOutlookContacts.Add(descriptor.ItemGuid.Value);
                 OutlookItem dbItem = descriptor.ItemGuid.HasValue
                     ? itemStore.LoadItem((Guid)descriptor.ItemGuid, "Contacts")
                     : null;
