@@ -212,7 +212,7 @@ namespace jalsaRen.Core.OutlookStub
 					throw new NullReferenceException("ImportItem is null");
 				}
 
-				MailItem mailItem = Application.GetMailItem(nativeOutlookItem);
+				MailItem mailItem = Application.GetMailItem(nativeOutlookItem ?? item2Import);
 				if (mailItem == null)
 				{
 					throw new NullReferenceException("MailItem is null");
