@@ -84,6 +84,12 @@ namespace jalsaRen.Core.Telephony
 
 				// Handlers are attached only after the line opened, so a failed open raises no
 				// call events.
+				TapiApp.IncomingCall -= OnIncomingCall;
+				TapiApp.OutgoingCall -= OnOutgoingCall;
+				TapiApp.CallConnected -= OnCallConnected;
+				TapiApp.CallDisconnected -= OnCallDisconnected;
+				TapiApp.CallState -= TapiApp_CallState;
+				TapiApp.TapiError -= OnTapiError;
 				TapiApp.IncomingCall += OnIncomingCall;
 				TapiApp.OutgoingCall += OnOutgoingCall;
 				TapiApp.CallConnected += OnCallConnected;
@@ -162,10 +168,10 @@ namespace jalsaRen.Core.Telephony
 				return false;
 			}
 
-			// An already open line returns true without setting IsLineOpen, which stays false in
-			// that case.
+			// An already open line returns true and is recorded as open in IsLineOpen.
 			if (_line.IsOpen)
 			{
+				IsLineOpen = true;
 				return true;
 			}
 
