@@ -107,7 +107,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 
             DialogResult result;
 
-            using (var dialog = new PohodaConnectionDialog(_settingsprovider, _dataprovider, _administrationinterface, _settingsprovider.PohodaDatabaseName))
+            using (var dialog = new PohodaConnectionDialog(_settingsprovider, _dataprovider, _administrationinterface, accountingUnit.DatabaseName))
             {
                 result = dialog.ShowDialog();
             }
