@@ -21,6 +21,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
         private AdministrationInterfacePohodaSettingsProvider settingsProvider;
         private SynchronizationObjectBase synchronizationObject;
         private jalsaRenWSManagementStore itemStore;
+        private string savedFilterString;
 
         private IContainer components;
         private LangButton btnRunManually;
@@ -138,6 +139,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             this.chkSynchronizationActive.Checked = this.IsImportToPohoda ? synchronizationObject.IsImportToPohodaActive : synchronizationObject.IsImportFromPohodaActive;
 
             var filterSettings = this.IsImportToPohoda ? synchronizationObject.SynchronizationFilterImportToPohoda : synchronizationObject.SynchronizationFilterImportFromPohoda;
+            this.savedFilterString = filterSettings?.GetItemDataDisplayText("Filter");
             // A missing filter for this direction passes null as the initial text.
             this.txtFilter.Initialize(this.itemStore, filterSettings?.GetItemDataDisplayText("Filter"), this.synchronizationObject.SynchronizationFolderName);
 
@@ -234,11 +236,10 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             // key/value setting.
             var serializedSetting = new KeyValueSequenceBuilder().ComposeKeyValueSequence(settings);
 
-            var filterValueString = (this.IsImportToPohoda ? synchronizationObject.SynchronizationFilterImportToPohoda : synchronizationObject.SynchronizationFilterImportFromPohoda)?.GetItemDataDisplayText("Filter");
+            var filterValueString = this.savedFilterString;
 
-            // The comparison uses the display filter held on the synchronization object as it was
-            // loaded, not what was last saved here, so a second save of the same text in one
-            // session still writes and resets again.
+            // The comparison uses the display filter as it was loaded or last saved here, so
+            // saving the text already stored neither writes nor resets again.
             if (filterValueString == filterString)
             {
                 return;
@@ -246,6 +247,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
 
             //Uložení nastavení do databáze.
             this.settingsProvider.SetSynchronizationObjectGlobalSettingValue(this.synchronizationObject.Name, SynchronizationObjectGlobalSettingNames.FilterDefinition, this.IsImportToPohoda, serializedSetting);
+            this.savedFilterString = filterString;
 
             // With no child there is nothing dependent to reset, but the filter has already been
             // saved above.
