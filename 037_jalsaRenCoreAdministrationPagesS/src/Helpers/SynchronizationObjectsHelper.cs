@@ -124,13 +124,8 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
 
         internal DataColumn[] GetFolderDataColumns(string folderName)
         {
-            // Double-checked lookup: the cache is filled only under the lock. Every caller gets
+            // The cache is read and filled only under the lock. Every caller gets
             // cloned columns, so changes a caller makes never reach the cached array.
-            if (_folderFieldsCache.ContainsKey(folderName))
-            {
-                return _folderFieldsCache[folderName].Select(x => x.Clone()).ToArray();
-            }
-
             lock (_syncLock)
             {
                 if (!_folderFieldsCache.ContainsKey(folderName))
@@ -190,11 +185,6 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
         {
             // Unlike the column cache, this returns the cached array itself, so callers share its
             // elements.
-            if (_synchronizationFieldsCache.ContainsKey(synchronizationObject.SynchronizationFolderName))
-            {
-                return _synchronizationFieldsCache[synchronizationObject.SynchronizationFolderName];
-            }
-
             lock (_syncLock)
             {
                 if (!_synchronizationFieldsCache.ContainsKey(synchronizationObject.SynchronizationFolderName))
@@ -298,9 +288,12 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
 
         private IEnumerable<TableColumn> GetFolderTableColumnsInternal(string folderName)
         {
-            if (_tableColumns.ContainsKey(folderName))
+            lock (_syncLock)
             {
-                return _tableColumns[folderName];
+                if (_tableColumns.ContainsKey(folderName))
+                {
+                    return _tableColumns[folderName];
+                }
             }
 
             // Created before taking the lock. The table definition below is read under this user's
@@ -324,9 +317,9 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Helpers
                 HashSet<string> serverColumns = new HashSet<string>(itemStore.GetColumns(folderName).Select(x => x.ColumnName));
                 _tableColumns.Add(folderName, tableDefinition.DefaultView.GetAllColumnNames().Select(x => tableDefinition.DefaultView.GetColumn(x))
                     .Where(x => !IsIgnoredTableColumn(x) && serverColumns.Contains(x.ColumnName)).ToArray());
-            }
 
-            return _tableColumns[folderName];
+                return _tableColumns[folderName];
+            }
         }
 
         private void AddPrefix(TableColumn tableColumn, string folderName)
