@@ -118,7 +118,7 @@ namespace EFLead.Controls
 
       private void OnEditValueChangedByUser(object sender, ChangedEventArgs e)
       {
-         if (EditValue == null)
+         if (!(EditValue is Guid))
             return;
 
          // If another related company is already set, we do not modify the value
