@@ -95,7 +95,8 @@ namespace EFLead.Controls
          ClearPopupFilter();
 
          // childRelationTextBox must be assigned before the popup opens.
-         if (childRelationTextBox.EditValue == null)
+         if (childRelationTextBox.EditValue == null
+          || childRelationTextBox.SelectedItemGuid == null)
             return;
 
          var contactGuid = (Guid)childRelationTextBox.SelectedItemGuid;
