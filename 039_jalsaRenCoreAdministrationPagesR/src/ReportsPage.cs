@@ -96,7 +96,7 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage
 					if (!isGrouped)
 					{
 						// Sorted by FileAs so the joined text is alphabetical; two groups with the
-						// same FileAs throw on Add.
+						// same FileAs appear once.
 						var fileAs = new SortedList<string, OutlookItem>();
 						var groups = new System.Text.StringBuilder();
 						List<Guid> groupItemGuids = null;
@@ -108,7 +108,7 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage
 								OutlookItem groupItem;
 								if (groupsDictionary.TryGetValue(groupItemGuid, out groupItem))
 								{
-									fileAs.Add(groupItem.FileAs, groupItem);
+									fileAs[groupItem.FileAs] = groupItem;
 								}
 							}
 
@@ -242,6 +242,7 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage
 			finally
 			{
 				gridView.EndDataUpdate();
+				skipReload = false;
 			}
 		}
 
