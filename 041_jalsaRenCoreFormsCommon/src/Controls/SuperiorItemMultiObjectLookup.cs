@@ -126,8 +126,8 @@ namespace jalsaRen.Core.FormsCommon.Controls
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         private void OnSuperiorItemEditValueChangedByUser(object sender, EventArgs e)
         {
-            // Nothing is cleared when the lookup has neither a folder nor an item.
-            if (String.IsNullOrEmpty(SelectedItemFolderName) && !SelectedItemGuid.HasValue)
+            // Nothing is cleared when the lookup lacks either a folder or an item.
+            if (String.IsNullOrEmpty(SelectedItemFolderName) || !SelectedItemGuid.HasValue)
             {
                 return;
             }
