@@ -358,7 +358,7 @@ namespace jalsaRen.Core.FormsCommon.Controls
                 return;
             }
 
-            decimal val = GetDecimalValueFromText(e.NewValue.ToString()) / controlType ?? 0;
+            decimal val = GetDecimalValueFromText(e.NewValue?.ToString()) / controlType ?? 0;
 
             var businessObject = this.OutlookItemContainer.DataItem as BusinessObject;
             if (businessObject == null)
