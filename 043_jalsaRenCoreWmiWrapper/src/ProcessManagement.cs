@@ -214,7 +214,7 @@ namespace jalsaRen.Core.WmiWrapper
 
                             // CloseMainWindow is sent only when the window handle changes, so a
                             // new main window, such as a dialog, gets its own close request.
-                            if (mainWindowHandle != process.MainWindowHandle)
+                            if (mainWindowHandle != process.MainWindowHandle || mainWindowHandle == IntPtr.Zero)
                             {
                                 mainWindowHandle = process.MainWindowHandle;
                                 // False means there is no main window or it cannot take the
