@@ -22,13 +22,14 @@ namespace jalsaRen.Core.Synchronization
 
         public int CompareCurrentVersionToAvailableVersion()
         {
-            // The server value is only used as a reachability check; the comparison itself reads
-            // both versions from ApplicationSettings. Returns 0 when the server cannot be asked,
+            // The available version comes from the server; the installed one is read from
+            // ApplicationSettings. Returns 0 when the server cannot be asked,
             // so callers treat that as "up to date".
-            if (GetLatestVersionFromServer() == null)
+            var serverVersion = GetLatestVersionFromServer();
+            if (serverVersion == null)
                 return 0;
 
-            var availableVersion = new Version(ApplicationSettings.AvailableVersion);
+            var availableVersion = new Version(serverVersion);
             var currentVersion = new Version(ApplicationSettings.Version);
 
             // Negative means the installed version is older, e.g. 1.2.0 against 1.3.0 gives -1.
