@@ -144,6 +144,7 @@ namespace jalsaRen.Core.Synchronization
 
             // Reads the table fresh each pass; the first JobsQueue access may then reload it again
             // if settings changed meanwhile.
+            _jobsQueue.Clear();
             FillJobsQueue(this.localStore);
 
             while (!this.JobsQueue.IsEmpty())
