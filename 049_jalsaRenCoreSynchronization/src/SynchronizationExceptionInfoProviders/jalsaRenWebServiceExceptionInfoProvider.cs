@@ -23,8 +23,8 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
         private bool wasLicenceExpiredMessageAlreadyShown;
         private bool wasWrongClientVersionNotificationAlreadyShown;
         /// <summary>
-        /// Starts true and is cleared by the login and recovery branches; nothing here sets it
-        /// back.
+        /// Set true at the start of each Process call and cleared by the login and recovery
+        /// branches.
         /// </summary>
         private bool setLastErrorEncountered = true;
         /// <summary>
@@ -48,6 +48,7 @@ namespace jalsaRen.Core.Synchronization.SynchronizationExceptionInfoProviders
 
             // Every branch below shows a notification unless it clears this flag itself.
             ShowNotification = true;
+            setLastErrorEncountered = true;
 
             switch (webServiceException.ReturnCode)
             {
