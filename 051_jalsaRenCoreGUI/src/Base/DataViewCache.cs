@@ -45,14 +45,17 @@ namespace jalsaRen.Core.GUI.Base
                 throw new ArgumentNullException(nameof(primaryKey));
             }
 
-            // Stale entries are evicted before the lookup, so the lookup below never returns a
-            // view older than the last detected change.
-            CheckDataUpdate(itemStore);
             var dictionaryKey = new DictionaryKey(tableName, query);
             DataView dataView;
-            if (CachedDataSources.TryGetValue(dictionaryKey, out dataView))
+            lock (CachedDataSources)
             {
-                return dataView;
+                // Stale entries are evicted before the lookup, so the lookup below never returns a
+                // view older than the last detected change.
+                CheckDataUpdate(itemStore);
+                if (CachedDataSources.TryGetValue(dictionaryKey, out dataView))
+                {
+                    return dataView;
+                }
             }
 
             // Checks again under the lock so two callers that miss together load and add the query
