@@ -68,9 +68,9 @@ namespace jalsaRen.Core.GUI.Base.Filtering
                 // A grouped column carries a suffix on its name, so it is stripped before the
                 // lookup or no column would match.
                 columnName = columnName.RemoveGroupedSuffix();
-                // FirstOrDefault yields null when no column has this name, and reading FieldName
-                // on it then throws a NullReferenceException.
-                if (View.Columns.FirstOrDefault(x => x.Name == columnName).FieldName.StartsWith("_af_")) 
+                // FirstOrDefault yields null when no column has this name, and such a filter
+                // then goes to this helper's parser below.
+                if (View.Columns.FirstOrDefault(x => x.Name == columnName)?.FieldName.StartsWith("_af_") == true) 
                 {
                    // Columns whose field name starts with "_af_" are parsed by the base parser,
                    // since this helper's parser fails when it casts their editor to a checked
