@@ -62,7 +62,7 @@ namespace jalsaRen.Core.GUI.Base.Filtering
             DataColumnInfo columnInfo = Columns[fieldName];
             // Filter values on Guid columns are converted to Guid first. A value that cannot be
             // converted yields a null criteria rather than an exception.
-            if (columnInfo.Type == typeof(Guid) && columnValue.GetType() != columnInfo.Type)
+            if (columnInfo.Type == typeof(Guid) && columnValue != null && columnValue.GetType() != columnInfo.Type)
             {
                 if (FilterHelperBase.TryCorrectFilterValueType(columnInfo.Type, columnValue, provider, ref columnValue) == false)
                 {
