@@ -84,6 +84,10 @@ namespace jalsaRen.Core.GUI.Base
 
                     progressDialog.ShowDialog(this);
                 }
+
+                // Asks only after the progress dialog has closed, so the prompt is not hidden
+                // behind it.
+                ExportFileHelper.AskAndOpenExportedFile(fileName);
             }
         }
 
@@ -153,10 +157,6 @@ namespace jalsaRen.Core.GUI.Base
                 // Unhooked before the provider is disposed, so the handler is not kept alive.
                 provider.ProviderProgress -= providerProgress;
             }
-
-            // This overload prompts to open the file itself, while the XLSX overload leaves that
-            // to its caller.
-            ExportFileHelper.AskAndOpenExportedFile(filePath);
         }
     }
 }
