@@ -1216,9 +1216,9 @@ namespace jalsaRen.Core.GUI.Base
 							throw new InvalidOperationException("Image is of invalid data type");
 						}
 
-						var image = ImagePreviewHelperBase.GetImageFromByteArray(imageBytes);
+						using var image = ImagePreviewHelperBase.GetImageFromByteArray(imageBytes);
 						int minSize = Math.Min(image.Width, image.Height);
-						Bitmap circleImage = new Bitmap(minSize, minSize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+						using Bitmap circleImage = new Bitmap(minSize, minSize, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 						using (Graphics g = Graphics.FromImage(circleImage))
 						{
 							using (GraphicsPath gPath = new GraphicsPath())
@@ -1241,7 +1241,7 @@ namespace jalsaRen.Core.GUI.Base
 										throw new InvalidOperationException();
 								}
 
-								Brush brush = new TextureBrush(image, cropRect);
+								using Brush brush = new TextureBrush(image, cropRect);
 
 								gPath.AddEllipse(0, 0, minSize, minSize);
 
@@ -1971,7 +1971,7 @@ namespace jalsaRen.Core.GUI.Base
 				// become 0, 1.
 				for (int i = 0; i < groupedColumns.Count; i++)
 				{
-					var column = groupedColumns[i];
+					var column = groupedColumns.Values[i];
 					column.GroupIndex = i;
 					ChangeGroupColumnName(ViewDefinition, column, true);
 				}
