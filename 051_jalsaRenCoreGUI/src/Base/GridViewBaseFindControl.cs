@@ -183,6 +183,12 @@ namespace jalsaRen.Core.GUI.Base
             // created itself.
             base.Dispose(disposing);
 
+            if (disposing && this.view?.GridControl is jalsaRenDataGrid dataControl)
+            {
+                dataControl.ViewSelectionChanged -= this.OnViewSelectionChanged;
+                dataControl.UserViewsChanged -= this.OnUserViewsChanged;
+            }
+
             if (this.components != null)
             {
                 this.components.Dispose();
@@ -476,11 +482,11 @@ namespace jalsaRen.Core.GUI.Base
                 // The array snapshot is needed because links are removed from the same collection
                 // while iterating. Only check items other than "Default view" are user views, so
                 // the default item and the edit/save/manage buttons survive a rebuild.
-                foreach (LinkPersistInfo linkPersistInfo in this.viewsPopupMenu.LinksPersistInfo.OfType<LinkPersistInfo>()
+                foreach (BarItemLink itemLink in this.viewsPopupMenu.ItemLinks.OfType<BarItemLink>()
                                                                 .Where(x => x.Item is BarCheckItem && x.Item != this.defaultViewBarButtonItem).ToArray())
                 {
-                    this.viewsPopupMenu.LinksPersistInfo.Remove(linkPersistInfo);
-                    this.barManager.Items.Remove(linkPersistInfo.Item);
+                    this.viewsPopupMenu.ItemLinks.Remove(itemLink);
+                    this.barManager.Items.Remove(itemLink.Item);
                 }
 
                 // New user view items go in front of the "Edit view" link so they keep their place
@@ -660,10 +666,10 @@ namespace jalsaRen.Core.GUI.Base
         private void UpdateToggleGroupBoxVisibilityMenuItemCaption()
         {
             // The caption names the opposite of the current state. A visible group panel shows
-            // ShowGroupBoxCaption and a hidden one shows HideGroupBoxCaption.
+            // HideGroupBoxCaption and a hidden one shows ShowGroupBoxCaption.
             this.groupBoxVisibilityToggleBarButtonItem.Caption = GridLocalizer.Active.GetLocalizedString(this.view.OptionsView.ShowGroupPanel
-                                                                                                              ? GridStringId.ShowGroupBoxCaption
-                                                                                                              : GridStringId.HideGroupBoxCaption);
+                                                                                                              ? GridStringId.HideGroupBoxCaption
+                                                                                                              : GridStringId.ShowGroupBoxCaption);
         }
 
         private void UncheckAllBarCheckItems()
