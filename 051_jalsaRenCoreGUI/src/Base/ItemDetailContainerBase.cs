@@ -265,12 +265,6 @@ namespace jalsaRen.Core.GUI.Base
       if (!isFormCreated)
         return;
 
-      LayoutControl.HideCustomization += (hideCustomizationSender, hideCustomizationArgs) =>
-      {
-        LayoutControl.AllowCustomization = false;
-        LayoutCustomizationEnded?.Invoke(hideCustomizationSender, hideCustomizationArgs);
-      };
-
       var dialog = LayoutControl.CustomizationForm;
 
       dialog.LayoutCustomizationDialogClosing += (sender, e) =>
@@ -299,6 +293,18 @@ namespace jalsaRen.Core.GUI.Base
       };
 
       dialog.LayoutItemRemoving += OnLayoutItemRemoving;
+
+      if (isLayoutDesignerInitialized)
+        return;
+
+      isLayoutDesignerInitialized = true;
+
+      LayoutControl.HideCustomization += (hideCustomizationSender, hideCustomizationArgs) =>
+      {
+        LayoutControl.AllowCustomization = false;
+        LayoutCustomizationEnded?.Invoke(hideCustomizationSender, hideCustomizationArgs);
+      };
+
       LayoutControl.LayoutItemRemoving += OnLayoutItemRemoving;
       LayoutControl.UndoManager.UndoStackChanged += (sender, e) => { OnLayoutChanged(); };
       LayoutControl.BeforeLoadLayout += (sender, e) => { IsResetLayoutToDefaultEnabled = true; };
