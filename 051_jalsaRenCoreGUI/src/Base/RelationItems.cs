@@ -228,7 +228,7 @@ namespace jalsaRen.Core.GUI.Base
 
 		public static RelationItems LoadRelationItemsFromFile(string filePath)
 		{
-			Stream stream = File.OpenRead(filePath);
+			using Stream stream = File.OpenRead(filePath);
 			XmlTextReader textReader = new XmlTextReader(stream);
 			// Clearing the resolver stops the reader from fetching external entities or DTDs named
 			// in the file.
