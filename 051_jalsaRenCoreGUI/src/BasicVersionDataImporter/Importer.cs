@@ -412,9 +412,9 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 		private void SaveTablesIntoDatabase(ILocalItemStore itemStore)
 		{
 			List<OutlookItem> list = new List<OutlookItem>();
-			// Items are saved in the order of foldersForImport, not in the order of the
-			// dictionary, so folders earlier in that array are saved first.
-			string[] array = foldersForImport.Select((FolderForImport x) => x.FolderName).ToArray();
+			// Emails and Documents are saved first, then items in the order of foldersForImport,
+			// not in the order of the dictionary, so folders earlier in that array are saved first.
+			string[] array = new string[] { "Emails", "Documents" }.Concat(foldersForImport.Select((FolderForImport x) => x.FolderName)).ToArray();
 			foreach (string key in array)
 			{
 				if (databaseTables.TryGetValue(key, out var value))
@@ -698,7 +698,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 				{
 					// Groups pair by FileAs, ignoring case. If two target groups share a name, Add
 					// throws.
-					if (list[i].FileAs.Equals(list2[j].FileAs, StringComparison.CurrentCultureIgnoreCase))
+					if (list[i].FileAs != null && list[i].FileAs.Equals(list2[j].FileAs, StringComparison.CurrentCultureIgnoreCase))
 					{
 						dictionary.Add(list[i].ItemGuid, list2[j].ItemGuid);
 					}
