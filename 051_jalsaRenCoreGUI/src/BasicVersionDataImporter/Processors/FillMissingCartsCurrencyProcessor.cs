@@ -28,7 +28,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter.Processors
             foreach (var item in rowsToUpdate)
             {
                 Guid valueToBeUsed = databaseTables["Relations"].Values.Where(x => x.GetString("RelationType") == "GOODSINCART" && x.GetGuid("ItemGUID1") == item.ItemGuid).FirstOrDefault()?.
-                    Pipe(x => databaseTables["GoodsInCart"][x.GetGuid("ItemGUID2").Value].GetGuid("SaleCurrencyEn").Value) ?? defaultCurrencyIdentifier;
+                    Pipe(x => databaseTables["GoodsInCart"][x.GetGuid("ItemGUID2").Value].GetGuid("SaleCurrencyEn")) ?? defaultCurrencyIdentifier;
                 item.SetGuid("CurrencyEn", valueToBeUsed);
             }
         }
