@@ -311,7 +311,7 @@ namespace jalsaRen.Core.GUI
             {
                 // Unlike the private Mandatory property, this is safe to read before the mandatory
                 // state has been computed. A missing entry is reported as NotMandatory.
-                if (mandatory.ContainsKey(SelectedOption)) { return mandatory[SelectedOption]; }
+                if (!string.IsNullOrEmpty(SelectedOption) && mandatory.ContainsKey(SelectedOption)) { return mandatory[SelectedOption]; }
                 return ColumnMandatoryType.None;
             }
         }
