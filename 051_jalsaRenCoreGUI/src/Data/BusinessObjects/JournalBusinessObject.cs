@@ -83,9 +83,9 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
             {
                 var value = this.GetDateTime(Journal.Fields.EventStart);
                 
-                // value.Value throws if the start date is empty; this path assumes the field holds
-                // a date.
-                if (value.Value < FirstAcceptableDate) 
+                // An empty start date is not compared; only a stored date can be before the
+                // first acceptable date.
+                if (value.HasValue && value.Value < FirstAcceptableDate) 
                 {
                     // The warning is shown to the user and the save is refused.
                     MessageBoxHelper.Warn(ResourceManager.GetResourceString("JournalEventStartLocked"));
