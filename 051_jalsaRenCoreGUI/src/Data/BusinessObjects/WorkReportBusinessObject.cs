@@ -150,7 +150,8 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
 
         public override bool OnBeforeSave()
         {
-            base.OnBeforeSave();
+            if (!base.OnBeforeSave())
+                return false;
 
             // Year, Month, day type and rate are all derived from the report date at save time, so
             // they follow any change to the date.
@@ -180,7 +181,7 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
 
             CancelEventArgs cancelArgs = new CancelEventArgs();
             // Conversion errors are reported through cancelArgs, and a cancel makes OnBeforeSave
-            // return false. The result of base.OnBeforeSave is ignored.
+            // return false. A false result from base.OnBeforeSave also cancels the save.
             new CurrencyConvertErrorHelper(null, itemStore).NotifyOnError(cancelArgs, delegate (CurrencyExchangeRateHelper currencyHelper)
             {
                 SetFieldValue("RateDefaultCurrency", typeof(decimal), currencyHelper.ConvertToDefaultCurrency(hourlyRate, currencyGuid.Value, date));
