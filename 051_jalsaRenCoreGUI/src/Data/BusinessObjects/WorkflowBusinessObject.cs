@@ -280,8 +280,8 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
                 // field.
                 var oldState = this.WorkflowExecutor.SelectedStatusGuid;
 
-                // newValueGuid.Value throws if the type field is cleared to null.
-                this.WorkflowExecutor.SetWorkflowParentType(newValueGuid.Value, true);                
+                // A cleared type field is passed on to the executor as null.
+                this.WorkflowExecutor.SetWorkflowParentType(newValueGuid, true);                
                 if (oldState != this.WorkflowExecutor.SelectedStatusGuid)
                     this.SetGuid(this.WorkflowStateFieldName, this.WorkflowExecutor.SelectedStatusGuid);
             }
