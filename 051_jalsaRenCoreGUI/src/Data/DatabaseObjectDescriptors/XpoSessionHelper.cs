@@ -305,12 +305,17 @@ namespace jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors
       StringBuilder querySB = new StringBuilder();
       foreach (var field in GetDescriptorFields( databaseObjectDescriptor ))
       {
-        string value = null;
+        string value = "NULL";
         // Culture-suffixed columns such as TypeEn_xx and StateEn_xx collapse to one case label.
-        // Fields with no case keep a null value, so the interpolation below emits an empty
-        // expression before the alias.
+        // Fields with no case keep the NULL literal, so the interpolation below emits NULL before
+        // the alias.
         switch (field.StartsWith( "TypeEn_" ) ? "TypeEn" : field.StartsWith( "StateEn_" ) ? "StateEn" : field)
         {
+          case "TypeEn":
+          case "StateEn":
+            if (field.EndsWith( ApplicationSettings.CurrentCultureString ) == false)
+              continue;
+            break;
           case "ItemID":
             value = $"'{EscapeSqlString( unboundItem.ItemGuid )}'";
             break;
@@ -330,8 +335,8 @@ namespace jalsaRen.Core.GUI.Data.DatabaseObjectDescriptors
         if (querySB.Length != 0)
           querySB.Append( ", " );
 
-        // An empty value yields text like " [Field]", which only parses when the field has a case
-        // above. The column order must match the field list built in GetCteBody, because the UNION
+        // Each value yields text like "NULL [Field]" or "'x' [Field]".
+        // The column order must match the field list built in GetCteBody, because the UNION
         // pairs columns by position.
         querySB.Append( $"{value} [{field}]" );
       }
