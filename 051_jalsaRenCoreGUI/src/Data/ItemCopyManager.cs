@@ -82,8 +82,8 @@ namespace jalsaRen.Core.GUI.Data
                             new CopyItemInfo("Fax", ParentDataItem.GetString("TelephoneNumber6")),
                             new CopyItemInfo("Email", ParentDataItem.GetString("Email1Address")),
                             new CopyItemInfo("Note", ParentDataItem.GetString("Note")),
-                            new CopyItemInfo("PhoneNormalized", PhoneNumberHelper.GetNormalizedPhoneNumber("TelephoneNumber1")),
-                            new CopyItemInfo("MobileNormalized", PhoneNumberHelper.GetNormalizedPhoneNumber("TelephoneNumber3"))
+                            new CopyItemInfo("PhoneNormalized", PhoneNumberHelper.GetNormalizedPhoneNumber(ParentDataItem.GetString("TelephoneNumber1"))),
+                            new CopyItemInfo("MobileNormalized", PhoneNumberHelper.GetNormalizedPhoneNumber(ParentDataItem.GetString("TelephoneNumber3")))
                         };
 
                             // Union keeps entries from the display-field step ahead of the contact
@@ -272,7 +272,7 @@ namespace jalsaRen.Core.GUI.Data
                 new CopyItemInfo("Phone", ParentDataItem.GetString("Phone")),
                 new CopyItemInfo("Email", ParentDataItem.GetString("Email")),
                 new CopyItemInfo("Note", ParentDataItem.GetString("Note")),
-                new CopyItemInfo("PhoneNormalized", PhoneNumberHelper.GetNormalizedPhoneNumber("Phone")),
+                new CopyItemInfo("PhoneNormalized", PhoneNumberHelper.GetNormalizedPhoneNumber(ParentDataItem.GetString("Phone"))),
             };
 
             // Caller-supplied entries are added after the lead fields, so they follow them in the
@@ -300,7 +300,7 @@ namespace jalsaRen.Core.GUI.Data
                 new CopyItemInfo("TelephoneNumber3", ParentDataItem.GetString("Phone")),
                 new CopyItemInfo("Email1Address", ParentDataItem.GetString("Email")),
                 new CopyItemInfo("Note", ParentDataItem.GetString("Note")),
-                new CopyItemInfo("TelephoneNumber3Normalized", PhoneNumberHelper.GetNormalizedPhoneNumber("Phone"))
+                new CopyItemInfo("TelephoneNumber3Normalized", PhoneNumberHelper.GetNormalizedPhoneNumber(ParentDataItem.GetString("Phone")))
             };
 
             // Customer can hold a link to another record, shown as an ItemIdentificator, or free
