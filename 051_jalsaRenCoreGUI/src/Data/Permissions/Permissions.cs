@@ -96,7 +96,7 @@ namespace jalsaRen.Core.GUI.Data.Permissions
             {
                 OutlookItem item = itemStore.LoadItem(relatedItemGuid, relatedItemFolderName);
                 // A missing Private value counts as not private.
-                bool privateItem = item.GetBoolean("Private", false).GetValueOrDefault();
+                bool privateItem = item != null && item.GetBoolean("Private", false).GetValueOrDefault();
                 if (!privateItem)
                 {
                     return true;
