@@ -16,7 +16,7 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             if (e.Control && e.KeyCode == Keys.C)
             {
                 var gridView = (GridView)this.DefaultView;
-                Clipboard.SetText(Convert.ToString(gridView.GetRowCellValue(gridView.FocusedRowHandle, gridView.FocusedColumn)));
+                Clipboard.SetDataObject(new DataObject(DataFormats.UnicodeText, Convert.ToString(gridView.GetRowCellValue(gridView.FocusedRowHandle, gridView.FocusedColumn))), true);
                 e.Handled = true;
             }
             base.OnKeyDown(e);
