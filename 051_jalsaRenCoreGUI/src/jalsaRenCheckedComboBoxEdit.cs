@@ -392,7 +392,8 @@ namespace jalsaRen.Core.GUI
         // Ctrl+C copies the whole display text, not just the selection.
         if (e.Control && e.KeyCode == Keys.C)
         {
-          Clipboard.SetText(this.Text);
+          if (!string.IsNullOrEmpty(this.Text))
+            Clipboard.SetText(this.Text);
           e.Handled = true;
         }
         else

@@ -24,7 +24,8 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 		protected override void OnKeyDown(KeyEventArgs e) {
 			// Ctrl+C copies the displayed text instead of passing the key on.
 			if (e.Control && e.KeyCode == Keys.C) {
-				Clipboard.SetText(this.Text);
+				if (!string.IsNullOrEmpty(this.Text))
+					Clipboard.SetText(this.Text);
 				e.Handled = true;
 			} else {
 				base.OnKeyDown(e);

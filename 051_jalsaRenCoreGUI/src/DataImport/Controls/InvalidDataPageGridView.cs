@@ -75,7 +75,11 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             {
                 if (e.Control && e.KeyCode == Keys.C)
                 {
-                    Clipboard.SetText(Convert.ToString(this.EditingValue));
+                    var text = Convert.ToString(this.EditingValue);
+                    if (!string.IsNullOrEmpty(text))
+                    {
+                        Clipboard.SetText(text);
+                    }
                     e.Handled = true;
                 }
             };
