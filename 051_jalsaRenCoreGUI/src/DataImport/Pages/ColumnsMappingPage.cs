@@ -255,12 +255,13 @@ namespace jalsaRen.Core.GUI.DataImport.Pages
 			}
 
 			// When no sheet has any column, the form is hidden before the warning is shown, then
-			// closed. Setup below still runs after the close.
+			// closed. Setup below is skipped.
 			if (!this.importDataSchema.Values.Any(x => x?.Length > 0))
 			{
 				ParentForm.Hide();
 				MessageBoxHelper.Warn(StaticCachedResourceStringManager.GetResourceString(typeof(Importer).Assembly, "Import_NoDataToImport"));
 				ParentForm.Close();
+				return;
 			}
 
 			// With a single sheet there is nothing to choose, so the sheet picker panel is hidden.
