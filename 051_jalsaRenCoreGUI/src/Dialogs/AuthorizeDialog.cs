@@ -267,6 +267,8 @@ document.forms[0].submit();
 			if (!(args.Uri.StartsWith("http://localhost/") && args.Uri.Contains("#")))
 				return;
 
+			args.Cancel = true;
+
 			var uri = new UriBuilder(args.Uri);
 			// Substring(1) drops the leading '#' from the fragment.
 			var parameters = new ParameterCollection(uri.Fragment.Substring(1));
