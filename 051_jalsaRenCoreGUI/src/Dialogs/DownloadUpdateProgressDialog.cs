@@ -148,7 +148,16 @@ public sealed partial class DownloadUpdateProgressDialog : jalsaRenDialog
 
 		private void UnzipFile()
 		{
-			VerifyZipFile();
+			try
+			{
+				VerifyZipFile();
+			}
+			catch (InvalidOperationException)
+			{
+				File.Delete(updateZipFilePath);
+				Close();
+				return;
+			}
 
 			progressBar.Style = System.Windows.Forms.ProgressBarStyle.Marquee;
 			lblProgressText.Text = GetSystemResourceString("ExtractingFile");
@@ -187,6 +196,7 @@ public sealed partial class DownloadUpdateProgressDialog : jalsaRenDialog
 		{
 			if (e.Cancelled || e.Error != null)
 			{
+				Close();
 				return;
 			}
 
