@@ -120,9 +120,18 @@ namespace jalsaRen.Core.GUI.Dialogs {
 
       GlobalSettingsManager settings = new GlobalSettingsManager(itemStore);
       EmailCampaignConnector connector = new EmailCampaignConnector(settings.EmailCampaignAccount, settings.ApiEmailCampaignHash);
-      // This throws when the dialog was opened without a campaign id, because campaignId.Value is
-      // read with no check.
-      string campaignHash = connector.GetCampaignInfo(campaignId.Value).CampaignHash;
+      // Without a campaign id, the id is taken from the current wizard address.
+      int id;
+      if (campaignId.HasValue) {
+        id = campaignId.Value;
+      }
+      else {
+        Match match = _ekUrlRegEx.Match(WebView2.Source.AbsoluteUri);
+        if (!match.Success || !int.TryParse(match.Groups["id"].Value, out id)) {
+          return;
+        }
+      }
+      string campaignHash = connector.GetCampaignInfo(id).CampaignHash;
       CampaignStatusInfo campaignStatusInfo = connector.GetEmailCampaignStatus(campaignHash);
       Campaign campaignInfo = connector.GetCampaignInfo(campaignHash);
 
