@@ -335,7 +335,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 	SET @DefaultLayoutGUID = ISNULL((SELECT ItemID FROM Layouts WHERE ObjectTypeID = @ObjectTypeID AND [Default] = 1 AND ItemState <> {(int)ItemState.Deleted}), CAST(CAST(0 AS BINARY) AS UNIQUEIDENTIFIER))
 
 DECLARE @IsCurrentLayoutAppliedForAllTypes BIT
-	SET @IsCurrentLayoutAppliedForAllTypes = CASE WHEN @DefaultLayoutGUID = @CurrentLayoutGUID AND NOT EXISTS (SELECT * FROM LayoutsModels WHERE ObjectTypeID = @ObjectTypeID AND LayoutGUID <> @CurrentLayoutGUID) THEN 1 ELSE 0 END
+	SET @IsCurrentLayoutAppliedForAllTypes = CASE WHEN @DefaultLayoutGUID = @CurrentLayoutGUID AND NOT EXISTS (SELECT * FROM LayoutsModels WHERE ObjectTypeID = @ObjectTypeID AND LayoutGUID <> @CurrentLayoutGUID AND ItemState <> {(int)ItemState.Deleted}) THEN 1 ELSE 0 END
 
 SELECT ItemID, ItemTypeGUID, ItemTypeRank, LayoutGUID, IsCurrentLayoutDefaultLayoutForType, 
     CASE WHEN X.LayoutGUID = @CurrentLayoutGUID THEN NULL ELSE X.LayoutGUID END NewLayoutGUID 
