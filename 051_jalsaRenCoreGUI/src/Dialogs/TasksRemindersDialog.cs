@@ -180,7 +180,11 @@ namespace jalsaRen.Core.GUI.Dialogs
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			base.OnClosing(e);
-			// Closing is always cancelled and the window only hidden, so the timer and the event
+			var closingArgs = e as FormClosingEventArgs;
+			if (closingArgs != null && (closingArgs.CloseReason == CloseReason.ApplicationExitCall ||
+			    closingArgs.CloseReason == CloseReason.WindowsShutDown || closingArgs.CloseReason == CloseReason.TaskManagerClosing))
+				return;
+			// Other closing is cancelled and the window only hidden, so the timer and the event
 			// subscriptions stay in place for the next reminder.
 			e.Cancel = true;
 			OnCloseDialog();
@@ -362,6 +366,8 @@ namespace jalsaRen.Core.GUI.Dialogs
 				// The enum item name carries a prefix before a TimeSpan text; with the prefix
 				// stripped, a name ending in "00:15:00" snoozes 15 minutes. A name that does not
 				// parse throws here.
+				if (this.cmbSnooze.SelectedItem == null)
+					return;
 				var defaultCacheDuration = TimeSpan.Parse(((EnumValueItem)this.cmbSnooze.SelectedItem).Name.Replace("TasksSnoozePeriod - ", string.Empty));
 				// Seconds are dropped before adding, e.g. 10:42:37 plus 00:15:00 gives 10:57:00.
 				DateTime resultDate = DateTime.Now.ToDateTimeWithoutSeconds().Add(defaultCacheDuration);
