@@ -256,8 +256,8 @@ namespace jalsaRen.Core.GUI.Dialogs {
         }
 
         // The lock sits at the right edge, vertically centred. This is measured from
-        // ClipRectangle, so a partial repaint places it relative to the clipped area.
-        Point imageLocation = new Point(e.ClipRectangle.Width - lockImage.Width - imageRightPadding, (e.ClipRectangle.Height - lockImage.Height) / 2);
+        // ClientRectangle, so a partial repaint keeps it in the same place.
+        Point imageLocation = new Point(ClientRectangle.Width - lockImage.Width - imageRightPadding, (ClientRectangle.Height - lockImage.Height) / 2);
         e.Graphics.DrawImage(lockImage, imageLocation);
       }
     }
