@@ -337,6 +337,8 @@ namespace jalsaRen.Core.GUI.Dialogs
                 var selectedItems = this.gridView.GetSelectedRows();
                 foreach (var rowIdentifier in selectedItems)
                 {
+                    if (!IsCategoryRemoveable(rowIdentifier))
+                        continue;
                     EditableCategoryItem item = (EditableCategoryItem)this.gridView.GetRow(rowIdentifier);
                     item.Deleted = true;
                 }
