@@ -112,14 +112,15 @@ namespace jalsaRen.Core.GUI.Dialogs
       btnNext.BringToFront();
       AcceptButton = btnNext;
 
-      // Step 0, or the -1 state during Load, disables Back. A single-step wizard goes here, so it
-      // never brings Finish to the front.
+      // Step 0, or the -1 state during Load, disables Back. A single-step wizard also reaches the
+      // last-step check below, so it brings Finish to the front.
       if ( currentStepIndex < 1 )
       {
         btnBack.Enabled = false;
       }
-      else if ( currentStepIndex >= numberOfControls - 1 )
+      if ( currentStepIndex >= numberOfControls - 1 )
       {
+        btnNext.Enabled = false;
         btnNext.SendToBack();
         btnFinish.BringToFront();
         btnFinish.Focus();
