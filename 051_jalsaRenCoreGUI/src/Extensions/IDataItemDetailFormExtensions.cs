@@ -457,7 +457,7 @@ namespace jalsaRen.Core.GUI.Extensions
 			// This is read before onDataItemCreated runs, in case that callback changes IsNewItem.
 			var createRelationWithCurrentUser = instance.IsNewItem && instance.ItemDetailContainer.CreateRelationWithCurrentUserOnNewItemCreated;
 
-			onDataItemCreated();
+			onDataItemCreated?.Invoke();
 
 			if (createRelationWithCurrentUser)
 				CreateRelationWithCurrentUser(instance);
