@@ -27,50 +27,47 @@ namespace ObmeRex
                 additionalFieldsManager.GetFields(parentItemDataProvider.FolderName);
             foreach (var sourceField in additionalFields)
             {
-                if (CanCopyAdditionalField(targetForm, sourceField))
+                var destinationField =
+                    additionalFieldsManager.GetAssociatedAdditionalField(parentItemDataProvider.FolderName,
+                        sourceField.Id, targetForm.FolderName);
+                if (destinationField != null && CanCopyAdditionalField(targetForm, destinationField))
                 {
-                    var destinationField =
-                        additionalFieldsManager.GetAssociatedAdditionalField(parentItemDataProvider.FolderName,
-                            sourceField.Id, targetForm.FolderName);
-                    if (destinationField != null)
+                    var columnName = destinationField.ColumnName;
+
+
+                    // Any field type not listed here throws, so a newly added
+                    // AdditionalFieldType must be given a case before it can be copied.
+                    switch (sourceField.Type)
                     {
-                        var columnName = destinationField.ColumnName;
+                        case AdditionalFieldType.CheckBox:
+                        case AdditionalFieldType.DateEdit:
+                        case AdditionalFieldType.LinkTextBox:
+                        case AdditionalFieldType.NumericBox:
+                        case AdditionalFieldType.MemoBox:
+                        case AdditionalFieldType.TextBox:
+                            var value  = parentItemDataProvider[sourceField.ColumnName];
+                            // The raw column value is passed through as it is.
+                            // preventValueChanged decides whether the form raises its change
+                            // events for this write.
+                            targetForm.SetControlValue(columnName, value, preventValueChanged);
+                            break;
+                        // Multiple-choice values are held as related enum items rather than in
+                        // a column, so they are read through the relation helper. An empty
+                        // selection is skipped, which leaves the target's existing value
+                        // untouched.
+                        case AdditionalFieldType.MultiSelectComboBox:
+                            var value2 =
+                                EnumValuesRelationsHelper.GetRelatedEnumValueItemsIdentifiers(itemStore,
+                                    parentItemDataProvider, sourceField.ColumnName);
+                            if (!value2.IsEmpty())
+                            {
+                                targetForm.SetControlValue(columnName, value2, preventValueChanged);
+                            }
 
-
-                        // Any field type not listed here throws, so a newly added
-                        // AdditionalFieldType must be given a case before it can be copied.
-                        switch (sourceField.Type)
-                        {
-                            case AdditionalFieldType.CheckBox:
-                            case AdditionalFieldType.DateEdit:
-                            case AdditionalFieldType.LinkTextBox:
-                            case AdditionalFieldType.NumericBox:
-                            case AdditionalFieldType.MemoBox:
-                            case AdditionalFieldType.TextBox:
-                                var value  = parentItemDataProvider[sourceField.ColumnName];
-                                // The raw column value is passed through as it is.
-                                // preventValueChanged decides whether the form raises its change
-                                // events for this write.
-                                targetForm.SetControlValue(columnName, value, preventValueChanged);
-                                break;
-                            // Multiple-choice values are held as related enum items rather than in
-                            // a column, so they are read through the relation helper. An empty
-                            // selection is skipped, which leaves the target's existing value
-                            // untouched.
-                            case AdditionalFieldType.MultiSelectComboBox:
-                                var value2 =
-                                    EnumValuesRelationsHelper.GetRelatedEnumValueItemsIdentifiers(itemStore,
-                                        parentItemDataProvider, sourceField.ColumnName);
-                                if (!value2.IsEmpty())
-                                {
-                                    targetForm.SetControlValue(columnName, value2, preventValueChanged);
-                                }
-
-                                break;
-                            default:
-                                throw new InvalidOperationException(Enum.GetName(typeof(AdditionalFieldType),
-                                    sourceField.Type) + " is unsupported AdditionalFieldType.");
-                        }
+                            break;
+                        default:
+                            throw new InvalidOperationException(Enum.GetName(typeof(AdditionalFieldType),
+                                sourceField.Type) + " is unsupported AdditionalFieldType.");
                     }
                 }
             }

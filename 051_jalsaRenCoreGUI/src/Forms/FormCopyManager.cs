@@ -36,19 +36,19 @@ namespace jalsaRen.Core.GUI.Forms
 
 		public void CopyAddtionalFields(OutlookItem sourceItem, IOutlookItemContainer targetForm)
 		{
-			// Fields the target may not see or edit are skipped before any lookup of the
-			// associated field.
+			// Fields the target may not see or edit are skipped once the associated field has
+			// been looked up.
 			foreach (AdditionalFieldItem af in additionalFieldsManager.GetFields(sourceItem.FolderName))
 			{
-				if (!CanCopyAdditionalField(targetForm, af))
-				{
-					continue;
-				}
 				int id = af.Id;
 				string columnName = af.ColumnName;
 				// A source field with no counterpart in the target folder is left alone.
 				AdditionalFieldItem associatedAdditionalField = additionalFieldsManager.GetAssociatedAdditionalField(sourceItem.FolderName, id, targetForm.FolderName);
 				if (associatedAdditionalField == null)
+				{
+					continue;
+				}
+				if (!CanCopyAdditionalField(targetForm, associatedAdditionalField))
 				{
 					continue;
 				}
