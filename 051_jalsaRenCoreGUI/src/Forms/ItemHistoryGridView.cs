@@ -130,6 +130,7 @@ namespace jalsaRen.Core.GUI.Forms
       finally
       {
         e.Graphics.InterpolationMode = originalInterpolationMode;
+        image.Dispose();
       }
     }
 
@@ -152,6 +153,8 @@ namespace jalsaRen.Core.GUI.Forms
 
       var prevRect = this.CalculateImagePreviewSize(prevImage, this.Columns["PrevValue"].Width);
       var newRect = this.CalculateImagePreviewSize(newImage, this.Columns["NewValue"].Width);
+      prevImage?.Dispose();
+      newImage?.Dispose();
 
       // Each preview gets the border offset above and below; e.g. previews 50 and 30 high give 54,
       // then kept between the row height and RowImageMaxHeight.
