@@ -36,8 +36,8 @@ namespace jalsaRen.Core.GUI.Grid.Data
 			this.parentItemGuid = parentItemGuid;
 
 			// Keeps only supported folder names that appear in the relation items, once each in
-			// first-seen order; an empty result leaves the OR lists in the FROM and WHERE clauses
-			// empty.
+			// first-seen order; an empty result turns the OR lists in the FROM and WHERE clauses
+			// into a condition that matches no rows.
 			relatedFolderNames = relationItems
 				.Where(x => relatedFolderNames.Contains(x.TableName))
 				.Select(x => x.TableName)
@@ -138,6 +138,11 @@ namespace jalsaRen.Core.GUI.Grid.Data
 						break;
 				}
 				addOr = true;
+			}
+
+			if (!addOr)
+			{
+				queryBuilder.AppendLine("1 = 0");
 			}
 
 			queryBuilder.AppendLine(")");
@@ -268,6 +273,11 @@ namespace jalsaRen.Core.GUI.Grid.Data
 				queryBuilder.AppendLine(filterExpression.Invoke(folderName));
 
 				addOr = true;
+			}
+
+			if (!addOr)
+			{
+				queryBuilder.AppendLine("1 = 0");
 			}
 
 			queryBuilder.AppendLine(")");
