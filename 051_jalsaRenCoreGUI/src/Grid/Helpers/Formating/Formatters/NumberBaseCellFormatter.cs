@@ -28,6 +28,11 @@ namespace jalsaRen.Core.GUI.Grid.Helpers.Formating.Formatters
             if (!HandlesFormat(format)) throw new InvalidOperationException($"This formatter does not handle format '{format}'.");
 
             var value = DBNullHelper.Get<object>(e.Value);
+            if (value == null)
+            {
+                e.DisplayText = string.Empty;
+                return;
+            }
 
             // The digits after "B" are the target base, so "B16" displays 255 as "ff".
             var fromBase = int.Parse(format.Substring(1));
