@@ -131,9 +131,9 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 		/// </summary>
 		private void FixSummaryTypesUpdateSummaryDisplayFormatAfterDeserialization()
 		{
-			// ToDictionary throws if two group summaries share a FieldName. If GroupSummary is
+			// If two group summaries share a FieldName, only the first one is reconciled. If GroupSummary is
 			// null, every column goes through the else branch.
-			var groupSummaryDict = GridView.GroupSummary?.ToDictionary(x => x.FieldName, y => y);
+			var groupSummaryDict = GridView.GroupSummary?.GroupBy(x => x.FieldName).ToDictionary(g => g.Key, g => g.First());
 			foreach (GridColumn gridColumn in GridView.Columns)
 			{
 				if(groupSummaryDict?.ContainsKey(gridColumn.FieldName) == true)
