@@ -194,10 +194,9 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 
                             if (permissonKey == null)
                             {
-                                // With no permission key mapped, this returns true immediately.
-                                // The remaining relation types, later selected rows and the module
-                                // and editability checks below are skipped.
-                                return true;
+                                // With no permission key mapped, the field checks for this
+                                // relation type are skipped.
+                                continue;
                             }
 
                             var relatedItemAsItem = itemStore.LoadItem(relatedItem);
