@@ -168,7 +168,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                     // With the reminder on and no explicit date, the stored reminder date is kept,
                     // and without one the due date is used.
                     task.SetDateTime("ReminderDate", reminder == true
-                        ? reminderDate ?? task.GetDateTime("ReminderDate", dueDate).Value
+                        ? reminderDate ?? task.GetDateTime("ReminderDate", dueDate)
                         : null);
                 }
                 else
@@ -327,9 +327,9 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
             var dataItem = BusinessObjectsFactory.Create(taskIdentifier, "Tasks", itemStore);
             dataItem.LoadFromDatabaseAndInitialize();
             bool workflowStatusChanged = false;
-            // The result is ignored, so the item is saved even when the status change was refused
-            // and nothing changed.
-            ChangeTaskStatus(itemStore, dataItem, newStatus, out workflowStatusChanged);
+            // A refused status change leaves the item unsaved and returns false.
+            if (!ChangeTaskStatus(itemStore, dataItem, newStatus, out workflowStatusChanged))
+                return false;
             ItemManager.SetChangedItemCompulsoryFields(dataItem, itemStore.UserGuid);
             dataItem.OnBeforeSave();
             if (itemStore.SaveItem(dataItem))
