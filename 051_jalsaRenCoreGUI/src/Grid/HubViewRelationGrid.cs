@@ -193,9 +193,9 @@ namespace jalsaRen.Core.GUI.Grid
 
         protected override bool DeleteItem(ILocalItemStore itemStore, string tableName, Guid itemGuid, ref List<Action> actionsOnAfterDeleteItem)
         {
-            // Looks up by the grid's TableName property, not by the tableName parameter, and may
-            // yield null, which is passed through unchecked.
-            RelationItem relationItem = relationItems.Items.FirstOrDefault(x => x.TableName == TableName);
+            // Looks up by the tableName parameter, and may yield null, which is passed through
+            // unchecked.
+            RelationItem relationItem = relationItems.Items.FirstOrDefault(x => x.TableName == tableName);
             return RelationBasedDataGridHelper.DeleteRelation(itemStore, TableView.DataSourceType, relationItem, tableName, itemGuid, relationGridParent, ref actionsOnAfterDeleteItem);
         }
 
