@@ -2008,7 +2008,7 @@ namespace jalsaRen.Core.GUI.Grid
 				return CreateMenuPlaceHolder();
 			}
 
-			string itemType = itemTypes.First();
+			string itemType = itemTypes.FirstOrDefault() ?? this.TableName;
 			XsltTransformationsManager xsltTransformationsManager = new XsltTransformationsManager(this.ItemStore, itemType);
 
 			if (!xsltTransformationsManager.HasTransformations())
