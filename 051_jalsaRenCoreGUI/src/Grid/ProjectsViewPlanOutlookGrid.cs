@@ -332,6 +332,8 @@ namespace jalsaRen.Core.GUI.Grid
 			// effect at that moment.
 			if (contextMenu == null)
 				CreateContextMenu();
+			if (contextMenu.Items.Count == 0)
+				return;
 
 			gridView.FocusedRowHandle = hitInfo.RowHandle;
 			contextMenu.Show(e.Point);
