@@ -42,8 +42,8 @@ namespace jalsaRen.Core.GUI.Grid
                 throw new ArgumentNullException("columnDefinition");
             }
 
-            // This constructor sets no caption, field name or options; the caller must set them.
             this.columnDefinition = columnDefinition;
+            this.SetCommonColumnProperties(columnDefinition);
         }
 
         public override Type ColumnType
