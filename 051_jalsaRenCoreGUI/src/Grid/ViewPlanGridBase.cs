@@ -479,9 +479,10 @@ namespace jalsaRen.Core.GUI.Grid
             }
 
             int pastedHours;
-            // The clipboard text must parse as a whole number. A text such as "7.5" fails, so the
-            // key is not handled here and goes on to the base handling.
-            if (!int.TryParse(Clipboard.GetText(), out pastedHours))
+            // The clipboard text must parse as a whole number; the two-decimal text shown in a
+            // week cell, such as "7.00", does. A text such as "7.5" fails, so the key is not
+            // handled here and goes on to the base handling.
+            if (!int.TryParse(Clipboard.GetText(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out pastedHours))
             {
                 return false;
             }
