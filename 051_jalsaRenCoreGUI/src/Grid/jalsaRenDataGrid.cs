@@ -370,6 +370,12 @@ namespace jalsaRen.Core.GUI.Grid
                     if (t.Status == System.Threading.Tasks.TaskStatus.Faulted)
                     {
                         ErrorDialog.DumpException(this, t.Exception);
+                        if (GridView.LoadingPanelVisible)
+                        {
+                            GridView.HideLoadingPanel();
+                        }
+
+                        timer.Start(dataLoader.StartTime);
                     }
                     else
                     {
@@ -464,10 +470,13 @@ namespace jalsaRen.Core.GUI.Grid
         /// <param name="dataSource">The DataSource to set.</param>
         private void UpdateDataSource(object dataSource, Action onUpdateDataSourceCopleted = null)
         {
-            // Reassigning the same source after the first load is skipped, so neither the update
-            // events nor the completion callback run in that case.
+            // Reassigning the same source after the first load is skipped, so the update events
+            // do not run in that case; the completion callback still runs.
             if (DataSource == dataSource && IsDataLoaded)
+            {
+                onUpdateDataSourceCopleted?.Invoke();
                 return;
+            }
 
             GridView.BeginLayoutRestore();
             try
