@@ -235,7 +235,7 @@ namespace jalsaRen.Core.GUI.Grid
                 searchString = searchString.Replace("\"", string.Empty);
                 searchString = searchString.Replace("'", "''");
                 // One SELECT per synchronized folder that has full-text search enabled, joined
-                // with UNION ALL. If no folder qualifies the inner query is empty.
+                // with UNION ALL. If no folder qualifies, a SELECT that returns no rows is used.
                 foreach (var item in settings.Items)
                 {
                     string tableName = item.Folder;
@@ -268,6 +268,11 @@ namespace jalsaRen.Core.GUI.Grid
                     sb.AppendLine();
                 }
 
+                if (sb.Length == 0)
+                {
+                    sb.AppendLine("SELECT NULL AS ItemID, NULL AS ItemState, NULL AS FileAs, NULL AS Note, NULL AS OwnerGUID, NULL AS CreatedByGUID, NULL AS ItemCreated, NULL AS ModifiedByGUID, NULL AS ItemChanged, NULL AS TableName, NULL AS Rank WHERE 1 = 0");
+                }
+
                 // The union is wrapped so _ID numbers the rows by rank, then by most recent
                 // change. ItemState 3 rows are excluded after the union.
                 sb.Insert(0,
@@ -280,9 +285,9 @@ namespace jalsaRen.Core.GUI.Grid
             private string GetKeyWordsSearchQuery(string searchString)
             {
                 searchString = searchString.Replace("'", "''");
-                // Splitting on single spaces means repeated spaces produce empty words, and an
-                // empty word matches any value through LIKE '%%'.
-                string[] searchWords = searchString.Split(' ');
+                // Splitting on spaces drops empty words, since an empty word would match any
+                // value through LIKE '%%'.
+                string[] searchWords = searchString.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 SynchronizationSettings settings = XmlManager.SynchronizationSettings;
                 StringBuilder sb = new StringBuilder();
 
@@ -331,6 +336,11 @@ namespace jalsaRen.Core.GUI.Grid
 
                     // Removes the trailing "OR " (three characters) left by the last condition.
                     sb.Remove(sb.Length - 3, 3);
+                }
+
+                if (sb.Length == 0)
+                {
+                    sb.AppendLine("SELECT NULL AS ItemID, NULL AS ItemState, NULL AS FileAs, NULL AS Note, NULL AS OwnerGUID, NULL AS CreatedByGUID, NULL AS ItemCreated, NULL AS ModifiedByGUID, NULL AS ItemChanged, NULL AS TableName WHERE 1 = 0");
                 }
 
                 // Without a rank, _ID and the final order depend only on the change time.
