@@ -441,8 +441,8 @@ namespace jalsaRen.Core.GUI.Grid {
 
             string tableName = TableName;
             // Only Documents and Emails support offline state. TableName is null in a multi-type
-            // grid, so Equals would throw there.
-            if (!tableName.Equals("Documents") && !tableName.Equals("Emails")) {
+            // grid, which matches neither name.
+            if (tableName != "Documents" && tableName != "Emails") {
                 return null;
             }
 
@@ -757,9 +757,8 @@ namespace jalsaRen.Core.GUI.Grid {
         /// Removes the currently focused item.
         /// </remarks>
         protected override void RemoveMenuItemClick(object sender, System.EventArgs e) {
-            // This path does not call CanDeleteSelectedItems; it relies on the menu item having
-            // been disabled in SetMenuItemStateInternal.
-            DeleteSelectedItems(true);
+            // This path checks CanDeleteSelectedItems before deleting, like the Delete key.
+            DeleteSelectedRows();
         }
 
         /// <inheritdoc />
