@@ -238,9 +238,9 @@ namespace jalsaRen.Core.GUI.Helpers
 
       if (r == max)
       {
-        // Hue is worked out in sixths first; pure red gives 5 + 1 = 6, which becomes 1.0 after the
-        // division below, the same hue as 0.
-        hue = g == min ? 5.0 + colorBlue : 1.0 - colorGreen;
+        // Hue is worked out in sixths first; pure red gives 5 + 1 = 6, which wraps to 0, the same
+        // hue.
+        hue = g == min ? (5.0 + colorBlue) % 6.0 : 1.0 - colorGreen;
       }
       else if (g == max)
       {

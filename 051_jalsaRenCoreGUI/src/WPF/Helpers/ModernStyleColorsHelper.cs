@@ -70,9 +70,10 @@ namespace jalsaRen.Core.GUI.WPF.Helpers
 
             ColorHelper.GetHSLFromColor(new ColorHelper.ColorWrapper(GetColorTint(folderName, major)), out var hue, out var saturation, out var lum);
 
-            // Hue 0 is treated as grey, so saturation becomes 0. No clamping is done here: with
-            // lum 0.9 and an adjustment of +0.2, the value 1.1 goes on to GetColorFromHSL.
-            var finalColor = ColorHelper.GetColorFromHSL(hue, hue != 0 ? saturation + saturationAdjustment : 0, lum + luminiscenceAdjustment).GetMediaColor();
+            // Greys (saturation 0) stay grey; pure red also has hue 0 but keeps its saturation. No
+            // clamping is done here: with lum 0.9 and an adjustment of +0.2, the value 1.1 goes on
+            // to GetColorFromHSL.
+            var finalColor = ColorHelper.GetColorFromHSL(hue, saturation != 0 ? saturation + saturationAdjustment : 0, lum + luminiscenceAdjustment).GetMediaColor();
 
             return finalColor;
         }
