@@ -276,13 +276,19 @@ namespace jalsaRen.Core.GUI.Helpers
                     // by its parent.
                     if (control is NestedRichEdit)
                     {
-                        return layoutControl.GetItemByControl(control.Parent).Text;
+                        var nestedLayoutItem = layoutControl.GetItemByControl(control.Parent);
+                        if (nestedLayoutItem != null)
+                        {
+                            return nestedLayoutItem.Text;
+                        }
                     }
-
-                    var layoutControlItem = control.GetLayoutControlItem(true);
-                    if (layoutControlItem != null)
+                    else
                     {
-                        return layoutControlItem.CustomizationFormText;
+                        var layoutControlItem = control.GetLayoutControlItem(true);
+                        if (layoutControlItem != null)
+                        {
+                            return layoutControlItem.CustomizationFormText;
+                        }
                     }
                 }
                 if (c is ISkipChildControls controlWithSkipChildControls && controlWithSkipChildControls.SkipChildControls) continue;
