@@ -164,9 +164,12 @@ namespace jalsaRen.Core.GUI.Helpers
                 throw new InvalidOperationException("Failed to create form for the table " + folderName + ".");
             }
 
-            // The handler is attached even when onAfterSaved is null, because wrapping a null
-            // delegate here does not throw.
-            newForm.AfterSaved += new SaveItemEventHandler(onAfterSaved);
+            // The handler is attached only when onAfterSaved is given, because wrapping a null
+            // delegate here would throw.
+            if (onAfterSaved != null)
+            {
+                newForm.AfterSaved += new SaveItemEventHandler(onAfterSaved);
+            }
             return newForm;
         }
 
