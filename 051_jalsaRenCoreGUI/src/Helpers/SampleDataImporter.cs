@@ -26,6 +26,7 @@ namespace jalsaRen.Core.GUI.Helpers
 		private const string SAMPLE_SALES_ORIENTED = "SalesDB";
 
 		private bool webClientWorkDone;
+		private Exception webClientError;
 		private readonly Importer dataImporter;
 		private readonly IStageProgressReporter progressReporter;
 
@@ -57,13 +58,16 @@ namespace jalsaRen.Core.GUI.Helpers
 			var fileManager = new ZipFileManager();
 
 			// The WebClient is disposed as soon as the async download has started; completion is
-			// signalled only through the webClientWorkDone flag.
+			// signalled through the webClientWorkDone flag and the webClientError field.
 			StartSampleDatabaseDownload(sampleDatabaseName);
 
 			// Polls every 100 ms until the completion handler sets the flag and the zip is no
-			// longer locked. If the download fails the flag stays false, so this loop never ends.
-			while (!this.webClientWorkDone || FileSystem.IsFileUsedByAnotherProcess(sampleDatabaseFilePath))
+			// longer locked. If the download fails the loop ends and the error is thrown here.
+			while (this.webClientError == null && (!this.webClientWorkDone || FileSystem.IsFileUsedByAnotherProcess(sampleDatabaseFilePath)))
 				Thread.Sleep(100);
+
+			if (this.webClientError != null)
+				throw this.webClientError;
 
 			fileManager.DecompressFilesUsingZip(sampleDatabaseFilePath, targetDatabasePath);
 
@@ -108,6 +112,7 @@ namespace jalsaRen.Core.GUI.Helpers
 		{
 			// Reset before each download so an earlier completion cannot release the wait loop.
 			this.webClientWorkDone = false;
+			this.webClientError = null;
 			var fileName = GetSampleDatabaseFilePath();
 
 			using (WebClient webClient = new WebClient())
@@ -127,9 +132,8 @@ namespace jalsaRen.Core.GUI.Helpers
 							"SampleDownloadFailed",
 							ResourceManager.GetResourceString("SampleDownloadFailed"));
 
-						// This exception is thrown on the WebClient's completion thread, not in
-						// ImportSampleData.
-						throw new InvalidOperationException("Unable to download file '" + fileName + "'", webClientArgs.Error);
+						// This exception is stored here and thrown by ImportSampleData.
+						this.webClientError = new InvalidOperationException("Unable to download file '" + fileName + "'", webClientArgs.Error);
 					}
 
 					this.webClientWorkDone = true;
