@@ -210,7 +210,7 @@ namespace jalsaRen.Core.GUI.Helpers
 
 		/// <summary>
 		/// Saves the server and user settings and prepares the local database. It throws when no
-		/// connection string can be built.
+		/// connection string can be built or when authorization fails or is cancelled.
 		/// </summary>
 		public static void CreateLocalDatabase(IStageProgressReporter progressReporter, ServiceInfo webServiceInfo, string webServiceUrl, string userName, string password, bool rememberPassword, string accessToken = null, ISynchronizeInvoke guiInvoker = null, IWin32Window parent = null)
 		{
@@ -236,7 +236,11 @@ namespace jalsaRen.Core.GUI.Helpers
 					string errorMessage;
 					bool cancelled;
 					var authorizeDialogHelper = new AuthorizeDialogHelper(guiInvoker);
-					authorizeDialogHelper.TryToAuthorize(out errorMessage, out cancelled, webServiceUrl, userName, true, false, Security.Encrypt(password), rememberPassword, true, parent, "olc");
+					bool authorized = authorizeDialogHelper.TryToAuthorize(out errorMessage, out cancelled, webServiceUrl, userName, true, false, Security.Encrypt(password), rememberPassword, true, parent, "olc");
+					if (cancelled)
+						throw new OperationCanceledException("Authorization was cancelled");
+					if (!authorized)
+						throw new InvalidOperationException("Authorization failed");
 				}
 				else
 					ApplicationSettings.AccessToken = accessToken;
