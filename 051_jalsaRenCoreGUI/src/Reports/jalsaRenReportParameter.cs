@@ -43,6 +43,8 @@ namespace jalsaRen.Core.GUI.Reports
 
 			// Multi-value parameters must hold a string array here; they are joined with ';', so
 			// {"a","b"} becomes "a;b".
+			if(Value == null)
+				return String.Empty;
 			return String.Join(MULTI_VALUE_PARAMETER_VALUES_SEPARATOR.ToString(), (string[])Value);
 		}
 
