@@ -386,6 +386,7 @@ namespace jalsaRen.Core.GUI.Reports
 			rvReports.Reset();
 			waitingDatasets.Clear();
 			parameters.Clear();
+			dynamicParameters.Clear();
 			lacParameters.ClearControls();
 		}
 
@@ -466,7 +467,7 @@ namespace jalsaRen.Core.GUI.Reports
 				// OnDataSetUpdated gives it the rows once that data set arrives.
 				if (data == null)
 				{
-					dynamicParameters.Add(parameter.ValidValues.DataSetReference.DataSetName, (IComboParameterControl)result);
+					dynamicParameters[parameter.ValidValues.DataSetReference.DataSetName] = (IComboParameterControl)result;
 				}
 			}
 			else
