@@ -67,12 +67,12 @@ namespace jalsaRen.Core.GUI.RepositoryItems
                 get
                 {
                     EditorRegistrationHelper.Register(
-                        "RelationFieldRepositoryItemGridLookUpEdit",
+                        "RelationFieldGridLookUpEdit",
                         typeof(RelationFieldGridLookUpEdit),
                         typeof(RelationFieldRepositoryItemGridLookUpEdit),
                         base.EditorTypeName);
 
-                    return "RelationFieldRepositoryItemGridLookUpEdit";
+                    return "RelationFieldGridLookUpEdit";
                 }
             }
 
