@@ -138,8 +138,9 @@ namespace jalsaRen.Core.GUI.SettingsProviders
 
         private string GetFullPath(string path)
         {
-            // An empty path is rejected so nothing ever reads or writes the root key itself.
-            if (string.IsNullOrEmpty(path)) throw new ArgumentNullException(nameof(path));
+            // A null path is rejected; an empty path maps to the root key itself.
+            if (path == null) throw new ArgumentNullException(nameof(path));
+            if (path.Length == 0) return PATH_ROOT;
 
             // A leading backslash is kept as the separator; "\X" and "X" both map to the same key
             // under the root.
