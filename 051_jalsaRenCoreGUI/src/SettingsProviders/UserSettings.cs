@@ -339,9 +339,10 @@ namespace jalsaRen.Core.GUI.SettingsProviders
 
                 lock (_cache) //add
                 {
-                    // GetSetting has just loaded this path, so the entry exists. This throws if
-                    // the query returned no table.
-                    _cache[path].Add(name, new Setting(item.ItemGuid, itemStore.UserGuid, value));
+                    // GetSetting has just loaded this path, but the entry may be gone if the cache
+                    // was cleared meanwhile or the query returned no table; the next read reloads it.
+                    if (_cache.TryGetValue(path, out Dictionary<string, Setting> pathValues))
+                        pathValues[name] = new Setting(item.ItemGuid, itemStore.UserGuid, value);
                 }
             }
 
@@ -456,13 +457,17 @@ namespace jalsaRen.Core.GUI.SettingsProviders
 
         private Dictionary<string, Setting> CacheValuesAtPath(string path)
         {
-            // The read outside the lock is a fast path. The second lookup inside the lock stops
+            // The first lookup is a fast path. The second lookup inside the lock stops
             // two threads from querying and adding the same path.
-            if (_userSettingsLastUpdate < ApplicationSettings.UserSettingsLastUpdate)
-                ClearCache();
+            Dictionary<string, Setting> cachedValues;
+            lock (_cache)
+            {
+                if (_userSettingsLastUpdate < ApplicationSettings.UserSettingsLastUpdate)
+                    ClearCache();
 
-            if (_cache.TryGetValue(path, out var cachedValues))
-                return cachedValues;
+                if (_cache.TryGetValue(path, out cachedValues))
+                    return cachedValues;
+            }
 
             lock (_cache)
             {
