@@ -176,7 +176,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 				// Each page is updated when no folder is given. Otherwise a page is updated only
 				// when the folder is relevant to it: the hub page when the folder is included in
 				// the hub, and any other page when its table name matches the folder.
-				if (string.IsNullOrEmpty(folderName) || !IsPageDataAffectedByFolder(folderName))
+				if (string.IsNullOrEmpty(folderName) || IsPageDataAffectedByFolder(folderName))
 				{
 					tabPage.UpdateData();
 				}
@@ -186,7 +186,7 @@ namespace jalsaRen.Core.GUI.SmartControls
 					if (tabPage is HubGridTabPage)
 						return HubHelper.IsFolderIncludedInHub(i);
 
-					return !string.Equals(tabPage.Relation.TableName, i);
+					return string.Equals(tabPage.Relation.TableName, i);
 				}
 			}
 		}
@@ -455,10 +455,10 @@ namespace jalsaRen.Core.GUI.SmartControls
 				tabPage.InitializePage();
 			}
 
-			if (!RelationGridParent.IsPrintOnly)
+			if (!RelationGridParent.IsPrintOnly && this.TabPages.Count > 0)
 			{
 				// The first page is loaded eagerly because selecting it triggers no
-				// SelectedPageChanging. This assumes at least one page was created.
+				// SelectedPageChanging. Nothing is loaded when no page was created.
 				var startPage = (jalsaRenGridTabPageBase)this.TabPages[0];
 				startPage.DisplayData(async: true);
 				startPage.AutoRefresh = true;
