@@ -36,6 +36,7 @@ namespace jalsaRen.Core.GUI.SmartControls
                 if (this.noteLayoutControlGroup != null)
                 {
                     this.noteLayoutControlGroup.Hidden -= new EventHandler(this.OnLayoutControlGroupHidden);
+                    this.noteLayoutControlGroup.Shown -= new EventHandler(this.OnLayoutControlGroupShown);
                 }
 
                 this.noteLayoutControlGroup = value;
@@ -43,6 +44,7 @@ namespace jalsaRen.Core.GUI.SmartControls
                 // The value must not be null. A null value is stored and then throws here, after
                 // the old handler has been removed.
                 this.noteLayoutControlGroup.Hidden += new EventHandler(this.OnLayoutControlGroupHidden);
+                this.noteLayoutControlGroup.Shown += new EventHandler(this.OnLayoutControlGroupShown);
             }
         }
 
@@ -70,8 +72,8 @@ namespace jalsaRen.Core.GUI.SmartControls
 
                 this.customFieldsLayoutControl = value;
 
-                // The value must not be null, for the same reason as the note group. Only this
-                // control reports Shown; the note group reports only Hidden.
+                // The value must not be null, for the same reason as the note group. This
+                // control, like the note group, reports both Hidden and Shown.
                 this.customFieldsLayoutControl.Hidden += new EventHandler(this.OnLayoutControlGroupHidden);
                 this.customFieldsLayoutControl.Shown += new EventHandler(this.OnLayoutControlGroupShown);
             }
