@@ -1597,7 +1597,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms {
 		private void OnTabItemDrop(object sender, DragEventArgs e) {
 			var currentTabItem = sender as DXTabItem;
 			var draggedTabItem = e.Data.GetData(typeof(DXTabItem).FullName) as DXTabItem;
-			if (currentTabItem.Equals(draggedTabItem)) {
+			if (draggedTabItem == null || currentTabItem.Equals(draggedTabItem)) {
 				return;
 			}
 
