@@ -98,6 +98,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
         {
             var addNewRelationContextMenu = new List<MenuItemDescriptor>();
             var addExistingRelationsContextMenu = new List<MenuItemDescriptor>();
+            var menuItemsEnabledUpdaters = new List<Action>();
 
             // The callback runs per relation item, and one item can add an entry to both menus.
             this.parentForm.InitializeRelationsMenu(relationItem =>
@@ -132,19 +133,22 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 var caption = this.parentForm.FormManager.GetModuleResourceString(buttonTag.TableName, "ITEM_OUTLOOK_CAPTION");
                 var imageSourceName = jalsaRen.Resources.ResourceManager.GetModuleRelationImageSourceName(buttonTag.TableName, false);
 
-                // Enabled is evaluated once per entry at creation time; the refresh below only
-                // recomputes the parent buttons from these stored values.
-                return new MenuItemDescriptor(null, imageSourceName, () => clickEventHandler(this, buttonTag), null, null, null)
+                // Enabled is evaluated per entry at creation time and again on each refresh below,
+                // before the parent buttons are recomputed.
+                var menuItem = new MenuItemDescriptor(null, imageSourceName, () => clickEventHandler(this, buttonTag), null, null, null)
                 {
                     Caption = caption,
                     Enabled = this.parentForm.CanAddRelationsWith(buttonTag.RelationItemInfo, buttonTag.IsAddNewRelationType, false),
                 };
+                menuItemsEnabledUpdaters.Add(() => menuItem.Enabled = this.parentForm.CanAddRelationsWith(buttonTag.RelationItemInfo, buttonTag.IsAddNewRelationType, false));
+                return menuItem;
             }
 
             // A button is enabled only if at least one of its entries is enabled; an empty menu
             // gives false.
             void UpdateRelationsHeaderButtonsStatus()
             {
+                menuItemsEnabledUpdaters.ForEach(updateEnabled => updateEnabled());
                 addNewRelationButtonDescriptor.Enabled = addNewRelationButtonDescriptor.MenuItemsSource.Any(x => x.Enabled);
                 addExistingRelationButtonDescriptor.Enabled = addExistingRelationButtonDescriptor.MenuItemsSource.Any(x => x.Enabled);
             }
