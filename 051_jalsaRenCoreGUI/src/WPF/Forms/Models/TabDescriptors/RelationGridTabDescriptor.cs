@@ -203,9 +203,9 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models.TabDescriptors
 
         internal override bool IsPageDataAffectedByFolder(string folderName)
         {
-            // Returns true when the folder differs from this tab's table, and false only for an
-            // exact, case-sensitive match.
-            return !string.Equals(this.FolderName, folderName);
+            // Returns true only when the folder is this tab's table, by an exact, case-sensitive
+            // match.
+            return string.Equals(this.FolderName, folderName);
         }
 
         internal void SetGridFilter(string columnName, ColumnFilterInfo columnFilterInfo)
