@@ -130,6 +130,8 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 symbolImageSource = null!;
                 RaisePropertyChagedEvent(nameof(Symbol));
                 RaisePropertyChagedEvent(nameof(SymbolVisibility));
+                RaisePropertyChagedEvent(nameof(IsEnabled));
+                RaisePropertyChagedEvent(nameof(ToolTipText));
             }
         }
 
