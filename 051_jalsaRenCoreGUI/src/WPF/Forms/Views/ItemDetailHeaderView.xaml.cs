@@ -355,10 +355,21 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
 
 				// We need to listen for the TextChanged event because when text is changed we need to manipulate with
 				// visibility of surrounded separators
-				DependencyPropertyDescriptor
-					.FromProperty(TextProperty, typeof(TextBlock))
-					.AddValueChanged(this, (sender, args) => OnTextChanged());
+				var textPropertyDescriptor = DependencyPropertyDescriptor
+					.FromProperty(TextProperty, typeof(TextBlock));
+				textChangedHandler = (sender, args) => OnTextChanged();
+				textPropertyDescriptor.AddValueChanged(this, textChangedHandler);
+
+				// The descriptor holds the label strongly, so the listener is detached while unloaded
+				Loaded += (sender, args) =>
+				{
+					textPropertyDescriptor.RemoveValueChanged(this, textChangedHandler);
+					textPropertyDescriptor.AddValueChanged(this, textChangedHandler);
+				};
+				Unloaded += (sender, args) => textPropertyDescriptor.RemoveValueChanged(this, textChangedHandler);
 			}
+
+			private readonly EventHandler textChangedHandler;
 
 			protected HeaderElementTextBlock()
 			{
