@@ -49,7 +49,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
         /// </summary>
         public void SetControlValue(object value)
         {
-            if (!(value is Guid?))
+            if (value != null && !(value is Guid?))
             {
                 throw new ArgumentException($"Value '{value}' is not Guid", nameof(value));
             }
