@@ -242,7 +242,8 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
     
         BackColor = startColor;
         checkBox.isAnimating = true;
-        animationTimer = new System.Windows.Forms.Timer { Interval = 20 };
+        var timer = new System.Windows.Forms.Timer { Interval = 20 };
+        animationTimer = timer;
         var animationFrame = 0;
 
         animationTimer.Tick += (sender, e) =>
@@ -254,9 +255,9 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
                 BackColor = finalColor;
                 checkBox.isAnimating = false;
                 Refresh();
-                animationTimer.Stop();
-                animationTimer.Dispose();
-                animationTimer = null;
+                timer.Stop();
+                timer.Dispose();
+                if (animationTimer == timer) animationTimer = null;
                 return;
             }
 
@@ -302,7 +303,8 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
 
         lblInfo.ForeColor = labelForeInitialColor;
 
-        animationTimer = new System.Windows.Forms.Timer { Interval = 20 };
+        var timer = new System.Windows.Forms.Timer { Interval = 20 };
+        animationTimer = timer;
         var animationFrame = 0;
 
         animationTimer.Tick += (sender, e) =>
@@ -315,9 +317,9 @@ public class FeatureButton : DevExpress.XtraEditors.XtraUserControl
                 pnlInfo.Image = pnlInfo.BackgroundImage = null;
                 pnlInfo.Visible = lblInfo.Visible = animationEffect == AnimationEffect.FadeOut;
                 isFading = false;
-                animationTimer.Stop();
-                animationTimer.Dispose();
-                animationTimer = null;
+                timer.Stop();
+                timer.Dispose();
+                if (animationTimer == timer) animationTimer = null;
                 return;
             }
 
