@@ -497,8 +497,7 @@ namespace jalsaRen.Core.GUI.Workflow
                 this.workflowBusinessObject.ResetWorkflow();
 
                 WorkflowBusinessObject.OnBeforeSave();
-                SaveItem(WorkflowBusinessObject);
-                return true;
+                return SaveItem(WorkflowBusinessObject);
             }, false);
         }
 
@@ -782,7 +781,7 @@ namespace jalsaRen.Core.GUI.Workflow
         public ColumnMandatoryType GetFieldColumnMandatoryTypeByFromWorkflowRequirements(string fieldName)
         {
 			var result = ColumnMandatoryType.None;
-            if (this.cache.CurrentRequirements.IsEmpty())
+            if (this.cache.CurrentRequirements.IsEmpty() && this.cache.RecurrentRequirements.IsEmpty())
             {
                 return result;
             }
