@@ -156,21 +156,22 @@ namespace jalsaRen.Core.GUI.Workflow
 		}
 
 		/// <summary>
-		/// Staleness is checked only once a flow item has been resolved; until then the other
-		/// caches are never purged here, so they can outlive a status change.
+		/// Staleness is checked on every read against the statuses recorded at the last check,
+		/// whether or not a flow item has been resolved.
 		/// </summary>
 		private void ClearCacheIfIsNotUpToDate()
 		{
-			if (currentFlowItemGuid == null)
-				return;
-
 			Guid? parentStatusGuid;
 			Guid? childStatusGuid;
 			GetCurrentFlowParentAndChildStatuses(out parentStatusGuid, out childStatusGuid);
 			// Comparing both statuses catches a change of either the current or the selected
 			// status.
 			if (flowParentStatusGuid != parentStatusGuid || flowChildStatusGuid != childStatusGuid)
+			{
 				PurgeCache();
+				flowParentStatusGuid = parentStatusGuid;
+				flowChildStatusGuid = childStatusGuid;
+			}
 		}
 
 		internal void GetCurrentFlowParentAndChildStatuses(out Guid? parentStatusGuid, out Guid? childStatusGuid)
