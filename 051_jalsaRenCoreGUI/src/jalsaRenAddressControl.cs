@@ -243,7 +243,7 @@ namespace jalsaRen.Core.GUI
             // 
             this.txtRegion.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.txtRegion.EditValue = "";
-            this.txtRegion.Field = "BusinessAddressRegion";
+            this.txtRegion.Field = "BusinessAddressState";
             this.txtRegion.Location = new System.Drawing.Point(82, 72);
             this.txtRegion.Name = "txtRegion";
             this.txtRegion.Properties.MaxLength = 256;
