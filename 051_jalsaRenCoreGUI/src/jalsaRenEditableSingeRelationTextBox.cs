@@ -136,6 +136,7 @@ namespace jalsaRen.Core.GUI
                 object st = ((IItemStore)this.ItemStore).LoadItem(SelectedItemID, this.TableName);
                 if (st == null)
                 {
+                    base.RemoveRelation(diItem);
                     SaveUnboundValue(diItem);
                     _IsChanged = false;
                     return true;
@@ -169,6 +170,7 @@ namespace jalsaRen.Core.GUI
         {
             // Kept because LoadItems later rebuilds the typed entry from this item.
             parentItem = diItem;
+            unboundItem = null;
             // A stored text value takes precedence over the base related-item lookup.
             if (!UnboundValueExist(diItem))
             {
@@ -184,6 +186,10 @@ namespace jalsaRen.Core.GUI
             // ItemID already exists.
             base.LoadItems();
             OutlookItem itemCust = GetUnboundItem(parentItem);
+            if (itemCust == null)
+            {
+                return;
+            }
 
             DataTable dt = (DataTable)DataSource;
 
@@ -225,8 +231,8 @@ namespace jalsaRen.Core.GUI
                 return null;
             }
 
-            // Cached after the first call, so later calls return this same entry even when given a
-            // different item.
+            // Cached after the first call until the next record is prepared, so later calls for
+            // that record return this same entry.
             if (unboundItem == null)
             {
                 OutlookItem item = new OutlookItem(Guid.NewGuid().ToString());
