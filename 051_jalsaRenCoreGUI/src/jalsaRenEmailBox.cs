@@ -92,7 +92,7 @@ namespace jalsaRen.Core.GUI
         this.downloadProfilePhotoBackgroundWorker.Abort();
       // The service identifies an address by the lower-case hex MD5 of it. With d=404 the service
       // returns not found when there is no photo, rather than sending a default image.
-      string downloadUri = string.Format("https://www.gravatar.com/avatar/{0}?r=g&d=404", Security.GetMD5(this.Text).ToLowerInvariant());
+      string downloadUri = string.Format("https://www.gravatar.com/avatar/{0}?r=g&d=404", Security.GetMD5(this.Text.Trim().ToLowerInvariant()).ToLowerInvariant());
       this.downloadProfilePhotoBackgroundWorker.RunWorkerAsync((object) downloadUri);
     }
   }
