@@ -230,8 +230,8 @@ namespace jalsaRen.Core.GUI
         protected override void OnItemRestored()
         {
             // Assumes the control was already created, either by the Owner setter or by
-            // ResetControl. If neither has run, this throws a NullReferenceException.
-            generalCustomFieldsControl.InitializeControls();
+            // ResetControl. If neither has run, initialization is skipped.
+            generalCustomFieldsControl?.InitializeControls();
 
             base.OnItemRestored();
         }
