@@ -203,8 +203,8 @@ namespace jalsaRen.Core.GUI
 
         public string GetStringValue()
         {
-            // Returns the editor's selected text, not the stored key.
-            return this.SelectedText;
+            // Returns the editor's displayed text, not the stored key.
+            return this.Text;
         }
 
         #endregion Member functions
