@@ -377,7 +377,7 @@ namespace jalsaRen.Core.GUI
             // early.
             BeginInvoke((MethodInvoker)delegate
             {
-                if (((ContainerControl)Parent).ActiveControl == this) {
+                if (this.GetContainerControl()?.ActiveControl == this) {
                     return;
                 }
                 try {
@@ -427,6 +427,7 @@ namespace jalsaRen.Core.GUI
             // Text from outside is parsed, and the box then shows the normalized composed name
             // rather than the raw input.
             ParseFullName(value, setFileAsField: true);
+            IsChanged = true;
         }
         public override void SetControlBackColor(Color color)
         {
