@@ -599,9 +599,9 @@ namespace jalsaRen.Core.GUI
         richEdit.EnsureDefaultStylesCreated();
         richEdit.ApplyHeadingStyles();
         // Offset 0 is the default after import, so it is not restored. A saved offset beyond the
-        // new text length is passed on as is.
+        // new text length is limited to the document end.
         if (intCaretPosition > 0)
-          richEdit.Document.CaretPosition = richEdit.Document.CreatePosition(intCaretPosition);
+          richEdit.Document.CaretPosition = richEdit.Document.CreatePosition(Math.Min(intCaretPosition, richEdit.Document.Range.End.ToInt()));
         foreach (Paragraph paragraph in (IEnumerable<Paragraph>) richEdit.Document.Paragraphs)
         {
           // Any right indent from the imported HTML is cleared, because the Markdown export has no
