@@ -177,7 +177,7 @@ namespace jalsaRen.Core.GUI
 				}
 			}
 
-			Properties.Items.AddRange(comboItems);
+			Properties.Items.AddRange(Array.FindAll(comboItems, delegate(ImageComboBoxItem comboItem) { return comboItem != null; }));
 
 			Properties.DropDownRows = Properties.Items.Count;
 
@@ -281,6 +281,7 @@ namespace jalsaRen.Core.GUI
 			// Test whether the status was changed.
 			if (string.Equals(previousId, currentId))
 			{
+				statusChanged = false;
 				return true;
 			}
 			else
@@ -290,6 +291,10 @@ namespace jalsaRen.Core.GUI
 
 			GetCurrentFlowItem(previousId, currentId);
 			Logger.LogEntry(string.Format("Status changed from {0} to {1}.", previousId, currentId), LogEntryType.Info);
+			if (currentFlowItem == null)
+			{
+				return true;
+			}
 
 			// Check whether the action requirements are met.
 			OutlookItem actionItem = PluginManager.WorkflowInterface.GetFlowAction(ItemStore, currentFlowItem.ItemID);
@@ -497,6 +502,10 @@ namespace jalsaRen.Core.GUI
 
 				// Invoke the AfterSaved event type of actions.
 				InvokeWorkflowActions(e.OutlookItem, ActionEventType.AfterSaved);
+				if (currentFlowItem == null)
+				{
+					return;
+				}
 
 				string parentStatusId = (currentFlowItem["ParentStatusGUID"] == null) ? null : currentFlowItem["ParentStatusGUID"].ToString();
 				string childStatusId  = (currentFlowItem["ChildStatusGUID"] == null) ? null : currentFlowItem["ChildStatusGUID"].ToString();
