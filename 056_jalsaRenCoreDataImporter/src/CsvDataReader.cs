@@ -169,7 +169,7 @@ namespace jalsaRen.Core.DataImporter
                 // With comma separators, the decimal symbol and text delimiter are set explicitly
                 // in the file.
                 fileInitializationSettings.Add("DecimalSymbol=.");
-                fileInitializationSettings.Add("TextDelimiter=;");
+                fileInitializationSettings.Add("TextDelimiter=\"");
             }
 
             int fileEncodingCodePage = GetFileEncodingCodePage();
