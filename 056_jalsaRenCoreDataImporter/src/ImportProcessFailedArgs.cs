@@ -29,7 +29,7 @@ namespace jalsaRen.Core.DataImporter
         /// <summary>
         /// Property, that returns IList of import processes results of type ImportProcessFailedResultBase added in to Ignored Items
         /// </summary>
-        public List<ImportProcessFailedResultBase> IgnoredWithWarningImportProcessorsResults { get; }
+        public List<ImportProcessFailedResultBase> IgnoredWithWarningImportProcessorsResults { get; } = new List<ImportProcessFailedResultBase>();
 
         /// <summary>
         /// Property, that returns count of all import items designed for import
