@@ -91,7 +91,8 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
             // A duplicate GUID can come from one name matching several items or from the same
             // value appearing twice. For example, "Acme;Acme" with one match gives two equal GUIDs
             // and is reported as ambiguous.
-            if (relationsInfo.GroupBy(x => x.Item1).Any(x => x.Count() > 1))
+            if (relationsInfo.GroupBy(x => x.Item1).Any(x => x.Count() > 1)
+                || relationsInfo.Where(x => x.Item2 != null).GroupBy(x => x.Item2).Any(x => x.Select(y => y.Item1).Distinct().Count() > 1))
             {
                 Guid[] relatedItemIdentifiers = relationsInfo.Select(x => x.Item1.Value).Distinct().ToArray();
                 result = new AmbiguousRelatedItemResult(itemContainer, fieldDefinition, relatedItemIdentifiers);
@@ -204,8 +205,8 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
                     }
                     else
                     {
-                        // A name matching several items yields all of them, which the duplicate
-                        // check in TrySetValue does not catch unless GUIDs repeat.
+                        // A name matching several items yields all of them, which the ambiguity
+                        // check in TrySetValue reports.
                         foreach (var categoryGuid in categoryGuids)
                         {
                             yield return new Tuple<Guid?, string>(categoryGuid, trimedValue);
