@@ -240,15 +240,19 @@ namespace jalsaRen.Core.DataImporter
             if (failedImportProcessorResultsList.Count > 0)
             {
                 ImportProcessFailedArgs processCustomImportProcessFailedArgs = null;
+                bool invalidDataProcessed = false;
                 // The args are left null when nobody subscribes, and then the failures are
                 // returned unresolved.
-                ImportProcessFailed?.Invoke(this, processCustomImportProcessFailedArgs = new ImportProcessFailedArgs(failedImportProcessorResultsList, allItemsCount));
+                var importProcessFailedHandler = ImportProcessFailed;
+                if (importProcessFailedHandler != null)
+                {
+                    processCustomImportProcessFailedArgs = new ImportProcessFailedArgs(failedImportProcessorResultsList, allItemsCount);
+                    processCustomImportProcessFailedArgs.InvalidDataProcessed += (sender, e) => invalidDataProcessed = true;
+                    importProcessFailedHandler(this, processCustomImportProcessFailedArgs);
+                }
 
                 if (processCustomImportProcessFailedArgs != null)
                 {
-                    bool invalidDataProcessed = false;
-                    processCustomImportProcessFailedArgs.InvalidDataProcessed += (sender, e) => invalidDataProcessed = true;
-
                     // Blocks this thread in 250 ms steps until the handler raises
                     // InvalidDataProcessed. There is no timeout, so a handler that never raises it
                     // keeps the import, and its open transaction, waiting forever.
