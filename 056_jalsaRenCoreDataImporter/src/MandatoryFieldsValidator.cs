@@ -224,9 +224,10 @@ namespace jalsaRen.Core.DataImporter
                 return false;
             }
 
-            // The value is read from the main item even when dataItem is an extra item.
-            var value = ((IIndexableDataItem)itemContainer.Item)[field.InternalName];
-            return MandatoryRuleValidationHelper.CheckIfValueIsUnique(this.itemStore, this.itemContainer.Item, field.InternalName, value);
+            // The value is read from the checked item, which may be the main item or an extra item.
+            var checkedItem = (OutlookItem)dataItem;
+            var value = ((IIndexableDataItem)checkedItem)[field.InternalName];
+            return MandatoryRuleValidationHelper.CheckIfValueIsUnique(this.itemStore, checkedItem, field.InternalName, value);
         }
     }
 }
