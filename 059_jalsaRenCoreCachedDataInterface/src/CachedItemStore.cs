@@ -51,6 +51,7 @@ namespace jalsaRen.Core.CachedDataInterface
         private readonly MSSQLItemStore localDataStore;
         private readonly IRemoteItemStore remoteDataStore;
         private String clientVersion;
+        private readonly Object clientVersionLock = new Object();
 
         private Guid? userGuid;
 
@@ -683,7 +684,7 @@ namespace jalsaRen.Core.CachedDataInterface
         /// </summary>
         protected void ExecuteWithClientVersion<TItemStore>(String clientVersion, Action<TItemStore> action) where TItemStore : class, IItemStore
         {
-            lock (this.ClientVersion)
+            lock (this.clientVersionLock)
             {
                 var previousVersion = this.clientVersion;
                 try
@@ -1214,7 +1215,7 @@ namespace jalsaRen.Core.CachedDataInterface
                             Logger.LogWarning(String.Format("Item '{0}' has already been downloaded, restarting download of items in '{1}'",
                                 itemGuid, synchronizationSetting.Folder));
 
-                            this.DownloadItems(application, synchronizationSetting, till, ref newData);
+                            return this.DownloadItems(application, synchronizationSetting, till, ref newData);
                         }
 
                         processedItems.Add(itemGuid);
@@ -2045,7 +2046,7 @@ namespace jalsaRen.Core.CachedDataInterface
             
             const String messageKey = "MESSAGE_REMOVING_ITEMS_FROM_LOCAL";
 
-            this.SynchronizationProgress(messageKey, itemsProcessed, totalCount);
+            this.SynchronizationProgress?.Invoke(messageKey, itemsProcessed, totalCount);
         }
 
         public override Object ExecuteScalar(String procedureName, Object[] parameters)
