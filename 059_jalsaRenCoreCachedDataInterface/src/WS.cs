@@ -70,6 +70,7 @@ namespace jalsaRen.Core.CachedDataInterface
             // no previous load timestamp affecting them until the next load.
             _isNotificationEngineRunning = false;
             _cache.Clear();
+            _cacheLastUpdate = 0L;
             if (_remindersDialog != null)
             {
                 _remindersDialog.DismissReminders -= OnDismissReminders;
