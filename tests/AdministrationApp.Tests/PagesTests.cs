@@ -267,6 +267,20 @@ namespace AdministrationApp.Tests
             Assert.DoesNotContain("Phone", text.Substring(text.IndexOf(after)));
         }
 
+        /// <summary>A Create relation action whose stored module is not among the page's modules (none listed here) opens with no module selected and its name shown.</summary>
+        [Fact]
+        public void CreateRelationActionOfAnUnlistedModuleLoads()
+        {
+            var (module, name) = window.Ui(() =>
+            {
+                var page = new ActionCreateRelation { Connection = store, DataStore = new DataStore { Action = new jalsaRen.Core.Xml.Actions.Action { Type = "CreateRelation", CreateRelationModule = "RemovedModule", CreateRelationName = "Follow-up" } } };
+                page.Load();
+                return (Field<ComboBoxEdit>(page, "cmbModules").SelectedItem, Field<MemoEdit>(page, "txtName").Text);
+            });
+            Assert.Null(module);
+            Assert.Equal("Follow-up", name);
+        }
+
         /// <summary>Two clicks on the Workflow diagrams header sort the diagrams by name (the second one descending), and LeadState stays focused.</summary>
         [Fact]
         public void DiagramsSortedByHeaderKeepFocusedDiagram()
