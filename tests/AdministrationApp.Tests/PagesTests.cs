@@ -175,6 +175,22 @@ namespace AdministrationApp.Tests
             window.WaitFor(() => window.Ui(() => reports.LocateByValue("ReportName", "Task list") >= 0));
         }
 
+        /// <summary>A report shared with two groups of the same name is listed on the Reports page, with that name shown once.</summary>
+        [Fact]
+        public void ReportOfTwoGroupsOfTheSameNameIsListed()
+        {
+            var report = store.SearchItems("Active = 1", "Reports").Single();
+            foreach (var group in new[] { Guid.NewGuid(), Guid.NewGuid() })
+            {
+                store.SaveItem(new OutlookItem(group, "Groups") { ["FileAs"] = "Sales", ["GroupName"] = "Sales", ["IsAdmin"] = false, ["IsCategory"] = false, ["IsOutlookCategory"] = false, ["DisallowControlModulePermissions"] = false });
+                new ItemRelations(store, "Reports", "Groups").CreateRelation(group, report.ItemGuid, "GROUP", "Groups", "Reports");
+            }
+
+            var page = window.Select(new ReportsModule());
+            var reports = window.Ui(() => (ColumnView)page.Controls.Find("grdReports", true).OfType<GridControl>().Single().MainView);
+            window.Ui(() => Assert.Equal("Sales", reports.GetRowCellValue(reports.LocateByValue("ReportName", "Task list"), "GroupName")));
+        }
+
         /// <summary>Deleting a state that a flow uses, in the workflow's States editor, is refused with the editor's warning, and the state stays on the server.</summary>
         [Fact]
         public void StateUsedByFlowIsNotDeleted()
