@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using jalsaRen.Core.Data;
 using jalsaRen.Core.GUI.Interfaces;
+using jalsaRen.Core.Interfaces;
 using jalsaRen.Core.Office;
 using Xunit;
 
@@ -38,6 +39,26 @@ namespace FormModules.Tests
             finally
             {
                 Driver.Ui(() => Application.OpenForms.OfType<IDataItemDetailForm>().Where(form => form.ItemGuid == copy.ItemGuid).ToList().ForEach(form => form.Close()));
+            }
+        }
+
+        /// <summary>A company made from a contact gets the contact's phone, normalized, as its normalized phone.</summary>
+        [Fact]
+        public void CompanyFromContactTakesTheNormalizedPhoneOfTheContact()
+        {
+            IDataItemDetailForm form = Driver.Open("Contacts", Driver.SaveRecord("Contacts", ("FileAs", "Phone, Pat"), ("LastName", "Phone"), ("TelephoneNumber1", "+1 (555) 010-0199")));
+            try
+            {
+                var items = Driver.Ui(() =>
+                {
+                    new jalsaRen.Core.GUI.Data.ItemCopyManager((IIndexableDataItem)form, Driver.Store).GetNewItemCopyInfo("Companies", out var copyItems, out _);
+                    return copyItems;
+                });
+                Assert.Equal("0015550100199", items.Single(item => item.ItemName == "PhoneNormalized").ItemValue);
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
             }
         }
 
