@@ -230,7 +230,7 @@ namespace FormModules.Tests
             IDataItemDetailForm form = Driver.Open("Companies", id);
             var box = Driver.Ui(() => (Control)form.Controls.All(c => c is ISimpleFieldControl f && f.Field == "AdditionalDiscount").First());
             var end = Driver.Ui(() => box.PointToScreen(new System.Drawing.Point(box.Width - 8, box.Height / 2)));
-            DataImportTests.Xdotool($"mousemove --sync {end.X} {end.Y} click 1 sleep 0.5 type 12.5");
+            DataImportTests.Xdotool($"mousemove --sync {end.X} {end.Y} click 1 sleep 0.5 type --delay 100 12.5");
             Assert.Equal("0.0125 %", Driver.Ui(() => box.Text));
             DataImportTests.Xdotool("key Tab");
             Driver.Press(form, FormDriver.SaveAndClose);
