@@ -175,6 +175,22 @@ namespace AdministrationApp.Tests
             window.WaitFor(() => window.Ui(() => reports.LocateByValue("ReportName", "Task list") >= 0));
         }
 
+        /// <summary>A report shared with two groups of the same name is listed on the Reports page, with that name shown once.</summary>
+        [Fact]
+        public void ReportOfTwoGroupsOfTheSameNameIsListed()
+        {
+            var report = store.SearchItems("Active = 1", "Reports").Single();
+            foreach (var group in new[] { Guid.NewGuid(), Guid.NewGuid() })
+            {
+                store.SaveItem(new OutlookItem(group, "Groups") { ["FileAs"] = "Sales", ["GroupName"] = "Sales", ["IsAdmin"] = false, ["IsCategory"] = false, ["IsOutlookCategory"] = false, ["DisallowControlModulePermissions"] = false });
+                new ItemRelations(store, "Reports", "Groups").CreateRelation(group, report.ItemGuid, "GROUP", "Groups", "Reports");
+            }
+
+            var page = window.Select(new ReportsModule());
+            var reports = window.Ui(() => (ColumnView)page.Controls.Find("grdReports", true).OfType<GridControl>().Single().MainView);
+            window.Ui(() => Assert.Equal("Sales", reports.GetRowCellValue(reports.LocateByValue("ReportName", "Task list"), "GroupName")));
+        }
+
         /// <summary>Deleting a state that a flow uses, in the workflow's States editor, is refused with the editor's warning, and the state stays on the server.</summary>
         [Fact]
         public void StateUsedByFlowIsNotDeleted()
@@ -265,6 +281,20 @@ namespace AdministrationApp.Tests
             string after = StaticCachedResourceStringManager.GetResourceString(typeof(DiagramSummaryPage).Assembly, "SummaryActionsAfterStatusChange");
             Assert.Contains("Phone", text);
             Assert.DoesNotContain("Phone", text.Substring(text.IndexOf(after)));
+        }
+
+        /// <summary>A Create relation action whose stored module is not among the page's modules (none listed here) opens with no module selected and its name shown.</summary>
+        [Fact]
+        public void CreateRelationActionOfAnUnlistedModuleLoads()
+        {
+            var (module, name) = window.Ui(() =>
+            {
+                var page = new ActionCreateRelation { Connection = store, DataStore = new DataStore { Action = new jalsaRen.Core.Xml.Actions.Action { Type = "CreateRelation", CreateRelationModule = "RemovedModule", CreateRelationName = "Follow-up" } } };
+                page.Load();
+                return (Field<ComboBoxEdit>(page, "cmbModules").SelectedItem, Field<MemoEdit>(page, "txtName").Text);
+            });
+            Assert.Null(module);
+            Assert.Equal("Follow-up", name);
         }
 
         /// <summary>Two clicks on the Workflow diagrams header sort the diagrams by name (the second one descending), and LeadState stays focused.</summary>
