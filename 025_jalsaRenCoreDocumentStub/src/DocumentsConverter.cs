@@ -50,8 +50,9 @@ namespace jalsaRen.Core.DocumentStub
                     // thrown, so no PDF is written.
                     if (!server.LoadDocument((string)newFileName, DevExpress.XtraRichEdit.DocumentFormat.OpenXml))
                     {
-                        Logger.LogError(string.Format("Document could not be loaded and therefore converted to pdf. Document file path = '{0}'.", newFileName));
-                        throw new InvalidOperationException(string.Format("Document could not be loaded and therefore converted to pdf. Document file path = '{0}'.", newFileName));
+                        string message = string.Format("Document could not be loaded and therefore converted to pdf. Document file path = '{0}'.", newFileName);
+                        Logger.LogError(message);
+                        throw new InvalidOperationException(message);
                     }
 
                     // FileMode.Create truncates an existing PDF at this path.

@@ -141,7 +141,7 @@ namespace jalsaRen.Core.Administration.Pages.SynchronizationPohodaPage.Controls
             var filterSettings = this.IsImportToPohoda ? synchronizationObject.SynchronizationFilterImportToPohoda : synchronizationObject.SynchronizationFilterImportFromPohoda;
             this.savedFilterString = filterSettings?.GetItemDataDisplayText("Filter");
             // A missing filter for this direction passes null as the initial text.
-            this.txtFilter.Initialize(this.itemStore, filterSettings?.GetItemDataDisplayText("Filter"), this.synchronizationObject.SynchronizationFolderName);
+            this.txtFilter.Initialize(this.itemStore, this.savedFilterString, this.synchronizationObject.SynchronizationFolderName);
 
             // The manual run button is gated by a capability only for the import to the accounting
             // package; the opposite direction keeps the designer state.
