@@ -68,9 +68,11 @@ namespace EFWorkReport
             }
 
             // When both rates have no dates at all, the default one sorts after the other. If both
-            // are default, x sorts first.
+            // or neither are default, they rank equal.
             if (x.ValidFrom == null && y.ValidFrom == null && x.ValidTo == null && y.ValidTo == null)
             {
+                if (x.DefaultSalary == y.DefaultSalary)
+                    return 0;
                 if (y.DefaultSalary)
                     return -1;
                 return 1;
@@ -90,13 +92,12 @@ namespace EFWorkReport
             if (x.ValidTo < y.ValidTo)
                 return -1;
             // Equal end dates fall through to here, and the default rate goes last.
-            if (x.DefaultSalary)
+            if (x.DefaultSalary && !y.DefaultSalary)
                 return 1;
-            if (y.DefaultSalary)
+            if (y.DefaultSalary && !x.DefaultSalary)
                 return -1;
-            // Never returns 0, even when x and y are the same instance, so rates that tie on every
-            // field still get a strict order.
-            return 1;
+            // Rates that tie on every compared field rank equal.
+            return 0;
 
 
         }
