@@ -984,6 +984,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 						});
 						return;
 					}
+					row["Removed"] = removed;
 				}
 				else
 				{
