@@ -81,7 +81,7 @@ namespace EFMarketing.Emailkampanecz
                 
                 // The editor opens in new-campaign mode only for a fresh campaign; a copied
                 // campaign opens as existing.
-                OpenEmailCampaign(this.marketingForm.ItemStore, processor, campaignHash, isNew && sourceEmailCampaignHash == null);
+                OpenEmailCampaign(this.marketingForm.ItemStore, processor, campaignHash, isNew && string.IsNullOrEmpty(sourceEmailCampaignHash));
             }
             catch (System.Runtime.InteropServices.COMException ex)
             {
