@@ -81,7 +81,19 @@ namespace jalsaRen.Core.Administration.Pages.GlobalSettings
 			if (name == "DefaultTimeZone")
 			{
 				// FindSystemTimeZoneById throws for an unknown ID instead of returning null.
-				TimeZoneInfo findTimeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(value);
+				TimeZoneInfo findTimeZoneInfo;
+				try
+				{
+					findTimeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById(value);
+				}
+				catch (TimeZoneNotFoundException)
+				{
+					findTimeZoneInfo = null;
+				}
+				catch (InvalidTimeZoneException)
+				{
+					findTimeZoneInfo = null;
+				}
 				return findTimeZoneInfo?.DisplayName ?? value;
 			}
 			// The lookup key is the prefix plus the display text, for example
