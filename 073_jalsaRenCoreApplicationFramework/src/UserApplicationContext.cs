@@ -338,6 +338,14 @@ namespace jalsaRen.Core.ApplicationFramework
 		{
 			private SingletonCommunicatorControl control;
 
+			/// <summary>
+			/// Returns null so the published object lives as long as the application.
+			/// </summary>
+			public override object InitializeLifetimeService()
+			{
+				return null;
+			}
+
 			public SingletonCommunicatorControl Control
 			{
 				get {return control;}
