@@ -278,7 +278,7 @@ namespace jalsaRen.StandardEdition.HTMLInterface
 								else if (obj is double)
 									s = ((double) obj).ToString(tc.Format);
 								else
-									s = obj.ToString();
+									s = HtmlEncode(obj.ToString());
 
 							if (s.Trim().Length > 0)
 								itemValue = s;
@@ -304,16 +304,24 @@ namespace jalsaRen.StandardEdition.HTMLInterface
 			return "jalsaren://" + FolderName + "/" + itemID;
 		}
 
+		private static string HtmlEncode(string text)
+		{
+			return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&#39;");
+		}
+
 		private string UrlDecode(string text)
 		{
 			text = text.Replace('+', ' ');
 			int pos = 0;
-			while ((pos = text.IndexOf('%', pos)) > 0)
+			while ((pos = text.IndexOf('%', pos)) >= 0)
 			{
+				if (pos + 3 > text.Length)
+					break;
 				string textCode = text.Substring(pos + 1, 2);
 				byte characterCode = (byte) Int32.Parse(textCode, System.Globalization.NumberStyles.AllowHexSpecifier);
 
-				text = text.Replace("%" + textCode, System.Text.Encoding.Default.GetString(new byte[] {characterCode}));
+				text = text.Substring(0, pos) + System.Text.Encoding.Default.GetString(new byte[] {characterCode}) + text.Substring(pos + 3);
+				pos++;
 			}
 
 			return text;
