@@ -55,9 +55,9 @@ namespace jalsaRen.Core.Administration.Pages.MarketingListSources
 
         /// <summary>
         /// On a new source a fresh item is created; on an edit the stored item is loaded and every
-        /// field written below replaces its old value.
+        /// field written below replaces its old value. Returns false when nothing was saved.
         /// </summary>
-        private void SaveMarketing()
+        private bool SaveMarketing()
         {
             Guid userGuid = managementStore.ItemStore.UserGuid;
             OutlookItem item = (!itemGuid.HasValue)
@@ -71,9 +71,8 @@ namespace jalsaRen.Core.Administration.Pages.MarketingListSources
             catch (InvalidDataException)
             {
                 MessageBoxHelper.ShowError(this.GetResourceString("WarnFileInvalidFormat"), this);
-                // Returning here skips SaveItem, but Save still sets DialogResult to OK
-                // afterwards.
-                return;
+                // Returning here skips SaveItem, so Save leaves the dialog open.
+                return false;
             }
 
             item["FileAs"] = txtName.Text;
@@ -83,6 +82,7 @@ namespace jalsaRen.Core.Administration.Pages.MarketingListSources
             Languages.LANGUAGES.ForEach(x => item[x] = txtName.Text);
 
             managementStore.ItemStore.SaveItem(item);
+            return true;
         }
 
         private bool IsNameFree(string name)
@@ -145,9 +145,8 @@ namespace jalsaRen.Core.Administration.Pages.MarketingListSources
             try
             {
                 Cursor = Cursors.WaitCursor;
-                SaveMarketing();
-
-                DialogResult = DialogResult.OK;
+                if (SaveMarketing())
+                    DialogResult = DialogResult.OK;
             }
             finally
             {
