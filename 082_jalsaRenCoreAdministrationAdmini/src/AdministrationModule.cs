@@ -77,8 +77,8 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
             foreach (var page in this.Pages)
             {
-                // Every page node shows the module caption, not a page name.
-                page.Node = new TreeNode(this.Caption);
+                // A single page node shows the module caption; several pages show their page names.
+                page.Node = new TreeNode(this.Pages.Length > 1 ? page.Name : this.Caption);
                 page.Node.Tag = page;
 
                 // The icon is added to the image list once per page, so a module with 3 pages adds
