@@ -639,7 +639,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 			// Only one value may be Default. After confirmation, any other row that is Default is
 			// cleared.
 			IEnumerable<DataRow> enumerable = from x in dataSet.GetDataTable().Select()
-				where x.GetBoolean("Default", null).Value && x.GetGuid("ItemGUID", null) != (changingRow?.GetGuid("ItemGUID", null) ?? Guid.Empty)
+				where x.GetBoolean("Default", null) == true && x.GetGuid("ItemGUID", null) != (changingRow?.GetGuid("ItemGUID", null) ?? Guid.Empty)
 				select x;
 			if (enumerable.IsEmpty())
 			{
