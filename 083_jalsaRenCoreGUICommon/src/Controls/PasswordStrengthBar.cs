@@ -62,9 +62,9 @@ namespace jalsaRen.Core.GUI.Common.Controls
         {
             var password = this.passwordBox?.Text;
             
-            var rank = 0;
+            var rank = -1;
             
-            // An empty or null password is shown as rank 0 without evaluation.
+            // An empty or null password is shown as rank -1 without evaluation.
             if (!string.IsNullOrEmpty(password))
             {
                 rank = Security.EvaluatePassword(UserName, password).Score;
