@@ -351,7 +351,10 @@ namespace jalsaRen.Core.GUI.Common.Controls
 					{
 						this.SafeInvoke((MethodInvoker)delegate
 						{
-							IsConnectionSecured = isConnected;
+							if (Text == url)
+							{
+								IsConnectionSecured = isConnected;
+							}
 						});
 					}
 				}
