@@ -35,8 +35,7 @@ namespace jalsaRen.Core.GUI.Common.DataGrid
 
         public virtual void SaveGridUserState()
         {
-            // Selection and focus are rebuilt on every save, but expanded groups are only ever
-            // added, so groups expanded in earlier saves are still restored.
+            // Selection, focus and expanded groups are rebuilt on every save.
             selectedDataRowsDescriptors.Clear();
             focusedRowDescriptor = null;
 
@@ -70,6 +69,7 @@ namespace jalsaRen.Core.GUI.Common.DataGrid
 
         protected virtual void SaveExpandedRows()
         {
+            expandedRows.Clear();
             // Group row handles are negative and run -1, -2, ... until the first invalid handle.
             for (var groupRowHandle = -1; gridView.IsValidRowHandle(groupRowHandle); groupRowHandle--)
             {
@@ -114,9 +114,9 @@ namespace jalsaRen.Core.GUI.Common.DataGrid
                     if (handleInGrid == null)
                     {
                         Logger.LogWarning(string.Format("Data row could not be found by : {0}", rowDescriptor));
-                        // The first row that cannot be found stops the whole restore, so focus and
-                        // top row index are left as they are.
-                        return;
+                        // A row that cannot be found is skipped and the remaining rows are still
+                        // selected.
+                        continue;
                     }
                     gridView.SelectRow(handleInGrid.Value);
                 }
