@@ -83,7 +83,7 @@ namespace jalsaRen.Core.GUI.Common.DataGrid.Views
                 columnHeaderHeight = height;             
 
                 // A height of -1 (DevExpress style) keeps the default layout.
-                if (height > 0)
+                if (height > 0 && result.ColumnsInfo.Any())
                 {
                     foreach (GridColumnInfoArgs item in result.ColumnsInfo)
                     {
