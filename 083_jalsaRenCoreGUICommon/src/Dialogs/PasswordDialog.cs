@@ -73,7 +73,7 @@ namespace jalsaRen.Core.GUI.Common.Dialogs
     [System.ComponentModel.Category("jalsaRen")]
     [System.ComponentModel.Description("Value indicating whether jalsaRen banner will be shown.")]
     [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Visible)]
-    [System.ComponentModel.DefaultValue("true")]
+    [System.ComponentModel.DefaultValue(true)]
     public bool ShowBanner
     {
       get
@@ -92,7 +92,7 @@ namespace jalsaRen.Core.GUI.Common.Dialogs
     [System.ComponentModel.Category("jalsaRen")]
     [System.ComponentModel.Description("Value indicating whether remember password option should be displayed.")]
     [System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Visible)]
-    [System.ComponentModel.DefaultValue("true")]
+    [System.ComponentModel.DefaultValue(true)]
     public bool ShowRememberPassword
     {
       get
