@@ -179,14 +179,14 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 				return;
 			}
 
-			// The menu opens just below the button, positioned relative to the form.
+			// The menu opens just below the button, positioned relative to the button.
 			Form owner = this.FindForm();
 			if (owner == null) {
 				return;
 			}
 
 			// The popup's own Popup event sets the open flag.
-			this.cmSplitMenuStrip.ShowPopup(owner.PointToScreen(new Point(this.Left, this.Top + this.Height)));
+			this.cmSplitMenuStrip.ShowPopup(this.PointToScreen(new Point(0, this.Height)));
 		}
 
 		private void SplitMenuStrip_Popup(object sender, EventArgs e) {
