@@ -119,12 +119,16 @@ namespace jalsaRen.Core.GUI.Common.Editors
             IXtraResizableControl highestIXtraResizableControl = null;
             foreach (Control crtC in controls)
             {
-                // The recursive result overwrites any candidate found among earlier siblings, so
-                // the result favors the last container with a nested match rather than a true
-                // maximum.
+                // The recursive result replaces the candidate found among earlier siblings only
+                // when it is strictly taller.
                 if (crtC.Controls.Count > 0)
                 {
-                    highestIXtraResizableControl = this.GetHighestXtraResizableControl(crtC.Controls);
+                    var nestedIXtraResizableControl = this.GetHighestXtraResizableControl(crtC.Controls);
+                    if (nestedIXtraResizableControl != null &&
+                        (highestIXtraResizableControl?.MaxSize.Height ?? 0) < nestedIXtraResizableControl.MaxSize.Height)
+                    {
+                        highestIXtraResizableControl = nestedIXtraResizableControl;
+                    }
                 }
 
                 // Only editors (BaseEdit) that are resizable count; a candidate must be strictly
