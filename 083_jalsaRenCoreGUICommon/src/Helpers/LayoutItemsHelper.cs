@@ -11,8 +11,8 @@ namespace jalsaRen.Core.GUI.Common.Helpers
     public class LayoutItemsHelper
     {
         /// <summary>
-        /// Hides the given layout item.
-        /// When a group is given it also hides all the child elements.
+        /// Hides all the child elements of the given group (of each tab page for a tabbed group).
+        /// The group itself is left to the caller: its HideToCustomization override hides it after this call.
         /// </summary>
         public static void HideToCustomization(LayoutItemContainer layoutItem)
         {
