@@ -41,10 +41,9 @@ namespace jalsaRen.Core.GUI.Common
 
         private Image GetImage()
         {
-            using (MemoryStream ms = new MemoryStream(bytes))
-            {
-                return Image.FromStream(ms);
-            }
+            // The stream is left open, as GDI+ needs it for the lifetime of the image.
+            MemoryStream ms = new MemoryStream(bytes);
+            return Image.FromStream(ms);
         }
 
         public static implicit operator Image(ImageWrapper wrapper)
