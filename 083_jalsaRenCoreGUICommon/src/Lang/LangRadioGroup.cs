@@ -30,12 +30,14 @@ namespace jalsaRen.Core.GUI.Common.Lang
 		}
 
 		/// <summary>
-		/// Each item's Tag holds its resource key; an item with a null Tag throws here.
+		/// Each item's Tag holds its resource key; an item with a null Tag keeps its description.
 		/// </summary>
 		public virtual void SetCultureText()
 		{
 			foreach (RadioGroupItem item in Properties.Items)
 			{
+				if (item.Tag == null)
+					continue;
 				item.Description = StaticCachedResourceStringManager.GetResourceString(assembly, item.Tag.ToString());
 			}
 		}
