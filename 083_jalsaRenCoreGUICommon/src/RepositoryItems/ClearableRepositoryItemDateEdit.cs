@@ -57,7 +57,7 @@ namespace jalsaRen.Core.GUI.Common.RepositoryItems
         {
             get
             {
-                EditorRegistrationHelper.Register("ClearableDateEdit", typeof(ClearableDateEdit), typeof(ClearableRepositoryItemLookUpEdit), base.EditorTypeName);
+                EditorRegistrationHelper.Register("ClearableDateEdit", typeof(ClearableDateEdit), typeof(ClearableRepositoryItemDateEdit), base.EditorTypeName);
                 return "ClearableDateEdit";
             }
         }
