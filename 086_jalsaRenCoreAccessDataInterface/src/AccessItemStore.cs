@@ -437,10 +437,10 @@ namespace jalsaRen.Core.AccessDataInterface
                 throw new NotImplementedException();
             }
 
-            // The folder name is used directly as the table name here. The filter text is appended
-            // verbatim, so any parameters it uses must be supplied positionally in
+            // The folder name is bracket-quoted and used as the table name here. The filter text is
+            // appended verbatim, so any parameters it uses must be supplied positionally in
             // queryParameters.
-            string simpleCommand = "SELECT " + Utility.GetColumnsForSelect(fields) + " FROM " + folderName;
+            string simpleCommand = "SELECT " + Utility.GetColumnsForSelect(fields) + " FROM " + QuoteIdentifier(folderName);
 
             if (filterCondition != null && filterCondition.Length > 0)
             {
@@ -588,7 +588,7 @@ namespace jalsaRen.Core.AccessDataInterface
             {
                 OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = oleConnection;
-                cmd.CommandText = "SELECT COUNT(*) FROM " + tableName;
+                cmd.CommandText = "SELECT COUNT(*) FROM " + QuoteIdentifier(tableName);
 
                 if (filterQuery != null && filterQuery.Length > 0)
                 {
@@ -679,7 +679,7 @@ namespace jalsaRen.Core.AccessDataInterface
             {
                 OleDbCommand cmd = new OleDbCommand();
                 cmd.Connection = oleConnection;
-                cmd.CommandText = "SELECT ItemID, ItemVersion, ItemState FROM " + tableName;
+                cmd.CommandText = "SELECT ItemID, ItemVersion, ItemState FROM " + QuoteIdentifier(tableName);
                 if (!string.IsNullOrEmpty(condition))
                 {
                     cmd.CommandText += " WHERE " + condition;
