@@ -98,9 +98,9 @@ namespace SoldaTia.Controls
 
         private string GetGoodsCurrency(OutlookItem goodsItem)
         {
-            // Null means no unit is shown; this happens with no store or when the goods item has
-            // no currency reference.
-            if(ItemStore == null)
+            // Null means no unit is shown; this happens with no store, no goods item, or when the
+            // goods item has no currency reference.
+            if(ItemStore == null || goodsItem == null)
             {
                 return null;
             }
