@@ -453,7 +453,7 @@ namespace SoldaTia
 				// of 200 and a discount of 0.15, the result is 200 × 0.85 = 170.
 				return goodsSalePrice * (decimal.One - nbxIndividualDiscount.NumericValue);
 			}
-			decimal value = GetAdditionalDiscountValue(obj, 0m).Value;
+			decimal value = GetAdditionalDiscountValue(obj, 0m) ?? 0m;
 			decimal value2 = GetSalesPriceDiscountValue(obj, 0m).Value;
 			// Without an individual discount, both the company's additional discount and its
 			// price-level discount are subtracted from 1. With 0.05 and 0.10, a sale price of 200
