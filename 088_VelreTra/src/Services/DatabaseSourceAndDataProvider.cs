@@ -229,8 +229,8 @@ WHERE RN = 1";
         private string CreateLoadSampleDataQuery(string query)
         {
             return Regex.Replace(
-                Regex.Replace(query, @"SELECT[ ,	,\n,\r]+TOP[ ,	,\n,\r]+[0-9]+", "SELECT", RegexOptions.IgnoreCase),
-                "SELECT", "SELECT TOP 0",
+                Regex.Replace(query, @"\bSELECT([ ,	,\n,\r]+DISTINCT)?[ ,	,\n,\r]+TOP[ ,	,\n,\r]+[0-9]+\b", "SELECT$1", RegexOptions.IgnoreCase),
+                @"\bSELECT([ ,	,\n,\r]+DISTINCT)?\b", "SELECT$1 TOP 0",
                 RegexOptions.IgnoreCase);
         }
 
