@@ -76,8 +76,10 @@ namespace VelreTra.Services
                     if (!String.IsNullOrEmpty(name) && !String.IsNullOrEmpty(fileAs) && !String.IsNullOrEmpty(definition))
                     {
                         // The Definition is itself a query, and the first cell of its result is
-                        // the source's SQL. An empty result set throws here.
-                        string query = (string)itemStore.SearchItemsIntoDataSet(definition).Tables[0].Rows[0][0];
+                        // the source's SQL. A source whose result set is empty is skipped.
+                        var table = itemStore.SearchItemsIntoDataSet(definition).Tables[0];
+                        if (table.Rows.Count == 0) continue;
+                        string query = (string)table.Rows[0][0];
 
                         result.Add(new Source(sourceAndDataProvider, filterControl, filterRepository, guid, fileAs, name, query));
                     }
