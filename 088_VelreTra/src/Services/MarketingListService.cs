@@ -75,10 +75,14 @@ namespace VelreTra.Services
 				if (!DeleteUnusedMarketingListItems(marketingGuid, data, reporter, ref reporterProgress, ref reporterDataRowsCount))
 					return false;
 			}
-			// An empty selection with replaceItems set has already cleared the list. It returns
-			// here without calling OnMarketingListChange.
+			// An empty selection with replaceItems set has already cleared the list. It reports
+			// the change here before returning.
 			if (data.IsEmpty()) 
+			{
+				if (this.IsMarketingListChanged)
+					this.OnMarketingListChange(marketingGuid);
 				return true;
+			}
 
 			// Newly created entries are added to this list, so a participant repeated in the rows
 			// is created once and then updated.
@@ -254,8 +258,9 @@ namespace VelreTra.Services
 			foreach (var field in additionalFields)
 			{
 				var columnName = "Result_" + field.ColumnName;
-				// A missing column gives a null value, but the type lookup on the next line
-				// indexes the column by name regardless.
+				// A field with no matching column in the rows is skipped.
+				if (!row.Table.Columns.Contains(columnName))
+					continue;
 				var value = row.Table.Columns.Contains(columnName) ? row[columnName] : null;
 				var fieldType = row.Table.Columns[columnName].DataType;
 				// DBNull is stored as null.
