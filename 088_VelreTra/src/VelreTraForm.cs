@@ -96,6 +96,7 @@ namespace VelreTra
         {
             // Other views are notified on close, whether or not the list was updated.
             DataStorage.NotifyAboutDataUpdate();
+            base.OnClosed(e);
         }
 
         #region internal helpers
