@@ -338,9 +338,9 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 			{
 				throw new InvalidOperationException("There is no EnumType named: " + enumTypeName + " in database.");
 			}
-			// additionalFieldItem is dereferenced here, so this link needs an existing field; an
+			// A new field has no item yet, so the category editor keeps its own title; an
 			// OK from the category editor also closes this dialog.
-			using (var enumDialog = new EnumItemDialog(itemStore, this.Icon, categoryEnum, this.additionalFieldItem.FileAs))
+			using (var enumDialog = new EnumItemDialog(itemStore, this.Icon, categoryEnum, this.additionalFieldItem?.FileAs))
 			{
 				if (enumDialog.ShowDialog(this) == DialogResult.OK)
 				{
