@@ -119,9 +119,10 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage.Dialogs
 					cmbRelatedTable.Properties.Items.Add(new RelatedTable(item.Value, item.Key));
 			}
 
-			// Throws if no record type passed the filter, because index 0 does not exist in an
-			// empty list.
-			cmbRelatedTable.SelectedIndex = 0;
+			// Selects the first entry only if a record type passed the filter; otherwise the list
+			// stays empty and ValidateField blocks saving.
+			if (cmbRelatedTable.Properties.Items.Count > 0)
+				cmbRelatedTable.SelectedIndex = 0;
 		}
 
 		private string GetFolderName(int objectTypeId)
