@@ -256,7 +256,7 @@ namespace EFDocument
                     return;
                 }
 
-                long fileSize = dataRow["FileSize"] != null ? (long)dataRow["FileSize"] : 0;
+                long fileSize = dataRow["FileSize"] != null && dataRow["FileSize"] != DBNull.Value ? (long)dataRow["FileSize"] : 0;
                 DateTime? fileLastWriteTime = dataRow["FileLastWriteTime"] as DateTime?;
 
                 if (AttachmentUtility.RevisionTempAttachmentExistsAndValid(ItemStore, currentDocument.ItemGuid, documentPath, revision, fileSize, fileLastWriteTime))
