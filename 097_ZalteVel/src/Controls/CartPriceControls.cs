@@ -139,25 +139,25 @@ namespace ZalteVel.Controls
                 return;
             }
 
-            if (Equals(cbCurrencyType.EditValue.ToString(), currentCurrency))
+            if (Equals(cbCurrencyType.EditValue as Guid?, currentCurrency))
             {
                 return;
             }
 
-            var newCurrencyKey = (Guid)cbCurrencyType.EditValue;
+            var newCurrencyKey = cbCurrencyType.EditValue as Guid?;
 
             // An empty amount is not converted, but the finally block still records the new
             // currency.
             try
             {
-                if (nbCurrencyValue.IsFilled == false)
+                if (nbCurrencyValue.IsFilled == false || !currentCurrency.HasValue || !newCurrencyKey.HasValue)
                 {
                     return;
                 }
 
                 nbCurrencyValue.EditValue = currencyExchangeRateHelper.ConvertToCurrency((Decimal?)nbCurrencyValue.NumericValue,
                                                                                         currentCurrency.Value,
-                                                                                        newCurrencyKey,
+                                                                                        newCurrencyKey.Value,
                                                                                         DateTime.Now);
             }
             catch (ExchangeRateNotDefinedException ex)
