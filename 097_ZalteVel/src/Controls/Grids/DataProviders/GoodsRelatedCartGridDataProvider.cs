@@ -114,10 +114,12 @@ namespace ZalteVel.Controls.Grids.DataProviders
 			// Chain: cart to goods-in-cart record (type 15), then to goods info (type 16), whose
 			// ItemGUID2 must equal the requested goods item.
 			sbConditions.AppendFormat(
-				" INNER JOIN Relations AS RelGoodsInCart ON {0}.ItemID = RelGoodsInCart.ItemGUID1 AND RelGoodsInCart.RelationTypeID = @GoodsInCartRelationTypeID",
-				baseTable);
+				" INNER JOIN Relations AS RelGoodsInCart ON {0}.ItemID = RelGoodsInCart.ItemGUID1 AND RelGoodsInCart.RelationTypeID = @GoodsInCartRelationTypeID AND RelGoodsInCart.ItemState <> {1}",
+				baseTable,
+				3);
 			sbConditions.AppendFormat(
-				" INNER JOIN Relations AS RelGoodsInfo ON RelGoodsInCart.ItemGUID2 = RelGoodsInfo.ItemGUID1 AND RelGoodsInfo.RelationTypeID = @GoodsInfoRelationTypeID");
+				" INNER JOIN Relations AS RelGoodsInfo ON RelGoodsInCart.ItemGUID2 = RelGoodsInfo.ItemGUID1 AND RelGoodsInfo.RelationTypeID = @GoodsInfoRelationTypeID AND RelGoodsInfo.ItemState <> {0}",
+				3);
 			sbConditions.AppendFormat(" WHERE RelGoodsInfo.ItemGUID2 = @ItemGUID AND {0}.ItemState <> {1}",
 				baseTable,
 				3);
