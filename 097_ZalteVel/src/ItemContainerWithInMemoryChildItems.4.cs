@@ -496,9 +496,8 @@ namespace ZalteVel
 					var rankCounter = Convert.ToInt32(rowItemSet["ChildItemsCount"]) + 1;
 					GoodsItemHelper.SetGoodFromSetSpecificInformation(rowItemSet, rowItemItem, rankCounter);
 					rowItemSet["ChildItemsCount"] = rankCounter;
-					// The item's quantity is taken per set and multiplied by the set quantity. For
-					// example, 2 per set times 3 sets gives 6.
-					quantity = Convert.ToDecimal(rowItemItem["Quantity"]) * Convert.ToDecimal(rowItemSet["Quantity"]);
+					// The item's quantity is taken as its total quantity, as in the branch below.
+					quantity = Convert.ToDecimal(rowItemItem["Quantity"]);
 				}
 				else
 				{
