@@ -175,7 +175,7 @@ namespace ZalteVel.SaveProcessors
                 ProcessChildGoods(itemStore, parentItem, parentDiscount, control, regularGoods, true, goodsInCart);
             }
 
-            goods = regularGoods.Concat(irregularGoods).ToArray();
+            goods = regularGoods.Concat(irregularGoods).Where(x => x["Code"] != null).ToArray();
         }
 
         private void ProcessChildGoods(InMemoryItemStore itemStore, OutlookItem parentItem, decimal parentDiscount,
