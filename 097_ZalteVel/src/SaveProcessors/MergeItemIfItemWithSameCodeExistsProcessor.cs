@@ -125,12 +125,12 @@ namespace ZalteVel.SaveProcessors
         private bool IsItemMergeable(Guid goodItemGuid, InMemoryItemStore inMemoryItemStore)
         {
             // Returns false when any other accessible row has a ParentGUID or JoinedToGUID that
-            // points somewhere other than this good. ParentGUID is checked before JoinedToGUID.
+            // points to this good. ParentGUID is checked before JoinedToGUID.
             if (inMemoryItemStore.ChildItems.Tables[0].Rows.OfType<DataRow>()
                 .Where(x => x.IsRowAccessible() &&
                     x.GetGuid("ItemID").Value != goodItemGuid &&
                     (x.GetGuid("ParentGUID") != null || x.GetGuid("JoinedToGUID") != null))
-                .Any(x => (x.GetGuid("ParentGUID") ?? x.GetGuid("JoinedToGUID") ?? Guid.Empty) != goodItemGuid))
+                .Any(x => (x.GetGuid("ParentGUID") ?? x.GetGuid("JoinedToGUID") ?? Guid.Empty) == goodItemGuid))
             {
                 return false;
             }
