@@ -124,7 +124,7 @@ namespace ZalteVel.Utils
             if (listPrice != 0)
             {
                 discount = currencyHelper.RoundDiscount(discount / listPrice);
-                int quantityOfParentGood = Convert.ToInt32(parentGoodInCart["Quantity"]);
+                decimal quantityOfParentGood = Convert.ToDecimal(parentGoodInCart["Quantity"]);
                 // A zero or negative parent quantity leaves the summed list price undivided, which
                 // avoids dividing by zero.
                 if (quantityOfParentGood > 0)
