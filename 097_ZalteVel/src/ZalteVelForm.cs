@@ -186,13 +186,29 @@ namespace ZalteVel
             this.nbForPayment.Update(this.nbPriceTotal.NumericValue, this.nbPaid.NumericValue);
         }
 
+        private bool arePricesForcedReadOnly;
+        private CurrencyBoxReadOnlyType savedPriceTotalExcludingVatReadOnly;
+        private CurrencyBoxReadOnlyType savedPriceTotalReadOnly;
+
         private void UpdateCartPricesReadOnlyState()
         {
             var dataSet = this.GoodsInCartContainer.InMemoryItemStore.ChildItems;
             // Price totals become read-only when the cart holds at least one row of goods, because
             // then they come from the goods. They also become read-only when the form is not
-            // editable; otherwise the current ReadOnly value of each box is kept.
-            var isReadOnly = (dataSet != null && dataSet.Tables[0].Rows.Count > 0) || !this.IsEditable();
+            // editable; otherwise each box gets back the ReadOnly value it had before it was made read-only here.
+            var isReadOnly = (dataSet != null && this.GoodsInCartContainer.InMemoryItemStore.RowsCount > 0) || !this.IsEditable();
+            if (isReadOnly && !this.arePricesForcedReadOnly)
+            {
+                this.savedPriceTotalExcludingVatReadOnly = this.nbPriceTotalExcludingVat.ReadOnly;
+                this.savedPriceTotalReadOnly = this.nbPriceTotal.ReadOnly;
+                this.arePricesForcedReadOnly = true;
+            }
+            else if (!isReadOnly && this.arePricesForcedReadOnly)
+            {
+                this.nbPriceTotalExcludingVat.ReadOnly = this.savedPriceTotalExcludingVatReadOnly;
+                this.nbPriceTotal.ReadOnly = this.savedPriceTotalReadOnly;
+                this.arePricesForcedReadOnly = false;
+            }
             this.nbPriceTotalExcludingVat.ReadOnly = isReadOnly ? CurrencyBoxReadOnlyType.Whole : this.nbPriceTotalExcludingVat.ReadOnly;
             this.nbPriceTotal.ReadOnly = isReadOnly ? CurrencyBoxReadOnlyType.Whole : this.nbPriceTotal.ReadOnly;
         }
