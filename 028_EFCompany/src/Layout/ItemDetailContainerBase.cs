@@ -371,7 +371,7 @@ namespace EFCompany.Layout
             if(company.InformationOrigin == CompaniesRegisters.ARES && string.IsNullOrEmpty(company.VatNumber))
             {
                 CompanyTaxRegisterInformation resInformation;
-                if(AresCompanyInformationService.TryLoadByIdentificationNumber(company.IdentificationNumber, out resInformation))
+                if(AresCompanyInformationService.TryLoadByIdentificationNumber(company.IdentificationNumber, out resInformation) && resInformation != null)
                     return resInformation;
             }
 
