@@ -104,11 +104,12 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                     case SALE_PRICE_FIELD_NAME:
                         // The change timestamp is updated only when the sale price actually
                         // differs from the stored value.
+                        base.SetFieldValue(fieldName, itemType, itemValue);
                         if (IsChanged(fieldName))
                         {
                             SetFieldValue(SALE_PRICE_CHANGED_FIELD_NAME, null, DateTime.Now);
                         }
-                        break;
+                        return;
 
                     case INVENTORY_QUANTITY_FIELD_NAME:
                         // Stock quantities are stored with two decimals, e.g. 3.14159 becomes
