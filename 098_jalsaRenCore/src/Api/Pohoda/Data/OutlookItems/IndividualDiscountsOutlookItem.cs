@@ -108,8 +108,6 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                 {
                     SetFieldValueWithoutProcessing(CURRENCY_FIELD_NAME, typeof(Guid), currencyEn.Value);
                 }
-
-                SetFieldValueWithoutProcessing(CURRENCY_FIELD_NAME, null, goodsItem.GetGuid(GOODS_CURRENCY_FIELD_NAME));
             }
             else
             {
