@@ -56,8 +56,8 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems.SynchronizationFields
 				string stringValue = Convert.ToString(value);
 				if (string.IsNullOrEmpty(stringValue))
 				{
-					// An empty string only removes the relation and leaves the text field as it
-					// was.
+					// An empty string removes the relation and clears the text field.
+					item.SetFieldWithNullValue(this.FieldName);
 					return;
 				}
 
