@@ -468,6 +468,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                 "ItemGUID1",
                 "ItemGUID2",
                 "ObjectTypeID1",
+                "ObjectTypeID2",
                 RELATION_DATA_GUID_FIELD_NAME
             };
 
@@ -510,7 +511,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
                 throw new InvalidOperationException("DataRow relation does not contain 'ItemGUID1' column");
 
             var relatedItemGuid = relation.GetGuid("ItemGuid2").Value;
-            var relationObjectType = relation.GetByte("ObjectTypeID1").Value;
+            var relationObjectType = relation.GetByte("ObjectTypeID2").Value;
             string folderName = ObjectTypeItem.ObjectTypeName(itemStore, relationObjectType);
 
             return new ItemIdentificator(relatedItemGuid, folderName);
