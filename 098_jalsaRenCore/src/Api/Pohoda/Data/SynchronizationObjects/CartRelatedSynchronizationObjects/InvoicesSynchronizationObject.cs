@@ -531,8 +531,10 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.CartRelatedSynchr
 
             var guid = sources.First();
             var item = itemStore.LoadItem(guid, "Carts");
+            if (item == null)
+                return;
 
-            // This throws if the source cart cannot be loaded or has no TypeEn.
+            // This throws if the source cart has no TypeEn.
             if (this.enumerationsManager.GetEnumValueItem(item.GetGuid("TypeEn").Value)?.Name != "CartType - Purchase order")
                 return;
 
