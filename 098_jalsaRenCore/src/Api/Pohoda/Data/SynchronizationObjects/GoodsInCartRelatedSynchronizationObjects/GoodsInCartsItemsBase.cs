@@ -367,7 +367,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects.GoodsInCartRelate
                     detailObject.Centre = new Reference { Id = GetValueAsString(value) };
                     return;
                 case "RefCin":
-                    dataPack.DataPackItem.Order.OrderHeader.Activity = new Reference { Id = Convert.ToString(value) };
+                    detailObject.Activity = new Reference { Id = Convert.ToString(value) };
                     return;
                 case "sCIN.IDS":
                     detailObject.Activity = dataProvider.GetPohodaActivity(GetValueAsString(value), "IDS");
