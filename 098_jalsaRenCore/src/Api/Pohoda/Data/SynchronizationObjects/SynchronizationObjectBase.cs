@@ -1517,9 +1517,9 @@ namespace jalsaRen.Core.Api.Pohoda.Data.SynchronizationObjects
         return filter;
       }
 
-      // The two filters are joined with AND without brackets, so a default filter that contains OR
-      // changes the meaning of the result.
-      return defaultFilter + " AND " + filter;
+      // The two filters are joined with AND, each in brackets, so a default filter that contains OR
+      // keeps its meaning.
+      return "(" + defaultFilter + ") AND (" + filter + ")";
     }
 
     /// <summary>
