@@ -139,6 +139,11 @@ namespace jalsaRen.Core.Api.Pohoda.ExportProcessors.Helpers
             var properties = objectType.GetProperties(BindingFlags.Public | BindingFlags.Instance);
             foreach (var property in properties)
             {
+                if (property.PropertyType == typeof(CustomParameter[]))
+                {
+                    // Custom parameter arrays have no columns, so they are not filled.
+                    continue;
+                }
                 if (property.PropertyType.Module.ScopeName == CommonLanguageRuntimeLibrary)
                 {
                     string columnName = $"{(!string.IsNullOrEmpty(parentSignature) ? parentSignature + "." : null)}{property.Name}";
