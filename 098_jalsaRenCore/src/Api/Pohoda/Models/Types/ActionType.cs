@@ -29,8 +29,7 @@ namespace jalsaRen.Core.Api.Pohoda.Models.Types
             {
                 throw new InvalidOperationException("Parameter id must be supplied when action type is type of Update or Delete");
             }
-            // Create gets an empty add element and Update gets a filter on the given id. Delete
-            // leaves all three elements unset here.
+            // Create gets an empty add element, Update and Delete get a filter on the given id.
             switch (actionType)
             {
                 case ImportActionType.Create:
@@ -40,6 +39,7 @@ namespace jalsaRen.Core.Api.Pohoda.Models.Types
                     Update = new Update(id: id);
                     break;
                 case ImportActionType.Delete:
+                    Delete = new Delete(id: id);
                     break;
                 // This is reached only by an enum value outside the declared members, for example
                 // a cast integer.
