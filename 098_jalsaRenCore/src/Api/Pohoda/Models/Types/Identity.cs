@@ -88,7 +88,7 @@ namespace jalsaRen.Core.Api.Pohoda.Models.Types
         /// </summary>
         public bool ShouldSerializeShipToAddress()
         {
-            if (ShipToAddress.IsEmpty()) return false;
+            if (ShipToAddress == null || ShipToAddress.IsEmpty()) return false;
             if (fillDeliveryAddressWhenIsSameAsMainAddress) return true;
             if (Address.IsEmpty()) return true;
             if (Address.Street == ShipToAddress.Street && Address.City == ShipToAddress.City && Address.Zip == ShipToAddress.Zip)
