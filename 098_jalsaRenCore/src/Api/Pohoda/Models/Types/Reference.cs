@@ -43,12 +43,12 @@ namespace jalsaRen.Core.Api.Pohoda.Models.Types
         }
 
         /// <summary>
-        /// Code (ids) is written only together with a positive Id, never by itself. A reference
-        /// given only by its code produces no ids element.
+        /// Code (ids) is written when it is filled or together with a positive Id. A reference
+        /// given only by its code produces an ids element.
         /// </summary>
         public bool ShouldSerializeCode()
         {
-            return IsIdFieldFilled();
+            return !string.IsNullOrEmpty(Code) || IsIdFieldFilled();
         }
 
         #endregion
