@@ -364,7 +364,7 @@ namespace jalsaRen.Core.Api.Pohoda
 
         public AccountType GetPohodaAccount(string value, string fieldName = DESCRIPTION_COLUMN_NAME)
         {
-            var reference = GetReference(SynchronizationObject.Accounts, value, fieldName, false);
+            var reference = GetReference(SynchronizationObject.Accounts, value, fieldName, true);
             if (reference == null)
             {
                 return null;
