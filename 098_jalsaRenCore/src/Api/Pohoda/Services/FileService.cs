@@ -191,11 +191,11 @@ namespace jalsaRen.Core.Api.Pohoda.Services
 
                 var identity = WindowsIdentity.GetCurrent();
 
-                // The check passes on the first Allow rule that grants Write to one of the current
-                // identity's groups.
+                // The check passes on the first Allow rule that grants Write to the current
+                // identity's user or to one of its groups.
                 foreach (FileSystemAccessRule rule in rules)
                 {
-                    if (identity.Groups.Contains(rule.IdentityReference) &&
+                    if ((rule.IdentityReference.Equals(identity.User) || identity.Groups.Contains(rule.IdentityReference)) &&
                         rule.FileSystemRights.HasFlag(FileSystemRights.Write) &&
                         rule.AccessControlType == AccessControlType.Allow)
                     {
