@@ -194,7 +194,14 @@ namespace jalsaRen.Core.Api.Pohoda.Services
             {
                 LogWaningAboutFileWasNotProcessed(xmlFile);
                 // File.Move throws if the archive already holds a file with that name.
-                File.Move(xmlFile, Path.Combine(settingsProvider.ArchiveFolderPath, Path.GetFileName(xmlFile)));
+                try
+                {
+                    File.Move(xmlFile, Path.Combine(settingsProvider.ArchiveFolderPath, Path.GetFileName(xmlFile)));
+                }
+                catch (IOException ex)
+                {
+                    Logger.LogWarning($"Input file '{xmlFile}' could not be moved to archive", ex);
+                }
             }
         }
 
