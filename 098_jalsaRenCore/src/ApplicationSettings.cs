@@ -2150,6 +2150,7 @@ namespace jalsaRen.Core
             _synchronized = null;
             _recreateDatabase = null;
             _showWelcomeScreenDialog = null;
+            _databaseStructureCreated = null;
         }
 
         /// <summary>
