@@ -17,23 +17,20 @@ namespace jalsaRen.Core
 
 		internal static long GetLastUpdateValue(string settingName)
 		{
-			// The unlocked check keeps the common path lock-free; the second check under the lock
-			// stops two threads adding the same key.
-			if (!_registryCache.ContainsKey(settingName))
+			// The check, the add and the lookup all run under the lock, so no thread reads
+			// the dictionary while another adds to it.
+			CachedRegistryValue value;
+			lock (_registryCache)
 			{
-				lock (_registryCache)
+				if (!_registryCache.ContainsKey(settingName))
 				{
-					if (!_registryCache.ContainsKey(settingName))
-					{
-						Convert.ToInt64(RegistrySettings.GetStringUserSetting(settingName, "0", REGISTRY_PATH, false));
-						// A new entry has ValueUpdated of zero, so the age test below rereads it
-						// from the registry right away.
-						_registryCache.Add(settingName, new CachedRegistryValue());
-					}
+					Convert.ToInt64(RegistrySettings.GetStringUserSetting(settingName, "0", REGISTRY_PATH, false));
+					// A new entry has ValueUpdated of zero, so the age test below rereads it
+					// from the registry right away.
+					_registryCache.Add(settingName, new CachedRegistryValue());
 				}
+				value = _registryCache[settingName];
 			}
-
-			var value = _registryCache[settingName];
 			if (DateTime.Now.Ticks - value.ValueUpdated > _updateFromRegistryThreshold)
 			{
 				value.UpdateValue(Convert.ToInt64(RegistrySettings.GetStringUserSetting(settingName, "0", REGISTRY_PATH, false)));
@@ -48,18 +45,15 @@ namespace jalsaRen.Core
 			// unchanged.
 			RegistrySettings.SaveUserSetting(settingName, value.ToString(), REGISTRY_PATH, false);
 
-			if (_registryCache.ContainsKey(settingName))
+			lock (_registryCache)
 			{
-				_registryCache[settingName].UpdateValue(value);
-			}
-			else
-			{
-				lock (_registryCache)
+				if (_registryCache.ContainsKey(settingName))
 				{
-					if (!_registryCache.ContainsKey(settingName))
-					{
-						_registryCache.Add(settingName, new CachedRegistryValue(value));
-					}
+					_registryCache[settingName].UpdateValue(value);
+				}
+				else
+				{
+					_registryCache.Add(settingName, new CachedRegistryValue(value));
 				}
 			}
 		}
