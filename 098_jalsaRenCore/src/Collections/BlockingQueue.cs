@@ -147,9 +147,8 @@ namespace jalsaRen.Core.Collections
         {
             get
             {
-                // Queue<T> does not implement ICollection<T>, so this cast throws
-                // InvalidCastException.
-                return ((ICollection<T>)this.implementation).IsReadOnly;
+                // The queue accepts additions and removals.
+                return false;
             }
         }
 
@@ -157,8 +156,22 @@ namespace jalsaRen.Core.Collections
         {
             lock (this.SyncRoot)
             {
-                // Same cast as IsReadOnly, so removing throws InvalidCastException.
-                return ((ICollection<T>)this.implementation).Remove(item);
+                // Rotate the queue once, dropping the first matching item and keeping the order.
+                bool removed = false;
+                int count = this.implementation.Count;
+                for (int i = 0; i < count; i++)
+                {
+                    T current = this.implementation.Dequeue();
+                    if (!removed && EqualityComparer<T>.Default.Equals(current, item))
+                    {
+                        removed = true;
+                        continue;
+                    }
+
+                    this.implementation.Enqueue(current);
+                }
+
+                return removed;
             }
         }
 
