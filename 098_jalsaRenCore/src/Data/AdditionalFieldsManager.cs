@@ -483,7 +483,10 @@ namespace jalsaRen.Core.Data
 
 			// Looks up the global by-id cache. The folder is only used to make sure its fields are
 			// loaded.
-			return _cacheById.ContainsKey(id);
+			lock (_cache)
+			{
+				return _cacheById.ContainsKey(id);
+			}
 		}
 
 		/// <summary>
@@ -636,9 +639,12 @@ namespace jalsaRen.Core.Data
 			// Never null after CacheFields, because even folders with no fields get an empty
 			// array. The null branch only covers a purge by another thread between these two
 			// steps.
-			return _cache.TryGetValue(folderName, out var result)
-				? result
-				: null;
+			lock (_cache)
+			{
+				return _cache.TryGetValue(folderName, out var result)
+					? result
+					: null;
+			}
 		}
 		
 		public static int CountAllActiveCustomFields(IItemStore itemStore)
@@ -691,41 +697,35 @@ AND NOT EXISTS (
 		{
 			CheckForChangesAndPurgeCache();
 
-			// Same check, lock and re-check pattern as the field cache. The field cache lock is
-			// taken inside this lock, one folder at a time.
-			if(!_relationFieldsRelatedToFolderCache.ContainsKey(relatedFolder))
+			// The whole lookup runs under the field cache lock, which ClearCache also takes, so
+			// the relation cache is never read while another thread clears or fills it.
+			lock (_cache)
 			{
-				lock (_relationFieldsRelatedToFolderCache)
+				if (!_relationFieldsRelatedToFolderCache.ContainsKey(relatedFolder))
 				{
-					if (!_relationFieldsRelatedToFolderCache.ContainsKey(relatedFolder))
+					Dictionary<string, string[]> result = new Dictionary<string, string[]>();
+
+					foreach (string possibleSourceFolder in ObjectTypeItem.GetCustomizableObjectTypes(itemStore))
 					{
-						Dictionary<string, string[]> result = new Dictionary<string, string[]>();
+						CacheFields(possibleSourceFolder);
 
-						foreach (string possibleSourceFolder in ObjectTypeItem.GetCustomizableObjectTypes(itemStore))
+						// Keeps only Relation fields whose related table is the requested
+						// folder. Source folders with none are left out of the result.
+						var customFields = _cache[possibleSourceFolder].Where(x => x.Type == AdditionalFieldType.Relation && x.GetRelatedTable() == relatedFolder);
+
+						if (customFields.IsEmpty())
 						{
-							lock (_cache)
-							{
-								CacheFields(possibleSourceFolder);
-
-								// Keeps only Relation fields whose related table is the requested
-								// folder. Source folders with none are left out of the result.
-								var customFields = _cache[possibleSourceFolder].Where(x => x.Type == AdditionalFieldType.Relation && x.GetRelatedTable() == relatedFolder);
-
-								if (customFields.IsEmpty())
-								{
-									continue;
-								}
-
-								result.Add(possibleSourceFolder, customFields.Select(x => x.RelationType).ToArray());
-							}
+							continue;
 						}
 
-						_relationFieldsRelatedToFolderCache.Add(relatedFolder, result);
+						result.Add(possibleSourceFolder, customFields.Select(x => x.RelationType).ToArray());
 					}
-				}
-			}
 
-			return _relationFieldsRelatedToFolderCache[relatedFolder];
+					_relationFieldsRelatedToFolderCache.Add(relatedFolder, result);
+				}
+
+				return _relationFieldsRelatedToFolderCache[relatedFolder];
+			}
 		}
 
 		/// <summary>
@@ -774,7 +774,13 @@ AND NOT EXISTS (
 		{
 			CacheFields(folderName);
 
-			if (!_cacheById.TryGetValue(fieldId, out AdditionalFieldItem ret))
+			AdditionalFieldItem ret;
+			lock (_cache)
+			{
+				_cacheById.TryGetValue(fieldId, out ret);
+			}
+
+			if (ret == null)
 			{
 				throw new ArgumentException(string.Format("Invalid additional field id '{0}'", fieldId), "fieldId");
 			}
@@ -848,15 +854,19 @@ AND NOT EXISTS (
 			int fieldId;
 			if (int.TryParse(fieldName.Substring(startIndex + AdditionalFieldsManager.ADDITIONAL_FIELD_COLUMN_PREFIX.Length), out fieldId))
 			{
-				byte? objectTypeId;
+				byte? objectTypeId = null;
 
 				// Uses a cached item when there is one; otherwise the owning object type is looked
 				// up directly in the database.
-				if (_cacheById.ContainsKey(fieldId))
+				lock (_cache)
 				{
-					objectTypeId = _cacheById[fieldId].ObjectTypeId;
+					if (_cacheById.TryGetValue(fieldId, out AdditionalFieldItem cached))
+					{
+						objectTypeId = cached.ObjectTypeId;
+					}
 				}
-				else
+
+				if (!objectTypeId.HasValue)
 				{
 					DbQueryParameter[] parameters = new[] { new DbQueryParameter(@"@FieldID", fieldId) };
 					DataSet ds = itemStore.SearchItemsIntoDataSet("FieldID = @FieldID", @"AdditionalFields", parameters, null, new[] { @"ObjectTypeID" });
@@ -955,13 +965,8 @@ AND NOT EXISTS (
 			// changes.
 			CheckForChangesAndPurgeCache();
 
-			// Checked without the lock to keep cache hits fast, then checked again under the lock
-			// so only one thread loads a given folder.
-			if (_cache.ContainsKey(folderName))
-			{
-				return;
-			}
-
+			// Checked under the lock, so only one thread loads a given folder and no reader sees
+			// the cache while it is written.
 			lock (_cache)
 			{
 				if (!_cache.ContainsKey(folderName))
