@@ -263,10 +263,11 @@ namespace jalsaRen.Core.Data
                     lastUpdate = GetLastUpdate(useOutlookCategories);
                     if (lastUpdate == null || lastUpdate < ApplicationSettings.GroupsLastUpdate)
                     {
-                        // The timestamp is set before reloading, so a reload that throws is not
-                        // retried until GroupsLastUpdate moves past it.
-                        SetLastUpdate(DateTime.Now.Ticks, useOutlookCategories);
+                        // The timestamp is taken before reloading and stored only after the reload
+                        // succeeds, so a reload that throws is retried on the next read.
+                        long reloadStarted = DateTime.Now.Ticks;
                         ReloadCategories(useOutlookCategories);
+                        SetLastUpdate(reloadStarted, useOutlookCategories);
                     }
                 }
             }
