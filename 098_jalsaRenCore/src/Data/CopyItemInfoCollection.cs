@@ -157,7 +157,7 @@ namespace jalsaRen.Core.Data
 				if (itemValue == null && itemType == null)
 					throw new InvalidOperationException("Value cannot be null when ItemType is null");
 
-				Add(new CopyItemInfo(fieldName, itemValue, itemType));
+				Add(new CopyItemInfo(fieldName, itemValue, itemType ?? itemValue.GetType()));
 			}
 			else
 			{
