@@ -41,7 +41,7 @@ namespace jalsaRen.Core.Data
 			{
 				return filterExpression;
 			}
-			foreach (var parameter in parameters)
+			foreach (var parameter in parameters.OrderByDescending(x => x.Name.Length))
 			{
 				filterExpression = filterExpression.Replace(parameter.Name, "'" + Convert.ToString(parameter.Value).Replace("'", "''") + "'");
 			}
