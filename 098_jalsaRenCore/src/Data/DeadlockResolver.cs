@@ -21,8 +21,8 @@ namespace jalsaRen.Core.Data
         {
             int count = RETRY_COUNT;
             bool success = false;
-            // After three 1205 errors the loop ends with success still false and nothing is
-            // thrown, so the caller cannot tell that the command never completed.
+            // After three 1205 errors the last SqlException is rethrown, so the caller
+            // can tell that the command never completed.
             while (count > 0 && !success)
             {
                 try
@@ -32,7 +32,7 @@ namespace jalsaRen.Core.Data
                 }
                 catch (SqlException e)
                 {
-                    if (e.Number == 1205)
+                    if (e.Number == 1205 && count > 1)
                         count--;
                     else
                         throw;
