@@ -2,6 +2,7 @@ namespace jalsaRen.Core.Data
 {
     using ActionEventType = jalsaRen.Core.Enums.ActionEventType;
     using System.Data;
+    using System.Globalization;
     using System.Linq;
 
     using jalsaRen.Core.Enums;
@@ -145,9 +146,9 @@ namespace jalsaRen.Core.Data
         private decimal GeVatRate(EnumValueItem enumValueItem)
         {
             decimal vatRate;
-            // TryParse uses the current culture, so text like "19.5" or "19,5" parses differently
-            // by locale; text that does not parse throws.
-            if (!decimal.TryParse(enumValueItem.Text, out vatRate))
+            // Text like "19.5" or "19,5" is read the same under every locale; text that does not
+            // parse throws.
+            if (!decimal.TryParse((enumValueItem.Text ?? string.Empty).Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out vatRate))
             {
                 throw new System.InvalidOperationException("Default VAT rate could not be set. Value '" + enumValueItem.Text + "' could not be converted to decimal value.");
             }
