@@ -30,7 +30,7 @@ namespace jalsaRen.Core.Data
 		[XmlIgnore]
 		public Boolean IsDefaultValue { get; }
 
-		public Boolean IsSystem { get; }
+		public Boolean IsSystem { get; set; }
 
 		[XmlIgnore]
 		public String FolderName { get { return "EnumValues"; } }
