@@ -93,7 +93,7 @@ namespace jalsaRen.Core.Data
 
 		/// <summary>
 		/// Accepts a DataRow holding the relation columns so existing rows can be matched directly;
-		/// any other non-null type throws.
+		/// another relation is compared directly; any other non-null type throws.
 		/// </summary>
 		public override bool Equals(Object obj)
 		{
@@ -106,6 +106,8 @@ namespace jalsaRen.Core.Data
 						(string)dataRow["FieldName"]);
 				return Equals(current);
 			}
+			EnumValuesRelation relation = obj as EnumValuesRelation;
+			if (relation != null) return Equals(relation);
 			if (obj == null) return Equals((EnumValuesRelation)null);
 			else throw new NotSupportedException();
 		}
