@@ -87,16 +87,13 @@ namespace jalsaRen.Core.Data
 		/// </summary>
 		private void LoadEnumerations()
 		{
-			// Quick check if we already have enums loaded. This cuts the time of using the lock statement.
-			if (this.Cache.Count != 0) return;
-
 			// Maps the type item GUID to its name, because value rows refer to their type by GUID
 			// only.
 			var enumTypes = new Dictionary<Guid, string>(); // key = ItemGuid of the EnumType, value = EnumName
 
 			lock (this.Cache)
 			{
-				// Check once again because by the time we get the lock, enums may be loaded. And they will be so we don't do this twice.
+				// Checked under the lock, so a load in progress is waited for and a partly filled cache is never taken as loaded.
 				if (this.Cache.Count != 0) return;
 
 				// Load enum types     
@@ -177,9 +174,9 @@ namespace jalsaRen.Core.Data
 					prevEnumName = enumTypeName;
 				}
 
-				// When no value row was accepted, prevEnumName is still null and Add throws on a
-				// null key.
-				this.AddToCache(prevEnumName!, tmpItems.ToArray());
+				// When no value row was accepted, prevEnumName is still null and there is nothing
+				// to add.
+				if (prevEnumName != null) this.AddToCache(prevEnumName, tmpItems.ToArray());
 			}
 		}
 
