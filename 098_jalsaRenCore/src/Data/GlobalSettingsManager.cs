@@ -853,9 +853,13 @@ namespace jalsaRen.Core.Data
 			// The change check runs before every lookup, so a change made elsewhere is seen on the
 			// next read.
 			LoadSettingsIfRequired();
-			if (!Cache.TryGetValue(name, out var returnValue))
+			string returnValue;
+			lock (Cache)
 			{
-				returnValue = defaultValue;
+				if (!Cache.TryGetValue(name, out returnValue))
+				{
+					returnValue = defaultValue;
+				}
 			}
 			var settingValue = decrypt ? Security.Decrypt(returnValue) : returnValue;
 			return settingValue ?? defaultValue;
