@@ -61,8 +61,11 @@ namespace jalsaRen.Core.Data
             // is newer than the last reload. An unknown GUID returns null and does not throw.
             CacheRoles();
             string name;
-            if (!_groupsCache.TryGetValue(roleGuid, out name))
-                return null;
+            lock (_groupsCache)
+            {
+                if (!_groupsCache.TryGetValue(roleGuid, out name))
+                    return null;
+            }
 
             return name;
         }
@@ -92,8 +95,9 @@ namespace jalsaRen.Core.Data
                     {
                         // The timestamp is taken from the local clock, while the value it is
                         // compared against comes from ApplicationSettings.
-                        _groupsLastUpdate = DateTime.Now.Ticks;
+                        var reloadTicks = DateTime.Now.Ticks;
                         ReloadRoles();
+                        _groupsLastUpdate = reloadTicks;
                     }
                 }
             }
@@ -114,7 +118,7 @@ namespace jalsaRen.Core.Data
             foreach (DataRow row in dataSet.GetDataTable().Rows)
             {
                 var guid = (Guid) row["ItemID"];
-                var groupName = (string) row["GroupName"];
+                var groupName = row["GroupName"] as string;
 
                 // Add throws if two rows share an ItemID. A null GroupName makes the cast yield
                 // null, and that null is stored as the name.
