@@ -9,8 +9,8 @@ namespace jalsaRen.Core.Data
     {
       /// <summary>
       /// Keeps retrying BeginTransaction every 100 ms for as long as the store reports
-      /// ANOTHER_TRANSACTION_ALIVE, with no upper bound. Any other failure is swallowed and the
-      /// method simply returns.
+      /// ANOTHER_TRANSACTION_ALIVE, with no upper bound. Any other failure is rethrown to the
+      /// caller.
       /// </summary>
       public static void TryBeginTransaction(ILocalItemStore itemStore)
       {
@@ -30,12 +30,8 @@ namespace jalsaRen.Core.Data
                }
                else
                {
-                  TryToBegin = false;
+                  throw;
                }
-            }
-            catch (Exception)
-            {
-            	TryToBegin = false;
             }
          }
       }
