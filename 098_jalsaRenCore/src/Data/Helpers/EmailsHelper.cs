@@ -488,9 +488,8 @@ namespace jalsaRen.Core.Data.Helpers
                 throw new InvalidOperationException("No e-mail columns specified for folder '" + folderName + "'");
             }
 
-            // This always returns true, even when CreateRelationsWithMail found no matching item.
-            this.CreateRelationsWithMail(mailGuid, emailAddress, FOLDER_EMAIL_COLUMNS[folderName], folderName, userGuid);
-            return true;
+            // This returns false when CreateRelationsWithMail found no matching item.
+            return this.CreateRelationsWithMail(mailGuid, emailAddress, FOLDER_EMAIL_COLUMNS[folderName], folderName, userGuid);
         }
 
         /// <summary>
