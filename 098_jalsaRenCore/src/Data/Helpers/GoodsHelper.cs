@@ -187,9 +187,9 @@ namespace jalsaRen.Core.Data.Helpers
 			// The regex used is supposed to create a naming convention where the last "serial number"
 			// in the code of the original item can be found. It is also used to construct a naming convention 
 			// in duplicates from that duplicated item.
-			var regex = new Regex(@"(.*?)_(\d+)", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-			// The lazy prefix stops at the first "_" followed by digits, e.g. "A_3" gives "A_4",
-			// but "A_1_B" gives "A_2" and drops the rest.
+			var regex = new Regex(@"^(.*)_(\d+)$", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			// The greedy prefix takes the last "_" followed by digits ending the code, e.g. "A_3" gives "A_4",
+			// and "A_1_2" gives "A_1_3".
 			var match = regex.Match(existingCode);
 
 			if (match.Success)
