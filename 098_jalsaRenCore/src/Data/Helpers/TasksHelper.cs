@@ -108,9 +108,8 @@ namespace jalsaRen.Core.Data.Helpers
                 // top-level project would produce. This recurses once with the project as parent.
                 case Constants.Tables.Tasks:
                     RelationsManager relationsManager = new RelationsManager(itemStore);
-                    // Looks up the relation for taskGuid, the new task, not for the parent task.
-                    // So a task with no stored relation yet gets no company or contact here.
-                    ItemIdentificator topLevelProject = relationsManager.GetSingleRelatedItemIdentificator(taskGuid, "TOPLEVELPROJECT");
+                    // Looks up the top-level project relation stored for the parent task.
+                    ItemIdentificator topLevelProject = relationsManager.GetSingleRelatedItemIdentificator(taskParentItem.ItemGuid, "TOPLEVELPROJECT");
 
                     if (topLevelProject != null)
                     {
@@ -225,15 +224,15 @@ namespace jalsaRen.Core.Data.Helpers
 
             Guid? actItemGuid = actTopLevelProject?.ItemGuid;
 
-            // Saves and updates the level only when the top-level project changed. With the same
-            // project and a new depth, the level stays as it is.
+            // Saves the relation only when the top-level project changed. The level is updated
+            // whenever the depth changed.
             if (actItemGuid == null || (actItemGuid != foundTopLevelProject.ItemGuid))
             {
                 var relation = new UniqueRelation(new ItemIdentificator(taskGuid, Constants.Tables.Tasks), foundTopLevelProject, itemStore.UserGuid, "TOPLEVELPROJECT");
                 relation.SaveRelation(itemStore);
-
-                UpdateTaskLevel(taskGuid, taskLevel);
             }
+
+            UpdateTaskLevel(taskGuid, taskLevel);
         }
 
         private void UpdateTaskLevel(Guid taskGuid, int taskLevel)
