@@ -212,6 +212,10 @@ namespace jalsaRen.Core.Data
                         NewValue = (byte[])(row.GetColumnValueNormalized("NewValueVarBinary") ?? new byte[] { });
                         IsImage = true;
                         break;
+                    case "ValueGUID":
+                        PrevValue = row.GetGuid("PrevValueGUID");
+                        NewValue = row.GetGuid("NewValueGUID");
+                        break;
                     default:
                         throw new NotImplementedException("'" + valueField + "' is unsupported value field.");
                 }
