@@ -187,10 +187,14 @@ namespace jalsaRen.Core.Data
             if (itemStore == null) { throw new ArgumentNullException("itemStore"); }
             if (String.IsNullOrEmpty(folderName)) { throw new ArgumentNullException("folderName"); }
 
-            CheckInitializationOrChanges(itemStore);
-            // Folder lookups in the cache are case-sensitive, so callers should pass the canonical
-            // name from GetCorrectFolderName.
-            if (!_objectTypeItemsCacheByFolderName.TryGetValue(folderName, out var objectTypeItem)) { throw new ArgumentException("Unknown folder '" + folderName + "'", "folderName"); }
+            ObjectTypeItem objectTypeItem;
+            lock (_synchronizationObject)
+            {
+                CheckInitializationOrChanges(itemStore);
+                // Folder lookups in the cache are case-sensitive, so callers should pass the canonical
+                // name from GetCorrectFolderName.
+                if (!_objectTypeItemsCacheByFolderName.TryGetValue(folderName, out objectTypeItem)) { throw new ArgumentException("Unknown folder '" + folderName + "'", "folderName"); }
+            }
             
             return objectTypeItem.PrivateItemsEnabled;
         }
@@ -221,9 +225,12 @@ namespace jalsaRen.Core.Data
         {
             if (itemStore == null) { throw new ArgumentNullException("itemStore"); }
 
-            CheckInitializationOrChanges(itemStore);
-            if (!_objectTypeItemsCacheById.ContainsKey(id)) { throw new ArgumentException(string.Format("ObjectTypeId '{0}' does not exists.", id), "id"); }
-            return _objectTypeItemsCacheById[id].FolderName;
+            lock (_synchronizationObject)
+            {
+                CheckInitializationOrChanges(itemStore);
+                if (!_objectTypeItemsCacheById.ContainsKey(id)) { throw new ArgumentException(string.Format("ObjectTypeId '{0}' does not exists.", id), "id"); }
+                return _objectTypeItemsCacheById[id].FolderName;
+            }
         }
 
         /// <summary>
@@ -258,15 +265,18 @@ namespace jalsaRen.Core.Data
             if (itemStore == null) { throw new ArgumentNullException("itemStore"); }
             if (String.IsNullOrEmpty(folderName)) { throw new ArgumentNullException("folderName"); }
 
-            CheckInitializationOrChanges(itemStore);
-
-            if (!_objectTypeItemsCacheByFolderName.ContainsKey(folderName))
+            lock (_synchronizationObject)
             {
-                // папка неизвестна
-                throw new ArgumentException("FolderName '" + folderName + "' is not found");
-            }
+                CheckInitializationOrChanges(itemStore);
 
-            return _objectTypeItemsCacheByFolderName[folderName];
+                if (!_objectTypeItemsCacheByFolderName.ContainsKey(folderName))
+                {
+                    // папка неизвестна
+                    throw new ArgumentException("FolderName '" + folderName + "' is not found");
+                }
+
+                return _objectTypeItemsCacheByFolderName[folderName];
+            }
         }
 
         public static ObjectTypeItem GetObjectTypeItem(IItemStore itemStore, byte objectTypeId)
@@ -276,15 +286,18 @@ namespace jalsaRen.Core.Data
                 throw new ArgumentNullException("itemStore");
             }
 
-            CheckInitializationOrChanges(itemStore);
-
-            if (!_objectTypeItemsCacheById.ContainsKey(objectTypeId))
+            lock (_synchronizationObject)
             {
-                // папка неизвестна
-                throw new ArgumentException(string.Format("ObjectTypeId '{0}' is not found", objectTypeId));
-            }
+                CheckInitializationOrChanges(itemStore);
 
-            return _objectTypeItemsCacheById[objectTypeId];
+                if (!_objectTypeItemsCacheById.ContainsKey(objectTypeId))
+                {
+                    // папка неизвестна
+                    throw new ArgumentException(string.Format("ObjectTypeId '{0}' is not found", objectTypeId));
+                }
+
+                return _objectTypeItemsCacheById[objectTypeId];
+            }
         }
 
         public static string[] GetCustomizableObjectTypes(IItemStore itemStore)
@@ -294,15 +307,18 @@ namespace jalsaRen.Core.Data
                 throw new ArgumentNullException("itemStore");
             }
 
-            CheckInitializationOrChanges(itemStore);
+            lock (_synchronizationObject)
+            {
+                CheckInitializationOrChanges(itemStore);
 
-            // Order follows dictionary enumeration, which is not guaranteed to match the store
-            // order.
-            var filteredCollection = _objectTypeItemsCacheByFolderName
-                .Where(x => x.Value.Customizable)
-                .Select(x => x.Key);
+                // Order follows dictionary enumeration, which is not guaranteed to match the store
+                // order.
+                var filteredCollection = _objectTypeItemsCacheByFolderName
+                    .Where(x => x.Value.Customizable)
+                    .Select(x => x.Key);
 
-            return filteredCollection.ToArray();
+                return filteredCollection.ToArray();
+            }
         }
 
         public static string[] GetObjectTypesSupportingWorkflow(IItemStore itemStore)
@@ -312,13 +328,16 @@ namespace jalsaRen.Core.Data
                 throw new ArgumentNullException("itemStore");
             }
 
-            CheckInitializationOrChanges(itemStore);
+            lock (_synchronizationObject)
+            {
+                CheckInitializationOrChanges(itemStore);
 
-            var filteredCollection = _objectTypeItemsCacheByFolderName
-                .Where(x => x.Value.IsWorkflowSupported)
-                .Select(x => x.Key);
+                var filteredCollection = _objectTypeItemsCacheByFolderName
+                    .Where(x => x.Value.IsWorkflowSupported)
+                    .Select(x => x.Key);
 
-            return filteredCollection.ToArray();
+                return filteredCollection.ToArray();
+            }
         }
 
         /// <summary>
@@ -327,15 +346,15 @@ namespace jalsaRen.Core.Data
         /// </summary>
         private static void CheckInitializationOrChanges(IItemStore itemStore)
         {
-            // This fast path reads the flags without the lock, so a reader can see the cache while
-            // another thread is purging and refilling it.
+            // Readers call this while holding _synchronizationObject, so the cache cannot be purged
+            // and refilled while they read it.
             if (_initialized && _lastUpdate >= ApplicationSettings.ObjectTypesLastUpdate) return;
 
             lock (_synchronizationObject)
             {
-                // Any thread that gets past the fast path reloads, so concurrent callers may
-                // reload one after another; this is not double-checked.
-                if (_initialized)
+                // A cache left partly filled by a failed load is purged as well, so the reload
+                // does not add keys that are already there.
+                if (_initialized || _objectTypeItemsCacheByFolderName.Count > 0 || _objectTypeItemsCacheById.Count > 0)
                 {                    
                     PurgeCache();
                 }
