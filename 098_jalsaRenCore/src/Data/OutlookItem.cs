@@ -907,7 +907,8 @@ namespace jalsaRen.Core.Data
             this["ObjectTypeID1"] = relType2;
             this["ObjectTypeID2"] = relType1;
 
-            this["Direction"] = this.GetByte("Direction").Value == 0 ? 0 : 1;
+            // ParentToChild (1) and ChildToParent (2) change places; Bidirectional (0) stays.
+            this["Direction"] = (3 - this.GetByte("Direction").Value) % 3;
         }
 
         /// <summary>
