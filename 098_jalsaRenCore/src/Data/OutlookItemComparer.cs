@@ -110,9 +110,9 @@ namespace jalsaRen.Core.Data
 		}
 		public static string[] GetColumnsIntersection(OutlookItem item1, OutlookItem item2)
 		{
-			// Returns null rather than an empty array when either side has no columns.
+			// Returns an empty array when either side has no columns.
 			return item1 == null || item2 == null || item1.ColumnNames.IsEmpty() || item2.ColumnNames.IsEmpty()
-					? null
+					? new string[0]
 					: item1.ColumnNames.Intersect(item2.ColumnNames).ToArray();
 		}
 		public static object GetDefaultValueByType(Type type)
@@ -128,8 +128,9 @@ namespace jalsaRen.Core.Data
 		}
 		public static bool CompareImages(byte[] image1, byte[] image2)
 		{
-			// An empty image on just one side is always a difference; two empty images fall
-			// through and match by sequence.
+			// An empty image on just one side is always a difference; two empty images match.
+			if (image1.IsEmpty() && image2.IsEmpty())
+				return true;
 			if (image1.IsEmpty() && !image2.IsEmpty())
 				return false;
 			if (!image1.IsEmpty() && image2.IsEmpty())
