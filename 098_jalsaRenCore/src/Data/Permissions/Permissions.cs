@@ -24,8 +24,8 @@ namespace jalsaRen.Core.Data.Permissions
             PermissionColumn[] columns,
             Guid userGuid, object displayValue)
         {
-            // A table with two or fewer columns is left untouched.
-            if (dataSet == null || dataSet.Tables.Count == 0 || dataSet.Tables[0].Columns.Count <= 2)
+            // A table with no columns is left untouched.
+            if (dataSet == null || dataSet.Tables.Count == 0 || dataSet.Tables[0].Columns.Count == 0)
                 return;
 
             // if we have no information about column permissions
