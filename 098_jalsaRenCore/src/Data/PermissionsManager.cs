@@ -248,6 +248,7 @@ namespace jalsaRen.Core.Data
         {
             get
             {
+                lock (permissionsCache.modulePermissionsLock)
                 lock (permissionsCache.userGroupsPermissionsLock)
                 {
                     if (permissionsCache.inheritedPermissionModules == null)
@@ -554,8 +555,9 @@ namespace jalsaRen.Core.Data
                       "Relations r1 ON r1.ItemGUID1 = t.ItemID INNER JOIN\r\n                    " +
                       "{1} on r1.itemguid2 = {1}.ItemID\r\n                " +
                   "WHERE\r\n                    " +
-                      "r1.ItemState <> {2} AND ", itemTable, parentTable, 3);
+                      "r1.ItemState <> {2} AND (", itemTable, parentTable, 3);
             query.Append(GetParentInheritedPermissionQuery(parentTable, allowRecursion, queryParameterNamePrefix + "_GPIPQ", queryParameters));
+            query.Append(")");
 
             return query.ToString();
         }
@@ -873,15 +875,18 @@ namespace jalsaRen.Core.Data
                 throw new ArgumentNullException("folderName");
             }
 
-            CacheModulePermissions();
-            int count;
-
-            if (permissionsCache.rowCountRestrictionsCache.TryGetValue(folderName, out count))
+            lock (permissionsCache.modulePermissionsLock)
             {
-                return count;
-            }
+                CacheModulePermissions();
+                int count;
 
-            return 0;
+                if (permissionsCache.rowCountRestrictionsCache.TryGetValue(folderName, out count))
+                {
+                    return count;
+                }
+
+                return 0;
+            }
         }
 
         public void GetCustomMandatoryAndReadOnlyFieldsCount(IUserLicenseLocalItemStore itemStore, string folderName, out int importantFieldsCount, out int mandatoryFieldsCount, out int uniqueFieldsCount, out int readOnlyFieldsCount)
@@ -949,21 +954,24 @@ namespace jalsaRen.Core.Data
                 throw new ArgumentException("'" + folderName + "' is not valid folderName", folderName);
             }
 
-            CacheModulePermissions();
-
-            // Folders without stored module permissions fall back to the default rule.
-            if (!permissionsCache.modulePermissionsCache.ContainsKey(folderName))
+            lock (permissionsCache.modulePermissionsLock)
             {
+                CacheModulePermissions();
+
+                // Folders without stored module permissions fall back to the default rule.
+                if (!permissionsCache.modulePermissionsCache.ContainsKey(folderName))
+                {
+                    return GetDefaultRule(permission);
+                }
+
+                ModulePermissionRule result;
+                if (permissionsCache.modulePermissionsCache[folderName].TryGetValue(permission, out result))
+                {
+                    return result;
+                }
+
                 return GetDefaultRule(permission);
             }
-
-            ModulePermissionRule result;
-            if (permissionsCache.modulePermissionsCache[folderName].TryGetValue(permission, out result))
-            {
-                return result;
-            }
-
-            return GetDefaultRule(permission);
         }
 
         private void CacheModulePermissions()
