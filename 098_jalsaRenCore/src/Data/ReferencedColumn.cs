@@ -31,10 +31,10 @@ namespace jalsaRen.Core.Data
 		}
 
 		/// <summary>
-		/// Both columns must hold strings; a DBNull value makes the cast throw.
+		/// The folder name column may hold DBNull; the column name must hold a string, or the cast throws.
 		/// </summary>
 		public ReferencedColumn(DataRow row)
-			: this((string)row["ReferencedFolderName"], (string)row["ReferencedColumnName"])
+			: this(row["ReferencedFolderName"] as string, (string)row["ReferencedColumnName"])
 		{
 		}
 	}
