@@ -60,16 +60,10 @@ namespace jalsaRen.Core.Data
 
             SqlConnection connection;
 
-            // The fast path reads the thread's own entry without taking the lock.
-            if ((connections.TryGetValue(Thread.CurrentThread, out connection)) && (!string.IsNullOrEmpty(connection.ConnectionString)))
-            {
-                return connection;
-            }
-
+            // The thread's own entry is read under the lock too, because another thread may be
+            // changing the dictionary.
             lock (connections)
             {
-                // Checked again under the lock, because another caller may have changed the
-                // dictionary in between.
                 if ((connections.TryGetValue(Thread.CurrentThread, out connection)) && (!string.IsNullOrEmpty(connection.ConnectionString)))
                 {
                     return connection;
@@ -155,14 +149,14 @@ namespace jalsaRen.Core.Data
         {
             SqlConnection connection;
 
-            // A thread that never asked for a connection has nothing to close.
-            if (!connections.TryGetValue(Thread.CurrentThread, out connection))
-            {
-                return;
-            }
-
             lock (connections)
             {
+                // A thread that never asked for a connection has nothing to close.
+                if (!connections.TryGetValue(Thread.CurrentThread, out connection))
+                {
+                    return;
+                }
+
                 CloseConnection(connection);
                 connections.Remove(Thread.CurrentThread);
             }
