@@ -57,7 +57,7 @@ namespace jalsaRen.Core.Data
                 case SqlDbType.Text:
                     return typeof(string);
                 case SqlDbType.Timestamp:
-                    return typeof(bool[]);
+                    return typeof(byte[]);
                 case SqlDbType.TinyInt:
                     return typeof(byte);
                 case SqlDbType.UniqueIdentifier:
@@ -94,8 +94,9 @@ namespace jalsaRen.Core.Data
             {
                 case "System.Int16":
                 case "System.Int32":
-                case "System.Int64":
                     return SqlDbType.Int;
+                case "System.Int64":
+                    return SqlDbType.BigInt;
 
                 case "System.Double":
                 case "System.Decimal":
