@@ -261,9 +261,9 @@ namespace jalsaRen.Core.Data
 
             using (var checkProcedureCommand = this.CreateCommand())
             {
-                // The lookup compares against sys.procedures.name, which holds the bare name
-                // without schema or brackets.
-                checkProcedureCommand.CommandText = "SELECT COUNT(*) FROM sys.procedures WHERE name = @ProcedureName";
+                // The lookup resolves the name through OBJECT_ID, which accepts an optional
+                // schema and brackets.
+                checkProcedureCommand.CommandText = "SELECT COUNT(*) FROM sys.procedures WHERE object_id = OBJECT_ID(@ProcedureName)";
                 checkProcedureCommand.Parameters.AddWithValue("@ProcedureName", procedureName);
                 if (Convert.ToInt32(checkProcedureCommand.ExecuteScalar()) == 0)
                 {
@@ -294,14 +294,9 @@ namespace jalsaRen.Core.Data
         /// </exception>
         public List<string> GetProcedureParameters(string procedureName)
         {
-            // This first lookup runs outside the lock so cached names return without contention.
-            // Once stored, an entry is never removed or replaced, and the lookups below repeat the
-            // check under the lock so that two threads missing together add the entry only once.
-            if (proceduresParameters.ContainsKey(procedureName))
-            {
-                return proceduresParameters[procedureName];
-            }
-
+            // The lookup runs under the lock, as the dictionary is not safe to read while another
+            // thread adds to it, and so two threads missing together add the entry only once.
+            // Once stored, an entry is never removed or replaced.
             // The cache is static and so shared by every store instance and connection. Entries
             // are keyed by the name exactly as passed, so 'proc' and '[dbo].[proc]' are cached,
             // and checked, separately.
@@ -320,7 +315,7 @@ namespace jalsaRen.Core.Data
                             FROM sys.procedures pro
                                 INNER JOIN sys.parameters par
                                     ON pro.object_id = par.object_id 
-                                        AND pro.name = @ProcedureName
+                                        AND pro.object_id = OBJECT_ID(@ProcedureName)
                             ORDER BY par.parameter_id";
 
                         getParameters.CommandType = CommandType.Text;
@@ -1518,9 +1513,9 @@ namespace jalsaRen.Core.Data
             try
             {
                 // ToArray forces the lazy enumeration inside this try, so that database errors are
-                // wrapped in StoreException here. orderBy is not passed through, so results come
-                // in database order.
-                return this.EnumerateItemsIdentifiers(folderName, filter, queryParameters).ToArray();
+                // wrapped in StoreException here. orderBy is passed through, so results come in
+                // the requested order.
+                return this.EnumerateItemsIdentifiers(folderName, filter, queryParameters, orderBy).ToArray();
             }
             catch (Exception ex)
             {
