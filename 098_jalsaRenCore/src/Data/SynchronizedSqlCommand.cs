@@ -125,7 +125,15 @@ namespace jalsaRen.Core.Data
             // through unchanged.
             if (this.sqlConnection.State == ConnectionState.Closed)
             {
-                this.sqlConnection.Open();
+                try
+                {
+                    this.sqlConnection.Open();
+                }
+                catch
+                {
+                    Monitor.Exit(this.sqlConnection);
+                    throw;
+                }
             }
 
             sqlCommand = new SqlCommand(cmdText, this.sqlConnection);
