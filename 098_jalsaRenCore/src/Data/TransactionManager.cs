@@ -176,12 +176,20 @@ namespace jalsaRen.Core.Data
                 throw new TimeoutException("Cannot acquire lock to start new transaction");
             }
 
-            if (Connection.State == ConnectionState.Closed)
+            try
             {
-                Connection.Open();
-            }
+                if (Connection.State == ConnectionState.Closed)
+                {
+                    Connection.Open();
+                }
 
-            Transaction = Connection.BeginTransaction(isolationLevel);
+                Transaction = Connection.BeginTransaction(isolationLevel);
+            }
+            catch
+            {
+                Monitor.Exit(Connection);
+                throw;
+            }
             TransactionStart = DateTime.Now;
 
             transactionThread = Thread.CurrentThread.ManagedThreadId;
