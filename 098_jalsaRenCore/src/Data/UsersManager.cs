@@ -81,19 +81,12 @@ namespace jalsaRen.Core.Data
             if (string.IsNullOrEmpty(userName))
                 throw new ArgumentNullException("userName");
 
-            // The first attempt runs without the lock. On a miss, the lookup is repeated under the
-            // lock so that it cannot read a cache that another thread is halfway through
-            // refilling.
-            CacheUsers();
-            // The name lookup uses the default string comparer, so it is case-sensitive.
-            if (_usersCacheByName.TryGetValue(userName, out user))
-                return true;
-
-            // This lock object is the same one used by CacheUsers and PurgeCache, so the retry
-            // waits for any reload in progress.
+            // The lookup runs under the lock used by CacheUsers and PurgeCache, so that it cannot
+            // read a cache that another thread is halfway through refilling.
             lock (typeof(UsersManager))
             {
                 CacheUsers();
+                // The name lookup uses the default string comparer, so it is case-sensitive.
                 if (_usersCacheByName.TryGetValue(userName, out user))
                     return true;
             }
@@ -130,12 +123,7 @@ namespace jalsaRen.Core.Data
         /// </returns>
         public bool TryGetUser(Guid userGuid, out OutlookItem user)
         {
-            // Same two-step lookup as the name overload: first without the lock, then again under
-            // the lock on a miss.
-            CacheUsers();
-            if (_usersCache.TryGetValue(userGuid, out user))
-                return true;
-
+            // Same locked lookup as the name overload.
             lock (typeof(UsersManager))
             {
                 CacheUsers();
