@@ -33,7 +33,7 @@ namespace jalsaRen.Core.Extensions
 
         public static DateTime ToDateTimeWithoutSeconds(this DateTime dateTime)
         {
-            return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, 0);
+            return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, 0, dateTime.Kind);
         }
 
         public static string ToOutlookSqlDateTimeString(this DateTime dateTime)
@@ -66,12 +66,12 @@ namespace jalsaRen.Core.Extensions
 
         public static DateTime StripSeconds(this DateTime value)
         {
-            return new DateTime(value.Year, value.Month, value.Day, value.Hour, value.Minute, 0);
+            return new DateTime(value.Year, value.Month, value.Day, value.Hour, value.Minute, 0, value.Kind);
         }
 
         public static DateTime StripMilliseconds(this DateTime value)
         {
-            return new DateTime(value.Year, value.Month, value.Day, value.Hour, value.Minute, value.Second);
+            return new DateTime(value.Year, value.Month, value.Day, value.Hour, value.Minute, value.Second, value.Kind);
         }
 
         public static DateTime RoundTo(this DateTime value, TimeSpan interval)
