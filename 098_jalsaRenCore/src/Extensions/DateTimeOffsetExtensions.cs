@@ -8,7 +8,7 @@ namespace jalsaRen.Core.Extensions
         {
             // Seven fractional digits and the offset give the full precision of the datetimeoffset
             // literal format.
-            return dateTimeOffset.ToString("yyyy-MM-dd HH:mm:ss.fffffff zzz");
+            return dateTimeOffset.ToString("yyyy-MM-dd HH:mm:ss.fffffff zzz", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static string ToRfcString(this DateTimeOffset dateTimeOffset)
