@@ -75,6 +75,7 @@ namespace jalsaRen.Core.Extensions
 				{
 					return value;
 				}
+				conversionType = Nullable.GetUnderlyingType(conversionType);
 			}
 			// Null or DBNull converts to null only for nullable targets; for others it falls
 			// through to Convert.ChangeType.
@@ -125,7 +126,7 @@ namespace jalsaRen.Core.Extensions
 
 			// Only public instance fields and properties are visited; private state is left at the
 			// values set by the constructor.
-			foreach (FieldInfo field in typeof(T).GetFields())
+			foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
 				if (field.FieldType.Module.ScopeName == COMMON_LANGUAGE_RUNTIME_LIBRARY)
 				{
@@ -151,6 +152,11 @@ namespace jalsaRen.Core.Extensions
 
 			foreach (PropertyInfo property in typeof(T).GetProperties())
 			{
+				if (!property.CanWrite || property.GetIndexParameters().Length > 0)
+				{
+					continue;
+				}
+
 				if (property.PropertyType.Module.ScopeName == COMMON_LANGUAGE_RUNTIME_LIBRARY)
 				{
 					// Copy the value directly
