@@ -30,11 +30,16 @@ namespace jalsaRen.Core.Extensions
         /// <param name="process">Outlook.exe process</param>
         public static void MoveMainWindowToForeground(this Process process)
         {
-            // Polls every 100 ms with no timeout, so it blocks forever if the window never becomes
-            // visible or the process exits.
-            while (!APIWrapper.IsWindowVisible(process.MainWindowHandle))
+            // Polls every 100 ms; it gives up if the process exits or no window shows within a
+            // minute.
+            for (int polls = 0; !APIWrapper.IsWindowVisible(process.MainWindowHandle); polls++)
             {
+                if (process.HasExited || polls >= 600)
+                {
+                    return;
+                }
                 Thread.Sleep(100);
+                process.Refresh();
             }
             APIWrapper.SetForegroundWindow(process.MainWindowHandle);
         }
