@@ -160,8 +160,14 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 		protected void CreateContactsCompaniesRelationsByEmail(ItemIdentificator item, IOfficeMailItem mailItem)
 		{
 			// The address is the sender's, or the first To recipient when the current user sent
-			// the mail; First throws if there are no To recipients.
-			var emailAddress = GetContactPersonAddressItem(mailItem).SmtpAddress;
+			// the mail; nothing is linked if there are no To recipients.
+			var addressItem = GetContactPersonAddressItem(mailItem);
+			if (addressItem == null)
+			{
+				return;
+			}
+
+			var emailAddress = addressItem.SmtpAddress;
 
 			var contactsHelper = new ContactsHelper(itemStore);
 			Guid[] contactsGuids = contactsHelper.GetContactsByEmail(new[] {emailAddress});
@@ -224,7 +230,13 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 		/// <param name="mailItem">Email item</param>
 		protected void CreateUsersRelationsByEmail(ItemIdentificator item, IOfficeMailItem mailItem)
 		{
-			var emailAddress = GetContactPersonAddressItem(mailItem).SmtpAddress;
+			var addressItem = GetContactPersonAddressItem(mailItem);
+			if (addressItem == null)
+			{
+				return;
+			}
+
+			var emailAddress = addressItem.SmtpAddress;
 
 			var parameters = new DbQueryParameter("@Email1Address", emailAddress).ConvertToArray();
 			foreach (var user in itemStore.SearchItemsIdentifiers("Email1Address = @Email1Address", "Users", parameters))
@@ -243,7 +255,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 		protected AddressItem GetContactPersonAddressItem(IOfficeMailItem mailItem)
 		{
 			return mailItem.IsCurrentUserEmailSender()
-				? mailItem.GetRecipientsAddressItems(RecipientType.To).First()
+				? mailItem.GetRecipientsAddressItems(RecipientType.To).FirstOrDefault()
 				: new AddressItem(mailItem.SenderAddress, mailItem.SenderEmailAddress, mailItem.SenderName);
 		}
 

@@ -27,7 +27,10 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 			var copyInfoList = new List<CopyItemInfo>();
 			var copyItemRelationInfoList = new List<CopyItemRelationInfo>();
 			var contactPersonAddressItem = GetContactPersonAddressItem(mailItem);
-			copyInfoList.Add(new CopyItemInfo("Email", contactPersonAddressItem.SmtpAddress));
+			if (contactPersonAddressItem != null)
+			{
+				copyInfoList.Add(new CopyItemInfo("Email", contactPersonAddressItem.SmtpAddress));
+			}
 			// A non-empty senderControlValue takes the place of the subject as the lead's FileAs.
 			copyInfoList.Add(new CopyItemInfo("FileAs", string.IsNullOrEmpty(senderControlValue) ? mailItem.Subject : senderControlValue));
 			// ReceiveDate is set only for a sent item; otherwise SentOn is not copied.
@@ -46,10 +49,15 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 			}
 
 			copyItemRelationInfoList.Add(new CopyItemRelationInfo(permissionsManager.UserGuid, "Users", "GENERAL", false));
-			var contactPerson = GetContactPerson(contactPersonAddressItem);
-			ProcessContactPerson(contactPersonAddressItem, contactPerson, copyInfoList, copyItemRelationInfoList);
-			var company = GetCompany(contactPersonAddressItem, contactPerson);
-			ProcessCompany(contactPersonAddressItem, company, copyInfoList, copyItemRelationInfoList);
+			// A mail sent by the current user to no To recipient gives no contact and no company.
+			OutlookItem contactPerson = null, company = null;
+			if (contactPersonAddressItem != null)
+			{
+				contactPerson = GetContactPerson(contactPersonAddressItem);
+				ProcessContactPerson(contactPersonAddressItem, contactPerson, copyInfoList, copyItemRelationInfoList);
+				company = GetCompany(contactPersonAddressItem, contactPerson);
+				ProcessCompany(contactPersonAddressItem, company, copyInfoList, copyItemRelationInfoList);
+			}
 			// Phone and address are copied only from records that already exist; a new name from
 			// the e-mail adds no contact information.
 			ProcessContactInformation(contactPerson, company, copyInfoList);

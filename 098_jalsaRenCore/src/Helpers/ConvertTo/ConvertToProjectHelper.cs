@@ -39,10 +39,15 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 				copyInfoList.Add(new CopyItemInfo("ProjectOriginEn", (System.Guid?)enumValueItem.ItemGuid));
 			}
 
-			var contactPerson = GetContactPerson(contactPersonAddressItem);
-			ProcessContactPerson(contactPersonAddressItem, contactPerson, copyInfoList, copyItemRelationInfoList);
-			var company = GetCompany(contactPersonAddressItem, contactPerson);
-			ProcessCompany(contactPersonAddressItem, company, copyInfoList, copyItemRelationInfoList);
+			// A mail sent by the current user to no To recipient gives no contact and no company.
+			OutlookItem contactPerson = null, company = null;
+			if (contactPersonAddressItem != null)
+			{
+				contactPerson = GetContactPerson(contactPersonAddressItem);
+				ProcessContactPerson(contactPersonAddressItem, contactPerson, copyInfoList, copyItemRelationInfoList);
+				company = GetCompany(contactPersonAddressItem, contactPerson);
+				ProcessCompany(contactPersonAddressItem, company, copyInfoList, copyItemRelationInfoList);
+			}
 			if (mailGuid.HasValue)
 			{
 				ProcessRelations(mailGuid.Value, contactPerson?.ItemGuid, company?.ItemGuid, copyItemRelationInfoList);
