@@ -85,8 +85,11 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 					OutlookItem company = GetCompanyByEmail(kv.Key);
 
 					// The contact must be saved before the company relation and e-mail relation,
-					// which both use its ItemGuid.
-					MandatoryUniqueFieldsHelper.SaveItemAndResolveUniqueFieldsDuplicatedValues(itemStore, permissionsManager, contact);
+					// which both use its ItemGuid; a contact that cannot be saved is left out.
+					if (!MandatoryUniqueFieldsHelper.SaveItemAndResolveUniqueFieldsDuplicatedValues(itemStore, permissionsManager, contact))
+					{
+						continue;
+					}
 
 					if (company != null)
 					{

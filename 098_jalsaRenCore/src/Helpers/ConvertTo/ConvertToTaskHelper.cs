@@ -152,7 +152,12 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 
             // The task must be saved first so that its ItemGuid exists for the relations created
             // below.
-            MandatoryUniqueFieldsHelper.SaveItemAndResolveUniqueFieldsDuplicatedValues(itemStore, permissionsManager, task);
+            if (!MandatoryUniqueFieldsHelper.SaveItemAndResolveUniqueFieldsDuplicatedValues(itemStore, permissionsManager, task))
+            {
+                Logger.LogWarning("E-mail cannot be converted to Task, because the task could not be saved.");
+                convertedItems = null;
+                return false;
+            }
             convertedItems = new[] { task };
 
             CreateDelegatorAndSolverRelations(task);
