@@ -66,9 +66,9 @@ namespace jalsaRen.Core.Helpers
 					continue;
 				}
 
-				// item.FolderName is one of the three protected folders at this point, so this
-				// never matches any of the folders listed above and never skips a folder.
-				if (deleteModulePermissionRule == ModulePermissionRule.mprInherited && _inheritedDeletePermissionRequiringFolderNames.Contains(item.FolderName))
+				// In the folders listed above an inherited delete permission is enough, so the
+				// folder is skipped.
+				if (deleteModulePermissionRule == ModulePermissionRule.mprInherited && _inheritedDeletePermissionRequiringFolderNames.Contains(folderName))
 				{
 					continue;
 				}
