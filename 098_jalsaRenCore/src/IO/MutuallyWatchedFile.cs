@@ -24,7 +24,20 @@ namespace jalsaRen.Core.IO
         /// </summary>
         private string SemaphoreName
         {
-            get { return string.Format("MutuallyWatchedFile_{0}", filePath.GetHashCode()); }
+            get { return string.Format("MutuallyWatchedFile_{0}", StableHash(filePath)); }
+        }
+
+        private static int StableHash(string value)
+        {
+            unchecked
+            {
+                int hash = 17;
+                foreach (char c in value)
+                {
+                    hash = hash * 31 + c;
+                }
+                return hash;
+            }
         }
 
         public MutuallyWatchedFile(string directoryPath, string fileName)
@@ -54,7 +67,13 @@ namespace jalsaRen.Core.IO
 
         private void OnSystemWatcherChangeNotifies(object sender, FileSystemEventArgs e)
         {
-            OnSystemWatcherNotifies();
+            try
+            {
+                OnSystemWatcherNotifies();
+            }
+            catch (IOException)
+            {
+            }
         }
 
         /// <summary>
@@ -62,7 +81,13 @@ namespace jalsaRen.Core.IO
         /// </summary>
         private void OnSystemWatcherErrorNotifies(object sender, ErrorEventArgs e)
         {
-            OnSystemWatcherNotifies();
+            try
+            {
+                OnSystemWatcherNotifies();
+            }
+            catch (IOException)
+            {
+            }
         }
 
         /// <summary>
