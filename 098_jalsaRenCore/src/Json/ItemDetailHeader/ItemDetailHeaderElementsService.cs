@@ -11,7 +11,8 @@ namespace jalsaRen.Core.Json.ItemDetailHeader
     /// </summary>
     public static class ItemDetailHeaderElementsService
     {
-        private static Dictionary<string, Module> _modules = new Dictionary<string, Module>();
+        private static volatile Dictionary<string, Module> _modules = new Dictionary<string, Module>();
+        private static readonly object _modulesLock = new object();
 
         /// <summary>
         /// Returns null and logs an error when no module is defined for the folder name.
@@ -45,7 +46,7 @@ namespace jalsaRen.Core.Json.ItemDetailHeader
                 return;
             }
 
-            lock (_modules)
+            lock (_modulesLock)
             {
                 if (_modules.Count > 0)
                 {
@@ -57,13 +58,16 @@ namespace jalsaRen.Core.Json.ItemDetailHeader
                 {
                     var serializer = new JsonSerializer();
                     // A folder name repeated in the resource makes Add throw, and the entries
-                    // added before it stay in the dictionary.
+                    // added before it are discarded.
                     var modulesArray = serializer.Deserialize(sr, typeof(Module[])) as Module[];
+                    var modules = new Dictionary<string, Module>();
 
                     foreach (var module in modulesArray)
                     {
-                        _modules.Add(module.FolderName, module);
+                        modules.Add(module.FolderName, module);
                     }
+
+                    _modules = modules;
                 }
             }
         }
