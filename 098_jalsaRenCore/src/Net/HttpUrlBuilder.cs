@@ -29,8 +29,8 @@ namespace jalsaRen.Core.Net
                 return null;
             }
 
-            if (!url.StartsWith(HTTP_URL_PREFIX)) {
-                return null;
+            if (!url.StartsWith(HTTP_URL_PREFIX) && !url.StartsWith("https://")) {
+                return HTTP_URL_PREFIX + url;
             }
             return url;
         }
