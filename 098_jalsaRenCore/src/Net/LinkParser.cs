@@ -27,8 +27,13 @@ namespace jalsaRen.Core.Net
             }
 
             // UriBuilder throws UriFormatException for text it cannot parse, so malformed input
-            // raises instead of returning false.
-            var urlBuilder = new UrlBuilder(url);
+            // is caught and returns false.
+            UrlBuilder urlBuilder;
+            try {
+                urlBuilder = new UrlBuilder(url);
+            } catch (UriFormatException) {
+                return false;
+            }
 
             // Verify that the link scheme is jalsaren.
             if (urlBuilder.Scheme != "jalsaren") {
