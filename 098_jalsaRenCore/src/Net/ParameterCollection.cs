@@ -56,9 +56,8 @@ namespace jalsaRen.Core.Net
             String[] queryParts = query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (string queryPart in queryParts) {
-                // Splitting on every '=' means a value that contains '=' is cut at its first '='
-                // and the rest is dropped.
-                String[] nameValue = queryPart.Split('=');
+                // Splitting only on the first '=' keeps any '=' inside the value.
+                String[] nameValue = queryPart.Split(new[] { '=' }, 2);
 
                 if (nameValue.Length == 0) {
                     continue;
