@@ -74,13 +74,8 @@ namespace jalsaRen.Core
         public static AssemblyName GetAssemblyName(string path)
         {
             AssemblyName name;
-            if (_assemblyNameCache.TryGetValue(path, out name))
-            {
-                return name;
-            }
-
-            // Looked up again under the lock so two threads missing the same path load it only
-            // once and Add never sees a duplicate key.
+            // Looked up under the lock, so no read meets an Add, two threads missing the same path
+            // load it only once and Add never sees a duplicate key.
             lock (_assemblyNameCache)
             {
                 if (!_assemblyNameCache.TryGetValue(path, out name))
