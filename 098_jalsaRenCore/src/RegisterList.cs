@@ -68,12 +68,17 @@ namespace jalsaRen.Core
         public void Save()
         {
             // Writes entries 0..Count-1; registry entries above Count from a longer earlier list
-            // are not removed.
+            // are removed afterwards.
             for (int i = 0; i < _values.Count; i++)
             {
                 // A null item deletes its value, which makes Reload stop at that index and drop
                 // every item after it.
                 RegistrySettings.SaveUserSetting(_namePrefix + i.ToString(), _values[i], _path);
+            }
+
+            for (int i = _values.Count; i < _savedValues; i++)
+            {
+                RegistrySettings.SaveUserSetting(_namePrefix + i.ToString(), (string)null, _path);
             }
 
             _savedValues = _values.Count;
