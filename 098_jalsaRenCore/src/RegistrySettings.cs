@@ -234,9 +234,9 @@ namespace jalsaRen.Core
         /// <returns> Возвращает ключ раскладок пользователя.</returns>
         public static RegistryKey GetUserLayoutsRegistryKey()
         {
-            // Throws NullReferenceException if the client key itself is missing; the parent key
+            // A missing client key is created together with the layouts key; the parent key
             // opened here is never disposed.
-            RegistryKey key = GetUserRegistryKey().OpenSubKey("jalsaRenLayouts", true);
+            RegistryKey key = GetUserRegistryKey()?.OpenSubKey("jalsaRenLayouts", true);
             if (key == null)
             {
                 return CreateUserLayoutsRegistryKey();
@@ -251,7 +251,7 @@ namespace jalsaRen.Core
         /// <returns> Возвращает ключ раскладок пользователя.</returns>
         public static RegistryKey CreateUserLayoutsRegistryKey()
         {
-            return GetUserRegistryKey().CreateSubKey("jalsaRenLayouts");
+            return Registry.CurrentUser.CreateSubKey(GetFullRegistryKey("jalsaRenLayouts"));
         }
 
         private static object GetRegistrySetting(RegistryKey globalKey, string path, object defaultValue, string settingName, bool decrypt, RegistryValueKind registryValueKind)
