@@ -570,8 +570,8 @@ namespace jalsaRen.Core
         {
             OutlookItem[] relItems = null;
 
-            // The relationType overload keeps direction 0 rows, but the loop below accepts only 1
-            // or 2. The differDirection and direction parameters are not used.
+            // The relationType overload keeps direction 0 rows, and the loop below accepts them
+            // along with 1 or 2. The differDirection and direction parameters are not used.
             relItems = RelationsManager.GetRelationItems(itemStore, itemId, relationType);
 
             if (relItems == null || relItems.Length < 1)
@@ -584,7 +584,7 @@ namespace jalsaRen.Core
             {
                 // Only the first row where the item is on its own directed side is used. Its ends
                 // are ordered so that itemId is always the first item of the UniqueRelation.
-                if (relItem["ItemGUID1"].ToString().Equals(itemId) && Convert.ToInt32(relItem["Direction"]) == 1)
+                if (relItem["ItemGUID1"].ToString().Equals(itemId) && (Convert.ToInt32(relItem["Direction"]) == 1 || Convert.ToInt32(relItem["Direction"]) == 0))
                 {
                     relation = new UniqueRelation(
                         itemStore,
@@ -595,7 +595,7 @@ namespace jalsaRen.Core
                     relation.ChangeRelationType(relItem["RelationType"].ToString());
                     break;
                 }
-                else if (relItem["ItemGUID2"].ToString().Equals(itemId) && Convert.ToInt32(relItem["Direction"]) == 2)
+                else if (relItem["ItemGUID2"].ToString().Equals(itemId) && (Convert.ToInt32(relItem["Direction"]) == 2 || Convert.ToInt32(relItem["Direction"]) == 0))
                 {
                     relation = new UniqueRelation(
                         itemStore,
