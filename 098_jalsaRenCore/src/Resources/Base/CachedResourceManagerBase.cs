@@ -26,13 +26,8 @@ namespace jalsaRen.Core.Resources.Base
         {
             var dictionaryKey = resourceNamespace + "." + resourceName;
             T resource;
-            // The unlocked read is repeated under the lock so two threads never both Add the same
-            // key.
-            if (resourcesCache.TryGetValue(dictionaryKey, out resource))
-            {
-                return resource;
-            }
-
+            // The read shares the loading lock, so it never meets an Add and two threads never
+            // both Add the same key.
             lock (resourcesCache)
             {
                 if (resourcesCache.TryGetValue(dictionaryKey, out resource))
