@@ -165,15 +165,9 @@ namespace jalsaRen.Core.Resources
             // "jalsaRen.Core.Save.en", so each language gets its own cache entry.
             var dictionaryKey = CreateDictionaryKey(nameSpace, translateKey, cultureInfo);
             string resourceString;
-            if (_resourceStringCache.TryGetValue(dictionaryKey, out resourceString))
-            {
-                return resourceString;
-            }
-
             lock (_resourceStringCache)
             {
-                // Checked again under the lock because another thread may have added the entry
-                // after the unlocked check.
+                // Read under the lock, as another thread may be adding an entry.
                 if (_resourceStringCache.TryGetValue(dictionaryKey, out resourceString))
                 {
                     return resourceString;
