@@ -17,7 +17,7 @@ namespace jalsaRen.Core
 
         public string SerializeToUTF8String<T>(T data)
         {
-            var settings = new XmlWriterSettings{Encoding = Encoding.UTF8};
+            var settings = new XmlWriterSettings{Encoding = new UTF8Encoding(false)};
             using (var memStream = new MemoryStream())
             {
                 using (var xmlWriter = XmlWriter.Create(memStream, settings))
