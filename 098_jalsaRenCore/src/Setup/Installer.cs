@@ -345,6 +345,8 @@ namespace jalsaRen.Core.Setup
                 {
                     Logger.LogDebug(string.Format("Waiting for process '{0}'. Arguments: '{1}'", startInfo.FileName, MaskSecrets(startInfo.Arguments)));
 
+                    string errorMessage = process.StartInfo.RedirectStandardError ? process.StandardError.ReadToEnd() : null;
+
                     process.WaitForExit();
 
                     resultCode = process.ExitCode;
@@ -353,9 +355,8 @@ namespace jalsaRen.Core.Setup
 
                     if (process.StartInfo.RedirectStandardError)
                     {
-                        // Stderr is read only after exit; a child that fills the pipe buffer
-                        // before exiting would block both sides.
-                        string errorMessage = process.StandardError.ReadToEnd();
+                        // Stderr is drained before waiting for exit, so a child that fills the
+                        // pipe buffer keeps running.
                         if (!string.IsNullOrEmpty(errorMessage))
                         {
                             Logger.LogError(errorMessage);
