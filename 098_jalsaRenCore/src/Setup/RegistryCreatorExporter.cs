@@ -87,7 +87,7 @@ namespace jalsaRen.Core.Setup
                     case TypeCode.String:
                     // Booleans are stored as the strings "True" or "False", not as DWORDs.
                     case TypeCode.Boolean:
-                        sw.WriteLine(string.Format("\"{0}\"=\"{1}\"", keyName, Convert.ToString(value)));
+                        sw.WriteLine(string.Format("\"{0}\"=\"{1}\"", keyName, Convert.ToString(value).Replace("\\", "\\\\").Replace("\"", "\\\"")));
                         break;
 
                     default:
