@@ -1046,6 +1046,12 @@ namespace jalsaRen.Core
             set => RegistrySettings.SaveUserSetting("DisableExceptions", Convert.ToInt32(value));
         }
 
+        public static bool DomainLoginUsed
+        {
+            get => RegistrySettings.GetDWordUserSetting("DomainLoginUsed", 0, "Software\\Memos\\jalsaRen Outlook Client") == 1;
+            set => RegistrySettings.SaveUserSetting("DomainLoginUsed", Convert.ToInt32(value), "Software\\Memos\\jalsaRen Outlook Client");
+        }
+
         public static string ServerDomainName
         {
             get => RegistrySettings.GetStringUserSetting("ServerDomainName", string.Empty, "Software\\Memos\\jalsaRen Outlook Client", false);

@@ -40,6 +40,7 @@ namespace jalsaRen.Core.Setup
             this.DbConnectionString = ApplicationSettings.DatabaseConnectionString;
             this.Culture = ApplicationSettings.Culture;
             this.DatabaseUniqueId = ApplicationSettings.UniqueId;
+            this.DomainLoginUsed = ApplicationSettings.DomainLoginUsed;
             this.ServerDomainName = ApplicationSettings.ServerDomainName;
             this.CompanyName = ApplicationSettings.CompanyName;
             this.SupportMail = ApplicationSettings.SupportMail;
@@ -67,6 +68,7 @@ namespace jalsaRen.Core.Setup
             ApplicationSettings.DatabaseConnectionString = this.DbConnectionString;
             ApplicationSettings.Culture = this.Culture;
             ApplicationSettings.UniqueId = this.DatabaseUniqueId;
+            ApplicationSettings.DomainLoginUsed = this.DomainLoginUsed;
             ApplicationSettings.ServerDomainName = this.ServerDomainName;
             ApplicationSettings.CompanyName = this.CompanyName;
             ApplicationSettings.SupportMail = this.SupportMail;
