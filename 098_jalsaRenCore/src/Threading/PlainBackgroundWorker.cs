@@ -78,6 +78,7 @@ namespace jalsaRen.Core.Threading
 		public virtual void RunWorkerAsync(object argument = null)
 		{
 			IsAborted = false;
+			workerThread = null;
 			// This records the thread that Abort checks against.
 			callingThread = Thread.CurrentThread;
 			if (argument == null)
