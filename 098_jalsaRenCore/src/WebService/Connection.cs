@@ -261,8 +261,10 @@ namespace jalsaRen.Core.WebService
             try
             {
                 // Only the local endpoint of the connection is read. Nothing is sent over it.
-                var tcpClient = new TcpClient(hostName, port);
-                return ((IPEndPoint)tcpClient.Client.LocalEndPoint).Address;
+                using (var tcpClient = new TcpClient(hostName, port))
+                {
+                    return ((IPEndPoint)tcpClient.Client.LocalEndPoint).Address;
+                }
             }
             catch (SocketException e)
             {
