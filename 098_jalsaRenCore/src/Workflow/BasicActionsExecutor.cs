@@ -254,13 +254,11 @@ namespace jalsaRen.Core.Workflow
             var superiorOutlookItem = superiorItemIdentificator != null ? this.itemStore.LoadItem(superiorItemIdentificator) : null;
             if (new GlobalSettingsManager(this.itemStore).EnableExtendedTasksFunctionality)
             {
-                // superiorOutlookItem is null when no superior identificator resolved, and
-                // FolderName is read on it without a check, so this branch depends on the action
-                // naming a superior item.
-                taskItem.FileAs = TasksHelper.IsSuperiorItemFolder(superiorOutlookItem.FolderName, false) ? new TasksHelper(this.itemStore).GenerateFileAs(superiorOutlookItem, taskItem.GetString("Subject")) : taskItem.GetString("Subject");
-                // Only the extended-tasks path reaches this call; it dereferences the superior
-                // identificator's FolderName, so a task created here always needs a resolved
-                // superior item.
+                // superiorOutlookItem is null when no superior identificator resolved; the subject
+                // alone is then used.
+                taskItem.FileAs = superiorOutlookItem != null && TasksHelper.IsSuperiorItemFolder(superiorOutlookItem.FolderName, false) ? new TasksHelper(this.itemStore).GenerateFileAs(superiorOutlookItem, taskItem.GetString("Subject")) : taskItem.GetString("Subject");
+                // Only the extended-tasks path reaches this call; the superior identificator may
+                // be null when the action names no superior item.
                 this.CreateTaskInCrm(superiorItemIdentificator, companyIdentifier, contactIdentifier, relationItemsValues, taskItem, taskSolver, taskDelegator);
             }
             else
@@ -369,7 +367,7 @@ namespace jalsaRen.Core.Workflow
             this.itemStore.SaveItem(taskItem);
             // Relations are saved only after the task itself is saved, because each relation is
             // built from the task's ItemGuid.
-            if (TasksHelper.IsSuperiorItemFolder(superiorItemIdentificator.FolderName, false))
+            if (superiorItemIdentificator != null && TasksHelper.IsSuperiorItemFolder(superiorItemIdentificator.FolderName, false))
             {
                 new UniqueRelation(taskItem, superiorItemIdentificator, this.itemStore.UserGuid, "TASKPARENT").SaveRelation(this.itemStore);
             }
@@ -377,7 +375,7 @@ namespace jalsaRen.Core.Workflow
             // A company relation is made either from the explicit company value or, when none is
             // given, from a superior item that is itself in Companies; the explicit value wins via
             // the null-coalescing below.
-            if (companyIdentifier.HasValue || superiorItemIdentificator.FolderName == "Companies")
+            if (companyIdentifier.HasValue || superiorItemIdentificator?.FolderName == "Companies")
             {
                 var companyIdentificator = new ItemIdentificator(companyIdentifier ?? superiorItemIdentificator.ItemGuid, "Companies");
                 new UniqueRelation(taskItem, companyIdentificator, this.itemStore.UserGuid, "COMPANY").SaveRelation(this.itemStore);
@@ -385,7 +383,7 @@ namespace jalsaRen.Core.Workflow
 
             // Same rule as for companies: the explicit contact wins, otherwise a superior item
             // living in Contacts becomes the related contact.
-            if (contactIdentifier.HasValue || superiorItemIdentificator.FolderName == "Contacts")
+            if (contactIdentifier.HasValue || superiorItemIdentificator?.FolderName == "Contacts")
             {
                 var contactIdentificator = new ItemIdentificator(contactIdentifier ?? superiorItemIdentificator.ItemGuid, "Contacts");
                 new UniqueRelation(taskItem, contactIdentificator, this.itemStore.UserGuid, "CONTACT").SaveRelation(this.itemStore);
@@ -635,8 +633,8 @@ namespace jalsaRen.Core.Workflow
                 {
                     systemVariables.Add(relationFieldDescriptor.Key, relationFieldDescriptor.DataItem);
                     // The first relation whose type matches the folder's superior relation type
-                    // also becomes SUPERIOR_ITEM; the else branch guarantees it is added once.
-                    if (!string.IsNullOrEmpty(superiorItemRelationType) && relationFieldDescriptor.RelationType == superiorItemRelationType)
+                    // also becomes SUPERIOR_ITEM; later matches are not added again.
+                    if (!string.IsNullOrEmpty(superiorItemRelationType) && relationFieldDescriptor.RelationType == superiorItemRelationType && !systemVariables.ContainsKey(SUPERIOR_ITEM_VARIABLE_KEY))
                     {
                         systemVariables.Add(SUPERIOR_ITEM_VARIABLE_KEY, relationFieldDescriptor.DataItem);
                     }
