@@ -58,12 +58,12 @@ namespace jalsaRen.Core.Workflow.ConditionResolvers
 				{ "CURRENT_ITEM", context.Item }
 			};
 			
-			// The cast needs context.Item to have an OwnerGUID field holding a Guid; a null or
-			// missing value throws here, before any condition is evaluated.
-			Guid ownerGuid = (Guid)context.Item.GetField("OwnerGUID").Value;
-			// Loads the owner from the Users table on every call, so each call costs one store
-			// lookup.
-			OutlookItem ownerUser = _itemStore.LoadItem(ownerGuid, "Users");
+			// When context.Item has no OwnerGUID field holding a Guid, the owner key is left
+			// null.
+			Guid? ownerGuid = context.Item.GetField("OwnerGUID")?.Value as Guid?;
+			// Loads the owner from the Users table on every call that has an owner, so each
+			// such call costs one store lookup.
+			OutlookItem ownerUser = ownerGuid.HasValue ? _itemStore.LoadItem(ownerGuid.Value, "Users") : null;
 			ctxItems["CURRENT_ITEM_OWNER"] = ownerUser;
 
 			ctxItems["SUPERIOR_ITEM"] = context.SuperiorItem;
