@@ -16,8 +16,7 @@ namespace jalsaRen.Core.Xml.Base
 	public class RelationItems
 	{
 		/// <summary>
-		/// A plain Dictionary is not thread-safe. Reads outside the lock rely on writes only ever
-		/// being Adds made under the lock.
+		/// A plain Dictionary is not thread-safe. All reads and writes are made under the lock.
 		/// </summary>
 		private static readonly Dictionary<string, RelationItems> _definitionCache = new Dictionary<string, RelationItems>(15);
 
@@ -56,14 +55,11 @@ namespace jalsaRen.Core.Xml.Base
 
 		private static RelationItems LoadRelationItemsFromAssembly(Assembly assembly, string resourceName, bool getEmptyDefinitionWhenResourceNotExists = false)
 		{
-			// Lookup takes no lock for speed. A miss is checked again inside the lock so two
-			// threads never Add the same key.
-			if (_definitionCache.TryGetValue(resourceName, out RelationItems definition))
-				return definition;
-
+			// The lookup takes the loading lock too, as the Dictionary is unsafe to read during an
+			// Add, and two threads never Add the same key.
 			lock (_definitionCache)
 			{
-				if (_definitionCache.TryGetValue(resourceName, out definition))
+				if (_definitionCache.TryGetValue(resourceName, out RelationItems definition))
 					return definition;
 
 				using (Stream stream = assembly.GetManifestResourceStream(resourceName))
