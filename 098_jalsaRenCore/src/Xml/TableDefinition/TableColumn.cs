@@ -515,7 +515,10 @@ namespace jalsaRen.Core.Xml.TableDefinition
                 IsColumnFromAnotherTableDefinition = IsColumnFromAnotherTableDefinition,
                 RelatedTableDefinitionFolderName = RelatedTableDefinitionFolderName,
                 LinkType = LinkType,
-                MaxLength = MaxLength
+                MaxLength = MaxLength,
+                IsVirtual = IsVirtual,
+                PermissionKey = PermissionKey,
+                horizontalAlignment = horizontalAlignment
             };
         }
 
