@@ -200,13 +200,8 @@ namespace jalsaRen.Core.Xml.TableDefinition
         {            
             var fullPath = baseNamespace + "." + resourceName;
 
-            // Unlocked read is a fast path; the check is repeated inside the lock so two threads
+            // The lookup and the load share one lock, so no read meets an Add and two threads
             // loading the same resource add it only once.
-            if (_definitionCache.ContainsKey(fullPath))
-            {
-                return _definitionCache[fullPath];
-            }
-
             lock (_definitionCache)
             {
                 if (_definitionCache.ContainsKey(fullPath))
@@ -332,7 +327,11 @@ namespace jalsaRen.Core.Xml.TableDefinition
         {
             // Updates cached instances in place, so every holder of a cached definition sees the
             // new caption; definitions not yet loaded still get the original caption.
-            var tableDefinitions = _definitionCache.Values.Where(td => td.TableViews.Any(tb => tb.ContainsColumn(columnName)));
+            TableDefinition[] tableDefinitions;
+            lock (_definitionCache)
+            {
+                tableDefinitions = _definitionCache.Values.Where(td => td.TableViews.Any(tb => tb.ContainsColumn(columnName))).ToArray();
+            }
 
             foreach (var tabDef in tableDefinitions)
             {
@@ -348,9 +347,11 @@ namespace jalsaRen.Core.Xml.TableDefinition
         /// </summary>
         public static void PurgeCache()
         {
-            // Definitions already handed out stay valid; later loads deserialize fresh copies. The
-            // clear takes no lock, unlike loading.
-            _definitionCache.Clear();
+            // Definitions already handed out stay valid; later loads deserialize fresh copies.
+            lock (_definitionCache)
+            {
+                _definitionCache.Clear();
+            }
         }
 
     }
