@@ -498,7 +498,7 @@ namespace jalsaRen.Core.Xml.TableDefinition
             // Example: "City" with group set becomes "CityGrouped". Without group, the "Grouped"
             // suffix is removed.
             newColumnName = group ? (oldColumnName + "Grouped") : oldColumnName.RemoveGroupedSuffix();
-            DatabaseColumns = VisibleColumns =ChangeColumnName(VisibleColumns, oldColumnName, newColumnName);
+            DatabaseColumns = VisibleColumns =ChangeColumnName((string[])VisibleColumns.Clone(), oldColumnName, newColumnName);
         }
 
         private string[] ChangeColumnName(string[] columns, string oldColumnName, string newColumnName)
