@@ -395,9 +395,9 @@ namespace jalsaRen.Core
 			#endregion
 
 			var entries = new System.Collections.Generic.List<ZipEntry>();
-			// FileMode.Open without an explicit share mode opens the file for read and write.
+			// The file is opened for reading only and shared with other readers.
 			// Other writers are locked out while the entries are listed.
-			using (var inputStream = new ZipInputStream(File.Open(sourceFilePath, FileMode.Open)))
+			using (var inputStream = new ZipInputStream(File.Open(sourceFilePath, FileMode.Open, FileAccess.Read, FileShare.Read)))
 			{
 				ZipEntry oneZipEntry;
 				while ((oneZipEntry = inputStream.GetNextEntry()) != null)
