@@ -137,7 +137,7 @@ namespace EFVacation.Layout
             dtpEndDate.EditValue = dtpEndDate.DateTime.Date.AddHours(!chkAllDay.Checked ? dtpStartDate.DateTime.Hour + GetWorkingDailyFund() / 2 : 0);
 
             if (!chkAllDay.Checked)
-                dtpEndDate.EditValue = GetCombinedDateAndTime(dtpStartDate.DateTime, dtpEndDate.DateTime);
+                dtpEndDate.EditValue = GetCombinedDateAndTime(dtpEndDate.DateTime, dtpEndDate.DateTime);
         }
 
         private void OnUserNameSetInitialState(object sender, EventArgs e)
