@@ -61,6 +61,7 @@ namespace jalsaRen.Core.ReportsActiveX.ParameterControls
             else
             {
                 this.lukParameter.EditValue = defaultValue;
+                this._editValue = this.lukParameter.EditValue;
             }
             chckNull.CheckedChanged += new System.EventHandler(chckNull_CheckedChanged);
             this.lukParameter.EditValueChanged += new System.EventHandler(this.lukParameter_EditValueChanged);
@@ -88,9 +89,9 @@ namespace jalsaRen.Core.ReportsActiveX.ParameterControls
 
         void lukParameter_CloseUp(object sender, DevExpress.XtraEditors.Controls.CloseUpEventArgs e)
         {
+            _raiseEditValueChanged = true;
             if (e.CloseMode == DevExpress.XtraEditors.PopupCloseMode.Normal)
             {
-                _raiseEditValueChanged = true;
                 if (this._enterKeyPressed)
                 {
                     this.lukParameter_EditValueChanged(this.lukParameter, new EventArgs());
