@@ -101,11 +101,18 @@ namespace DefaultsPage
             txtRecentlyModifiedItems.Text = utility.LoadFromRegistry("RecentlyModifiedItems", 0).ToString();
             txtMyTeamAttendanceDays.Text = utility.LoadFromRegistry("MyTeamAttendanceDays", 0).ToString();
             // The time is written by Save with ToShortTimeString and read back here with
-            // DateTime.Parse. Both use the current culture, so the stored text follows that
+            // DateTime.TryParse, first under the current culture and then under the invariant
+            // culture. Save uses the current culture, so the stored text follows that
             // culture's short time format, for example "09:00" or "9:00 AM". If nothing is stored,
-            // it defaults to 09:00.
+            // or the text cannot be read, it defaults to 09:00.
             string TempTime = utility.LoadFromRegistry("WorkDayStartTime", "09:00").ToString();
-            edtWorkStart.Time = DateTime.Parse(TempTime);
+            DateTime parsedTime;
+            if (!DateTime.TryParse(TempTime, out parsedTime) &&
+                !DateTime.TryParse(TempTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedTime))
+            {
+                parsedTime = DateTime.Parse("09:00", CultureInfo.InvariantCulture);
+            }
+            edtWorkStart.Time = parsedTime;
 
             culture = utility.LoadFromApplicationRegistry("Culture", ApplicationSettings.CurrentCulture.Name).ToString();
 
