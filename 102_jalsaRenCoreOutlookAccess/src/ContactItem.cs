@@ -339,6 +339,7 @@ namespace jalsaRen.Core.OutlookAccess
             set
             {
                 m_oContactItem.Importance = (Microsoft.Office.Interop.Outlook.OlImportance)value;
+                IsChanged = true;
             }
         }
 
