@@ -144,10 +144,16 @@ namespace jalsaRen.Core.OutlookAccess
         {
             IntPtr result;
             // After the first successful lookup, the child window found is reused without
-            // enumerating again. It is cached only if a document was obtained.
+            // enumerating again while it still yields a document. It is cached only if a document was obtained.
             if (_explorerHandles.TryGetValue(activeExplorerHandle, out result))
             {
-                return this.GetEmbeddedExplorer(result);
+                var cachedDocument = this.GetEmbeddedExplorer(result);
+                if (cachedDocument != null)
+                {
+                    return cachedDocument;
+                }
+
+                _explorerHandles.Remove(activeExplorerHandle);
             }
 
             result = this.activeExplorerHandle;
