@@ -576,10 +576,10 @@ namespace jalsaRen.Core.OutlookAccess.Helpers
         if (deletedItemsFolders.ContainsKey(folder.StoreID))
           continue;
 
-        // Assumes the store of every tracked folder is in allStores; otherwise store is null here.
+        // Folders whose store is not in allStores are skipped.
         var store = GetStore(folder.StoreID);
 
-        if (store.StoreKind == TxStoreKind.skPublicFolders)
+        if (store == null || store.StoreKind == TxStoreKind.skPublicFolders)
           continue;
 
         var deletedItemsFolder = GetDefaultFolder(store, OlDefaultFolders.olFolderDeletedItems);
