@@ -157,6 +157,7 @@ namespace jalsaRen.Core.OutlookAccess
                 throw new ArgumentNullException("inspector");
             }
             this.inspector = inspector;
+            ((InspectorEvents_10_Event)this.inspector).Close += InspectorEvents_Close;
             this.outlookApplication = application;
         }
 
@@ -203,6 +204,7 @@ namespace jalsaRen.Core.OutlookAccess
                 if (disposing)
                 {
                     //Release all managed objects
+                    ((InspectorEvents_10_Event)this.inspector).Close -= InspectorEvents_Close;
                     InteropUtils.ReleaseComObject(safeInspector);
                     InteropUtils.ReleaseComObject(this.inspector);
                 }
