@@ -1043,14 +1043,8 @@ namespace jalsaRen.Core.OutlookAccess
       }
 
       string hash;
-      if (_hashesCache.TryGetValue(itemId, out hash))
-      {
-        return hash;
-      }
-      // Double-checked lookup: the first TryGetValue runs outside the lock, so a second caller may
-      // reach this point after the first has added the key. The check inside the lock keeps
-      // Dictionary.Add from throwing on a duplicate key. A null hash is cached too, so an item
-      // that cannot be hashed is not recomputed on every call.
+      // The lookup and the add run in one lock, so Dictionary.Add never meets a duplicate key. A
+      // null hash is cached too, so an item that cannot be hashed is not recomputed on every call.
       lock (_hashesCache)
       {
         if (!_hashesCache.TryGetValue(itemId, out hash))
@@ -1076,10 +1070,6 @@ namespace jalsaRen.Core.OutlookAccess
       }
       // Any hash already cached for this item is kept and the new one is ignored, yet the method
       // still returns true. True only means that the item has a key.
-      if (_hashesCache.ContainsKey(itemId))
-      {
-        return true;
-      }
       lock (_hashesCache)
       {
         //to avoid concurrency issues
@@ -1094,9 +1084,14 @@ namespace jalsaRen.Core.OutlookAccess
 
     public void ClearItemFromHashCache()
     {
+      var itemId = this.UniqueId;
+      if (itemId == null)
+      {
+        return;
+      }
       lock (_hashesCache)
       {
-        _hashesCache.Remove(this.UniqueId);
+        _hashesCache.Remove(itemId);
       }
     }
 
