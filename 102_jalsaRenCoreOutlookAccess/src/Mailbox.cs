@@ -21,7 +21,7 @@ namespace jalsaRen.Core.OutlookAccess
             {
                 throw new ArgumentNullException("entryId");
             }
-            if (String.IsNullOrEmpty(entryId))
+            if (String.IsNullOrEmpty(storeId))
             {
                 throw new ArgumentNullException("storeId");
             }
