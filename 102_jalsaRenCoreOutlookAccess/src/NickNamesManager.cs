@@ -60,7 +60,7 @@ namespace jalsaRen.Core.OutlookAccess
                 {
                     continue;
                 }
-                this.exchangeToSmtp.Add(item.Address, item.SMTPAddress);
+                this.exchangeToSmtp[item.Address] = item.SMTPAddress;
             }
         }
     }
