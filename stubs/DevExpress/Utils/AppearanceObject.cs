@@ -143,6 +143,7 @@ namespace DevExpress.Utils
             if (g == null) return;
             using (var b = new SolidBrush(GetBackColor())) g.FillRectangle(b, bounds);
         }
+        public void FillRectangle(object cache, Rectangle bounds) => DrawBackground(cache, bounds);
         public SizeF CalcTextSize(object cache, string text, int width)
         {
             var g = DevExpress.Utils.Drawing.GraphicsCache.GraphicsOf(cache);

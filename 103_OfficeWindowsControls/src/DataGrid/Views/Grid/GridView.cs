@@ -50,6 +50,9 @@ namespace Office.Windows.Controls.DataGrid.Views.Grid
           var cellInfo = e.Cell as GridCellInfo;
           if (cellInfo != null)
           {
+            e.Appearance.FillRectangle(e.Cache, e.Bounds);
+            e.Appearance.DrawString(e.Cache, e.DisplayText, e.Bounds);
+
             // Master-detail grids can contain more than one relation
             if (!IsMasterRowEmptyAllRelations(this, e.RowHandle))
             {
