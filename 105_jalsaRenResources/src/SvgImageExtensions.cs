@@ -26,9 +26,10 @@ namespace jalsaRen.Resources
             {
                 foreach (var svgAttribute in new[] { "Fill", "Stroke" })
                 {
-                    // Elements explicitly painted "none" stay transparent; every other fill and
-                    // stroke, including absent ones, is set to the new colour.
+                    // Elements explicitly painted "none" stay transparent and absent strokes stay absent;
+                    // every other fill and stroke, including absent fills, is set to the new colour.
                     if (hashtable.ContainsKey(svgAttribute) && hashtable[svgAttribute].Equals("none")) continue;
+                    if (svgAttribute == "Stroke" && !hashtable.ContainsKey(svgAttribute)) continue;
 
                     hashtable[svgAttribute] = newColorHtmlCode;
                 }
