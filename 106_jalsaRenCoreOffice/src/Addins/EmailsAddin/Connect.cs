@@ -1410,7 +1410,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             var saveParameters = new System.Collections.Hashtable { { "GdprRelevant", pressed } };
             var superiorItemId = ExecuteAction(inspector, jalsaRenActions.AddNewRelation, saveParameters) as Guid?;
 
-            if (!emailIsExisting)
+            if (!emailIsExisting || superiorItemId == null)
             {
                 return;
             }
