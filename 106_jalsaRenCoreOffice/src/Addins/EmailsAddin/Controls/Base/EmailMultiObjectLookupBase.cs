@@ -87,6 +87,10 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin.Controls.Base
 			// The message is fetched outside the wait-cursor block, but it is disposed inside that
 			// block's finally, so early returns still release it.
 			MailItem mailItem = GetMailItem(out var disposeMailItem);
+			if (mailItem == null)
+			{
+				return;
+			}
 			GUI.Common.Design.DisplayWaitCursor(() =>
 			{
 				try
