@@ -143,7 +143,7 @@ namespace jalsaRen.Core.Office.Addins.ExcelAddin
 				       };
 
 				       if (XtraMessageBox.Show(args) == System.Windows.Forms.DialogResult.Yes)				   
-						ImportDocument();
+						ImportDocument(Wb);
 					// Cancel is set whether the user chose Yes or Cancel, so the host never writes
 					// the file itself.
 					Cancel = true;
@@ -181,7 +181,7 @@ namespace jalsaRen.Core.Office.Addins.ExcelAddin
 		/// Shared by the command-bar and ribbon buttons; it refuses to run in protected view or
 		/// with no open workbook.
 		/// </summary>
-		private void ImportDocument()
+		private void ImportDocument(Workbook workbookToSave = null)
 		{
 			if (AddinsHelper.IsProtectedViewActive(application))
 			{
@@ -203,10 +203,11 @@ namespace jalsaRen.Core.Office.Addins.ExcelAddin
 				// The flag makes the BeforeSave handler ignore saves triggered by SaveDocument;
 				// the finally block always clears it.
 				importingDocument = true;
-				workbook = application.ActiveWorkbook;
+				if (workbookToSave == null)
+					workbook = application.ActiveWorkbook;
 				using (var documentStub = new DocumentStub.DocumentStub("ImportFromExcel"))
 				{
-					documentStub.SaveDocument(workbook);
+					documentStub.SaveDocument(workbookToSave ?? workbook);
 				}
 			}
 			finally
