@@ -169,6 +169,12 @@ namespace jalsaRen.Core.Office.Addins.TasksAddin.Controls
 
         protected internal void ShowRelationGrid()
         {
+            // In the Express version the relation tabs stay hidden.
+            if (this.itemParentControl.OutlookVersionType == OfficeVersionType.Express)
+            {
+                return;
+            }
+
             // Layout is suspended so that showing the grid and resizing cause one relayout, not
             // two.
             using (new LayoutSuspender(this))
