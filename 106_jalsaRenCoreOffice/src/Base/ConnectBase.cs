@@ -548,11 +548,16 @@ namespace jalsaRen.Core.Office.Base
                     // destroy custom controls
                     ChangingBar(contextMenu, false);
 
-                    // recreate custom controls
-                    CreateContextMenu(contextMenu, selection);
-
-                    // ok, release changing
-                    ChangingBar(contextMenu, true);
+                    try
+                    {
+                        // recreate custom controls
+                        CreateContextMenu(contextMenu, selection);
+                    }
+                    finally
+                    {
+                        // ok, release changing
+                        ChangingBar(contextMenu, true);
+                    }
                 }
             }
             catch (Exception ex)
