@@ -287,7 +287,9 @@ namespace jalsaRen.Core.Office.Controls
 						browser.Navigating += (sender, e) =>
 							{
 								if (!ApplicationSettings.IsDatabaseReady) return;
-								GoToUrl(e.Url.AbsoluteUri, false);
+								e.Cancel = true;
+								string targetUrl = e.Url.AbsoluteUri;
+								BeginInvoke((MethodInvoker)(() => GoToUrl(targetUrl, false)));
 							};
 						return;
 					}
