@@ -53,6 +53,7 @@ namespace jalsaRen.Core.Office.Controls.RibbonItems
 
             set
             {
+                if (getEnabled == null) base.Enabled = value;
                 enabled = value;
             }
         }
@@ -72,6 +73,7 @@ namespace jalsaRen.Core.Office.Controls.RibbonItems
 
             set
             {
+                if (getVisible == null) base.Visibility = value;
                 visible = value == BarItemVisibility.Never ? false : true;
             }
         }
