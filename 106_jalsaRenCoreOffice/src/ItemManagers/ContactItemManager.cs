@@ -163,9 +163,9 @@ namespace jalsaRen.Core.Office.ItemManagers
 
         protected override void OnFolderItemRemoved(OutlookItemDescriptor itemDescriptor, ItemBase itemBase)
         {
-            // The cast assumes every removed item in this folder is a contact; any other type
-            // makes the cast null and the call throws.
-            if ((itemBase as ContactItem).CanSynchronizeFromOutlook(ItemStore))
+            // Only contacts are passed on; any other item type removed from this folder is
+            // ignored, as such items are never imported.
+            if (itemBase is ContactItem && (itemBase as ContactItem).CanSynchronizeFromOutlook(ItemStore))
             {
                 base.OnFolderItemRemoved(itemDescriptor, itemBase);
             }
