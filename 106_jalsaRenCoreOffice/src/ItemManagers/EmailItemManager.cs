@@ -164,7 +164,7 @@ namespace jalsaRen.Core.Office.ItemManagers
                 ++index;
                 // Progress is updated before the null check, so null entries still count toward
                 // the total.
-                dialog.UpdateProgress(index, email.FileAs, true);
+                dialog.UpdateProgress(index, email?.FileAs ?? string.Empty, true);
 
                 if (email is null)
                 {
@@ -500,6 +500,10 @@ namespace jalsaRen.Core.Office.ItemManagers
             }
 
             var email = itemBase as MailItem;
+            if (email is null)
+            {
+                return;
+            }
             if (email.SenderEmailAddress != OutlookApplication.CurrentUserSmtpAddress)
             {
                 return;
