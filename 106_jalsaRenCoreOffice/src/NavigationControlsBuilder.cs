@@ -214,11 +214,12 @@ namespace jalsaRen.Core.Office
 
 		/// <summary>
 		/// Each button with BeginGroup opens a new group; buttons before the first one go to group
-		/// 0, which is only created once a BeginGroup has been seen.
+		/// 0.
 		/// </summary>
 		public void UpdateNewItemsMenuGroupsBegining(AddinSettings.ButtonView[] newItemsMenu)
 		{
 			Dictionary<byte, List<string>> groups = new Dictionary<byte, List<string>>();
+			groups.Add(0, new List<string>());
 			byte groupIndex = 0;
 			foreach (AddinSettings.ButtonView bv in newItemsMenu)
 			{
@@ -226,7 +227,7 @@ namespace jalsaRen.Core.Office
 				{
 					groups.Add(++groupIndex, new List<string>());
 				}
-				// Throws if the first entry lacks BeginGroup, since group 0 is never added.
+				// Entries before the first BeginGroup go to group 0.
 				groups[groupIndex].Add(bv.Folder);
 			}
 
@@ -242,7 +243,7 @@ namespace jalsaRen.Core.Office
 					var quickbarBtn = quickbarBtns.FirstOrDefault(x => x.Tag.EndsWith(folderName));
 					var tabBtn = ribbonTabBtns.FirstOrDefault(x => x.Tag.EndsWith(folderName));
 					//update only visible buttons as the may not exist yet (e.g. Phone module not loaded)
-					if (quickbarBtn.Visible)
+					if (quickbarBtn != null && quickbarBtn.Visible)
 					{
 						// Only the first visible button in a group starts a separator, so hidden
 						// buttons never leave an empty group line.
