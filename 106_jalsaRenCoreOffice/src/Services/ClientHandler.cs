@@ -184,7 +184,7 @@ namespace jalsaRen.Core.Office.Services
             if (request.IndexOf("?") > 0)
             {
                 parameterString = request.Substring(request.IndexOf("?") + 1);
-                request = request.Substring(0, request.IndexOf("?"));
+                request = request.Substring(0, request.IndexOf("?")).TrimEnd('/');
             }
 
             // POST body data replaces any query string as the parameters.
