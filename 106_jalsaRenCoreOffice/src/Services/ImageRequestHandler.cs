@@ -29,22 +29,16 @@ namespace jalsaRen.Core.Office.Services
         #region Public Methods
         public byte[] ProcessRequest()
         {
-            // The first check runs without the lock. The check is repeated inside the lock, so two
-            // first requests for one path add it only once.
-            if (_imagesCache.ContainsKey(RequestUri))
-            {
-                return _imagesCache[RequestUri];
-            }
-
+            // The check and the add run inside one lock, so two first requests for one path add it only once.
             lock (_imagesCache)
             {
                 if (!_imagesCache.ContainsKey(RequestUri))
                 {
                     _imagesCache.Add(RequestUri, GetImageData());
                 }
-            }
 
-            return _imagesCache[RequestUri];
+                return _imagesCache[RequestUri];
+            }
         }
         #endregion
 
