@@ -554,7 +554,7 @@ namespace jalsaRen.Core.Administration.AdministrationPage
                     new DbQueryParameter("@Visible", onlyVisible)
                 };
 
-                return SearchItems(new[] { "ItemGUID", AdministrationPageBase.TwoLetterLangCode }, "EnumType = @EnumType AND Visible = @Visible", "EnumValues", sqlParameters);
+                return SearchItems(new[] { "ItemGUID", AdministrationPageBase.TwoLetterLangCode }, "EnumType = @EnumType AND (@Visible = 0 OR Visible = 1)", "EnumValues", sqlParameters);
             }
             catch (Exception exc)
             {
