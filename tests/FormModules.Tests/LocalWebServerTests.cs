@@ -1,0 +1,75 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using jalsaRen.Core;
+using jalsaRen.Core.Office.Services;
+using Xunit;
+
+namespace FormModules.Tests
+{
+    /// <summary>The add-in's loopback web server answers a request with the page that the request names.</summary>
+    public class LocalWebServerTests
+    {
+        private static readonly FormDriver Driver = FormDriver.Shared;
+
+        /// <summary>
+        /// A hub request in the form that the server's comments give ("jalsaRenToday/?..."), on a synchronized
+        /// cache, gets the Today page with its parameters.
+        /// </summary>
+        [Fact]
+        public void HubRequestWithAQueryAfterTheSlashGetsTheTodayPage()
+        {
+            // The cache is synchronized (the double answers for it); its connection string is kept encrypted, with a
+            // key that the source leaves blank (README): a key of the test's for the while.
+            var key = (byte[])typeof(Security).GetField("encryptKey", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            key[0] = 0x12;
+            bool synchronized = ApplicationSettings.Synchronized, created = ApplicationSettings.DatabaseStructureCreated;
+            ApplicationSettings.Synchronized = ApplicationSettings.DatabaseStructureCreated = true;
+            ApplicationSettings.DatabaseConnectionString = "Data Source=cache";
+            try
+            {
+                string response = Get("GET /jalsaRenToday/?P1=PP1 HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+
+                Assert.StartsWith("HTTP/1.1 200 OK", response);
+                Assert.Contains("id=\"hubGrid\"", response);
+                Assert.Contains("grid.ParameterString = 'P1=PP1';", response);
+            }
+            finally
+            {
+                ApplicationSettings.DatabaseConnectionString = "";
+                key[0] = 0;
+                ApplicationSettings.Synchronized = synchronized;
+                ApplicationSettings.DatabaseStructureCreated = created;
+            }
+        }
+
+        /// <summary>Sends the request to a client handler over a loopback connection and reads its whole response.</summary>
+        private static string Get(string request)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                    new ClientHandler(listener.AcceptSocket()).StartProcessing();
+                    NetworkStream stream = client.GetStream();
+                    byte[] bytes = Encoding.ASCII.GetBytes(request);
+                    stream.Write(bytes, 0, bytes.Length);
+                    stream.ReadTimeout = 30000;
+                    using (var reader = new StreamReader(stream, Encoding.UTF8))
+                    {
+                        return reader.ReadToEnd();
+                    }
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+    }
+}
