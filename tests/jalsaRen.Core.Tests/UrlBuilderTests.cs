@@ -13,5 +13,15 @@ namespace jalsaRen.Core.Tests
 
             Assert.Equal("https://crm.example.com/Companies/Index?action=new", builder.Url);
         }
+
+        [Fact]
+        public void ValueWithEqualsSignsSurvivesAnAddedParameter()
+        {
+            var builder = new UrlBuilder("http://crm.example.com/view?token=YWJjZA==&page=1");
+            builder["action"] = "refresh";
+
+            Assert.Equal("YWJjZA==", builder["token"]);
+            Assert.Equal("http://crm.example.com/view?token=YWJjZA==&page=1&action=refresh", builder.Url);
+        }
     }
 }
