@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using jalsaRen.Core;
 using jalsaRen.Core.Administration.AdministrationPage;
 using jalsaRen.Core.Administration.Pages.GlobalSettings;
+using jalsaRen.Core.Data;
 using jalsaRen.Core.Enums;
 using jalsaRen.Core.Extensions;
 using jalsaRen.Core.WebService;
@@ -34,6 +36,23 @@ namespace AdministrationApp.Tests
             item["Value"] = "8";
             Assert.True(store.SaveItem(item));
             Assert.Equal("8", store.GetGlobalSettingsItem("MinimumPasswordLength").GetString("Value"));
+        }
+
+        /// <summary>A DefaultTimeZone value that is no time zone ID known here is listed as stored.</summary>
+        [Fact]
+        public void UnknownDefaultTimeZoneIsListedAsStored()
+        {
+            const string zone = "Unknown Standard Time";
+            var item = new OutlookItem("GlobalSettings")
+            {
+                ["en"] = "Default time zone",
+                ["Name"] = "DefaultTimeZone",
+                ["Type"] = (byte)GlobalSettingsType.ComboBox,
+                ["Value"] = zone,
+                ["AvailableValues"] = new KeyValueSequenceBuilder().ComposeKeyValueSequence(new Dictionary<string, string> { [zone] = zone })
+            };
+
+            Assert.Equal(zone, new GlobalSetting(item, "en").DisplayText);
         }
     }
 }
