@@ -261,7 +261,7 @@ namespace VelreTra.Services
 				// A field with no matching column in the rows is skipped.
 				if (!row.Table.Columns.Contains(columnName))
 					continue;
-				var value = row.Table.Columns.Contains(columnName) ? row[columnName] : null;
+				var value = row[columnName];
 				var fieldType = row.Table.Columns[columnName].DataType;
 				// DBNull is stored as null.
 				marketingListItem.SetFieldValue(field.ColumnName, fieldType, value != DBNull.Value ? value : null);

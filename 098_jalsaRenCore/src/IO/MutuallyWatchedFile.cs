@@ -67,6 +67,8 @@ namespace jalsaRen.Core.IO
 
         private void OnSystemWatcherChangeNotifies(object sender, FileSystemEventArgs e)
         {
+            // Raised on a watcher thread, where an IOException would end the process; a reread
+            // that fails is left to the next notification.
             try
             {
                 OnSystemWatcherNotifies();
@@ -81,13 +83,7 @@ namespace jalsaRen.Core.IO
         /// </summary>
         private void OnSystemWatcherErrorNotifies(object sender, ErrorEventArgs e)
         {
-            try
-            {
-                OnSystemWatcherNotifies();
-            }
-            catch (IOException)
-            {
-            }
+            OnSystemWatcherChangeNotifies(sender, null);
         }
 
         /// <summary>

@@ -345,6 +345,8 @@ namespace jalsaRen.Core.Setup
                 {
                     Logger.LogDebug(string.Format("Waiting for process '{0}'. Arguments: '{1}'", startInfo.FileName, MaskSecrets(startInfo.Arguments)));
 
+                    // Stderr is drained before waiting for exit, so a child that fills the pipe
+                    // buffer keeps running.
                     string errorMessage = process.StartInfo.RedirectStandardError ? process.StandardError.ReadToEnd() : null;
 
                     process.WaitForExit();
@@ -353,14 +355,9 @@ namespace jalsaRen.Core.Setup
 
                     Logger.LogDebug(string.Format("Process exited with code = '{0}'", resultCode));
 
-                    if (process.StartInfo.RedirectStandardError)
+                    if (!string.IsNullOrEmpty(errorMessage))
                     {
-                        // Stderr is drained before waiting for exit, so a child that fills the
-                        // pipe buffer keeps running.
-                        if (!string.IsNullOrEmpty(errorMessage))
-                        {
-                            Logger.LogError(errorMessage);
-                        }
+                        Logger.LogError(errorMessage);
                     }
                 }
             }
