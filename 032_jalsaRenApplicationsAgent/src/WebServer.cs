@@ -78,10 +78,10 @@ namespace jalsaRen.Applications.Agent {
 						}
 						// Only connections whose remote address string matches the loopback
 						// address from settings are kept. Any other client is closed, and Listen
-						// returns.
+						// goes on accepting.
 						if (((IPEndPoint)handleSocket.RemoteEndPoint).Address.ToString()!= ApplicationSettings.LoopbackAddress) {
 							handleSocket.Close();
-							return;
+							continue;
 						}
 						// Add a new ClientHandler thread in the array.
 						// Properly synchronized.

@@ -90,7 +90,7 @@ namespace jalsaRen.Core.Office.Services
                         if (((IPEndPoint)socket.RemoteEndPoint).Address.ToString() != ApplicationSettings.LoopbackAddress)
                         {
                             socket.Close();
-                            return;
+                            continue;
                         }
 
                         var handler = new ClientHandler(socket);
