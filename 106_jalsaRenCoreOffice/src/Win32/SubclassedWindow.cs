@@ -32,13 +32,16 @@ namespace jalsaRen.Core.Office.Win32
 		}
 
 		/// <summary>
-		/// Destroy can fire both from here and from WM_DESTROY. The timer keeps ticking after it
-		/// fires, so Destroy subscribers may be called more than once.
+		/// Destroy can fire both from here and from WM_DESTROY. The timer stops once it fires,
+		/// so polling raises Destroy at most once per assigned handle.
 		/// </summary>
 		void queryUnloadTimer_Tick(object sender, EventArgs e)
 		{
 			if (QueryUnload())
+			{
+				_queryUnloadTimer.Stop();
 				OnDestroy();
+			}
 		}
 
 		protected override void OnHandleChange()
