@@ -717,7 +717,7 @@ namespace jalsaRen.Core.Office.Wrappers
         {
             get
             {
-                return this.shouldUpdateWindow = false;
+                return this.shouldUpdateWindow;
             }
         }
 
