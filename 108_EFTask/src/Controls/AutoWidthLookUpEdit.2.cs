@@ -106,7 +106,7 @@ namespace EFTask.Controls
     {
         private const int TEXT_RIGHT_OFFSET = 3;
 
-        private AutoWidthLookUpEditViewInfo(RepositoryItem item)
+        public AutoWidthLookUpEditViewInfo(RepositoryItem item)
             : base(item)
         {
         }
