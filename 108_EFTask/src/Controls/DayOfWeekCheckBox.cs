@@ -66,25 +66,25 @@ namespace EFTask.Controls
 				switch (m_dayOfWeek)
 				{
 					case DayOfWeek.Monday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Monday) + DayOfWeek.Monday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Monday);
 						break;
 					case DayOfWeek.Tuesday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Tuesday) + DayOfWeek.Tuesday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Tuesday);
 						break;
 					case DayOfWeek.Wednesday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Wednesday) + DayOfWeek.Wednesday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Wednesday);
 						break;
 					case DayOfWeek.Thursday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Thursday) + DayOfWeek.Thursday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Thursday);
 						break;
 					case DayOfWeek.Friday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Friday) + DayOfWeek.Friday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Friday);
 						break;
 					case DayOfWeek.Saturday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Saturday) + DayOfWeek.Saturday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Saturday);
 						break;
 					case DayOfWeek.Sunday:
-						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Sunday) + DayOfWeek.Sunday.ToString();
+						Properties.DisplayValueUnchecked = Translator.GetText(StringTable.Sunday);
 						break;
 				}
 			}
