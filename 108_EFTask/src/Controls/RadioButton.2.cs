@@ -52,7 +52,7 @@ namespace EFTask.Controls
                 : base()
             {
                 // Set the style
-                this.CheckStyle = (CheckStyles)~0;
+                this.CheckStyle = CheckStyles.Radio;
             }
 
             public new void SetOwnerEdit(BaseEdit edit)
