@@ -301,7 +301,7 @@ namespace EFTask.Dialogs
             {
                 case RecurrenceType.Daily:
                     // Example: interval 2 with 5 occurrences adds 10 days.
-                    endDate = DateTime.Now.AddDays(spnDaysInterval.Value * occurences);
+                    endDate = startDate.AddDays(spnDaysInterval.Value * occurences);
                     break;
 
                 case RecurrenceType.Weekly:
@@ -330,9 +330,9 @@ namespace EFTask.Dialogs
 
                             endDate = endDate.AddDays(1);
                             // If the new day falls in a week that is not a multiple of the
-                            // interval from the start week, it jumps ahead by whole intervals to
-                            // the start of that work week.
-                            for (; (endDate.GetWeekNumber() - startWeekNumber) % interval != 0; endDate = endDate.AddDays(interval * 7).GetWorkWeekStart())
+                            // interval from the start week, it moves ahead a day at a time to the
+                            // first day of the next such week, as CalculateOccurrences counts.
+                            for (; (endDate.GetWeekNumber() - startWeekNumber) % interval != 0; endDate = endDate.AddDays(1))
                             {
                                 //get date week from iterator
                             }
@@ -413,8 +413,8 @@ namespace EFTask.Dialogs
             {
                 case RecurrenceType.Daily:
                     var daysInterval = endDate - startDate;
-                    // Example: 1 March to 11 March gives 10.
-                    occurences = Convert.ToInt32(daysInterval.TotalDays);
+                    // Example: 1 March to 11 March every 2 days gives 5.
+                    occurences = Convert.ToInt32(daysInterval.TotalDays) / Math.Max(spnDaysInterval.Value, 1);
                     break;
                 case RecurrenceType.Weekly:
                     RecurrenceDaysOfWeek currentDays = (RecurrenceDaysOfWeek)GetDayOfWeekMask();
