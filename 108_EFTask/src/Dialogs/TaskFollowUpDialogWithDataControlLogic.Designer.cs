@@ -292,10 +292,18 @@ namespace EFTask.Dialogs
                 {
                     var taskItem = BusinessObjectsFactory.Create(itemIdentificator.ItemGuid, "Tasks", this.itemStore);
                     taskItem.LoadFromDatabaseAndInitialize();
-                    this.SaveControl(this, taskItem);
+                    if (!this.SaveControl(this, taskItem))
+                    {
+                        saved = false;
+                        return;
+                    }
 
                     var statusChanged = false;
-                    this.OnAfterSaveControls(taskItem, out statusChanged);
+                    if (!this.OnAfterSaveControls(taskItem, out statusChanged))
+                    {
+                        saved = false;
+                        return;
+                    }
                     this.SaveItemToDatabase(taskItem, ref statusChanged);
 
                     if (statusChanged)
