@@ -190,7 +190,10 @@ namespace EFTask.Layout
 					return;
 				}
 
-				ParentItemDetailForm.SaveItem(false, true, true);
+				if (!ParentItemDetailForm.SaveItem(false, true, true))
+				{
+					return;
+				}
 			}
 
 			// Write a pending pattern first so the database function computes the next occurrence
@@ -361,7 +364,10 @@ namespace EFTask.Layout
 
 			if (DataItem.GetBoolean("Complete", false).Value)
 			{
-				DataItem.SetDateTime("CompletedDate", DateTime.Now);
+				if (DataItem.GetDateTime("CompletedDate") == null)
+				{
+					DataItem.SetDateTime("CompletedDate", DateTime.Now);
+				}
 			}
 			else if (!IsNewItem)
 			{
