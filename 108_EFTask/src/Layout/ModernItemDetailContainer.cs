@@ -37,7 +37,7 @@ namespace EFTask.Layout
 
         private OpenInOutlookMenuItemDescriptor<TaskItem> openInOutlookMenuItem;
 
-        private HeaderButtonDescriptor markCompleteHeaderButtonDescriptor;
+        private ToggleHeaderButtonDescriptor markCompleteHeaderButtonDescriptor;
         private ToggleHeaderButtonDescriptor recurrenceHeaderButtonDescriptor;
         private HeaderButtonDescriptor skipOccurrenceHeaderButtonDescriptor;
 
