@@ -86,7 +86,7 @@ namespace jalsaRen.Core.Modules
                 return modulesByModuleName[moduleName];
             }
 
-            lock (modulesByModuleName)
+            lock (modulesByFolder)
             {
                 if (!modulesByModuleName.ContainsKey(moduleName))
                 {
