@@ -252,8 +252,12 @@ namespace jalsaRen.Core.WSDataInterface
         {
             List<OutlookItem> _returnItems = new List<OutlookItem>();
             int i = 0;
-            // The Models folder must be searched on this same instance before Flows. Until then
-            // _modelIDs is null and the indexing below throws.
+            // When the Models folder has not been searched on this instance yet, the model ids
+            // are filled here first.
+            if (_modelIDs == null)
+            {
+                GetWFModels();
+            }
             foreach (WFModel model in descriptor.WFModels)
             {
                 foreach (Flow flow in model.Flows)
@@ -271,7 +275,7 @@ namespace jalsaRen.Core.WSDataInterface
                     // Flows without a parent status get no ParentStatusGUID field at all.
                     if (!String.IsNullOrEmpty(flow.ParentStatusGUID))
                     {
-                        item.AddField("ParentStatusGUID", typeof(Guid), flow.ParentStatusGUID);
+                        item.AddField("ParentStatusGUID", typeof(Guid), new Guid(flow.ParentStatusGUID));
                     }
                     item.AddField("Roundtrip", typeof(Boolean), flow.Roundtrip);
                     // i counts models, not flows. All flows of one model share _modelIDs[i].
