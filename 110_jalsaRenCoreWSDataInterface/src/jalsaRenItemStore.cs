@@ -753,6 +753,8 @@ namespace jalsaRen.Core.WSDataInterface
                 fileStream.CopyTo(csDecrypt);
             }
 
+            csDecrypt.Dispose();
+            memoryStream = new MemoryStream(memoryStream.ToArray());
             memoryStream.Position = 0;
             return memoryStream;
         }
