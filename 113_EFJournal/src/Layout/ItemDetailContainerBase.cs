@@ -204,6 +204,7 @@ namespace EFJournal.Layout
 						if (helper.ExistsConvertedItem("Journal", itemId, ItemStore.UserGuid))
 						{
 							MessageBoxHelper.Warn(this, this.GetResourceString("JournalForCalendarAlreadyExists"));
+							e.Cancel = true;
 							return;
 						}
 					}
