@@ -173,17 +173,17 @@ namespace FormsCommon
 					// year end but keeps its earlier start.
 					if (vacationEnd > yearEnd)
 					{ // vacation crosses the year 
-						// The end is moved to 1 January of the next year; since the loop includes
-						// vacationEnd, that day is counted too unless it falls on a weekend.
-						vacationEnd = yearStartNext;
+						// The end is moved to 31 December of the year, keeping its time of day;
+						// the loop includes vacationEnd, so that day is the last one counted.
+						vacationEnd = yearEnd.Add(vacationEnd.TimeOfDay);
 					}
 					else if (vacationStart < yearStart)
 					{
 						vacationStart = yearStart;
 					}
 					period = vacationEnd.Subtract(vacationStart);
-					// A vacation whose end is less than a whole day after its start adds nothing.
-					if (period.Days <= 0)
+					// A vacation whose end lies a whole day or more before its start adds nothing.
+					if (period.Days < 0)
 					{
 						continue;
 					}
