@@ -202,6 +202,7 @@ namespace ModulesPage {
         /// then focus returns to the first module.
         /// </summary>
         private void gridView1_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e) {
+            if (this.gridView1.GetFocusedRowCellValue("ItemID") == null) { this.modulesDataSet.ModulePermissions.Clear(); return; }
             LoadModules(this.gridView1.GetFocusedRowCellValue("ItemID").ToString());
             this.AdministrationInterface.ApplicationCaption = String.Format("{0} - Module permissions ({1})",
                 AdministrationPage.AdministrationPage.APPLICATION_TITLE, this.gridView1.GetFocusedRowCellValue("GroupName"));
