@@ -77,6 +77,7 @@ namespace UsersPage
             {
                 if (e.KeyChar == '.')
                 {
+                    e.Handled = true;
                     return;
                 }
 
@@ -142,7 +143,7 @@ namespace UsersPage
 
         public void Save()
         {
-            if (this.Items.Count > 0)
+            if (this.Items.Count > 0 && this.SelectedIndex >= 0)
             {
                 // ItemValue is stored, which is the same field Load compares against, so the
                 // selection survives a save and reload.
@@ -189,7 +190,10 @@ namespace UsersPage
                     }
                 }
 
-                this.SelectedIndex = selectedValue;
+                if (this.Items.Count > 0)
+                {
+                    this.SelectedIndex = selectedValue;
+                }
             }
             catch (Exception ex)
             {
