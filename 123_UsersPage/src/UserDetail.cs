@@ -293,7 +293,7 @@ namespace UsersPage
                     // to active.
                     _wasEnabled = chkActive.Checked;
 
-                    if (UserItem["Server_PhoneListAlgorithmEnd"] != null)
+                    if (UserItem["Server_PhoneListAlgorithmEnd"] is DateTime)
                     {
                         // The stored value is the last day of the previous run, so the next start
                         // shown is one day later. A stored day 9 displays as day 10.
@@ -382,7 +382,7 @@ namespace UsersPage
                             // Additional-field editors built for a new user got a null UserItem in
                             // CreateAdditionalFields. They must be pointed at the just-created
                             // item before Save, or their values would have nowhere to go.
-                            if (add.UserItem == null)
+                            if (isNew)
                             {
                                 add.UserItem = UserItem;
                             }
@@ -431,7 +431,16 @@ namespace UsersPage
                     UserItem.AddField("Server_PhoneListAlgorithmEnd", typeof(DateTime), DBNull.Value);
                 }
 
-                connection.SaveItem(UserItem);
+                try
+                {
+                    connection.SaveItem(UserItem);
+                }
+                catch
+                {
+                    // A new item that never reached the server is dropped, so the next OK starts over.
+                    if (isNew) UserItem = null;
+                    throw;
+                }
 
                 // pokud se jedna o dalsiho uzivatele, provedeme kompletace voleb vztahu
                 // nejdrive proberem vztah na skupiny
