@@ -312,6 +312,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
                 return;
             }
             Xml.Actions.Action newAction = form.DataStore.Action;
+            this.customActions ??= new CustomActions { EventList = new[] { new Event { Type = this.EventTypeInternal } } };
             foreach (Event ev in this.customActions.EventList)
             {
                 if (ev.Type == this.EventTypeInternal)

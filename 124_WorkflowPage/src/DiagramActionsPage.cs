@@ -239,6 +239,12 @@ namespace WorkflowPage
                 // Arrays are rebuilt through an ArrayList because Event.ActionList is a fixed-size
                 // array. The list box item is added in the same step so the UI and the model stay
                 // in step.
+                if (_customActions == null)
+                {
+                    _customActions = new CustomActions();
+                    _customActions.EventList = new Event[] { new Event() };
+                    _customActions.EventList[0].Type = EventTypeInternal;
+                }
                 foreach (Event ev in _customActions.EventList)
                 {
                     if (ev.Type == EventTypeInternal)
