@@ -208,7 +208,11 @@ namespace WorkflowPage
                 if (lstInitial.SelectedItems.Count > 0)
                 {
                     if (MessageBox.Show(String.Format("Are you sure that you want to delete state {0} and all it's related flows?", lstInitial.SelectedItems[0].Text), "jalsaRen Administration", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                    {
+                        _activeDiagram.NotifyReload();
+                        ReloadDiagramData();
                         return;
+                    }
 
                     // The "<initial>" row has no Tag, so sItem is null when that row is chosen.
                     OutlookItem sItem = lstInitial.SelectedItems[0].Tag as OutlookItem;
