@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using jalsaRen.Core.DataInterface;
 
@@ -197,21 +198,21 @@ namespace WorkflowPage
 				}
 				cmbStates.Properties.Items.Add("<initial>");
 
-				// SortedList throws on a duplicate key, so two states with the same display text
-				// make Load fail.
-				SortedList values = new SortedList();
+				// States are sorted by display text; several states may share the same text.
+				List<StatesComboItem> values = new List<StatesComboItem>();
 				foreach (OutlookItem item in items)
 				{
 					curComboBoxItem = new StatesComboItem(item);
-					values.Add(curComboBoxItem.ToString(), curComboBoxItem);
+					values.Add(curComboBoxItem);
 				}
+				values.Sort(CompareByText);
 
-				foreach (DictionaryEntry entry in values)
+				foreach (StatesComboItem value in values)
 				{
-					cmbStates.Properties.Items.Add(entry.Value);
-					if (((StatesComboItem)entry.Value).Item == selItem)
+					cmbStates.Properties.Items.Add(value);
+					if (value.Item == selItem)
 					{
-						cmbStates.SelectedItem = (StatesComboItem)entry.Value;
+						cmbStates.SelectedItem = value;
 					}
 				}
 			}
@@ -237,6 +238,11 @@ namespace WorkflowPage
 		}
 
 		#endregion
+
+		private static int CompareByText(StatesComboItem a, StatesComboItem b)
+		{
+			return Comparer.Default.Compare(a.ToString(), b.ToString());
+		}
 
 		private void SaveParentState()
 		{
@@ -387,7 +393,7 @@ namespace WorkflowPage
 			else
 			{
 				items = diagram.StateItems;
-				SortedList values = new SortedList();
+				List<StatesComboItem> values = new List<StatesComboItem>();
 
 				foreach (OutlookItem item in items)
 				{
@@ -396,16 +402,17 @@ namespace WorkflowPage
 					if (item != parentItem)
 					{
 						curComboBoxItem = new StatesComboItem(item);
-						values.Add(curComboBoxItem.ToString(), curComboBoxItem);
+						values.Add(curComboBoxItem);
 					}
 				}
+				values.Sort(CompareByText);
 
-				foreach (DictionaryEntry entry in values)
+				foreach (StatesComboItem value in values)
 				{
-					cmbExistingState.Properties.Items.Add(entry.Value);
-					if (((StatesComboItem)entry.Value).Item == selItem)
+					cmbExistingState.Properties.Items.Add(value);
+					if (value.Item == selItem)
 					{
-						cmbExistingState.SelectedItem = (StatesComboItem)entry.Value;
+						cmbExistingState.SelectedItem = value;
 					}
 				}
 			}
