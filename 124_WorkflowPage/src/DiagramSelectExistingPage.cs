@@ -119,9 +119,9 @@ namespace WorkflowPage
 					break;
 			}
 
-			// This falls back to the first state when nothing was preselected; if the list is
-			// empty, setting index 0 goes out of range.
-			if(cmbStates.SelectedIndex < 0) cmbStates.SelectedIndex = 0;
+			// This falls back to the first state when nothing was preselected; an empty list is
+			// left with no selection.
+			if(cmbStates.SelectedIndex < 0 && cmbStates.Properties.Items.Count > 0) cmbStates.SelectedIndex = 0;
 
 			loading = false;
 		}
