@@ -372,9 +372,11 @@ namespace WorkflowPage
                     break;
                 case "Create":
                     CreateWorkflow();
+                    this.gridView1.RefreshData();
                     break;
                 case "Delete":
                     DeleteWorkflow();
+                    this.gridView1.RefreshData();
                     break;
                 default:
                     break;
