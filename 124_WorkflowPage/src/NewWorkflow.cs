@@ -124,7 +124,12 @@ namespace WorkflowPage {
       enumType["EnumName"] = name;
       enumType["ItemVersion"] = 1;
       enumType.ParentID = "EnumTypes";
-      Connection.SaveItem(enumType);
+      if (!Connection.SaveItem(enumType)) {
+        MessageBox.Show("Enumeration could not be saved. This item cannot be saved",
+          AdministrationPage.AdministrationPage.APPLICATION_TITLE,
+          MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        return;
+      }
 
       // create model
       OutlookItem model;
@@ -173,6 +178,7 @@ namespace WorkflowPage {
         } else if (cboModule.SelectedItem.ToString() == "Documents") {
           LoadTypeCombo(DOCUMENT_TYPE_ENUM_NAME);
         } else {
+          cboType.Text = string.Empty;
           cboType.Properties.Items.Clear();
         }
       } finally {
