@@ -119,7 +119,7 @@ namespace WorkflowPage
 		/// <summary>
 		/// The year must start with 1, 2 or 3; month and day may omit the leading zero.
 		/// </summary>
-		private const string dateMask = "^([123][0-9]{3})-(0?[1-9]|1[012])-([012]?0[1-9]|[123]0|31)$";
+		private const string dateMask = "^([123][0-9]{3})-(0?[1-9]|1[012])-(0?[1-9]|[12][0-9]|3[01])$";
         private readonly string SQL_COMMAND = ActionsInterface.SqlCommandPrefix;
 
 		#region Constructors and destructors
