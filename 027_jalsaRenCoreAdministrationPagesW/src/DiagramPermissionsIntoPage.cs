@@ -108,6 +108,8 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			if (base.DataStore.ToStateGroups == null || reloadItems)
 			{
 				ClearChecked();
+				groupsToAdd.Clear();
+				groupsToRemove.Clear();
 				groupsToPrevious.Clear();
 				queried = true;
 				FlowItem flowItem = base.DataStore.FlowItem;
@@ -260,7 +262,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 
 		private void gridView1_CellValueChanged(object sender, CellValueChangedEventArgs e)
 		{
-			if (e.Column.FieldName == "Checked")
+			if (e.Column.FieldName == "Checked" && e.RowHandle != DevExpress.XtraGrid.GridControl.AutoFilterRowHandle)
 			{
 				if ((bool)e.Value)
 				{

@@ -117,6 +117,8 @@ namespace WorkflowPage
 			if (!DataStore.ContainsKey("ToStateGroups") || reloadItems)
 			{
 				ClearChecked();
+				groupsToAdd.Clear();
+				groupsToRemove.Clear();
 				groupsToPrevious.Clear();
 				queried = true;
 				OutlookItem flowItem = (OutlookItem)DataStore["FlowItem"];
@@ -251,7 +253,7 @@ namespace WorkflowPage
 
         private void gridView1_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
-            if (e.Column.FieldName == "Checked")
+            if (e.Column.FieldName == "Checked" && e.RowHandle != DevExpress.XtraGrid.GridControl.AutoFilterRowHandle)
             {
                 if ((bool)e.Value)
                 {
