@@ -283,6 +283,30 @@ namespace AdministrationApp.Tests
             Assert.DoesNotContain("Phone", text.Substring(text.IndexOf(after)));
         }
 
+        /// <summary>
+        /// A group ticked on the flow wizard's Permissions page, the flow then changed on an earlier page (which drops the
+        /// stored groups), is not stored to be given to the new flow.
+        /// </summary>
+        [Fact]
+        public void GroupTickedForAnotherFlowIsNotStoredForTheNewOne()
+        {
+            var groups = window.Ui(() =>
+            {
+                var page = new DiagramPermissionsIntoPage { Connection = store, DataStore = new DataStore { FlowItem = new FlowItem(null, new StateItem(Guid.Empty), Guid.Empty) } };
+                page.Initialize();
+                page.Load();
+                var grid = (ColumnView)Field<GridControl>(page, "grdGroups").MainView;
+                grid.SetRowCellValue(grid.LocateByValue("GroupName", "Everyone"), "Checked", true);
+                page.Save();
+                page.DataStore.ToStateGroups = null;
+                page.DataStore.FlowItem = new FlowItem(null, new StateItem(Guid.Empty), Guid.Empty);
+                page.Load();
+                page.Save();
+                return page.DataStore.ToStateGroups;
+            });
+            Assert.Empty(groups);
+        }
+
         /// <summary>A Create relation action whose stored module is not among the page's modules (none listed here) opens with no module selected and its name shown.</summary>
         [Fact]
         public void CreateRelationActionOfAnUnlistedModuleLoads()
