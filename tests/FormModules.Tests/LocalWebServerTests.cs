@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using jalsaRen.Core;
 using jalsaRen.Core.Office.Services;
 using Xunit;
@@ -42,6 +43,63 @@ namespace FormModules.Tests
                 key[0] = 0;
                 ApplicationSettings.Synchronized = synchronized;
                 ApplicationSettings.DatabaseStructureCreated = created;
+            }
+        }
+
+        /// <summary>
+        /// A connection from another local address (127.0.0.2, not the loopback text "127.0.0.1") is closed unanswered,
+        /// and the server goes on answering the next request.
+        /// </summary>
+        [Fact]
+        public void ServerStillAnswersAfterRefusingAConnection()
+        {
+            int port = ApplicationSettings.WebServerPort;
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            ApplicationSettings.WebServerPort = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var stop = new ManualResetEvent(false);
+            var server = new Thread(new WebServer(stop).Listen);
+            server.Start();
+            try
+            {
+                Assert.Equal("", Send(IPAddress.Parse("127.0.0.2"), ""));
+                Assert.StartsWith("HTTP/1.1 201", Send(IPAddress.Loopback, "GET / HTTP/1.1\r\n\r\n"));
+            }
+            finally
+            {
+                stop.Set();
+                server.Join();
+                ApplicationSettings.WebServerPort = port;
+            }
+        }
+
+        /// <summary>Connects from the given address to the web server, sends the request and reads the whole response.</summary>
+        private static string Send(IPAddress from, string request)
+        {
+            for (int tries = 1; ; tries++)
+            {
+                using (var client = new TcpClient(new IPEndPoint(from, 0)))
+                {
+                    try
+                    {
+                        client.Connect(IPAddress.Loopback, ApplicationSettings.WebServerPort);
+                    }
+                    catch (SocketException) when (tries < 50)
+                    {
+                        // The server binds its port on its own thread, maybe after the first tries.
+                        Thread.Sleep(100);
+                        continue;
+                    }
+                    NetworkStream stream = client.GetStream();
+                    byte[] bytes = Encoding.ASCII.GetBytes(request);
+                    stream.Write(bytes, 0, bytes.Length);
+                    stream.ReadTimeout = 10000;
+                    using (var reader = new StreamReader(stream, Encoding.UTF8))
+                    {
+                        return reader.ReadToEnd();
+                    }
+                }
             }
         }
 
