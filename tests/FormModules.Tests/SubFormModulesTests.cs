@@ -76,6 +76,44 @@ namespace FormModules.Tests
         }
 
         /// <summary>
+        /// A task's pattern on Sundays and Mondays every two weeks that ends after three occurrences: the recurrence dialog
+        /// skips the weeks in between and shows the third occurrence's date as the end date.
+        /// </summary>
+        [Fact]
+        public void RecurrenceDialogShowsTheEndDateOfAPatternEveryTwoWeeksEndingAfterOccurrences()
+        {
+            // From Monday 4 March 2030, with weeks from Sunday to Saturday: 17 and 18 March, then 31 March.
+            var dialog = Driver.Ui(() => new RecurrenceDialog(Driver.Store, Guid.NewGuid(), null, new DateTime(2030, 3, 4)));
+            try
+            {
+                Driver.Ui(() =>
+                {
+                    foreach (var day in new[] { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" })
+                    {
+                        FormDriver.Field<DevExpress.XtraEditors.CheckEdit>(dialog, "chb" + day).Checked = day == "Sunday" || day == "Monday";
+                    }
+
+                    FormDriver.Field<DevExpress.XtraEditors.SpinEdit>(dialog, "spnOcurrences").EditValue = 3;
+                    FormDriver.Field<DevExpress.XtraEditors.CheckEdit>(dialog, "chbEndAfter").Checked = true;
+                });
+                // Off the forms' thread, so that a calculation that does not end fails this test only.
+                var endDate = System.Threading.Tasks.Task.Run(() =>
+                {
+                    System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                    FormDriver.Field<DevExpress.XtraEditors.SpinEdit>(dialog, "spnWeeksInterval").EditValue = 2;
+                    return FormDriver.Field<DevExpress.XtraEditors.DateEdit>(dialog, "dtePatternEndDate").DateTime;
+                });
+
+                Assert.True(endDate.Wait(TimeSpan.FromSeconds(30)), "The end date calculation did not end.");
+                Assert.Equal(new DateTime(2030, 3, 31), endDate.Result);
+            }
+            finally
+            {
+                Driver.Ui(dialog.Dispose);
+            }
+        }
+
+        /// <summary>
         /// A calendar record (its module has no form) opens in Outlook's own window: the form manager finds the
         /// appointment that the record is kept in and displays it.
         /// </summary>
