@@ -49,15 +49,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 			}
 
 			copyItemRelationInfoList.Add(new CopyItemRelationInfo(permissionsManager.UserGuid, "Users", "GENERAL", false));
-			// A mail sent by the current user to no To recipient gives no contact and no company.
-			OutlookItem contactPerson = null, company = null;
-			if (contactPersonAddressItem != null)
-			{
-				contactPerson = GetContactPerson(contactPersonAddressItem);
-				ProcessContactPerson(contactPersonAddressItem, contactPerson, copyInfoList, copyItemRelationInfoList);
-				company = GetCompany(contactPersonAddressItem, contactPerson);
-				ProcessCompany(contactPersonAddressItem, company, copyInfoList, copyItemRelationInfoList);
-			}
+			ProcessContactPersonAndCompany(contactPersonAddressItem, copyInfoList, copyItemRelationInfoList, out var contactPerson, out var company);
 			// Phone and address are copied only from records that already exist; a new name from
 			// the e-mail adds no contact information.
 			ProcessContactInformation(contactPerson, company, copyInfoList);

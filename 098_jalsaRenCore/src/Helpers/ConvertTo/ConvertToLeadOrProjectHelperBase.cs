@@ -86,6 +86,25 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 		}
 
 		/// <summary>
+		/// Finds the contact person and the company of the address and adds what they give; a mail
+		/// sent by the current user to no To recipient (no address) gives neither.
+		/// </summary>
+		protected void ProcessContactPersonAndCompany(AddressItem addressItem, List<CopyItemInfo> copyItemInfo, List<CopyItemRelationInfo> relations, out OutlookItem contactPerson, out OutlookItem company)
+		{
+			contactPerson = null;
+			company = null;
+			if (addressItem == null)
+			{
+				return;
+			}
+
+			contactPerson = GetContactPerson(addressItem);
+			ProcessContactPerson(addressItem, contactPerson, copyItemInfo, relations);
+			company = GetCompany(addressItem, contactPerson);
+			ProcessCompany(addressItem, company, copyItemInfo, relations);
+		}
+
+		/// <summary>
 		/// A company related to the contact wins over one found by the e-mail address.
 		/// </summary>
 		protected OutlookItem GetCompany(AddressItem addressItem, OutlookItem contactPerson)

@@ -39,15 +39,7 @@ namespace jalsaRen.Core.Helpers.ConvertTo
 				copyInfoList.Add(new CopyItemInfo("ProjectOriginEn", (System.Guid?)enumValueItem.ItemGuid));
 			}
 
-			// A mail sent by the current user to no To recipient gives no contact and no company.
-			OutlookItem contactPerson = null, company = null;
-			if (contactPersonAddressItem != null)
-			{
-				contactPerson = GetContactPerson(contactPersonAddressItem);
-				ProcessContactPerson(contactPersonAddressItem, contactPerson, copyInfoList, copyItemRelationInfoList);
-				company = GetCompany(contactPersonAddressItem, contactPerson);
-				ProcessCompany(contactPersonAddressItem, company, copyInfoList, copyItemRelationInfoList);
-			}
+			ProcessContactPersonAndCompany(contactPersonAddressItem, copyInfoList, copyItemRelationInfoList, out var contactPerson, out var company);
 			if (mailGuid.HasValue)
 			{
 				ProcessRelations(mailGuid.Value, contactPerson?.ItemGuid, company?.ItemGuid, copyItemRelationInfoList);
