@@ -91,14 +91,7 @@ namespace FormModules.Tests
                         Thread.Sleep(100);
                         continue;
                     }
-                    NetworkStream stream = client.GetStream();
-                    byte[] bytes = Encoding.ASCII.GetBytes(request);
-                    stream.Write(bytes, 0, bytes.Length);
-                    stream.ReadTimeout = 10000;
-                    using (var reader = new StreamReader(stream, Encoding.UTF8))
-                    {
-                        return reader.ReadToEnd();
-                    }
+                    return Exchange(client, request);
                 }
             }
         }
@@ -114,19 +107,25 @@ namespace FormModules.Tests
                 {
                     client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
                     new ClientHandler(listener.AcceptSocket()).StartProcessing();
-                    NetworkStream stream = client.GetStream();
-                    byte[] bytes = Encoding.ASCII.GetBytes(request);
-                    stream.Write(bytes, 0, bytes.Length);
-                    stream.ReadTimeout = 30000;
-                    using (var reader = new StreamReader(stream, Encoding.UTF8))
-                    {
-                        return reader.ReadToEnd();
-                    }
+                    return Exchange(client, request);
                 }
             }
             finally
             {
                 listener.Stop();
+            }
+        }
+
+        /// <summary>Sends the request over the connected client and reads the whole response.</summary>
+        private static string Exchange(TcpClient client, string request)
+        {
+            NetworkStream stream = client.GetStream();
+            byte[] bytes = Encoding.ASCII.GetBytes(request);
+            stream.Write(bytes, 0, bytes.Length);
+            stream.ReadTimeout = 30000;
+            using (var reader = new StreamReader(stream, Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
             }
         }
     }
