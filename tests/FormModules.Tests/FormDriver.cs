@@ -66,6 +66,13 @@ namespace FormModules.Tests
         /// <summary>The rows the SQL Server cache would hold: given a store call's name and arguments, an answer, or null for the
         /// double's own. A test sets it and sets it back to null.</summary>
         public static Func<string, object[], object> Cache { get; set; }
+        private static int storeCalls;
+
+        /// <summary>
+        /// Waits up to 30 s until no store call is under way. A grid's reload still asking the server on a pool thread when the
+        /// run ends keeps Mono's unload of the tests' domain waiting for good: a test whose forms reload as they close lets them finish.
+        /// </summary>
+        public static void WaitForStoreCalls() => SpinWait.SpinUntil(() => Volatile.Read(ref storeCalls) == 0, 30000);
 
         private FormDriver()
         {
@@ -281,6 +288,19 @@ namespace FormModules.Tests
             }
 
             public override IMessage Invoke(IMessage msg)
+            {
+                Interlocked.Increment(ref storeCalls);
+                try
+                {
+                    return Answer(msg);
+                }
+                finally
+                {
+                    Interlocked.Decrement(ref storeCalls);
+                }
+            }
+
+            private IMessage Answer(IMessage msg)
             {
                 if (msg is IConstructionCallMessage construction)
                 {

@@ -104,6 +104,7 @@ namespace FormModules.Tests
                 ApplicationSettings.DatabaseConnectionString = "";
                 key[0] = 0;
                 Driver.Ui(() => { Application.OpenForms.OfType<jalsaRenBrowseDialog>().ToList().ForEach(d => d.Close()); shown?.Close(); form?.Close(); });
+                FormDriver.WaitForStoreCalls();
             }
         }
 
