@@ -94,9 +94,10 @@ namespace FormModules.Tests
                 return new DataSet { Tables = { assignments } };
             };
             IDataItemDetailForm form = Driver.Open("Projects", id);
+            EFTeamForm wizard = null;
             try
             {
-                EFTeamForm wizard = OpenWizard(form);
+                wizard = OpenWizard(form);
                 var grid = Driver.Ui(() => FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid"));
                 var users = Driver.Ui(() => (DataTable)grid.DataSource);
                 foreach (Guid user in new[] { busy, idle })
@@ -119,10 +120,11 @@ namespace FormModules.Tests
                     return FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepReviewControl>().Single(), "jalsaRenDataGrid").DataSource;
                 });
                 Assert.Equal(new[] { "admin", "Busy Teammate" }, ((System.Collections.Generic.IEnumerable<Team.TeamMember2>)review).Select(member => member.UserName).OrderBy(name => name));
-                Driver.Ui(wizard.Close);
             }
             finally
             {
+                // Also when an assert failed: a wizard left open keeps its modal loop on the forms' thread, and the run never ends.
+                if (wizard != null) Driver.Ui(wizard.Close);
                 FormDriver.Cache = null;
                 Driver.Ui(form.Close);
             }
