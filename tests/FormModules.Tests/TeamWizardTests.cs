@@ -28,9 +28,10 @@ namespace FormModules.Tests
             Guid id = Driver.SaveRecord("Projects", ("FileAs", "Team project"), ("ProjectName", "Team project"));
             Guid manager = Driver.SaveRecord("Groups", ("FileAs", "Project manager"), ("GroupName", "Project manager"), ("IsRole", true), ("IsPM", true));
             IDataItemDetailForm form = Driver.Open("Projects", id);
+            EFTeamForm wizard = null;
             try
             {
-                EFTeamForm wizard = OpenWizard(form);
+                wizard = OpenWizard(form);
                 Driver.Ui(() =>
                 {
                     var users = (DataTable)FormDriver.Field<DevExpress.XtraGrid.GridControl>(wizard.Controls.OfType<TeamCreateStepSelectUsersControl>().Single(), "jalsaRenDataGrid").DataSource;
@@ -48,6 +49,8 @@ namespace FormModules.Tests
             }
             finally
             {
+                // Finish closes the wizard; a step that threw before it left the modal wizard open (see the test below).
+                Driver.Ui(() => { if (wizard?.Visible == true) wizard.Close(); });
                 Driver.Ui(form.Close);
             }
 
