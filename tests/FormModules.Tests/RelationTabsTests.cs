@@ -10,7 +10,7 @@ using Xunit;
 
 namespace FormModules.Tests
 {
-    /// <summary>The relation tabs of item forms (issue 53), opened through the form manager.</summary>
+    /// <summary>The relation tabs of item forms, opened through the form manager.</summary>
     public class RelationTabsTests
     {
         private static readonly FormDriver Driver = FormDriver.Shared;
