@@ -11,7 +11,7 @@ using Xunit;
 
 namespace FormModules.Tests
 {
-    /// <summary>The price totals of a cart form (097): typed by hand while the cart holds no goods.</summary>
+    /// <summary>The price totals of a cart form (ZalteVel): typed by hand while the cart holds no goods.</summary>
     public class CartPriceTotalsTests
     {
         private static readonly FormDriver Driver = FormDriver.Shared;

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace FormModules.Tests
 {
-    /// <summary>The Individual discounts tab of a goods form (087's price list).</summary>
+    /// <summary>The Individual discounts tab of a goods form (SoldaTia's price list).</summary>
     public class IndividualDiscountTabTests
     {
         private static readonly FormDriver Driver = FormDriver.Shared;

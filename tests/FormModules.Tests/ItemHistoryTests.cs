@@ -11,7 +11,7 @@ using Xunit;
 namespace FormModules.Tests
 {
     /// <summary>
-    /// An item form's History view: its grid (051's ItemHistory table definition) lists the item's history that
+    /// An item form's History view: its grid (jalsaRen.Core.GUI's ItemHistory table definition) lists the item's history that
     /// the server recorded from its saves.
     /// </summary>
     public class ItemHistoryTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace jalsaRen.Core.GUI.Common.Tests
 {
     /// <summary>
-    /// 083's dialogs open under Xvfb with their texts from the assembly's string table and hold their values.
+    /// jalsaRen.Core.GUI.Common's dialogs open under Xvfb with their texts from the assembly's string table and hold their values.
     /// </summary>
     public class DialogTests
     {

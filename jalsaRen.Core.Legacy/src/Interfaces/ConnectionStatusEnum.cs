@@ -9,7 +9,7 @@ namespace jalsaRen.Core.Interfaces
         csConnecting = 1,
         csConnected = 2,
         csError = 3,
-        // The same states under the names that the synchronization code (049) uses; a warning shows as an error.
+        // The same states under the names that the synchronization code (jalsaRen.Core.Synchronization) uses; a warning shows as an error.
         Offline = csOffline,
         Disconnected = csOffline,
         Unknown = csOffline,
