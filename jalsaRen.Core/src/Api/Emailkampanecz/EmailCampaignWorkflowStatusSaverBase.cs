@@ -32,7 +32,7 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 			// Autoresponders have no single send date, so the stored date is cleared for them.
 			var scheduledDate = campaignStatusInfo.AutoResponder ? null : campaignInfo.CampaignSent;
 
-			var нeedToSaveChanges = false;
+			var needToSaveChanges = false;
 
 			// Workflow handlers run before the new state is written to the item.
 			if (currentState != campaignStatusGuid)
@@ -43,15 +43,15 @@ namespace jalsaRen.Core.Api.Emailkampanecz
 					permissionsManager.UserGuid,
 					currentState,
 					campaignStatusGuid);
-				нeedToSaveChanges = true;
+				needToSaveChanges = true;
 			}
 
 			if (marketingItem.GetDateTime("EmailCampaignEmailSent") != scheduledDate)
 			{
-				нeedToSaveChanges = true;
+				needToSaveChanges = true;
 			}
 
-			if (нeedToSaveChanges)
+			if (needToSaveChanges)
 			{
 				SaveChangesIntoOutlookItem(campaignInfo, scheduledDate, campaignStatusGuid);
 				return true;
