@@ -683,7 +683,7 @@ namespace AdministrationPage
 					throw new jalsaRenWSException(response.Description, response.ReturnCode);
 				}
 
-				List<OutlookItem> osaveni = new List<OutlookItem>();
+				List<OutlookItem> groups = new List<OutlookItem>();
 
 				for (int i = 0; i < response.Items.Tables[0].Rows.Count; i++)
 				{
@@ -695,10 +695,10 @@ namespace AdministrationPage
 						{
 							item2["ItemVersion"] = 1;
 						}
-						osaveni.Add(item2);
+						groups.Add(item2);
 					}
 				}
-				return osaveni.ToArray();
+				return groups.ToArray();
 
 
 
