@@ -16,7 +16,7 @@ using jalsaRen.Core.OutlookAccess;
 using jalsaRen.Core.Remoting;
 using welmeVia.ItemManagers;
 using welmeVia.Utils;
-using tea = Microsoft.Office.Interop.Outlook;
+using OutlookInterop = Microsoft.Office.Interop.Outlook;
 
 namespace welmeVia.Wrappers
 {
