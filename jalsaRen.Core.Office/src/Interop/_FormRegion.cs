@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using far = Microsoft.Office.Interop.Outlook;
+using OutlookInterop = Microsoft.Office.Interop.Outlook;
 
 namespace jalsaRen.Core.Office.Interop
 {
@@ -19,7 +19,7 @@ namespace jalsaRen.Core.Office.Interop
         /// calls resolve to one member.
         /// </summary>
         [DispId(61440)]
-        far.Application Application
+        OutlookInterop.Application Application
         {
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(61440)]
@@ -28,7 +28,7 @@ namespace jalsaRen.Core.Office.Interop
         }
 
         [DispId(61450)]
-        far.OlObjectClass Class
+        OutlookInterop.OlObjectClass Class
         {
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(61450)]
@@ -36,7 +36,7 @@ namespace jalsaRen.Core.Office.Interop
         }
 
         [DispId(61451)]
-        far.NameSpace Session
+        OutlookInterop.NameSpace Session
         {
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(61451)]
@@ -109,7 +109,7 @@ namespace jalsaRen.Core.Office.Interop
         }
 
         [DispId(61502)]
-        far.Inspector Inspector
+        OutlookInterop.Inspector Inspector
         {
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(61502)]
