@@ -14,7 +14,6 @@ using DevExpress.XtraEditors;
 using Office.Windows.Controls.DataGrid.Views.Grid;
 
 using jalsaRen.Core;
-using DataGridViewColumn=DevExpress.XtraGrid.Columns.GridColumn;
 
 
 namespace jalsaRen.Core.GUI.Grid.Base
@@ -108,7 +107,7 @@ namespace jalsaRen.Core.GUI.Grid.Base
 		public bool GroupingChanged(TableDefinition tableDefinition, TableView tableView)
 		{
 			bool result = false;
-			foreach (DataGridViewColumn c in Columns)
+			foreach (GridColumn c in Columns)
 			{
 				if (c.FieldName.EndsWith("Grouped"))
 				{
