@@ -140,11 +140,11 @@ namespace jalsaRen.Core.GUI.Helpers
                             var copyManager =
                                 new CopyManager<IIndexableDataItem, IUserLicenseItemStore>(
                                     itemStore, PermissionsManager.Create(itemStore), parentItem);
-                            var relationTypeCrosszResources = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(parentItem.FolderName);
-                            var relationTypeCtmResources = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(linkEventArguments.ChildTableName);
+                            var parentUsersRelationType = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(parentItem.FolderName);
+                            var childUsersRelationType = jalsaRen.Core.Data.RelationsManager.GetUsersRelationRelationType(linkEventArguments.ChildTableName);
                             var relations =
                                 copyManager.
-                                    GetUsersRelationsToCopy(relationTypeCrosszResources, relationTypeCtmResources);
+                                    GetUsersRelationsToCopy(parentUsersRelationType, childUsersRelationType);
 
                             foreach (var relation in relations) relation.AddToParameters(hashtable);
                         }
