@@ -454,10 +454,10 @@ namespace jalsaRen.Core.GUI
             {
                 return;
             }
-            bool flag = false;
-            bool flag2 = false;
-            int num = -1;
-            int num2 = -1;
+            bool handCursorSet = false;
+            bool mouseOverChanged = false;
+            int leftIndex = -1;
+            int enteredIndex = -1;
             // Tracks only one entered item and one left item, so at most two regions are
             // invalidated per move.
             for (int i = 0; i < workflowStatuses.Length; i++)
@@ -469,38 +469,38 @@ namespace jalsaRen.Core.GUI
                         if (System.Windows.Forms.Cursor.Current != System.Windows.Forms.Cursors.Hand)
                         {
                             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Hand;
-                            flag = true;
+                            handCursorSet = true;
                         }
                     }
                     if (!workflowStatuses[i].IsMouseOver)
                     {
-                        flag2 = true;
+                        mouseOverChanged = true;
                         workflowStatuses[i].IsMouseOver = true;
-                        num2 = i;
+                        enteredIndex = i;
                     }
                 }
                 else if (workflowStatuses[i].IsMouseOver)
                 {
-                    flag2 = true;
+                    mouseOverChanged = true;
                     workflowStatuses[i].IsMouseOver = false;
-                    num = i;
+                    leftIndex = i;
                 }
             }
             // Resets the hand cursor only if this pass did not set it, so moving from one
             // clickable stage to another keeps the hand.
-            if (!flag && System.Windows.Forms.Cursor.Current == System.Windows.Forms.Cursors.Hand)
+            if (!handCursorSet && System.Windows.Forms.Cursor.Current == System.Windows.Forms.Cursors.Hand)
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             }
-            if (flag2)
+            if (mouseOverChanged)
             {
-                if (num > -1)
+                if (leftIndex > -1)
                 {
-                    Invalidate(workflowStatuses[num].GetRectangleWithOverlay());
+                    Invalidate(workflowStatuses[leftIndex].GetRectangleWithOverlay());
                 }
-                if (num2 > -1)
+                if (enteredIndex > -1)
                 {
-                    Invalidate(workflowStatuses[num2].GetRectangleWithOverlay());
+                    Invalidate(workflowStatuses[enteredIndex].GetRectangleWithOverlay());
                 }
             }
         }
@@ -573,35 +573,35 @@ namespace jalsaRen.Core.GUI
                 // Height is made even so the arrow tip at Height/2 sits on a whole pixel. For
                 // example, 20 at 1.25 scale gives 25, rounded up to 26.
                 if (height % 2 != 0) height++;
-                int num = (base.ClientRectangle.Height - height) / 2;
-                int num2 = width;
+                int itemTop = (base.ClientRectangle.Height - height) / 2;
+                int itemWidth = width;
                 // Stages shrink evenly when they do not fit. For example, 5 stages at width 150 in
                 // a 600-pixel client area become 120 each.
-                if (num2 * workflowStatuses.Length > base.ClientRectangle.Width)
+                if (itemWidth * workflowStatuses.Length > base.ClientRectangle.Width)
                 {
-                    num2 = base.ClientRectangle.Width / workflowStatuses.Length;
+                    itemWidth = base.ClientRectangle.Width / workflowStatuses.Length;
                 }
-                int num3 = 0;
+                int itemNumber = 0;
                 jalsaRen.Core.GUI.Data.WorkflowStateItem[] array = workflowStatuses;
                 foreach (jalsaRen.Core.GUI.Data.WorkflowStateItem workflowStateItem in array)
                 {
-                    int num4 = num3++ * num2;
-                    workflowStateItem.Rectangle = new System.Drawing.Rectangle(num4, num, num2, height);
+                    int itemLeft = itemNumber++ * itemWidth;
+                    workflowStateItem.Rectangle = new System.Drawing.Rectangle(itemLeft, itemTop, itemWidth, height);
                     string text = workflowStateItem.Text;
                     System.Drawing.SizeF sizeF = graphics.MeasureString(text, Font);
                     // Drops characters one at a time until the text plus "..." fits within the
                     // width minus 5 pixels; it can shrink to "..." alone.
-                    if (sizeF.Width > (float)(num2 - 5))
+                    if (sizeF.Width > (float)(itemWidth - 5))
                     {
-                        for (; text.Length > 0 && graphics.MeasureString(text + "...", Font).Width > (float)(num2 - 5); text = text.Substring(0, text.Length - 1))
+                        for (; text.Length > 0 && graphics.MeasureString(text + "...", Font).Width > (float)(itemWidth - 5); text = text.Substring(0, text.Length - 1))
                         {
                         }
                         text += "...";
                     }
                     workflowStateItem.DisplayText = text;
-                    // num3 has already been incremented, so 1 marks the first stage and Length
+                    // itemNumber has already been incremented, so 1 marks the first stage and Length
                     // marks the last.
-                    DrawWorkflowItem(graphics, new System.Drawing.Point(num4, num), workflowStateItem, num3 == 1, num3 == workflowStatuses.Length);
+                    DrawWorkflowItem(graphics, new System.Drawing.Point(itemLeft, itemTop), workflowStateItem, itemNumber == 1, itemNumber == workflowStatuses.Length);
                 }
             }
         }
@@ -649,10 +649,10 @@ namespace jalsaRen.Core.GUI
             if (workflowItem.IsMouseOver)
             {
                 color2 = GetColorWithAdjustedBrightnes(color2);
-                string text2 = (string.IsNullOrEmpty(text) ? workflowItem.Text : (workflowItem.Text + Environment.NewLine + "(" + ResourceManager.GetResourceString(text) + ")"));
+                string toolTipText = (string.IsNullOrEmpty(text) ? workflowItem.Text : (workflowItem.Text + Environment.NewLine + "(" + ResourceManager.GetResourceString(text) + ")"));
                 // The tooltip is set while painting the hovered stage, so it updates only after
                 // the hover region is invalidated.
-                toolTip.SetToolTip(this, text2);
+                toolTip.SetToolTip(this, toolTipText);
             }
             using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color2))
             {
@@ -670,11 +670,11 @@ namespace jalsaRen.Core.GUI
                         graphics.DrawPolygon(pen2, GetWorkflowItemPolygonPoints(GetShrinkedRectangle(workflowItem.Rectangle), beginWorkflow, endWorkflow));
                     }
                 }
-                int num = DevExpressGuiHelper.GetDpiScaledSize(4);
+                int textLeft = DevExpressGuiHelper.GetDpiScaledSize(4);
                 if (!string.IsNullOrEmpty(text))
                 {
                     System.Drawing.Bitmap bitmap = ResourceManager.Instance.GetIconAsBitmap(text, IconSizes.Size16);
-                    int num2 = DevExpressGuiHelper.GetDpiScaledSize(3);
+                    int iconLeft = DevExpressGuiHelper.GetDpiScaledSize(3);
                     // The +1 rounds the centring. For example, a 20-pixel height with a 16-pixel
                     // icon gives an offset of (21-16)/2 = 2.
                     int y = (workflowItem.Rectangle.Height + 1 - bitmap.Height) / 2;
@@ -684,12 +684,12 @@ namespace jalsaRen.Core.GUI
                         // on the white fill of a clicked stage.
                         ColorizeImage(bitmap, Color.White, _activeStateColor);
                     }
-                    graphics.DrawImage(bitmap, new System.Drawing.Rectangle(position.X + num2, position.Y + y, bitmap.Width, bitmap.Height));
-                    num += bitmap.Width;
+                    graphics.DrawImage(bitmap, new System.Drawing.Rectangle(position.X + iconLeft, position.Y + y, bitmap.Width, bitmap.Height));
+                    textLeft += bitmap.Width;
                 }
                 // The right inset leaves room for the arrow tip: 12 scaled pixels on inner stages
                 // and 3 on the last one.
-                System.Drawing.Rectangle proposedBounds = new System.Drawing.Rectangle(position.X + num, position.Y + 1, workflowItem.Rectangle.Width - num - DevExpressGuiHelper.GetDpiScaledSize(endWorkflow ? 3 : 12), workflowItem.Rectangle.Height);
+                System.Drawing.Rectangle proposedBounds = new System.Drawing.Rectangle(position.X + textLeft, position.Y + 1, workflowItem.Rectangle.Width - textLeft - DevExpressGuiHelper.GetDpiScaledSize(endWorkflow ? 3 : 12), workflowItem.Rectangle.Height);
                 System.Windows.Forms.TextFormatFlags flags = System.Windows.Forms.TextFormatFlags.EndEllipsis | System.Windows.Forms.TextFormatFlags.SingleLine | System.Windows.Forms.TextFormatFlags.VerticalCenter;
                 System.Windows.Forms.TextRenderer.DrawText(graphics, workflowItem.DisplayText, Font, proposedBounds, color, flags);
             }
@@ -701,32 +701,32 @@ namespace jalsaRen.Core.GUI
             int x = workflowItemRectangle.X;
             // Every stage except the last is 6 pixels shorter than its slot, leaving a gap before
             // the next stage's notch.
-            int num = workflowItemRectangle.X + workflowItemRectangle.Width - (endWorkflow ? 0 : 6);
+            int right = workflowItemRectangle.X + workflowItemRectangle.Width - (endWorkflow ? 0 : 6);
             int y = workflowItemRectangle.Y;
-            int num2 = workflowItemRectangle.Y + workflowItemRectangle.Height;
+            int bottom = workflowItemRectangle.Y + workflowItemRectangle.Height;
             if (beginWorkflow)
             {
-                list.Add(new System.Drawing.Point(x, num2));
+                list.Add(new System.Drawing.Point(x, bottom));
                 list.Add(new System.Drawing.Point(x, y));
             }
             else
             {
                 // Stages after the first get a notch whose outer corners reach half the height
                 // left of X, into the gap of the previous stage.
-                list.Add(new System.Drawing.Point(x - workflowItemRectangle.Height / 2, num2));
+                list.Add(new System.Drawing.Point(x - workflowItemRectangle.Height / 2, bottom));
                 list.Add(new System.Drawing.Point(x, workflowItemRectangle.Y + workflowItemRectangle.Height / 2));
                 list.Add(new System.Drawing.Point(x - workflowItemRectangle.Height / 2, y));
             }
             if (endWorkflow)
             {
-                list.Add(new System.Drawing.Point(num, y));
-                list.Add(new System.Drawing.Point(num, num2));
+                list.Add(new System.Drawing.Point(right, y));
+                list.Add(new System.Drawing.Point(right, bottom));
             }
             else
             {
-                list.Add(new System.Drawing.Point(num - workflowItemRectangle.Height / 2, y));
-                list.Add(new System.Drawing.Point(num, workflowItemRectangle.Y + workflowItemRectangle.Height / 2));
-                list.Add(new System.Drawing.Point(num - workflowItemRectangle.Height / 2, num2));
+                list.Add(new System.Drawing.Point(right - workflowItemRectangle.Height / 2, y));
+                list.Add(new System.Drawing.Point(right, workflowItemRectangle.Y + workflowItemRectangle.Height / 2));
+                list.Add(new System.Drawing.Point(right - workflowItemRectangle.Height / 2, bottom));
             }
             return list.ToArray();
         }
@@ -742,15 +742,15 @@ namespace jalsaRen.Core.GUI
         {
             // Subtracts the per-channel difference and clamps at 0. With white to (33,155,70),
             // white maps exactly to the target and darker pixels go toward black.
-            int num = original.R - target.R;
-            int num2 = original.G - target.G;
-            int num3 = original.B - target.B;
+            int redShift = original.R - target.R;
+            int greenShift = original.G - target.G;
+            int blueShift = original.B - target.B;
             for (int i = 0; image.Height > i; i++)
             {
                 for (int j = 0; image.Width > j; j++)
                 {
                     Color pixel = image.GetPixel(j, i);
-                    image.SetPixel(j, i, Color.FromArgb(pixel.A, Math.Max(pixel.R - num, 0), Math.Max(pixel.G - num2, 0), Math.Max(pixel.B - num3, 0)));
+                    image.SetPixel(j, i, Color.FromArgb(pixel.A, Math.Max(pixel.R - redShift, 0), Math.Max(pixel.G - greenShift, 0), Math.Max(pixel.B - blueShift, 0)));
                 }
             }
         }
