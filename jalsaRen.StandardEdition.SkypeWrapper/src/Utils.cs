@@ -6,11 +6,11 @@ namespace jalsaRen.StandardEdition.SkypeWrapper {
         /// Returns null when the registry value is absent, otherwise its string form.
         /// </summary>
         public static string SkypePath() {
-            object obj2 = Registry.GetValue("HKEY_CURRENT_USER\\Software\\Skype\\Phone", "SkypePath", null);
-            if (obj2 == null) {
+            object skypePathValue = Registry.GetValue("HKEY_CURRENT_USER\\Software\\Skype\\Phone", "SkypePath", null);
+            if (skypePathValue == null) {
                 return null;
             }
-            return obj2.ToString();
+            return skypePathValue.ToString();
         }
     }
 }
