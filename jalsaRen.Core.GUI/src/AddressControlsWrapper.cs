@@ -165,12 +165,12 @@ namespace jalsaRen.Core.GUI
         {
             // Missing parts collapse cleanly. Postal code "12000" with an empty city gives
             // "12000", and a street "Main 1" then gives "Main 1, 12000".
-            string str1 = (this.PostalCode + " " + this.City).Trim();
+            string postalCodeAndCity = (this.PostalCode + " " + this.City).Trim();
             if (string.IsNullOrEmpty(this.Street))
-                return str1;
-            if (string.IsNullOrEmpty(str1))
+                return postalCodeAndCity;
+            if (string.IsNullOrEmpty(postalCodeAndCity))
                 return this.Street;
-            return this.Street + ", " + str1;
+            return this.Street + ", " + postalCodeAndCity;
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace jalsaRen.Core.GUI
           IIndexableDataItem sourceItem,
           OutlookItem targetItem)
         {
-            foreach (string str1 in new string[5]
+            foreach (string addressPart in new string[5]
             {
         "Street",
         "City",
@@ -193,23 +193,23 @@ namespace jalsaRen.Core.GUI
         "POBox"
             })
             {
-                string propertyName = targetPrefix + str1;
+                string propertyName = targetPrefix + addressPart;
                 if (!targetItem.IsFieldReadOnly(propertyName))
                 {
-                    string field = sourcePrefix + str1;
-                    object obj = sourceItem[field];
-                    if (obj != null)
+                    string field = sourcePrefix + addressPart;
+                    object value = sourceItem[field];
+                    if (value != null)
                     {
                         // Only string and Guid values are supported. Any other non-null type
                         // throws NotImplementedException partway through, leaving the fields
                         // copied so far already written.
-                        switch (obj)
+                        switch (value)
                         {
                             case string _:
-                                targetItem.SetString(propertyName, (string)obj);
+                                targetItem.SetString(propertyName, (string)value);
                                 break;
                             case Guid _:
-                                targetItem.SetGuid(propertyName, new Guid?((Guid)obj));
+                                targetItem.SetGuid(propertyName, new Guid?((Guid)value));
                                 break;
                             default:
                                 throw new NotImplementedException();
@@ -222,10 +222,10 @@ namespace jalsaRen.Core.GUI
                 return;
             // Source and target can use different postal-code names, for example a Leads "Zip"
             // copied into a Contacts "PostalCode".
-            string str = sourceItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(sourceItem, sourcePrefix));
-            if (str == null)
+            string postalCode = sourceItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(sourceItem, sourcePrefix));
+            if (postalCode == null)
                 return;
-            targetItem[postalCodeFieldName] = (object)str;
+            targetItem[postalCodeFieldName] = (object)postalCode;
         }
 
         public static bool CompareAddresses(
@@ -269,14 +269,14 @@ namespace jalsaRen.Core.GUI
         /// </summary>
         public static string GetFullAddress(string prefix, IIndexableDataItem item)
         {
-            string str1 = item.GetString(prefix + "Street")?.Trim();
-            string str2 = item.GetString(AddressControlsWrapper.GetPostalCodeFieldName(item, prefix))?.Trim();
-            string str3 = (str2 + " " + item.GetString(prefix + "City")?.Trim()).Trim();
-            if (string.IsNullOrEmpty(str1))
-                return str3;
-            if (string.IsNullOrEmpty(str3))
-                return str1;
-            return str1 + ", " + str3;
+            string street = item.GetString(prefix + "Street")?.Trim();
+            string postalCode = item.GetString(AddressControlsWrapper.GetPostalCodeFieldName(item, prefix))?.Trim();
+            string postalCodeAndCity = (postalCode + " " + item.GetString(prefix + "City")?.Trim()).Trim();
+            if (string.IsNullOrEmpty(street))
+                return postalCodeAndCity;
+            if (string.IsNullOrEmpty(postalCodeAndCity))
+                return street;
+            return street + ", " + postalCodeAndCity;
         }
 
         /// <summary>
