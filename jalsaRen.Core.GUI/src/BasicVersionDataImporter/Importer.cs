@@ -251,25 +251,25 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 						dataAdapter.Fill(databaseNameDataSet, 0, 0, "Table");
 					});
 				}
-				List<string> list = new List<string>();
+				List<string> databaseNames = new List<string>();
 				foreach (DataTable table in databaseNameDataSet.Tables)
 				{
 					foreach (DataRow row in table.Rows)
 					{
-						list.Add(row.ItemArray[0].ToString());
+						databaseNames.Add(row.ItemArray[0].ToString());
 					}
 				}
-				foreach (string item in list)
+				foreach (string item in databaseNames)
 				{
 					// The name is put in brackets with any "]" doubled, because it is written
 					// straight into the SQL text.
 					string quotedDatabaseName = "[" + item.Replace("]", "]]") + "]";
 					using SqlCommand sqlCommand = new SqlCommand($"SELECT ItemID FROM {quotedDatabaseName}..Users WHERE UserName='admin'", sqlConnection);
-					object obj = sqlCommand.ExecuteScalar();
+					object adminItemId = sqlCommand.ExecuteScalar();
 					// The "jalsaren_basic_import" database is accepted whenever it has an admin
 					// user; any other database is accepted only when its admin ItemID equals
 					// ADMIN_GUID.
-					if (obj != null && (item == "jalsaren_basic_import" || (Guid)obj == ApplicationSettings.ADMIN_GUID))
+					if (adminItemId != null && (item == "jalsaren_basic_import" || (Guid)adminItemId == ApplicationSettings.ADMIN_GUID))
 					{
 						result = item;
 						break;
@@ -286,9 +286,9 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 
 		private void CreateEnumValueDictionary(ILocalItemStore itemStore, OutlookItem[] sourceEnumValues, OutlookItem[] enumValues)
 		{
-			OutlookItem[] enumTypes = GetEnumTypes(sourceItemStore);
-			OutlookItem[] enumTypes2 = GetEnumTypes(itemStore);
-			Dictionary<string, string> dictionary = new Dictionary<string, string>
+			OutlookItem[] sourceEnumTypes = GetEnumTypes(sourceItemStore);
+			OutlookItem[] targetEnumTypes = GetEnumTypes(itemStore);
+			Dictionary<string, string> renamedEnumNames = new Dictionary<string, string>
 			{
 				{
 					"Lead",
@@ -311,39 +311,36 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 					"Reclamation"
 				}
 			};
-			Dictionary<Guid, Guid> dictionary2 = new Dictionary<Guid, Guid>();
-			OutlookItem[] array = enumTypes;
-			foreach (OutlookItem outlookItem in array)
+			Dictionary<Guid, Guid> enumTypePairs = new Dictionary<Guid, Guid>();
+			foreach (OutlookItem sourceEnumType in sourceEnumTypes)
 			{
-				OutlookItem[] array2 = enumTypes2;
-				foreach (OutlookItem outlookItem2 in array2)
+				foreach (OutlookItem targetEnumType in targetEnumTypes)
 				{
 					// Enum types pair by the same EnumName or by a known renamed name. Add throws
 					// if one source type matches two target types.
-					if (((string)outlookItem.GetField("EnumName").Value).Equals((string)outlookItem2.GetField("EnumName").Value))
+					if (((string)sourceEnumType.GetField("EnumName").Value).Equals((string)targetEnumType.GetField("EnumName").Value))
 					{
-						dictionary2.Add(outlookItem.ItemGuid, outlookItem2.ItemGuid);
+						enumTypePairs.Add(sourceEnumType.ItemGuid, targetEnumType.ItemGuid);
 						continue;
 					}
-					if (dictionary.TryGetValue((string)outlookItem.GetField("EnumName").Value, out var value) && value.Equals((string)outlookItem2.GetField("EnumName").Value))
+					if (renamedEnumNames.TryGetValue((string)sourceEnumType.GetField("EnumName").Value, out var renamedEnumName) && renamedEnumName.Equals((string)targetEnumType.GetField("EnumName").Value))
 					{
-						dictionary2.Add(outlookItem.ItemGuid, outlookItem2.ItemGuid);
+						enumTypePairs.Add(sourceEnumType.ItemGuid, targetEnumType.ItemGuid);
 						continue;
 					}
 				}
 			}
 			enumValuePairs = new Dictionary<Guid, Guid>();
-			array = sourceEnumValues;
-			foreach (OutlookItem outlookItem3 in array)
+			foreach (OutlookItem sourceEnumValue in sourceEnumValues)
 			{
-				foreach (OutlookItem outlookItem4 in enumValues)
+				foreach (OutlookItem targetEnumValue in enumValues)
 				{
 					// Each source enum value pairs with the first target value of the mapped type
 					// that CompareEnumValues accepts. Source values that do not pair are set to
 					// null later by PrepareTableItems.
-					if (outlookItem3.GetField("EnumType").Value != null && dictionary2.TryGetValue((Guid)outlookItem3.GetField("EnumType").Value, out var value2) && value2.Equals(outlookItem4.GetField("EnumType").Value) && CompareEnumValues(outlookItem3, outlookItem4))
+					if (sourceEnumValue.GetField("EnumType").Value != null && enumTypePairs.TryGetValue((Guid)sourceEnumValue.GetField("EnumType").Value, out var targetEnumTypeGuid) && targetEnumTypeGuid.Equals(targetEnumValue.GetField("EnumType").Value) && CompareEnumValues(sourceEnumValue, targetEnumValue))
 					{
-						enumValuePairs.Add(outlookItem3.ItemGuid, outlookItem4.ItemGuid);
+						enumValuePairs.Add(sourceEnumValue.ItemGuid, targetEnumValue.ItemGuid);
 						break;
 					}
 				}
@@ -411,45 +408,45 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 
 		private void SaveTablesIntoDatabase(ILocalItemStore itemStore)
 		{
-			List<OutlookItem> list = new List<OutlookItem>();
+			List<OutlookItem> items = new List<OutlookItem>();
 			// Emails and Documents are saved first, then items in the order of foldersForImport,
 			// not in the order of the dictionary, so folders earlier in that array are saved first.
-			string[] array = new string[] { "Emails", "Documents" }.Concat(foldersForImport.Select((FolderForImport x) => x.FolderName)).ToArray();
-			foreach (string key in array)
+			string[] folderNames = new string[] { "Emails", "Documents" }.Concat(foldersForImport.Select((FolderForImport x) => x.FolderName)).ToArray();
+			foreach (string key in folderNames)
 			{
 				if (databaseTables.TryGetValue(key, out var value))
 				{
-					list.AddRange(value.Values);
+					items.AddRange(value.Values);
 				}
 			}
 			// The share per item guards against division by zero when there are no items; for 200
 			// items it is 0.5%.
-			decimal newProgress = list.Count == 0 ? 0m : 100m / (decimal)list.Count;
-			decimal num = default(decimal);
-			foreach (OutlookItem item in list)
+			decimal newProgress = items.Count == 0 ? 0m : 100m / (decimal)items.Count;
+			decimal progress = default(decimal);
+			foreach (OutlookItem item in items)
 			{
 				// Items whose GUID already exists in the target folder are skipped, but they still
 				// count toward progress.
 				if (item != null && !itemStore.ItemExists(item.ItemGuid, item.FolderName))
 				{
 					itemStore.SaveItem(item);
-					progressReporter.ReportProgress("SavingItemsToTables", $"{ModuleManager.GetModuleFriendlyName(item.FolderName)} ({(int)num}%)");
+					progressReporter.ReportProgress("SavingItemsToTables", $"{ModuleManager.GetModuleFriendlyName(item.FolderName)} ({(int)progress}%)");
 				}
-				num += newProgress;
+				progress += newProgress;
 			}
 		}
 
 		private List<DataImportOutlookItem> LoadSingleTableAndSaveGuids(string tableName, HashSet<Guid> guidsList)
 		{
-			List<DataImportOutlookItem> list = new List<DataImportOutlookItem>();
-			list.AddRange(from x in sourceItemStore.SearchItemsIntoDataSet(null, tableName).GetDataTable()
+			List<DataImportOutlookItem> items = new List<DataImportOutlookItem>();
+			items.AddRange(from x in sourceItemStore.SearchItemsIntoDataSet(null, tableName).GetDataTable()
 				.Select()
 				select DataImportOutlookItem.LoadItemFromDataRow(x, tableName));
-			foreach (OutlookItem item in list)
+			foreach (OutlookItem item in items)
 			{
 				guidsList.Add(item.ItemGuid);
 			}
-			return list;
+			return items;
 		}
 
 		private void LoadTablesFromSourceDatabase(IUserLicenseLocalItemStore itemStore)
@@ -549,12 +546,11 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 		private Dictionary<byte, byte> CreateObjectTypeIdPairs(ILocalItemStore itemStore)
 		{
 			DataSet dataSet = sourceItemStore.SearchItemsIntoDataSet("SELECT ObjectTypeID, FolderName FROM ObjectTypes;");
-			ObjectTypeItem[] array = itemStore.GetObjectTypes();
+			ObjectTypeItem[] targetObjectTypes = itemStore.GetObjectTypes();
 			Dictionary<byte, byte> dictionary = new Dictionary<byte, byte>();
 			foreach (DataRow row in dataSet.Tables[0].Rows)
 			{
-				ObjectTypeItem[] array2 = array;
-				foreach (ObjectTypeItem objectTypeItem in array2)
+				foreach (ObjectTypeItem objectTypeItem in targetObjectTypes)
 				{
 					if (objectTypeItem.FolderName.Equals(row[1]))
 					{
@@ -573,36 +569,35 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 
 		private void CopyDocumentsAndEmails(string? temporaryFilesFolderPath = null)
 		{
-			string[] array;
-			string[] array2;
+			string[] emailFiles;
+			string[] documentDirectories;
 			if (temporaryFilesFolderPath == null)
 			{
-				array = Directory.GetFiles(ApplicationSettings.EmailsFolderPath);
-				array2 = Directory.GetDirectories(ApplicationSettings.DocumentsFolderPath);
+				emailFiles = Directory.GetFiles(ApplicationSettings.EmailsFolderPath);
+				documentDirectories = Directory.GetDirectories(ApplicationSettings.DocumentsFolderPath);
 			}
 			else
 			{
-				array = Directory.GetFiles(Path.Combine(temporaryFilesFolderPath, "Email"));
-				array2 = Directory.GetDirectories(Path.Combine(temporaryFilesFolderPath, "Documents"));
+				emailFiles = Directory.GetFiles(Path.Combine(temporaryFilesFolderPath, "Email"));
+				documentDirectories = Directory.GetDirectories(Path.Combine(temporaryFilesFolderPath, "Documents"));
 			}
-			if (array2.Any())
+			if (documentDirectories.Any())
 			{
 				progressReporter.ReportProgress("DirectoryCreatingAndCopying", ResourceManager.GetResourceString("DirectoryCreatingAndCopying"));
 				// Each directory adds an equal share of 100%; for 4 directories the share is 25,
 				// so the reports read 0, 25, 50 and 75. Directories that are skipped add nothing,
 				// so the count can stop below 100.
-				decimal newProgress = 100m / (decimal)array2.Count();
-				decimal num = default(decimal);
-				string[] array3 = array2;
-				foreach (string text in array3)
+				decimal newProgress = 100m / (decimal)documentDirectories.Count();
+				decimal progress = default(decimal);
+				foreach (string documentDirectory in documentDirectories)
 				{
-					string[] files = Directory.GetFiles(text);
+					string[] files = Directory.GetFiles(documentDirectory);
 					if (files.Count() == 0)
 					{
 						continue;
 					}
-					Guid? guidOrDefault = Path.GetFileName(text).ToNullableGuid();
-					if (guidOrDefault.HasValue && documentGuidsFromDatabase.Contains(guidOrDefault.Value))
+					Guid? documentGuid = Path.GetFileName(documentDirectory).ToNullableGuid();
+					if (documentGuid.HasValue && documentGuidsFromDatabase.Contains(documentGuid.Value))
 					{
 						string fileName;
 						// When a document folder holds more than one file, the second one by
@@ -615,40 +610,39 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 						{
 							fileName = Path.GetFileName(files[0]);
 						}
-						string fileTempPath = AttachmentUtility.GetFileTempPath(guidOrDefault.Value);
+						string fileTempPath = AttachmentUtility.GetFileTempPath(documentGuid.Value);
 						// An existing temp file is kept rather than overwritten, so running the
 						// import again does not copy the same file twice.
 						if (!File.Exists(fileTempPath))
 						{
-							FileSystem.CopyFile(Path.Combine(text, fileName), fileTempPath);
+							FileSystem.CopyFile(Path.Combine(documentDirectory, fileName), fileTempPath);
 						}
-						documentGuids.Add(guidOrDefault.Value);
-						progressReporter.ReportProgress("DirectoryCreatingAndCopying", $"{ResourceManager.GetResourceString("DirectoryCreatingAndCopying")} ({(int)num}%)");
+						documentGuids.Add(documentGuid.Value);
+						progressReporter.ReportProgress("DirectoryCreatingAndCopying", $"{ResourceManager.GetResourceString("DirectoryCreatingAndCopying")} ({(int)progress}%)");
 						// Progress is shown before it is advanced, so the first report is always
 						// 0%.
-						num += newProgress;
+						progress += newProgress;
 					}
 				}
 			}
-			if (array.Any())
+			if (emailFiles.Any())
 			{
 				progressReporter.ReportProgress("DirectoryCreatingAndCopying", ResourceManager.GetResourceString("DirectoryCreatingAndCopying"));
-				decimal newProgress2 = 100m / (decimal)array.Count();
-				decimal num2 = default(decimal);
-				string[] array3 = array;
-				foreach (string text2 in array3)
+				decimal newEmailProgress = 100m / (decimal)emailFiles.Count();
+				decimal emailProgress = default(decimal);
+				foreach (string emailFile in emailFiles)
 				{
-					Guid? guidOrDefault2 = Path.GetFileNameWithoutExtension(text2).ToNullableGuid();
-					if (guidOrDefault2.HasValue && emailGuidsFromDatabase.Contains(guidOrDefault2.Value))
+					Guid? emailGuid = Path.GetFileNameWithoutExtension(emailFile).ToNullableGuid();
+					if (emailGuid.HasValue && emailGuidsFromDatabase.Contains(emailGuid.Value))
 					{
-						string fileTempPath2 = AttachmentUtility.GetFileTempPath(guidOrDefault2.Value);
-						if (!File.Exists(fileTempPath2))
+						string emailTempPath = AttachmentUtility.GetFileTempPath(emailGuid.Value);
+						if (!File.Exists(emailTempPath))
 						{
-							FileSystem.CopyFile(text2, fileTempPath2);
+							FileSystem.CopyFile(emailFile, emailTempPath);
 						}
-						emailGuids.Add(guidOrDefault2.Value);
-						progressReporter.ReportProgress("EmailCopy", $"{ResourceManager.GetResourceString("EmailCopy")} ({(int)num2}%)");
-						num2 += newProgress2;
+						emailGuids.Add(emailGuid.Value);
+						progressReporter.ReportProgress("EmailCopy", $"{ResourceManager.GetResourceString("EmailCopy")} ({(int)emailProgress}%)");
+						emailProgress += newEmailProgress;
 					}
 				}
 			}
@@ -670,37 +664,37 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 
 		private Dictionary<Guid, Guid> GetGroupPairs(ILocalItemStore targetItemStore)
 		{
-			List<OutlookItem> list = new List<OutlookItem>();
-			List<OutlookItem> list2 = new List<OutlookItem>();
-			list.AddRange(sourceItemStore.SearchItems(null, "Groups"));
-			list2.AddRange(targetItemStore.SearchItems(null, "Groups"));
+			List<OutlookItem> sourceGroups = new List<OutlookItem>();
+			List<OutlookItem> targetGroups = new List<OutlookItem>();
+			sourceGroups.AddRange(sourceItemStore.SearchItems(null, "Groups"));
+			targetGroups.AddRange(targetItemStore.SearchItems(null, "Groups"));
 			// Goes backwards because groups with neither FileAs nor GroupName are removed. A group
 			// that has only FileAs gets that value copied into GroupName.
-			for (int num = list.Count - 1; num >= 0; num--)
+			for (int index = sourceGroups.Count - 1; index >= 0; index--)
 			{
-				string text = null;
-				string text2 = null;
-				text = list[num].FileAs;
-				text2 = list[num].GetString("GroupName");
-				if (text != null && text2 == null)
+				string fileAs = null;
+				string groupName = null;
+				fileAs = sourceGroups[index].FileAs;
+				groupName = sourceGroups[index].GetString("GroupName");
+				if (fileAs != null && groupName == null)
 				{
-					list[num].SetString("GroupName", text);
+					sourceGroups[index].SetString("GroupName", fileAs);
 				}
-				else if (text == null && text2 == null)
+				else if (fileAs == null && groupName == null)
 				{
-					list.RemoveAt(num);
+					sourceGroups.RemoveAt(index);
 				}
 			}
 			Dictionary<Guid, Guid> dictionary = new Dictionary<Guid, Guid>();
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < sourceGroups.Count; i++)
 			{
-				for (int j = 0; j < list2.Count; j++)
+				for (int j = 0; j < targetGroups.Count; j++)
 				{
 					// Groups pair by FileAs, ignoring case. If two target groups share a name, Add
 					// throws.
-					if (list[i].FileAs != null && list[i].FileAs.Equals(list2[j].FileAs, StringComparison.CurrentCultureIgnoreCase))
+					if (sourceGroups[i].FileAs != null && sourceGroups[i].FileAs.Equals(targetGroups[j].FileAs, StringComparison.CurrentCultureIgnoreCase))
 					{
-						dictionary.Add(list[i].ItemGuid, list2[j].ItemGuid);
+						dictionary.Add(sourceGroups[i].ItemGuid, targetGroups[j].ItemGuid);
 					}
 				}
 			}
@@ -710,11 +704,11 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 		private List<DataImportOutlookItem> RemoveItemsWithoutPhysicalFile(List<DataImportOutlookItem> itemsToBeValidated, HashSet<Guid> guidsList)
 		{
 			List<DataImportOutlookItem> list = itemsToBeValidated;
-			for (int num = list.Count - 1; num >= 0; num--)
+			for (int index = list.Count - 1; index >= 0; index--)
 			{
-				if (!guidsList.Contains(list[num].ItemGuid))
+				if (!guidsList.Contains(list[index].ItemGuid))
 				{
-					list.RemoveAt(num);
+					list.RemoveAt(index);
 				}
 			}
 			return list;
