@@ -297,27 +297,27 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 
 		private void MoveFocusedGridViewRow(bool moveUp)
 		{
-			int num = gridView.FocusedRowHandle;
-			if (!CanMoveGridViewRow(num, moveUp))
+			int focusedRowHandle = gridView.FocusedRowHandle;
+			if (!CanMoveGridViewRow(focusedRowHandle, moveUp))
 			{
 				return;
 			}
-			DataRowView dataRowView = (DataRowView)gridView.GetRow(num);
-			DataRowView dataRowView2 = (DataRowView)gridView.GetRow(num + (moveUp ? (-1) : 1));
-			int num2 = Convert.ToInt32(dataRowView["Rank"]);
-			int num3 = Convert.ToInt32(dataRowView2["Rank"]);
+			DataRowView focusedRowView = (DataRowView)gridView.GetRow(focusedRowHandle);
+			DataRowView neighbourRowView = (DataRowView)gridView.GetRow(focusedRowHandle + (moveUp ? (-1) : 1));
+			int focusedRank = Convert.ToInt32(focusedRowView["Rank"]);
+			int neighbourRank = Convert.ToInt32(neighbourRowView["Rank"]);
 			// Swapping equal ranks would change nothing, and it means the ranks are no longer
 			// unique.
-			if (num2 == num3)
+			if (focusedRank == neighbourRank)
 			{
 				throw new InvalidOperationException("rankToChange equals to rankToChangeWith");
 			}
-			dataRowView.BeginEdit();
-			dataRowView2.BeginEdit();
-			dataRowView["Rank"] = num3;
-			dataRowView2["Rank"] = num2;
-			dataRowView.EndEdit();
-			dataRowView2.EndEdit();
+			focusedRowView.BeginEdit();
+			neighbourRowView.BeginEdit();
+			focusedRowView["Rank"] = neighbourRank;
+			neighbourRowView["Rank"] = focusedRank;
+			focusedRowView.EndEdit();
+			neighbourRowView.EndEdit();
 			grdEnums.Refresh();
 			gridView.RefreshData();
 		}
@@ -332,8 +332,8 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 			{
 				// With the new-item row at the top, the first data row has handle 1, so it cannot
 				// move up.
-				int num = ((gridView.OptionsView.NewItemRowPosition == NewItemRowPosition.Top) ? 1 : 0);
-				if (focusedRow == num)
+				int firstDataRowHandle = ((gridView.OptionsView.NewItemRowPosition == NewItemRowPosition.Top) ? 1 : 0);
+				if (focusedRow == firstDataRowHandle)
 				{
 					return false;
 				}
@@ -342,8 +342,8 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 			{
 				// With the new-item row at the bottom, it counts in RowCount, so the last data row
 				// is at RowCount - 2.
-				int num = ((gridView.OptionsView.NewItemRowPosition == NewItemRowPosition.Bottom) ? 2 : 1);
-				if (focusedRow == gridView.RowCount - num)
+				int lastDataRowOffset = ((gridView.OptionsView.NewItemRowPosition == NewItemRowPosition.Bottom) ? 2 : 1);
+				if (focusedRow == gridView.RowCount - lastDataRowOffset)
 				{
 					return false;
 				}
@@ -361,23 +361,22 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 			{
 				return;
 			}
-			DataRow[] array = (from x in ((DataView)bindingEnums.DataSource).Table.Rows.OfType<DataRow>()
+			DataRow[] rows = (from x in ((DataView)bindingEnums.DataSource).Table.Rows.OfType<DataRow>()
 				where x.IsRowAccessible()
 				orderby x.GetInteger("Rank", 0).Value
 				select x).ToArray();
-			if (array.Length == 0)
+			if (rows.Length == 0)
 			{
 				return;
 			}
-			int num = 0;
-			DataRow[] array2 = array;
-			foreach (DataRow dataRow in array2)
+			int rank = 0;
+			foreach (DataRow dataRow in rows)
 			{
 				int value = dataRow.GetInteger("Rank", 0).Value;
-				num++;
-				if (value != num)
+				rank++;
+				if (value != rank)
 				{
-					dataRow["Rank"] = num;
+					dataRow["Rank"] = rank;
 				}
 			}
 		}
@@ -398,30 +397,29 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 				{
 					return;
 				}
-				int num = 0;
-				int[] array = selectedRows;
-				foreach (int num2 in array)
+				int deletedCount = 0;
+				foreach (int rowHandle in selectedRows)
 				{
 					// Negative handles, such as the new-item row, are skipped.
-					if (num2 < 0)
+					if (rowHandle < 0)
 					{
 						continue;
 					}
 					// Each successful delete shifts the view down by one, so the selected handle
 					// is corrected by the number already deleted. For example, with selections 2
 					// and 5, once 2 is deleted, 5 is found at index 4.
-					DataRow row = dataView[num2 - num].Row;
+					DataRow row = dataView[rowHandle - deletedCount].Row;
 					if (row.RowState == DataRowState.Deleted)
 					{
 						continue;
 					}
-					bool flag = false;
+					bool deleted = false;
 					Guid guid = (Guid)row["ItemGUID"];
 					try
 					{
 						// An exception during the store calls stops the whole batch. Rows deleted
 						// before it stay deleted, and ranks are not renumbered.
-						flag = DeleteEnumValue(guid);
+						deleted = DeleteEnumValue(guid);
 					}
 					catch (Exception exception)
 					{
@@ -429,13 +427,13 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 						MessageBoxHelper.Show(this.GetResourceString("WarnUnableToRemoveValue"), this);
 						return;
 					}
-					if (flag)
+					if (deleted)
 					{
-						dataView.Delete(num2 - num);
-						num++;
+						dataView.Delete(rowHandle - deletedCount);
+						deletedCount++;
 					}
 				}
-				if (num > 0)
+				if (deletedCount > 0)
 				{
 					// FixRanks closes the gaps left by deletions. For example, ranks 1,2,4 become
 					// 1,2,3.
@@ -452,8 +450,8 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 		{
 			string query = $"ParentType = '{enumValueGuid}'";
 			// A value still referenced as ParentType by a Models item cannot be deleted.
-			OutlookItem[] array = ItemStore.SearchItems(query, "Models");
-			if (!array.IsEmpty())
+			OutlookItem[] models = ItemStore.SearchItems(query, "Models");
+			if (!models.IsEmpty())
 			{
 				MessageBoxHelper.Show(this.GetResourceString("WarnStatusIsBoundAndCannotBeRemoved"), this);
 				return false;
@@ -472,8 +470,8 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 			// module may be in that state. Each module in use shows its own message, and only then
 			// is the state removed on the server.
 			string query = $"ParentStatusGUID='{stateGuid}' or ChildStatusGUID='{stateGuid}'";
-			OutlookItem[] array = ItemStore.SearchItems(query, "Flows");
-			if (array != null && array.Length != 0)
+			OutlookItem[] flows = ItemStore.SearchItems(query, "Flows");
+			if (flows != null && flows.Length != 0)
 			{
 				MessageBoxHelper.Show(this.GetResourceString("WarnStatusExistsInFlowDefinition"), this);
 				return false;
@@ -506,12 +504,11 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 		{
 			usedItems = string.Empty;
 			string query = $"StateEn = '{stateGuid}'";
-			OutlookItem[] array = ItemStore.SearchItems(query, module);
-			if (array != null && array.Length != 0)
+			OutlookItem[] items = ItemStore.SearchItems(query, module);
+			if (items != null && items.Length != 0)
 			{
 				System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-				OutlookItem[] array2 = array;
-				foreach (OutlookItem outlookItem in array2)
+				foreach (OutlookItem outlookItem in items)
 				{
 					// Joins the FileAs of every item in the state into a comma list; the trailing
 					// comma is removed below.
@@ -541,19 +538,19 @@ namespace jalsaRen.Core.Administration.AdministrationPage
 		private void gridView_InitNewRow(object sender, DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs e)
 		{
 			DataView dataView = (DataView)bindingEnums.DataSource;
-			int num = 0;
+			int maxRank = 0;
 			for (int i = 0; i < dataView.Count; i++)
 			{
-				int num2 = Convert.ToInt32(dataView[i].Row.GetColumnValueNormalized("Rank"));
-				if (num2 > num)
+				int rank = Convert.ToInt32(dataView[i].Row.GetColumnValueNormalized("Rank"));
+				if (rank > maxRank)
 				{
-					num = num2;
+					maxRank = rank;
 				}
 			}
 			// The new row is taken as the last item of the view, and it gets one more than the
 			// current maximum rank. For example, with ranks 1..5 it gets 6.
 			DataRowView dataRowView = dataView[dataView.Count - 1];
-			dataRowView["Rank"] = num + 1;
+			dataRowView["Rank"] = maxRank + 1;
 			dataRowView["ItemGUID"] = Guid.NewGuid();
 			dataRowView["ItemCreated"] = (dataRowView["ItemChanged"] = DateTimeOffset.Now);
 			dataRowView["EnumType"] = EnumTypeGuid;
