@@ -59,7 +59,7 @@ namespace jalsaRen.Core.GUI
             {
                 if (this.txtStreet.Permission == ControlPermissionType.ReadOnly)
                     return;
-                this.txtStreet.SetControlValue((object)value);
+                this.txtStreet.SetControlValue(value);
             }
         }
 
@@ -71,7 +71,7 @@ namespace jalsaRen.Core.GUI
             {
                 if (this.txtCity.Permission == ControlPermissionType.ReadOnly)
                     return;
-                this.txtCity.SetControlValue((object)value);
+                this.txtCity.SetControlValue(value);
             }
         }
 
@@ -83,7 +83,7 @@ namespace jalsaRen.Core.GUI
             {
                 if (this.txtState.Permission == ControlPermissionType.ReadOnly)
                     return;
-                this.txtState.SetControlValue((object)value);
+                this.txtState.SetControlValue(value);
             }
         }
 
@@ -95,7 +95,7 @@ namespace jalsaRen.Core.GUI
             {
                 if (this.txtPostalCode.Permission == ControlPermissionType.ReadOnly)
                     return;
-                this.txtPostalCode.SetControlValue((object)value);
+                this.txtPostalCode.SetControlValue(value);
             }
         }
 
@@ -109,7 +109,7 @@ namespace jalsaRen.Core.GUI
             {
                 if (this.cboCountry.Permission == ControlPermissionType.ReadOnly)
                     return;
-                this.cboCountry.SetControlValue((object)value);
+                this.cboCountry.SetControlValue(value);
             }
         }
 
@@ -121,7 +121,7 @@ namespace jalsaRen.Core.GUI
             {
                 if (this.txtPoBox.Permission == ControlPermissionType.ReadOnly)
                     return;
-                this.txtPoBox.SetControlValue((object)value);
+                this.txtPoBox.SetControlValue(value);
             }
         }
 
@@ -184,7 +184,7 @@ namespace jalsaRen.Core.GUI
           IIndexableDataItem sourceItem,
           OutlookItem targetItem)
         {
-            foreach (string addressPart in new string[5]
+            foreach (string fieldName in new string[5]
             {
         "Street",
         "City",
@@ -193,10 +193,10 @@ namespace jalsaRen.Core.GUI
         "POBox"
             })
             {
-                string propertyName = targetPrefix + addressPart;
+                string propertyName = targetPrefix + fieldName;
                 if (!targetItem.IsFieldReadOnly(propertyName))
                 {
-                    string field = sourcePrefix + addressPart;
+                    string field = sourcePrefix + fieldName;
                     object value = sourceItem[field];
                     if (value != null)
                     {
@@ -225,7 +225,7 @@ namespace jalsaRen.Core.GUI
             string postalCode = sourceItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(sourceItem, sourcePrefix));
             if (postalCode == null)
                 return;
-            targetItem[postalCodeFieldName] = (object)postalCode;
+            targetItem[postalCodeFieldName] = postalCode;
         }
 
         public static bool CompareAddresses(
@@ -238,9 +238,9 @@ namespace jalsaRen.Core.GUI
             // as differences.
             if (!(sourceItem.GetString(sourcePrefix + "Street") == targetItem.GetString(targetPrefix + "Street")) || !(sourceItem.GetString(sourcePrefix + "City") == targetItem.GetString(targetPrefix + "City")) || !(sourceItem.GetString(sourcePrefix + "State") == targetItem.GetString(targetPrefix + "State")))
                 return false;
-            Guid? guid1 = sourceItem.GetGuid(sourcePrefix + "CountryEn");
-            Guid? guid2 = targetItem.GetGuid(targetPrefix + "CountryEn");
-            return guid1 == guid2 && !(sourceItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(sourceItem, sourcePrefix)) != targetItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(targetItem, targetPrefix))) && sourceItem.GetString(sourcePrefix + "POBox") == targetItem.GetString(targetPrefix + "POBox");
+            Guid? sourceCountry = sourceItem.GetGuid(sourcePrefix + "CountryEn");
+            Guid? targetCountry = targetItem.GetGuid(targetPrefix + "CountryEn");
+            return sourceCountry == targetCountry && !(sourceItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(sourceItem, sourcePrefix)) != targetItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(targetItem, targetPrefix))) && sourceItem.GetString(sourcePrefix + "POBox") == targetItem.GetString(targetPrefix + "POBox");
         }
 
         public static bool CompareAddresses(
@@ -252,9 +252,9 @@ namespace jalsaRen.Core.GUI
             // null field.
             if (!(addressControlsWrapper.Street == addressItem.GetString(addressPrefix + "Street")) || !(addressControlsWrapper.City == addressItem.GetString(addressPrefix + "City")) || !(addressControlsWrapper.State == addressItem.GetString(addressPrefix + "State")))
                 return false;
-            Guid? country1 = addressControlsWrapper.Country;
-            Guid? guid = addressItem.GetGuid(addressPrefix + "CountryEn");
-            return country1 == guid && !(addressControlsWrapper.PostalCode != addressItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(addressItem, addressPrefix))) && addressControlsWrapper.PoBox == addressItem.GetString(addressPrefix + "POBox");
+            Guid? controlsCountry = addressControlsWrapper.Country;
+            Guid? itemCountry = addressItem.GetGuid(addressPrefix + "CountryEn");
+            return controlsCountry == itemCountry && !(addressControlsWrapper.PostalCode != addressItem.GetString(AddressControlsWrapper.GetPostalCodeFieldName(addressItem, addressPrefix))) && addressControlsWrapper.PoBox == addressItem.GetString(addressPrefix + "POBox");
         }
 
         public static bool IsAddressEmpty(string prefix, IIndexableDataItem item)

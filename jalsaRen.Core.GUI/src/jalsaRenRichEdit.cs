@@ -802,7 +802,7 @@ namespace jalsaRen.Core.GUI
 
     private bool CreateHyperLinks(Regex regex)
     {
-      bool flag = false;
+      bool linkCreated = false;
       IRegexSearchResult searchResult = this.Document.StartSearch(regex);
       while (searchResult.FindNext())
       {
@@ -819,10 +819,10 @@ namespace jalsaRen.Core.GUI
           Hyperlink hyperlink = this.Document.Hyperlinks.Create(searchResult.CurrentResult);
           // The link target is the visible matched text itself, with no scheme added.
           hyperlink.NavigateUri = this.Document.GetText(hyperlink.Range);
-          flag = true;
+          linkCreated = true;
         }
       }
-      return flag;
+      return linkCreated;
     }
 
     private bool CanUnToggleList()
@@ -865,12 +865,12 @@ namespace jalsaRen.Core.GUI
       if (first.Index != this.Document.Paragraphs.Count - 1 && (double) this.Document.Paragraphs[first.Index + 1].FirstLineIndent + (double) this.Document.Paragraphs[first.Index + 1].LeftIndent > (double) first.FirstLineIndent + (double) first.LeftIndent)
         return false;
       Paragraph paragraph = this.Document.Paragraphs[first.Index - 1];
-      float num1 = paragraph.FirstLineIndent + paragraph.LeftIndent;
-      float num2 = first.FirstLineIndent + first.LeftIndent;
+      float previousIndent = paragraph.FirstLineIndent + paragraph.LeftIndent;
+      float firstIndent = first.FirstLineIndent + first.LeftIndent;
       // Outdenting is allowed if the previous paragraph is shallower, if it is a list item at the
       // same depth, or when a multi-paragraph selection starts on an empty line after non-list
       // text. For example, previous at 720 and first at 1440 gives true.
-      return (double) num1 < (double) num2 || paragraph.IsInList && (double) num1 == (double) num2 || !paragraph.IsInList && selectedParagraphs.Count > 1 && string.IsNullOrEmpty(this.Document.GetText(first.Range));
+      return previousIndent < firstIndent || paragraph.IsInList && previousIndent == firstIndent || !paragraph.IsInList && selectedParagraphs.Count > 1 && string.IsNullOrEmpty(this.Document.GetText(first.Range));
     }
 
     private bool CanIncrementIndent()
@@ -885,11 +885,11 @@ namespace jalsaRen.Core.GUI
       if (paragraph1.Index == this.Document.Paragraphs.Count - 1)
         return true;
       Paragraph paragraph2 = this.Document.Paragraphs[paragraph1.Index + 1];
-      float num1 = paragraph2.FirstLineIndent + paragraph2.LeftIndent;
-      float num2 = first.FirstLineIndent + first.LeftIndent;
+      float nextIndent = paragraph2.FirstLineIndent + paragraph2.LeftIndent;
+      float firstIndent = first.FirstLineIndent + first.LeftIndent;
       // The paragraph after the selection must already be deeper, be a list item at the same
       // depth, or be an empty non-list line. This keeps indent steps at one level.
-      return (double) num1 > (double) num2 || paragraph2.IsInList && (double) num1 == (double) num2 || !paragraph2.IsInList && string.IsNullOrEmpty(this.Document.GetText(paragraph2.Range));
+      return nextIndent > firstIndent || paragraph2.IsInList && nextIndent == firstIndent || !paragraph2.IsInList && string.IsNullOrEmpty(this.Document.GetText(paragraph2.Range));
     }
 
     private void RemoveIndentFromSelection()
@@ -1291,10 +1291,10 @@ namespace jalsaRen.Core.GUI
           DevExpress.XtraRichEdit.Model.Paragraph? paragraph2 = null;
           if (((DevExpress.Utils.IConvertToInt<DevExpress.XtraRichEdit.Model.ParagraphIndex>) paragraphIndex).ToInt() > 0)
             paragraph2 = this.ActivePieceTable.Paragraphs[paragraphIndex - 1];
-          int num1 = paragraph2 != null ? DevExpress.XtraRichEdit.Model.IParagraphPropertiesOwnerExtensions.GetListLevelIndex(paragraph2) : -1;
+          int previousListLevelIndex = paragraph2 != null ? DevExpress.XtraRichEdit.Model.IParagraphPropertiesOwnerExtensions.GetListLevelIndex(paragraph2) : -1;
           // Only the first two list levels are handled, and only when the previous paragraph is at
           // the same level or deeper.
-          if (paragraph1.IsInList() && listLevelIndex1 < 2 && num1 >= listLevelIndex1)
+          if (paragraph1.IsInList() && listLevelIndex1 < 2 && previousListLevelIndex >= listLevelIndex1)
           {
             DevExpress.XtraRichEdit.Model.NumberingListIndex numberingListIndex = DevExpress.XtraRichEdit.Model.IParagraphPropertiesOwnerExtensions.GetNumberingListIndex(paragraph1);
             // Processing stops at the first numbered (non-bullet) list. Only bullet paragraphs are

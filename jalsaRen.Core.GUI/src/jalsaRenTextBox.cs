@@ -154,10 +154,10 @@ namespace jalsaRen.Core.GUI
 
         public virtual void LoadItem(OutlookItem diItem, bool isUpdating)
         {
-            object str = string.IsNullOrEmpty(Field)
+            object value = string.IsNullOrEmpty(Field)
                 ? null
                 : diItem?[Field];
-            SetControlValue(str);
+            SetControlValue(value);
             // Reset after SetControlValue, which marks the control changed, so a freshly loaded
             // item counts as unchanged.
             isChanged = false;

@@ -523,21 +523,21 @@ namespace jalsaRen.Core.GUI.Base
 
 				// Keys are cached by display text for the life of the view. Later a display text
 				// always maps to the first key computed for it, even if its rank changes.
-				if (!customGroupingSortGroups.TryGetValue(displayValue1, out var text1))
+				if (!customGroupingSortGroups.TryGetValue(displayValue1, out var sortKey1))
 				{
 					// When the rank is null, the interpolation gives an empty prefix, so such
 					// values sort before all ranked ones.
-					text1 = $"{(rank1 <= 9 ? $"0{rank1}" : $"{rank1}")}{displayValue1}";
-					customGroupingSortGroups.Add(displayValue1, text1);
+					sortKey1 = $"{(rank1 <= 9 ? $"0{rank1}" : $"{rank1}")}{displayValue1}";
+					customGroupingSortGroups.Add(displayValue1, sortKey1);
 				}
 
-				if (!customGroupingSortGroups.TryGetValue(displayValue2, out var text2))
+				if (!customGroupingSortGroups.TryGetValue(displayValue2, out var sortKey2))
 				{
-					text2 = $"{(rank2 <= 9 ? $"0{rank2}" : $"{rank2}")}{displayValue2}";
-					customGroupingSortGroups.Add(displayValue2, text2);
+					sortKey2 = $"{(rank2 <= 9 ? $"0{rank2}" : $"{rank2}")}{displayValue2}";
+					customGroupingSortGroups.Add(displayValue2, sortKey2);
 				}
 
-				e.Result = string.Compare(text1, text2);
+				e.Result = string.Compare(sortKey1, sortKey2);
 				return;
 			}
 

@@ -1316,16 +1316,16 @@ namespace jalsaRen.Core.GUI.Base
         if (ParentForm == null)
         {
           ParentChanged -= onParentChanged;
-          var obj = ((Control)sender).Parent;
+          var rootControl = ((Control)sender).Parent;
 
           // Walks up to the root of the current control chain, because only the root's
           // ParentChanged fires when the whole chain is later placed on a form.
-          while (obj.Parent != null)
+          while (rootControl.Parent != null)
           {
-            obj = obj.Parent;
+            rootControl = rootControl.Parent;
           }
 
-          obj.ParentChanged += onParentChanged;
+          rootControl.ParentChanged += onParentChanged;
           return;
         }
 

@@ -520,13 +520,13 @@ namespace jalsaRen.Core.GUI.Dialogs
                 {
                     // On failure the helper's message is shown to the user and the page only
                     // receives false.
-                    bool num = (bool)dialog.SafeInvoke(new Func<bool>(() =>
+                    bool passwordChanged = (bool)dialog.SafeInvoke(new Func<bool>(() =>
                     {
                         bool result;
-                        string text;
-                        if (!new SignInHelper(dialog).ChangeUserAccountPassword(jalsaRenWebServiceUrl, username, oldPassword, newPassword, out text))
+                        string errorMessage;
+                        if (!new SignInHelper(dialog).ChangeUserAccountPassword(jalsaRenWebServiceUrl, username, oldPassword, newPassword, out errorMessage))
                         {
-                            MessageBoxHelper.Warn(dialog, text);
+                            MessageBoxHelper.Warn(dialog, errorMessage);
                             result = false;
                         }
                         else
@@ -535,7 +535,7 @@ namespace jalsaRen.Core.GUI.Dialogs
                         }
                         return result;
                     }));
-                    IDispatchHelper.InvokeDispMethod(callback, null, new object[1] { num });
+                    IDispatchHelper.InvokeDispMethod(callback, null, new object[1] { passwordChanged });
                 });
             }
 

@@ -94,18 +94,18 @@ namespace jalsaRen.Core.GUI.Base.Filtering
         {
             if (DataSource != null)
             {
-                object obj = DataSource;
-                IListSource list = obj as IListSource;
-                if (list != null)
+                object dataSource = DataSource;
+                IListSource listSource = dataSource as IListSource;
+                if (listSource != null)
                 {
-                    obj = list.GetList();
+                    dataSource = listSource.GetList();
                 }
 
                 // Only XPO-style async servers that also expose typed properties get the seamless
                 // wrapper. Anything else uses the default list source.
-                if (obj is IAsyncListServer && obj is ITypedList)
+                if (dataSource is IAsyncListServer && dataSource is ITypedList)
                 {
-                    return new SeamlesRefreshAsyncListWrapper(this, (IAsyncListServer)obj);
+                    return new SeamlesRefreshAsyncListWrapper(this, (IAsyncListServer)dataSource);
                 }
             }
             return base.GetListSource();
