@@ -197,9 +197,9 @@ namespace jalsaRen.Core
 
         public static string GetWindowText(IntPtr hWnd)
         {
-            var text = new StringBuilder(GetWindowTextLength(hWnd) + 1);
-            GetWindowText(hWnd, text, text.Capacity);
-            return text.ToString();
+            var windowText = new StringBuilder(GetWindowTextLength(hWnd) + 1);
+            GetWindowText(hWnd, windowText, windowText.Capacity);
+            return windowText.ToString();
         }
 
         /// <summary>

@@ -135,13 +135,13 @@ namespace jalsaRen.Core.Extensions
 				}
 				else
 				{
-					object obj = field.GetValue(instance);
+					object fieldValue = field.GetValue(instance);
 
 					// Null members of cloned types are skipped, leaving whatever the new
 					// instance's constructor set.
-					if (obj != null)
+					if (fieldValue != null)
 					{
-						field.SetValue(result, GetClone(obj));
+						field.SetValue(result, GetClone(fieldValue));
 					}
 				}
 			}
@@ -164,11 +164,11 @@ namespace jalsaRen.Core.Extensions
 				}
 				else
 				{
-					object obj = property.GetValue(instance, null);
+					object propertyValue = property.GetValue(instance, null);
 
-					if (obj != null)
+					if (propertyValue != null)
 					{
-						property.SetValue(result, GetClone(obj), null);
+						property.SetValue(result, GetClone(propertyValue), null);
 					}
 				}
 			}

@@ -91,10 +91,10 @@ namespace jalsaRen.Core.IO
         /// </summary>
         private void OnSystemWatcherNotifies()
         {
-            var array = ReadFileExclusively();
+            var content = ReadFileExclusively();
             if (this.FileChanged != null)
             {
-                this.FileChanged(array);
+                this.FileChanged(content);
             }
         }
 

@@ -246,10 +246,10 @@ namespace jalsaRen.Core.Resources
             // Do not omit tryParent paremeter !, because base resource name is same for all languages. 
             // https://msdn.microsoft.com/en-us/library/a8te1tf0(v=vs.110).aspx
             var resourceSet = resourceManager.GetResourceSet(ApplicationSettings.CurrentUICulture, true, true);
-            var dictionary = resourceSet.GetEnumerator();
-            while (dictionary.MoveNext())
+            var enumerator = resourceSet.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                yield return (string)dictionary.Key;
+                yield return (string)enumerator.Key;
             }
         }
 

@@ -194,10 +194,10 @@ namespace jalsaRen.Core.Api.Pohoda
                     {
                         return customParameters;
                     }
-                    var list = new List<ParameterDefinition>();
+                    var parameters = new List<ParameterDefinition>();
                     foreach (DataRow row in data.Rows)
                     {
-                        list.Add(new ParameterDefinition
+                        parameters.Add(new ParameterDefinition
                         {
                             AgendaCode = row.GetString("AgendaCode"),
                             ParentCollectionTypeId = row.GetByte("ParentCollectionTypeId", 0).Value,
@@ -206,7 +206,7 @@ namespace jalsaRen.Core.Api.Pohoda
                             Length = row.GetInteger("Length", 0).Value
                         });
                     }
-                    customParameters = list.ToArray();
+                    customParameters = parameters.ToArray();
                 }
                 catch (FileNotFoundException)
                 {
@@ -244,10 +244,10 @@ namespace jalsaRen.Core.Api.Pohoda
 
         public string GetPohodaOrderNumber(int pohodaId)
         {
-            var list = GetData(SynchronizationObject.Orders);
+            var dataTable = GetData(SynchronizationObject.Orders);
             // The cast assumes a non-null int ID in every row; a DBNull or other type throws
             // before a match is found.
-            var dataRow = list.Select().FirstOrDefault(x => (int)x[ITEM_IDENTIFICATOR_COLUMN_NAME] == pohodaId);
+            var dataRow = dataTable.Select().FirstOrDefault(x => (int)x[ITEM_IDENTIFICATOR_COLUMN_NAME] == pohodaId);
             if (dataRow == null)
             {
                 return null;
@@ -257,10 +257,10 @@ namespace jalsaRen.Core.Api.Pohoda
 
         public int? GetPohodaDefaultShippingAddressId(int addressBookId)
         {
-            var list = GetData(SynchronizationObject.ShippingAddresses);
+            var dataTable = GetData(SynchronizationObject.ShippingAddresses);
             // Picks the first address of the book flagged as default; Vychozi must be a non-null
             // bool in each row that is checked.
-            var dataRow = list.Select().FirstOrDefault(x => ((int)x["RefAg"] == addressBookId) && (bool)x["Vychozi"]);
+            var dataRow = dataTable.Select().FirstOrDefault(x => ((int)x["RefAg"] == addressBookId) && (bool)x["Vychozi"]);
             if (dataRow == null)
             {
                 return null;
@@ -287,19 +287,19 @@ namespace jalsaRen.Core.Api.Pohoda
 
         public bool SetPohodaRefAd(SynchronizationObject synchronizationObject, int pohodaId, int? parentPohodaId)
         {
-            string text;
+            string tableName;
             switch (synchronizationObject)
             {
                 case SynchronizationObject.Contacts:
-                    text = "AD";
+                    tableName = "AD";
                     break;
                 default:
                     throw new InvalidOperationException(string.Format("'{0}' is unsupported synchronization object type.", synchronizationObject));
             }
             // A null parent writes SQL NULL, which clears the link; otherwise the ID is written as
             // a quoted literal.
-            var text2 = parentPohodaId.HasValue ? string.Format("'{0}'", parentPohodaId) : "NULL";
-            return UpdateDataInternal(synchronizationObject, string.Format("UPDATE [{0}] SET RefAD = {1} WHERE ID = '{2}'", text, text2, pohodaId));
+            var parentIdLiteral = parentPohodaId.HasValue ? string.Format("'{0}'", parentPohodaId) : "NULL";
+            return UpdateDataInternal(synchronizationObject, string.Format("UPDATE [{0}] SET RefAD = {1} WHERE ID = '{2}'", tableName, parentIdLiteral, pohodaId));
         }
 
         public Reference GetPohodaActivity(string value, string fieldName = DESCRIPTION_COLUMN_NAME)
@@ -336,11 +336,11 @@ namespace jalsaRen.Core.Api.Pohoda
                     }
                     // Mnozstvi is the number of currency units the rate applies to and defaults to
                     // 1 when missing.
-                    var num = row.GetInteger("Mnozstvi", 1).Value;
+                    var amount = row.GetInteger("Mnozstvi", 1).Value;
                     return new ForeignCurrency
                     {
                         Currency = reference,
-                        Amount = num
+                        Amount = amount
                     };
                 }
             }
@@ -444,8 +444,8 @@ namespace jalsaRen.Core.Api.Pohoda
             }
             // Only the first settings row is read. A null LC value throws here rather than
             // reaching the unknown-type error.
-            var text = dataTable.Rows[0].GetString("LC").ToUpper();
-            switch (text)
+            var localizationCode = dataTable.Rows[0].GetString("LC").ToUpper();
+            switch (localizationCode)
             {
                 // The localization also fixes the default currency: CZ uses CZK and SK uses EUR.
                 case "CZ":
@@ -457,7 +457,7 @@ namespace jalsaRen.Core.Api.Pohoda
                     currencyCode = "EUR";
                     return;
                 default:
-                    throw new InvalidOperationException("'" + text + "' is unknown Pohoda localization type");
+                    throw new InvalidOperationException("'" + localizationCode + "' is unknown Pohoda localization type");
             }
         }
 
