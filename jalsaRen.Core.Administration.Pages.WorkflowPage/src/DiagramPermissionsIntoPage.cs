@@ -101,7 +101,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			{
 				return;
 			}
-			GroupItem[] array = null;
+			GroupItem[] groups = null;
 			bool queried = false;
 			// Query the server again on first entry or after LoadFlow. Otherwise redisplay what
 			// Save last stored.
@@ -113,16 +113,15 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				groupsToPrevious.Clear();
 				queried = true;
 				FlowItem flowItem = base.DataStore.FlowItem;
-				array = GetPermissionGroups(flowItem.ItemGuid);
+				groups = GetPermissionGroups(flowItem.ItemGuid);
 			}
 			else
 			{
-				array = base.DataStore.ToStateGroups;
+				groups = base.DataStore.ToStateGroups;
 			}
-			GroupItem[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < groups.Length; i++)
 			{
-				GroupItem group = array2[i];
+				GroupItem group = groups[i];
 				// Groups linked to the flow but not among the module permission groups are
 				// skipped.
 				GroupsListBoxItem groupsListBoxItem = groupsDatasource.Find((GroupsListBoxItem x) => x.Item.ItemGuid == group.ItemGuid);
@@ -150,14 +149,14 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 			{
 				return new GroupItem[0];
 			}
-			GroupItem[] array = new GroupItem[relatedItems.Length];
-			int num = 0;
+			GroupItem[] groups = new GroupItem[relatedItems.Length];
+			int index = 0;
 			foreach (OutlookItem item in relatedItems)
 			{
-				array[num] = new GroupItem(item);
-				num++;
+				groups[index] = new GroupItem(item);
+				index++;
 			}
-			return array;
+			return groups;
 		}
 
 		private void ClearChecked()
@@ -284,8 +283,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				int[] selectedRows = gridView1.GetSelectedRows();
 				if (selectedRows != null && selectedRows.Length != 0)
 				{
-					int[] array = selectedRows;
-					foreach (int rowHandle in array)
+					foreach (int rowHandle in selectedRows)
 					{
 						// With MultiSelect on, Space flips every selected row on its own, so a
 						// mixed selection stays mixed. The add and remove sets follow the new
