@@ -152,10 +152,10 @@ namespace EFTeam
                 // refuses it.
                 e.Cancel = false;
 
-                object obj = gridView.GetRow(gridView.FocusedRowHandle);
-                if (obj!=null)
+                object row = gridView.GetRow(gridView.FocusedRowHandle);
+                if (row!=null)
                 {
-                    Guid userID = (Guid)((DataRowView)obj)["ItemID"];
+                    Guid userID = (Guid)((DataRowView)row)["ItemID"];
                     // Unticking is cancelled when the team reports this user cannot leave the
                     // project, so the box stays ticked. The row is read from the focused row,
                     // which is taken to be the one whose check box is being edited.

@@ -86,10 +86,10 @@ namespace jalsaRen.Core.Data
 			if (gridView.VisibleColumns[col].ColumnEdit is RepositoryItemLookUpEdit)
 			{
 				RepositoryItemLookUpEdit repo = gridView.VisibleColumns[col].ColumnEdit as RepositoryItemLookUpEdit;
-				object obj = repo.GetDataSourceRowByKeyValue(data);
+				object dataSourceRow = repo.GetDataSourceRowByKeyValue(data);
 				// When the key has no matching row, or the row is not a DataBindingItem, the raw
 				// key is exported unchanged.
-				if (obj is DataBindingItem) { data = (obj as DataBindingItem).Text; }
+				if (dataSourceRow is DataBindingItem) { data = (dataSourceRow as DataBindingItem).Text; }
 			}
 
 			provider.SetCellData(col, row, data);
