@@ -159,12 +159,12 @@ namespace jalsaRen.StandardEdition.SkypeWrapper {
         /// </summary>
         private void CheckSkypeAvailability() {
             if (installed) {
-                bool flag = IsRunning();
-                if (!flag) {
+                bool running = IsRunning();
+                if (!running) {
                     skype = null;
                 }
                 if (skype == null) {
-                    if (flag) {
+                    if (running) {
                         CreateSkypeConnection();
                     }
                 }
