@@ -215,26 +215,26 @@ namespace SoldaTia
 			}
 			foreach (OutlookItem item in GetIndividualDiscountItems())
 			{
-				decimal? num = null;
-				decimal? num2 = null;
+				decimal? price = null;
+				decimal? discount = null;
 				if (chkSetIndividualDiscount.Checked)
 				{
-					num2 = nbxIndividualDiscount.NumericValue;
+					discount = nbxIndividualDiscount.NumericValue;
 					// The price is recomputed for each record from that record's own good and
 					// company, not taken from the dialog preview.
-					num = GetCalculatedIndividualPrice(item);
+					price = GetCalculatedIndividualPrice(item);
 				}
 				else if (chkSetIndividualPrice.Checked)
 				{
-					num = nbxUnitPrice.NumericValue;
+					price = nbxUnitPrice.NumericValue;
 				}
-				if (IsItemChanged(item, num2, num))
+				if (IsItemChanged(item, discount, price))
 				{
 					// When both values are null, neither option is checked, so the individual
 					// discount is removed instead of being saved.
-					if (num.HasValue || num2.HasValue)
+					if (price.HasValue || discount.HasValue)
 					{
-						SetItemsIndividualDiscountFields(currencyHelper, item, num, num2);
+						SetItemsIndividualDiscountFields(currencyHelper, item, price, discount);
 						base.ItemStore.SaveItem(item);
 					}
 					else
@@ -442,7 +442,7 @@ namespace SoldaTia
 
 		private decimal? GetCalculatedIndividualPrice(OutlookItem individualDiscountsItem)
 		{
-			OutlookItem[] obj = new OutlookItem[1]
+			OutlookItem[] companies = new OutlookItem[1]
 			{
 				base.ItemStore.LoadItem(individualDiscountsItem.GetGuid("Companies_INDIVIDUALDISCOUNT").Value, "Companies")
 			};
@@ -453,17 +453,17 @@ namespace SoldaTia
 				// of 200 and a discount of 0.15, the result is 200 × 0.85 = 170.
 				return goodsSalePrice * (decimal.One - nbxIndividualDiscount.NumericValue);
 			}
-			decimal value = GetAdditionalDiscountValue(obj, 0m) ?? 0m;
-			decimal value2 = GetSalesPriceDiscountValue(obj, 0m).Value;
+			decimal additionalDiscount = GetAdditionalDiscountValue(companies, 0m) ?? 0m;
+			decimal salesPriceDiscount = GetSalesPriceDiscountValue(companies, 0m).Value;
 			// Without an individual discount, both the company's additional discount and its
 			// price-level discount are subtracted from 1. With 0.05 and 0.10, a sale price of 200
 			// gives 200 × 0.85 = 170. Missing values count as 0.
-			return goodsSalePrice * (decimal.One - value - value2);
+			return goodsSalePrice * (decimal.One - additionalDiscount - salesPriceDiscount);
 		}
 
 		private bool IsItemChanged(OutlookItem item, decimal? individualDiscount, decimal? individualPrice)
 		{
-			bool flag = false;
+			bool isStoredRecord = false;
 			IndividualDiscount[] array = individualDiscountsIdentifiers;
 			foreach (IndividualDiscount identifier in array)
 			{
@@ -477,21 +477,21 @@ namespace SoldaTia
 				{
 					// True only when the matching identifier points to a record that is already
 					// stored. Identifiers without an ItemGuid are new records built in memory.
-					flag = identifier.ItemGuid.HasValue;
+					isStoredRecord = identifier.ItemGuid.HasValue;
 				}
 			}
 			// An existing record counts as changed only when its Discount or its Price differs
 			// from the new values. Equal values in both fields return false, and then nothing is
 			// saved.
-			if (flag)
+			if (isStoredRecord)
 			{
-				decimal? num = item["Discount"] as decimal?;
-				decimal? num2 = individualDiscount;
-				if (num.GetValueOrDefault() == num2.GetValueOrDefault() && num.HasValue == num2.HasValue)
+				decimal? storedValue = item["Discount"] as decimal?;
+				decimal? newValue = individualDiscount;
+				if (storedValue.GetValueOrDefault() == newValue.GetValueOrDefault() && storedValue.HasValue == newValue.HasValue)
 				{
-					num = item["Price"] as decimal?;
-					num2 = individualPrice;
-					if (num.GetValueOrDefault() == num2.GetValueOrDefault() && num.HasValue == num2.HasValue)
+					storedValue = item["Price"] as decimal?;
+					newValue = individualPrice;
+					if (storedValue.GetValueOrDefault() == newValue.GetValueOrDefault() && storedValue.HasValue == newValue.HasValue)
 					{
 						return false;
 					}
