@@ -56,12 +56,12 @@ namespace ObmeRex
                         // selection is skipped, which leaves the target's existing value
                         // untouched.
                         case AdditionalFieldType.MultiSelectComboBox:
-                            var value2 =
+                            var enumValueIdentifiers =
                                 EnumValuesRelationsHelper.GetRelatedEnumValueItemsIdentifiers(itemStore,
                                     parentItemDataProvider, sourceField.ColumnName);
-                            if (!value2.IsEmpty())
+                            if (!enumValueIdentifiers.IsEmpty())
                             {
-                                targetForm.SetControlValue(columnName, value2, preventValueChanged);
+                                targetForm.SetControlValue(columnName, enumValueIdentifiers, preventValueChanged);
                             }
 
                             break;

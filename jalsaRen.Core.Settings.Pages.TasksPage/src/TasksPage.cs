@@ -132,10 +132,10 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
         // The category picker is enabled exactly when the stored categorize flag is true, matching
         // chkCategorizeSavedTasks_CheckedChanged.
         this.cbCategoryBox.Enabled = this.chkCategorizeSavedTasks.Checked = ApplicationSettings.CategorizeSavedTasksAutomatically;
-        bool flag = new ControlPermissions(this.ItemStore).IsExportEnabled("Tasks") && Library.IsImportItemToOutlookPermitted(this.ItemStore, "Tasks");
+        bool exportAndImportPermitted = new ControlPermissions(this.ItemStore).IsExportEnabled("Tasks") && Library.IsImportItemToOutlookPermitted(this.ItemStore, "Tasks");
         // Automatic sync can only be turned on when the database is ready and tasks may be both
         // exported and imported into Outlook.
-        if (!ApplicationSettings.IsDatabaseReady || !flag)
+        if (!ApplicationSettings.IsDatabaseReady || !exportAndImportPermitted)
           this.chkFullAutomaticSynchronization.Enabled = false;
         if (!new GlobalSettingsManager(itemStore, (PermissionsManager) null).EnableExtendedTasksFunctionality)
         {
@@ -203,10 +203,10 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
     /// </summary>
     private void SelectDefaultFolder()
     {
-      string str = (string) this.lukDefaultFolder.EditValue;
+      string defaultFolder = (string) this.lukDefaultFolder.EditValue;
       foreach (CheckedListBoxItem checkedListBoxItem in this.cblTaskBoxes.Items)
       {
-        if ((string) checkedListBoxItem.Value == str)
+        if ((string) checkedListBoxItem.Value == defaultFolder)
         {
           checkedListBoxItem.CheckState = CheckState.Checked;
           checkedListBoxItem.Enabled = false;
@@ -236,8 +236,8 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
       foreach (KeyValuePair<Guid, CategoryItem> keyValuePair in categoriesList)
       {
         KeyValuePair<Guid, CategoryItem> item = keyValuePair;
-        bool flag = savedTaskCategories != null && Array.Exists<Guid>(savedTaskCategories, (Predicate<Guid>) (x => x == item.Key));
-        this.cbCategoryBox.Properties.Items.Add((object) item.Key, item.Value.CategoryName, flag ? CheckState.Checked : CheckState.Unchecked, true);
+        bool isSaved = savedTaskCategories != null && Array.Exists<Guid>(savedTaskCategories, (Predicate<Guid>) (x => x == item.Key));
+        this.cbCategoryBox.Properties.Items.Add((object) item.Key, item.Value.CategoryName, isSaved ? CheckState.Checked : CheckState.Unchecked, true);
       }
     }
 

@@ -157,10 +157,10 @@ namespace jalsaRen.Core.GUI.Common.Controls
 						result += (base.FocusRectThin + 1) * 2;
 					}
 				}
-				int num = base.CalcMinHeightCore(g);
-				if (result <= num)
+				int baseMinHeight = base.CalcMinHeightCore(g);
+				if (result <= baseMinHeight)
 				{
-					return num;
+					return baseMinHeight;
 				}
 				return result;
 			}
