@@ -66,7 +66,7 @@ namespace jalsaRen.Core.GUI
         EventHandler mandatoryTypeChanged = this.MandatoryTypeChanged;
         if (mandatoryTypeChanged == null)
           return;
-        mandatoryTypeChanged((object) this, System.EventArgs.Empty);
+        mandatoryTypeChanged(this, System.EventArgs.Empty);
       }
     }
 
@@ -179,7 +179,7 @@ namespace jalsaRen.Core.GUI
         // to unchecked.
         EventHandler setInitialState = this.SetInitialState;
         if (setInitialState != null)
-          setInitialState((object) this, new System.EventArgs());
+          setInitialState(this, new System.EventArgs());
         else
           this.Checked = false;
       }
@@ -233,7 +233,7 @@ namespace jalsaRen.Core.GUI
       if (string.IsNullOrEmpty(this.Field) || diItem == null)
         return;
       // Always writes a bool, so a null stored value becomes false after any save.
-      diItem[this.Field] = (object) this.Checked;
+      diItem[this.Field] = this.Checked;
     }
 
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -246,7 +246,7 @@ namespace jalsaRen.Core.GUI
       this.ReadOnly = performLockAction;
       EventHandler<bool> itemLocked = this.ItemLocked;
       if (itemLocked != null)
-        itemLocked((object) this, performLockAction);
+        itemLocked(this, performLockAction);
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);
     }
 

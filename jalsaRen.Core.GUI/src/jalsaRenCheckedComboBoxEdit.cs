@@ -90,7 +90,7 @@ namespace jalsaRen.Core.GUI
         EventHandler mandatoryTypeChanged = this.MandatoryTypeChanged;
         if (mandatoryTypeChanged == null)
           return;
-        mandatoryTypeChanged((object) this, System.EventArgs.Empty);
+        mandatoryTypeChanged(this, System.EventArgs.Empty);
       }
     }
 
@@ -210,7 +210,7 @@ namespace jalsaRen.Core.GUI
       this.Properties.ReadOnly = performLockAction;
       EventHandler<bool> itemLocked = this.ItemLocked;
       if (itemLocked != null)
-        itemLocked((object) this, performLockAction);
+        itemLocked(this, performLockAction);
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);
     }
 
@@ -245,7 +245,7 @@ namespace jalsaRen.Core.GUI
       if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
         return true;
       if (diItem != null)
-        diItem[this.Field] = (object) this.Text;
+        diItem[this.Field] = this.Text;
       return true;
     }
 
@@ -260,7 +260,7 @@ namespace jalsaRen.Core.GUI
       else if (value == null || value is string && string.IsNullOrEmpty((string) value))
       {
         // Text and EditValue are cleared together so the display and the value agree.
-        this.EditValue = (object) (this.Text = (string) null);
+        this.EditValue = (this.Text = (string) null);
       }
       else if (value is string && !this.isEnumerationItemsLoaded)
       {
@@ -299,7 +299,7 @@ namespace jalsaRen.Core.GUI
     {
       if (string.IsNullOrEmpty(value))
       {
-        this.EditValue = (object) (this.Text = value);
+        this.EditValue = (this.Text = value);
       }
       else
       {
@@ -311,18 +311,18 @@ namespace jalsaRen.Core.GUI
           return;
         if (Utility.IsGuid(value))
         {
-          this.EditValue = (object) value.ToNullableGuid();
+          this.EditValue = value.ToNullableGuid();
         }
         else if (value.Split(',').All<string>((Func<string, bool>) (x => Utility.IsGuid(x))))
         {
-          this.EditValue = (object) value.ToLower();
+          this.EditValue = value.ToLower();
         }
         else
         {
           // Description matching starts from an empty value, first as one whole description and
           // then piece by piece split on ", ". For "A, B" with both present the value becomes
           // "guidA, guidB", and unknown pieces are skipped.
-          this.EditValue = (object) string.Empty;
+          this.EditValue = string.Empty;
           IEnumerable<CheckedListBoxItem> items = (IEnumerable<CheckedListBoxItem>) this.Properties.Items;
           CheckedListBoxItem matchingItem = items.FirstOrDefault<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.Description == value));
           if (matchingItem != null)
@@ -334,7 +334,7 @@ namespace jalsaRen.Core.GUI
           {
             matchingItem = items.FirstOrDefault<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.Description == stringValue));
             if (matchingItem != null)
-              this.EditValue = (object) (this.EditValue?.ToString() + string.Format("{0}{1}", string.IsNullOrEmpty(this.EditValue.ToString()) ? "" : ", ", matchingItem.Value));
+              this.EditValue = (this.EditValue?.ToString() + string.Format("{0}{1}", string.IsNullOrEmpty(this.EditValue.ToString()) ? "" : ", ", matchingItem.Value));
           }
         }
       }
@@ -450,7 +450,7 @@ namespace jalsaRen.Core.GUI
         new DbQueryParameter("@FieldName", (object) this.Field)
       };
       // Rows in item state 3 are excluded from the relations read.
-      string conditionStatement = string.Format("RelatedItemGUID = @RelatedItemGUID AND FieldName = @FieldName AND ItemState <> {0}", (object) 3);
+      string conditionStatement = string.Format("RelatedItemGUID = @RelatedItemGUID AND FieldName = @FieldName AND ItemState <> {0}", 3);
       IEnumerable<Guid> source = this.ItemStore.SearchItemsIntoDataSet(conditionStatement, "EnumValuesRelations", (IEnumerable<DbQueryParameter>) dbQueryParameterArray, (string) null, new string[1]
       {
         "EnumValueGUID"

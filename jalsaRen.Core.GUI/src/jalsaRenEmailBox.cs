@@ -38,7 +38,7 @@ namespace jalsaRen.Core.GUI
       this.downloadProfilePhotoBackgroundWorker.DoWork += (DoWorkEventHandler) ((sender, e) =>
       {
         string downloadUri = (string) e.Argument;
-        e.Result = (object) new FileDownloader(downloadUri).DownloadData();
+        e.Result = new FileDownloader(downloadUri).DownloadData();
       });
       this.downloadProfilePhotoBackgroundWorker.RunWorkerCompleted += (RunWorkerCompletedEventHandler) ((sender, e) =>
       {
@@ -93,7 +93,7 @@ namespace jalsaRen.Core.GUI
       // The service identifies an address by the lower-case hex MD5 of it. With d=404 the service
       // returns not found when there is no photo, rather than sending a default image.
       string downloadUri = string.Format("https://www.gravatar.com/avatar/{0}?r=g&d=404", Security.GetMD5(this.Text.Trim().ToLowerInvariant()).ToLowerInvariant());
-      this.downloadProfilePhotoBackgroundWorker.RunWorkerAsync((object) downloadUri);
+      this.downloadProfilePhotoBackgroundWorker.RunWorkerAsync(downloadUri);
     }
   }
 }

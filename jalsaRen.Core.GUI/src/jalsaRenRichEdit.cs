@@ -326,7 +326,7 @@ namespace jalsaRen.Core.GUI
           // "Heading N" style. A level above 6 has no such style, and the lookup's result for a
           // missing name is what gets assigned.
           if (paragraph.OutlineLevel > 0)
-            paragraph.Style = this.Document.ParagraphStyles[string.Format("Heading {0}", (object) paragraph.OutlineLevel)];
+            paragraph.Style = this.Document.ParagraphStyles[string.Format("Heading {0}", paragraph.OutlineLevel)];
         }
       }
     }
@@ -464,7 +464,7 @@ namespace jalsaRen.Core.GUI
         EventHandler? mandatoryTypeChanged = this.MandatoryTypeChanged;
         if (mandatoryTypeChanged == null)
           return;
-        mandatoryTypeChanged((object) this, System.EventArgs.Empty);
+        mandatoryTypeChanged(this, System.EventArgs.Empty);
       }
     }
 
@@ -549,7 +549,7 @@ namespace jalsaRen.Core.GUI
       if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
         return true;
       if (!string.IsNullOrEmpty(this.Field) && item != null)
-        item[this.Field] = (object) this.GetMarkdownText();
+        item[this.Field] = this.GetMarkdownText();
       this.IsChanged = false;
       return true;
     }
@@ -679,19 +679,19 @@ namespace jalsaRen.Core.GUI
       EventHandler? editValueChanged = this.EditValueChanged;
       if (editValueChanged == null)
         return;
-      editValueChanged((object) this, System.EventArgs.Empty);
+      editValueChanged(this, System.EventArgs.Empty);
     }
 
     public string? PrintText => this.Text;
 
-    public object? EditValue => (object) this.Text;
+    public object? EditValue => this.Text;
 
     public void LockItem(bool performLockAction = true)
     {
       this.ReadOnly = performLockAction;
       EventHandler<bool>? itemLocked = this.ItemLocked;
       if (itemLocked != null)
-        itemLocked((object) this, performLockAction);
+        itemLocked(this, performLockAction);
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule(this, this.ItemStore);
     }
 

@@ -246,7 +246,7 @@ namespace jalsaRen.Core.GUI.Base
         }
       }
       this.Properties.UpdateDetailButtonState(itemIsAvailable);
-      this.EditValue = (object) itemGuid;
+      this.EditValue = itemGuid;
       // Marks changed even when the value equals the current one.
       this.IsChanged = true;
     }
@@ -261,7 +261,7 @@ namespace jalsaRen.Core.GUI.Base
     {
       // Clearing EditValue does not need the data source, so this works before initialization.
       this.NullText = "N/A";
-      this.EditValue = (object) null;
+      this.EditValue = null;
       this.Enabled = false;
       this.ValidateMandatoryRule();
     }
@@ -402,7 +402,7 @@ namespace jalsaRen.Core.GUI.Base
           }
         }
         else
-          Logger.LogWarning(string.Format("Could not set value = '{0}' to control with PermissionKey = '{1}'. Value is missing in data source.", (object) itemGuid.Value, (object) this.PermissionKey));
+          Logger.LogWarning(string.Format("Could not set value = '{0}' to control with PermissionKey = '{1}'. Value is missing in data source.", itemGuid.Value, this.PermissionKey));
       }
       else if (this.isDataSourceInitialized)
         return;
@@ -411,7 +411,7 @@ namespace jalsaRen.Core.GUI.Base
 
     protected void ClearDataSource()
     {
-      ((Repository.RepositoryItemLookUpEditBase) this.Properties).DataSource = (object) null;
+      ((Repository.RepositoryItemLookUpEditBase) this.Properties).DataSource = null;
       this.isDataSourceInitialized = false;
       if (this.Session != null)
         ((Component) this.Session).Dispose();
@@ -427,15 +427,15 @@ namespace jalsaRen.Core.GUI.Base
       this.isDataSourceInitialized = true;
     }
 
-    protected virtual object CreateDataSource() => (object) XpoSessionHelper.CreateInstantFeedbackSource((ILocalItemStore) this.ItemStore, this.databaseObjectDescriptor, out this.disposableItems, (string) null);
+    protected virtual object CreateDataSource() => XpoSessionHelper.CreateInstantFeedbackSource((ILocalItemStore) this.ItemStore, this.databaseObjectDescriptor, out this.disposableItems, (string) null);
 
     protected virtual object CreateDataSourceWithMissingItem(ItemIdentificator missingItemIdentifier)
     {
       OutlookItem outlookItem = ((IItemStore) this.ItemStore).LoadItem((IItemIdentificator) missingItemIdentifier);
       if (outlookItem == null)
       {
-        Logger.LogWarning(string.Format("Unable to create data source for missing item '{0}' from folder '{1}'", (object) missingItemIdentifier.ItemGuid, (object) missingItemIdentifier.FolderName));
-        return (object) null;
+        Logger.LogWarning(string.Format("Unable to create data source for missing item '{0}' from folder '{1}'", missingItemIdentifier.ItemGuid, missingItemIdentifier.FolderName));
+        return null;
       }
       ((BaseDataLayer) this.dataLayer).Dispose();
       ((Component) this.Session).Dispose();
@@ -466,7 +466,7 @@ namespace jalsaRen.Core.GUI.Base
     {
       EventHandler editValueChanged = this.EditValueChanged;
       if (editValueChanged != null)
-        editValueChanged((object) this, System.EventArgs.Empty);
+        editValueChanged(this, System.EventArgs.Empty);
       // Calls the EventArgs overload, not this one; both the public event and IsChanged update run
       // here.
       this.OnLookUpEditValueChanged(e);

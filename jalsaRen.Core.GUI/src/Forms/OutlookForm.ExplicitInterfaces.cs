@@ -227,7 +227,7 @@ namespace jalsaRen.Core.GUI.Forms {
 			BarButtonItem relationButton = new BarButtonItem((DevExpress.XtraBars.BarManager)this.Ribbon.Manager, buttonText)
 			{
 				ImageIndex = this.ImageCollection.Images.Add((Image)relImage),
-				Tag = (object)buttonTag,
+				Tag = buttonTag,
 				Enabled = this.CanAddRelationsWith(buttonTag.RelationItemInfo, buttonTag.IsAddNewRelationType, true)
 			};
 			((BarItem)relationButton).ItemClick += clickEventHandler;

@@ -105,8 +105,8 @@ namespace jalsaRen.Core.GUI.Grid
       // than a new one being created.
       OutlookItem outlookItem = this.ItemStore.LoadItem(workload.ItemGuid, "WorkCommitments");
       if (outlookItem == null)
-        throw new Exceptions.StoreException(string.Format("WorkCommitment with ItemId '{0}' doesn't exist", (object) workload.ItemGuid));
-      outlookItem["WorkCommitment"] = (object) workload.Hours;
+        throw new Exceptions.StoreException(string.Format("WorkCommitment with ItemId '{0}' doesn't exist", workload.ItemGuid));
+      outlookItem["WorkCommitment"] = workload.Hours;
       this.ItemStore.SaveItem(outlookItem);
     }
 
@@ -122,9 +122,9 @@ namespace jalsaRen.Core.GUI.Grid
       // The item is saved before its relation so the relation links to an existing commitment; the
       // relation ties it to the user row and carries the current user's guid.
       OutlookItem outlookItem = new OutlookItem(workload.ItemGuid, "WorkCommitments", 0);
-      outlookItem["WeekNumber"] = (object) workload.Week.WeekNumber;
-      outlookItem["Year"] = (object) workload.Week.Year;
-      outlookItem["WorkCommitment"] = (object) workload.Hours;
+      outlookItem["WeekNumber"] = workload.Week.WeekNumber;
+      outlookItem["Year"] = workload.Week.Year;
+      outlookItem["WorkCommitment"] = workload.Hours;
       this.ItemStore.SaveItem(outlookItem);
       new UniqueRelation(workload.ItemGuid, e.UserItemGuid, "WorkCommitments", "Users", this.PermissionsManager.UserGuid, "WORK_COMMITMENT").SaveRelation(this.ItemStore, new Guid?(), new DateTimeOffset?());
     }
