@@ -526,15 +526,15 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
             // The local address has its whitespace removed and is compared without regard to case.
             // The server's value is used as received. Every one of the three address fields that
             // matches is cleared so the item can be uploaded again.
-            if (localItem["Email1Address"] != null && changedValue.EqualsIgnoreCase(((object)localItem["Email1Address"]).ToString().RemoveWhiteSpaces()))
+            if (localItem["Email1Address"] != null && changedValue.EqualsIgnoreCase(localItem["Email1Address"].ToString().RemoveWhiteSpaces()))
             {
                 localItem["Email1Address"] = string.Empty;
             }
-            if (localItem["Email2Address"] != null && changedValue.EqualsIgnoreCase(((object)localItem["Email2Address"]).ToString().RemoveWhiteSpaces()))
+            if (localItem["Email2Address"] != null && changedValue.EqualsIgnoreCase(localItem["Email2Address"].ToString().RemoveWhiteSpaces()))
             {
                 localItem["Email2Address"] = string.Empty;
             }
-            if (localItem["Email3Address"] != null && changedValue.EqualsIgnoreCase(((object)localItem["Email3Address"]).ToString().RemoveWhiteSpaces()))
+            if (localItem["Email3Address"] != null && changedValue.EqualsIgnoreCase(localItem["Email3Address"].ToString().RemoveWhiteSpaces()))
             {
                 localItem["Email3Address"] = string.Empty;
             }

@@ -191,10 +191,10 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
           state = CheckState.Checked;
         this.cblTaskBoxes.Items.Add((object) taskFolder.Key, taskFolder.Value, state, enabled);
       }
-      this.lukDefaultFolder.Properties.DataSource = (object) taskFolders;
+      this.lukDefaultFolder.Properties.DataSource = taskFolders;
       // Setting EditValue raises EditValueChanged, which locks the default folder in the list as
       // checked.
-      this.lukDefaultFolder.EditValue = (object) this.defaultTaskFolderIdentificator;
+      this.lukDefaultFolder.EditValue = this.defaultTaskFolderIdentificator;
     }
 
     /// <summary>

@@ -111,7 +111,7 @@ namespace jalsaRen.Core.Administration.Pages.EnumsPage
                 // Any mode added to the enum later fails here rather than opening with an
                 // unchecked permission.
                 default:
-                    throw new NotImplementedException(string.Format("Edit mode '{0}' of enum '{1}' is not implemented.", (object)enumAdminEditMode, (object)enumTypeItem.GetString("EnumName")));
+                    throw new NotImplementedException(string.Format("Edit mode '{0}' of enum '{1}' is not implemented.", enumAdminEditMode, enumTypeItem.GetString("EnumName")));
             }
 
             this.editEnumTypeUserControl.EnumTypeGuid = enumTypeItem.ItemGuid;
