@@ -422,7 +422,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 			// The share per item guards against division by zero when there are no items; for 200
 			// items it is 0.5%.
 			decimal newProgress = items.Count == 0 ? 0m : 100m / (decimal)items.Count;
-			decimal progress = default(decimal);
+			decimal progress = 0m;
 			foreach (OutlookItem item in items)
 			{
 				// Items whose GUID already exists in the target folder are skipped, but they still
@@ -588,7 +588,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 				// so the reports read 0, 25, 50 and 75. Directories that are skipped add nothing,
 				// so the count can stop below 100.
 				decimal newProgress = 100m / (decimal)documentDirectories.Count();
-				decimal progress = default(decimal);
+				decimal progress = 0m;
 				foreach (string documentDirectory in documentDirectories)
 				{
 					string[] files = Directory.GetFiles(documentDirectory);
@@ -629,7 +629,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter
 			{
 				progressReporter.ReportProgress("DirectoryCreatingAndCopying", ResourceManager.GetResourceString("DirectoryCreatingAndCopying"));
 				decimal newEmailProgress = 100m / (decimal)emailFiles.Count();
-				decimal emailProgress = default(decimal);
+				decimal emailProgress = 0m;
 				foreach (string emailFile in emailFiles)
 				{
 					Guid? emailGuid = Path.GetFileNameWithoutExtension(emailFile).ToNullableGuid();

@@ -254,8 +254,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Views
 
 		private void OnHeaderButtonCheckedChanged(object sender, RoutedEventArgs e)
 		{
-			var obj = e.Source;
-			if (!(obj is SimpleButton simpleButton))
+			if (!(e.Source is SimpleButton simpleButton))
 			{
 				return;
 			}
