@@ -183,7 +183,7 @@ namespace jalsaRen.Core
             };
 
             Match m = null;
-            string[] groubNames = null;
+            string[] groupNames = null;
             // Ordered from most excluded groups to none, so two-word names match first without a
             // middle name; the first full match wins.
             foreach (var combination in combinations)
@@ -193,19 +193,19 @@ namespace jalsaRen.Core
                 m = regEx.Matches(fullName).OfType<Match>().FirstOrDefault(x => x.Value == fullName);
                 if (m != null)
                 {
-                    groubNames = regEx.GetGroupNames();
+                    groupNames = regEx.GetGroupNames();
                     break;
                 }
             }
 
-            if (m == null || groubNames.IsEmpty())
+            if (m == null || groupNames.IsEmpty())
             {
                 return false;
             }
 
-            foreach (var groubName in groubNames)
+            foreach (var groupName in groupNames)
             {
-                var group = m.Groups[groubName];
+                var group = m.Groups[groupName];
                 // Group "0" is the whole match and is skipped, as are groups that captured
                 // nothing.
                 if (group is Match || !group.Success || string.IsNullOrEmpty(group.Value))
@@ -213,7 +213,7 @@ namespace jalsaRen.Core
                     continue;
                 }
 
-                switch (groubName)
+                switch (groupName)
                 {
                     case "Prefix":
                         Guid prefixIdentifier;
