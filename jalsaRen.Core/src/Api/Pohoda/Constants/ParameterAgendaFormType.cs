@@ -7,10 +7,7 @@ namespace jalsaRen.Core.Api.Pohoda.Constants
     {
         public const string IssuedInvoice = "issuedInvoice";
         public const string ReceivedInvoice = "receivedInvoice";
-        /// <summary>
-        /// The member name is kept as written. Only the value "receivable" is read.
-        /// </summary>
-        public const string Ceceivable = "receivable";
+        public const string Receivable = "receivable";
         public const string Commitment = "commitment";
         public const string IssuedAdvanceInvoice = "issuedAdvanceInvoice";
         public const string ReceivedAdvanceInvoice = "receivedAdvanceInvoice";
