@@ -253,11 +253,11 @@ namespace jalsaRen.Core.ApplicationFramework
 				else
 				{
 					//Create the singleton communication object
-					SingletonCommunicator obj = new SingletonCommunicator();
-					m_communicator = obj;
+					SingletonCommunicator communicator = new SingletonCommunicator();
+					m_communicator = communicator;
 					// Published before the channel exists, so the URI is ready as soon as the
 					// channel starts listening.
-					RemotingServices.Marshal(obj, SingletonCommunicatorName);
+					RemotingServices.Marshal(communicator, SingletonCommunicatorName);
 
 					//Create the rendezvous
 					//Setup the rendezvous port
@@ -307,29 +307,29 @@ namespace jalsaRen.Core.ApplicationFramework
 		internal static int ProcessRun(string[] args, Type userApplicationType)
 		{
 			//Get the singleton communication object of this instance
-			SingletonCommunicator obj = m_communicator;
+			SingletonCommunicator communicator = m_communicator;
 
 
 			// Control is null only on the first call; its presence shows the application is
 			// already running.
-			if(obj.Control == null)
+			if(communicator.Control == null)
 			{
 				//Create the cross-thread invocation host control
-				obj.Control = new SingletonCommunicatorControl();
+				communicator.Control = new SingletonCommunicatorControl();
 
 				//Need to create handle
-				IntPtr handle = obj.Control.Handle;
+				IntPtr handle = communicator.Control.Handle;
 
 				//Create the new application instance
 				UserApplicationContext app = (UserApplicationContext)Activator.CreateInstance(userApplicationType, true);
-				obj.Control.App = app;
+				communicator.Control.App = app;
 
 				//Process startup arguments
-				obj.Control.App.FirstInstanceRun(args);
+				communicator.Control.App.FirstInstanceRun(args);
 			}
 			else
 			{
-				obj.Control.App.SecondInstanceRun(args);
+				communicator.Control.App.SecondInstanceRun(args);
 			}
 			return 0;
 		}
