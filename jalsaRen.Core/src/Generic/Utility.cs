@@ -36,13 +36,13 @@ namespace jalsaRen.Core.Generic
             if (null == pi)
                 throw new ArgumentException("Type does not declare such property", "propertyName");
             
-            foreach (P obj in items)
+            foreach (P item in items)
             {
                 object propertyValue = null;
                 if (isIndexerProperty)
-                    propertyValue = pi.GetValue(obj, new object [] {propertyName});
+                    propertyValue = pi.GetValue(item, new object [] {propertyName});
                 else
-                    propertyValue = pi.GetValue(obj, null);
+                    propertyValue = pi.GetValue(item, null);
 
                 // Null values are kept as null entries, so the result stays index-aligned with
                 // items. Values that are not already R are converted when a TypeConverter allows

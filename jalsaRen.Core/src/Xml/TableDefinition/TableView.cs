@@ -211,7 +211,7 @@ namespace jalsaRen.Core.Xml.TableDefinition
         {
             // DefaultSort, ContextMenu and parentDefinition are shared references, not copies.
             // Columns, view columns and filters are copied.
-            TableView obj = new TableView
+            TableView clone = new TableView
             {
                 Name = this.Name,
                 DefaultView = this.DefaultView,
@@ -227,28 +227,28 @@ namespace jalsaRen.Core.Xml.TableDefinition
 
             if (ViewColumns != null)
             {
-                obj.ViewColumns = GetViewColumnsClone(ViewColumns);
+                clone.ViewColumns = GetViewColumnsClone(ViewColumns);
             }
 
             if (Filters != null)
             {
-                obj.Filters = GetFiltersClone(Filters);
+                clone.Filters = GetFiltersClone(Filters);
             }
 
-            obj.relatedDefinitions.AddRange(relatedDefinitions);
+            clone.relatedDefinitions.AddRange(relatedDefinitions);
             foreach (TableColumn column in allColumns.Values)
             {
-                if (!obj.ContainsColumn(column.ColumnName))
+                if (!clone.ContainsColumn(column.ColumnName))
                 {
-                    obj.AddColumn((TableColumn)column.Clone());
+                    clone.AddColumn((TableColumn)column.Clone());
                 }
             }
 
             // Needs a parent definition, because UpdateColumnsBasedOnViewColumns throws without
             // one. ViewColumns must not be null here either.
-            obj.UpdateColumnsBasedOnViewColumns();
+            clone.UpdateColumnsBasedOnViewColumns();
 
-            return obj;
+            return clone;
         }
 
         private TableViewColumn[] GetViewColumnsClone(TableViewColumn[] instance)
