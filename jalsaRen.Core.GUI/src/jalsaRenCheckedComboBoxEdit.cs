@@ -270,8 +270,8 @@ namespace jalsaRen.Core.GUI
       {
         switch (value)
         {
-          case string str2:
-            this.SetControlValueFromString(str2);
+          case string text:
+            this.SetControlValueFromString(text);
             break;
           case Guid key1:
             this.SetCheckedStateOnItems(new Guid[1]

@@ -76,16 +76,16 @@ namespace jalsaRen.Core.GUI.Helpers
                }
                else if (item is TabbedGroup)
                {
-                  foreach (object obj in ((TabbedGroup)item).TabPages)
+                  foreach (object tabPage in ((TabbedGroup)item).TabPages)
                   {
                      // Only LayoutGroup tab pages are supported; any other page type aborts the
                      // whole check.
-                     if (!(obj is LayoutGroup))
+                     if (!(tabPage is LayoutGroup))
                      {
-                        throw new InvalidOperationException(string.Format("'{0}' is unsupported tab page", obj.GetType()));
+                        throw new InvalidOperationException(string.Format("'{0}' is unsupported tab page", tabPage.GetType()));
                      }
 
-                     baseLayoutItems.AddRange(((LayoutGroup)obj).Items.OfType<BaseLayoutItem>());
+                     baseLayoutItems.AddRange(((LayoutGroup)tabPage).Items.OfType<BaseLayoutItem>());
                   }
                }
 

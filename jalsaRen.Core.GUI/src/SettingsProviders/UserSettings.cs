@@ -412,8 +412,8 @@ namespace jalsaRen.Core.GUI.SettingsProviders
 
                         // Only the view's entry is evicted, so other names cached under the path
                         // stay valid.
-                        if (_cache.TryGetValue(settingPath, out Dictionary<string, Setting> obj))
-                            obj.Remove(viewName);
+                        if (_cache.TryGetValue(settingPath, out Dictionary<string, Setting> cachedSettings))
+                            cachedSettings.Remove(viewName);
                     }
                     ApplicationSettings.UserSettingsLastUpdate = DateTime.Now.Ticks;
                     return true;
