@@ -76,11 +76,11 @@ namespace jalsaRen.Core.Administration.Pages.ReportsPage.Controls
 			var items = checkedModules.Split(';');
 			foreach (var item in items)
 			{
-				foreach (CheckedListBoxItem item2 in Properties.Items)
+				foreach (CheckedListBoxItem listItem in Properties.Items)
 				{
-					if (((ModuleItem)item2.Value).FolderName == item)
+					if (((ModuleItem)listItem.Value).FolderName == item)
 					{
-						item2.CheckState = CheckState.Checked;
+						listItem.CheckState = CheckState.Checked;
 						break;
 					}
 				}
