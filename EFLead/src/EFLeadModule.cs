@@ -639,11 +639,11 @@ namespace EFLead
             return result;
         }
 
-        private static bool IsStringInDataRow(DataRow row, string str, params string[] fields)
+        private static bool IsStringInDataRow(DataRow row, string searchedValue, params string[] fields)
         {
             // Empty input never matches, so a blank lead phone or email cannot match contacts with
             // blank fields; comparison ignores case.
-            if (string.IsNullOrEmpty(str) || fields == null)
+            if (string.IsNullOrEmpty(searchedValue) || fields == null)
             {
                 return false;
             }
@@ -651,7 +651,7 @@ namespace EFLead
             foreach (var field in fields)
             {
                 var fieldValue = row[field] as string;
-                if (!string.IsNullOrEmpty(fieldValue) && fieldValue.Equals(str, StringComparison.InvariantCultureIgnoreCase))
+                if (!string.IsNullOrEmpty(fieldValue) && fieldValue.Equals(searchedValue, StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }
@@ -736,8 +736,7 @@ namespace EFLead
             ItemManager.SetCreatedItemCompulsoryFields(contact, userGuid);
             ItemManager.SetChangedItemCompulsoryFields(contact, userGuid);
 
-            var text = contactCustomText;
-            var parser = new ContactNameParser(text);
+            var parser = new ContactNameParser(contactCustomText);
 
             // When the parser cannot split the text into first and last name, the whole text
             // becomes both FileAs and LastName.
@@ -752,8 +751,8 @@ namespace EFLead
             }
             else
             {
-                contact.SetString("FileAs", text);
-                contact.SetString("LastName", text);
+                contact.SetString("FileAs", contactCustomText);
+                contact.SetString("LastName", contactCustomText);
             }
             relations.AddRange(copyManager.CopyAdditionalFields(contact));
             itemStore.SaveItem(contact);
