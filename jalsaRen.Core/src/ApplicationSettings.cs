@@ -1263,7 +1263,7 @@ namespace jalsaRen.Core
 
         public static string WebServerAddress => "http://" + LoopbackUrlAddress + ":" + WebServerPort;
 
-        public static int WebServiceCallTimeout => RegistrySettings.GetDWordUserSetting("WebServiceCallTimeout", 110000, REGISTRY_KEY_SETTINGS);
+        public static int WebServiceCallTimeout => RegistrySettings.GetDWordUserSetting("WebServiceCallTimeout", WebService.Connection.WEBSERVICE_TIMEOUT, REGISTRY_KEY_SETTINGS);
 
         public static int ResponseTimeout => RegistrySettings.GetDWordUserSetting("ResponseTimeout", RESPONSE_TIMEOUT, REGISTRY_KEY_SETTINGS); // 1 min 40 sec
 

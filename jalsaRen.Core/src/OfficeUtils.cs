@@ -314,7 +314,7 @@ namespace jalsaRen.Core
             // "Software\Microsoft\Office\15.0\Common".
             path = string.Format(@"Software\Microsoft\Office\{0}.0\Common", (int)version);
             // Versions 15 and above store the theme under "UI Theme", older ones under "Theme".
-            keyName = (int)version >= 15 /* Office 2013 */ ? "UI Theme" : "Theme";
+            keyName = version >= OfficeVersionType.Office2013 ? "UI Theme" : "Theme";
         }
 
         /// <summary>

@@ -584,7 +584,7 @@ namespace jalsaRen.Core
             {
                 // Only the first row where the item is on its own directed side is used. Its ends
                 // are ordered so that itemId is always the first item of the UniqueRelation.
-                if (relItem["ItemGUID1"].ToString().Equals(itemId) && (Convert.ToInt32(relItem["Direction"]) == 1 || Convert.ToInt32(relItem["Direction"]) == 0))
+                if (relItem["ItemGUID1"].ToString().Equals(itemId) && (Convert.ToInt32(relItem["Direction"]) == (int)Enums.RelationDirection.ParentToChild || Convert.ToInt32(relItem["Direction"]) == (int)Enums.RelationDirection.Bidirectional))
                 {
                     relation = new UniqueRelation(
                         itemStore,
@@ -595,7 +595,7 @@ namespace jalsaRen.Core
                     relation.ChangeRelationType(relItem["RelationType"].ToString());
                     break;
                 }
-                else if (relItem["ItemGUID2"].ToString().Equals(itemId) && (Convert.ToInt32(relItem["Direction"]) == 2 || Convert.ToInt32(relItem["Direction"]) == 0))
+                else if (relItem["ItemGUID2"].ToString().Equals(itemId) && (Convert.ToInt32(relItem["Direction"]) == (int)Enums.RelationDirection.ChildToParent || Convert.ToInt32(relItem["Direction"]) == (int)Enums.RelationDirection.Bidirectional))
                 {
                     relation = new UniqueRelation(
                         itemStore,

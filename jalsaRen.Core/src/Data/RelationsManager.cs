@@ -390,7 +390,7 @@ namespace jalsaRen.Core.Data
 
             // Rows with direction 2 are not copied; the relation type is passed on as text and the
             // new relation is attributed to the store's current user.
-            if (relDirection == 2)
+            if (relDirection == (int)RelationDirection.ChildToParent)
                 return;
 
 

@@ -81,7 +81,7 @@ namespace jalsaRen.Core.Data
             relation["ObjectTypeID1"] = ObjectTypeItem.ObjectTypeId(legacyItemStore, FolderName1);
             relation["ObjectTypeID2"] = ObjectTypeItem.ObjectTypeId(legacyItemStore, FolderName2);
             relation["RelationType"] = RelationType;
-            relation["Direction"] = differDirections ? 1 : 0;
+            relation["Direction"] = differDirections ? (int)Enums.RelationDirection.ParentToChild : (int)Enums.RelationDirection.Bidirectional;
             relation["OwnerGUID"] = UserGuid;
             legacyItemStore.SaveItem(relation);
         }
