@@ -27,7 +27,7 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 			// Transparent only at runtime, when asked for and with an office skin version below 3.
 			if (DesignMode == false &&
 				UseTransparentBackground &&
-				(int)OfficeUtils.CurrentOfficeSkinVersion < 3) {
+				OfficeUtils.CurrentOfficeSkinVersion < jalsaRen.Core.Enums.OfficeSkinVersion.Office2013) {
 				Color backColor = Color.Transparent;
 				this.Appearance.BackColor = backColor;
 				this.Appearance.Options.UseBackColor = true;
@@ -71,7 +71,7 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 
 			protected override void DrawBackground(GroupObjectInfoArgs info) {
 				// Repeats the control's transparency rule at paint time so the painter keeps it.
-				if (GroupControl.UseTransparentBackground && (int)OfficeUtils.CurrentOfficeSkinVersion < 3) {
+				if (GroupControl.UseTransparentBackground && OfficeUtils.CurrentOfficeSkinVersion < jalsaRen.Core.Enums.OfficeSkinVersion.Office2013) {
 					info.BackAppearance.BackColor = Color.Transparent;
 				}
 				base.DrawBackground(info);

@@ -22,7 +22,7 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 			Color backColor = SystemColors.Control;
 			// Transparent only when asked for and the skin version is below 3; otherwise the
 			// skin's panel color.
-			if (this.UseTransparentBackground && (int)OfficeUtils.CurrentOfficeSkinVersion < 3) {
+			if (this.UseTransparentBackground && OfficeUtils.CurrentOfficeSkinVersion < jalsaRen.Core.Enums.OfficeSkinVersion.Office2013) {
 				backColor = Color.Transparent;
 			} else {
 				backColor = LookAndFeel.GetPanelBackColor();

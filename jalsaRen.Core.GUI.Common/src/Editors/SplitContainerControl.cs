@@ -16,7 +16,7 @@ namespace jalsaRen.Core.GUI.Common.Editors {
 				Color backColor = Color.Transparent;
 				// Transparent only when asked for and the office skin version is below 3;
 				// otherwise uses the skin's panel and font colors.
-				if (!this.UseTransparentBackground || (int)OfficeUtils.CurrentOfficeSkinVersion >= 3) {
+				if (!this.UseTransparentBackground || OfficeUtils.CurrentOfficeSkinVersion >= jalsaRen.Core.Enums.OfficeSkinVersion.Office2013) {
 					backColor = LookAndFeel.GetPanelBackColor();
 					this.ForeColor = LookAndFeel.GetFontColor();
 				}
