@@ -88,7 +88,7 @@ namespace jalsaRen.Core.GUI
         [Category("jalsaRen")]
         [Description("Size of the workflow item.")]
         [Browsable(true)]
-        [DefaultValue(typeof(Size), "150, 20")]
+        [DefaultValue(typeof(Size), DEFAULT_WORKFLOW_ITEM_SIZE)]
         public Size WorkflowItemSize
         {
             get;
@@ -201,7 +201,7 @@ namespace jalsaRen.Core.GUI
 
         public jalsaRenWorkflowView()
         {
-            WorkflowItemSize = new Size(150, 20);
+            WorkflowItemSize = new Size(DEFAULT_WORKFLOW_ITEM_WIDTH, DEFAULT_WORKFLOW_ITEM_HEIGHT);
             ResizeRedraw = true;
             DoubleBuffered = true;
             InitializeComponent();

@@ -191,7 +191,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 			{
 				foreach(DataRow row1 in contacts.Tables[0].Rows)
 				{
-					object[] newRow = new object[categoriesCount + 4];
+					object[] newRow = new object[categoriesCount + CONTACT_ROW_COUNT];
 					newRow[0] = row1["ContactId"];
 					newRow[1] = row1["ContactName"];
 					newRow[2] = row1["CompanyName"];
@@ -203,7 +203,7 @@ namespace jalsaRen.Core.GUI.Dialogs
 						// and Email, so category column i sits at index i + 4 in both the row
 						// array and the table; a default is matched by the category's display
 						// name, not its id.
-						newRow[i + 4] = defaultCategories.Contains(result.Columns[i + 4].Caption);
+						newRow[i + CONTACT_ROW_COUNT] = defaultCategories.Contains(result.Columns[i + CONTACT_ROW_COUNT].Caption);
 					}
 
 					result.Rows.Add(newRow);

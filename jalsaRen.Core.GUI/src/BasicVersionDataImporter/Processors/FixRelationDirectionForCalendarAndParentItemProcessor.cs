@@ -22,16 +22,16 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter.Processors
             if (!databaseTables.ContainsKey("Relations")) return;
             // Copied into an array so that both passes below act on the same rows, including those
             // the first pass changes.
-            var rowsToSet = databaseTables["Relations"].Values.Where(x => x.GetString("RelationType") == "TASKPARENT" && x.GetInteger("Direction") == 0).ToArray();
+            var rowsToSet = databaseTables["Relations"].Values.Where(x => x.GetString("RelationType") == "TASKPARENT" && x.GetInteger("Direction") == (int)jalsaRen.Core.Enums.RelationDirection.Bidirectional).ToArray();
             if (!rowsToSet.Any()) return;
 
             rowsToSet.Where(x => x.GetByte("ObjectTypeID1") == ObjectTypeItem.ObjectTypeId(itemStore, "Calendar")).ToList().
-                ForEach(x => x.SetInteger("Direction", 1));
+                ForEach(x => x.SetInteger("Direction", (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild));
 
             // This pass runs second, so a link with calendar items on both sides ends up with
             // Direction 2.
             rowsToSet.Where(x => x.GetByte("ObjectTypeID2") == ObjectTypeItem.ObjectTypeId(itemStore, "Calendar")).ToList().
-                ForEach(x => x.SetInteger("Direction", 2));
+                ForEach(x => x.SetInteger("Direction", (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent));
         }
     }
 }

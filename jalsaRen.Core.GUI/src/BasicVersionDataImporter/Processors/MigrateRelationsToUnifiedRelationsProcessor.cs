@@ -19,7 +19,7 @@ namespace jalsaRen.Core.GUI.BasicVersionDataImporter.Processors
             // Direction 0 rows are kept only when ItemGUID1 sorts below ItemGUID2 in SQL Server
             // order, so each undirected pair is copied once; Direction 2 rows are always kept and
             // Direction 1 rows never are.
-            foreach (OutlookItem relation in databaseTables["Relations"].Values.Where(x => x.GetByte("Direction") == 0 && (new SqlGuid(x.GetGuid("ItemGUID1").Value) < new SqlGuid(x.GetGuid("ItemGUID2").Value)).Value || x.GetByte("Direction") == 2))
+            foreach (OutlookItem relation in databaseTables["Relations"].Values.Where(x => x.GetByte("Direction") == (int)jalsaRen.Core.Enums.RelationDirection.Bidirectional && (new SqlGuid(x.GetGuid("ItemGUID1").Value) < new SqlGuid(x.GetGuid("ItemGUID2").Value)).Value || x.GetByte("Direction") == (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent))
             {
                 var item = new DataImportOutlookItem(relation.ItemGuid, "UnifiedRelations");
                 relation.CopyTo(item);

@@ -54,10 +54,10 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                         // Direction 1 means the parent form's item is the first endpoint of the
                         // stored relation. Otherwise the endpoints are swapped, so the
                         // UniqueRelation key matches the stored row.
-                        var folderName1 = direction == 1 ? parentOutlookForm.ItemGuid : itemGuid;
-                        var folderName2 = direction == 1 ? itemGuid : parentOutlookForm.ItemGuid;
-                        var tableName1 = direction == 1 ? parentOutlookForm.FolderName : tableName;
-                        var tableName2 = direction == 1 ? tableName : parentOutlookForm.FolderName;
+                        var folderName1 = direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? parentOutlookForm.ItemGuid : itemGuid;
+                        var folderName2 = direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? itemGuid : parentOutlookForm.ItemGuid;
+                        var tableName1 = direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? parentOutlookForm.FolderName : tableName;
+                        var tableName2 = direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? tableName : parentOutlookForm.FolderName;
 
                         var r = new UniqueRelation(folderName1, folderName2, tableName1, tableName2, itemStore.UserGuid, relationType);
 
@@ -72,7 +72,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                     // Only directional relations stored with direction 1 have a matching relation
                     // control on the parent form to clear. Where.IsEmpty re-enumerates the query,
                     // which is lazy.
-                    var relationsTypesAndDirectionsWhichCanBeUnset = relationTypesWithDirections.Where(x => Relation.IsRelationTypeDirectional(x.Item1) && x.Item2 == 1);
+                    var relationsTypesAndDirectionsWhichCanBeUnset = relationTypesWithDirections.Where(x => Relation.IsRelationTypeDirectional(x.Item1) && x.Item2 == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild);
                     if (!relationsTypesAndDirectionsWhichCanBeUnset.IsEmpty())
                     {
                         var relationControls = DataItemContainerHelper.GetRelationControls<IRelationControl>(parentOutlookForm);
@@ -168,9 +168,9 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
                             // The related item is the record on the far side of the stored
                             // direction. Its lock, permissions and mandatory rules decide whether
                             // the link may go.
-                            var relatedItem = direction == 1 ? parentOutlookForm.DataItem : new ItemIdentificator(itemGuid.Value, relation.TableName);
+                            var relatedItem = direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? parentOutlookForm.DataItem : new ItemIdentificator(itemGuid.Value, relation.TableName);
 
-                            if (direction == 1)
+                            if (direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild)
                             {
                                 // Check uni-di relation remove rule
                                 var unid = ModuleManager.GetRelationItemsDefinition(relation.TableName).Items.FirstOrDefault(x => x.TableName == parentOutlookForm.FolderName && x.AddNewRelationRelationType == relationType);
@@ -212,7 +212,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 
                             // The first argument is the item on the opposite side from
                             // relatedItemAsItem.
-                            if (!CanRemoveRelationOnSpecificItem(direction == 1 ? new ItemIdentificator(itemGuid.Value, relation.TableName) : parentOutlookForm.DataItem, relatedItemAsItem, relationType, direction))
+                            if (!CanRemoveRelationOnSpecificItem(direction == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? new ItemIdentificator(itemGuid.Value, relation.TableName) : parentOutlookForm.DataItem, relatedItemAsItem, relationType, direction))
                             {
                                 return false;
                             }
@@ -284,7 +284,7 @@ namespace jalsaRen.Core.GUI.Grid.Helpers
 
             // Task-to-task links are blocked only when the relation type is TASKPARENT and the
             // direction is 2.
-            return !(relationType == "TASKPARENT" && direction == 2);
+            return !(relationType == "TASKPARENT" && direction == (int)jalsaRen.Core.Enums.RelationDirection.ChildToParent);
         }
 
         /// <summary>

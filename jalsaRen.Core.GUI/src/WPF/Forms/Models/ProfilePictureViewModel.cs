@@ -308,7 +308,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
 
             // SingleOrDefault throws if the photo box menu holds more than one item with this tag.
             var loadImageMenuItem = ((DXSubMenuItem)photoBox.Menu).Items.OfType<DXMenuItem>()
-                                                                  .SingleOrDefault(x => x.Tag is StringId tag && tag == (StringId)28);
+                                                                  .SingleOrDefault(x => x.Tag is StringId tag && tag == StringId.PictureEditMenuLoad);
 
             return new Command(() => loadImageMenuItem.GenerateClickEvent());
         }
