@@ -118,7 +118,7 @@ namespace jalsaRen.Core.Office.Controls
             if (ParentWindowHandle != IntPtr.Zero)
             {
                 // GWL_HWNDPARENT
-                APIWrapper.SetWindowLong(popupForm.Handle, -8, ParentWindowHandle);
+                APIWrapper.SetWindowLong(popupForm.Handle, APIWrapper.GWL_HWNDPARENT, ParentWindowHandle);
             }
 
             return popupForm;

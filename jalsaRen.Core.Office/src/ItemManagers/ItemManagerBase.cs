@@ -574,7 +574,7 @@ namespace jalsaRen.Core.Office.ItemManagers
       // Any of these conditions stops event handling: Outlook shutting down, the remote server not
       // answering within 30000 ms, or the database not being ready.
       return OutlookApplication.IsClosing ||
-             !RemoteObjectCaller.IsRemoteServerAlive(30000) ||
+             !RemoteObjectCaller.IsRemoteServerAlive(RemoteObjectCaller.PING_TIMEOUT) ||
              !ApplicationSettings.IsDatabaseReady;
     }
     

@@ -777,7 +777,7 @@ namespace jalsaRen.Core.Office.Wrappers
 	        // On versions below 16 the wrapper is closed, destroyed and a full collection is
 	        // forced so that released COM references are finalized at once. From version 16 on,
 	        // nothing happens here and the wrapper stays alive.
-	        if ((int)OutlookVersionType < 16)
+	        if (OutlookVersionType < jalsaRen.Core.Enums.OfficeVersionType.Office2016)
 	        {
 		        base.Close();
 	            Destroy();
