@@ -426,7 +426,7 @@ namespace jalsaRen.Core.CachedDataInterface.WebServiceExceptionResolvers
         {
             // Direction selects which end of the relation is the task. Direction 1 means the task
             // GUID is in ItemGUID2; any other value means ItemGUID1.
-            var taskGuid = localItem.GetGuid(string.Format("ItemGUID{0}", localItem.GetByte("Direction") == 1 ? 2 : 1)).Value;
+            var taskGuid = localItem.GetGuid(string.Format("ItemGUID{0}", localItem.GetByte("Direction") == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild ? 2 : 1)).Value;
             var queryParameters = new[] { new DbQueryParameter("@TaskGUID", taskGuid) };
             // SingleOrDefault allows at most one recurrence pattern per task and throws if there
             // are more.

@@ -32,7 +32,7 @@ namespace ZalteVel.Controls
                 if (superiorItems.IsEmpty()) continue;
                 // Only a relation with Direction 1 identifies the parent; ItemGUID2 of that row is
                 // the parent's GUID.
-                var cartToProjectRelation = superiorItems.FirstOrDefault(x => x.GetInteger("Direction").Value == 1);
+                var cartToProjectRelation = superiorItems.FirstOrDefault(x => x.GetInteger("Direction").Value == (int)jalsaRen.Core.Enums.RelationDirection.ParentToChild);
                 if (cartToProjectRelation != null)
                 {
                     superiorItemIdentifierToSearchByRelationDirection = new ItemIdentificator(cartToProjectRelation.GetGuid("ItemGUID2").Value, relatedDataTable);
