@@ -995,7 +995,7 @@ namespace jalsaRen.Core
 
         public static DefaultCurrencyType DefaultCurrencyType
         {
-            get => (DefaultCurrencyType)RegistrySettings.GetDWordUserSetting("DefaultCurrencyType", 1, REGISTRY_KEY_SETTINGS);
+            get => (DefaultCurrencyType)RegistrySettings.GetDWordUserSetting("DefaultCurrencyType", (int)DefaultCurrencyType.SetByWindows, REGISTRY_KEY_SETTINGS);
             set => RegistrySettings.SaveUserSetting("DefaultCurrencyType", (int)value, REGISTRY_KEY_SETTINGS);
         }
 

@@ -170,7 +170,7 @@ namespace jalsaRen.Core.Data
 
 		public CartEditationType CartEditationMode => (CartEditationType)GetInteger("CartEditationMode", 0);
 
-		public CartRefreshLogicType CartRefreshLogic => (CartRefreshLogicType)GetInteger("CartRefreshLogic", 1);
+		public CartRefreshLogicType CartRefreshLogic => (CartRefreshLogicType)GetInteger("CartRefreshLogic", (int)CartRefreshLogicType.RefreshAndUpdateGoodsPrices);
 
 		public int HoursBoundaryRangeRepresentingColorInUserAvailableResourcesView => GetInteger("HoursBoundaryRangeRepresentingColorInUserAvailableResourcesView", 40);
 
