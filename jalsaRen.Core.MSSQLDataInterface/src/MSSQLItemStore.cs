@@ -1699,7 +1699,7 @@ namespace jalsaRen.Core.MSSQLDataInterface
 				if (storedItem != null)
 				{
 					int? itemState = storedItem.GetInteger("ItemState", 1);
-					if (itemState.Value == 3)
+					if (itemState.Value == (int)jalsaRen.Core.Data.ItemState.isRemoved)
 					{
 						Logger.LogWarning(string.Format("Item '{0}' from folder '{1}' cannot be updated because it is marked to be removed", item.ItemGuid, item.FolderName));
 						return false;
