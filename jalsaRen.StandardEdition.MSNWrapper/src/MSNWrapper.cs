@@ -193,7 +193,7 @@ namespace jalsaRen.StandardEdition.MSNWrapper
                     || this.messenger.MyStatus == MISTATUS.MISTATUS_LOCAL_DISCONNECTING_FROM_SERVER
                     || this.messenger.MyStatus == MISTATUS.MISTATUS_LOCAL_FINDING_SERVER
                     || this.messenger.MyStatus == MISTATUS.MISTATUS_LOCAL_SYNCHRONIZING_WITH_SERVER
-                    || this.messenger.MyStatus == 0)
+                    || this.messenger.MyStatus == MISTATUS.MISTATUS_UNKNOWN)
                     return false;
 
                 return true;
