@@ -35,19 +35,19 @@ namespace EFTask.Dialogs
             switch (currentRecurrenceType)
             {
                 case RecurrenceType.Daily:
-                    RecurrencePatternItem["RecurrenceType"] = 0;
+                    RecurrencePatternItem["RecurrenceType"] = (int)StoredRecurrenceType.Daily;
                     RecurrencePatternItem["Interval"] = chbRecurEveryDay.Checked ? spnDaysInterval.Value : chbRegenerateNewTaskDaily.Checked ? spnDaysAfterCompleted.Value : 0;
                     RecurrencePatternItem["DayOfWeekMask"] = chbRecurEveryWeekday.Checked ? (RecurrenceDaysOfWeek)WEEKDAY_VALUE : RecurrenceDaysOfWeek.None;
                     RecurrencePatternItem["Regenerate"] = chbRegenerateNewTaskDaily.Checked;
                     break;
                 case RecurrenceType.Weekly:
-                    RecurrencePatternItem["RecurrenceType"] = 1;
+                    RecurrencePatternItem["RecurrenceType"] = (int)StoredRecurrenceType.Weekly;
                     RecurrencePatternItem["Interval"] = chbRecurEveryWeek.Checked ? spnWeeksInterval.Value : spnWeeksAfterCompleted.Value;
                     RecurrencePatternItem["DayOfWeekMask"] = chbRecurEveryWeek.Checked ? GetDayOfWeekMask() : 0;
                     RecurrencePatternItem["Regenerate"] = chbRegenerateTaskWeekly.Checked;
                     break;
                 case RecurrenceType.Monthly:
-                    RecurrencePatternItem["RecurrenceType"] = chbRecurEveryDayOfMonth.Checked ? 3 : 2;
+                    RecurrencePatternItem["RecurrenceType"] = chbRecurEveryDayOfMonth.Checked ? (int)StoredRecurrenceType.MonthNth : (int)StoredRecurrenceType.Monthly;
                     RecurrencePatternItem["Instance"] = chbRecurEveryDayOfMonth.Checked ? cboInstance.EditValue : 0;
                     RecurrencePatternItem["Interval"] = chbRecurEveryMonth.Checked ? spnMonths.Value : chbRecurEveryDayOfMonth.Checked ? spnMonths2.Value : spnMonthsAfterCompleted.Value;
                     RecurrencePatternItem["DayOfWeekMask"] = chbRecurEveryDayOfMonth.Checked ? cboDayOfWeek.EditValue : 0;
@@ -56,7 +56,7 @@ namespace EFTask.Dialogs
                     RecurrencePatternItem["Regenerate"] = chbRegenerateNewTaskMonthly.Checked;
                     break;
                 case RecurrenceType.Yearly:
-                    RecurrencePatternItem["RecurrenceType"] = chbRecurEveryMonthOfYear.Checked ? 6 : 5;
+                    RecurrencePatternItem["RecurrenceType"] = chbRecurEveryMonthOfYear.Checked ? (int)StoredRecurrenceType.YearNth : (int)StoredRecurrenceType.Yearly;
                     RecurrencePatternItem["Instance"] = chbRecurEveryMonthOfYear.Checked ? cboInstance2.EditValue : 0;
                     RecurrencePatternItem["Interval"] = chbRegenerateNewTaskYearly.Checked ? spnYearsAfterCompleted.Value : 12;
                     RecurrencePatternItem["DayOfWeekMask"] = chbRecurEveryMonthOfYear.Checked ? cboDayOfWeek2.EditValue : 0;
@@ -72,7 +72,7 @@ namespace EFTask.Dialogs
             RecurrencePatternItem.SetDateTime("PatternEndDate", chbEndBy.Checked ? (DateTime?)dtePatternEndDate.EditValue : null);
             // When neither No End Date nor End After is checked, End By is meant, and it is stored
             // as 2.
-            RecurrencePatternItem.SetByte("EndKind", (byte)(chbNoEndDate.Checked ? 0 : chbEndAfter.Checked ? 1 : 2));
+            RecurrencePatternItem.SetByte("EndKind", (byte)(chbNoEndDate.Checked ? RecurrenceEndKind.NoEnd : chbEndAfter.Checked ? RecurrenceEndKind.EndAfterNOccurrences : RecurrenceEndKind.EndByDate));
             RecurrencePatternItem.SetBoolean("NoEndDate", chbNoEndDate.Checked);
             // Stored as 10 when the count is not in use. CalculateOccurrences uses the same 10 for
             // an empty weekly mask.
