@@ -701,7 +701,7 @@ namespace jalsaRen.Core.Workflow
         /// <exception cref="System.InvalidOperationException">Task from email address cannot be found.</exception>
         public bool IsTaskDelegatorCurrentUser(string taskFrom, out Guid taskDelegator)
         {
-            var taskDelegatorEmailAddress = (string)this.GetParameterValue(taskFrom);
+            var taskDelegatorEmailAddress = this.GetParameterValue(taskFrom);
             // Only a null value throws; an empty address goes on to the user lookup.
             if (taskDelegatorEmailAddress == null)
             {

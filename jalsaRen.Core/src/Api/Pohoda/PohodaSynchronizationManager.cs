@@ -108,7 +108,7 @@ namespace jalsaRen.Core.Api.Pohoda
                         synchronizationObject.Initialize();
                     }
 
-                    synchronizationObject.ImportToPohoda((string)null, reporter);
+                    synchronizationObject.ImportToPohoda(null, reporter);
                 }
             }
         }

@@ -90,7 +90,7 @@ namespace jalsaRen.Core.Api.Pohoda.Data.OutlookItems
         {
             // StateEn is derived in code rather than mapped, so its change is checked here in
             // addition to the mapped fields.
-            if (IsChanged("StateEn", (OutlookItem)null))
+            if (IsChanged("StateEn", null))
             {
                 return true;
             }
