@@ -88,9 +88,9 @@ namespace jalsaRen.Core.CachedDataInterface
         private static MSSQLItemStore GetLocalItemStore(String userName, String databaseConnectionString = null)
         {
             if (databaseConnectionString == null)
-                return DataStorage.CreateLocalItemStore((SqlDatabaseInitializationInformation)null, userName);
+                return DataStorage.CreateLocalItemStore(null, userName);
 
-            return DataStorage.CreateLocalItemStore(databaseConnectionString, (SqlDatabaseInitializationInformation)null, userName);
+            return DataStorage.CreateLocalItemStore(databaseConnectionString, null, userName);
         }
 
         public override Guid UserGuid

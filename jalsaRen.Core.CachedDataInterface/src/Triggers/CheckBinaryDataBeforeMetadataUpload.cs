@@ -38,7 +38,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
         if (!sourceRevision.IsEmpty())
         {
           var latestRevisionWriteDateTime = sourceRevision[0].GetDateTime("FileLastWriteTime");
-          var currentWriteDateTime = ((OutlookItem)item).GetDateTime("LastWriteTime");
+          var currentWriteDateTime = item.GetDateTime("LastWriteTime");
           // A file written since the latest recorded revision is uploaded as the next revision,
           // e.g. 3 becomes 4, unless the license restricts version tracking.
           if (latestRevisionWriteDateTime != currentWriteDateTime && !itemStore.UserLicenseHelper.IsGlobalSettingRestrictedByLoadedLicense("TrackDocumentVersions"))
