@@ -54,7 +54,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
             // supervisor.
             if(string.IsNullOrEmpty(supervisorFullName))
             {
-                onProcessOperationFailed(new RequiredValueIsMissingResult(itemContainer, fieldDefinition, (string)null));
+                onProcessOperationFailed(new RequiredValueIsMissingResult(itemContainer, fieldDefinition, null));
                 return;
             }
 
@@ -86,7 +86,7 @@ namespace jalsaRen.Core.DataImporter.ImportProcessors
                 }
 
                 case null:
-                    result = new RequiredValueIsMissingResult(itemContainer, fieldDefinition, (string)null);
+                    result = new RequiredValueIsMissingResult(itemContainer, fieldDefinition, null);
                     return false;
 
                 default:

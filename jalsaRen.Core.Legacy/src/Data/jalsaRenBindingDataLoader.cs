@@ -63,7 +63,7 @@ namespace jalsaRen.Core.Data
 		public DataBindingItem[] LoadItems(out Type valueMemberType)
 		{
 			valueMemberType = null;
-			var dataset = ItemStore.SearchItemsIntoDataSet(Filter, Folder, (IEnumerable<DbQueryParameter>)null, SortOrder, (string[])null);
+			var dataset = ItemStore.SearchItemsIntoDataSet(Filter, Folder, null, SortOrder, null);
 
 			var type = dataset.GetDataTable();
 
