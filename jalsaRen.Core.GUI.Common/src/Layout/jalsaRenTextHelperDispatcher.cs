@@ -105,7 +105,7 @@ namespace jalsaRen.Core.GUI.Common.Layout
                 return -1;
             }
 
-            var nonDefaultOptionsItem = (BaseLayoutItem)GetNonDefaultOptions(item);
+            var nonDefaultOptionsItem = GetNonDefaultOptions(item);
             LayoutControlItem controlItem = nonDefaultOptionsItem as LayoutControlItem;
             LayoutGroup groupItem = nonDefaultOptionsItem as LayoutGroup;
             if (controlItem != null)

@@ -18,7 +18,7 @@ namespace jalsaRen.Core.GUI.Common.RepositoryItems.EditorButtons
                     // needs a public parameterless constructor, or this throws.
                     var instance = (EditorButton)System.Activator.CreateInstance(editorButton.GetType());
                     instance.Assign(editorButton);
-                    this.Add((EditorButton)instance);
+                    this.Add(instance);
                 }
             }
             finally
