@@ -229,7 +229,7 @@ namespace jalsaRen.Core.GUI
       // of saving an empty relation set.
       if (source.IsEmpty<Guid>() && !string.IsNullOrEmpty(this.Text))
         source = (IEnumerable<Guid>) this.GetIdentifiersFromText(this.Text).ToList<Guid>();
-      jalsaRen.Core.Data.Helpers.EnumValuesRelationsHelper.SetEnumValuesRelations((IItemStore) this.ItemStore, this.Field, (IItemIdentificator) this.OutlookItemContainer.DataItem, (IEnumerable<Guid>) source);
+      jalsaRen.Core.Data.Helpers.EnumValuesRelationsHelper.SetEnumValuesRelations((IItemStore) this.ItemStore, this.Field, (IItemIdentificator) this.OutlookItemContainer.DataItem, source);
       this.isChanged = false;
       return true;
     }
@@ -383,7 +383,7 @@ namespace jalsaRen.Core.GUI
 
     protected override void OnKeyDown(KeyEventArgs e)
     {
-      if (new FieldHintHelper((IOutlookItemContainer) this.OutlookItemContainer, (IFieldControl) this).ShowHint(e))
+      if (new FieldHintHelper(this.OutlookItemContainer, (IFieldControl) this).ShowHint(e))
       {
         e.Handled = true;
       }

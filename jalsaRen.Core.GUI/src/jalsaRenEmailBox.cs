@@ -82,7 +82,7 @@ namespace jalsaRen.Core.GUI
       this.DownloadProfilePhoto();
     }
 
-    private void OnOpenEmailEditorButtonClick(object sender, System.EventArgs e) => OutlookItemHelper.CreateOutlookEmail(this.Text, (string) null, true);
+    private void OnOpenEmailEditorButtonClick(object sender, System.EventArgs e) => OutlookItemHelper.CreateOutlookEmail(this.Text, null, true);
 
     private void DownloadProfilePhoto()
     {

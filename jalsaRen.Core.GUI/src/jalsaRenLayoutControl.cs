@@ -248,7 +248,7 @@ namespace jalsaRen.Core.GUI
 				}
 				else
 				{
-					group = (LayoutControlGroup) groups[groupIndex];
+					group = groups[groupIndex];
 				}
 
 				// Items past the limit are logged and left out, while the rest of the category is

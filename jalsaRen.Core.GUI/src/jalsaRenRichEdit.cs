@@ -397,7 +397,7 @@ namespace jalsaRen.Core.GUI
     private Hyperlink? GetSelectedHyperlink()
     {
       if (this.Document.Hyperlinks.Count == 0)
-        return (Hyperlink?) null;
+        return null;
       // First try hyperlinks inside the selection, then those touching either end. This way a
       // caret placed inside a link counts as "selected".
       ReadOnlyHyperlinkCollection hyperlinkCollection = this.Document.Hyperlinks.Get(this.Document.Selection);
@@ -408,7 +408,7 @@ namespace jalsaRen.Core.GUI
         if (hyperlink.Range.Contains(this.Document.Selection.Start) || hyperlink.Range.Contains(this.Document.Selection.End))
           return hyperlink;
       }
-      return (Hyperlink?) null;
+      return null;
     }
 
     private bool IsHyperlinkSelected() => this.GetSelectedHyperlink() != null;
@@ -522,7 +522,7 @@ namespace jalsaRen.Core.GUI
 
     public virtual void LoadItem(OutlookItem? item, bool isUpdating)
     {
-      string? text = string.IsNullOrEmpty(this.Field) || item == null ? (string?) null : item.GetString(this.Field, (string?) null);
+      string? text = string.IsNullOrEmpty(this.Field) || item == null ? (string?) null : item.GetString(this.Field, null);
       if (isUpdating)
       {
         string htmlText = this.HtmlText;

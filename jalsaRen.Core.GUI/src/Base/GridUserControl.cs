@@ -87,7 +87,7 @@ namespace jalsaRen.Core.GUI.Base
       NoItemsControl control = this.noItemsControl;
       // The field is cleared before removal so ShowNoItemsControl or a second hide during disposal
       // never sees the old control.
-      this.noItemsControl = (NoItemsControl) null;
+      this.noItemsControl = null;
       this.RemoveControl((Control) control);
       // RemoveControl has already disposed it; this guard skips a second Dispose.
       if (((Control) control).IsDisposed || ((Control) control).Disposing)
@@ -108,7 +108,7 @@ namespace jalsaRen.Core.GUI.Base
         return;
       // Hidden before removal so it does not repaint while the parent relayouts.
       control.Visible = false;
-      ((Control.ControlCollection) this.Controls).Remove(control);
+      this.Controls.Remove(control);
       control.Dispose();
     }
 

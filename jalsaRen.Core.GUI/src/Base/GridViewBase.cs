@@ -199,7 +199,7 @@ namespace jalsaRen.Core.GUI.Base
 
 		#endregion
 
-		public GridViewBase() : this((jalsaRen.Core.GUI.Common.DataGrid.GridControl)null)
+		public GridViewBase() : this(null)
 		{
 		}
 

@@ -208,7 +208,7 @@ namespace jalsaRen.Core.GUI.Base
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
     public virtual ColumnMandatoryType MandatoryType { get; protected set; }
 
-    public void SetValue(Guid itemGuid) => this.SetValue(new Guid?(itemGuid), (string) null);
+    public void SetValue(Guid itemGuid) => this.SetValue(new Guid?(itemGuid), null);
 
     protected IDatabaseObjectDescriptor GetDatabaseObjectDescriptor(Guid guid)
     {
@@ -236,7 +236,7 @@ namespace jalsaRen.Core.GUI.Base
       // button is disabled.
       if (itemGuid.HasValue && !string.IsNullOrEmpty(folderName))
       {
-        itemIsAvailable = ((IItemStore) this.ItemStore).ItemExists(itemGuid.Value, folderName, (DbQueryFilterExpression) null);
+        itemIsAvailable = ((IItemStore) this.ItemStore).ItemExists(itemGuid.Value, folderName, null);
         if (!itemIsAvailable)
         {
           // An item the store no longer has is shown read-only with the unavailable text instead
@@ -323,7 +323,7 @@ namespace jalsaRen.Core.GUI.Base
       // Only modules the user may create in are offered; none means no form and null is returned.
       IEnumerable<string> source = modules.Where<string>((Func<string, bool>) (x => this.permissionsManager.CanCreateItemsInModule(x)));
       if (!source.Any<string>())
-        return (IDataItemDetailForm) null;
+        return null;
       string selectedModule = source.First<string>();
       // With one allowed module it is used directly; with several the user picks, and cancel
       // returns null.
@@ -332,7 +332,7 @@ namespace jalsaRen.Core.GUI.Base
         using (jalsaRenChooseModuleDialog chooseModuleDialog = new jalsaRenChooseModuleDialog(this.ItemStore, source, this.GetRestrictedFolderNames()))
         {
           if (chooseModuleDialog.ShowDialog((IWin32Window) this) != DialogResult.OK)
-            return (IDataItemDetailForm) null;
+            return null;
           selectedModule = chooseModuleDialog.SelectedModule;
         }
       }
@@ -353,7 +353,7 @@ namespace jalsaRen.Core.GUI.Base
 
     protected virtual bool TryGetFolderName(Guid itemGuid, out string folderName)
     {
-      folderName = (string) null;
+      folderName = null;
       // Throws instead of returning false, unlike an unknown guid.
       if (!this.isDataSourceInitialized)
         throw new InvalidOperationException("Data source is not initialized");
@@ -418,7 +418,7 @@ namespace jalsaRen.Core.GUI.Base
       if (this.dataLayer != null)
         ((BaseDataLayer) this.dataLayer).Dispose();
       // Lookups fall back to the descriptor type until a missing item is merged again.
-      this.unboundItemClassInfo = (XPDataObjectClassInfo) null;
+      this.unboundItemClassInfo = null;
     }
 
     protected virtual void SetDataSource(object dataSource)

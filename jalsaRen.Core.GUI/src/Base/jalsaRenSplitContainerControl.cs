@@ -89,7 +89,7 @@ namespace jalsaRen.Core.GUI.Base {
             }
 
             if (RegistrySettings.IsUserSetting(key, this.SplitterPositionKeyName))
-                this.SplitterPosition = RegistrySettings.GetDWordUserSetting(this.SplitterPositionKeyName, (int)100, key);
+                this.SplitterPosition = RegistrySettings.GetDWordUserSetting(this.SplitterPositionKeyName, 100, key);
             if (RegistrySettings.IsUserSetting(key, this.SplitterCollapsedKeyName))
                 this.Collapsed = RegistrySettings.GetDWordUserSetting(this.SplitterCollapsedKeyName, 0, key) == 1;
         }

@@ -64,7 +64,7 @@ namespace jalsaRen.Core.GUI.Dialogs
         {
             // Clicking Verify replaces the flag with this check's outcome, so a failed recheck
             // after an earlier success makes Cancel warn again.
-            _connectionSucceed = (bool)(VerifyConnection(true) != null);
+            _connectionSucceed = VerifyConnection(true) != null;
         }
 
         /// <summary>

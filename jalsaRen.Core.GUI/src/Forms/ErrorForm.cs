@@ -44,7 +44,7 @@ namespace jalsaRen.Core.GUI.Forms {
     }
 
     public static void DumpException(string message, Exception ex) {
-      DumpException((IWin32Window)null, message, ex);
+      DumpException(null, message, ex);
     }
 
     #region Instance

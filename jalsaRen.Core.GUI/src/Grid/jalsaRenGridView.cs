@@ -387,7 +387,7 @@ namespace jalsaRen.Core.GUI.Grid {
         }
       }
       catch (Exception ex) {
-        ErrorForm.DumpException((IWin32Window)null, "Cannot display context menu", ex);
+        ErrorForm.DumpException(null, "Cannot display context menu", ex);
       }
     }
 
@@ -808,7 +808,7 @@ namespace jalsaRen.Core.GUI.Grid {
       menuItem.Visible = false;
       // Follow up is hidden unless extended task functionality is on, every selected row is loaded
       // and every selected row is a task.
-      var featuresSetup = new GlobalSettingsManager(ItemStore, (PermissionsManager)null);
+      var featuresSetup = new GlobalSettingsManager(ItemStore, null);
       if (!featuresSetup.EnableExtendedTasksFunctionality) {
         return;
       }
