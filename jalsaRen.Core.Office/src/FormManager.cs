@@ -647,7 +647,7 @@ namespace jalsaRen.Core.Office
 						}
 						groupsForm.AfterSaved += delegate(object sender, SaveItemEventArgs e)
 						{
-							Guid newObjectGuid = ((OutlookItem)e.OutlookItem).ItemGuid;
+							Guid newObjectGuid = e.OutlookItem.ItemGuid;
 							var items = (ItemIdentificator[])parameters["ItemIdentificators"];
 							new CategorizationHelper(ItemStore, PermissionsManager).
 								AddOrRemoveCategoryRelation(newObjectGuid, items, false);

@@ -520,7 +520,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
                         mailItem.SetBooleanUserProperty("IsGdprRelevant", dialog.IsGdprRelevant);
                         if (dialog.FollowUpDate != null)
                         {
-                            mailItem.SetDateTimeUserProperty("FollowUpDate", (DateTime?)dialog.FollowUpDate);
+                            mailItem.SetDateTimeUserProperty("FollowUpDate", dialog.FollowUpDate);
                         }
                     }
                 }

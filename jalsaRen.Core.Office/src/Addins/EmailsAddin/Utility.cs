@@ -39,7 +39,7 @@ namespace jalsaRen.Core.Office.Addins.EmailsAddin
             // stored e-mail matches the hash.
             if (mailItem == null) return null;
             Guid? emailGuid = new EmailsHelper(FormManager.Instance.ItemStore).GetStoredMailGuidByHash(mailItem.Hash);
-            return emailGuid == null ? null : (OutlookItem)FormManager.Instance.ItemStore.LoadItem(emailGuid.Value, "Emails");
+            return emailGuid == null ? null : FormManager.Instance.ItemStore.LoadItem(emailGuid.Value, "Emails");
         }
 
     }

@@ -1460,7 +1460,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 		{
 			try
 			{
-				switch ((string)control.Tag)
+				switch (control.Tag)
 				{
 					case "Home_jalsaRen_Save":
 						DoImport();
@@ -1477,11 +1477,11 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 					case "jalsaRen_Folder_Views_WorkCommitment":
 					case "jalsaRen_Folder_Views_AvailableResources":
 					case "jalsaRen_Folder_Views_ResourcePlan":
-						ribbonHelper.OnClick((string) control.Tag);
+						ribbonHelper.OnClick(control.Tag);
 						ribbonUI.InvalidateControl(control.Tag);
 						break;
 					default:
-						ribbonHelper.OnClick((string) control.Tag);
+						ribbonHelper.OnClick(control.Tag);
 						break;
 				}
 			}

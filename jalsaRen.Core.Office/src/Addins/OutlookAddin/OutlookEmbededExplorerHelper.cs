@@ -39,7 +39,7 @@ namespace jalsaRen.Core.Office.Addins.OutlookAddin
 				if (addressBox == null)
 				{
 					// the embedded explorer is not present, let's try to open it. The only way how to open it is to change the AD web view address
-					using (var folder = (FolderBase)OutlookApplicationManager.Instance.GetPrimaryMailboxIpmRootFolder())
+					using (var folder = OutlookApplicationManager.Instance.GetPrimaryMailboxIpmRootFolder())
 					{
 						// usage of empty web view address causes exception, therefore we always read the old address
 						var oldWebViewAddress = folder.WebViewUrl;

@@ -291,7 +291,7 @@ namespace jalsaRen.Core.Office.Addins.TasksAddin.Controls
                 text);
             if (setEditValueNull)
             {
-                this.molTaskParent.SetValue((IItemIdentificator)null);
+                this.molTaskParent.SetValue(null);
             }
         }
 
