@@ -277,7 +277,7 @@ namespace jalsaRen.Core.Administration.Pages.WorkflowPage
 				return;
 			}
 
-			this.cmbType.Properties.Items.AddRange((EnumValueItem[])taskTypeList.OrderBy(x => x.Rank).ToArray());
+			this.cmbType.Properties.Items.AddRange(taskTypeList.OrderBy(x => x.Rank).ToArray());
 			base.Initialize();
 		}
 

@@ -131,7 +131,7 @@ namespace jalsaRen.Core.OutlookStub.Helpers
 				{
 					// If the first relation points to a calendar item, the second one is the
 					// superior item; otherwise the first one is.
-					int index = (string)ObjectTypeItem.ObjectTypeName(this.itemStore as IItemStore, Convert.ToByte(relatedItems[0]["ObjectTypeID2"])) == "Calendar" ? 1 : 0;
+					int index = ObjectTypeItem.ObjectTypeName(this.itemStore as IItemStore, Convert.ToByte(relatedItems[0]["ObjectTypeID2"])) == "Calendar" ? 1 : 0;
 					string folderName = ObjectTypeItem.ObjectTypeName(this.itemStore as IItemStore, Convert.ToByte(relatedItems[index]["ObjectTypeID2"]));
 					superiorItem = new OutlookItem((Guid)relatedItems[index]["ItemGUID2"], folderName);
 				}
