@@ -137,7 +137,7 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
         // exported and imported into Outlook.
         if (!ApplicationSettings.IsDatabaseReady || !exportAndImportPermitted)
           this.chkFullAutomaticSynchronization.Enabled = false;
-        if (!new GlobalSettingsManager(itemStore, (PermissionsManager) null).EnableExtendedTasksFunctionality)
+        if (!new GlobalSettingsManager(itemStore, null).EnableExtendedTasksFunctionality)
         {
           this.lciFullAutomaticSynchronization.Visibility = LayoutVisibility.Never;
           this.lciRemoveeWayTasks.Visibility = LayoutVisibility.Never;
