@@ -725,7 +725,7 @@ namespace VelreTra
                 {
                     // The worker uses its own CachedItemStore, which is disposed when the work
                     // ends.
-                    using (var cachedItemStore = new CachedItemStore(false, (string)null, (string)null, (string)null))
+                    using (var cachedItemStore = new CachedItemStore(false, null, null, null))
                     {
                         // The service decides: a false return from UpdateItems leaves
                         // transactionCommited false.

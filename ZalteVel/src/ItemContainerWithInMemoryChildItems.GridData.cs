@@ -305,7 +305,7 @@ namespace ZalteVel
             }
 
             item = BusinessObjectsFactory.Create(itemGuid, RelationItem.TableName, InMemoryItemStore);
-            ((BusinessObject)item).LoadFromDatabase();
+            item.LoadFromDatabase();
 
             // In ParentAndChild mode, set parents and set members open without editing. Any other
             // CartEditationMode value throws.

@@ -221,7 +221,7 @@ namespace EFTeam.Controls
             // it is enough to check only the first one, because we want to remove only one member at the moment
             if (Team.HasUserAssignmentInProject(itemStore, projectGuid, userGuids[0]))
             {
-                var userData = (jalsaRen.Core.Data.OutlookItem)itemStore.LoadItem(userGuids[0], "Users");
+                var userData = itemStore.LoadItem(userGuids[0], "Users");
 
                 string question = string.Format(this.GetResourceString("WARN_TeamMember_AllocatedHoursExist"), userData.FileAs);
 

@@ -226,8 +226,8 @@ namespace SoldaTia.Controls
             {
                 // Every price list row is expected to carry both a company ID and a goods ID; a
                 // missing one throws here.
-                Guid companyGuid = ((Guid?)GetItemGuidByFolderName(rowView, "Companies")).Value;
-                Guid goodsGuid = ((Guid?)GetItemGuidByFolderName(rowView, "Goods")).Value;
+                Guid companyGuid = GetItemGuidByFolderName(rowView, "Companies").Value;
+                Guid goodsGuid = GetItemGuidByFolderName(rowView, "Goods").Value;
                 
                 var IndividualDiscountGuid = GetItemGuidByFolderName(rowView, "IndividualDiscounts");
                 if (!IndividualDiscountGuid.HasValue)
