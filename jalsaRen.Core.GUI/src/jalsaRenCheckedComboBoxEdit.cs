@@ -122,7 +122,7 @@ namespace jalsaRen.Core.GUI
     {
       this.popupFormSizeHelper = new IFieldPopupFormSizeHelper((IFieldControl) this);
       this.MinimumSize = new System.Drawing.Size(60, 20);
-      this.Properties.Items.ListChanged += (ListChangedEventHandler) ((sender, e) =>
+      this.Properties.Items.ListChanged += (sender, e) =>
       {
         // Only edits to an item's check state count as a change, and only once the enumeration is
         // loaded and the text differs from the stored field value, so filling the list during load
@@ -130,17 +130,17 @@ namespace jalsaRen.Core.GUI
         if (e.ListChangedType != ListChangedType.ItemChanged || !this.IsEditable || !this.isEnumerationItemsLoaded || (this.OutlookItemContainer.DataItem.GetString(this.Field, (string) null) ?? string.Empty) == this.Text)
           return;
         this.isChanged = true;
-      });
-      this.QueryPopUp += (CancelEventHandler) ((sender, e) =>
+      };
+      this.QueryPopUp += (sender, e) =>
       {
         // Items are loaded on the first popup only, checked from the stored relations for this
         // record, which keeps opening the form cheap for users who never open the list.
         if (!this.IsEditable || this.isEnumerationItemsLoaded)
           return;
         this.LoadItems(this.GetCheckedItemsFromDatabase(this.Text));
-      });
-      this.QueryCloseUp += (CancelEventHandler) ((sender, e) => this.SavePopupFormSize());
-      this.CloseUp += (CloseUpEventHandler) ((sender, e) => this.SavePopupFormSize());
+      };
+      this.QueryCloseUp += (sender, e) => this.SavePopupFormSize();
+      this.CloseUp += (sender, e) => this.SavePopupFormSize();
       this.Properties.ValueMember = "ItemGuid";
       this.Properties.DisplayMember = "Text";
       this.Properties.ForceUpdateEditValue = DevExpress.Utils.DefaultBoolean.True;
@@ -224,7 +224,7 @@ namespace jalsaRen.Core.GUI
       // opened and a value is present.
       if (!this.isEnumerationItemsLoaded && !this.EditValue.IsNullOrEmptyOrDefault())
         this.LoadItems(this.GetCheckedItemsFromDatabase((string) item[this.Field]));
-      IEnumerable<Guid> source = ((IEnumerable<CheckedListBoxItem>) this.Properties.Items).Where<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.CheckState == CheckState.Checked)).Select<CheckedListBoxItem, Guid>((Func<CheckedListBoxItem, Guid>) (x => (Guid) x.Value));
+      IEnumerable<Guid> source = ((IEnumerable<CheckedListBoxItem>) this.Properties.Items).Where<CheckedListBoxItem>(x => x.CheckState == CheckState.Checked).Select<CheckedListBoxItem, Guid>(x => (Guid) x.Value);
       // With no checked items but text present, the identifiers are resolved from the text instead
       // of saving an empty relation set.
       if (source.IsEmpty<Guid>() && !string.IsNullOrEmpty(this.Text))
@@ -285,7 +285,7 @@ namespace jalsaRen.Core.GUI
           case object[] sourceArray:
             // Every element must be a Guid, otherwise the whole array is rejected before any check
             // state changes.
-            if (!((IEnumerable<object>) sourceArray).All<object>((Func<object, bool>) (x => Utility.IsGuid(x))))
+            if (!((IEnumerable<object>) sourceArray).All<object>(x => Utility.IsGuid(x)))
               throw new ArgumentException("Invalid type of the parameter", nameof (value));
             this.SetCheckedStateOnItems(((IEnumerable) sourceArray).OfType<Guid>().ToArray<Guid>());
             break;
@@ -313,7 +313,7 @@ namespace jalsaRen.Core.GUI
         {
           this.EditValue = value.ToNullableGuid();
         }
-        else if (value.Split(',').All<string>((Func<string, bool>) (x => Utility.IsGuid(x))))
+        else if (value.Split(',').All<string>(x => Utility.IsGuid(x)))
         {
           this.EditValue = value.ToLower();
         }
@@ -324,7 +324,7 @@ namespace jalsaRen.Core.GUI
           // "guidA, guidB", and unknown pieces are skipped.
           this.EditValue = string.Empty;
           IEnumerable<CheckedListBoxItem> items = (IEnumerable<CheckedListBoxItem>) this.Properties.Items;
-          CheckedListBoxItem matchingItem = items.FirstOrDefault<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.Description == value));
+          CheckedListBoxItem matchingItem = items.FirstOrDefault<CheckedListBoxItem>(x => x.Description == value);
           if (matchingItem != null)
           {
             this.EditValue = matchingItem.Value;
@@ -332,7 +332,7 @@ namespace jalsaRen.Core.GUI
           }
           foreach (string stringValue in value.Split(new string[1] { ", " }, StringSplitOptions.None))
           {
-            matchingItem = items.FirstOrDefault<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.Description == stringValue));
+            matchingItem = items.FirstOrDefault<CheckedListBoxItem>(x => x.Description == stringValue);
             if (matchingItem != null)
               this.EditValue = (this.EditValue?.ToString() + string.Format("{0}{1}", string.IsNullOrEmpty(this.EditValue.ToString()) ? "" : ", ", matchingItem.Value));
           }
@@ -414,7 +414,7 @@ namespace jalsaRen.Core.GUI
         {
           // Items are added in ascending Rank order, and only the identifiers passed in start
           // checked.
-          foreach (EnumValueItem enumValueItem in ((IEnumerable<EnumValueItem>) enumValueItemArray).OrderBy<EnumValueItem, int>((Func<EnumValueItem, int>) (x => x.Rank)))
+          foreach (EnumValueItem enumValueItem in ((IEnumerable<EnumValueItem>) enumValueItemArray).OrderBy<EnumValueItem, int>(x => x.Rank))
           {
             CheckState state = checkedItemsIndetifiers == null || !checkedItemsIndetifiers.Contains<Guid>(enumValueItem.ItemGuid) ? CheckState.Unchecked : CheckState.Checked;
             this.Properties.Items.Add((object) enumValueItem.ItemGuid, enumValueItem.Text, state, true);
@@ -438,7 +438,7 @@ namespace jalsaRen.Core.GUI
       }
       else
       {
-        ((IEnumerable<CheckedListBoxItem>) this.Properties.Items).ForEach<CheckedListBoxItem>((Action<CheckedListBoxItem>) (x => x.CheckState = ((IEnumerable<Guid>) values).Contains<Guid>((Guid) x.Value) ? CheckState.Checked : CheckState.Unchecked));
+        ((IEnumerable<CheckedListBoxItem>) this.Properties.Items).ForEach<CheckedListBoxItem>(x => x.CheckState = ((IEnumerable<Guid>) values).Contains<Guid>((Guid) x.Value) ? CheckState.Checked : CheckState.Unchecked);
       }
     }
 
@@ -454,7 +454,7 @@ namespace jalsaRen.Core.GUI
       IEnumerable<Guid> source = this.ItemStore.SearchItemsIntoDataSet(conditionStatement, "EnumValuesRelations", (IEnumerable<DbQueryParameter>) dbQueryParameterArray, (string) null, new string[1]
       {
         "EnumValueGUID"
-      }).GetDataTable().Select().Select<DataRow, Guid>((Func<DataRow, Guid>) (x => (Guid) x[0]));
+      }).GetDataTable().Select().Select<DataRow, Guid>(x => (Guid) x[0]);
       // When there are no stored relations the cached column text is the fallback source of
       // identifiers.
       return !source.IsEmpty<Guid>() || string.IsNullOrEmpty(cachedColumnValue) ? source : (IEnumerable<Guid>) this.GetIdentifiersFromText(cachedColumnValue).ToList<Guid>();

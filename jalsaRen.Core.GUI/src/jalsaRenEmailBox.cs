@@ -35,12 +35,12 @@ namespace jalsaRen.Core.GUI
       this.Properties.EditValueChangedFiringMode = EditValueChangedFiringMode.Buffered;
       this.Properties.EditValueChangedDelay = 1000;
       this.EditValueChanged += new EventHandler(this.jalsaRenEmailBox_EditValueChanged);
-      this.downloadProfilePhotoBackgroundWorker.DoWork += (DoWorkEventHandler) ((sender, e) =>
+      this.downloadProfilePhotoBackgroundWorker.DoWork += (sender, e) =>
       {
         string downloadUri = (string) e.Argument;
         e.Result = new FileDownloader(downloadUri).DownloadData();
-      });
-      this.downloadProfilePhotoBackgroundWorker.RunWorkerCompleted += (RunWorkerCompletedEventHandler) ((sender, e) =>
+      };
+      this.downloadProfilePhotoBackgroundWorker.RunWorkerCompleted += (sender, e) =>
       {
         if (e.Error != null)
           throw e.Error.GetBaseException();
@@ -48,7 +48,7 @@ namespace jalsaRen.Core.GUI
         if (e.Cancelled || e.Result == null)
           return;
         this.ProfilePhotoControl.SetImage(Image.FromStream((Stream) new MemoryStream((byte[]) e.Result)));
-      });
+      };
     }
 
     protected override EditorButton CreateOpenLinkEditorButton()

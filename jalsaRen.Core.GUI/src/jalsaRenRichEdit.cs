@@ -362,7 +362,7 @@ namespace jalsaRen.Core.GUI
     {
       // Matches by caption. SingleOrDefault throws if two styles share a caption and returns null
       // if none does, so the next line needs exactly one match.
-      DevExpress.XtraRichEdit.Model.ParagraphStyle doc = this.DocumentModel.ParagraphStyles.Where<DevExpress.XtraRichEdit.Model.ParagraphStyle>((Func<DevExpress.XtraRichEdit.Model.ParagraphStyle, bool>) (x => x.ToString() == item.Caption)).SingleOrDefault<DevExpress.XtraRichEdit.Model.ParagraphStyle>();
+      DevExpress.XtraRichEdit.Model.ParagraphStyle doc = this.DocumentModel.ParagraphStyles.Where<DevExpress.XtraRichEdit.Model.ParagraphStyle>(x => x.ToString() == item.Caption).SingleOrDefault<DevExpress.XtraRichEdit.Model.ParagraphStyle>();
       this.isAnyHeadingSelected = doc.StyleName.StartsWith("Heading");
     }
 
@@ -809,12 +809,12 @@ namespace jalsaRen.Core.GUI
         // A match that overlaps an existing hyperlink, even by a single boundary position, is
         // skipped. This makes repeated calls idempotent and keeps e-mail matches from splitting
         // URL links.
-        if (!this.Document.Hyperlinks.Any<Hyperlink>((Func<Hyperlink, bool>) (x =>
+        if (!this.Document.Hyperlinks.Any<Hyperlink>(x =>
         {
           if (searchResult.CurrentResult.End >= x.Range.Start)
             return searchResult.CurrentResult.Start <= x.Range.End;
           return false;
-        })))
+        }))
         {
           Hyperlink hyperlink = this.Document.Hyperlinks.Create(searchResult.CurrentResult);
           // The link target is the visible matched text itself, with no scheme added.
@@ -897,12 +897,12 @@ namespace jalsaRen.Core.GUI
       this.DocumentModel.History.BeginTransaction();
       try
       {
-        this.GetSelectedParagraphs().ForEach<Paragraph>((Action<Paragraph>) (x =>
+        this.GetSelectedParagraphs().ForEach<Paragraph>(x =>
         {
           if ((double) x.LeftIndent <= 0.0)
             return;
           x.LeftIndent = 0.0f;
-        }));
+        });
       }
       finally
       {
@@ -1668,7 +1668,7 @@ namespace jalsaRen.Core.GUI
           return textData.Replace(Environment.NewLine, string.Empty);
         // When the caret is just past a hyperlink's end, a space is put in front so the pasted
         // text stays apart from the link text.
-        return this.richEdit.Document.Hyperlinks.Any<Hyperlink>((Func<Hyperlink, bool>) (x => x.Range.End.ToInt() == this.richEdit.Document.CaretPosition.ToInt() - 1)) ? " " + textData : textData;
+        return this.richEdit.Document.Hyperlinks.Any<Hyperlink>(x => x.Range.End.ToInt() == this.richEdit.Document.CaretPosition.ToInt() - 1) ? " " + textData : textData;
       }
     }
 

@@ -303,7 +303,7 @@ namespace jalsaRen.Core.GUI.Common.Controls
 		{
 			// Text set while handling a key press must not start a check on every keystroke. Enter
 			// or leaving the box starts it instead.
-			OnSuppressConnectionCheck((Action)delegate
+			OnSuppressConnectionCheck(delegate
 			{
 				base.OnKeyPress(e);
 			});

@@ -60,14 +60,14 @@ namespace jalsaRen.Core.GUI.Base
         Dock = DockStyle.Fill,
         NoItemsInfoText = this.NoItemsInfoText
       };
-      this.noItemsControl.OpenLink += (EventHandler) ((s, e) => this.noItemsControl_OpenLink());
+      this.noItemsControl.OpenLink += (s, e) => this.noItemsControl_OpenLink();
       // The create-new link shows only when ShowActions is set and the subclass allows new items.
       this.noItemsControl.ShowActions = this.ShouldShowActions();
       // Drops on the placeholder use the same copy-or-none check and handler as the grid, so files
       // can be dropped with no records shown.
       this.noItemsControl.AllowDrop = true;
-      this.noItemsControl.DragOver += (DragEventHandler) ((s, e) => this.noItemsControl_DragOver(s, e));
-      this.noItemsControl.DragDrop += (DragEventHandler) ((s, e) => this.noItemsControl_DragDrop(s, e));
+      this.noItemsControl.DragOver += (s, e) => this.noItemsControl_DragOver(s, e);
+      this.noItemsControl.DragDrop += (s, e) => this.noItemsControl_DragDrop(s, e);
       ((Control) this).Controls.Add((Control) this.noItemsControl);
     }
 

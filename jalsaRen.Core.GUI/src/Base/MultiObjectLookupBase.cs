@@ -253,7 +253,7 @@ namespace jalsaRen.Core.GUI.Base
 
     protected virtual Dictionary<string, LicenseRestriction> GetRestrictedFolderNames() => (Dictionary<string, LicenseRestriction>) null;
 
-    public bool CanCreateItemInAnyRelatedFolder() => this.GetAllSupportedFolderNames().Any<string>((Func<string, bool>) (x => this.permissionsManager.CanCreateItemsInModule(x)));
+    public bool CanCreateItemInAnyRelatedFolder() => this.GetAllSupportedFolderNames().Any<string>(x => this.permissionsManager.CanCreateItemsInModule(x));
 
     protected abstract IEnumerable<string> GetAllSupportedFolderNames();
 
@@ -284,7 +284,7 @@ namespace jalsaRen.Core.GUI.Base
       if (!databaseObjectDescriptor.Implements(typeof (IDatabaseObjectDescriptor)))
         throw new ArgumentException("The type has to implement from IDatabaseObjectDescriptor", nameof (databaseObjectDescriptor));
       // DataSourceName takes the MapTo name from the type's Persistent attribute.
-      this.DataSourceName = databaseObjectDescriptor.GetAttributeValue<PersistentAttribute, string>((Func<PersistentAttribute, string>) (x => x.MapTo));
+      this.DataSourceName = databaseObjectDescriptor.GetAttributeValue<PersistentAttribute, string>(x => x.MapTo);
       this.databaseObjectDescriptor = databaseObjectDescriptor;
       this.ItemStore = localItemStore;
       this.permissionsManager = PermissionsManager.Create(localItemStore);
@@ -321,7 +321,7 @@ namespace jalsaRen.Core.GUI.Base
       string controlValue)
     {
       // Only modules the user may create in are offered; none means no form and null is returned.
-      IEnumerable<string> source = modules.Where<string>((Func<string, bool>) (x => this.permissionsManager.CanCreateItemsInModule(x)));
+      IEnumerable<string> source = modules.Where<string>(x => this.permissionsManager.CanCreateItemsInModule(x));
       if (!source.Any<string>())
         return null;
       string selectedModule = source.First<string>();
@@ -500,7 +500,7 @@ namespace jalsaRen.Core.GUI.Base
     {
       if (!this.IsItemSelected())
         return;
-      GUI.Common.Design.DisplayWaitCursor((Action) (() => WindowManager.OpenWindow(this.SelectedItemFolderName, this.SelectedItemGuid.Value, (Hashtable) null)));
+      GUI.Common.Design.DisplayWaitCursor(() => WindowManager.OpenWindow(this.SelectedItemFolderName, this.SelectedItemGuid.Value, (Hashtable) null));
     }
 
     protected virtual void OnShowGridMenu(object sender, PopupMenuShowingEventArgs e)

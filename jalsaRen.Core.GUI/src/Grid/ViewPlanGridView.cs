@@ -99,7 +99,7 @@ namespace jalsaRen.Core.GUI.Grid
         // Restored inside one update: selection, then focus, then scroll position.
         this.BeginUpdate();
         if (!this.lastSelectedCells.IsEmpty<GridCell>())
-          Array.ForEach<GridCell>(this.lastSelectedCells, (Action<GridCell>) (x => this.SelectCell(x)));
+          Array.ForEach<GridCell>(this.lastSelectedCells, x => this.SelectCell(x));
         this.FocusedRowHandle = this.lastFocusedRow;
         this.TopRowIndex = this.lastTopRowIndex;
       }
