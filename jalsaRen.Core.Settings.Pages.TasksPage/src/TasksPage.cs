@@ -121,7 +121,7 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
         this.chbRemoveOutlookTasks.Enabled = false;
         this.lukDefaultFolder.Enabled = false;
         this.cblTaskBoxes.Enabled = false;
-        ((IEnumerable<CheckedListBoxItem>) this.cblTaskBoxes.Items).ForEach<CheckedListBoxItem>((Action<CheckedListBoxItem>) (x => x.CheckState = CheckState.Unchecked));
+        ((IEnumerable<CheckedListBoxItem>) this.cblTaskBoxes.Items).ForEach<CheckedListBoxItem>(x => x.CheckState = CheckState.Unchecked);
         this.cbCategoryBox.Enabled = this.chkCategorizeSavedTasks.Enabled = false;
       }
       else
@@ -187,7 +187,7 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
         KeyValuePair<string, string> taskFolder = keyValuePair;
         bool enabled = true;
         CheckState state = CheckState.Unchecked;
-        if (identifiers != null && Array.Exists<string>(identifiers, (Predicate<string>) (x => x == taskFolder.Key)))
+        if (identifiers != null && Array.Exists<string>(identifiers, x => x == taskFolder.Key))
           state = CheckState.Checked;
         this.cblTaskBoxes.Items.Add((object) taskFolder.Key, taskFolder.Value, state, enabled);
       }
@@ -236,7 +236,7 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
       foreach (KeyValuePair<Guid, CategoryItem> keyValuePair in categoriesList)
       {
         KeyValuePair<Guid, CategoryItem> item = keyValuePair;
-        bool isSaved = savedTaskCategories != null && Array.Exists<Guid>(savedTaskCategories, (Predicate<Guid>) (x => x == item.Key));
+        bool isSaved = savedTaskCategories != null && Array.Exists<Guid>(savedTaskCategories, x => x == item.Key);
         this.cbCategoryBox.Properties.Items.Add((object) item.Key, item.Value.CategoryName, isSaved ? CheckState.Checked : CheckState.Unchecked, true);
       }
     }
@@ -247,15 +247,15 @@ namespace jalsaRen.Core.Settings.Pages.TasksPage
       // with an empty array.
       if (this.cbCategoryBox.Properties.Items.Count == 0)
         return;
-      ApplicationSettings.CategorizedSavedTaskCategories = this.cbCategoryBox.Properties.Items.OfType<CheckedListBoxItem>().Where<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.CheckState == CheckState.Checked)).Select<CheckedListBoxItem, Guid>((Func<CheckedListBoxItem, Guid>) (x => (Guid) x.Value)).ToArray<Guid>();
+      ApplicationSettings.CategorizedSavedTaskCategories = this.cbCategoryBox.Properties.Items.OfType<CheckedListBoxItem>().Where<CheckedListBoxItem>(x => x.CheckState == CheckState.Checked).Select<CheckedListBoxItem, Guid>(x => (Guid) x.Value).ToArray<Guid>();
     }
 
     private string[] GetSelectedTaskMailboxes()
     {
-      IEnumerable<CheckedListBoxItem> source = this.cblTaskBoxes.Items.OfType<CheckedListBoxItem>().Where<CheckedListBoxItem>((Func<CheckedListBoxItem, bool>) (x => x.CheckState == CheckState.Checked));
+      IEnumerable<CheckedListBoxItem> source = this.cblTaskBoxes.Items.OfType<CheckedListBoxItem>().Where<CheckedListBoxItem>(x => x.CheckState == CheckState.Checked);
       // Never returns null. With no checked items it returns an empty array, which is then saved
       // as an empty tracked set.
-      return source.Count<CheckedListBoxItem>() == 0 ? new string[0] : source.Select<CheckedListBoxItem, string>((Func<CheckedListBoxItem, string>) (x => Convert.ToString(x.Value))).ToArray<string>();
+      return source.Count<CheckedListBoxItem>() == 0 ? new string[0] : source.Select<CheckedListBoxItem, string>(x => Convert.ToString(x.Value)).ToArray<string>();
     }
 
     /// <summary>
