@@ -127,7 +127,7 @@ namespace jalsaRen.Core.GUI
         // Only edits to an item's check state count as a change, and only once the enumeration is
         // loaded and the text differs from the stored field value, so filling the list during load
         // never marks the record dirty.
-        if (e.ListChangedType != ListChangedType.ItemChanged || !this.IsEditable || !this.isEnumerationItemsLoaded || (this.OutlookItemContainer.DataItem.GetString(this.Field, (string) null) ?? string.Empty) == this.Text)
+        if (e.ListChangedType != ListChangedType.ItemChanged || !this.IsEditable || !this.isEnumerationItemsLoaded || (this.OutlookItemContainer.DataItem.GetString(this.Field, null) ?? string.Empty) == this.Text)
           return;
         this.isChanged = true;
       };
@@ -451,7 +451,7 @@ namespace jalsaRen.Core.GUI
       };
       // Rows in item state 3 are excluded from the relations read.
       string conditionStatement = string.Format("RelatedItemGUID = @RelatedItemGUID AND FieldName = @FieldName AND ItemState <> {0}", 3);
-      IEnumerable<Guid> source = this.ItemStore.SearchItemsIntoDataSet(conditionStatement, "EnumValuesRelations", (IEnumerable<DbQueryParameter>) dbQueryParameterArray, (string) null, new string[1]
+      IEnumerable<Guid> source = this.ItemStore.SearchItemsIntoDataSet(conditionStatement, "EnumValuesRelations", (IEnumerable<DbQueryParameter>) dbQueryParameterArray, null, new string[1]
       {
         "EnumValueGUID"
       }).GetDataTable().Select().Select<DataRow, Guid>(x => (Guid) x[0]);

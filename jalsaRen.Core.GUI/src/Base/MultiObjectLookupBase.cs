@@ -427,7 +427,7 @@ namespace jalsaRen.Core.GUI.Base
       this.isDataSourceInitialized = true;
     }
 
-    protected virtual object CreateDataSource() => XpoSessionHelper.CreateInstantFeedbackSource((ILocalItemStore) this.ItemStore, this.databaseObjectDescriptor, out this.disposableItems, (string) null);
+    protected virtual object CreateDataSource() => XpoSessionHelper.CreateInstantFeedbackSource((ILocalItemStore) this.ItemStore, this.databaseObjectDescriptor, out this.disposableItems, null);
 
     protected virtual object CreateDataSourceWithMissingItem(ItemIdentificator missingItemIdentifier)
     {

@@ -53,7 +53,7 @@ namespace jalsaRen.Core.GUI.Grid
       };
       tableView.VisibleColumns = columnNames;
       tableView.DatabaseColumns = columnNames;
-      foreach (string name in tableView.GetAllColumnNames((Func<string, bool>) null))
+      foreach (string name in tableView.GetAllColumnNames(null))
       {
         TableColumn column = tableView.GetColumn(name);
         // Every user column is pinned left so the names stay in view while the week columns
@@ -78,7 +78,7 @@ namespace jalsaRen.Core.GUI.Grid
     /// <summary>
     /// Returning null means no grid column is built from the table definition here.
     /// </summary>
-    protected override GridColumn CreateGridColumn(TableColumn columnDefinition, GridViewColumnsBuilder columnsBuilder, int lastVisibleColumnIndex) => (GridColumn) null;
+    protected override GridColumn CreateGridColumn(TableColumn columnDefinition, GridViewColumnsBuilder columnsBuilder, int lastVisibleColumnIndex) => null;
 
     protected override void dataGrid_ProvideData(object sender, DataLoadEventArgs e)
     {

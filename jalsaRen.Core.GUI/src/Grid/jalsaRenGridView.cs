@@ -1225,7 +1225,7 @@ namespace jalsaRen.Core.GUI.Grid {
       var manager2 = new jalsaRen.Core.Data.RelationsManager(ItemStore);
       foreach (Guid itemIdentificator in itemIdentificators) {
         Guid[] groupsRelationGuids = manager2.GetRelatedItemIdentifiers(itemIdentificator,
-                                                                        "GROUP", "Groups", (string)null);
+                                                                        "GROUP", "Groups", null);
         // The first item seeds the set, and each later item intersects with it. Only categories
         // shared by every selected item stay checked. Example: A has {g1, g2}, B has {g2, g3},
         // result {g2}. A null relation list for any later item clears the whole set.
