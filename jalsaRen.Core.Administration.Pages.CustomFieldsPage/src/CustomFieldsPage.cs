@@ -519,7 +519,7 @@ namespace jalsaRen.Core.Administration.Pages.CustomFieldsPage
 
         private void DeleteMappingItemsRelatedToCustomField(string additionalFieldColumnName)
         {
-            var mappingItems = AdministrationInterface.ItemStore.SearchItems($"Field LIKE '%.{additionalFieldColumnName}'", "Mappings", (string)null);
+            var mappingItems = AdministrationInterface.ItemStore.SearchItems($"Field LIKE '%.{additionalFieldColumnName}'", "Mappings", null);
 
             foreach (var mappingItem in mappingItems)
             {

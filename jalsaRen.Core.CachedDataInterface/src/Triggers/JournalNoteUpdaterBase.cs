@@ -53,7 +53,7 @@ namespace jalsaRen.Core.CachedDataInterface.Triggers
           return;
         case "Journal":
           // A journal entry may be related to several items in the target folder; each is updated.
-          journalItems = new jalsaRen.Core.Data.RelationsManager(itemStore).GetAnyRelatedItemIdentifiers(item.ItemGuid, this.FolderName, (string) null);
+          journalItems = new jalsaRen.Core.Data.RelationsManager(itemStore).GetAnyRelatedItemIdentifiers(item.ItemGuid, this.FolderName, null);
           if (journalItems.IsEmpty<Guid>())
           {
             return;

@@ -1457,7 +1457,7 @@ namespace jalsaRen.Core.Data
 
         public override OutlookItem[] SearchItems(string filterCondition, string folderName)
         {
-            return this.SearchItems(filterCondition, folderName, (string)null);
+            return this.SearchItems(filterCondition, folderName, null);
         }
 
         /// <summary>
