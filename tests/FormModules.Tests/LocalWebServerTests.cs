@@ -83,7 +83,9 @@ namespace FormModules.Tests
                 {
                     try
                     {
-                        client.Connect(IPAddress.Loopback, ApplicationSettings.WebServerPort);
+                        // The port that the server binds, not the setting: Mono's registry can answer a read of the
+                        // setting made while the server's thread reads it with a value of the wrong kind.
+                        client.Connect(IPAddress.Loopback, WebServer.Port);
                     }
                     catch (SocketException) when (tries < 50)
                     {
