@@ -127,7 +127,7 @@ namespace FormModules.Tests
             finally
             {
                 // Also when an assert failed: a wizard left open keeps its modal loop on the forms' thread, and the run never ends.
-                if (wizard != null) Driver.Ui(wizard.Close);
+                Driver.Ui(() => { if (wizard?.Visible == true) wizard.Close(); });
                 FormDriver.Cache = null;
                 Driver.Ui(form.Close);
             }
