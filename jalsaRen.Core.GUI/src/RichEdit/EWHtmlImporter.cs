@@ -112,9 +112,8 @@ namespace jalsaRen.Core.GUI.RichEdit
 			/// </summary>
 			StringBuilder text = new StringBuilder();
 			/// <summary>
-			/// Copies rawText[0..startIndex) unchanged, then keeps spaces and drops \n, \r and \0.
-			/// One of them becomes a single space only while the builder is still empty, e.g.
-			/// "\nabc" gives " abc".
+			/// Copies rawText[0..startIndex) unchanged, then keeps spaces and turns \n, \r and \0
+			/// into a single space unless white space is just before it, e.g. "a\r\nb" gives "a b".
 			/// </summary>
 			string ReplaceSpecialSymbolCore(string rawText, int startIndex, bool isPrevWhiteSpace) {
 				text.Length = 0;
@@ -125,7 +124,7 @@ namespace jalsaRen.Core.GUI.RichEdit
 						case '\n':
 						case '\r':
 						case '\0':
-							if (!isPrevWhiteSpace && text.Length == 0) {
+							if (!isPrevWhiteSpace) {
 								text.Append(' ');
 								isPrevWhiteSpace = true;
 							}

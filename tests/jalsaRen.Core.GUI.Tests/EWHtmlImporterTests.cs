@@ -1,0 +1,27 @@
+using System.IO;
+using System.Text;
+using DevExpress.XtraRichEdit.Import;
+using DevExpress.XtraRichEdit.Model;
+using jalsaRen.Core.GUI.RichEdit;
+using Xunit;
+
+namespace jalsaRen.Core.GUI.Tests
+{
+	public class EWHtmlImporterTests
+	{
+		/// <summary>
+		/// A line break in the HTML source is white space, so the words on either side of it stay apart.
+		/// </summary>
+		[Fact]
+		public void ALineBreakBetweenTwoWordsBecomesASpace()
+		{
+			var model = new DocumentModel();
+			using (var input = new MemoryStream(Encoding.UTF8.GetBytes("<p>Call\nback</p>")))
+			{
+				new EWHtmlImporter(model, new HtmlDocumentImporterOptions()).Import(input, true);
+			}
+
+			Assert.Equal("Call back", model.MainPieceTable.Paragraphs[0].Text);
+		}
+	}
+}
