@@ -236,23 +236,23 @@ namespace jalsaRen.Core.GUI.Helpers
             }
           }
 
-          // body
-          string contactInternalBody = GetInformationFromDataItem(new[]
-                                                                    {
-                                                                        "Title", "Department", "TelephoneNumber1",
-                                                                        "TelephoneNumber3", "Email1Address", "Note"
-                                                                    });
-
           if (!string.IsNullOrEmpty(companyInternalBody))
           {
             contactStringBuilder.Append(companyInternalBody);
           }
-
-          if (!string.IsNullOrEmpty(contactInternalBody))
-          {
-            contactStringBuilder.Append(contactInternalBody);
-          }
         }
+      }
+
+      // body
+      string contactInternalBody = GetInformationFromDataItem(new[]
+                                                                {
+                                                                    "Title", "Department", "TelephoneNumber1",
+                                                                    "TelephoneNumber3", "Email1Address", "Note"
+                                                                });
+
+      if (!string.IsNullOrEmpty(contactInternalBody))
+      {
+        contactStringBuilder.Append(contactInternalBody);
       }
 
       string relatedJournalsInNote = OutlookItemNoteGenerator.GetRelatedJournalsInNote(itemStore, superiorItem.ItemGuid);
