@@ -231,8 +231,8 @@ namespace jalsaRen.Core.GUI
         /// <param name="diItem">Parent outlook item</param>
         public override bool SaveAdditionalData(OutlookItem diItem)
         {
-            // ReadWrite and ReadOnly both return here before any relation is touched.
-            if (Permission == ControlPermissionType.Enabled || Permission == ControlPermissionType.ReadOnly)
+            // Disabled and ReadOnly both return here before any relation is touched.
+            if (Permission == ControlPermissionType.Disabled || Permission == ControlPermissionType.ReadOnly)
             {
                 return true;
             }

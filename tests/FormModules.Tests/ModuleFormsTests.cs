@@ -130,6 +130,26 @@ namespace FormModules.Tests
             Assert.Equal("Saved on closing", Driver.Load("WorkReports", id)["Subject"]);
         }
 
+        /// <summary>A company chosen on a contact's form is related to the contact by the form's Save.</summary>
+        [Fact]
+        public void SaveOfAContactRelatesTheChosenCompany()
+        {
+            Guid company = Driver.SaveRecord("Companies", ("FileAs", "Chosen Ltd."), ("CompanyName", "Chosen Ltd."));
+            Guid contact = Driver.SaveRecord("Contacts", ("FileAs", "Doe, Jane"), ("LastName", "Doe"));
+            IDataItemDetailForm form = Driver.Open("Contacts", contact);
+            try
+            {
+                Driver.Ui(() => form.Controls.All(c => c is jalsaRen.Core.GUI.jalsaRenEditableSingleRelationTextBox).Cast<IOutlookControl>().Single().SetControlValue(company));
+                Driver.Press(form, FormDriver.Save);
+
+                Assert.Equal(company, new RelationsManager(Driver.WebStore).GetSingleRelatedItemGuid(contact, "COMPANY", "Companies"));
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
         /// <summary>A new contact, its name typed into its name box and no picture chosen, reaches the server by the form's Save.</summary>
         [Fact]
         public void SaveOfANewContactReachesTheServer()
