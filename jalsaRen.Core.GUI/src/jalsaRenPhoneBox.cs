@@ -223,7 +223,7 @@ namespace jalsaRen.Core.GUI
 
     /// <summary>
     /// Saves the editor value first, then writes the normalized copy only when the call button is
-    /// shown, the permission is not ReadWrite or ReadWriteAlways, and a normalized column name
+    /// shown, the permission is neither Disabled nor ReadOnly, and a normalized column name
     /// exists. It always returns true, so a failed editor save is not reported.
     /// </summary>
     public override bool SaveIntoItem(OutlookItem item)
@@ -235,7 +235,7 @@ namespace jalsaRen.Core.GUI
         return true;
       }
 
-      if (this.Permission == ControlPermissionType.Enabled || this.Permission == ControlPermissionType.Enabled)
+      if (this.Permission == ControlPermissionType.Disabled || this.Permission == ControlPermissionType.ReadOnly)
       {
         return true;
       }

@@ -78,6 +78,20 @@ namespace FormModules.Tests
             Assert.False(driver.Ui(() => ((System.Windows.Forms.Form)form).IsDisposed));
         }
 
+        /// <summary>Saving the company form also stores the typed phone number in its normalized column, digits only.</summary>
+        [Fact]
+        public void SaveOfTheCompanyFormStoresTheNormalizedPhone()
+        {
+            var driver = FormDriver.Shared;
+            Guid id = driver.SaveRecord("Companies", ("FileAs", "Phone Ltd."), ("CompanyName", "Phone Ltd."));
+            var form = driver.Open("Companies", id);
+
+            driver.Type(form, "Phone", "+1 (555) 010-0199");
+            driver.Press(form, FormDriver.SaveAndClose);
+
+            Assert.Equal("0015550100199", driver.Load("Companies", id)["PhoneNormalized"]);
+        }
+
         /// <summary>Save & Close saves the typed value and closes the form.</summary>
         [Fact]
         public void SaveAndCloseOfTheCompanyFormReachesTheStore()
