@@ -161,7 +161,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
         /// The load button shows only for read-write image controls. With no image control the
         /// permission counts as None and the button is hidden. An unknown permission throws.
         /// </summary>
-        public Visibility ProfilePictureButtonVisibility => (itemPictureBindingValueChangedNotificator.ImageControl?.Permission ?? ControlPermissionType.Disabled) switch
+        public Visibility ProfilePictureButtonVisibility => (itemPictureBindingValueChangedNotificator?.ImageControl?.Permission ?? ControlPermissionType.Disabled) switch
         {
             ControlPermissionType.Enabled => Visibility.Visible,
             ControlPermissionType.ReadOnly => Visibility.Collapsed,
@@ -185,7 +185,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
         /// With no image control the badge is still visible, since the permission counts as
         /// read-only. A read-write control shows the badge only while its edit area is visible.
         /// </summary>
-        public Visibility Visibility => (itemPictureBindingValueChangedNotificator.ImageControl?.Permission ?? ControlPermissionType.ReadOnly) switch
+        public Visibility Visibility => (itemPictureBindingValueChangedNotificator?.ImageControl?.Permission ?? ControlPermissionType.ReadOnly) switch
         {
             ControlPermissionType.Enabled => itemPictureBindingValueChangedNotificator.ImageControl.IsEditAreaVisible ? Visibility.Visible : Visibility.Collapsed,
             ControlPermissionType.ReadOnly => Visibility.Visible,
