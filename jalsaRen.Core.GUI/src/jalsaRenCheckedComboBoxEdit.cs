@@ -365,11 +365,12 @@ namespace jalsaRen.Core.GUI
       {
         base.OnEditValueChanging(e);
       }
-      finally
+      catch
       {
-        // The flag is reset even if the base handler throws, so later changes are not silently
-        // ignored.
+        // The flag is reset if the base handler throws, so later changes are not silently
+        // ignored; otherwise OnEditValueChanged reads and resets it.
         this.suppresIsChangedValueChanging = false;
+        throw;
       }
     }
 
@@ -377,6 +378,7 @@ namespace jalsaRen.Core.GUI
     {
       if (this.Permission != ControlPermissionType.Disabled && !this.suppresIsChangedValueChanging)
         this.isChanged = true;
+      this.suppresIsChangedValueChanging = false;
       base.OnEditValueChanged();
       ControlValidationHelper.UpdateControlBackColorByMandatoryRule((IOutlookControl) this, this.ItemStore);
     }
