@@ -1,6 +1,8 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Views.Grid;
@@ -78,6 +80,25 @@ namespace FormModules.Tests
             finally
             {
                 Driver.Ui(form.Close);
+            }
+        }
+
+        /// <summary>The dialog that categorizes imported contacts keeps OK disabled when its background load failed, as there is nothing to save.</summary>
+        [Fact]
+        public void CategorizeContactsKeepsOkDisabledWhenTheLoadFailed()
+        {
+            var dialog = Driver.Ui(() => (CategorizeContacts)Activator.CreateInstance(typeof(CategorizeContacts), BindingFlags.Instance | BindingFlags.NonPublic,
+                null, new object[] { new[] { Guid.NewGuid() }, Driver.Store }, null));
+            try
+            {
+                var failed = new RunWorkerCompletedEventArgs(null, new InvalidOperationException("The contacts could not be loaded."), false);
+                Driver.Ui(() => typeof(CategorizeContacts).GetMethod("dataLoader_RunWorkerCompleted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, failed }));
+
+                Assert.False(Driver.Ui(() => FormDriver.Field<Control>(dialog, "btnOK").Enabled));
+            }
+            finally
+            {
+                Driver.Ui(dialog.Dispose);
             }
         }
 

@@ -91,15 +91,15 @@ namespace jalsaRen.Core.GUI.Dialogs
 		{
 			using(new LayoutSuspender(this))
 			{
-				DataTable result = e.Result as DataTable;
+				DataTable result = e.Error == null && !e.Cancelled ? e.Result as DataTable : null;
 				if(result != null)
 				{
 					dtgContactCategories.DataSource = result;
 					SetContactsGridDesign(result);
 				}
-				// OK stays disabled in the designer until loading ends, so btnOK_Click never runs
-				// before DataSource is set, even when the load gave no table.
-				btnOK.Enabled = true;
+				// OK stays disabled in the designer and is enabled only when the load gave a table,
+				// so btnOK_Click never runs before DataSource is set.
+				btnOK.Enabled = result != null;
 				contactsGridView.HideLoadingPanel();
 			}
 		}
