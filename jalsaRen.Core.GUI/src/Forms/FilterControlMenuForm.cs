@@ -66,17 +66,16 @@ namespace jalsaRen.Core.GUI.Forms
 			: this()
 		{
 			this.menuTriggerControl = menuTriggerControl;
-			// An empty menu leaves menuDataTable null and the width at its default; typing or
-			// spinning then fails.
-			if (menu.Items.Count == 0)
-			{
-				return;
-			}
 			menuDataTable = new DataTable();
 			menuDataTable.Columns.Add("Title", typeof(string));
 			menuDataTable.Columns.Add("Item", typeof(DXMenuItem));
 			// Makes the LIKE row filter match regardless of letter case.
 			menuDataTable.CaseSensitive = false;
+			// An empty menu keeps the empty table and leaves the width at its default.
+			if (menu.Items.Count == 0)
+			{
+				return;
+			}
 			string text = string.Empty;
 			foreach (DXMenuItem item in menu.Items)
 			{
