@@ -810,11 +810,10 @@ namespace jalsaRen.Core.GUI
 
         private bool IsCallButtonAvailable(string option)
         {
-            // An empty exclusion list hides the call button for every option, not just for none of
-            // them.
+            // An empty exclusion list shows the call button for every option.
             if (optionsWithoutCallButton.IsEmpty())
             {
-                return false;
+                return true;
             }
 
             // This is an exact, case-sensitive match, unlike the case-insensitive matching used
