@@ -137,13 +137,14 @@ namespace jalsaRen.Core.GUI.DataImport.Controls
             }
 
             /// <summary>
-            /// A press on the button is ignored here, and the button does not go through the base
-            /// mouse-down handling.
+            /// A press on the button opens the preview popup here, and the button does not go
+            /// through the base mouse-down handling.
             /// </summary>
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 if (this.ViewInfo.CalcHitInfo(e.Location).HitTest == EditHitTest.Button)
                 {
+                    this.ShowPopup();
                     return;
                 }
 
