@@ -520,8 +520,8 @@ namespace jalsaRen.Core.GUI.Base
             {
                 ISelectTopNDataController dataController = DataController as ISelectTopNDataController;
                 if (dataController != null) {
-                    // The row-count restriction is lifted while the popup is shown and turned back
-                    // on in HidePopupForm.
+                    // The row-count restriction applies to the rows the popup shows; HidePopupForm
+                    // suspends it again.
                     dataController.SuspendRowCountRestriction = false;
                     dataController.DoRefresh();
                 }
