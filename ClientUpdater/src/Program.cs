@@ -52,7 +52,19 @@ namespace ClientUpdater
         InstallationStatusType.InstallationStatus,
         "0");
 
-      var update = new Update(updatesFolderPath, availableVersion);
+      Update update;
+      try
+      {
+        update = new Update(updatesFolderPath, availableVersion);
+      }
+      catch
+      {
+        // An empty or invalid version fails before DoWork, whose finally would record the
+        // failure, so it is recorded here; otherwise notificators would wait on "0" forever.
+        InstallationStatusLogger.SetInformation(InstallationStatusType.InstallationStatus, "-1");
+        throw;
+      }
+
       update.DoWork();
     }
 

@@ -50,5 +50,15 @@ namespace Programs.Tests
 
             Assert.Equal("-1", InstallationStatusLogger.GetInformation(InstallationStatusType.InstallationStatus));
         }
+
+        [Fact]
+        public void UpdaterWithAnEmptyVersionRecordsAFailure()
+        {
+            var program = typeof(ClientUpdater.Notificator).Assembly.GetType("ClientUpdater.Program");
+
+            Assert.ThrowsAny<Exception>(() => ProgramRunner.CallStatic(program, "Update", (object)new[] { this.emptyFolder, "" }));
+
+            Assert.Equal("-1", InstallationStatusLogger.GetInformation(InstallationStatusType.InstallationStatus));
+        }
     }
 }
