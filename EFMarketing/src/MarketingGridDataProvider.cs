@@ -36,8 +36,8 @@ namespace EFMarketing
 
 		public int GetCountMarketingRelatedItems(ItemIdentificator participantItem)
 		{
-			// Count mode replaces the column list with COUNT(DISTINCT ItemID), so a campaign
-			// reached by both joins is counted once.
+			// Count mode counts DISTINCT ItemID over the list query, so a campaign reached by both
+			// joins is counted once.
 			string sSQL = GetTableListSql(participantItem , out IEnumerable<DbQueryParameter> queryParameters,true);
 
 			DataSet ds = itemStore.SearchItemsIntoDataSet(sSQL, queryParameters);
@@ -73,13 +73,13 @@ namespace EFMarketing
 
 			if (!getRowCount)
 			{
-				// joinSql is only filled in list mode, so count mode never adds the extra join
-				// condition.
 				sb.Append(base.GetTableListSql(folderName, out columnSql, out joinSql));
 			}
 			else
 			{
-				sb.AppendFormat("SELECT COUNT(DISTINCT {0}.ItemID) AS Count FROM {0} ", folderName);
+				// The list query is counted as a derived table (closed below), so its joins and the
+				// view's filter in joinSql narrow the count as they narrow the list.
+				sb.Append("SELECT COUNT(DISTINCT [ItemID]) AS Count FROM (").Append(base.GetTableListSql(folderName, out columnSql, out joinSql));
 			}				
 
 			//joins
@@ -103,6 +103,10 @@ namespace EFMarketing
 			if (!String.IsNullOrEmpty(joinSql))
 			{
 				sb.AppendFormat(" AND ({0})", joinSql);
+			}
+			if (getRowCount)
+			{
+				sb.AppendFormat(") AS [{0}]", folderName);
 			}
 			usedQueryParameters = queryParameters;
 			return sb.ToString();
