@@ -268,13 +268,14 @@ namespace EFMarketing
         {
             var popupMenu = (PopupMenu)sender;
             // Counts the rows in "MarketingList" linked to this item; a campaign with zero
-            // contacts leaves every nested action disabled, even when the item is saved.
+            // contacts leaves every action of the menu disabled, even when the item is saved.
             int contactCount = ItemStore.CountItems($"MarketingGUID = '{ItemGuid}'", "MarketingList");
             bool isSaved = DataItemCreated && contactCount > 0;
             foreach (var link in popupMenu.ItemLinks)
             {
-                // Only buttons nested inside link containers are touched here; buttons linked
-                // straight onto the menu keep the state set by RefreshButtonsEnabledState.
+                // Buttons linked straight onto the menu are set here, buttons nested inside link
+                // containers in the loop below.
+                if (link is BarButtonItemLink directItemLink && directItemLink.Item != null) directItemLink.Item.Enabled = isSaved;
                 if (!(link is BarLinkContainerItemLink linkContainerItem)) continue;
                 if (linkContainerItem.Item == null) continue;
                 foreach (var containerItemLink in linkContainerItem.Item.ItemLinks)

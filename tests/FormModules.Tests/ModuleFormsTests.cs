@@ -90,6 +90,26 @@ namespace FormModules.Tests
             }
         }
 
+        /// <summary>A saved campaign whose marketing list has no contacts offers its Actions drop-down's actions disabled.</summary>
+        [Fact]
+        public void TheActionsOfACampaignWithoutContactsAreDisabled()
+        {
+            Guid id = Driver.SaveRecord("Marketing", ("FileAs", "Empty campaign"));
+            IDataItemDetailForm form = Driver.Open("Marketing", id);
+            try
+            {
+                var menu = (DevExpress.XtraBars.PopupMenu)FormDriver.Field<DevExpress.XtraBars.BarButtonItem>(form, "barButtonAction").DropDownControl;
+                Driver.Ui(() => menu.ShowPopup(System.Drawing.Point.Empty));
+                Driver.Ui(menu.HidePopup);
+
+                Assert.Empty(Driver.Ui(() => menu.ItemLinks.Cast<DevExpress.XtraBars.BarItemLink>().Where(link => link.Item.Enabled).Select(link => link.Item.Caption).ToList()));
+            }
+            finally
+            {
+                Driver.Ui(form.Close);
+            }
+        }
+
         /// <summary>A journal entry's Save passes the journal's lock date (asked of the server) and reaches the store.</summary>
         [Fact]
         public void SaveOfAJournalEntryReachesTheStore()
