@@ -16,10 +16,10 @@ namespace jalsaRen.StandardEdition.Printing
             PrintableComponentLink link = new PrintableComponentLink();
             link.PrintingSystem = new PrintingSystem();
             link.Component = printable;
-            link.CreateDocument();
             
-            // change print settings
+            // change print settings before the document is generated, or its pages stay portrait
             link.Landscape = true;
+            link.CreateDocument();
 
             link.ShowPreview();
         }
