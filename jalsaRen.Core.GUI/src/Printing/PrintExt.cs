@@ -752,8 +752,8 @@ namespace jalsaRen.Core.GUI.Printing
 			PrintableComponentLink link = new PrintableComponentLink();
 			link.PrintingSystem = new PrintingSystem();
 			link.Component = printable;
-			link.CreateDocument();
 			link.Landscape = true;
+			link.CreateDocument();
 			link.ShowPreview();
 		}
 	}
