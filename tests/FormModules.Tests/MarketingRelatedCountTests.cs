@@ -13,7 +13,7 @@ using Xunit;
 
 namespace FormModules.Tests
 {
-    /// <summary>The count of campaigns on a contact's Marketing tab.</summary>
+    /// <summary>The count of campaigns on a contact's Marketing tab and of carts on a goods item's tab.</summary>
     public class MarketingRelatedCountTests
     {
         /// <summary>Answers the parent form's store, id and folder, and the store's queries (keeping the last one).</summary>
@@ -49,19 +49,21 @@ namespace FormModules.Tests
             }
         }
 
-        /// <summary>The view's filter on a related column narrows the count as it narrows the listed campaigns.</summary>
-        [Fact]
-        public void TheCountKeepsTheFilterOfTheViewsRelatedColumn()
+        /// <summary>The view's filter on a related column narrows the count as it narrows the listed campaigns (or carts of goods).</summary>
+        [Theory]
+        [InlineData(typeof(EFMarketingModule), "MarketingView")]
+        [InlineData(typeof(ZalteVel.ZalteVelModule), "CartsCompaniesView")]
+        public void TheCountKeepsTheFilterOfTheViewsRelatedColumn(Type module, string viewName)
         {
             var store = new Double(typeof(IUserLicenseLocalItemStore), null);
             var parent = new Double(typeof(IRelationGridParent), store.GetTransparentProxy);
-            var view = new TableView();
+            var view = new TableView { Name = viewName };
             view.AddColumn(new TableColumn { ColumnName = "Company", Type = ColumnType.ctRelation, RelatedTable = "Companies", RelatedTableFilter = "Companies.Active = 1" });
             view.DatabaseColumns = new[] { "Company" };
 
             try
             {
-                new EFMarketingModule().GetSupportForFunctionality("GetRelatedRecordsCount", new Hashtable { { "ParentOutlookForm", parent.GetTransparentProxy() }, { "TableView", view } });
+                ((IFormModule)Activator.CreateInstance(module)).GetSupportForFunctionality("GetRelatedRecordsCount", new Hashtable { { "ParentOutlookForm", parent.GetTransparentProxy() }, { "TableView", view } });
             }
             finally
             {

@@ -92,10 +92,13 @@ namespace ZalteVel.Controls.Grids.DataProviders
 			}
 			else
 			{
-				// The count variant builds its own SELECT and skips the table-view WHERE tail, so
-				// the count can differ from the listed rows when that tail filters. DISTINCT stops
-				// a cart linked several ways from counting twice.
-				sbConditions.AppendFormat("SELECT COUNT(DISTINCT Carts.ItemID) AS Count FROM {0} ", baseTable);
+				// The count variant counts the list query as a derived table (closed below), so the
+				// table-view joins and WHERE tail narrow the count as they narrow the listed rows.
+				// DISTINCT stops a cart linked several ways from counting twice.
+				sbConditions.Append("SELECT COUNT(DISTINCT [ItemID]) AS Count FROM (").Append(base.GetTableListSql(
+					baseTable,
+					out _,
+					out commandTailContactCondition));
 			}
 
 			queryParameters.Add(new DbQueryParameter("@ItemGUID", itemGuid));
@@ -129,6 +132,10 @@ namespace ZalteVel.Controls.Grids.DataProviders
 			if (!string.IsNullOrEmpty(commandTailContactCondition))
 			{
 				sbConditions.AppendFormat(" AND ({0})", commandTailContactCondition);
+			}
+			if (getRowCount)
+			{
+				sbConditions.AppendFormat(") AS [{0}]", baseTable);
 			}
 
 			usedQueryParameters = queryParameters;
