@@ -285,6 +285,8 @@ namespace EFMarketing
                     buttonItemLink.Item.Enabled = isSaved;
                 }
             }
+            // The actions that hang on the item's state and the user's rights take those states back.
+            if (isSaved) RefreshButtonsEnabledState();
             // Narrows the bulk-mail state with the list-edit state. When the user cannot access
             // the MarketingList module that button is never created, so the null fallback disables
             // bulk mail as well.
