@@ -28,9 +28,12 @@ namespace jalsaRen.Core.Data
 		{
 			CacheReports(folderName);
 			ReportItem[] result;
-			if (cache.TryGetValue(folderName, out result))
+			lock (cache)
 			{
-				return result;
+				if (cache.TryGetValue(folderName, out result))
+				{
+					return result;
+				}
 			}
 			return null;
 		}
@@ -60,39 +63,31 @@ namespace jalsaRen.Core.Data
 		private void CacheReports(string folderName)
 		{
 			CheckForChangesAndPurgeCache();
-			// This read is outside the lock, so a concurrent Add can overlap it; the second check
-			// under the lock decides.
-			if (cache.ContainsKey(folderName))
-			{
-				return;
-			}
+			// Every read and write of the cache runs under the lock, and an entry is added only
+			// once its reports are loaded, so a failed load is retried on the next call.
 			lock (cache)
 			{
-				// Double checked locking
 				if (cache.ContainsKey(folderName))
 				{
 					return;
 				}
 
-				// mark that we are working on this item
-				cache.Add(folderName, null);
-
 				var dataSet = itemStore.SearchItemsIntoDataSet(string.Format(ACTIVE_REPORTS_BY_FOLDER_CONDITION, folderName.Replace("'", "''")), "Reports", null, "FileAs", "ItemID", "Name", "FileAs");
 				if (!dataSet.DataSetHasData())
 				{
+					// a folder without reports is cached as null
+					cache.Add(folderName, null);
 					return;
 				}
 
 				// items are sorted by FileAs in the query
 				var reports = new ReportItem[dataSet.GetRowsCount()];
-				// The array is published before it is filled, so a reader outside the lock may see
-				// empty slots.
-				cache[folderName] = reports;
 				var i = 0;
 				foreach (DataRow row in dataSet.Tables[0].Rows)
 				{
 					reports[i++] = new ReportItem((Guid)row.GetGuid("ItemID"), row.GetString("Name"), row.GetString("FileAs"));
 				}
+				cache.Add(folderName, reports);
 				return;
 			}
 		}
