@@ -166,14 +166,15 @@ namespace jalsaRen.Core.Data
                 throw new InvalidOperationException("MultiThreadTransactionManager has been already disposed");
             }
 
-            // The lookup runs without the lock; only creation is serialized.
-            if (transactionManagers.ContainsKey(Thread.CurrentThread))
-            {
-                return transactionManagers[Thread.CurrentThread];
-            }
-
+            // The lookup runs under the same lock as creation and removal, so it never reads the
+            // dictionary while another thread changes it.
             lock (transactionManagers)
             {
+                if (transactionManagers.ContainsKey(Thread.CurrentThread))
+                {
+                    return transactionManagers[Thread.CurrentThread];
+                }
+
                 return CreateTransactionManager();
             }
         }
