@@ -24,7 +24,7 @@ namespace jalsaRen.Core
 			this.filePath = iniFilePath;
 		}
 
-		public string Read(string key, string section = null)
+		public string Read(string key, string section)
 		{
 			// Values longer than 254 characters are cut off; a missing key gives an empty string.
 			var returnValue = new StringBuilder(255);
