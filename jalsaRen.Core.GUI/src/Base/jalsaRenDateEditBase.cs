@@ -29,7 +29,7 @@ namespace jalsaRen.Core.GUI.Base
 
         #region Field
 
-        private ControlVisualStyle controlVisualStyle;
+        private ControlVisualStyle? controlVisualStyle;
 
         #endregion
 
@@ -76,11 +76,11 @@ namespace jalsaRen.Core.GUI.Base
         [DefaultValue(ControlVisualStyle.Classic)]
         public ControlVisualStyle ControlVisualStyle
         {
-            get => controlVisualStyle;
+            get => controlVisualStyle ?? ControlVisualStyle.Classic;
             set
             {
-                // Skips reapplying the style when the value is unchanged. Because the field starts
-                // as Classic, assigning Classic first does not run UpdateVisualStyle.
+                // Skips reapplying the style when the value is unchanged. The field starts unset, so
+                // the first assignment, Classic included, always runs UpdateVisualStyle.
                 if (controlVisualStyle == value)
                     return;
 
