@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using DevExpress.XtraRichEdit.Import;
 using DevExpress.XtraRichEdit.Model;
@@ -22,6 +23,21 @@ namespace jalsaRen.Core.GUI.Tests
 			}
 
 			Assert.Equal("Call back", model.MainPieceTable.Paragraphs[0].Text);
+		}
+
+		/// <summary>
+		/// An empty paragraph right after one with text stays as an empty line between the two texts.
+		/// </summary>
+		[Fact]
+		public void AnEmptyParagraphAfterAParagraphWithTextIsKept()
+		{
+			var model = new DocumentModel();
+			using (var input = new MemoryStream(Encoding.UTF8.GetBytes("<p>Call back</p><p></p><p>Tomorrow</p>")))
+			{
+				new EWHtmlImporter(model, new HtmlDocumentImporterOptions()).Import(input, true);
+			}
+
+			Assert.Equal(new[] { "Call back", "", "Tomorrow" }, model.MainPieceTable.Paragraphs.Select(p => p.Text));
 		}
 	}
 }

@@ -203,8 +203,10 @@ namespace jalsaRen.Core.GUI.RichEdit
 			}
 
 			protected override void FunctionalTagProcess() {
-				// Reset on open so the flag from an earlier close cannot force a paragraph.
+				// Reset on open so the flag from an earlier close cannot force a paragraph and the
+				// text of an earlier paragraph cannot make this one look filled.
 				allowEmptyParagraph = false;
+				((EWHtmlImporter)Importer).contentText = string.Empty;
 				base.FunctionalTagProcess();
 			}
 
