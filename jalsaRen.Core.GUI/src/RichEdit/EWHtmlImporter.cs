@@ -7,8 +7,9 @@ using DevExpress.XtraRichEdit.Model;
 namespace jalsaRen.Core.GUI.RichEdit
 {
 	/// <summary>
-	/// Replaces the tag handlers for headings, paragraphs, lists, blockquote and br, and collapses
-	/// line breaks and repeated whitespace in text content.
+	/// Replaces the tag handlers for headings, paragraphs, lists, blockquote and br, and turns line
+	/// breaks in text content into spaces while keeping runs of spaces (notes and mail bodies reach it
+	/// as Markdown whose spaces are the text's own).
 	/// </summary>
 	public class EWHtmlImporter : HtmlImporter
 	{
