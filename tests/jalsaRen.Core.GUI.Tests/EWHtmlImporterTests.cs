@@ -39,5 +39,21 @@ namespace jalsaRen.Core.GUI.Tests
 
 			Assert.Equal(new[] { "Call back", "", "Tomorrow" }, model.MainPieceTable.Paragraphs.Select(p => p.Text));
 		}
+
+		/// <summary>
+		/// A note's lines come as "line&lt;br/&gt;" joined by line breaks; the line break after a br starts no
+		/// text, so the next line gets no leading space (which each save of the note would add again).
+		/// </summary>
+		[Fact]
+		public void ALineAfterABrGetsNoLeadingSpace()
+		{
+			var model = new DocumentModel();
+			using (var input = new MemoryStream(Encoding.UTF8.GetBytes("<html><body>Call<br/>\nback<br/></body></html>")))
+			{
+				new EWHtmlImporter(model, new HtmlDocumentImporterOptions()).Import(input, true);
+			}
+
+			Assert.Equal("back", model.MainPieceTable.Paragraphs[1].Text);
+		}
 	}
 }

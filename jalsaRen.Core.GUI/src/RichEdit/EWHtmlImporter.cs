@@ -81,15 +81,15 @@ namespace jalsaRen.Core.GUI.RichEdit
 				text = content.RawText;
 			else {
 				text = content.ContentText;
-				// A content piece of exactly one space is dropped inside an empty paragraph or
-				// right after a line break, so " " there becomes "".
+				// The space a content piece starts with is dropped inside an empty paragraph or
+				// right after a line break, so " " there becomes "" and "\nb" after a br gives "b".
 				if (!string.IsNullOrEmpty(text) && WhiteSpaceAtStartCanRemove(text))
 					text = text.Remove(0, 1);
 			}
 			DecodeStringContent(text, writer);
 		}
 		bool WhiteSpaceAtStartCanRemove(string contentText) {
-			return contentText.Length == 1 && contentText[0] == ' ' && (IsEmptyParagraph || IsEmptyLine);
+			return contentText[0] == ' ' && (IsEmptyParagraph || IsEmptyLine);
 		}
 		public override void AppendContentText(string text, bool useRawText) {
 			contentText = text;
