@@ -67,11 +67,10 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects {
 
         private bool IsEmailkampaneMarketingCampaign() {
             var enumManager = new EnumerationsManager(itemStore);
-            // The cast throws when the type field is empty, so every item handled here needs a
-            // type set.
-            var emailEnumValueGuid = (Guid) this.GetGuid(Marketing.Fields.TypeEn);
+            // A campaign whose type field is still empty is not of this type.
+            var emailEnumValueGuid = this.GetGuid(Marketing.Fields.TypeEn);
             // The type is identified by the enum value's name, not its GUID.
-            return enumManager.GetEnumValueItem(emailEnumValueGuid).Name == MarketingHelper.EMAIL_KAMPANE_CZ_ENUM_VALUE_NAME;
+            return emailEnumValueGuid.HasValue && enumManager.GetEnumValueItem(emailEnumValueGuid.Value).Name == MarketingHelper.EMAIL_KAMPANE_CZ_ENUM_VALUE_NAME;
         }
     }
 }
