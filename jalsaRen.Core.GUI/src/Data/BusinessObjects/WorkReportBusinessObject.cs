@@ -191,10 +191,10 @@ namespace jalsaRen.Core.GUI.Data.BusinessObjects
                 if (projectIdentificator != null)
                 {
                     // The rate is converted into the currency of the related project, when one
-                    // exists.
+                    // exists; a project without a currency gets no converted rate.
                     Guid? projectCurrencyGuid = currencyHelper.GetItemCurrency(projectIdentificator);
 
-                    SetFieldValue("RateParentCurrency", typeof(decimal), currencyHelper.ConvertToCurrency(hourlyRate, currencyGuid.Value, projectCurrencyGuid.Value, date));
+                    SetFieldValue("RateParentCurrency", typeof(decimal), projectCurrencyGuid.HasValue ? currencyHelper.ConvertToCurrency(hourlyRate, currencyGuid.Value, projectCurrencyGuid.Value, date) : null);
                 }
             });
 
