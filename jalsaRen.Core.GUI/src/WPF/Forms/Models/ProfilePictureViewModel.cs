@@ -628,6 +628,10 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 }
             }
 
+            // Forwards to the wrapper's subscribers at the time of the change, so a window found on
+            // a read made before anyone subscribed still reports its picture edits.
+            private void OnRelatedImageEditValueChanged(object sender, System.EventArgs e) => EditValueChanged?.Invoke(sender, e);
+
             private object GetRelatedItemImage(ItemIdentificator itemIdentificator)
             {
                 // When the related item has changed, the handler is detached from the previously
@@ -636,7 +640,7 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                 {
                     var imageControl = relatedItemDetailForm.Controls.GetFieldControls(Field).FirstOrDefault();
                     if (imageControl != null)
-                        imageControl.EditValueChanged -= EditValueChanged;
+                        imageControl.EditValueChanged -= OnRelatedImageEditValueChanged;
                     relatedItemDetailForm = null;
                 }
 
@@ -654,10 +658,10 @@ namespace jalsaRen.Core.GUI.WPF.Forms.Models
                     {
                         if (isNewRelatedItemDetailForm)
                         {
-                            imageControl.EditValueChanged += EditValueChanged;
+                            imageControl.EditValueChanged += OnRelatedImageEditValueChanged;
                             relatedItemDetailForm.Disposed += (sender, e) =>
                             {
-                                imageControl.EditValueChanged -= EditValueChanged;
+                                imageControl.EditValueChanged -= OnRelatedImageEditValueChanged;
                                 relatedItemDetailForm = null;
                             };
                         }
