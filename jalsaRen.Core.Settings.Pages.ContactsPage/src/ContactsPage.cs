@@ -146,10 +146,6 @@ namespace jalsaRen.Core.Settings.Pages.ContactsPage
         {
             this.ItemStore = itemStore;
             this.LayoutControl.AutoScroll = isSizableWindow;
-            // Enabling runs before the values are loaded, so the CheckedChanged handlers fired
-            // below can still turn the dependent checkboxes back on even when this step disabled
-            // them.
-            this.EnableDisableAutomaticSynchronizationSettings();
             this.chkRemoveeWayContacts.Checked = ApplicationSettings.RemoveeWayContacts;
             this.chkRemoveOutlookContacts.Checked = ApplicationSettings.RemoveOutlookContacts;
             this.chkSynchronizationCondition.Checked = ApplicationSettings.SynchronizationContactsWithCondition;
@@ -165,6 +161,9 @@ namespace jalsaRen.Core.Settings.Pages.ContactsPage
             this.chkDoNotSyncPrivateContacts.Checked = ApplicationSettings.DoNotSyncPrivateContacts;
             this.chkDoNotSyncNewContactsFromOutlook.Checked = ApplicationSettings.DoNotSyncNewContactsFromOutlook;
             this.chkCategorizeContactsFromOutlook.Checked = ApplicationSettings.CategorizeContactsFromOutlook;
+            // Enabling runs after the values are loaded, so the CheckedChanged handlers fired
+            // above cannot turn the dependent checkboxes back on when this step disables them.
+            this.EnableDisableAutomaticSynchronizationSettings();
         }
 
         private void btnCondition_Click(object sender, EventArgs e)
