@@ -325,7 +325,9 @@ namespace jalsaRen.Core.Administration.Pages.GroupsPage
 				{
 					for (int i = 0; i < this.userItems.Count; i++)
 					{
-						if (dataSourceRowIndexes.Contains(i))
+						// As in gridView_ShowingEditor, the current user's own row in an admin group
+						// is not toggled, so the user cannot remove themselves from the group.
+						if (dataSourceRowIndexes.Contains(i) && !(this.GroupItem != null && this.GroupItem.GetBoolean("IsAdmin").Value && this.userItems[i].UserGuid == this.itemStore.UserGuid))
 							this.userItems[i].Checked = !this.userItems[i].Checked;
 					}
 				}

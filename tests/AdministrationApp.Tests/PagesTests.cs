@@ -120,6 +120,25 @@ namespace AdministrationApp.Tests
         }
 
         /// <summary>
+        /// In the Administrators group's detail, Space pressed with the signed-in user's own row (admin) selected leaves it
+        /// ticked, as the blocked check box does, so admin stays a member after OK and shows ticked on reopening.
+        /// </summary>
+        [Fact]
+        public void SpaceOnOwnRowOfAdminGroupKeepsTheUserMember()
+        {
+            var page = window.Select(new GroupsModule());
+            EditAdministrators(page, (users, inGroup) =>
+            {
+                users.FocusedRowHandle = users.LocateByValue("UserName", "admin");
+                users.FocusedColumn = users.Columns.ColumnByFieldName("UserName");
+                var cells = users.GridControl.Controls.OfType<DataGridView>().Single();
+                typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cells, new object[] { new KeyEventArgs(Keys.Space) });
+                Assert.Equal(true, users.GetRowCellValue(users.LocateByValue("UserName", "admin"), inGroup));
+            });
+            EditAdministrators(page, (users, inGroup) => { });
+        }
+
+        /// <summary>
         /// The seed's report, edited through its page and closed with OK, is saved (version 2) and the page reloads with it
         /// focused again (found by its key in the page's indexed view, after a report whose key sorts first); the dialog offers the groups, the report's ticked,
         /// and has its category chosen.
