@@ -84,7 +84,7 @@ namespace jalsaRen.StandardEdition.Printing
             _currentTop = 0;
             IncrementCurrentTop(graph);
             int leftX,fontSize;
-            bool fontBold;
+            bool fontBold, linePrinted = false;
             string valueOfElement;
             TableDefinition myTable = new TableDefinition();
             DataSet ds = new DataSet();
@@ -116,6 +116,7 @@ namespace jalsaRen.StandardEdition.Printing
                                 switch (reader.Name.ToString())
                                 {                              
                                     case "ElementLine":
+                                        linePrinted = false;
 
                                         // A missing attribute converts to false, so no blank line
                                         // is added.
@@ -146,15 +147,15 @@ namespace jalsaRen.StandardEdition.Printing
                                                 valueOfElement = "";
                                             }
                                             ShowElement(graph,leftX,fontSize,fontBold,valueOfElement);
-                                            _elementPrinted = true;
+                                            _elementPrinted = linePrinted = true;
                                         }
                                         else
                                         {
                                             // _elementPrinted tells the ElementLine end tag
                                             // whether to advance a line. A hidden element
-                                            // therefore adds no empty line, but the last element
-                                            // on the line decides this.
-                                            _elementPrinted = false;
+                                            // therefore adds no empty line, but it keeps the
+                                            // advance of an element printed before it on the line.
+                                            _elementPrinted = linePrinted;
                                         }
                                         break;
                                     //--------------------------------------
@@ -178,11 +179,11 @@ namespace jalsaRen.StandardEdition.Printing
                                                 valueOfElement = "";
                                             }
                                             ShowElement(graph,leftX,fontSize,fontBold,valueOfElement);
-                                            _elementPrinted = true;
+                                            _elementPrinted = linePrinted = true;
                                         }
                                         else
                                         {
-                                            _elementPrinted = false;
+                                            _elementPrinted = linePrinted;
                                         }
                                         break;    
                                     
