@@ -465,9 +465,8 @@ namespace jalsaRen.Core.Office
 						{
 							var taskDescriptor = taskItem.GetDescriptor();
 
-							// A task not yet in the store is imported and, when that succeeds, the
-							// whole method returns, so neither this task nor any later one gets
-							// the follow-up.
+							// A task not yet in the store is imported first and, when that succeeds,
+							// gets the follow-up like the others; a failed import skips only this task.
 							if( !taskDescriptor.ItemGuid.HasValue || !itemStore.ItemExists( taskDescriptor.ItemGuid.Value, taskDescriptor.FolderName ) )
 							{
                                 var importResult = ImportResult.Failed;
@@ -482,8 +481,6 @@ namespace jalsaRen.Core.Office
 									OutlookImportManager.ShowImportFailedMessage( taskItem, importResult );
 									continue;
 								}
-
-								return;
 							}
 
 							SetTaskFollowUp( itemStore, taskDescriptor.ItemGuid.Value, parameters );
