@@ -63,10 +63,10 @@ namespace jalsaRen.Core.Data
 						case ColumnPermissionType.Invisible:
 							continue;
 
-						// Own columns are skipped when the current user owns the item, and
-						// copied otherwise.
+						// Own columns are copied when the current user owns the item, and
+						// skipped otherwise.
 						case ColumnPermissionType.Own:
-							if (itemOwner == permissions.UserGuid)
+							if (itemOwner != permissions.UserGuid)
 							{
 								continue;
 							}
