@@ -16,7 +16,7 @@ namespace jalsaRen.Core.OutlookAccess
         #region Public static properties
         /// <summary>
         /// One IOutlookApplication per thread, keyed by the Thread object itself. All writes happen
-        /// under a lock on this dictionary.
+        /// under a lock on this dictionary, and so do the reads.
         /// </summary>
         private static Dictionary<Thread, IOutlookApplication> _outlookApplicationInstances = new Dictionary<Thread, IOutlookApplication>();
 
@@ -29,13 +29,13 @@ namespace jalsaRen.Core.OutlookAccess
             get
             {
                 IOutlookApplication item;
-                if (_outlookApplicationInstances.TryGetValue(Thread.CurrentThread, out item))
-                {
-                    return item;
-                }
-
                 lock (_outlookApplicationInstances)
                 {
+                    if (_outlookApplicationInstances.TryGetValue(Thread.CurrentThread, out item))
+                    {
+                        return item;
+                    }
+
                     // Instances that belong to threads which have ended are disposed only here,
                     // when some thread creates its first instance.
                     DisposeOutlookApplicationsOfInactiveThreads();
