@@ -391,7 +391,8 @@ namespace EFTask.Controls
             }
             else if (e.Control && (e.KeyCode == Keys.C))
             {
-                Clipboard.SetText(this.Text);
+                if (!string.IsNullOrEmpty(this.Text))
+                    Clipboard.SetText(this.Text);
                 e.Handled = true;
             }
             else

@@ -270,8 +270,9 @@ namespace jalsaRen.Core.GUI.Common.Controls
 
         private void CopySelectedText()
         {
-            // With no selection the whole password is copied.
-            Clipboard.SetText(SelectionLength == 0 ? this.Text : SelectedText);
+            // With no selection the whole password is copied; an empty box copies nothing.
+            if (!string.IsNullOrEmpty(this.Text))
+                Clipboard.SetText(SelectionLength == 0 ? this.Text : SelectedText);
         }
     }
 }
