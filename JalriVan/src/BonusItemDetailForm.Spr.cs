@@ -83,11 +83,12 @@ namespace JalriVan.Layout
                     this.DataItem.SetDecimal("PriceDefaultCurrency", currencyHelper.ConvertToDefaultCurrency(price, itemCurrencyId, changed));
 
                     // The project currency value is written only when a project is selected;
-                    // otherwise PriceParentCurrency keeps its previous value.
+                    // otherwise PriceParentCurrency keeps its previous value. A project without a
+                    // currency gets no converted price.
                     if (this.srtBonusProject.SelectedItemGuid != null)
                     {
-                        Guid parentCurrencyId = currencyHelper.GetItemCurrency(this.srtBonusProject.SelectedItemGuid.Value, "Projects").Value;
-                        this.DataItem.SetDecimal("PriceParentCurrency", currencyHelper.ConvertToCurrency(price, itemCurrencyId, parentCurrencyId, changed));
+                        Guid? parentCurrencyId = currencyHelper.GetItemCurrency(this.srtBonusProject.SelectedItemGuid.Value, "Projects");
+                        this.DataItem.SetDecimal("PriceParentCurrency", parentCurrencyId.HasValue ? currencyHelper.ConvertToCurrency(price, itemCurrencyId, parentCurrencyId.Value, changed) : null);
                     }
                 }
             });
