@@ -125,10 +125,13 @@ namespace EFCompany.Layout
                     downloadPictureBackgroundWorker.DoWork += (sender, e) => e.Result = new FileDownloader((string)e.Argument, true).DownloadData();
                     downloadPictureBackgroundWorker.RunWorkerCompleted += (sender, e) =>
                     {
-                        // A download error is rethrown as its base exception from the completion
-                        // handler.
+                        // A failed download (no connection, a server error) is logged and, like a
+                        // logo that is not found, leaves the current picture unchanged.
                         if (e.Error != null)
-                            throw e.Error.GetBaseException();
+                        {
+                            Logger.LogWarning("Download of the company logo failed", e.Error);
+                            return;
+                        }
 
                         // A cancelled or empty download leaves the current picture unchanged.
                         if (e.Cancelled || e.Result == null)
