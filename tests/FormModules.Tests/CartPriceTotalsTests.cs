@@ -11,7 +11,8 @@ using Xunit;
 
 namespace FormModules.Tests
 {
-    /// <summary>The price totals of a cart form (ZalteVel): typed by hand while the cart holds no goods.</summary>
+    /// <summary>The price totals of a cart form (ZalteVel): typed by hand while the cart holds no goods; those of the lines that a
+    /// bundle adds.</summary>
     public class CartPriceTotalsTests
     {
         private static readonly FormDriver Driver = FormDriver.Shared;
@@ -46,6 +47,44 @@ namespace FormModules.Tests
                 });
 
                 Assert.Equal(editable, Driver.Ui(() => total.ReadOnly));
+            }
+            finally
+            {
+                Driver.Ui(() => ((Form)form).Dispose());
+            }
+        }
+
+        /// <summary>A bundle whose product is both a regular and an irregular member adds, besides the bundle's own line,
+        /// a line for each membership, each with its own quantity and its total.</summary>
+        [Fact]
+        public void ABundleWithAProductAsRegularAndIrregularMemberAddsALineForEachMembership()
+        {
+            Guid currency = new jalsaRen.Core.Data.Helpers.CurrencyExchangeRateHelper(Driver.Store, false).GetDefaultCurrencyIdentifier();
+            Guid product = Driver.SaveRecord("Goods", ("FileAs", "Screw"), ("Code", "S-1"), ("SalePrice", 2m), ("SaleCurrencyEn", currency), ("PurchaseCurrencyEn", currency));
+            Guid bundle = Driver.SaveRecord("Goods", ("FileAs", "Screw kit"), ("Code", "K-1"), ("SaleCurrencyEn", currency));
+            Driver.SaveRecord("GoodsInSet", ("ParentGUID", bundle), ("ChildGUID", product), ("IncludeInCart", true), ("IsRegular", true), ("Quantity", 2m), ("Rank", 1));
+            Driver.SaveRecord("GoodsInSet", ("ParentGUID", bundle), ("ChildGUID", product), ("IncludeInCart", true), ("IsRegular", false), ("Quantity", 3m), ("Rank", 2));
+            IDataItemDetailForm form = Driver.Open("Carts", Driver.SaveRecord("Carts", ("FileAs", "Bundle")));
+            try
+            {
+                var goods = Driver.Ui(() => DataImportTests.AllControls((Control)form).OfType<ZalteVel.ItemContainerWithInMemoryChildItems>().Single());
+                var table = Driver.Ui(() => goods.InMemoryItemStore.ChildItems.Tables[0]);
+                // The cache double answers the goods query with untyped columns: the key and the currency are typed as the cache's.
+                Driver.Ui(() => table.Columns["ItemID"].DataType = table.Columns["SaleCurrencyEn"].DataType = typeof(Guid));
+                var line = new jalsaRen.Core.Data.OutlookItem("GoodsInCart");
+                line["FileAs"] = "Screw kit";
+                line["Code"] = "K-1";
+                line["Quantity"] = 1m;
+                line["SaleCurrencyEn"] = currency;
+                line["PurchaseCurrencyEn"] = currency;
+
+                // The cart's add of the panel's line, for the bundle chosen in it.
+                Assert.True(Driver.Ui(() => (bool)typeof(ZalteVel.ItemContainerWithInMemoryChildItems).GetMethod("AddItemToCart", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(goods, new object[] { line, (Guid?)bundle })));
+
+                // The product's lines: its quantity in each membership and the price total of that quantity.
+                var lines = Driver.Ui(() => table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && (string)r["Code"] == "S-1")
+                    .Select(r => (Convert.ToDecimal(r["Quantity"]), Convert.ToDecimal(r["PriceTotalExcludingVAT"]))).OrderBy(l => l.Item1).ToList());
+                Assert.Equal(new[] { (2m, 4m), (3m, 6m) }, lines);
             }
             finally
             {

@@ -105,13 +105,13 @@ namespace ZalteVel.SaveProcessors
             item["ChildItemsCount"] = 0;
 
             OutlookItem[] childGoods;
-            Dictionary<Guid, OutlookItem> goodsInCart;
+            Dictionary<OutlookItem, OutlookItem> goodsInCart;
             GetChildGoods(itemStore, item, control, out childGoods, out goodsInCart);
 
             // The bundle line and every member line must share one sale currency. Only one
             // distinct currency GUID is allowed, so nothing is saved if any member ends up priced
             // in another currency.
-            if (goodsInCart.Values.Union(new[] { item }).Select(x => x.GetGuid("SaleCurrencyEn")).Distinct().Count() > 1)
+            if (goodsInCart.Keys.Union(new[] { item }).Select(x => x.GetGuid("SaleCurrencyEn")).Distinct().Count() > 1)
             {
                 MessageBoxHelper.Warn(this.GetResourceString("CurrenciesDifferesGoodsInSetCouldNotBeAddedToCart"));
                 return false;
@@ -125,7 +125,9 @@ namespace ZalteVel.SaveProcessors
 
             foreach (var childGood in childGoods)
             {
-                var good = goodsInCart[childGood.ItemGuid];
+                // The line made from this very loaded item: a product that is both a regular and an
+                // irregular member is loaded once per pass and has a line for each.
+                var good = goodsInCart.FirstOrDefault(x => ReferenceEquals(x.Value, childGood)).Key;
                 if (good == null)
                 {
                     throw new InvalidOperationException("Unable to find appropriate GoodsInCart item");
@@ -142,9 +144,10 @@ namespace ZalteVel.SaveProcessors
         }
 
         private void GetChildGoods(InMemoryItemStore itemStore, OutlookItem parentItem, 
-            ItemContainerWithInMemoryChildItems control, out OutlookItem[] goods, out Dictionary<Guid, OutlookItem> goodsInCart)
+            ItemContainerWithInMemoryChildItems control, out OutlookItem[] goods, out Dictionary<OutlookItem, OutlookItem> goodsInCart)
         {
-            goodsInCart = new Dictionary<Guid, OutlookItem>();
+            // Each cart line with the goods item it was made from.
+            goodsInCart = new Dictionary<OutlookItem, OutlookItem>();
             var parentDiscount = Convert.ToDecimal(parentItem["Discount"]);
             var regularGoods = new OutlookItem[0];
             var irregularGoods = new OutlookItem[0];
@@ -161,7 +164,7 @@ namespace ZalteVel.SaveProcessors
                     decimal listPricePriceSum, salePricePriceSum, parentSaleDiscount, parentSalePrice, parentListPrice, sumListPriceTotal;
 
                     var parentRowItem = new RowItem(parentItem);
-                    var childSetRows = new RowItemCollection(goodsInCart.Values);
+                    var childSetRows = new RowItemCollection(goodsInCart.Keys);
                     GoodsItemHelper.GetGoodsInSetPriceSum(itemStore, parentRowItem, childSetRows, out listPricePriceSum, out salePricePriceSum, out parentSaleDiscount,
                         out parentSalePrice, out parentListPrice, out sumListPriceTotal);
                     GoodsItemHelper.UpdatePricesOfParentGood(itemStore, parentRowItem, listPricePriceSum, salePricePriceSum, parentSaleDiscount, 
@@ -180,7 +183,7 @@ namespace ZalteVel.SaveProcessors
 
         private void ProcessChildGoods(InMemoryItemStore itemStore, OutlookItem parentItem, decimal parentDiscount,
             ItemContainerWithInMemoryChildItems control, OutlookItem[] goods, bool isRegularGoodsInSet,
-            Dictionary<Guid, OutlookItem> goodsInCart)
+            Dictionary<OutlookItem, OutlookItem> goodsInCart)
         {
             var number = 0;
 
@@ -198,7 +201,7 @@ namespace ZalteVel.SaveProcessors
 
                 var goodsInCartItem = new OutlookItem("GoodsInCart");
                 good.CopyTo(goodsInCartItem);
-                goodsInCart.Add(childGuid, goodsInCartItem);
+                goodsInCart.Add(goodsInCartItem, good);
 
                 ItemManager.SetCreatedItemCompulsoryFields(goodsInCartItem, itemStore.UserGuid);
                 ItemManager.SetChangedItemCompulsoryFields(goodsInCartItem, itemStore.UserGuid);
