@@ -42,8 +42,12 @@ namespace jalsaRen.Core.GUI
       };
       this.downloadProfilePhotoBackgroundWorker.RunWorkerCompleted += (sender, e) =>
       {
+        // A failed download (no connection, no photo for the address) is logged and sets no image.
         if (e.Error != null)
-          throw e.Error.GetBaseException();
+        {
+          Logger.LogWarning("Download of the profile photo failed", e.Error);
+          return;
+        }
         // No image is set when the run was cancelled or returned no data.
         if (e.Cancelled || e.Result == null)
           return;
