@@ -9,7 +9,7 @@ namespace jalsaRen.Core.Data
     public class ItemChangeRecord : ItemVersion
     {
         /// <summary>
-        /// A removal maps to the RemovedScheduled state, any other change to ModifiedScheduled.
+        /// A removal maps to the isRemoved state, any other change to isChanged.
         /// </summary>
         public ItemChangeRecord(Guid itemGuid, string folderName, int itemVersion, bool removed, string clientVersion = null)
             : base(itemGuid, folderName, itemVersion, removed ? ItemState.isRemoved : ItemState.isChanged)

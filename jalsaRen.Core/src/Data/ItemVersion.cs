@@ -95,7 +95,7 @@ namespace jalsaRen.Core.Data
 			DataTable table = rows.First().Table;
 			// "ItemID" wins when both columns exist.
 			var itemGuidFieldName = table.Columns.Contains("ItemID") ? "ItemID" : "ItemGUID";
-			// When the table has no ItemState column, every version gets NormalItem.
+			// When the table has no ItemState column, every version gets isUpdated.
 			var missingItemState = table.Columns.Contains("ItemState") == false;
 			return rows.Select(row => new ItemVersion(row, folderName, itemGuidFieldName, missingItemState)).ToArray();
 		}
